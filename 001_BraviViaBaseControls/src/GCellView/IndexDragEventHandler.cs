@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace BraviVia.BaseControls.GCellView
+{
+	/// <summary>
+	/// no description
+	/// </summary>
+	public delegate void IndexDragEventHandler(object sender, IndexDragEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace BraviVia.BaseControls.GCellView
+{
+	/// <summary>
+	/// no description
+	/// </summary>
+	public delegate void IndexToolTipCancelEventHandler(object sender, IndexToolTipCancelEventArgs e);
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace BraviVia.BaseControls.TableView
+{
+	/// <summary>
+	/// Provide cell specific context menues to the user.
+	/// </summary>
+	public delegate void PositionDragEventHandler(object sender, PositionDragEventArgs e);
+}

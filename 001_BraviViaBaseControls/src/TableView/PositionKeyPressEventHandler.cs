@@ -1,0 +1,7 @@
+namespace BraviVia.BaseControls.TableView
+{
+	/// <summary>
+	/// no description
+	/// </summary>
+	public delegate void PositionKeyPressEventHandler(object sender, PositionKeyPressEventArgs e);
+}

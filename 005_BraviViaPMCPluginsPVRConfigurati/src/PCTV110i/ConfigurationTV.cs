@@ -1,0 +1,24 @@
+using System;
+
+namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV110i
+{
+    /// <summary>
+    /// Summary description for ConfigurationTV.
+    /// </summary>
+    public class ConfigurationTV : DefaultAnalog, IPvrConfiguration
+    {
+        #region IPvrConfiguration Members
+
+        public bool CanAccept(string sourceName, string tunerName)
+        {
+            // Tuner name must begin with "analogtv" in any case. A null source or tuner name
+            // throws.
+            if (sourceName.IndexOf("PCTV 110i") >= 0 && tunerName.ToLower().StartsWith("analogtv"))
+                return true;
+
+            return false;
+        }
+
+        #endregion
+    }
+}

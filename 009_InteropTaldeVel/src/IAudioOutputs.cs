@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Interop.TaldeVel
+{
+    /// <summary>
+    /// Collection of audio outputs that can be indexed and enumerated through COM.
+    /// </summary>
+    [Guid("895B8D2F-8B5A-472F-8716-7176F9F62AB9")]
+    [TypeLibType(4288)]
+    [ComImport]
+    public interface IAudioOutputs : IEnumerable
+    {
+        /// <summary>
+        /// The index is a VARIANT, so either a position or a key the component accepts can select
+        /// an item.
+        /// </summary>
+        [DispId(0)]
+        IAudioOutput this[[In] [MarshalAs(UnmanagedType.Struct)] object Index]
+        {
+            [DispId(0)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
+        /// Dispatch id -4 is the COM new-enum member; the custom marshaler turns IEnumVARIANT into
+        /// an IEnumerator so foreach works.
+        /// </summary>
+        [DispId(-4)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        new IEnumerator GetEnumerator();
+
+        [DispId(1)]
+        int Count
+        {
+            [DispId(1)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+            get;
+        }
+    }
+}

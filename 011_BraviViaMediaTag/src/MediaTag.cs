@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+
+namespace BraviVia.MediaTag {
+    /// <summary>
+    /// Base for per-format tag stores; values live in m_pTags keyed by the boxed Tags value, and
+    /// m_pSupported lists the tags a format handles.
+    /// </summary>
+    public class MediaTag {
+        [Flags()]
+        public enum Flags {
+            None = 0x00,
+            CreateMissingTags = 0x01,
+        }
+
+        public enum Tags {
+            Unknown = -1,
+            Album,
+            AlbumArtist,
+            Artist,
+            BeatsPerMinute,
+            Composer,
+            Comment,
+            ContainerIndex,
+            ContainerCount,
+            CreationDate,
+            CreationYear,
+            Genre,
+            Grouping,
+            Hash,
+            Mirror,
+            PlayCount,
+            Rating,
+            Rotation,
+            SubContainerIndex,
+            SubContainerCount,
+            Title,
+        }
+
+        public enum Types {
+            Unknown = -1,
+            AAC,
+            EXIF,
+            ID3,
+            WMA,
+        }
+
+        public static object AmbiguousValue;
+        public static object UnknownValue;
+        public static object NullValue;
+
+        protected Hashtable m_pTags;
+        protected ArrayList m_pSupported;
+
+        protected MediaTag() {
+            m_pTags = new Hashtable();
+            m_pSupported = new ArrayList();
+        }
+
+        /// <summary>
+        /// Returns null for Types.Unknown or any value not listed, so callers must check the
+        /// result.
+        /// </summary>
+        public static MediaTag CreateInstance(Types type) {
+            if (type == Types.AAC)
+                return new MediaTagAAC();
+            else if (type == Types.EXIF)
+                return new MediaTagEXIF();
+            else if (type == Types.ID3)
+                return new MediaTagID3();
+            else if (type == Types.WMA)
+                return new MediaTagWMA();
+            return null;
+        }
+
+        public virtual bool HasTag(Tags tag) {
+            object index = (object)tag;
+            return m_pTags.Contains(index);
+        }
+
+        /// <summary>
+        /// A missing tag and a tag stored as null both return null here; use HasTag to tell them
+        /// apart.
+        /// </summary>
+        public virtual object GetTag(Tags tag) {
+            object index = (object)tag;
+            if (m_pTags.Contains(index))
+                return m_pTags[index];
+            return null;
+        }
+
+        /// <summary>
+        /// Adds the key on first use and overwrites afterwards, so setting a tag twice never throws
+        /// on a duplicate key.
+        /// </summary>
+        public virtual void SetTag(Tags tag, object pValue) {
+            object index = (object)tag;
+            if (m_pTags.Contains(index))
+                m_pTags[index] = pValue;
+            else
+                m_pTags.Add(index, pValue);
+        }
+
+        public virtual Tags[] SupportedTags {
+            get {
+                return (Tags[])m_pSupported.ToArray(typeof(Tags));
+            }
+        }
+
+        /// <summary>
+        /// Sentinel values are compared by reference, so only the exact shared AmbiguousValue or
+        /// UnknownValue objects are filtered out.
+        /// </summary>
+        protected virtual object GetValidTag(Tags tag) {
+            object pValue = this.GetTag(tag);
+            if (pValue != null && pValue != MediaTag.AmbiguousValue && pValue != MediaTag.UnknownValue)
+                return pValue;
+            return null;
+        }
+
+        /// <summary>
+        /// An exact type match is returned as is; anything else goes through the TypeDescriptor
+        /// converter, and a failed conversion yields null rather than an exception.
+        /// </summary>
+        protected virtual object GetTypedTag(Tags tag, Type pType) {
+            object pValue = this.GetValidTag(tag);
+            if (pValue == null)
+                return null;
+            else if (pValue.GetType() == pType)
+                return pValue;
+
+            TypeConverter pConverter = TypeDescriptor.GetConverter(pType);
+            if (pConverter == null)
+                return null;
+            try {
+                pValue = pConverter.ConvertFrom(pValue);
+            }
+            catch (Exception) {
+                pValue = null;
+            }
+            return pValue;
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using BraviVia.QUASL;
+
+
+namespace BraviVia.OOF {
+  /// <summary>
+  /// Less-than-or-equal test over numbers, dates and time spans, built the same way as
+  /// QueryExpressionLesser.
+  /// </summary>
+  public class QueryExpressionLesserEqual : AbstractQueryExpressionCompare, IQueryExpression {
+		
+    public QueryExpressionLesserEqual(string property, int compareTo) : base(property, compareTo) {
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _method = new CompareMethod(ExecuteInt);
+    }
+		
+    public QueryExpressionLesserEqual(string property, long compareTo) : base(property, compareTo) {
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _method = new CompareMethod(ExecuteLong);
+    }
+		
+    public QueryExpressionLesserEqual(string property, float compareTo) : base(property, compareTo) {
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _method = new CompareMethod(ExecuteFloat);
+    }
+		
+    public QueryExpressionLesserEqual(string property, double compareTo) : base(property, compareTo) {
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _method = new CompareMethod(ExecuteDouble);
+    }
+		
+    public QueryExpressionLesserEqual(string property, DateTime compareTo) : base(property, compareTo) {
+      // Dates are ordered by Ticks, so equal times down to the tick satisfy the test.
+      _sourceCode = "obj." + property + ".Ticks <= " + compareTo.Ticks.ToString();
+      _method = new CompareMethod(ExecuteDateTime);
+    }
+
+    public QueryExpressionLesserEqual(string property, TimeSpan compareTo) : base(property, compareTo) {
+      _sourceCode = "obj." + property + ".Ticks <= " + compareTo.Ticks.ToString();
+      _method = new CompareMethod(ExecuteTimeSpan);
+    }
+
+    /// <summary>
+    /// A null or non-numeric property value makes Parse throw instead of yielding false.
+    /// </summary>
+    private bool ExecuteInt(IPersistentObject obj) {
+      return int.Parse(GetPropertyValue(obj).ToString()) <= CompareInt;
+    }
+
+    private bool ExecuteLong(IPersistentObject obj) {
+      return long.Parse(GetPropertyValue(obj).ToString()) <= CompareLong;
+    }
+
+    private bool ExecuteFloat(IPersistentObject obj) {
+      // Float comparison after a text round-trip can differ from comparing the stored float
+      // directly.
+      return float.Parse(GetPropertyValue(obj).ToString()) <= CompareFloat;
+    }
+
+    private bool ExecuteDouble(IPersistentObject obj) {
+      return double.Parse(GetPropertyValue(obj).ToString()) <= CompareDouble;
+    }
+
+    private bool ExecuteDateTime(IPersistentObject obj) {
+      return ((DateTime) GetPropertyValue(obj)) <= CompareDate;
+    }
+
+    private bool ExecuteTimeSpan(IPersistentObject obj) {
+      return ((TimeSpan) GetPropertyValue(obj)) <= CompareTimeSpan;
+    }
+  }
+}

@@ -1,0 +1,23 @@
+using BraviVia.OOF;
+
+namespace BraviVia.PMC.Base.MediaItems
+{
+	/// <summary>
+	/// File ObjectID for Channel
+	/// </summary>
+	public class ChannelObjectID : GuidObjectID
+	{
+		/// <summary>
+		/// The type is registered with ObjectIDManager once, on the first construction.
+		/// </summary>
+		static bool _registered = false;
+		public ChannelObjectID()
+		{
+			if (!_registered)
+			{
+				_registered = true;
+				ObjectIDManager.Instance.AddType(this.GetType());
+			}		
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using BraviVia.OOF;
+using BraviVia.QUASL;
+
+namespace BraviVia.PMC.Base.MediaItems
+{
+}

@@ -1,0 +1,51 @@
+using System.Data;
+
+using BraviVia.OOF;
+using BraviVia.PMC.Base;
+
+using pms;
+
+namespace BraviVia.PMC.Base.MediaItems
+{
+	/// <summary>
+	/// Image entries are not mapped yet: every statement builder returns null and no item is ever
+	/// created from a row.
+	/// </summary>
+	public class PMSDBImageItemWrapper : PMSDBItemWrapper
+	{
+		protected override string GetTableName()
+		{
+			return("ImageItem");
+		}
+
+		public override MediaItemType GetMediaItemType()
+		{
+			return(MediaItemType.Image);
+		}
+
+		protected override IPersistentObject CreateObjectFromResult(IDataReader reader)
+		{
+			return(null);
+		}
+
+		protected override string GetSelectStatement()
+		{
+			return(null);
+		}
+
+		protected override string GetUpdateStatement(BaseMediaItem obj)
+		{
+			return(null);
+		}
+
+		protected override string GetCreateAttributeStatement(BaseMediaItem obj)
+		{
+			return(null);
+		}
+    
+		protected override string GetCreateValueStatement(BaseMediaItem obj)
+		{
+			return(null);
+		}
+	}
+}

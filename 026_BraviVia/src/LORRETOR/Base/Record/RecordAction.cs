@@ -1,0 +1,85 @@
+namespace BraviVia.LORRETOR.Base.Record
+{
+	using BraviVia.LORRETOR.Base.Processes;
+	using BraviVia.OOF.Transaction;
+using BraviVia.LORRETOR.Base.MediaItems;
+	using BraviVia.OOF;
+	using BraviVia.LORRETOR.Base.Remote;
+	using System;
+	using BraviVia.QUASL;
+
+	/// <summary>
+	/// Records the current channel of a channel-providing process, also triggered by the remote
+	/// record key.
+	/// </summary>
+	public class RecordAction : LORRETORActionModel, IIRCConnectorInfo
+	{
+		public RecordAction() : base("RecordAction.action")
+		{
+		}
+
+		public override bool AcceptProcess( IBusinessProcess process )
+		{
+			// Only processes that supply a channel can be recorded from.
+			if ( process is IChannelProvider )
+				return true;
+
+			return false;
+		}
+
+		protected override void ExecuteImplementation()
+		{
+			if( Process == null ) { return; }
+			IChannelProvider cp = Process as IChannelProvider;
+			if( cp == null ) { return; }
+			if( cp.Channel == null ) { return; }
+			// Starts now in UTC with a fixed length of 72 hours.
+			RecorderHelper.CreateRecordTask( cp.Channel, DateTime.Now.ToUniversalTime(),new TimeSpan(0,72,0,0,0) );
+		}
+
+		#region IIRCConnectorInfo Members
+
+		public IRCMessage Message
+		{
+			get
+			{
+				return IRCMessage.RecordDvd;
+			}
+		}
+
+		public IRCConnectorType ConnectorType
+		{
+			get
+			{
+				return IRCConnectorType.Simple;
+			}
+		}
+
+		public IRCConnectorDelegate Method
+		{
+			get
+			{
+				return new IRCConnectorDelegate(IRC_action);
+			}
+		}
+
+		public bool HideUIControls
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The remote key runs the same path as the action, including the process and channel
+		/// checks.
+		/// </summary>
+		private void IRC_action(object sender, IRCEventArgs args)
+		{
+			Execute();
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,23 @@
+using System.Windows.Forms;
+using System.Resources;
+
+using BraviVia.PMC;
+using BraviVia.PMC.Settings;
+using BraviVia.PMC.Settings.Base.Controls;
+
+
+namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
+{
+	/// <summary>
+	/// Settings entry for the GIST introduction page.
+	/// </summary>
+	public class GISTIntroSettingsImpl : SettingsImpl
+	{
+        /// <summary>
+        /// Registers the introduction page under the key "GIST" with its panel type.
+        /// </summary>
+        public GISTIntroSettingsImpl() : base("GIST", typeof(GISTIntroSettingsPanel))
+		{
+		}
+    }
+}

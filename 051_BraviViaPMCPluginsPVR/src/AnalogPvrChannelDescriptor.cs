@@ -1,0 +1,11 @@
+using BraviVia.PMC.Base;
+
+namespace BraviVia.PMC.Plugins.PVR
+{
+  /// <summary>
+  /// Has no members.
+  /// </summary>
+  public class AnalogPvrChannelDescriptor
+  {
+  }
+}

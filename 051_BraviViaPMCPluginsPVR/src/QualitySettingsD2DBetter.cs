@@ -1,0 +1,34 @@
+using BraviVia;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Plugins.PVR;
+using Interop.TaldeVel;
+using Interop.PcleEpgDecoderLib;
+using Interop.PcleDvdRtDestinationLib;
+
+namespace BraviVia.PMC.Plugins.PVR
+{
+  /// <summary>
+  /// Direct-to-disc better preset: it selects a DvdRtDestination mode for PAL or NTSC and does
+  /// nothing else.
+  /// </summary>
+  public class QualitySettingsD2DBetter
+  {
+    #region static methods
+
+    /// <summary>
+    /// Apply the video and audio settings for quality D2D:better on the given pvr control
+    /// </summary>
+    /// <param name="pvr">The IPvr control you want to set up</param>
+    /// <param name="palmode">True if you are using a PAL TV Standard, False for NTSC</param>
+    static public void Apply(IPvr pvr, bool palmode)
+    {
+      Log.WriteLine(@"C:\recorder.txt","Apply Quality D2D: better");
+      IDvdRtDestination iDestination = pvr.Destinations["DvdRtDestination"] as IDvdRtDestination;
+
+      // The mode number depends on palmode; with no destination the call is skipped.
+      if(iDestination!=null)
+        iDestination.SetMode(palmode ? 0 : 2);
+    }
+    #endregion
+  }
+}

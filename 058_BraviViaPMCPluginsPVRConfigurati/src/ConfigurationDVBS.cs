@@ -1,0 +1,50 @@
+namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
+{
+	using System;
+	using BraviVia.PMC.Base;
+	using BraviVia.PMC.Base.EPG;
+	using Interop.TaldeVel;
+	using BraviVia.PMC.Plugins.PVR;
+	using BraviVia.PMC.Base.MediaItems;
+
+	/// <summary>
+	/// Satellite is never claimed for these cards, because CanAccept always ignores every source.
+	/// </summary>
+	public class ConfigurationDVBS : global::BraviVia.PMC.Plugins.PVR.DefaultDVBS, IPvrConfiguration
+	{
+		public ConfigurationDVBS()
+		{
+			// Throws when MPEG2 decoding is unavailable, so this configuration cannot be built
+			// without it.
+			if( !FeatureChecker.HasFeature( FeatureChecker.FeatureType.mpeg2dec ) )
+				throw new Exception( "MPEG2 feature not installed" );
+		}
+		
+		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
+		{
+			return PvrConfigurationAcceptType.Ignore;
+		}
+
+		/// <summary>
+		/// Primary tuners keep their own settings; only an odd-indexed tuner with an existing
+		/// primary gets proxies.
+		/// </summary>
+		public override void InitializeSettings( PvrHook pvrHook )
+		{
+			base.InitializeSettings( pvrHook );
+			PvrComponent masterComponent = ConfigurationHelper.GetMasterComponent( pvrHook.PvrComponent );
+			if( pvrHook.PvrComponent != masterComponent )
+				ConfigurationHelper.InitializeConfigurationProxy( pvrHook.PvrComponent, masterComponent );
+		}
+		
+		public override IChannelFinder CreateChannelFinder( PvrComponent pvrComponent, int antennaIndex )
+		{
+			return ConfigurationHelper.CreateChannelFinder( pvrComponent, antennaIndex );
+		}
+
+		public override string GetDeviceName( PvrComponent pvrComponent )
+		{
+			return ConfigurationHelper.GetDeviceName( pvrComponent );
+		}
+	}
+}

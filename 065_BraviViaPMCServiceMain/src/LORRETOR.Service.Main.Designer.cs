@@ -1,0 +1,56 @@
+namespace BraviVia.PMC.Service.Main
+{
+	partial class ProjectInstaller
+	{
+		// <summary> 
+		// Required designer variable.
+		// </summary>
+		private System.ComponentModel.Container components = null;
+		private System.ServiceProcess.ServiceProcessInstaller serviceProcessInstaller1;
+		private System.ServiceProcess.ServiceInstaller serviceInstaller1;
+
+		// <summary> 
+		// Clean up any resources being used.
+		// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if ( disposing && (components != null) )
+			{
+				components.Dispose();
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Component Designer generated code
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.serviceProcessInstaller1 = new System.ServiceProcess.ServiceProcessInstaller();
+			this.serviceInstaller1 = new System.ServiceProcess.ServiceInstaller();
+			// 
+			// serviceProcessInstaller1
+			// 
+			this.serviceProcessInstaller1.Account = System.ServiceProcess.ServiceAccount.LocalSystem;
+			this.serviceProcessInstaller1.Password = null;
+			this.serviceProcessInstaller1.Username = null;
+            // 
+            // serviceInstaller1
+            // 
+            this.serviceInstaller1.DisplayName = "Contoso Media Center Service";
+			this.serviceInstaller1.ServiceName = "BraviVia.PMCService";
+			this.serviceInstaller1.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
+			// 
+			// ProjectInstaller
+			// 
+			this.Installers.AddRange( new System.Configuration.Install.Installer[]
+			{
+				this.serviceProcessInstaller1, this.serviceInstaller1
+			} );
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,9 @@
+namespace BraviVia.PMC.Settings.PMCS {
+	public class PMCSSettingsImpl:SettingsImpl {
+		/// <summary>
+		/// Pairs the "PMCS" settings key with the PMCSPanel type.
+		/// </summary>
+		public PMCSSettingsImpl() : base("PMCS", typeof(PMCSPanel)) {
+		}
+	}
+}

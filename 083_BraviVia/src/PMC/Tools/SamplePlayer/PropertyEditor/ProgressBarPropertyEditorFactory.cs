@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
+{
+	public class ProgressBarPropertyEditorFactory : Component,IPropertyEditorFactory
+	{
+		public object CreateEditor ( Base.IProperty property )
+		{
+			// Needs an int property that is read-only and whose PossibleValues is a two-element
+			// array holding minimum and maximum, e.g. {0, 100}.
+			if ( property.ValueType==typeof(int) &&
+				( property.PossibleValues as object []).Length==2 && property.ReadOnly  )
+				return new ProgressBarPropertyEditor ( property );
+			return null;
+		}
+
+		public object CreateEditor ( object obj,string propertyName )
+		{
+			return null;
+		}
+	}
+}

@@ -1,0 +1,230 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Drawing;
+
+using BraviVia;
+using PmcSettingsManager;
+using LORRETOR.UI;
+using LORRETOR.Controller;
+using LORRETOR.Controller.Browser;
+using LORRETOR.Controller.ChannelPlayer;
+using LORRETOR.Controller.Settings;
+using LORRETOR.UI.FX;
+using LORRETOR.UI.Palettes;
+using PMC.Utils.Windows;
+using Elreno.Spezi;
+using Elreno.Spezi.Controls;
+using Elreno.Spezi.Skin;
+
+namespace LORRETOR.UI.Forms
+{
+  /// <summary>
+  /// Channel browser base: selecting an item switches to that channel, and the player's
+  /// channel-switch event moves the selection back to the playing channel.
+  /// </summary>
+  public abstract class ChannelBrowser10ftUI : Browser10ftUI
+  {
+    protected ChannelPlayerController channelPlayerController;
+
+    protected abstract ChannelPlayerController CreateChannelPlayerController();
+
+    #region Windows Forms Designer generated code
+    /// <summary>
+    /// Required designer variable.
+    /// </summary>
+    private System.ComponentModel.IContainer components = null;
+    #endregion
+
+    public ChannelBrowser10ftUI()
+    {
+      //
+      // The InitializeComponent() call is required for Windows Forms designer support.
+      //
+      InitializeComponent();
+
+      // Delay before a selection change counts, so scrolling quickly through the list does not
+      // switch channel at every step.
+      SelectionDelay = 500;
+    }
+
+    #region IWindow interface
+    
+    public override void SelectDefaultControl(string aDefaultAction)
+    {
+      Navigator.SelectFirstWorkAreaControl();
+      if (itemsListView.SelectedIndex >= 0)
+      {
+        // Make the selected item visible by scrolling, if it is not within the current view
+        itemsListView.EnsureVisible(itemsListView.SelectedIndex);
+      }
+    }
+
+    public override void Initialize()
+    
+    {
+      base.Initialize();
+
+      // Created here rather than in the constructor so it pairs with the release in Uninitialize.
+      channelPlayerController = CreateChannelPlayerController();
+      channelPlayerController.ChannelSwitched += new EventHandler(OnChannelSwitched);
+    }
+
+    public override void Uninitialize()
+    {
+      // Unhook before releasing so a later switch cannot reach this form after the controller is
+      // gone.
+      channelPlayerController.ChannelSwitched -= new EventHandler(OnChannelSwitched);
+      ControllerManager.GetInstance().ReleaseController(channelPlayerController.GetType());
+      channelPlayerController = null;
+
+      base.Uninitialize();
+    }
+    #endregion
+
+    #region Browser10ftUI implementation
+
+    #region factory methods
+    protected override BrowserController CreateBrowserController()
+    {
+      return ControllerManager.GetInstance().CreateChannelBrowserController();
+    }
+    #endregion
+
+    protected override void OpenItem()
+    {
+      base.OpenItem();
+      // Only a ChannelFolder carries the display name used as the active list.
+      if (browserController.CurrentFolder != null && browserController.CurrentFolder is ChannelFolder)
+      {
+        channelPlayerController.ActiveChannelList = ((ChannelFolder)(browserController.CurrentFolder)).DisplayName;
+      }
+      // Opening an item closes the browser by acting as Back.
+      OnActionEvent(MappedAction.ACTION_BACK);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+      {
+        if (components != null)
+        {
+          components.Dispose();
+        }
+      }
+      base.Dispose(disposing);
+    }
+
+    protected override object CreateListBoxItem(PiconTable piconTable, IItem item)
+    {
+      if (item is ChannelItem)
+      {
+        ChannelItem channelItem = item as ChannelItem;
+        // The separator and channel index are appended to the name for the list entry text.
+        string itemString = item.DisplayName + ChannelItem.ITEM_SEPARATOR + channelItem.Index;
+        if (channelItem.ChannelLogo != null)
+          return new Elreno.Spezi.Controls.ListBox.TextImage.DefaultEntry(channelItem.ChannelLogo, itemString);
+        else
+        {
+          Bitmap picon = piconTable.GetDefaultChannelPicon();
+          return new Elreno.Spezi.Controls.ListBox.TextImage.DefaultEntry(picon, itemString);
+        }
+      }
+      else if (item is ChannelFolder)
+      {
+        Bitmap picon = piconTable.GetDefaultFavoritesListPicon();
+        return new Elreno.Spezi.Controls.ListBox.TextImage.DefaultEntry(picon, item.DisplayName);
+      }
+      else
+        return base.CreateListBoxItem(piconTable, item);
+    }
+
+    // Handle separate key events for channel up / down
+    protected override void HandleKeyDown(object sender, KeyEventArgs e)
+    {
+      // Marked handled before the base call, so the base class and later handlers see these keys
+      // as already consumed.
+      if (MappedKey.CHANNEL_UP.IsEqual(e) || MappedKey.CHANNEL_DOWN.IsEqual(e))
+      {
+        e.Handled = true;
+      }
+
+      base.HandleKeyDown(sender, e);
+    }
+
+    protected override void CurrentFolderChanged()
+    {
+      base.CurrentFolderChanged();
+      SetActiveChannelList();
+    }
+    #endregion
+
+    #region Designer generated code
+    /// <summary>
+    /// Required method for Designer support - do not modify 
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+      panel.SuspendLayout();
+
+      // itemsListView
+      // 
+      itemsListView.EffectiveWidth = 433;
+      itemsListView.Name = "itemsListView";
+      itemsListView.LargeStepSize = -1;
+      // 
+      // panel
+      // 
+      this.panel.Name = "panel";
+      this.panel.Controls.SetChildIndex(this.itemsListView, 0);
+      // 
+      // AutoScaleBaseSize
+      // 
+      this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+      this.ClientSize = new System.Drawing.Size(568, 397);
+      this.Name = "ChannelBrowserUI";
+
+      panel.ResumeLayout(false);
+    }
+
+    #endregion
+
+    protected override void OnSelectedIndexChanged()
+    {
+      base.OnSelectedIndexChanged();
+      // Each selection change switches channel immediately, throttled by SelectionDelay.
+      SwitchChannel();
+    }    
+
+    protected virtual void SetActiveChannelList()
+    {
+      // If in any deeper folder but root level -> select whole folder for playback
+      if (browserController.CurrentFolder is ChannelFolder && channelPlayerController != null && !((ChannelFolder)browserController.CurrentFolder).IsRootLevel)
+      {
+        channelPlayerController.ActiveChannelList = ((ChannelFolder)browserController.CurrentFolder).ListName;
+      }
+    }
+
+    protected virtual void SwitchChannel()
+    {
+      if (channelPlayerController == null)
+      {
+        return;
+      }
+
+      ChannelItem channelItem = browserController.SelectedItem as ChannelItem;
+      if (channelItem != null)
+      {
+        channelPlayerController.SwitchToChannel(channelItem);
+      }
+    }
+
+    private void OnChannelSwitched(object sender, EventArgs e)
+    {
+      // Keeps the highlight on the channel actually playing, also when the switch came from
+      // elsewhere.
+      browserController.SelectedItem = channelPlayerController.CurrentChannelItem;
+    }
+  }
+}

@@ -1,0 +1,22 @@
+using SmartCard.Logging;
+
+using BraviVia.PMC;
+using LORRETOR.Controller;
+using LORRETOR.UI.FX;
+using System.Windows.Forms;
+using LORRETOR.UI.Palettes;
+using LORRETOR.UI.Controls;
+
+using DragAndDropList;
+using ListControl = DragAndDropList.ListControl2ft;
+
+using LORRETOR.UI.Main;
+using LORRETOR.UI.Controls.ClockControl;
+using BraviVia.Translation;
+
+namespace LORRETOR.UI.Forms
+{
+    partial class Main2ftUI
+    {
+    }
+}

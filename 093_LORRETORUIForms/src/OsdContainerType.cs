@@ -1,0 +1,12 @@
+namespace LORRETOR.UI.Forms
+{
+	public enum OsdContainerType
+	{
+		/// <summary>
+		/// Resolution of the on-screen display container.
+		/// </summary>
+		LowRes,
+		HiRes,
+	}
+
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Resources;
+
+namespace BraviVia.Spezi.Themes.TypeConverters
+{
+    public class ImageConverter: ICustomConverter
+	{
+		public object FromString(string s) 
+		{
+			// A plain path that is not a valid URI keeps the file scheme and is used as given.
+			string scheme = Uri.UriSchemeFile;
+
+			try
+			{
+				Uri path = new Uri(s);
+				scheme = path.Scheme;
+				// AbsolutePath is URI-escaped, so a path with spaces becomes "%20" and File.Exists
+				// will not find it.
+				s = path.AbsolutePath;
+			}
+			catch(UriFormatException)
+			{
+			}
+
+			if(scheme==Uri.UriSchemeFile)
+			{
+				return _GetImageFromFile(s);
+			}
+			else if(scheme=="resource")
+			{
+				return _GetImageFromResource(s);
+			}
+			else
+			{
+				// Any other scheme gives null, not an exception.
+				return null;
+			}
+		}
+		
+		public string ToString(object obj) 
+		{
+			return string.Empty;
+		}
+
+		private Image _GetImageFromFile(string fname)
+		{
+			// A missing file gives null; callers decide whether that is an error.
+			if(!File.Exists(fname)) return null;
+			return Image.FromFile(fname);
+		}
+		private Image _GetImageFromResource(string name)
+		{
+            ResourceManager rm = new ResourceManager(typeof(Image));
+            return rm.GetObject(name) as Image;
+		}
+	}
+}
