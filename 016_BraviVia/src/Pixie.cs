@@ -167,7 +167,9 @@ namespace BraviVia
 			MediaCenter2 = 22005,
 			MediaCenter3 = 22008,
 			MediaCenter4 = 40005,
-			TVCenter4 = 40006
+			TVCenter4 = 40006,
+			PRODUCTID_COMPLETE_TEN_FEET = 40007,
+			PRODUCTID_COMPLETE_VIP = 40008
 		};
 
 		public enum FeatureIDs {

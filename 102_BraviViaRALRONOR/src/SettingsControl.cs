@@ -5,6 +5,7 @@ using System.IO;
 using BraviVia.Misc.Windows.Forms;
 using BraviVia.Translation;
 using BraviVia.Spezi.XmlResource;
+using XmlForms.Util;
 
 namespace BraviVia.RALRONOR
 {

@@ -9,7 +9,7 @@ namespace BraviVia.RALRONOR
 	/// A dialog with OK, Apply, Cancel, Reset and the Back, Next and Finish buttons, all found by
 	/// control name.
 	/// </summary>
-	public class SettingsForm : BraviVia.Misc.Windows.Forms.Form
+	public class SettingsForm : XmlForms.Controls.Form
 	{
 		#region private fields
 		Control				m_btnOk;

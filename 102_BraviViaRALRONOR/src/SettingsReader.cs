@@ -38,7 +38,7 @@ namespace BraviVia.RALRONOR
 
 					// Including keeps only the listed pages, in the order the configuration names
 					// them; Excluding keeps every page not listed by Id.
-					if (plugin.Mode == PluginMode.Including)
+					if (plugin.Mode == Plugin.ModeType.PositiveList)
 						ls = IncludingList(ls, plugin.Pages);
 					else
 						ls = ExcludingList(ls, plugin.Pages);

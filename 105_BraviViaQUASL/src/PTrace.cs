@@ -82,18 +82,22 @@ namespace BraviVia.QUASL
 		[Conditional("TRACE")]
 		public static void DERR(string str)
 		{
+			WriteLine(str, TraceLevel.Error);
 		}
 		[Conditional("TRACE")]
 		public static void DW(string str)
 		{
+			WriteLine(str, TraceLevel.Warning);
 		}
 		[Conditional("TRACE")]
 		public static void D1(string str)
 		{
+			WriteLine(str, TraceLevel.Info);
 		}
 		[Conditional("TRACE")]
 		public static void D2(string str)
 		{
+			WriteLine(str, TraceLevel.Verbose);
 		}
 		[Conditional("TRACE")]
 		public static void WriteLine(string message, TraceLevel level)
@@ -107,15 +111,18 @@ namespace BraviVia.QUASL
 				{
 					strLevel = strLevel.ToUpper();
 				}
+				__WriteLine(message, strLevel);
 			}
 		}
 		[Conditional("TRACE")]
 		public static void WriteLine(string message)
 		{
+			WriteLine(message, TraceLevel.Info);
 		}
 		[Conditional("TRACE")]
 		public static void Flush()
 		{
+			Trace.Flush();
 		}
 		/// <summary>
 		/// indents subsequent WriteLine calls.
@@ -141,6 +148,7 @@ namespace BraviVia.QUASL
 			Assembly[] rgAssembly = AppDomain.CurrentDomain.GetAssemblies();
 			foreach(Assembly assembly in rgAssembly)
 			{
+				WriteLine(assembly.FullName, TraceLevel.Verbose);
 			}
 		}
 		[Conditional("TRACE")]
@@ -150,6 +158,7 @@ namespace BraviVia.QUASL
 			for(int i=1; i<stackTrace.FrameCount; i++)
 			{
 				StackFrame frame = stackTrace.GetFrame(i);
+				WriteLine(frame.GetMethod().ToString(), TraceLevel.Verbose);
 			}
 		}
 		[Conditional("TRACE")]
@@ -208,6 +217,7 @@ namespace BraviVia.QUASL
 			str += strIndent.PadRight(m_IndentSize, ' ');
 
 			str += message;
+			Trace.WriteLine(str);
 		}
 
 		static string __PadString(string str, int len)
@@ -330,10 +340,13 @@ namespace BraviVia.QUASL
 		{
 			m_Message = message;
 			m_Level = level;
+			PTrace.WriteLine(m_Message, m_Level);
+			PTrace.Indent();
 		}
 		// IDisposable interface
 		public void Dispose()
 		{
+			PTrace.Unindent();
 		}
 	}
 
@@ -375,11 +388,13 @@ namespace BraviVia.QUASL
 
 		public void Dispose()
 		{
+			WriteLine();
 		}
 
 		[Conditional("TRACE")]
 		public void WriteLine()
 		{
+			WriteLine(null);
 		}
 
 		[Conditional("TRACE")]
@@ -403,6 +418,8 @@ namespace BraviVia.QUASL
 			// Each call starts a new interval, while the elapsed time is always measured from
 			// construction.
 			m_Last = now;
+			if(Level != TraceLevel.Off)
+				PTrace.WriteLine(strOut, Level);
 		}
 	}
 }

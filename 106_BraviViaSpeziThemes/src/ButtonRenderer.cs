@@ -27,8 +27,8 @@ namespace BraviVia.Spezi.Themes
         /// These two modes are stored but never passed to the background renderer, which keeps its
         /// own defaults.
         /// </summary>
-        private BraviVia.Misc.Drawing.CompositeImage.Modes m_BorderResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.All;
-        private BraviVia.Misc.Drawing.CompositeImage.Modes m_CenterResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.All;
+        private BraviVia.Misc.Drawing.CompositeImage.Modes m_BorderResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch;
+        private BraviVia.Misc.Drawing.CompositeImage.Modes m_CenterResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch;
         #endregion
 
         #region Constructor/Destructor

@@ -15,9 +15,9 @@ namespace BraviVia.Spezi.Themes
         {
             // Null margins make the image renderer skip compositing and draw the image stretched
             // whole.
-            AddButtonRenderer("GalrozaButton1", ".png", Color.Black, null, BraviVia.Misc.Drawing.CompositeImage.Modes.Tile, BraviVia.Misc.Drawing.CompositeImage.Modes.Tile);
-            AddButtonRenderer("DialogButton", ".bmp", Color.White, new Margins(12, 12, 12, 12), BraviVia.Misc.Drawing.CompositeImage.Modes.All, BraviVia.Misc.Drawing.CompositeImage.Modes.All);
-            AddImageRenderer("GalrozaPanel", ".png", new Margins(6, 6, 6, 8), BraviVia.Misc.Drawing.CompositeImage.Modes.All, BraviVia.Misc.Drawing.CompositeImage.Modes.All);
+            AddButtonRenderer("GalrozaButton1", ".png", Color.Black, null, BraviVia.Misc.Drawing.CompositeImage.Modes.Repeat, BraviVia.Misc.Drawing.CompositeImage.Modes.Repeat);
+            AddButtonRenderer("DialogButton", ".bmp", Color.White, new Margins(12, 12, 12, 12), BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch, BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch);
+            AddImageRenderer("GalrozaPanel", ".png", new Margins(6, 6, 6, 8), BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch, BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch);
             AddImageRenderer("SolidBlue", Color.Blue);
         }
         #endregion

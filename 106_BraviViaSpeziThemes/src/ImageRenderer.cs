@@ -34,8 +34,8 @@ namespace BraviVia.Spezi.Themes
         /// </summary>
         private ModeType m_Mode = ModeType.Composite;
         private Margins m_Margins = new Margins(0, 0, 0, 0);
-        private BraviVia.Misc.Drawing.CompositeImage.Modes m_BorderResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.All;
-        private BraviVia.Misc.Drawing.CompositeImage.Modes m_CenterResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.All;
+        private BraviVia.Misc.Drawing.CompositeImage.Modes m_BorderResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch;
+        private BraviVia.Misc.Drawing.CompositeImage.Modes m_CenterResizeMode = BraviVia.Misc.Drawing.CompositeImage.Modes.Stretch;
         #endregion
 
         #region IDecoratorRenderer implementation

@@ -8,7 +8,8 @@ namespace XmlForms.Controls
   public enum eButtonState {Normal=0, Disabled, Over, Pressed, Checked, CheckedOver};
 
 
-  public delegate void GraphicButtonStateChangedHandler(object sender, GraphicButtonStateEventArgs e);
+  // Repeat of the delegate in GraphicButtonStateEventArgs.cs, built once there.
+  //public delegate void GraphicButtonStateChangedHandler(object sender, GraphicButtonStateEventArgs e);
 
   
 }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 
 using XmlForms.Collections;
+using Color = System.Drawing.Color;
 
 namespace XmlForms.TypeConverters
 {

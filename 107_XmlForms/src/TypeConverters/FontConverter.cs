@@ -1,6 +1,7 @@
 using System.Drawing;
 
 using XmlForms.Collections;
+using Font = System.Drawing.Font;
 
 namespace XmlForms.TypeConverters
 {

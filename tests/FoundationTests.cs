@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using BraviVia.Misc.IO;
+using BraviVia.QUASL;
+using BraviVia.Translation;
+using LORRETOR.Logging;
+using Xunit;
+
+[assembly: CallOnLoad("MediaCenter.Tests.FoundationTests", "OnTestAssemblyLoaded")]
+
+namespace MediaCenter.Tests
+{
+	public class FoundationTests
+	{
+		static int loadCalls;
+		static void OnTestAssemblyLoaded() { loadCalls++; }
+
+		[Fact]
+		public void LanguageSwitchRetranslatesControls()
+		{
+			string dir = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(dir, "app_en.xml"), "<stringtable language=\"en\"><string id=\"ok.Text\">OK</string></stringtable>");
+			File.WriteAllText(Path.Combine(dir, "app_de.xml"), "<stringtable language=\"de\"><string id=\"ok.Text\">Weiter</string></stringtable>");
+			LanguageManager lm = LanguageManager.GetInstance();
+			lm.BasePath = dir;
+			Assert.True(lm.LoadResource("app", new CultureInfo("en-US")));
+			Button ok = new Button();
+			ok.Name = "ok";
+			Panel panel = new Panel();
+			panel.Controls.Add(ok);
+			lm.SetControlText(panel);
+			Assert.Equal("OK", ok.Text);
+
+			Assert.True(lm.ChangeLanguage(new CultureInfo("de")));
+			lm.SetControlText(panel);
+			Assert.Equal("Weiter", ok.Text);
+			Assert.Null(lm.GetString("missing.Text"));
+			Assert.False(lm.ChangeLanguage(new CultureInfo("fr")));
+		}
+
+		[Fact]
+		public void IntegersRoundTripLittleEndianThroughStreams()
+		{
+			MemoryStream ms = new MemoryStream();
+			ByteArrayConverter.WriteInt32(ms, 0x01020304);
+			ByteArrayConverter.WriteInt64(ms, -2);
+			Assert.Equal(new byte[] { 4, 3, 2, 1 }, ms.ToArray().AsSpanPrefix(4));
+			ms.Position = 0;
+			Assert.Equal(0x01020304, ByteArrayConverter.ReadInt32(ms));
+			Assert.Equal(-2L, ByteArrayConverter.ReadInt64(ms));
+		}
+
+		[Fact]
+		public void CallOnLoadRunsTheNamedMethodOfALoadedAssembly()
+		{
+			CallOnLoadAttribute.Enable(true);
+			CallOnLoadAttribute.Disable();
+			Assert.Equal(1, loadCalls);
+		}
+
+		[Fact]
+		public void LoggerNamedInConfigWritesThroughPTrace()
+		{
+			ILogger logger = Logger.GetLogger("Tests");
+			Assert.Equal("LORRETOR.Logging.Quasl.QuaslLogger", logger.GetType().FullName);
+			StringWriter text = new StringWriter();
+			TextWriterTraceListener listener = new TextWriterTraceListener(text);
+			Trace.Listeners.Add(listener);
+			try
+			{
+				PTrace.Level = TraceLevel.Warning;
+				logger.Error("disk {0} full", 2);
+				logger.Debug("not shown");
+				using (new PTraceIndent())
+					logger.Warn("inner");
+				listener.Flush();
+			}
+			finally
+			{
+				Trace.Listeners.Remove(listener);
+			}
+			string output = text.ToString();
+			Assert.Contains("Error", output);
+			Assert.Contains("disk 2 full", output);
+			Assert.Contains("WARNING", output);
+			Assert.DoesNotContain("not shown", output);
+		}
+	}
+
+	static class TestFiles
+	{
+		public static string NewFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "mctests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		public static byte[] AsSpanPrefix(this byte[] bytes, int count)
+		{
+			byte[] prefix = new byte[count];
+			Array.Copy(bytes, prefix, count);
+			return prefix;
+		}
+	}
+}
