@@ -17,7 +17,7 @@ namespace BraviVia.RALRONOR
         /// <summary>
         /// PSST LanguageManager
         /// </summary>
-        protected LanguageManager m_LanguageManager;
+        protected LanguageManager m_LanguageManager = LanguageManager.GetInstance();
         /// <summary>
         /// Saved CultureInfo
         /// </summary>
@@ -71,8 +71,7 @@ namespace BraviVia.RALRONOR
             set
             {
                 m_Language = value;
-                // Setting the language relocalizes at once; this runs even before the page exists
-                // and uses m_LanguageManager, so that field must be assigned first.
+                // Setting the language relocalizes at once, even before the page exists.
                 OnLocalize();
             }
         }
