@@ -1,0 +1,14 @@
+/* Stand-in for the user32.dll entry points that the programs call on their jobs' paths and that
+   Mono does not have. There is no Windows window manager here, so each does the plain thing:
+   ReleaseCapture lets go of nothing and succeeds; SendMessage has no window procedure to reach and
+   answers 0. Mapped by <dllmap dll="user32.dll"> in the config files beside the assemblies. */
+
+int ReleaseCapture(void)
+{
+	return 1;
+}
+
+long SendMessage(void *hWnd, int msg, long wParam, long lParam)
+{
+	return 0;
+}
