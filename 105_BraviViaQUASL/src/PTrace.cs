@@ -100,6 +100,64 @@ namespace BraviVia.QUASL
 			WriteLine(str, TraceLevel.Verbose);
 		}
 		[Conditional("TRACE")]
+		public static void D1(PTraceModule module, string str)
+		{
+			WriteLine(module.Format(str), TraceLevel.Info);
+		}
+		[Conditional("TRACE")]
+		public static void D2(PTraceModule module, string str)
+		{
+			WriteLine(module.Format(str), TraceLevel.Verbose);
+		}
+		[Conditional("TRACE")]
+		public static void D2(string module, string str)
+		{
+			D2(new PTraceModule(module), str);
+		}
+		[Conditional("TRACE")]
+		public static void DW(PTraceModule module, string str)
+		{
+			WriteLine(module.Format(str), TraceLevel.Warning);
+		}
+		[Conditional("TRACE")]
+		public static void DERR(PTraceModule module, string str)
+		{
+			WriteLine(module.Format(str), TraceLevel.Error);
+		}
+		[Conditional("TRACE")]
+		public static void DERR(string module, string str)
+		{
+			DERR(new PTraceModule(module), str);
+		}
+		/// <summary>
+		/// An exception is traced with its full text, stack trace included.
+		/// </summary>
+		[Conditional("TRACE")]
+		public static void DERR(PTraceModule module, Exception e)
+		{
+			DERR(module, e.ToString());
+		}
+		[Conditional("TRACE")]
+		public static void DERR(string module, Exception e)
+		{
+			DERR(new PTraceModule(module), e);
+		}
+		[Conditional("TRACE")]
+		public static void DERR(Exception e)
+		{
+			DERR(e.ToString());
+		}
+		[Conditional("TRACE")]
+		public static void DERR(string module, object[] args)
+		{
+			DERR(new PTraceModule(module), string.Concat(args));
+		}
+		[Conditional("TRACE")]
+		public static void DERR(string module, string str, Exception e)
+		{
+			DERR(new PTraceModule(module), str + " " + e.ToString());
+		}
+		[Conditional("TRACE")]
 		public static void WriteLine(string message, TraceLevel level)
 		{
 			// Warnings pass the level check whatever the switch level is, even when it is Off.
@@ -273,6 +331,37 @@ namespace BraviVia.QUASL
 			{
 			}
 		}
+	}
+
+	/// <summary>
+	/// Names the part of the product a trace line comes from; each part keeps its modules in a
+	/// PTraceConfig class.
+	/// </summary>
+	public class PTraceModule
+	{
+		string m_Name;
+
+		public PTraceModule(string name)
+		{
+			m_Name = name;
+		}
+
+		public string Name
+		{
+			get { return m_Name; }
+		}
+
+		internal string Format(string str)
+		{
+			return string.Format("[{0}] {1}", m_Name, str);
+		}
+	}
+
+	/// <summary>
+	/// A failure reported through the trace.
+	/// </summary>
+	public class PFailure
+	{
 	}
 
 	public class PTraceSection
