@@ -3,7 +3,8 @@ namespace BraviVia.OOF
 	/// <summary>
 	/// The args tell whether the change on the process stack was a start or a stop.
 	/// </summary>
-	public delegate void ApplicationProcessStackChangedEventHandler (object sender, ApplicationProcessStackChangedEventArgs args);
+	// Repeat of the delegate in ApplicationProcessStackChangedEventArgs.cs, built once there.
+	//public delegate void ApplicationProcessStackChangedEventHandler (object sender, ApplicationProcessStackChangedEventArgs args);
 
 	#region public enumerations
 	/// <summary>

@@ -53,7 +53,7 @@ namespace BraviVia.OOF
         if (pm is BasePersistenceManager)
         {
           WrapperObjectHandleMethod handle = (pm as BasePersistenceManager).CanHandle(type);
-          if (handle == WrapperObjectHandleMethod.Equal)
+          if (handle == WrapperObjectHandleMethod.Fully)
           {
             return pm;
           }
@@ -182,7 +182,7 @@ namespace BraviVia.OOF
       foreach (IWrapper wrapper in _wrappers)
       {
         WrapperObjectHandleMethod handle = wrapper.CanHandleObjectType(objType);
-        if (handle==WrapperObjectHandleMethod.Equal)
+        if (handle==WrapperObjectHandleMethod.Fully)
         {
           _wrappersHash.Add(objType.FullName, wrapper);
           return wrapper;
@@ -299,7 +299,7 @@ namespace BraviVia.OOF
       foreach (IWrapper wrapper in _wrappers)
       {
         WrapperObjectHandleMethod handle = wrapper.CanHandleObjectType(objType);
-        if (handle==WrapperObjectHandleMethod.Equal)
+        if (handle==WrapperObjectHandleMethod.Fully)
         {
           return handle;
         }

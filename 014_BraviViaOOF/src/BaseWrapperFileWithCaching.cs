@@ -12,7 +12,7 @@ namespace BraviVia.OOF
   /// <summary>
   /// Summary description for BaseWrapperFileWithCaching.
   /// </summary>
-  public class BaseWrapperFileWithCaching : BaseWrapperFile, IObjectCache, IObjectPersistencyWatcher
+  public class BaseWrapperFileWithCaching : BaseWrapperFile, IObjectCache, IObjectPersistencyWatcher, IWrapper3, IWrapperCapabilities
   {
     /// <summary>
     /// Cache of loaded objects keyed by IDToString(); every lookup, add and remove in this class

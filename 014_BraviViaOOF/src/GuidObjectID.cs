@@ -46,6 +46,11 @@ namespace BraviVia.OOF
       return _guidObjectID.ToString();
     }
 
+    public void IDFromString(string str)
+    {
+      _guidObjectID = new System.Guid(str);
+    }
+
     #endregion
   }
 }

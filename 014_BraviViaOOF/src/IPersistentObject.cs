@@ -19,6 +19,8 @@ namespace BraviVia.OOF
 	///						on this object.
 	///						</ul>
 	///</remarks>
+	// Older version of ObjectState as an enum; the state classes of ObjectState.cs are built.
+#if false
 	public enum ObjectState
 	{
 		/// <summary>
@@ -39,6 +41,7 @@ namespace BraviVia.OOF
 		/// </summary>
 		Deleted
 	}
+#endif
 
 	/// more or less the smallest object interface; an persistence manager
 	/// calles this interface methods; that`s the way to create,delete,update

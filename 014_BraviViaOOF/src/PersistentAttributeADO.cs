@@ -406,9 +406,9 @@ namespace BraviVia.OOF
         /// <returns></returns>
         private static string DateTimeToSQL(DateTime t)
         {
-            // Every date before 2222-01-01 is replaced by the sentinel, not just MinValue. Only
-            // the hours and minutes are kept from the original.
-            if (t < _minDate)
+            // Dates before 1/1/1753, which a SQL datetime cannot hold, are replaced by the
+            // sentinel. Only the hours and minutes are kept from the original.
+            if (t < new DateTime(1753, 1, 1))
             {
                 // Assign to min date. This is the only case we do not care about the time
                 return "'" + _minDate.Month.ToString("00") + "/" + _minDate.Day.ToString("00") + "/" + _minDate.Year.ToString("0000") + " " +

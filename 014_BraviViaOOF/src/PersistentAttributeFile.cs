@@ -18,7 +18,7 @@ namespace BraviVia.OOF
     {
       if (oid == null)
         return "";
-      IObjectIDManager mgr = ObjectIDManager.Instance;
+      ObjectIDManager mgr = ObjectIDManager.Instance;
       return mgr.OIDToString(oid); 
     }
     public static IObjectID ObjectIDFromString(string val)
@@ -219,7 +219,7 @@ namespace BraviVia.OOF
   }
   public class PersistentAttributeFileArray
   {
-    public static void GetArray(object obj, PersistentAttributeFile attribute, RegistryKey key)
+    public static void GetArray(object obj, PersistentAttribute attribute, RegistryKey key)
     {
       SmartArrayList values = new SmartArrayList();
       string[] names;
@@ -248,7 +248,7 @@ namespace BraviVia.OOF
       attribute.GetSetter(obj).Invoke(obj, setterparams);
     }
 
-    public static void SetArray(object obj, PersistentAttributeFile attribute, RegistryKey key)
+    public static void SetArray(object obj, PersistentAttribute attribute, RegistryKey key)
     {
       // The old subkey is removed first so IDs no longer in the list do not remain; a null list
       // leaves none.
@@ -299,7 +299,7 @@ namespace BraviVia.OOF
   }
   public class PersistentAttributeFileIndexedArray
   {
-    public static void GetArray(object obj, PersistentAttributeFile attribute, RegistryKey key)
+    public static void GetArray(object obj, PersistentAttribute attribute, RegistryKey key)
     {
       SmartHashtable values = new SmartHashtable();
       string[] names;
@@ -332,7 +332,7 @@ namespace BraviVia.OOF
       attribute.GetSetter(obj).Invoke(obj, setterparams);
     }
 
-    public static void SetArray(object obj, PersistentAttributeFile attribute, RegistryKey key)
+    public static void SetArray(object obj, PersistentAttribute attribute, RegistryKey key)
     {
       key.DeleteSubKey(attribute.Name, false);
       Hashtable values = attribute.GetGetter(obj).Invoke(obj, null) as Hashtable;

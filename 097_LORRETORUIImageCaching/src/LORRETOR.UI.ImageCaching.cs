@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections;
 using System.Globalization;
 using System.Drawing;
-using XmlForms.Cache;
+using XmlForms.TypeConverters;
 
 using BraviVia.PMC.PMCSettingsManager;
 

@@ -13,6 +13,7 @@ namespace XmlForms.TypeConverters
 		private bool enabled;
 		private Hashtable imageTable;
 		private static ImageCache theImageCache;
+		private IImageCacheStrategy imageCacheStrategy;
 
 		public ImageCache()
 		{
@@ -29,10 +30,18 @@ namespace XmlForms.TypeConverters
 
 		public bool Enabled { get { return enabled; } set { enabled = value; } }
 
+		public IImageCacheStrategy ImageCacheStrategy { get { return imageCacheStrategy; } set { imageCacheStrategy = value; } }
+
 		public Image GetImage(string anImageFilename)
 		{
 			if (enabled)
 			{
+				if (imageCacheStrategy != null)
+				{
+					Image image = imageCacheStrategy.GetImage(anImageFilename);
+					if (image != null)
+						return image;
+				}
 				object acachedimage = imageTable[anImageFilename];
 				// Missing files are never cached, so each later call checks the disk again and
 				// returns null.
@@ -69,6 +78,8 @@ namespace XmlForms.TypeConverters
 				anImage = null;
 			} // while...
 			imageTable.Clear();
+			if (imageCacheStrategy != null)
+				imageCacheStrategy.Clear();
 		} // end Clear
 	}
 }
