@@ -9,7 +9,8 @@ namespace BraviVia.PMC.Base
 	{
 		ProgressBar, 
 		List,
-		UnknownLimit
+		UnknownLimit,
+		InitDone
 	}
 
 	/// <summary>

@@ -338,6 +338,9 @@ namespace BraviVia.PMC.Base.IPC
 
             assemblyFile = assemblyFile.Replace("file:///", "");
             assemblyFile = assemblyFile.Replace("/", "\\");
+            // On Unix (Mono) the CodeBase is file:///dir/... in a case-sensitive file system: the
+            // lines above lose its root and the folder's case, so the folder is taken as it is.
+            if (System.IO.Path.DirectorySeparatorChar == '/') assemblyFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(GetType().Assembly.Location), System.IO.Path.GetFileName(assemblyFile.Replace("\\", "/")));
                         
             PTrace.D1(PTraceConfig.DefaultTraceModule, "AssemblyFile: " + assemblyFile);
 

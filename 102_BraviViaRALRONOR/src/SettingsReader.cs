@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using BraviVia.Misc.IO;
+using BraviVia.PMC.Base;
 
 namespace BraviVia.RALRONOR
 {
