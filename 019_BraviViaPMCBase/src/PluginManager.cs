@@ -25,10 +25,10 @@ namespace BraviVia.PMC.Base
 
 	/// <summary>
 	/// Loads the program's plug-in assemblies and holds one instance of each of their component
-	/// classes (public, not abstract, IComponent, parameterless constructor). Components are made
-	/// by InitializeComponents, or at once for an assembly loaded after it; each component's public
-	/// InitializePMCComponent / ShutdownPMCComponent method, where it has one, is called by
-	/// InitializeComponents / ShutdownComponents.
+	/// classes (public, not abstract, IComponent but no window control, parameterless constructor).
+	/// Components are made by InitializeComponents, or at once for an assembly loaded after it; each
+	/// component's public InitializePMCComponent / ShutdownPMCComponent method, where it has one, is
+	/// called by InitializeComponents / ShutdownComponents.
 	/// </summary>
 	public class PluginManager
 	{
@@ -172,7 +172,8 @@ namespace BraviVia.PMC.Base
 			foreach (Type t in GetTypes(asm))
 			{
 				if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters
-					|| !typeof(IComponent).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
+					|| !typeof(IComponent).IsAssignableFrom(t) || typeof(System.Windows.Forms.Control).IsAssignableFrom(t)
+					|| t.GetConstructor(Type.EmptyTypes) == null)
 					continue;
 				try
 				{

@@ -31,6 +31,18 @@ namespace BraviVia.PMC.Base.IPC.MessageQueue
 			queue.Send(message);
 		}
 		public event IPCMessageEventHandler MessageReceived;
+		public void BeginReceive()
+		{
+			if ( _receiverThread == null )
+			{
+				// Messages sent before this moment are removed from the queue (see RemoveOldMessages).
+				_removeTime = DateTime.Now;
+				_terminating = false;
+				_receiverThread = new Thread(new ThreadStart(ReceiveMessage));
+				_receiverThread.Name = "IPCMessageQueue.Receiver";
+				_receiverThread.Start();
+			}
+		}
 		public void EndReceive()
 		{
 			if ( _receiverThread != null )

@@ -16,6 +16,9 @@ using BraviVia.PMC.Service.Base;
 using BraviVia.QUASL;
 using BraviVia.PMC.PMCSettingsManager;
 using Settings = BraviVia.PMC.PMCSettingsManager.PmcSettingsManager;
+// BraviVia.PMC.Base names a PTraceConfig and an Environment too: the service's own and the system's are meant
+using PTraceConfig = BraviVia.PMC.Service.Base.PTraceConfig;
+using Environment = System.Environment;
 using BraviVia.FirewallConfig;
 using Microsoft.Win32;
 
@@ -554,6 +557,10 @@ namespace BraviVia.PMC.Service.Main
 		private static void KillRunningPMCS()
 		{
 			Process[] processes = Process.GetProcessesByName( "PMC.Service.Main" );
+			// Mono names the other programs it runs after itself (mono-sgen): they are found by
+			// the command line that started them.
+			if ( Type.GetType( "Mono.Runtime" ) != null )
+				processes = Array.FindAll( Process.GetProcesses(), IsPMCSProcess );
 			// With a single match the only process found is this one.
 			if ( processes.Length == 1 )
 				// the only pmcm running is ourselves
@@ -564,6 +571,19 @@ namespace BraviVia.PMC.Service.Main
 				// kill all other processes
 				if ( p.Id != Process.GetCurrentProcess().Id )
 					p.Kill();
+			}
+		}
+
+		private static bool IsPMCSProcess( Process p )
+		{
+			try
+			{
+				return p.Id == Process.GetCurrentProcess().Id || (p.ProcessName.StartsWith( "mono" )
+					&& File.ReadAllText( "/proc/" + p.Id + "/cmdline" ).ToLower().Contains( "pmc.service.main.exe" ));
+			}
+			catch
+			{
+				return false;
 			}
 		}
 

@@ -10,6 +10,9 @@ using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Service.Base;
 using BraviVia.QUASL;
 using TaskScheduler;
+// BraviVia.PMC.Base names a PTraceConfig and an Environment too: the service's own and the system's are meant
+using PTraceConfig = BraviVia.PMC.Service.Base.PTraceConfig;
+using Environment = System.Environment;
 
 namespace BraviVia.PMC.Service.Main
 {	
@@ -78,11 +81,11 @@ namespace BraviVia.PMC.Service.Main
 		{
 			IComponentTestResultCollection res = PluginManager.Instance.TestComponents();
 			// A warning and an error send different notifications; any other level sends nothing.
-			if(res.ResultLevel == ComponentTestResultType.Warning)
+			if(res.ResultLevel == ComponentTestResultType.warning)
 			{
 				IPCMessageManager.Instance.SendMessage("Command.Notification","Warning:@componentiniterror");
 			}
-			else if(res.ResultLevel == ComponentTestResultType.Error)
+			else if(res.ResultLevel == ComponentTestResultType.error)
 			{
 				IPCMessageManager.Instance.SendMessage("Command.Notification","Error:@scheduleriniterror");
 			}

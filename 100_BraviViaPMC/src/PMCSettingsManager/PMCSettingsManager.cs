@@ -9,7 +9,7 @@ using Management = System.Management;
 using BraviVia.QUASL;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Licensing;
-using BraviVia.PMC.LocalRecordingCenter;
+//using BraviVia.PMC.LocalRecordingCenter; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.PMCSettingsManager
 {
