@@ -242,12 +242,12 @@ namespace LORRETOR.UI.Main {
 			// TVCountry the manual way. 
 
 			try {
-				string oldKeyName = RegistryAccess.GalrozaRootKeyName;
-				RegistryAccess.GalrozaRootKeyName = "Software\\Elreno Systems";
+				string oldKeyName = RegistryAccess.PcleRootKeyName;
+				RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
 
 				string connectedToInternet = RegistryAccess.GetLocalMachineKey("TVCountry");
 
-				RegistryAccess.GalrozaRootKeyName = oldKeyName;
+				RegistryAccess.PcleRootKeyName = oldKeyName;
 				System.Convert.ToInt32(connectedToInternet);
 			} catch {
 			}

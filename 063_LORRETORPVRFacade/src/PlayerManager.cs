@@ -32,10 +32,10 @@ namespace LORRETOR.PVR.Facade
             {
                 // The shared root key name is switched only for this one read and then put back,
                 // so other settings reads keep their usual root.
-                string oldkey = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GalrozaRootKeyName;
-                BraviVia.PMC.PMCSettingsManager.RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems";
+                string oldkey = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
+                BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
                 string strCountry = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("TVCountry");
-                BraviVia.PMC.PMCSettingsManager.RegistryAccess.GalrozaRootKeyName = oldkey;
+                BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = oldkey;
                 // Country code 1 is the only value that skips guide fetching; an unreadable or
                 // non-numeric value throws, is swallowed, and leaves fetching on.
                 isInsideSweden = Convert.ToInt32(strCountry) == 1;

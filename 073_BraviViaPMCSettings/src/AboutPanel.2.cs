@@ -235,8 +235,8 @@ namespace BraviVia.PMC.Settings
 
 			// The shared root key is saved here and restored at the end, so the Build and Version
 			// reads use the MediaCenter root without changing other RegistryAccess users.
-			string regRootKey = RegistryAccess.GalrozaRootKeyName;
-			RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems\MediaCenter";
+			string regRootKey = RegistryAccess.PcleRootKeyName;
+			RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems\MediaCenter";
 
 			string buildNum = RegistryAccess.GetLocalMachineKey("Build");
 			textBuildNumber.Text = string.Format(Global.Translated("BuildNumber"), buildNum);
@@ -267,7 +267,7 @@ namespace BraviVia.PMC.Settings
 			}
 
 			// Puts back the root key saved at the start.
-			RegistryAccess.GalrozaRootKeyName = regRootKey;
+			RegistryAccess.PcleRootKeyName = regRootKey;
 
 			panelGeneral.Translate("AboutPanel.");
 		}

@@ -459,10 +459,10 @@ namespace BraviVia.PMC.Settings
 			{
 				// The shared root key name is switched just for this lookup and put back before
 				// the path is used.
-				string	prevKeyName = RegistryAccess.GalrozaRootKeyName;
-				RegistryAccess.GalrozaRootKeyName = @"Software\Contoso Labs";
+				string	prevKeyName = RegistryAccess.PcleRootKeyName;
+				RegistryAccess.PcleRootKeyName = @"Software\Contoso Labs";
 				string line = RegistryAccess.GetLocalMachineKey("SharedPath");
-				RegistryAccess.GalrozaRootKeyName = prevKeyName;
+				RegistryAccess.PcleRootKeyName = prevKeyName;
 				line += @"\Programs\Remote\profiles.ini";
 				
 				RemoteINIEdit ini = new RemoteINIEdit(line);

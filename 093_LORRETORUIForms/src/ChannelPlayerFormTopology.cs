@@ -108,10 +108,10 @@ namespace LORRETOR.UI.Forms
             // RegistryAccess keeps its root key in shared static state. It is switched only for
             // this one read and then restored, so later registry calls elsewhere are not
             // redirected.
-            string savedRootKeyName = RegistryAccess.GalrozaRootKeyName;
-            RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems";
+            string savedRootKeyName = RegistryAccess.PcleRootKeyName;
+            RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
             string appPath = RegistryAccess.GetLocalMachineKey("SharedPath");
-            RegistryAccess.GalrozaRootKeyName = savedRootKeyName; // restore galroza root key
+            RegistryAccess.PcleRootKeyName = savedRootKeyName; // restore galroza root key
 
             // The service path is built from the registry value. If the value is missing, the path
             // is incomplete, Process.Start fails, and the empty catch below swallows the failure.
@@ -1252,10 +1252,10 @@ namespace LORRETOR.UI.Forms
                 // RegistryAccess keeps its root key in shared static state. The previous root is
                 // saved and put back right after the read so other registry users keep their own
                 // root. If GetLocalMachineKey throws, the restore is skipped.
-                string savedRootKeyName = RegistryAccess.GalrozaRootKeyName;
-                RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems";
+                string savedRootKeyName = RegistryAccess.PcleRootKeyName;
+                RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
                 string tvCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
-                RegistryAccess.GalrozaRootKeyName = savedRootKeyName; // restore galroza root key
+                RegistryAccess.PcleRootKeyName = savedRootKeyName; // restore galroza root key
 
                 // The registry value must parse as an integer. A missing or non-numeric value
                 // throws, the catch leaves the flag false, and the confirmation dialog is shown.

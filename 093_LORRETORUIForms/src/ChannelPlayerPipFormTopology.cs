@@ -90,18 +90,18 @@ namespace LORRETOR.UI.Forms
             // First, fake a new root path so that we find the service installation path
             // under the shared suite key instead of the media center key.
             // This is a dirty-dirty hack.
-            string oldRootpath = RegistryAccess.GalrozaRootKeyName;
+            string oldRootpath = RegistryAccess.PcleRootKeyName;
             // The registry root key name is static state; it is switched only long enough to read
             // "SharedPath" and then restored. An exception in GetLocalMachineKey would leave it
             // switched.
-            RegistryAccess.GalrozaRootKeyName =
+            RegistryAccess.PcleRootKeyName =
                 @"Software\Elreno Systems";
 
             // Obtaining the local install path
             string localPath = RegistryAccess.GetLocalMachineKey("SharedPath");
 
             // Revert to the original path.
-            RegistryAccess.GalrozaRootKeyName = oldRootpath;
+            RegistryAccess.PcleRootKeyName = oldRootpath;
 
 			// If "SharedPath" is missing, localPath may be null; concatenation then yields a path
 			// of just the relative suffix and Process.Start fails, which the empty catch below

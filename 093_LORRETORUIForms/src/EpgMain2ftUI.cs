@@ -131,10 +131,10 @@ namespace LORRETOR.UI.Forms
             try
             {
                 // The registry root is switched only for this read and then put back.
-                regKeyLocation = RegistryAccess.GalrozaRootKeyName;
-                RegistryAccess.GalrozaRootKeyName = "Software\\Elreno Systems";
+                regKeyLocation = RegistryAccess.PcleRootKeyName;
+                RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
                 titanTVGuidePagesVal = RegistryAccess.GetLocalMachineKey("TVCountry");
-                RegistryAccess.GalrozaRootKeyName = regKeyLocation;
+                RegistryAccess.PcleRootKeyName = regKeyLocation;
 
                 // Only a stored value of 1 selects the Titan TV guide. A missing or non-numeric
                 // value counts as not Titan TV.

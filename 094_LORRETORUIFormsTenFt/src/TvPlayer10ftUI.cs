@@ -106,10 +106,10 @@ namespace LORRETOR.UI.Forms.TenFt
             {
                 // The root key is swapped only for this one read and put back; if the read throws,
                 // the swapped value stays in place.
-                string rootKeyName=RegistryAccess.GalrozaRootKeyName; 
-                RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems"; 
+                string rootKeyName=RegistryAccess.PcleRootKeyName; 
+                RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems"; 
                 string hideTvAndGuideButtonsValue = RegistryAccess.GetLocalMachineKey("TVCountry");
-                RegistryAccess.GalrozaRootKeyName= rootKeyName;
+                RegistryAccess.PcleRootKeyName= rootKeyName;
 
                 // A missing or non-numeric value throws and leaves the guide visible; only the
                 // value 1 hides it.

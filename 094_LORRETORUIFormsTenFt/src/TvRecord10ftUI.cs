@@ -59,10 +59,10 @@ namespace LORRETOR.UI.Forms.TenFt
 			{
 				// Same temporary root-key swap as the TV player; a read failure leaves the guide
 				// allowed.
-				string rootKeyName = RegistryAccess.GalrozaRootKeyName; 
-				RegistryAccess.GalrozaRootKeyName = @"Software\Elreno Systems"; 
+				string rootKeyName = RegistryAccess.PcleRootKeyName; 
+				RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems"; 
 				string hideTvAndGuideButtonsValue = RegistryAccess.GetLocalMachineKey("TVCountry");
-				RegistryAccess.GalrozaRootKeyName= rootKeyName;
+				RegistryAccess.PcleRootKeyName= rootKeyName;
 
 				hideTvAndGuideButtons = Convert.ToInt32(hideTvAndGuideButtonsValue) == 1;
 			}
