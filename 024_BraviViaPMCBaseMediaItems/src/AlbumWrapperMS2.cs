@@ -88,7 +88,7 @@ namespace BraviVia.PMC.Base.MediaItems
 	
 			// Any sorting other than None gives ascending order, and no descending option is
 			// mapped.
-			if (rq.Sorting != QuerySortType.None)
+			if (rq.Sorting != QuerySortType.none)
 			{
 				mpq.SortAscending = true;
 			}
@@ -184,6 +184,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			obj.EnablePropertyChangeVerification = false;
 
 			obj.ObjectID = new AlbumObjectIDMS2(type, str);
+			obj.Name = str;
 			
 			obj.EnablePropertyChangeVerification = true;
 

@@ -88,7 +88,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			}
 	
 			// Any sorting other than None gives ascending order.
-			if (rq.Sorting != QuerySortType.None)
+			if (rq.Sorting != QuerySortType.none)
 			{
 				mpq.SortAscending = true;
 			}
@@ -192,6 +192,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			obj.EnablePropertyChangeVerification = false;
 
 			obj.ObjectID = new ArtistObjectIDMS2(type, str);
+			obj.Name = str;
 			
 			obj.EnablePropertyChangeVerification = true;
 

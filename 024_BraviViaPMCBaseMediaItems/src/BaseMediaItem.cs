@@ -569,6 +569,15 @@ namespace BraviVia.PMC.Base.MediaItems
         public DateTime PlayDate
         {
             get {return _playdate;}
+            set 
+            {
+                if(value != _playdate)
+                {
+                    DateTime old = _playdate;
+                    _playdate = value;
+                    FirePropertyChange("PlayDate",old,value);
+                }
+            }
         }
 
 //IMediaItemFileInfo

@@ -144,7 +144,7 @@ namespace BraviVia.PMC.Base.MediaItems
                     query.Limit = q.Count;
                 }
 
-                if (q.Sorting != QuerySortType.SortNone)
+                if (q.Sorting != QuerySortType.none)
                 {
                     query.SortAscending = true;
                 }
@@ -226,7 +226,7 @@ namespace BraviVia.PMC.Base.MediaItems
                     query.Limit = q.Count;
                 }
 
-                if (q.Sorting != QuerySortType.SortNone)
+                if (q.Sorting != QuerySortType.none)
                 {
                     // Any sort type other than SortNone gives ascending order by display name.
                     query.Sorting = "DisplayName ASC";
@@ -676,7 +676,7 @@ namespace BraviVia.PMC.Base.MediaItems
                 // The elapsed time is measured in DateTime ticks of 100 ns each, so a 25 ms query
                 // is recorded as 250000.
                 start= DateTime.Now.Ticks - start;
-                PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.MSQueryExecute, start);
+                PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.LowLevelQuery, start);
             }
             catch (Exception e)
             {
@@ -854,7 +854,7 @@ namespace BraviVia.PMC.Base.MediaItems
 
             obj.EnablePropertyChangeVerification = true;
             start = DateTime.Now.Ticks - start;
-            PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.PersistObjInternTime, start);
+            PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.ObjectConverter, start);
         }
 
 

@@ -867,6 +867,16 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				return _playdate;
 			}
+			set
+			{
+				if(value != _playdate)
+				{
+					DateTime oldValue = _playdate;
+
+					_playdate = value;
+					FirePropertyChange("PlayDate", oldValue, value);
+				}
+			}
 		}
 
 		#endregion

@@ -10,7 +10,7 @@ namespace BraviVia.PMC.Base.MediaItems
 		{
 			if (!HasPMCDatabase())
 			{	
-				return new ComponentTestResult(this, ComponentTestResultType.Error, "no PMC database accessable");
+				return new ComponentTestResult(this, ComponentTestResultType.error, "no PMC database accessable");
 			}
 			return new ComponentTestResult(this);
 		}

@@ -3,7 +3,8 @@ using System.Collections;
 
 using BraviVia.QUASL;
 using BraviVia.PMC.Base;
-using BraviVia.PMC.Base.Database;
+//using BraviVia.PMC.Base.Database; // declared nowhere, and nothing in this file uses it
+using BraviVia.PMC.Base.Processes;
 using BraviVia.OOF;
 
 namespace BraviVia.PMC.Base.MediaItems
@@ -18,7 +19,7 @@ namespace BraviVia.PMC.Base.MediaItems
 		private FavouritesManagerType _type = FavouritesManagerType.Unknown;
 		private FavouritesQueryTypeValidator _validator = null;
 		private int _count = 0;
-		private QuerySortType _sorting = QuerySortType.None;
+		private QuerySortType _sorting = QuerySortType.none;
 
 		#region constructors
 		public FavouritesQuery(FavouritesManagerType type) : base()

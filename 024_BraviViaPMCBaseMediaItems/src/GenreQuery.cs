@@ -1,6 +1,6 @@
 using BraviVia.QUASL;
 using BraviVia.PMC.Base;
-using BraviVia.PMC.Base.Database;
+//using BraviVia.PMC.Base.Database; // declared nowhere, and nothing in this file uses it
 using BraviVia.OOF;
 
 namespace BraviVia.PMC.Base.MediaItems

@@ -71,7 +71,7 @@ namespace BraviVia.PMC.Base.MediaItems
 				queryMS2.ExtendedCondition = ParseQueryExpression(q.Expression);
 			// Every sort type other than None gives ascending order; descending is never
 			// requested.
-			if (q.Sorting != QuerySortType.None)
+			if (q.Sorting != QuerySortType.none)
 				queryMS2.SortAscending = true;
 			QueryExecute(l, queryMS2);
 
@@ -142,6 +142,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			// restored right after.
 			c.EnablePropertyChangeVerification = false;
 			c.ObjectID = new GenreObjectIDMS2(type, str);
+			c.Name = str;
 			c.EnablePropertyChangeVerification = true;
 
 			return c;

@@ -1,4 +1,4 @@
-using QUASL.Base.Channels;
+//using QUASL.Base.Channels; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Base.MediaItems
 {

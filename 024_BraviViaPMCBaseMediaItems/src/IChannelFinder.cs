@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using QUASL.Base.Channels;
+//using QUASL.Base.Channels; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Base.MediaItems
 {

@@ -32,13 +32,13 @@ namespace BraviVia.PMC.Base.MediaItems
 		{
 			if( objType == typeof( Playlist ) )
 			{
-				return WrapperObjectHandleMethod.THIS;
+				return WrapperObjectHandleMethod.Fully;
 			}
 			else if( objType.IsSubclassOf( typeof( Playlist ) ) )
 			{
-				return WrapperObjectHandleMethod.THIS_AS_SUBTYPE;
+				return WrapperObjectHandleMethod.Subclass;
 			}
-			return WrapperObjectHandleMethod.NO;
+			return WrapperObjectHandleMethod.None;
 		}
 
 		public override WrapperObjectHandleMethod CanHandleObject(IPersistentObject obj)

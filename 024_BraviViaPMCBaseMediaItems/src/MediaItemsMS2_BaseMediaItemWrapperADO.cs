@@ -42,9 +42,9 @@ namespace BraviVia.PMC.Base.MediaItems
 											"server=" + myinstancename + ";"		+
 											"Integrated Security=SSPI;password=<password>";
 
-				IDbConnection con = new SqlConnection(connectionString);
+				IDbConnection con = DbConnection.CreateConnection("BraviVia_GlobalContext").Connection; // through OOF's DbConnection of that name: its settings name the database and the connection class
 
-				con.Open();
+				//con.Open(); // DbConnection.Connection is open already
 
 				Connection = con;
 			}

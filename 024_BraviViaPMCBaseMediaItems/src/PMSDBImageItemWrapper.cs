@@ -3,7 +3,7 @@ using System.Data;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 
-using pms;
+//using pms; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Base.MediaItems
 {

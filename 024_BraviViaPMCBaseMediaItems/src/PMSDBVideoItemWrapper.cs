@@ -5,7 +5,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.QUASL;
 
-using pms;
+//using pms; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Base.MediaItems
 {

@@ -3,8 +3,8 @@ using System.Collections;
 
 using BraviVia.OOF;
 using BraviVia.MediaServer;
-using BraviVia.PMC.Base.Devices;
-using BraviVia.PMC.Base.Environment;
+//using BraviVia.PMC.Base.Devices; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Base.Environment; // Environment is a class of pmc.base (019), not a namespace, and nothing in this file uses it
 using BraviVia.QUASL;
 
 namespace BraviVia.PMC.Base.MediaItems
@@ -131,7 +131,7 @@ namespace BraviVia.PMC.Base.MediaItems
 					msquery.Limit = _query.Count;
 				}
 
-				if (_query.Sorting != QuerySortType.Unsorted)
+				if (_query.Sorting != QuerySortType.none)
 				{
 					// Any sort request other than Unsorted maps to ascending display name order.
 					msquery.Sorting = "DisplayName ASC";
@@ -405,7 +405,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			long start = DateTime.Now.Ticks;
 			query.Execute();
 			start = DateTime.Now.Ticks - start;
-			PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.MediaServerQuery, start);
+			PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.LowLevelQuery, start);
 
 			// Entries that are not MediaPlaylist, or fail conversion, are skipped without error.
 			for (int index = 0; index < query.Count; index++)
@@ -526,7 +526,7 @@ namespace BraviVia.PMC.Base.MediaItems
 			// Elapsed ticks, in 100-nanosecond units, are added to the conversion counter; early
 			// returns record nothing.
 			start = DateTime.Now.Ticks - start;
-			PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.MediaServerConvert, start);
+			PerformanceCounter.CreatePerformanceCounter().Add(PerformanceCounterName.ObjectConverter, start);
 		}
 
 		private void ObjectToMediaPlaylist(Playlist obj, MediaPlaylist item)

@@ -4,7 +4,7 @@ using System.IO;
 using System.Collections;
 
 using BraviVia.QUASL;
-using BraviVia.PMC.Base.Database;
+//using BraviVia.PMC.Base.Database; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base;
 using BraviVia.OOF;
 
