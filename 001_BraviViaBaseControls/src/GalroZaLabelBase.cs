@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace BraviVia.BaseControls
 {
-	public class GalrozaLabelBase : GalrozaThemeControl
+	public class GalrozaLabelBase : PclePanel
   {
     protected StringFormat m_Format;
     protected bool m_bAutoSize = false;

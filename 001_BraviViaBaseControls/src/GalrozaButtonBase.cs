@@ -12,12 +12,13 @@ namespace BraviVia.BaseControls
   using System.ComponentModel;
   using BraviVia.Misc.Windows;
   using BraviVia.BaseControls.Themes;
+  using ButtonRenderer = BraviVia.BaseControls.Themes.ButtonRenderer;
   using BraviVia.BaseControls.Themes.DesignerSupport;
 
   #endregion
 
   [Designer(typeof(GalrozaDesigner))]
-  public abstract class GalrozaButtonBase : ButtonBase, IGalrozaControl, IAutoSize, IRendererClient
+  public abstract class GalrozaButtonBase : ButtonBase, IPcleControl, IAutoSize, IRendererClient
   {
     #region Fields
 

@@ -163,7 +163,7 @@ namespace BraviVia.BaseControls {
         // Opacity is passed on to every child that supports it, and newly built calendars copy it
         // when they are created.
         foreach ( Control control in Controls ) {
-          IGalrozaControl galrozaControl = control as IGalrozaControl;
+          IPcleControl galrozaControl = control as IPcleControl;
           if ( galrozaControl != null )
             galrozaControl.Opacity = value;
         }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms.Design;
 using BraviVia.Misc.Drawing;
 using BraviVia.BaseControls.Themes;
+using CheckBoxRenderer = BraviVia.BaseControls.Themes.CheckBoxRenderer;
 
 namespace BraviVia.BaseControls
 {
@@ -11,7 +12,7 @@ namespace BraviVia.BaseControls
 	/// Checkbox whose state lives in CheckState; Checked is derived from it, so Indeterminate also
 	/// reads as checked.
 	/// </summary>
-	public class GalrozaCheckBox : GalrozaCheckable
+	public class GalrozaCheckBox : PcleCheckable
 	{
 		/// <summary>
 		/// Weight for blending each unchecked image with its checked counterpart, 0.5 giving an
@@ -184,10 +185,10 @@ namespace BraviVia.BaseControls
 			renderer.ImageCheckedDown      = ControlsHelper.LoadBitmap(@"checkBoxCheckedDown.png");
 
 			// Set up the "indeterminate" images
-			renderer.ImageIndeterminate           = ImageHelper.AlphaBlend(renderer.Image, renderer.ImageChecked, m_BlendFactor);
-			renderer.ImageIndeterminateMouseOver  = ImageHelper.AlphaBlend(renderer.ImageMouseOver, renderer.ImageCheckedMouseOver, m_BlendFactor);
-			renderer.ImageIndeterminateDisabled   = ImageHelper.AlphaBlend(renderer.ImageDisabled, renderer.ImageCheckedDisabled, m_BlendFactor);
-			renderer.ImageIndeterminateDown       = ImageHelper.AlphaBlend(renderer.ImageDown, renderer.ImageCheckedDown, m_BlendFactor);
+			renderer.ImageIndeterminate           = DrawingHelper.AlphaBlend(renderer.Image, renderer.ImageChecked, m_BlendFactor);
+			renderer.ImageIndeterminateMouseOver  = DrawingHelper.AlphaBlend(renderer.ImageMouseOver, renderer.ImageCheckedMouseOver, m_BlendFactor);
+			renderer.ImageIndeterminateDisabled   = DrawingHelper.AlphaBlend(renderer.ImageDisabled, renderer.ImageCheckedDisabled, m_BlendFactor);
+			renderer.ImageIndeterminateDown       = DrawingHelper.AlphaBlend(renderer.ImageDown, renderer.ImageCheckedDown, m_BlendFactor);
 
 			// Set up text properties.
 			renderer.Text.Color = Color.Black;

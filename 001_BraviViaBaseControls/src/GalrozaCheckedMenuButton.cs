@@ -30,7 +30,7 @@ namespace BraviVia.BaseControls
 	/// Button that opens a menu of checkable items; Checked only marks that the menu is open.
 	/// </summary>
 	[DefaultEvent("CheckedStateChanged")]
-	public class GalrozaCheckedMenuButton : GalrozaCheckable
+	public class GalrozaCheckedMenuButton : PcleCheckable
 	{
 		#region Constructors --------------------------------------------------------
 

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
+using BraviVia.BaseControls.GCellView;
 
 namespace BraviVia.BaseControls
 {
@@ -1116,7 +1117,7 @@ namespace BraviVia.BaseControls
 					
 					// Mark state is OR-ed with focus or selection, so a checked cell keeps its
 					// check box whatever its other state.
-					DrawState ds = Marks != null && Marks.Contains(Index) ? DrawState.CheckBoxChecked : DrawState.Normal;
+					DrawState ds = Marks != null && Marks.Contains(Index) ? DrawState.Marked : DrawState.Normal;
 
 					if (DrawFocust && Index == FocusIndex)
 					{					
@@ -1125,7 +1126,7 @@ namespace BraviVia.BaseControls
 				else
 				if (Selection != null && Selection.Contains(Index))
 				{
-					DrawState sstate = Focused ? DrawState.Selected : DrawState.InActiveSelected;
+					DrawState sstate = Focused ? DrawState.Selected : DrawState.InactiveSelected;
 					DataCell.Draw(e, Index, sstate | ds, CellRect);
 							
 				}

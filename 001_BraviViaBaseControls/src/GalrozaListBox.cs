@@ -16,7 +16,7 @@ namespace BraviVia.BaseControls
 	[DefaultEvent("SelectedIndexChanged")]
 	public class GalrozaListBox
 		: ListControl
-		, IGalrozaControl
+		, IPcleControl
 		, IRendererClient
 	{
 		public class ObjectCollection
@@ -686,7 +686,7 @@ namespace BraviVia.BaseControls
 			}
 			set
 			{
-				m_ScrollManager.VScrollBarMode = (value) ? ScrollBarMode.Always : ScrollBarMode.Auto;
+				m_ScrollManager.VScrollBarMode = (value) ? ScrollBarMode.Always : ScrollBarMode.Automatic;
 			}
 		}
 

@@ -279,15 +279,15 @@ namespace BraviVia.BaseControls
 				if ( ! isMenu && User32.IsWindow( pHwnd) != 0)
 				{				
 					// Get the current window style
-					windowsStyle = WindowLong.GetWindowLong( 
+					windowsStyle = User32.GetWindowLong( 
 						pHwnd, 
-						WindowLong.GWL_EXSTYLE);
+						User32.GWL_EXSTYLE);
 				
 					// Set window to be a layered window
-					WindowLong.SetWindowLong(
+					User32.SetWindowLong(
 						pHwnd, 
-						WindowLong.GWL_EXSTYLE, 
-						windowsStyle | WindowLong.WS_EX_LAYERED);
+						User32.GWL_EXSTYLE, 
+						windowsStyle | User32.WS_EX_LAYERED);
 	
 					// Set the alpha
 					User32.SetLayeredWindowAttributes(

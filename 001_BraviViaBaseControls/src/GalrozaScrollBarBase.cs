@@ -142,5 +142,55 @@ namespace BraviVia.BaseControls
     {
       get;
     }
+
+    /// <summary>
+    /// Lays out arrows, page areas and thumb along the bar from the renderer's arrow and minimum
+    /// thumb sizes; the thumb length follows LargeChange over the whole range.
+    /// </summary>
+    protected override void GetElementData(ref ElementData elem)
+    {
+      bool bHorz = Orientation == Orientation.Horizontal;
+      Rectangle rc = ClientRectangle;
+      int nLen = bHorz ? rc.Width : rc.Height;
+      int nThick = bHorz ? rc.Height : rc.Width;
+      int nArrow, nMinThumb;
+      IHScrollBarRenderer hr = Renderer as IHScrollBarRenderer;
+      IVScrollBarRenderer vr = Renderer as IVScrollBarRenderer;
+      if (bHorz && hr != null) { nArrow = hr.ArrowWidth; nMinThumb = hr.MinimumThumbWidth; }
+      else if (!bHorz && vr != null) { nArrow = vr.ArrowHeight; nMinThumb = vr.MinimumThumbHeight; }
+      else { nArrow = bHorz ? SystemInformation.HorizontalScrollBarArrowWidth : SystemInformation.VerticalScrollBarArrowHeight; nMinThumb = 8; }
+      nArrow = System.Math.Min(nArrow, nLen / 2);
+
+      int nBarStart, nMinArrow, nMaxArrow;
+      switch (m_Layout)
+      {
+        case ScrollBarLayout.ArrowsBeforeBar: nMinArrow = 0; nMaxArrow = nArrow; nBarStart = 2 * nArrow; break;
+        case ScrollBarLayout.ArrowsAfterBar: nMinArrow = nLen - 2 * nArrow; nMaxArrow = nLen - nArrow; nBarStart = 0; break;
+        default: nMinArrow = 0; nMaxArrow = nLen - nArrow; nBarStart = nArrow; break;
+      }
+      int nBar = System.Math.Max(0, nLen - 2 * nArrow);
+      int nRange = Maximum - Minimum + 1;
+      int nThumb = (nRange > 0) ? System.Math.Max(nMinThumb, (int)((long)nBar * LargeChange / nRange)) : nBar;
+      nThumb = System.Math.Min(nThumb, nBar);
+      int nPixels = nBar - nThumb;
+      int nSteps = AllowedMaximumValue - Minimum;
+      int nPos = nBarStart + ((nSteps > 0) ? (int)((long)(Value - Minimum) * nPixels / nSteps) : 0);
+      if (!Enabled || nSteps <= 0)
+        nThumb = 0;
+
+      elem.m_nRangeInPixels = System.Math.Max(1, nPixels);
+      elem.m_rcMinArrow = Axis(bHorz, rc, nMinArrow, nArrow, nThick);
+      elem.m_rcMaxArrow = Axis(bHorz, rc, nMaxArrow, nArrow, nThick);
+      elem.m_rcMinArea = Axis(bHorz, rc, nBarStart, nPos - nBarStart, nThick);
+      elem.m_rcThumb = Axis(bHorz, rc, nPos, nThumb, nThick);
+      elem.m_rcMaxArea = Axis(bHorz, rc, nPos + nThumb, nBarStart + nBar - nPos - nThumb, nThick);
+      elem.m_btnMin = bHorz ? ScrollButton.Left : ScrollButton.Up;
+      elem.m_btnMax = bHorz ? ScrollButton.Right : ScrollButton.Down;
+    }
+
+    static Rectangle Axis(bool bHorz, Rectangle rc, int nStart, int nLen, int nThick)
+    {
+      return bHorz ? new Rectangle(rc.X + nStart, rc.Y, nLen, nThick) : new Rectangle(rc.X, rc.Y + nStart, nThick, nLen);
+    }
   }
 }

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using BraviVia.Misc.Util;
 using BraviVia.Misc.Windows;
 using BraviVia.Misc.Windows.Forms;
-using BraviVia.Misc.Windows.Forms.Design;
 using Point=System.Drawing.Point;
 
 namespace BraviVia.BaseControls {
@@ -110,7 +109,7 @@ namespace BraviVia.BaseControls {
         /// </summary>
         private void DrawBorder(ref Message msg) {
             IntPtr hRgn = msg.WParam;
-            IntPtr hDC = GDI32.GetDCEx(msg.HWnd,hRgn,
+            IntPtr hDC = User32.GetDCEx(msg.HWnd,hRgn,
              (UInt32)(GetDCExFlags.Cache|GetDCExFlags.Window));
             Rectangle rect;
             Pen pen;
@@ -172,7 +171,7 @@ namespace BraviVia.BaseControls {
                 // A non-zero result marks WM_NCPAINT as handled, so default painting does not draw
                 // over the frame.
                 msg.Result = (IntPtr)1;
-                GDI32.ReleaseDC(msg.HWnd,hDC);
+                User32.ReleaseDC(msg.HWnd,hDC);
             }
             Invalidate();
         }

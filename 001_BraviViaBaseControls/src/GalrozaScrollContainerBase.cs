@@ -12,7 +12,7 @@ namespace BraviVia.BaseControls
 {
 	[Designer(typeof(ScrollContainerDesigner))]
 	[ToolboxItem(true)]
-	public class GalrozaScrollContainerBase : Control, IGalrozaControl, IRendererClient, IMouseMessageFilterControl
+	public class GalrozaScrollContainerBase : Control, IPcleControl, IRendererClient, IMouseMessageFilterControl
 	{
 		#region Properties
 

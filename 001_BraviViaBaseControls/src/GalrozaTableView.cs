@@ -1056,7 +1056,7 @@ namespace BraviVia.BaseControls {
 
 								OnColumnCreating(creatingargs);
 								if (creatingargs.CreatingFlag != ColumnCreatingEventArgs.CreatingFlags.Skip) {
-									if (creatingargs.CreatingFlag == ColumnCreatingEventArgs.CreatingFlags.Create) {
+									if (creatingargs.CreatingFlag == ColumnCreatingEventArgs.CreatingFlags.NotHandled) {
 										// With the Create flag, a column style whose MappingName
 										// matches no property is dropped. With any other non-Skip
 										// flag, the ColumnCreating handler must supply the cells
@@ -1125,7 +1125,7 @@ namespace BraviVia.BaseControls {
 							ColumnCreatingEventArgs creatingargs = new ColumnCreatingEventArgs(desc.Name, desc, list, null);
 							OnColumnCreating(creatingargs);
 							if (creatingargs.CreatingFlag != ColumnCreatingEventArgs.CreatingFlags.Skip) {
-								if (creatingargs.CreatingFlag == ColumnCreatingEventArgs.CreatingFlags.Create) {
+								if (creatingargs.CreatingFlag == ColumnCreatingEventArgs.CreatingFlags.NotHandled) {
 									// create header
 									creatingargs.HeaderCell = new HeaderCell(desc.DisplayName, allowsorting);
 

@@ -19,7 +19,7 @@ namespace BraviVia.BaseControls
 	/// 4. Can align the text vertically (top, center or bottom) via LineAlignment
 	/// </summary>
 	#endregion Class Documentation
-	public class GalrozaTextBox: TextBox, IGalrozaControl
+	public class GalrozaTextBox: TextBox, IPcleControl
 	{
 		#region RedirectingPicture sub-class
 		/// <summary>
@@ -237,7 +237,7 @@ namespace BraviVia.BaseControls
 			// A new blink timer is made on each focus and disposed on focus loss. Its interval
 			// follows the system caret blink time.
 			caretTimer   = new System.Windows.Forms.Timer(this.components);
-			caretTimer.Interval = (int)Misc.Windows.User32.GetCaretBlinkTime();
+			caretTimer.Interval = (int)User32.GetCaretBlinkTime();
 			caretTimer.Tick += new EventHandler( OnCaretTimerTick );
 			caretTimer.Enabled = true;
 		}

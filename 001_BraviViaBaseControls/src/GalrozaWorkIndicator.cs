@@ -8,7 +8,7 @@ namespace BraviVia.BaseControls
 /// <summary>
 /// Animated busy indicator; it runs only while visible and moves one animation step per timer tick.
 /// </summary>
-public class GalrozaWorkIndicator : GalrozaPanel, IAutoSize
+public class GalrozaWorkIndicator : PclePanel, IAutoSize
 {
 	public GalrozaWorkIndicator() : base()
 	{

@@ -139,7 +139,7 @@ namespace BraviVia.BaseControls
 			{
 				// Any menu that is not a PcleMainMenu is stored as null, yet the panel is still
 				// shown because the visibility check uses value.
-				m_MenuPanel.Menu = value as PcleMainMenu;
+				m_MenuPanel.Menu = value as GalrozaMainMenu;
 				if(value != null)
 				{
 					m_MenuPanel.Refresh();

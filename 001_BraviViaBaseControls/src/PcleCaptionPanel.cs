@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Runtime.InteropServices;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 using BraviVia.BaseControls;
 using BraviVia.BaseControls.Themes;
@@ -269,7 +270,7 @@ namespace BraviVia.BaseControls
 		}
 
 		// Nested types
-		private class PcleCaptionButton : PcleButton
+		private class PcleCaptionButton : GalrozaButton
 		{
 			public PcleCaptionButton()
 			{

@@ -14,7 +14,7 @@ namespace BraviVia.BaseControls
 {
 	// Default properties, events, methods attributes
 	[DefaultEvent("CheckedChanged")]
-	public abstract class PcleCheckable : PcleButtonBase
+	public abstract class PcleCheckable : GalrozaButtonBase
 	{
 		/// <summary>
 		/// Base for checkable buttons; subclasses store the checked value and decide how a click

@@ -11,7 +11,7 @@ namespace BraviVia.BaseControls
 	/// <summary>
 	/// Allows to edit and validate free text strings that represent a concret .net data type.
 	/// </summary>
-	public class PcleTypedTextBox : PcleTextBox
+	public class PcleTypedTextBox : GalrozaTextBox
 	{
 		/// <summary>
 		/// Delegate for the AutoComplete event.

@@ -8,6 +8,12 @@ namespace BraviVia.MediaTag {
     public class AtomContainer : AtomBase {
         public ArrayList m_Atoms;
 
+        public AtomContainer() {
+        }
+        public AtomContainer(long type, long size, long offset, AtomContainer parent)
+            : base(type, size, offset, 0, null, parent) {
+        }
+
         public ArrayList Atoms {
             get {
                 return m_Atoms;

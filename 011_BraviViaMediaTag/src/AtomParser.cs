@@ -10,6 +10,22 @@ namespace BraviVia.MediaTag {
         private ArrayList m_ContainerTypes;
         private string m_Filename;
 
+        /// <summary>
+        /// Reads the tree of boxes of a file; the payload of a 'data' box is kept in memory, any
+        /// other leaf stays in the file until Read.
+        /// </summary>
+        public void Parse(string filename) {
+            m_Filename = filename;
+            m_Atoms.Clear();
+            FileStream fs = File.OpenRead(filename);
+            try {
+                __Parse(fs, this, fs.Length);
+            }
+            finally {
+                fs.Close();
+            }
+        }
+
         public void Query(AtomEventHandler handler) {
             this.__Query(this, handler);
         }
@@ -72,6 +88,48 @@ namespace BraviVia.MediaTag {
             return null;
         }
         
+        /// <summary>
+        /// The boxes from the stream's position up to end, as __Write lays them out: a 32-bit size
+        /// (1: a 64-bit size follows the type, 0: up to end) and the type; 'meta' skips its 4 bytes
+        /// of version and flags, a 'data' box holds an 8-byte type before its payload. A size that
+        /// does not fit ends this level.
+        /// </summary>
+        private void __Parse(FileStream fs, AtomContainer parent, long end) {
+            byte[] header = new byte[8];
+            while (fs.Position + 8 <= end) {
+                long offset = fs.Position;
+                fs.Read(header, 0, 8);
+                long size = (uint)Module.ByteArrayToInt32(header, 0);
+                long type = (uint)Module.ByteArrayToInt32(header, 4);
+                if (size == 1) {
+                    fs.Read(header, 0, 8);
+                    size = Module.ByteArrayToInt64(header, 0);
+                }
+                else if (size == 0)
+                    size = end - offset;
+                if (size < fs.Position - offset || offset + size > end)
+                    break;
+                AtomBase pAtom;
+                if (__IsContainer(type)) {
+                    AtomContainer pContainer = new AtomContainer(type, size, offset, parent);
+                    if (type == 0x6D657461) // 'meta'
+                        fs.Seek(4, SeekOrigin.Current);
+                    __Parse(fs, pContainer, offset + size);
+                    pAtom = pContainer;
+                }
+                else if (type == 0x64617461 && offset + size - fs.Position >= 8) { // 'data'
+                    fs.Read(header, 0, 8);
+                    byte[] data = new byte[offset + size - fs.Position];
+                    fs.Read(data, 0, data.Length);
+                    pAtom = new AtomBase(type, size, offset, Module.ByteArrayToInt64(header, 0), data, parent);
+                }
+                else
+                    pAtom = new AtomBase(type, size, offset, 0, null, parent);
+                parent.Atoms.Add(pAtom);
+                fs.Seek(offset + size, SeekOrigin.Begin);
+            }
+        }
+
         private void __Write(FileStream streamR, FileStream streamW, AtomContainer parent) {
             for (int i = 0; i < parent.Atoms.Count; i++) {
                 AtomBase pAtom = parent.Atoms[i] as AtomBase;

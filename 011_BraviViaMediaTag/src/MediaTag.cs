@@ -74,6 +74,13 @@ namespace BraviVia.MediaTag {
             return null;
         }
 
+        /// <summary>
+        /// Forgets the tags read before; each format reads its own after this.
+        /// </summary>
+        public virtual void ReadFromFile(string pFilename, Flags flags) {
+            m_pTags.Clear();
+        }
+
         public virtual bool HasTag(Tags tag) {
             object index = (object)tag;
             return m_pTags.Contains(index);
@@ -117,6 +124,35 @@ namespace BraviVia.MediaTag {
             if (pValue != null && pValue != MediaTag.AmbiguousValue && pValue != MediaTag.UnknownValue)
                 return pValue;
             return null;
+        }
+
+        /// <summary>
+        /// Keeps a value read from a file; an empty text or a zero number means the file has no
+        /// such tag.
+        /// </summary>
+        protected void SetFoundTag(Tags tag, object pValue) {
+            if (pValue is string ? ((string)pValue).Length != 0 : pValue != null && !0.Equals(pValue))
+                this.SetTag(tag, pValue);
+        }
+
+        /// <summary>
+        /// The tags that ID3 and WMA files hold alike, as TagLibSharp reads them.
+        /// </summary>
+        protected void ReadCommonTags(TagLib.Tag pTag) {
+            SetFoundTag(Tags.Album, pTag.Album);
+            SetFoundTag(Tags.AlbumArtist, pTag.FirstAlbumArtist);
+            SetFoundTag(Tags.Artist, pTag.FirstPerformer);
+            SetFoundTag(Tags.BeatsPerMinute, (int)pTag.BeatsPerMinute);
+            SetFoundTag(Tags.Composer, pTag.FirstComposer);
+            SetFoundTag(Tags.Comment, pTag.Comment);
+            SetFoundTag(Tags.ContainerIndex, (int)pTag.Track);
+            SetFoundTag(Tags.ContainerCount, (int)pTag.TrackCount);
+            SetFoundTag(Tags.CreationYear, (int)pTag.Year);
+            SetFoundTag(Tags.Genre, pTag.FirstGenre);
+            SetFoundTag(Tags.Grouping, pTag.Grouping);
+            SetFoundTag(Tags.SubContainerIndex, (int)pTag.Disc);
+            SetFoundTag(Tags.SubContainerCount, (int)pTag.DiscCount);
+            SetFoundTag(Tags.Title, pTag.Title);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Elreno.Spezi.Controls
 		private GalrozaTextStretchModes captionStretchMode = GalrozaTextStretchModes.ShrinkToFit;
 		private System.Drawing.StringAlignment captionHorizontalAlign = System.Drawing.StringAlignment.Near;
 		private System.Drawing.StringAlignment captionVerticalAlign = System.Drawing.StringAlignment.Near;
-		private GalrozaTextAntiAlias captionAntiAlias = GalrozaTextAntiAlias.Standard;
+		private GalrozaTextAntiAlias captionAntiAlias = GalrozaTextAntiAlias.None;
 		private float captionTextTransparency = 1.0f;
 
 		private System.Drawing.Color foreColor = System.Drawing.Color.Black;

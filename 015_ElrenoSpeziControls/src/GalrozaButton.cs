@@ -74,8 +74,8 @@ namespace Elreno.Spezi.Controls
 		private bool hotkeyUnderline;
 
 		/// <summary>
-		/// Never assigned in this class, so it holds whatever the derived class or designer code
-		/// leaves; at zero the caption rectangle has no size.
+		/// Set to MAX_SCALE x MAX_SCALE (the whole control) by the constructor and read-only
+		/// after that.
 		/// </summary>
 		private Size captionScale;
 
@@ -637,8 +637,7 @@ namespace Elreno.Spezi.Controls
 					components.Dispose ();
 				}
 
-				// animator is never assigned in this file; a derived class must create it, usually
-				// via GetNewAnimator, or this line throws on dispose.
+				// The constructor creates animator through GetNewAnimator.
 				animator.Dispose();
 
 				// Events

@@ -9,8 +9,6 @@ using System.Windows.Forms.Design;
 
 namespace Elreno.Spezi.Controls
 {
-    public delegate void SelectionChangedEventHandler(object sender);
-
     public class GalrozaRadioButtonGroup : GalrozaControlBase, IComposite, IOfflineDrawControl
     {
         private Rescaler rescaler;

@@ -7,6 +7,7 @@ using Elreno.Spezi.Controls.ListBox;
 using Elreno.Spezi.Controls.Core;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls.ScrollBar;
+using SelectionMode = Elreno.Spezi.Controls.ListBox.SelectionMode;
 
 
 

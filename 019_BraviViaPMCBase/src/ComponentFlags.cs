@@ -29,6 +29,7 @@ namespace BraviVia.PMC.Base
 	[Flags]
 	public enum ComponentGroupHelperQueryFlags
 	{
-		Default = 0x00, IncludeRootLevel = 0x01, ExcludeRequestingObject = 0x02
+		Default = 0x00, IncludeRootLevel = 0x01, ExcludeRequestingObject = 0x02,
+		Connections = 0x04, Composites = 0x08, Descend = 0x10, Embedded = 0x20
 	}
 }

@@ -26,7 +26,7 @@ namespace BraviVia.PMC.Base.EPG
 			// without it they live only in memory and are lost on exit.
 			if(FeatureChecker.HasFeature(FeatureChecker.FeatureType.FullEPG))
 			{
-				BaseWrapperFileWithCaching fw = new BaseWrapperFileWithCaching(typeof(DefaultEPGEntryDescription), typeof(EPGEntryObjectID), BraviVia.OOF.Environment.DataPath);
+				BaseWrapperFileWithCaching fw = new BaseWrapperFileWithCaching(typeof(DefaultEPGEntryDescription), typeof(EPGEntryObjectID), BraviVia.PMC.Base.Environment.DataPath);
 				// Auto sync is off, so changes are not written out on each edit.
 				fw.AutoSync = false;
 				AddWrapper(fw);

@@ -24,7 +24,7 @@ namespace BraviVia.PMC.Base.EPG
 			// Auto sync is left at its default here, unlike the description manager.
 			if(FeatureChecker.HasFeature(FeatureChecker.FeatureType.FullEPG))
 			{	
-				AddWrapper(new BaseWrapperFileWithCaching(typeof(DefaultEPGEntry), typeof(EPGEntryObjectID), BraviVia.OOF.Environment.DataPath));
+				AddWrapper(new BaseWrapperFileWithCaching(typeof(DefaultEPGEntry), typeof(EPGEntryObjectID), BraviVia.PMC.Base.Environment.DataPath));
 			}
 			else
 			{

@@ -10,6 +10,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.IPC;
 
 using BraviVia.PMC.Licensing;

@@ -3,6 +3,7 @@
 using System;
 
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.OOF;
@@ -217,6 +218,10 @@ namespace BraviVia.PMC.Base.EPG {
         }
         #endregion
         #endregion
+
+        private Channel GetCurrentChannel() {
+            return Process.Channel;
+        }
 
         #region GetEpgEntry
         private EPGEntry GetEPGEntry( Channel channel ) {

@@ -1,6 +1,7 @@
 using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Processes;
+using BraviVia.LORRETOR.Base.Player;
 
 namespace BraviVia.PMC.Base.Player
 {

@@ -1,7 +1,5 @@
 using System;
 
-using BraviVia.VFControls.Interfaces;
-
 namespace BraviVia.PMC.Base.Player
 {
 	/// <summary>

@@ -9,7 +9,6 @@ using BraviVia.PMC.Base.Processes;
 using BraviVia.QUASL;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.OOF;
-using BraviVia.PMC.Base.Configuration;
 
 namespace BraviVia.PMC.Base.Player
 {
@@ -75,14 +74,14 @@ namespace BraviVia.PMC.Base.Player
 		}
 
 		/// <summary>
-		/// Always runs in VerifyOnly mode. With skipSmartScan set, the run does nothing if a scan
+		/// Always runs in Smart mode. With skipSmartScan set, the run does nothing if a scan
 		/// already ran since the last Deactivate. Waiting polls every 100 ms with no timeout.
 		/// </summary>
 		public static void InitializeChannels(bool waitUntilFinished, bool skipSmartScan)
 		{
 			ChannelFinderProcess cfp = Instance;
 			cfp.SkipSmartScan = skipSmartScan;
-			cfp.ScanMode = ChannelFinderScanMode.VerifyOnly;
+			cfp.ScanMode = ChannelFinderScanMode.Smart;
 			cfp.Start();
 
 			if (waitUntilFinished)
@@ -98,8 +97,8 @@ namespace BraviVia.PMC.Base.Player
 				if (_currentChannelFinder != value)
 				{
 					_currentChannelFinder = value;
-					// Listeners hear about finder changes only during a FindChannels scan.
-					if (CurrentScanMode == ChannelFinderScanMode.FindChannels)
+					// Listeners hear about finder changes only during a Full scan.
+					if (CurrentScanMode == ChannelFinderScanMode.Full)
 						RaiseChannelFinderChangedEvent();
 				}
 			}
@@ -164,7 +163,7 @@ namespace BraviVia.PMC.Base.Player
 
 		public override void Deactivate()
 		{
-			// Clearing this makes the next VerifyOnly run scan again even when SkipSmartScan is
+			// Clearing this makes the next Smart run scan again even when SkipSmartScan is
 			// set.
 			_didSmartScan = false;
 			if (_channelFinderList != null)
@@ -239,9 +238,9 @@ namespace BraviVia.PMC.Base.Player
 		protected override void RunWorker()
 		{
 			PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "Mode=" + ScanMode);
-			// A FindChannels scan always runs. A VerifyOnly run is skipped only when SkipSmartScan
+			// A Full scan always runs. A Smart run is skipped only when SkipSmartScan
 			// is set and a scan already ran since the last Deactivate.
-			if ((ScanMode == ChannelFinderScanMode.FindChannels)
+			if ((ScanMode == ChannelFinderScanMode.Full)
 				|| !SkipSmartScan || !_didSmartScan)
 			{
 				_didSmartScan = true;
@@ -284,7 +283,7 @@ namespace BraviVia.PMC.Base.Player
 					// Logos are assigned only on a full scan that was not stopped, and only when
 					// Scan.AutoAssignStationLogos is set (default false).
 					if (!_bStoppingChannelScan
-						&& ScanMode == ChannelFinderScanMode.FindChannels)
+						&& ScanMode == ChannelFinderScanMode.Full)
 					{
 						PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "assign station logos");
 						_bSkipping = false;
@@ -341,8 +340,8 @@ namespace BraviVia.PMC.Base.Player
 
 		#region Things to deal with ChannelFinder
 
-		private ChannelFinderScanMode _scanMode = ChannelFinderScanMode.VerifyOnly;
-		private ChannelFinderScanMode _currentScanMode = ChannelFinderScanMode.VerifyOnly;
+		private ChannelFinderScanMode _scanMode = ChannelFinderScanMode.Smart;
+		private ChannelFinderScanMode _currentScanMode = ChannelFinderScanMode.Smart;
 
 		public ChannelFinderScanMode ScanMode
 		{
@@ -359,7 +358,7 @@ namespace BraviVia.PMC.Base.Player
 		private void RemoveChannelDescriptors()
 		{
 			// skip if channels are not checked
-			if (CurrentScanMode == ChannelFinderScanMode.DoNotCheck)
+			if (CurrentScanMode == ChannelFinderScanMode.Update)
 				return;
 
 			// remove all channel descriptors
@@ -406,21 +405,21 @@ namespace BraviVia.PMC.Base.Player
 					// raises Done synchronously.
 					_currentChannelFinderDone = false;
 					// In a full scan, a disabled finder is enabled only for the call and started
-					// in VerifyOnly mode without shared progress. Enabled is restored as soon as
+					// in Smart mode without shared progress. Enabled is restored as soon as
 					// Start returns.
-					if (CurrentScanMode == ChannelFinderScanMode.FindChannels && !channelFinder.Enabled)
+					if (CurrentScanMode == ChannelFinderScanMode.Full && !channelFinder.Enabled)
 					{
 						// special case
                         bool oldEnabled = channelFinder.Enabled;
 						channelFinder.Enabled = true;
-						PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "start in mode: " + ChannelFinderScanMode.VerifyOnly);
-						channelFinder.Start(ChannelFinderScanMode.VerifyOnly);
+						PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "start in mode: " + ChannelFinderScanMode.Smart);
+						channelFinder.Start(ChannelFinderScanMode.Smart);
                         channelFinder.Enabled = oldEnabled;
 					}
 					else
 					{
 						PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "start in mode: " + CurrentScanMode);
-						if (CurrentScanMode == ChannelFinderScanMode.FindChannels)
+						if (CurrentScanMode == ChannelFinderScanMode.Full)
 							AttachProgressToChannelFinder(channelFinder);
 						channelFinder.Start(CurrentScanMode);
 					}
@@ -504,13 +503,13 @@ namespace BraviVia.PMC.Base.Player
 				// get the name
 				long ti = DateTime.Now.Ticks;
 				string channelName = GetChannelName(channelDescriptor);
-				// TestCounter1 accumulates both the name lookup and the channel search time.
-				pc.Add(PerformanceCounterName.TestCounter1, DateTime.Now.Ticks - ti);
+				// Custom1 accumulates both the name lookup and the channel search time.
+				pc.Add(PerformanceCounterName.Custom1, DateTime.Now.Ticks - ti);
 
 				// find the channel in list
 				ti = DateTime.Now.Ticks;
 				Channel myChannel = GetChannelFromDatabase(channelName,channelDescriptor.MediaType);
-				pc.Add(PerformanceCounterName.TestCounter1, DateTime.Now.Ticks - ti);
+				pc.Add(PerformanceCounterName.Custom1, DateTime.Now.Ticks - ti);
 
 				// update progress
 				if ((cnt % 10) == 1)
@@ -528,7 +527,7 @@ namespace BraviVia.PMC.Base.Player
 					// reuse this channel instead of creating a duplicate.
 					_channels.Add(myChannel);
 				}
-				pc.Add(PerformanceCounterName.TestCounter3, DateTime.Now.Ticks - ti);
+				pc.Add(PerformanceCounterName.Custom3, DateTime.Now.Ticks - ti);
 
 				// update channel
 				ti = DateTime.Now.Ticks;
@@ -537,7 +536,7 @@ namespace BraviVia.PMC.Base.Player
 
 				// add this channel descriptor
 				myChannel.AddChannelDescriptorNoEvent(channelDescriptor);
-				pc.Add(PerformanceCounterName.TestCounter4, DateTime.Now.Ticks - ti);
+				pc.Add(PerformanceCounterName.Custom4, DateTime.Now.Ticks - ti);
 
 				// add to transaction
 				transaction.Add(myChannel);

@@ -1,5 +1,6 @@
 using System.Collections;
 using BraviVia.PMC.Base.Processes;
+using BraviVia.LORRETOR.Base.Player;
 
 namespace BraviVia.PMC.Base.Player
 {

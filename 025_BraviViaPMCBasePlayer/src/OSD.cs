@@ -1,4 +1,5 @@
 using System.Drawing;
+using BraviVia.LORRETOR.Base.Player;
 
 namespace BraviVia.PMC.Base.Player
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Threading;
-using BraviVia.PMC.Base.Configuration;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.PlayObjects;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
@@ -108,6 +107,21 @@ namespace BraviVia.PMC.Base.Player
         {
             if (_syncStartTimer != null)
                 _syncStartTimer.Stop();
+        }
+
+        /// <summary>
+        /// The current object has played for the whole interval: counts the play and stores it.
+        /// </summary>
+        private void _syncStartTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            _syncStartTimer.Stop();
+            IMediaItemPlaybackInfo info = _currentObject as IMediaItemPlaybackInfo;
+            if (info == null)
+                return;
+            info.PlayCount = info.PlayCount + 1;
+            info.PlayDate = DateTime.Now;
+            if (info is IPersistentObject)
+                (info as IPersistentObject).Commit();
         }
 
         private void _process_CurrentObjectChanged(object sender, EventArgs e)

@@ -1,3 +1,5 @@
+using BraviVia.LORRETOR.Base.Player;
+
 namespace BraviVia.PMC.Base.Player
 {
 	/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Processes;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using BraviVia.LORRETOR.Base.Player;
 
 namespace BraviVia.PMC.Base.Player
 {

@@ -11,6 +11,16 @@ namespace BraviVia.PMC.Base.Player
 	public partial class SnapshotHelper
 	{
 		/// <summary>
+		/// The snapshot of the channel, taken now.
+		/// </summary>
+		public SnapshotHelper(Image image, Channel channel)
+		{
+			_image = image;
+			_channel = channel;
+			_startTime = DateTime.Now;
+		}
+
+		/// <summary>
 		/// Writes the image as JPEG, then registers the file in the media library.
 		/// </summary>
 		public static void Save(Image image, Channel channel)
@@ -55,7 +65,7 @@ namespace BraviVia.PMC.Base.Player
 		/// </summary>
 		public string GetCapturePath()
 		{
-			string result= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), @"Capture\Snapshot");
+			string result= Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), @"Capture\Snapshot");
 			
 			RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter");
 			
@@ -73,7 +83,7 @@ namespace BraviVia.PMC.Base.Player
 			// The fallback path is not created here, unlike a configured one.
 			if(result == null || result.Length == 0)
 			{
-				result= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), @"Capture\Snapshot");
+				result= Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), @"Capture\Snapshot");
 			}
 			else
 			{
@@ -211,7 +221,7 @@ namespace BraviVia.PMC.Base.Player
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "Start import into PMS of file " + filename);
             try{
 				mediaResult= new BaseMediaItem();
-				mediaResult.MediaType= MediaItemType.TVRecordedFile;
+				mediaResult.MediaType= MediaItemType.Image;
 				mediaResult.Create();
 				// fill in other fields
 				mediaResult.Title= Path.GetFileNameWithoutExtension(filename);

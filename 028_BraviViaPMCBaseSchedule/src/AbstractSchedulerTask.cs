@@ -158,6 +158,16 @@ namespace BraviVia.PMC.Base.Schedule
 			{
 				return _preloadTime;
 			}
+			set
+			{
+				if( _preloadTime != value )
+				{
+					TimeSpan old = _preloadTime;
+					_preloadTime = value;
+					FirePropertyChange( "PreloadTime", old, value );
+					UpdateNextRunTime();
+				}
+			}
 		}
 
 		/// <summary>
@@ -309,7 +319,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.AllowShutdownOnFinish ) ) | ( value?SchedulerTaskFlags.AllowShutdownOnFinish:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.AllowShutdownOnFinish ) ) | ( value?SchedulerTaskFlags.AllowShutdownOnFinish:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "ShutdownOnFinish", old, value );
 				}
 			}
@@ -328,7 +338,7 @@ namespace BraviVia.PMC.Base.Schedule
                 if (value != old)
                 {
                     // clear bit, set new bit
-                    Flags = ((Flags & ~(SchedulerTaskFlags.Hidden)) | (value ? SchedulerTaskFlags.Hidden : SchedulerTaskFlags.None));
+                    Flags = ((Flags & ~(SchedulerTaskFlags.Hidden)) | (value ? SchedulerTaskFlags.Hidden : SchedulerTaskFlags.Clear));
                     FirePropertyChange("Hidden", old, value);
                 }
             }
@@ -354,7 +364,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.Suspended ) ) | ( value?SchedulerTaskFlags.Suspended:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.Suspended ) ) | ( value?SchedulerTaskFlags.Suspended:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "Suspended", old, value );
 				}
 			}
@@ -378,7 +388,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.SuspendedNextRun ) ) | ( value?SchedulerTaskFlags.SuspendedNextRun:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.SuspendedNextRun ) ) | ( value?SchedulerTaskFlags.SuspendedNextRun:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "SuspendedNextRun", old, value );
 				}
 			}
@@ -399,7 +409,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.Enabled ) ) | ( value?SchedulerTaskFlags.Enabled:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.Enabled ) ) | ( value?SchedulerTaskFlags.Enabled:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "Enable", old, value );
 				}
 			}
@@ -420,7 +430,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.DontUseSuspendResume ) ) | ( value?SchedulerTaskFlags.DontUseSuspendResume:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.DontUseSuspendResume ) ) | ( value?SchedulerTaskFlags.DontUseSuspendResume:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "DontUseSuspendResume", old, value );
 				}
 			}
@@ -443,7 +453,7 @@ namespace BraviVia.PMC.Base.Schedule
 				if( value != old )
 				{
 					// clear bit, set new bit
-					Flags = ( ( Flags& ~( SchedulerTaskFlags.WaitUntilReady ) ) | ( value?SchedulerTaskFlags.WaitUntilReady:SchedulerTaskFlags.None ) );
+					Flags = ( ( Flags& ~( SchedulerTaskFlags.WaitUntilReady ) ) | ( value?SchedulerTaskFlags.WaitUntilReady:SchedulerTaskFlags.Clear ) );
 					FirePropertyChange( "WaitUntilReady", old, value );
 				}
 			}

@@ -1,6 +1,5 @@
 using System;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.Base.MediaItems.Format;
 
 namespace BraviVia.PMC.Base.Schedule
 {

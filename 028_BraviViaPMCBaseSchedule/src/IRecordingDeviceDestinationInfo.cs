@@ -1,5 +1,4 @@
 using System;
-using BraviVia.PMC.Base.MediaItems.Format;
 
 namespace BraviVia.PMC.Base.Schedule
 {

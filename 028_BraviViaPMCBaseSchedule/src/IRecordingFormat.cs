@@ -1,4 +1,3 @@
-using BraviVia.PMC.Base.MediaItems.Format;
 
 namespace BraviVia.PMC.Base.Schedule
 {

@@ -428,6 +428,15 @@ namespace BraviVia.PMC.Base.Schedule
 
 				return _recordingStartPadding;
 			}
+			set
+			{
+				if (value != _recordingStartPadding)
+				{
+					TimeSpan old = _recordingStartPadding;
+					_recordingStartPadding = value;
+					FirePropertyChange("RecordingStartPadding", old, value);
+				}
+			}
 		}
 
 		[PersistentAttributeWinReg, PersistentAttributeADO]
@@ -439,6 +448,15 @@ namespace BraviVia.PMC.Base.Schedule
 					_recordingEndPadding = TimeSpan.Zero;
 
 				return _recordingEndPadding;
+			}
+			set
+			{
+				if (value != _recordingEndPadding)
+				{
+					TimeSpan old = _recordingEndPadding;
+					_recordingEndPadding = value;
+					FirePropertyChange("RecordingEndPadding", old, value);
+				}
 			}
 		}
 

@@ -11,6 +11,7 @@ namespace BraviVia.BaseControls.GCellView
 	/// </summary>
 	public enum DrawState
 	{
+		Normal					= 0x0000,
 		Selected			    = 0x0001,
 		Focused					= 0x0002,
 		InactiveSelected		= 0x0004,

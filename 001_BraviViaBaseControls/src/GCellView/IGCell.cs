@@ -29,7 +29,7 @@ namespace BraviVia.BaseControls.GCellView
 		/// <summary>
 		/// The GCellView the cell references to.
 		/// </summary>
-		PcleGCellView GCellView
+		GalrozaGCellView GCellView
 		{
 			get;
 			set;

@@ -12,6 +12,6 @@ namespace BraviVia.BaseControls.TableView
 		///</summary>
 		///<param name="p_Position">The position of the cell for which the list is requested.</param>
 		///<returns>The implementation should return the list of the cell specific MenuItems.</returns>
-		PcleMenuItemList GetContextMenu(Position p_Position);
+		GalrozaMenuItemList GetContextMenu(Position p_Position);
 	}
 }

@@ -99,7 +99,7 @@ namespace BraviVia.BaseControls.TableView
 		/// Returns a list of context menu items. The LIST only. The items are still not events wired. They must be
 		/// handled/wired explicitly elsewere.
 		/// </summary>
-		PcleMenuItemList GetDataViewContextMenus();
+		GalrozaMenuItemList GetDataViewContextMenus();
 
 		/// <summary>
 		/// Sets the tooltip text of the dataview

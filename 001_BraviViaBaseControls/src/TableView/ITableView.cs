@@ -21,7 +21,7 @@ namespace BraviVia.BaseControls.TableView
 		/// Returns the context menu items regarding the columns. This includes all possible columns
 		/// when the context menu is actually used.
 		/// </summary>
-		PcleMenuItemList GetShowHideColumnMenu();
+		GalrozaMenuItemList GetShowHideColumnMenu();
 
 		/// <summary>
 		/// Sizes the column at the given display index to its content.

@@ -436,8 +436,8 @@ namespace BraviVia.BaseControls.Themes
 		/// </summary>
 		private Hashtable m_AreaRenderers = new Hashtable();
 
-		private CompositeImage.Modes m_BorderResizeMode = CompositeImage.Modes.DefaultBorderResizeModeStretch;
-        private CompositeImage.Modes m_CenterResizeMode = CompositeImage.Modes.DefaultCenterResizeModeStretch;
+		private CompositeImage.Modes m_BorderResizeMode = CompositeImage.Modes.Stretch;
+        private CompositeImage.Modes m_CenterResizeMode = CompositeImage.Modes.Stretch;
 
 		private AreaRendererStyle m_Style = AreaRendererStyle.CompositeImage;
         #endregion

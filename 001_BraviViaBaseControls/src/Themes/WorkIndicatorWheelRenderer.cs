@@ -47,7 +47,7 @@ namespace BraviVia.BaseControls.Themes
 			// The transforms are applied to the caller's Graphics and are not reset here.
 			e.Graphics.TranslateTransform( rcDest.Left + rcDest.Width / 2, rcDest.Top + rcDest.Height / 2 );
 			e.Graphics.RotateTransform( fAngle );
-			ImageHelper.DrawImageUnscaled( e.Graphics, img, -rcDest.Width/2, - rcDest.Height/2 );
+			e.Graphics.DrawImageUnscaled( img, -rcDest.Width/2, - rcDest.Height/2 );
 		}
 
 		public int AnimationTime

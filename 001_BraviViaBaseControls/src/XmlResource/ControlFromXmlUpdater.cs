@@ -6,7 +6,7 @@ using BraviVia.Misc.Util;
 using BraviVia.Misc.Windows.Forms;
 
 using BraviVia.BaseControls.Themes;
-using BraviVia.BaseControls.TypeConverters; //imperative for excluding from Assembly.
+using BraviVia.BaseControls.Themes.TypeConverters; //imperative for excluding from Assembly.
 
 
 

@@ -5,7 +5,9 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
 using BraviVia.BaseControls.Themes;
-using BraviVia.BaseControls.TypeConverters;
+using BraviVia.BaseControls.Themes.TypeConverters;
+using XmlNodeWalker = BraviVia.Spezi.XmlResource.XmlNodeWalker;
+using NodeHandler = BraviVia.Spezi.XmlResource.NodeHandler;
 using BraviVia.Misc.Util;
 using System.Reflection;
 

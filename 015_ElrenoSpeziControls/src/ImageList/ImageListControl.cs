@@ -127,9 +127,9 @@ namespace Elreno.Spezi.Controls.ImageList
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ImageListControl));
 			this.listView = new Elreno.Spezi.Controls.ImageList.ImageListView();
-			this.galrozaSlider1 = new Elreno.Spezi.Controls.Frame.GalrozaSlider(this.components);
-			this.galrozaButton1 = new Elreno.Spezi.Controls.Frame.GalrozaButton(this.components);
-			this.galrozaButton2 = new Elreno.Spezi.Controls.Frame.GalrozaButton(this.components);
+			this.galrozaSlider1 = new Elreno.Spezi.Controls.GalrozaSlider(this.components);
+			this.galrozaButton1 = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.galrozaButton2 = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// listView
@@ -161,7 +161,7 @@ namespace Elreno.Spezi.Controls.ImageList
 			this.galrozaSlider1.Size = new System.Drawing.Size(150, 25);
 			this.galrozaSlider1.TabIndex = 1;
 			this.galrozaSlider1.Text = "galrozaSlider1";
-			this.galrozaSlider1.ValueChanged += new Elreno.Spezi.Controls.Frame.GalrozaVariableValueBase.ValueChangedHandler(this.galrozaSlider1_ValueChanged);
+			this.galrozaSlider1.ValueChanged += new Elreno.Spezi.Controls.GalrozaVariableValueBase.ValueChangedHandler(this.galrozaSlider1_ValueChanged);
 			// 
 			// galrozaButton1
 			// 

@@ -8,6 +8,11 @@ namespace Elreno.Spezi.Controls.Keyboard
     /// </summary>
     internal class Letter
     {
+        public Letter(char keyChar)
+        {
+            this.keyChar = keyChar;
+        }
+
         public Rectangle Rect
         {
             set { rect = value; }

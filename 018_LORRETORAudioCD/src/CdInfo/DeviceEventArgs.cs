@@ -10,4 +10,29 @@ namespace LORRETOR.AudioCD.CdInfo
             DeviceInserted, 
             DeviceRemoved
       } 
+
+      /// <summary>
+      /// A disc put into or taken out of the drive with this letter.
+      /// </summary>
+      internal class DeviceChangeEventArgs : System.EventArgs
+      {
+            private DeviceChangeEventType changeType;
+            private char drive;
+
+            public DeviceChangeEventArgs(DeviceChangeEventType changeType, char drive)
+            {
+                  this.changeType = changeType;
+                  this.drive = drive;
+            }
+
+            public DeviceChangeEventType ChangeType
+            {
+                  get { return changeType; }
+            }
+
+            public char Drive
+            {
+                  get { return drive; }
+            }
+      }
 }

@@ -9,7 +9,7 @@ namespace LORRETOR.AudioCD.DAL
 		{
 			get
 			{
-				return BraviVia.LORRETOR.LORRETORSettingsManager.LorretorSettingsManager.GetInstance().GetProperty("General.ConnectionString");
+				return BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().GetProperty("General.ConnectionString");
 			}
 		}
 

@@ -74,7 +74,7 @@ namespace Elreno.Spezi.Controls.ListBox.CompoundItem
 				return;
 			}
 			// With an empty model nothing is drawn, not even the state background.
-			if(((Controls.ListBox.GalrozaListBox)list).Model.Count == 0)
+			if(((Controls.GalrozaListBox)list).Model.Count == 0)
 				return;
 			args.Graphics.DrawImage(
 				args.StateContext.Image,	

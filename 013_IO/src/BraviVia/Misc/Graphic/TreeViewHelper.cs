@@ -10,14 +10,15 @@ namespace BraviVia.Misc.Graphic
     public class TreeViewHelper
     {
         /// <summary>
-        /// Sets the tree's height so that every visible node fits without scrolling.
+        /// Sets the tree's height so that every visible node fits without scrolling: one item
+        /// height per node that is shown (roots and the nodes of expanded parents).
         /// </summary>
         public static void AutoSize(TreeView tree)
         {
-            int bottom = 0;
+            int count = 0;
             for (TreeNode node = tree.Nodes.Count > 0 ? tree.Nodes[0] : null; node != null; node = node.NextVisibleNode)
-                bottom = Math.Max(bottom, node.Bounds.Bottom);
-            tree.Height = bottom + tree.Height - tree.ClientSize.Height;
+                count++;
+            tree.Height = count * tree.ItemHeight + tree.Height - tree.ClientSize.Height;
         }
 
         /// <summary>

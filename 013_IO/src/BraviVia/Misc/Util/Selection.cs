@@ -196,3 +196,14 @@ namespace BraviVia.Misc.Util
         }
     }
 }
+
+namespace BraviVia.Misc.Util
+{
+    /// <summary>
+    /// An object that keeps a selection.
+    /// </summary>
+    public interface ISelectionStore
+    {
+        ISelection Selection { get; set; }
+    }
+}

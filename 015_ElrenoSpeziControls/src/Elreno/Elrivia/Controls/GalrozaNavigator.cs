@@ -4,8 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Elreno.Elrivia.Controls.ListBox;
-using Elreno.Elrivia.Controls.Text;
+using Elreno.Spezi.Controls;
+using Elreno.Spezi.Controls.ListBox;
+using Elreno.Spezi.Controls.Text;
 
 namespace Elreno.Elrivia.Controls
 {

@@ -3,10 +3,12 @@ namespace BraviVia.LORRETOR.Base.Player
 	using System.Collections;
 
 	using BraviVia.OOF;
-	using BraviVia.LORRETOR.Base.Processes;
-	using BraviVia.LORRETOR.Base.Remote;
-	using BraviVia.LORRETOR.Base.MediaItems;
-	using BraviVia.LORRETOR.Base.Record;
+	using BraviVia.PMC.Base.Processes;
+	using BraviVia.PMC.Base.Remote;
+	using BraviVia.PMC.Base.MediaItems;
+	using BraviVia.PMC.Base.Record;
+	using BraviVia.PMC.Base.Player;
+	using BraviVia.PMC.Base;
 	using BraviVia.QUASL;
 
 	/// <summary>

@@ -2,7 +2,9 @@ namespace BraviVia.LORRETOR.Base.Record
 {
 	using System;
 	using System.ComponentModel;
-	using BraviVia.LORRETOR.Base.Schedule;
+	using BraviVia.PMC.Base.Schedule;
+	using BraviVia.PMC.Base.Record;
+	using BraviVia.PMC.Base;
 
 	/// <summary>
 	/// Base for destinations that write a recording to a file; a RecorderHelper holds the file name

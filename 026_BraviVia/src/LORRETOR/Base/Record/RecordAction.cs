@@ -1,10 +1,10 @@
 namespace BraviVia.LORRETOR.Base.Record
 {
-	using BraviVia.LORRETOR.Base.Processes;
-	using BraviVia.OOF.Transaction;
-using BraviVia.LORRETOR.Base.MediaItems;
+	using BraviVia.PMC.Base.Processes;
+using BraviVia.PMC.Base.MediaItems;
 	using BraviVia.OOF;
-	using BraviVia.LORRETOR.Base.Remote;
+	using BraviVia.PMC.Base.Remote;
+	using BraviVia.PMC.Base.Record;
 	using System;
 	using BraviVia.QUASL;
 
@@ -12,7 +12,7 @@ using BraviVia.LORRETOR.Base.MediaItems;
 	/// Records the current channel of a channel-providing process, also triggered by the remote
 	/// record key.
 	/// </summary>
-	public class RecordAction : LORRETORActionModel, IIRCConnectorInfo
+	public class RecordAction : PMCActionModel, IIRCConnectorInfo
 	{
 		public RecordAction() : base("RecordAction.action")
 		{
@@ -43,7 +43,7 @@ using BraviVia.LORRETOR.Base.MediaItems;
 		{
 			get
 			{
-				return IRCMessage.RecordDvd;
+				return IRCMessage.Record;
 			}
 		}
 
@@ -51,7 +51,7 @@ using BraviVia.LORRETOR.Base.MediaItems;
 		{
 			get
 			{
-				return IRCConnectorType.Simple;
+				return IRCConnectorType.Process;
 			}
 		}
 

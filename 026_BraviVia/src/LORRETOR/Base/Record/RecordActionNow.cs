@@ -1,14 +1,13 @@
 namespace BraviVia.LORRETOR.Base.Record
 {
-	using BraviVia.LORRETOR.Base.Processes;
-	using BraviVia.OOF.Transaction;
-	using BraviVia.LORRETOR.Base.MediaItems;
-	using BraviVia.LORRETOR.Base.Schedule;
+	using BraviVia.PMC.Base.Processes;
+	using BraviVia.PMC.Base.MediaItems;
+	using BraviVia.PMC.Base.Schedule;
 	using BraviVia.OOF;
 	using BraviVia.LORRETOR.Base.Player;
 	using System;
 
-	public partial class RecordActionNow : LORRETORActionModel
+	public partial class RecordActionNow : PMCActionModel
 	{
 		private Channel _channel = null;
 
@@ -45,7 +44,7 @@ namespace BraviVia.LORRETOR.Base.Record
 				return;
 
 			task.StartTime = new DateTime( DateTime.Now.ToUniversalTime().Ticks );
-			task.Type = SchedulerTaskType.Record;
+			task.Type = SchedulerTaskType.RunOnceImmediate;
 			// Zero duration and MinValue preload leave the real times to the EPG, as the sync
 			// flags below request.
 			task.PreloadTime = System.TimeSpan.MinValue;
@@ -78,6 +77,19 @@ namespace BraviVia.LORRETOR.Base.Record
 			task = new SchedulerRecordTask();
 			task.Channel = channel;
 			return task;
+		}
+
+		/// <summary>
+		/// The channel set on the action, else the channel of its process.
+		/// </summary>
+		private Channel GetChannel()
+		{
+			if ( _channel != null )
+				return _channel;
+			IChannelProvider cp = Process as IChannelProvider;
+			if ( cp == null )
+				return null;
+			return cp.Channel;
 		}
 	}
 }

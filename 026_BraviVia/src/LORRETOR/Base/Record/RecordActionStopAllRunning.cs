@@ -1,12 +1,12 @@
 namespace BraviVia.LORRETOR.Base.Record
 {
-	using BraviVia.LORRETOR.Base.Processes;
-	using BraviVia.OOF.Transaction;
-	using BraviVia.LORRETOR.Base.MediaItems;
+	using BraviVia.PMC.Base.Processes;
+	using BraviVia.PMC.Base;
+	using BraviVia.PMC.Base.MediaItems;
 	using BraviVia.OOF;
 	using BraviVia.QUASL;
 
-	public class RecordActionStopAllRunning : LORRETORActionModel
+	public class RecordActionStopAllRunning : PMCActionModel
 	{
 		public RecordActionStopAllRunning() : base("RecordActionStopAllRunning.action")
 		{

@@ -1,7 +1,8 @@
 namespace BraviVia.LORRETOR.Base.Record
 {
 	using System.ComponentModel;
-	using BraviVia.LORRETOR.Base.Schedule;
+	using BraviVia.PMC.Base.Schedule;
+	using BraviVia.PMC.Base.Record;
 	using System.Collections;
 
 	/// <summary>
@@ -23,28 +24,28 @@ namespace BraviVia.LORRETOR.Base.Record
 			// Only two record tasks can compete for a recorder; any other task pairing is never a
 			// conflict.
 			if ( t1 == null || t2 == null )
-				return ConflictValidatorResult.Ok;
+				return ConflictValidatorResult.NoConflict;
 
 			ArrayList recorders2 = RecorderHelper.GetRecorders( t1.Channel ) as ArrayList;
 			if ( recorders2 == null || recorders2.Count == 0 )
-				return ConflictValidatorResult.Ok;
+				return ConflictValidatorResult.NoConflict;
 
 			ArrayList recorders1 = RecorderHelper.GetRecorders( t2.Channel ) as ArrayList;
 			if ( recorders1 == null || recorders1.Count == 0 )
-				return ConflictValidatorResult.Ok;
+				return ConflictValidatorResult.NoConflict;
 
 			// Conflict only when each channel maps to exactly one recorder; with alternatives,
 			// either task can use another recorder.
 			if ( recorders1.Count > 1
 				|| recorders2.Count > 1 )
 			{
-				return ConflictValidatorResult.Ok;
+				return ConflictValidatorResult.NoConflict;
 			}
 
 			// Reference comparison: a conflict means both channels resolve to the same recorder
 			// object.
 			if ( recorders1[0] != recorders2[0] )
-				return ConflictValidatorResult.Ok;
+				return ConflictValidatorResult.NoConflict;
 
 			return ConflictValidatorResult.Conflict;
 		}

@@ -3,8 +3,8 @@ namespace BraviVia.LORRETOR.Base.Record
 	using System;
 	using System.Collections;
 
-	using BraviVia.LORRETOR.Base.MediaItems;
-	using BraviVia.LORRETOR.Base.Schedule;
+	using BraviVia.PMC.Base.MediaItems;
+	using BraviVia.PMC.Base.Schedule;
 
 	/// <summary>
 	/// TaskConflictException contains conflict information for a task conflict

@@ -1,6 +1,7 @@
 using System;
 
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.LORRETOR.Base.Record;
 
 namespace BraviVia.PMC.Base.Record {
   /// <summary>

@@ -8,6 +8,7 @@ using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
 using BraviVia.OOF;
+using BraviVia.LORRETOR.Base.Record;
 
 
 namespace BraviVia.PMC.Base.Record
@@ -77,7 +78,7 @@ namespace BraviVia.PMC.Base.Record
 					// jumping to the date of the guide entry.
 					task.RecordingStartTime = new DateTime(t.Date.Ticks + ee.StartTime.TimeOfDay.Ticks);
 					if (ee.Duration != TimeSpan.MinValue) task.RecordingDuration = ee.Duration;					
-					if (task.Type == SchedulerTaskType.Scheduled)
+					if (task.Type == SchedulerTaskType.RunOnce)
 					{
 						if (task.NextRunTime == DateTime.MinValue)
 						{
@@ -86,7 +87,7 @@ namespace BraviVia.PMC.Base.Record
 								// This is for the cases where we have started PMC as part of a timed recording.
 								// We fix this by converting the task to "fast mode" if we find something that matches
 								// the original start time in the EPG.
-								task.Type = SchedulerTaskType.Recording;
+								task.Type = SchedulerTaskType.RunOnceImmediate;
 							}
 						}
 					}
@@ -113,7 +114,7 @@ namespace BraviVia.PMC.Base.Record
 		/// <returns>new task</returns>
 		public static SchedulerRecordTask CreateRecordTask(EPGEntry entry, Channel channel)
 		{
-			return CreateRecordTask(entry, channel, RecordingQuality.MQ, true, false);
+			return CreateRecordTask(entry, channel, RecordingQuality.Normal, true, false);
 		}
 
 		/// <summary>
@@ -200,20 +201,20 @@ namespace BraviVia.PMC.Base.Record
 			if (create && channel == null) return null;
 			// Conflicts are checked here, before the title and sync flags are set. A
 			// TaskConflictException therefore leaves no half-built task behind.
-			SchedulerRecordTask task = CreateRecordTask(channel, entry.StartTime, entry.Duration, recordingStartPadding, recordingEndPadding, SchedulerTaskType.Scheduled, quality, checkConflicts, false);
+			SchedulerRecordTask task = CreateRecordTask(channel, entry.StartTime, entry.Duration, recordingStartPadding, recordingEndPadding, SchedulerTaskType.RunOnce, quality, checkConflicts, false);
 			if (task != null)
 			{
 				task.Title = entry.Title;
-				task.Type = SchedulerTaskType.Scheduled;
+				task.Type = SchedulerTaskType.RunOnce;
 				task.ShortDescription = entry.ShortDescription;
 				task.LongDescription = entry.ExtendedDescription;
 				task.SyncFromEPG = true;
 				task.SyncTimeFromEPG = true;
 
 				// A task whose start lies less than one minute in the future, or already in the
-				// past, is switched to Recording type so that it starts at once instead of waiting
+				// past, is switched to RunOnceImmediate type so that it starts at once instead of waiting
 				// for its scheduled time.
-				if ((task.StartTime.Ticks - (new TimeSpan(0, 1, 0)).Ticks) < DateTime.Now.ToUniversalTime().Ticks) task.Type = SchedulerTaskType.Recording;
+				if ((task.StartTime.Ticks - (new TimeSpan(0, 1, 0)).Ticks) < DateTime.Now.ToUniversalTime().Ticks) task.Type = SchedulerTaskType.RunOnceImmediate;
 
 				if (create)
 				{
@@ -236,7 +237,7 @@ namespace BraviVia.PMC.Base.Record
 		/// <returns>new task object</returns>
 		public static SchedulerRecordTask CreateRecordTask(Channel channel, DateTime recordingStartTime, TimeSpan recordingDuration)
 		{
-			return CreateRecordTask(channel, recordingStartTime, recordingDuration, SchedulerTaskType.Scheduled, RecordingQuality.MQ);
+			return CreateRecordTask(channel, recordingStartTime, recordingDuration, SchedulerTaskType.RunOnce, RecordingQuality.Normal);
 		}
 			
 
@@ -267,10 +268,8 @@ namespace BraviVia.PMC.Base.Record
 		/// <returns>new task object</returns>
 		public static SchedulerRecordTask CreateRecordTask(Channel channel, DateTime recordingStartTime, TimeSpan recordingDuration, SchedulerTaskType type, RecordingQuality quality, bool checkConflicts, bool createTask)
 		{
-			// TimeSpan.MinValue as the padding makes the start time and duration arithmetic below
-			// produce unusable values. Callers that need no padding pass TimeSpan.Zero, as the EPG
-			// overloads do.
-			return CreateRecordTask(channel, recordingStartTime, recordingDuration, TimeSpan.MinValue, TimeSpan.MinValue, type, quality, checkConflicts, createTask);
+			// No padding, as the EPG overloads pass it.
+			return CreateRecordTask(channel, recordingStartTime, recordingDuration, TimeSpan.Zero, TimeSpan.Zero, type, quality, checkConflicts, createTask);
 		}
 
 		/// <summary>
@@ -762,7 +761,7 @@ namespace BraviVia.PMC.Base.Record
 
 		public string GetCapturePath()
 		{
-			string capturePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyVideos), "Capture");
+			string capturePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyVideos), "Capture");
 
 			// A Capture.Path value under the current user replaces the default folder,
 			// MyVideos\Capture. An empty value falls back to that default again.
@@ -777,7 +776,7 @@ namespace BraviVia.PMC.Base.Record
 				}
 			}
 
-			if (capturePath == null || capturePath.Length == 0) capturePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyVideos), "Capture");
+			if (capturePath == null || capturePath.Length == 0) capturePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyVideos), "Capture");
 			// The media type name becomes a subfolder, so video and audio recordings are kept in
 			// separate folders.
 			if (MediaTypeName != null && MediaTypeName != String.Empty) capturePath = Path.Combine(capturePath, MediaTypeName);

@@ -10,6 +10,7 @@ using BraviVia.PMC.Base.MediaItems;
 
 using BraviVia.PMC.Base.Remote;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Record;
 
 namespace BraviVia.PMC.Base.Record 
 {
@@ -414,7 +415,7 @@ namespace BraviVia.PMC.Base.Record
 			}
 			
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "Channel= " + Task.Channel.DisplayName + "\n" +
-			          "run at " + (Task.Status == SchedulerTaskStatus.StatusRunning ? Task.LastRunTime : Task.NextRunTime) + " in state " + Task.Status + "\n" +
+			          "run at " + (Task.Status == SchedulerTaskStatus.running ? Task.LastRunTime : Task.NextRunTime) + " in state " + Task.Status + "\n" +
 			          "Start=" + (Task.StartTime != DateTime.MinValue ? Task.StartTime + " (" + Task.StartTime.ToLocalTime() + " localtime)" : "now") + 
 			          "\nEnd=" + (Task.EndTime != DateTime.MinValue ? Task.EndTime + " (" + Task.EndTime.ToLocalTime() + " localtime)" : "now") +
 			          "\nDuration=" + Task.Duration +
@@ -524,8 +525,8 @@ namespace BraviVia.PMC.Base.Record
 			
 			// Missed, waiting or suspended tasks are not checked for conflicts or recorder
 			// availability.
-			if (	Task.Status == SchedulerTaskStatus.StatusMissed 
-				 || Task.Status == SchedulerTaskStatus.StatusWaiting
+			if (	Task.Status == SchedulerTaskStatus.missed 
+				 || Task.Status == SchedulerTaskStatus.waitingForRuntime
 				 || Task.Suspended
 				  )
 				return;
@@ -555,7 +556,7 @@ namespace BraviVia.PMC.Base.Record
 					if( conflict.Priority < Task.Priority ) {
 						higherOrEqualPriorityConflicts.Add( conflict );
 					} else {
-						if( conflict.Status != SchedulerTaskStatus.StatusMissed && ! conflict.Suspended && conflict.Status != SchedulerTaskStatus.StatusWaiting) {
+						if( conflict.Status != SchedulerTaskStatus.missed && ! conflict.Suspended && conflict.Status != SchedulerTaskStatus.waitingForRuntime) {
 							// An active conflict with a higher Priority value makes this task
 							// suspend itself at once and skips handling the other conflicts.
 							if( Task.Priority < conflict.Priority ) {
@@ -574,7 +575,7 @@ namespace BraviVia.PMC.Base.Record
 				foreach( SchedulerRecordTask task in higherOrEqualPriorityConflicts ) {
 					// Tasks that are scheduled, starting or running are stopped by message; the
 					// others are marked for suspension and committed together in one transaction.
-					if( task.Status == SchedulerTaskStatus.StatusScheduled || task.Status == SchedulerTaskStatus.StatusStarting || task.Status == SchedulerTaskStatus.StatusRunning ) {
+					if( task.Status == SchedulerTaskStatus.pending || task.Status == SchedulerTaskStatus.preparingToRun || task.Status == SchedulerTaskStatus.running ) {
 						SendMessage( "Command.Recorder.Stop", task.ObjectID.IDToString() );
 						SendMessage( "Command.Notification", "Warning: stopping task on channel " + task.Channel.Name + " at " + task.NextRunTime + " because other tasks have higher priority" );
 					} else {
@@ -597,10 +598,10 @@ namespace BraviVia.PMC.Base.Record
 		}
 		
 		private void SetTaskMissed() {
-			if( Task.Type == SchedulerTaskType.TypeRealTimeOnetime || Task.Type == SchedulerTaskType.TypeRealTimeRepeating ) {
+			if( Task.Type == SchedulerTaskType.RunOnceImmediate ) {
 				PTrace.D2( PTraceConfig.DefaultTraceModule, "RecorderProcess_SetTaskMissed: " + Task.ObjectID.IDToString());
                 PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed");
-				Task.Status = SchedulerTaskStatus.StatusMissed;
+				Task.Status = SchedulerTaskStatus.missed;
 				Task.Commit();
 			}
 		}
@@ -796,7 +797,7 @@ namespace BraviVia.PMC.Base.Record
 			
 			// Real-time tasks use their fixed start; other types ask the task for the next run
 			// time.
-			if( task.Type == SchedulerTaskType.TypeRealTimeOnetime || task.Type == SchedulerTaskType.TypeRealTimeRepeating ) {
+			if( task.Type == SchedulerTaskType.RunOnceImmediate ) {
 				return new DateTime( Task.StartTime.Ticks );   
 			} else {
 				return new DateTime( Task.GetNextRunTime( true ).Ticks );

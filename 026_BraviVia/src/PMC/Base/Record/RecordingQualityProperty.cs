@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using BraviVia.PMC.Base.Message;
 using BraviVia.PMC.Base.Schedule;
 
 namespace BraviVia.PMC.Base.Record {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.Player;
 
 namespace BraviVia.LORRETOR.Base.Player {
 

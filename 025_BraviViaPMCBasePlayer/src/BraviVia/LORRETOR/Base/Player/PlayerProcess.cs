@@ -2,15 +2,17 @@ using System;
 using System.Collections;
 
 using BraviVia.OOF;
-using BraviVia.LORRETOR.Base.Processes;
-using BraviVia.LORRETOR.Base.MediaItems;
-using BraviVia.LORRETOR.Base.Player;
+using BraviVia.PMC.Base.Processes;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
+using TimeCode = BraviVia.PMC.Base.TimeCode;
+using PTraceConfig = BraviVia.PMC.Base.Player.PTraceConfig;
 
 using S = BraviVia.QUASL.PTrace;
 
 namespace BraviVia.LORRETOR.Base.Player
 {
-	public class PlayerProcess : LORRETORProcess, IPlayerProcess, IBusinessProcess, IAudioControl, IChannelProvider
+	public class PlayerProcess : PMCProcess, IPlayerProcess, IBusinessProcess, IAudioControl, IChannelProvider
 	{
 		#region Singleton stuff
 

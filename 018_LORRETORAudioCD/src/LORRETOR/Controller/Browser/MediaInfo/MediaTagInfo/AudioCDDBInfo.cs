@@ -257,6 +257,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
             if (Directory.Exists(path))
             {                
                 worklist = Directory.GetFileSystemEntries(path);
+                Array.Sort(worklist); // in name order, as Windows lists a CD's root; Mono lists in directory order
                 
                 // The root listing needs more than one entry. Otherwise an empty array is
                 // returned.

@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for check boxes.
+	/// </summary>
+	public interface ICheckBoxRenderer : IButtonRenderer
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for horizontal split containers.
+	/// </summary>
+	public interface IHSplitContainerRenderer : IImageRenderer
+	{
+	}
+}

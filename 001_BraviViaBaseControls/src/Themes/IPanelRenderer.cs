@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for panels.
+	/// </summary>
+	public interface IPanelRenderer : IImageRenderer
+	{
+	}
+}

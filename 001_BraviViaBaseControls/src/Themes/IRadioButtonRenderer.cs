@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for radio buttons.
+	/// </summary>
+	public interface IRadioButtonRenderer : IButtonRenderer
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for vertical split containers.
+	/// </summary>
+	public interface IVSplitContainerRenderer : IImageRenderer
+	{
+	}
+}

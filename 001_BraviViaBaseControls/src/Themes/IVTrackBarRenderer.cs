@@ -1,0 +1,9 @@
+namespace BraviVia.BaseControls.Themes
+{
+	/// <summary>
+	/// Renderer for vertical track bars.
+	/// </summary>
+	public interface IVTrackBarRenderer : ITrackBarRenderer
+	{
+	}
+}
