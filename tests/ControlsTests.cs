@@ -1,0 +1,171 @@
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using BraviVia.BaseControls;
+using BraviVia.BaseControls.Themes;
+using BraviVia.BaseControls.XmlResource;
+using Elreno.Spezi.Controls;
+using Elreno.Spezi.Controls.ListBox;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+using ButtonRenderer = BraviVia.BaseControls.Themes.ButtonRenderer;
+
+namespace MediaCenter.Tests
+{
+	public class ControlsTests
+	{
+		class KeyButton : BraviVia.BaseControls.GalrozaButton
+		{
+			public void Down(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
+			public void Up(Keys k) { OnKeyUp(new KeyEventArgs(k)); }
+		}
+
+		class KeyList : BraviVia.BaseControls.GalrozaListBox
+		{
+			public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
+		}
+
+		class ModelList : Elreno.Spezi.Controls.GalrozaListBox
+		{
+			public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
+		}
+
+		static Bitmap Solid(Color color, int width, int height)
+		{
+			Bitmap b = new Bitmap(width, height);
+			using (Graphics g = Graphics.FromImage(b))
+				g.Clear(color);
+			return b;
+		}
+
+		static int Pixel(Control c, int x, int y)
+		{
+			Bitmap bmp = new Bitmap(c.Width, c.Height);
+			c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+			return bmp.GetPixel(x, y).ToArgb();
+		}
+
+		[Fact]
+		public void ButtonImageFollowsItsState()
+		{
+			ButtonRenderer renderer = new ButtonRenderer();
+			renderer.Image = Solid(Color.Red, 20, 20);
+			renderer.ImageDown = Solid(Color.Lime, 20, 20);
+			renderer.ImageDisabled = Solid(Color.Gray, 20, 20);
+			Theme.GlobalInstance.SetObject(typeof(IButtonRenderer), "StateTest", renderer);
+			Form form = new Form();
+			form.Show();
+			KeyButton button = new KeyButton();
+			button.Size = new Size(100, 30);
+			button.ThemeItemID = "StateTest";
+			form.Controls.Add(button);
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+			Assert.Equal(Color.Red.ToArgb(), Pixel(button, 50, 2));
+			button.Down(Keys.Enter);
+			Assert.Equal(Color.Lime.ToArgb(), Pixel(button, 50, 2));
+			button.Up(Keys.Enter);
+			Assert.Equal(1, clicks);
+			button.Enabled = false;
+			Assert.Equal(Color.Gray.ToArgb(), Pixel(button, 50, 2));
+			form.Close();
+		}
+
+		[Fact]
+		public void ListBoxesPageAndSelect()
+		{
+			Form form = new Form();
+			form.Show();
+			KeyList list = new KeyList();
+			list.Size = new Size(150, 65);
+			for (int i = 0; i < 50; i++)
+				list.Items.Add("Item " + i);
+			form.Controls.Add(list);
+			list.SelectedIndex = 0;
+			list.Key(Keys.PageDown);
+			Assert.Equal(5, list.SelectedIndex);
+			Assert.Equal(1, list.TopIndex);
+			list.Key(Keys.End);
+			Assert.Equal(45, list.TopIndex);
+			form.Close();
+
+			DefaultListModel model = new DefaultListModel();
+			for (int i = 0; i < 20; i++)
+				model.Add("item" + i);
+			ModelList rows = new ModelList();
+			rows.ImageNormal = Solid(Color.Red, 10, 20);
+			rows.ImageChecked = Solid(Color.Blue, 10, 20);
+			rows.Width = 100;
+			rows.Model = model;
+			rows.MaxItems = 5;
+			rows.SelectedIndex = 7;
+			Assert.Equal(3, rows.TopIndex);
+			rows.Key(Keys.PageDown);
+			Assert.Equal("item12", rows.SelectedItem);
+			model.RemoveAt(0);
+			Assert.Equal("item12", rows.SelectedItem);
+		}
+
+		[Fact]
+		public void TreeViewExpandsInItsScrollContainer()
+		{
+			Form form = new Form();
+			form.Show();
+			GalrozaScrollContainer container = new GalrozaScrollContainer();
+			container.Size = new Size(150, 100);
+			form.Controls.Add(container);
+			GalrozaTreeView tree = new GalrozaTreeView();
+			TreeNode root = tree.Nodes.Add("Root");
+			for (int i = 0; i < 20; i++)
+				root.Nodes.Add("Child " + i);
+			tree.AddToScrollContainer(container);
+			root.Expand();
+			Assert.Equal(21 * tree.ItemHeight, tree.Height);
+			Assert.True(container.HasVScrollBar);
+			root.Collapse();
+			Assert.Equal(tree.ItemHeight, tree.Height);
+			form.Close();
+		}
+
+		[Fact]
+		public void ThemeFromAFolderAndFromAZipRendersAButton()
+		{
+			string folder = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(folder, "theme.xml"), "<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.BaseControls.Themes\"?><ButtonRenderer Name=\"FolderTheme\" Style=\"StretchedImage\" Image=\"button.png\"/>");
+			Solid(Color.Blue, 20, 20).Save(Path.Combine(folder, "button.png"));
+			string zip = Path.Combine(TestFiles.NewFolder(), "green.zip");
+			using (ZipOutputStream z = new ZipOutputStream(File.Create(zip)))
+			{
+				z.PutNextEntry(new ZipEntry("theme.xml"));
+				byte[] xml = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.BaseControls.Themes\"?><ButtonRenderer Name=\"ZipTheme\" Style=\"StretchedImage\" Image=\"button.png\"/>");
+				z.Write(xml, 0, xml.Length);
+				z.PutNextEntry(new ZipEntry("button.png"));
+				MemoryStream png = new MemoryStream();
+				Solid(Color.Green, 20, 20).Save(png, System.Drawing.Imaging.ImageFormat.Png);
+				z.Write(png.ToArray(), 0, (int)png.Length);
+			}
+			Form form = new Form();
+			form.Show();
+			foreach (string theme in new[] { folder, zip })
+			{
+				PropertyHelper helper = new PropertyHelper();
+				helper.ImageLocations.Add(theme);
+				XmlDocument doc = new XmlDocument();
+				using (Stream s = ArchiveManager.GlobalInstance.OpenRead(Path.Combine(theme, "theme.xml")))
+					doc.Load(s);
+				XmlObjectBuilder builder = new XmlObjectBuilder();
+				builder.PropertyHelper = helper;
+				builder.XmlNamespaceMapping = new XmlNamespaceMapping(doc);
+				ButtonRenderer renderer = (ButtonRenderer)builder.CreateObjectTree(doc.DocumentElement);
+				Theme.GlobalInstance.SetObject(typeof(IButtonRenderer), renderer.Name, renderer);
+				BraviVia.BaseControls.GalrozaButton button = new BraviVia.BaseControls.GalrozaButton();
+				button.Size = new Size(80, 30);
+				form.Controls.Add(button);
+				button.ThemeItemID = renderer.Name;
+				Assert.Equal((theme == zip ? Color.Green : Color.Blue).ToArgb(), Pixel(button, 40, 2));
+			}
+			form.Close();
+		}
+	}
+}
