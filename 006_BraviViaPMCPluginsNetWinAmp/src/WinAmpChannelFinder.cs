@@ -202,7 +202,7 @@ public class WinAmpChannelFinder : System.ComponentModel.Component, IChannelFind
                                 // "radio" in any case; all other bookmarks are skipped.
                                 if (title.ToLower().IndexOf("radio") >= 0)
                                 {
-                                    AddChannelDescriptor(title, url, MediaItemType.Radio);
+                                    AddChannelDescriptor(title, url, MediaItemType.Audio);
                                 }
                             }
                         }

@@ -235,7 +235,7 @@ namespace BraviVia.PMC.COMInterop
             get 
             {
                 PrepareChannels();
-                // Returns the shared media type, "Other" when they differ, and "None" when empty.
+                // Returns the shared media type, "Mixed" when they differ, and "Unknown" when empty.
                 string mt = null;
                 foreach (IChannel obj in _channels)
                 {
@@ -246,12 +246,12 @@ namespace BraviVia.PMC.COMInterop
                     }
                     if (type != mt)
                     {
-                        return MediaItemType.Other.ToString();
+                        return MediaItemType.Mixed.ToString();
                     }
                 }
                 if (mt == null)
                 {
-                    return MediaItemType.None.ToString();
+                    return MediaItemType.Unknown.ToString();
                 }
                 return mt;
             }

@@ -151,6 +151,12 @@ namespace BraviVia.PMC.COMInterop
             try
             {
                 Process[] ps = Process.GetProcessesByName("PMC.Service.Main");
+                // Mono names the programs it runs after itself (mono-sgen): the service is found by
+                // the command line that started it.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    ps = Array.FindAll(Process.GetProcesses(), IsPMCSProcess);
+                }
                 if (ps.Length > 0)
                 {
                     return true;
@@ -161,6 +167,18 @@ namespace BraviVia.PMC.COMInterop
                 QUASL.PTrace.DERR(COMInterop.PTraceConfig.DefaultTraceModule, e);
             }
             return false;
+        }
+        private static bool IsPMCSProcess(Process p)
+        {
+            try
+            {
+                return p.ProcessName.StartsWith("mono")
+                    && System.IO.File.ReadAllText("/proc/" + p.Id + "/cmdline").ToLower().Contains("pmc.service.main.exe");
+            }
+            catch
+            {
+                return false;
+            }
         }
 		[DispId(6)]
         public void StartPMCS()

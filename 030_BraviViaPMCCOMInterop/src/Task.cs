@@ -360,16 +360,16 @@ namespace BraviVia.PMC.COMInterop
         }
         public bool IsRunning()
         {
-            // Streaming, Recording and Preparing all count as running.
-            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Streaming)
+            // Preparing to run, waiting for the run time and running all count as running.
+            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.waitingForRuntime)
             {
                 return true;
             }
-            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Recording)
+            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.running)
             {
                 return true;
             }
-            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Preparing)
+            if (InternalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.preparingToRun)
             {
                 return true;
             }

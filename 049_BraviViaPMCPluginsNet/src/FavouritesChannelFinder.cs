@@ -101,7 +101,7 @@ namespace BraviVia.PMC.Plugins.Net
 		{
 			// Runs the scan only in normal mode or when the stored flag says so. A run persists
 			// the flag as true, so every later scan runs in any mode.
-			if (scanMode == ChannelFinderScanMode.Normal || this.AlwaysEnable == true)
+			if (scanMode == ChannelFinderScanMode.Full || this.AlwaysEnable == true)
 			{
 				AlwaysEnable		= true;
 				// Channels from favourites are never probed, so a shortcut is stored even if its

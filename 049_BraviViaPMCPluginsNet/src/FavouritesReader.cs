@@ -9,6 +9,9 @@ using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Processes;
+// BraviVia.PMC.Base names an Environment and a PTraceConfig too: the system's and PMC base's are meant
+using Environment = System.Environment;
+using PTraceConfig = BraviVia.PMC.Base.PTraceConfig;
 
 namespace BraviVia.PMC.Plugins.Net
 {
@@ -78,6 +81,9 @@ namespace BraviVia.PMC.Plugins.Net
 			_transaction = new TransactionContext();
 
       string favouritesPath = Environment.GetFolderPath(Environment.SpecialFolder.Favorites);;
+      // Where the system names no Favorites folder (Mono), the shell's registry entry for it is read.
+      if (favouritesPath == "")
+        favouritesPath = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders", "Favorites", "");
 			_stopping			= false;
 			ParseFolder(favouritesPath, verifyChannel);
 

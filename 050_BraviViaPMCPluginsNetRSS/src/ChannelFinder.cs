@@ -129,13 +129,13 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 			_channelDescriptors.Clear();
 			switch (scanMode)
 			{
-				case ChannelFinderScanMode.FullScan:
+				case ChannelFinderScanMode.Full:
 					{
 						DoFullScan();
 						break;
 					}
 
-				case ChannelFinderScanMode.SmartScan:
+				case ChannelFinderScanMode.Smart:
 					{
 						DoSmartScan();
 						break;
@@ -202,8 +202,23 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 			// whose URL is already in the list, so a saved preset is not downloaded or stored
 			// twice.
 			UpdateExitingChannels(true);
-			AddNewChannelDescriptor("http://www.tagesschau.de/newsticker.rdf");
-			AddNewChannelDescriptor("http://www.heise.de/newsticker/heise.rdf");
+			// The preset feeds are the setting <type name>.Feeds (comma separated) where one is stored.
+			string feeds = null;
+			try
+			{
+				feeds = PmcSettingsManager.GetInstance().GetProperty(GetType().Name + ".Feeds");
+			}
+			catch
+			{
+			}
+			if (feeds == null)
+			{
+				feeds = "http://www.tagesschau.de/newsticker.rdf,http://www.heise.de/newsticker/heise.rdf";
+			}
+			foreach (string link in feeds.Split(','))
+			{
+				AddNewChannelDescriptor(link);
+			}
 		}
 
 		#endregion

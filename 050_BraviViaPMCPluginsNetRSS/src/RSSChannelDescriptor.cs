@@ -615,7 +615,7 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 
 		public MediaItemType MediaType
 		{
-			get{return MediaItemType.MediaItemTypeChannelText;}
+			get{return MediaItemType.Text;}
 		}
 
 		#endregion

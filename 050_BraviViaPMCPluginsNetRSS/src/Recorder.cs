@@ -4,7 +4,9 @@ using System.Runtime.CompilerServices;
 
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
-using BraviVia.PMC.Plugins.Record;
+// IRecorder and its delegate stand in PMC base Record, FileRecordingDeviceDestination in LORRETOR base Record (026)
+using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 
 namespace BraviVia.PMC.Plugins.Net.RSS
 {
@@ -27,6 +29,16 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 		}
 
 		#region IRecorder
+
+		public string Name
+		{
+			get { return GetType().Name; }
+		}
+
+		public SchedulerRecordTask Task
+		{
+			get { return null; }
+		}
 
 		public event RecordingResultEventHandler RecordingResultReady
 		{
