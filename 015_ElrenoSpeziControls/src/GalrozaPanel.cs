@@ -36,6 +36,14 @@ namespace Elreno.Spezi.Controls
 		private Hashtable cache;
 		#endregion
 
+		public GalrozaPanel()
+		{
+			rescaler = new Rescaler(this);
+			loader = new CursorLoader();
+			cache = new Hashtable();
+			VisibleChanged += OnVisibleChanged;
+		}
+
 		#region Public methods
 		public void Draw(Graphics destination)
 		{

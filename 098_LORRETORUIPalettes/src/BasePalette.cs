@@ -6,13 +6,14 @@ using BraviViaLog = LORRETOR.Logging;
 using System.IO;
 using BraviVia.Translation;
 using LORRETOR.UI.Controls;
-using BraviVia.LORRETOR.LORRETORSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.UI;
 using LORRETOR.UI.FX;
 using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.Sound;
 using Elreno.Spezi.Controls.Forms;
 using XmlForms;
+using BraviVia.PMC.UI.Forms;
 
 namespace LORRETOR.UI.Palettes
 {
@@ -456,7 +457,7 @@ namespace LORRETOR.UI.Palettes
       mainPanel.Parent = this;
       mainPanel.Dock = DockStyle.None;
 
-      LorretorSettingsManager aPSM = LorretorSettingsManager.GetInstance();
+      PmcSettingsManager aPSM = PmcSettingsManager.GetInstance();
       String aWhichPalette = GetSkinName();
 
       String aSkinPath = aPSM.GetProperty("General.SkinPath");
@@ -502,7 +503,7 @@ namespace LORRETOR.UI.Palettes
       mainPanel.Dock = aDockStyle;
 
       // Set up sounds
-      if (LorretorSettingsManager.GetInstance().GetPropertyAsBool("General.AudioEffect", true))
+      if (PmcSettingsManager.GetInstance().GetPropertyAsBool("General.AudioEffect", true))
       {
         // Sounds are skinned only when General.AudioEffect is on, which is the default when the
         // setting is absent.
@@ -541,7 +542,7 @@ namespace LORRETOR.UI.Palettes
         WavPlayer.Instance.LookupFolder = aSoundBankFolder;
         // The default 0xFFFF is the ushort maximum of 65535. The cast keeps only the low 16 bits,
         // so a stored 65536 becomes 0.
-        WavPlayer.Instance.Volume = (ushort) LorretorSettingsManager.GetInstance().GetPropertyAsInt("General.SoundEffectsVolume", 0xFFFF);
+        WavPlayer.Instance.Volume = (ushort) PmcSettingsManager.GetInstance().GetPropertyAsInt("General.SoundEffectsVolume", 0xFFFF);
       }
       catch (Exception anE)
       {

@@ -5,6 +5,8 @@ using BraviVia.PMC.Base.IPC.WinMessages;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.Misc.Windows;
 using LORRETOR.Logging;
+using LORRETOR.UI.FX;
+using BraviVia.PMC.UI.Forms;
 
 namespace LORRETOR.UI.Palettes
 {

@@ -171,7 +171,7 @@ namespace LORRETOR.UI.Palettes
 			this.maximizeButton.TabIndex = 0;
 			this.maximizeButton.TabStop = false;
 			this.maximizeButton.ToolTip = "";
-			this.maximizeButton.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.OnCheckedChangedMaximize);
+			this.maximizeButton.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.OnCheckedChangedMaximize);
 			// 
 			// icon
 			// 

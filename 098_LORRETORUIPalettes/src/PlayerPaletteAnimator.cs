@@ -85,7 +85,7 @@ namespace LORRETOR.UI.Palettes
 			// The container must be a Control, or this cast throws.
 			drawerFX = new DrawerFX( (System.Windows.Forms.Control)container, panel, isClosedMode );
 			drawerFX.Setup( playerPalette.FixedHeight, playerPalette.AnimatedHeight );
-			PlayerPaletteMode theMode = isClosedMode ? PlayerPaletteMode.Closed : PlayerPaletteMode.Expanded;
+			PlayerPaletteMode theMode = isClosedMode ? PlayerPaletteMode.Closed : PlayerPaletteMode.Open;
 			// The mode is recorded before the effect runs, so it already reflects the target state
 			// during the animation.
 			playerPalette.SetGlobalMode( theMode );

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using BraviVia.PMC.Logging;
+using LORRETOR.Logging;
 using BraviVia.PMC.UI.Forms;
 
 namespace BraviVia.PMC.UI.Forms
@@ -133,13 +133,13 @@ namespace BraviVia.PMC.UI.Forms
 		}
 		
 		/// <summary>
-		/// A private method that creates and stores a delegate to the specified event-handler
+		/// Creates and stores a delegate to the specified event-handler
 		/// in our event handlers table. When the specified event is raised, the delegate will be used
 		/// to call this event handler.
 		/// </summary>
 		/// <param name="keyEvent">the event reference</param>
 		/// <param name="addDelegate">a delegate to the event handler</param>
-		private void AddHandler(object keyEvent, Delegate addDelegate)
+		public void AddHandler(object keyEvent, Delegate addDelegate)
 		{
             if (addDelegate == null)
             {
@@ -152,11 +152,11 @@ namespace BraviVia.PMC.UI.Forms
 		}
 
 		/// <summary>
-		/// A private method for unbinding an event-handler and event
+		/// Unbinds an event-handler and event
 		/// </summary>
 		/// <param name="keyEvent">reference to the event object</param>
 		/// <param name="removeDelegate">a delegate to the event-handler functionality</param>
-		private void RemoveHandler(object keyEvent, Delegate removeDelegate)
+		public void RemoveHandler(object keyEvent, Delegate removeDelegate)
 		{
             if (removeDelegate == null)
             {
@@ -179,7 +179,7 @@ namespace BraviVia.PMC.UI.Forms
 		/// </summary>
 		/// <param name="keyEvent">the event reference</param>
 		/// <returns>the number of event-handlers (delegates) to the specified event</returns>
-		private int GetDelegatesCount(object keyEvent)
+		public int GetDelegatesCount(object keyEvent)
 		{
 			Delegate eventHandler = this[keyEvent];
 
