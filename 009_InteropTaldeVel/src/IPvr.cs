@@ -29,5 +29,29 @@ namespace Interop.TaldeVel
         bool Construct();
         [DispId(0x11)]
         bool Destroy();
+        // The graph of a PVR: its source, compressor, buffer, decompressor and destinations, each
+        // chosen from the matching Available collection between LockState and UnlockState.
+        [DispId(1)]
+        ISource Source { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        [DispId(2)]
+        ISources AvailableSources { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(3)]
+        ICompressor Compressor { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        [DispId(4)]
+        ICompressors AvailableCompressors { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(5)]
+        IBuffer Buffer { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        [DispId(6)]
+        IBuffers AvailableBuffers { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(7)]
+        IDecompressor Decompressor { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        [DispId(8)]
+        IDecompressors AvailableDecompressors { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(9)]
+        IDestinations Destinations { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(10)]
+        IDestinations AvailableDestinations { [return: MarshalAs(UnmanagedType.Interface)] get; }
+        [DispId(18)]
+        tagPvrState State { get; }
     }
 }

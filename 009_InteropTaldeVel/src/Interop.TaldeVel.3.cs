@@ -486,6 +486,7 @@ namespace Interop.TaldeVel
         }
     }
     
+#if TALDEVEL_COM // coclasses Pvr3Class, PvrClass, PvrControl3Class: stand-ins in stubs/TaldeVel
     /// <summary>
     /// Creatable COM class; methods are extern and dispatched by the runtime to the registered
     /// component, so the Guid must match the registration or creation fails.
@@ -591,6 +592,7 @@ namespace Interop.TaldeVel
             [In()] int right, 
             [In()] int bottom);
     }
+#endif
 }
 
 #pragma warning restore CS1591

@@ -102,51 +102,51 @@ namespace Interop.TaldeVel
     /// exported type library. They exist only as managed event handler shapes, and each signature
     /// must match its event method exactly.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Channel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Channel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnChannelFound3EventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Channel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnChannelScanBegin3EventHandler();
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnChannelScanEnd3EventHandler();
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.TaldeVel.IScanInfo scaninfo);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnChannelChangeBeginEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.TaldeVel.IChannel pChannel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnChannelChangeEndEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.TaldeVel.IChannel pChannel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnChannelFoundEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.TaldeVel.IChannel pNewChannel);
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnChannelScanBeginEventHandler();
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnChannelScanEndEventHandler();
 
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
+    // [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]: C# allows it on no delegate
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _ITunerConnectionEvents_OnScanInfoUpdateEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] Interop.TaldeVel.IScanInfo pScanInfo);
 
@@ -686,5 +686,12 @@ namespace Interop.TaldeVel
         tsCalibrationCoarse = 65537,
 
         tsCalibrationFine = 65538,
+
+        // Strategies of particular tuner chips, chosen per device in the scan settings.
+        TuningStrategy_Default = 3,
+
+        TuningStrategy_Conexant = 4,
+
+        TuningStrategy_Microtune = 5,
     }
 }
