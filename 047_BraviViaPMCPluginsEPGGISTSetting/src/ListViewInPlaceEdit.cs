@@ -8,8 +8,6 @@ using BraviVia.OOF;
 using BraviVia.PMC;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Settings;
-using BraviVia.PMC.Settings.Base.Controls;
 
 namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 {

@@ -9,8 +9,8 @@ using BraviVia.OOF;
 using BraviVia.QUASL;
 using BraviVia.LORRETOR;
 
-using BraviVia.LORRETOR.Base.Schedule;
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.MediaItems;
 
 namespace LORRETOR.Dordalin.Access {
 	public class EPGSync {
@@ -166,7 +166,7 @@ namespace LORRETOR.Dordalin.Access {
 				if (verbose) {
 					System.Console.WriteLine("Action,UniqueID,Channel,ChannelID,Start,Sop");
 				}
-				string dordalinJobList = LORRETORSettingsManager.ResourceManager.GetDordaLinJobList();
+				string dordalinJobList = BraviVia.PMC.PMCSettingsManager.ResourceManager.GetDordaLinJobList();
 				StringBuilder buffer = new StringBuilder();
 				while (theRowset.Next() == true) {
 					String action = theRowset.GetColumn("action");
@@ -190,7 +190,7 @@ namespace LORRETOR.Dordalin.Access {
 						buffer.AppendFormat("{0}:", uid);
 					}
 				}
-				LORRETORSettingsManager.ResourceManager.SetDordaLinJobList(buffer.ToString());
+				BraviVia.PMC.PMCSettingsManager.ResourceManager.SetDordaLinJobList(buffer.ToString());
 			}
 			return true;
 		}
@@ -222,7 +222,7 @@ namespace LORRETOR.Dordalin.Access {
 				thePersistenceMgr = new SchedulerTaskPersistenceManager();
 			}
 			if (thePersistenceMgr == null) return false;
-			SchedulerRecordTask theScheduledRecording = thePersistenceMgr.CreateObject() as SchedulerRecordTask;
+			SchedulerRecordTask theScheduledRecording = new SchedulerRecordTask();
 			if (theScheduledRecording == null) return false;
 
 			IQuery theQuery = new Query(typeof(Channel));
@@ -231,10 +231,10 @@ namespace LORRETOR.Dordalin.Access {
 			ICollection theChannelList = theParser.Execute(theQuery).Items;
 
 			theScheduledRecording.Channel = aChannel;
-			theScheduledRecording.Type = SchedulerTaskType.Record;
+			theScheduledRecording.Type = SchedulerTaskType.RunOnce;
 			theScheduledRecording.StartTime = aStartTime;
 			theScheduledRecording.Duration = anEndTime - aStartTime;
-			theScheduledRecording.Quality = RecordingQuality.SP;
+			theScheduledRecording.Quality = RecordingQuality.Normal;
 
 			ICollection col = ConflictDetector.CreateConflictDetector().GetConflicts(theScheduledRecording);
 			if (col != null) {

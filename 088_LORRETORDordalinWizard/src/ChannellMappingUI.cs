@@ -8,6 +8,8 @@ namespace LORRETOR.Dordalin.Wizard {
 	using System.IO;
 	using BraviVia.PMC.PMCSettingsManager;
 	using BraviVia.PMC.Base.MediaItems;
+	using BraviVia.PMC.Plugins.EPG.GIST.Settings;
+	using ChannelList = LORRETOR.Dordalin.Access.ChannelList;
 
 	/// <summary>
 	/// Wizard page that pairs each TV channel with a guide channel. It fills in matches by name and
@@ -21,7 +23,7 @@ namespace LORRETOR.Dordalin.Wizard {
 		private System.Windows.Forms.ColumnHeader ChannelEPG;
         private ChannelList channelList;
         private dordalinWizardPage page;
-		private Elreno.Spezi.Controls.PcleTextControl ExplainText;
+		private Elreno.Spezi.Controls.GalrozaTextControl ExplainText;
 		private System.Collections.Hashtable epgChannelMap;
 
 		public string HeaderTextForPage
@@ -75,7 +77,7 @@ namespace LORRETOR.Dordalin.Wizard {
 			epgChannelMap = new Hashtable();
 
 			BackButtonEnabled = false;
-            listviewMapEpg.SubItemClicked += new LORRETOR.Dordalin.Wizard.SubItemClickEventHandler(this.EpgMapSubitemClicked);
+            listviewMapEpg.SubItemClicked += new SubItemClickEventHandler(this.EpgMapSubitemClicked);
             page.Next += new CanProceedHandler(this.OnNext);
             ExplainText.Text = BraviVia.Translation.LanguageManager.GetInstance().GetString("CHANNEL_MAPPING_EXPLAIN");
 
@@ -125,9 +127,9 @@ namespace LORRETOR.Dordalin.Wizard {
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ChannellMappingUI));
 			this.page = new dordalinWizardPage();
-			this.ExplainText = new Elreno.Spezi.Controls.PcleTextControl();
+			this.ExplainText = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.theEpgPicker = new System.Windows.Forms.ComboBox();
-			this.listviewMapEpg = new LORRETOR.Dordalin.Wizard.ListViewInPlaceEdit();
+			this.listviewMapEpg = new ListViewInPlaceEdit();
 			this.ChannelNameEPG = new System.Windows.Forms.ColumnHeader();
 			this.ChannelEPG = new System.Windows.Forms.ColumnHeader();
 			this.SuspendLayout();
@@ -144,7 +146,7 @@ namespace LORRETOR.Dordalin.Wizard {
 			// 
 			// ExplainText
 			// 
-			this.ExplainText.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.ExplainText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.ExplainText.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(202)), ((System.Byte)(202)), ((System.Byte)(204)));
 			this.ExplainText.ControlID = null;
 			this.ExplainText.DoubleBuffer = true;
@@ -153,7 +155,7 @@ namespace LORRETOR.Dordalin.Wizard {
 			this.ExplainText.Location = new System.Drawing.Point(16, 80);
 			this.ExplainText.Name = "ExplainText";
 			this.ExplainText.Size = new System.Drawing.Size(344, 40);
-			this.ExplainText.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.ExplainText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.ExplainText.TabIndex = 1;
 			this.ExplainText.Text = "Use the drop-down boxes to map the channels";
 			this.ExplainText.TextTransparency = 1;

@@ -101,14 +101,14 @@ namespace LORRETOR.Dordalin.Wizard
 			// 
 			// textJobList
 			// 
-            this.textJobList.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enabled;
+            this.textJobList.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textJobList.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(202)), ((System.Byte)(202)), ((System.Byte)(204)));
             this.textJobList.ControlID = null;
             this.textJobList.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textJobList.Location = new System.Drawing.Point(16, 80);
 			this.textJobList.Name = "textJobList";
 			this.textJobList.Size = new System.Drawing.Size(512, 40);
-            this.textJobList.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Enabled;
+            this.textJobList.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textJobList.TabIndex = 1;
 			this.textJobList.Text = "The list below contains the jobs retreived";
             this.textJobList.TextTransparency = 1;

@@ -11,9 +11,9 @@ namespace LORRETOR.Dordalin.Wizard {
 	public class ExistingAccountUI : System.Windows.Forms.Form
 	{
 		private dordalinWizardPage page;
-		private Elreno.Spezi.Controls.PcleRadioButton radioExistingAccount;
-		private Elreno.Spezi.Controls.PcleRadioButton radioNewAccount;
-		private Elreno.Spezi.Controls.PcleTextControl ExplainText;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioExistingAccount;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioNewAccount;
+		private Elreno.Spezi.Controls.GalrozaTextControl ExplainText;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -70,9 +70,9 @@ namespace LORRETOR.Dordalin.Wizard {
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ExistingAccountUI));
 			this.page = new dordalinWizardPage();
-			this.radioExistingAccount = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioNewAccount = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.ExplainText = new Elreno.Spezi.Controls.PcleTextControl();
+			this.radioExistingAccount = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioNewAccount = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.ExplainText = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.SuspendLayout();
 			// 
 			// page
@@ -129,7 +129,7 @@ namespace LORRETOR.Dordalin.Wizard {
 			// 
 			// ExplainText
 			// 
-			this.ExplainText.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.ExplainText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.ExplainText.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(202)), ((System.Byte)(202)), ((System.Byte)(204)));
 			this.ExplainText.ControlID = null;
 			this.ExplainText.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -138,7 +138,7 @@ namespace LORRETOR.Dordalin.Wizard {
 			this.ExplainText.Location = new System.Drawing.Point(16, 80);
 			this.ExplainText.Name = "ExplainText";
 			this.ExplainText.Size = new System.Drawing.Size(520, 40);
-			this.ExplainText.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.ExplainText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.ExplainText.TabIndex = 3;
 			this.ExplainText.Text = "Have active account";
 			this.ExplainText.TextTransparency = 1;

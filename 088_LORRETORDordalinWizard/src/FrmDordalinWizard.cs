@@ -3,7 +3,8 @@ using BraviVia.Translation;
 
 namespace LORRETOR.Dordalin.Wizard
 {
-	public delegate void SubItemClickEventHandler(object sender, SubItemClickEventArgs e);
+	// Repeat of the delegate in 047's SubItemClick.cs, built once there (ListViewInPlaceEdit raises that one).
+	//public delegate void SubItemClickEventHandler(object sender, SubItemClickEventArgs e);
     /// <summary>
     /// True lets the wizard step proceed. UserDataUI.OnNext returns false on a password mismatch.
     /// </summary>

@@ -15,11 +15,11 @@ namespace LORRETOR.Dordalin.Wizard
         #region Controlls
         private dordalinWizardPage page;
         private System.Windows.Forms.ComboBox comboServiceName;
-        private PcleTextControl textUserName;
-        private PcleTextControl textUserData;
-        private PcleTextControl textPassword;
-        private PcleTextControl textConfirmPassword;
-        private PcleTextControl textServiceName;
+        private GalrozaTextControl textUserName;
+        private GalrozaTextControl textUserData;
+        private GalrozaTextControl textPassword;
+        private GalrozaTextControl textConfirmPassword;
+        private GalrozaTextControl textServiceName;
         private System.Windows.Forms.TextBox textBoxUserName;
         private System.Windows.Forms.TextBox textBoxPassword;
         private System.Windows.Forms.TextBox textBoxConfirmPassword;
@@ -158,11 +158,11 @@ namespace LORRETOR.Dordalin.Wizard
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(UserDataUI));
             this.page = new dordalinWizardPage();
             this.comboServiceName = new System.Windows.Forms.ComboBox();
-            this.textUserName = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textPassword = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textConfirmPassword = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textServiceName = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textUserData = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textUserName = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textPassword = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textConfirmPassword = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textServiceName = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textUserData = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.textBoxUserName = new System.Windows.Forms.TextBox();
             this.textBoxPassword = new System.Windows.Forms.TextBox();
             this.textBoxConfirmPassword = new System.Windows.Forms.TextBox();
@@ -189,14 +189,14 @@ namespace LORRETOR.Dordalin.Wizard
             // 
             // textUserName
             // 
-            this.textUserName.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textUserName.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textUserName.BackColor = System.Drawing.Color.FromArgb(((byte)(202)), ((byte)(202)), ((byte)(204)));
             this.textUserName.ControlID = null;
             this.textUserName.HorizontalAlign = System.Drawing.StringAlignment.Near;
             this.textUserName.Location = new System.Drawing.Point(48, 128);
             this.textUserName.Name = "textUserName";
             this.textUserName.Size = new System.Drawing.Size(176, 24);
-            this.textUserName.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textUserName.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textUserName.TabIndex = 5;
             this.textUserName.Text = "User name: ";
             this.textUserName.TextTransparency = 1;
@@ -204,14 +204,14 @@ namespace LORRETOR.Dordalin.Wizard
             // 
             // textPassword
             // 
-            this.textPassword.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textPassword.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textPassword.BackColor = System.Drawing.Color.FromArgb(((byte)(202)), ((byte)(202)), ((byte)(204)));
             this.textPassword.ControlID = null;
             this.textPassword.HorizontalAlign = System.Drawing.StringAlignment.Near;
             this.textPassword.Location = new System.Drawing.Point(48, 158);
             this.textPassword.Name = "textPassword";
             this.textPassword.Size = new System.Drawing.Size(176, 24);
-            this.textPassword.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textPassword.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textPassword.TabIndex = 6;
             this.textPassword.Text = "Password: ";
             this.textPassword.TextTransparency = 1;
@@ -219,14 +219,14 @@ namespace LORRETOR.Dordalin.Wizard
             // 
             // textConfirmPassword
             // 
-            this.textConfirmPassword.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textConfirmPassword.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textConfirmPassword.BackColor = System.Drawing.Color.FromArgb(((byte)(202)), ((byte)(202)), ((byte)(204)));
             this.textConfirmPassword.ControlID = null;
             this.textConfirmPassword.HorizontalAlign = System.Drawing.StringAlignment.Near;
             this.textConfirmPassword.Location = new System.Drawing.Point(48, 188);
             this.textConfirmPassword.Name = "textConfirmPassword";
             this.textConfirmPassword.Size = new System.Drawing.Size(176, 24);
-            this.textConfirmPassword.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textConfirmPassword.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textConfirmPassword.TabIndex = 7;
             this.textConfirmPassword.Text = "Confirm password: ";
             this.textConfirmPassword.TextTransparency = 1;
@@ -234,14 +234,14 @@ namespace LORRETOR.Dordalin.Wizard
             // 
             // textServiceName
             // 
-            this.textServiceName.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textServiceName.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textServiceName.BackColor = System.Drawing.Color.FromArgb(((byte)(202)), ((byte)(202)), ((byte)(204)));
             this.textServiceName.ControlID = null;
             this.textServiceName.HorizontalAlign = System.Drawing.StringAlignment.Near;
             this.textServiceName.Location = new System.Drawing.Point(48, 218);
             this.textServiceName.Name = "textServiceName";
             this.textServiceName.Size = new System.Drawing.Size(176, 24);
-            this.textServiceName.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textServiceName.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textServiceName.TabIndex = 8;
             this.textServiceName.Text = "Service name: ";
             this.textServiceName.TextTransparency = 1;
@@ -249,7 +249,7 @@ namespace LORRETOR.Dordalin.Wizard
             // 
             // textUserData
             // 
-            this.textUserData.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textUserData.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textUserData.BackColor = System.Drawing.Color.FromArgb(((byte)(202)), ((byte)(202)), ((byte)(204)));
             this.textUserData.ControlID = null;
             this.textUserData.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -257,7 +257,7 @@ namespace LORRETOR.Dordalin.Wizard
             this.textUserData.Location = new System.Drawing.Point(16, 80);
             this.textUserData.Name = "textUserData";
             this.textUserData.Size = new System.Drawing.Size(512, 40);
-            this.textUserData.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textUserData.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textUserData.TabIndex = 9;
             this.textUserData.Text = "Please type in the user account information you used to subscribe to dordalin servic" +
                 "es";
@@ -322,7 +322,7 @@ namespace LORRETOR.Dordalin.Wizard
     public class WaitFormUI : System.Windows.Forms.Form
     {
         #region Controlls
-        private Elreno.Spezi.Controls.PcleTextControl textPleaseWait;
+        private Elreno.Spezi.Controls.GalrozaTextControl textPleaseWait;
         private System.Windows.Forms.PictureBox pictureBox1;
         #endregion
         private System.ComponentModel.Container components = null;
@@ -366,20 +366,20 @@ namespace LORRETOR.Dordalin.Wizard
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WaitFormUI));
-            this.textPleaseWait = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textPleaseWait = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.SuspendLayout();
             // 
             // textPleaseWait
             // 
-            this.textPleaseWait.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
+            this.textPleaseWait.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textPleaseWait.BackColor = System.Drawing.Color.Transparent;
             this.textPleaseWait.ControlID = null;
             this.textPleaseWait.HorizontalAlign = System.Drawing.StringAlignment.Center;
             this.textPleaseWait.Location = new System.Drawing.Point(80, 8);
             this.textPleaseWait.Name = "textPleaseWait";
             this.textPleaseWait.Size = new System.Drawing.Size(264, 48);
-            this.textPleaseWait.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Width;
+            this.textPleaseWait.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textPleaseWait.TabIndex = 0;
             this.textPleaseWait.Text = "Please wait";
             this.textPleaseWait.TextTransparency = 1;

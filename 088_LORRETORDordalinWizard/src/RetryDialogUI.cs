@@ -11,9 +11,9 @@ namespace LORRETOR.Dordalin.Wizard
 	/// </summary>
 	public class RetryDialogUI : System.Windows.Forms.Form
 	{
-		private Elreno.Spezi.Controls.PcleTextControl textRetryMessage;
-		private Elreno.Spezi.Controls.PcleButton btnYes;
-		private Elreno.Spezi.Controls.PcleButton btnNo;
+		private Elreno.Spezi.Controls.GalrozaTextControl textRetryMessage;
+		private Elreno.Spezi.Controls.GalrozaButton btnYes;
+		private Elreno.Spezi.Controls.GalrozaButton btnNo;
 		private System.Windows.Forms.PictureBox pictureBox1;
 		/// <summary>
 		/// Required designer variable.
@@ -48,12 +48,12 @@ namespace LORRETOR.Dordalin.Wizard
 		{
       this.components = new System.ComponentModel.Container();
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(RetryDialogUI));
-      this.textRetryMessage = new Elreno.Spezi.Controls.PcleTextControl();
-      this.btnYes = new Elreno.Spezi.Controls.PcleButton(this.components);
-      this.btnNo = new Elreno.Spezi.Controls.PcleButton(this.components);
+      this.textRetryMessage = new Elreno.Spezi.Controls.GalrozaTextControl();
+      this.btnYes = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+      this.btnNo = new Elreno.Spezi.Controls.GalrozaButton(this.components);
       this.pictureBox1 = new System.Windows.Forms.PictureBox();
       this.SuspendLayout();
-      this.textRetryMessage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.PCLE_TEXT_ANTIALIAS_NONE;
+      this.textRetryMessage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
       this.textRetryMessage.BackColor = System.Drawing.Color.Transparent;
       this.textRetryMessage.ControlID = null;
       this.textRetryMessage.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -61,7 +61,7 @@ namespace LORRETOR.Dordalin.Wizard
       this.textRetryMessage.Location = new System.Drawing.Point(96, 8);
       this.textRetryMessage.Name = "textRetryMessage";
       this.textRetryMessage.Size = new System.Drawing.Size(352, 48);
-      this.textRetryMessage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.PCLE_BOTH;
+      this.textRetryMessage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
       this.textRetryMessage.TabIndex = 0;
       this.textRetryMessage.Text = "You wanna retry?";
       this.textRetryMessage.TextTransparency = 1D;

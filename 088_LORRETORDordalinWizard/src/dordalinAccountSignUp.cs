@@ -15,10 +15,10 @@ namespace LORRETOR.Dordalin.Wizard
 	public class dordalinAccountSignUp : System.Windows.Forms.Form
 	{
 		private dordalinWizardPage page;
-		private Elreno.Spezi.Controls.PcleRadioButton radioCompletedSignUp;
-		private Elreno.Spezi.Controls.PcleRadioButton radioAccountNotActivated;
-		private Elreno.Spezi.Controls.PcleRadioButton radioNoAccount;
-		private Elreno.Spezi.Controls.PcleTextControl textSignUp;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioCompletedSignUp;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioAccountNotActivated;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioNoAccount;
+		private Elreno.Spezi.Controls.GalrozaTextControl textSignUp;
 
 		/// <summary>
 		/// Required designer variable.
@@ -106,10 +106,10 @@ namespace LORRETOR.Dordalin.Wizard
 		{
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(dordalinAccountSignUp));
       this.page = new dordalinWizardPage();
-      this.radioCompletedSignUp = new Elreno.Spezi.Controls.PcleRadioButton();
-      this.radioAccountNotActivated = new Elreno.Spezi.Controls.PcleRadioButton();
-      this.radioNoAccount = new Elreno.Spezi.Controls.PcleRadioButton();
-      this.textSignUp = new Elreno.Spezi.Controls.PcleTextControl();
+      this.radioCompletedSignUp = new Elreno.Spezi.Controls.GalrozaRadioButton();
+      this.radioAccountNotActivated = new Elreno.Spezi.Controls.GalrozaRadioButton();
+      this.radioNoAccount = new Elreno.Spezi.Controls.GalrozaRadioButton();
+      this.textSignUp = new Elreno.Spezi.Controls.GalrozaTextControl();
       this.SuspendLayout();
       // 
       // page
@@ -187,14 +187,14 @@ namespace LORRETOR.Dordalin.Wizard
       // 
       // textSignUp
       // 
-      this.textSignUp.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.PCLE_TEXT_ANTIALIAS_NONE;
+      this.textSignUp.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
       this.textSignUp.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(202)), ((System.Byte)(202)), ((System.Byte)(204)));
       this.textSignUp.ControlID = null;
       this.textSignUp.HorizontalAlign = System.Drawing.StringAlignment.Near;
       this.textSignUp.Location = new System.Drawing.Point(16, 80);
       this.textSignUp.Name = "textSignUp";
       this.textSignUp.Size = new System.Drawing.Size(512, 40);
-      this.textSignUp.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.PCLE_BOTH;
+      this.textSignUp.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
       this.textSignUp.TabIndex = 4;
       this.textSignUp.Text = "Do You have successfully completed the sign-up procedure";
       this.textSignUp.TextTransparency = 1;

@@ -171,7 +171,7 @@ namespace LORRETOR.Dordalin.Wizard
 			// 
 			// textHeader
 			// 
-			this.textHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GalrozaPreferDefault;
+			this.textHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textHeader.BackColor = System.Drawing.Color.Transparent;
 			this.textHeader.ControlID = null;
 			this.textHeader.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -179,7 +179,7 @@ namespace LORRETOR.Dordalin.Wizard
 			this.textHeader.Location = new System.Drawing.Point(216, 16);
 			this.textHeader.Name = "textHeader";
 			this.textHeader.Size = new System.Drawing.Size(312, 56);
-			this.textHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.GalrozaTextStretching;
+			this.textHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textHeader.TabIndex = 3;
 			this.textHeader.Text = "Wizard completed";
 			this.textHeader.TextTransparency = 1D;
@@ -187,7 +187,7 @@ namespace LORRETOR.Dordalin.Wizard
 			// 
 			// textExplanation
 			// 
-			this.textExplanation.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GalrozaPreferDefault;
+			this.textExplanation.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textExplanation.BackColor = System.Drawing.Color.Transparent;
 			this.textExplanation.ControlID = null;
 			this.textExplanation.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -195,7 +195,7 @@ namespace LORRETOR.Dordalin.Wizard
 			this.textExplanation.Location = new System.Drawing.Point(224, 96);
 			this.textExplanation.Name = "textExplanation";
 			this.textExplanation.Size = new System.Drawing.Size(304, 80);
-			this.textExplanation.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.GalrozaTextStretching;
+			this.textExplanation.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textExplanation.TabIndex = 4;
 			this.textExplanation.Text = "Your settings are done";
 			this.textExplanation.TextTransparency = 1D;
@@ -203,7 +203,7 @@ namespace LORRETOR.Dordalin.Wizard
 			// 
 			// textBottom
 			// 
-			this.textBottom.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GalrozaPreferDefault;
+			this.textBottom.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textBottom.BackColor = System.Drawing.Color.Transparent;
 			this.textBottom.ControlID = null;
 			this.textBottom.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -211,7 +211,7 @@ namespace LORRETOR.Dordalin.Wizard
 			this.textBottom.Location = new System.Drawing.Point(224, 272);
 			this.textBottom.Name = "textBottom";
 			this.textBottom.Size = new System.Drawing.Size(304, 23);
-			this.textBottom.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.GalrozaTextStretching;
+			this.textBottom.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textBottom.TabIndex = 5;
 			this.textBottom.Text = "Please move along";
 			this.textBottom.TextTransparency = 1D;

@@ -1,7 +1,7 @@
 using BraviVia.OOF;
 
-// Of the channel query family named BraviVia.PMC.Base.MediaItems.Queries (024's namespace), which no
-// part declares; written here for ChannelManager's default lists, to move to 024 beside the rest of the family.
+// Of the channel query family BraviVia.PMC.Base.MediaItems.Queries, which no part declared (030, 086, 063,
+// 073, 079 and 082 name it).
 namespace BraviVia.PMC.Base.MediaItems.Queries
 {
 	/// <summary>
