@@ -121,6 +121,41 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void FinderHostRunsTheOtherFindersInTurn()
+		{
+			string favourites = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(favourites, "Host Radio.url"), "[InternetShortcut]\r\nURL=" + root + run + "/host.pls\r\n");
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders"))
+				k.SetValue("Favorites", favourites);
+			string bookmarks = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(bookmarks, "Winamp.bm"), root + run + "/wa.pls\nWA Two\n");
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Winamp\Bookmark Manager"))
+				k.SetValue(null, bookmarks);
+			try
+			{
+				BraviVia.PMC.Base.PluginManager plugins = BraviVia.PMC.Base.PluginManager.Instance;
+				foreach (object finder in plugins.FindComponents(typeof(IChannelFinder)))
+					plugins.RemoveComponent(finder);
+				plugins.AddComponent(new FavouritesChannelFinder());
+				plugins.AddComponent(new WinAmpChannelFinder());
+				URLChannelFinderHost host = new URLChannelFinderHost();
+				plugins.AddComponent(host);
+				host.InitializePMCComponent();
+				Assert.Same(host, Assert.Single(plugins.FindComponents(typeof(IChannelFinder))));
+				ArrayList names = new ArrayList();
+				host.ChannelFound += delegate(object s, ChannelFinderEventArgs e) { names.Add(((URLChannelDescriptor)e.ChannelDescriptor).Name); };
+				host.Start(ChannelFinderScanMode.Full);
+				Assert.Contains("Host Radio", names.ToArray());
+				Assert.Contains("WA Two", names.ToArray());
+				plugins.RemoveComponent(host);
+			}
+			finally
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(@"Software\Winamp");
+			}
+		}
+
+		[Fact]
 		public void RssFeedsNamedInTheSettingsFoundAndStoredOnce()
 		{
 			string feed = root + run + "/ticker.rdf";

@@ -29,6 +29,7 @@ namespace MediaCenter.Tests
 			}
 			finally
 			{
+				receiving.Connector.EndReceive();
 				sending.Relay.Stop();
 			}
 		}

@@ -6,6 +6,7 @@ using BraviVia.PMC.Base.Remote;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.PMC.Base.Record;
 
 namespace BraviVia.PMC.Plugins.Record
 {
@@ -57,7 +58,7 @@ namespace BraviVia.PMC.Plugins.Record
 		{
 			get
 			{
-				return IRCConnectorType.Action;
+				return IRCConnectorType.Process;
 			}
 		}
 

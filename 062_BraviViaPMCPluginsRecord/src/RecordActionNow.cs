@@ -51,7 +51,7 @@ namespace BraviVia.PMC.Plugins.Record
 			// The copy from ticks carries no Kind, so the value is treated as unspecified rather
 			// than UTC.
 			task.StartTime					= new DateTime(DateTime.Now.ToUniversalTime().Ticks);
-			task.Type						= SchedulerTaskType.Record;
+			task.Type						= SchedulerTaskType.RunOnceImmediate;
 			// Preload and duration are left empty here; with both EPG sync flags set, the time and
 			// length are taken from the programme guide.
 			task.PreloadTime				= TimeSpan.MinValue;

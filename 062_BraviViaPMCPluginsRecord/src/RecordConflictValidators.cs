@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Record;
 
 namespace BraviVia.PMC.Plugins.Record
 {
@@ -32,9 +33,9 @@ namespace BraviVia.PMC.Plugins.Record
 			// Uses reference comparison, so two recorder objects that stand for the same device
 			// are still treated as different.
 			if (r1 == null || r2 == null || r1 != r2)
-				return ConflictValidatorResult.OK;
+				return ConflictValidatorResult.NoConflict;
 
-			return ConflictValidatorResult.RecorderInUse;
+			return ConflictValidatorResult.Conflict;
 		}
 
 		private IRecorder GetRecorder(SchedulerRecordTask task)

@@ -11,6 +11,8 @@ using BraviVia.PMC.Base.Remote;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.IPC;
+using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using System.Reflection;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
@@ -308,7 +310,7 @@ namespace BraviVia.PMC.Plugins.Record
 			}
 
 			// Write Data
-            Log.WriteLine("C:\\recorder.txt", "RecorderProcess." + processID.ToString() + ": Task: " + this.Task.Channel.DisplayName + " run at " + (this.Task.Status == SchedulerTaskStatus.InProgress ? this.Task.LastRunTime : this.Task.NextRunTime) + " in state " + this.Task.Status);
+            Log.WriteLine("C:\\recorder.txt", "RecorderProcess." + processID.ToString() + ": Task: " + this.Task.Channel.DisplayName + " run at " + (this.Task.Status == SchedulerTaskStatus.running ? this.Task.LastRunTime : this.Task.NextRunTime) + " in state " + this.Task.Status);
             Log.WriteLine("C:\\recorder.txt", "RecorderProcess." + processID.ToString() + ": Task: Start=" + this.Task.StartTime + "  End=" + this.Task.EndTime);
 		}
 
@@ -406,8 +408,8 @@ namespace BraviVia.PMC.Plugins.Record
 		{
 			// Missed, undefined or suspended tasks take no part in conflict handling or
 			// availability checks.
-			if (this.Task.Status == SchedulerTaskStatus.Missed || 
-			    this.Task.Status == SchedulerTaskStatus.Undefined ||
+			if (this.Task.Status == SchedulerTaskStatus.missed || 
+			    this.Task.Status == SchedulerTaskStatus.waitingForRuntime ||
 			    this.Task.Suspended)
 			{
 				return;
@@ -449,8 +451,8 @@ namespace BraviVia.PMC.Plugins.Record
 					{
 						unstopableConflictTasks.Add(task);
 					}
-					else if (task.Status == SchedulerTaskStatus.Missed || 
-							task.Status == SchedulerTaskStatus.Undefined ||
+					else if (task.Status == SchedulerTaskStatus.missed || 
+							task.Status == SchedulerTaskStatus.waitingForRuntime ||
 							task.Suspended)
 					{
 						continue;
@@ -475,9 +477,9 @@ namespace BraviVia.PMC.Plugins.Record
 				{
 					// Clashing tasks that are running are asked over IPC to stop. Ones that have
 					// not started only have their next run suspended.
-					if (conflictTask.Status == SchedulerTaskStatus.InProgress || 
-					    conflictTask.Status == SchedulerTaskStatus.Recording || 
-					    conflictTask.Status == SchedulerTaskStatus.Preparing)
+					if (conflictTask.Status == SchedulerTaskStatus.running || 
+					    conflictTask.Status == SchedulerTaskStatus.pending || 
+					    conflictTask.Status == SchedulerTaskStatus.preparingToRun)
 					{
                         this.SendMessage("Command.Recorder.Stop", conflictTask.ObjectID.IDToString());
                         this.SendMessage( "Command.Notification", "Warning: stopping task on channel " + conflictTask.Channel.Name + " at " + conflictTask.NextRunTime + " because other tasks have higher priority");
@@ -514,12 +516,12 @@ namespace BraviVia.PMC.Plugins.Record
 		{
 			// Only one-off tasks are marked Missed. Repeating tasks keep their status so their
 			// later runs stay scheduled.
-			if (this.Task.Type == SchedulerTaskType.Once || 
-			    this.Task.Type == SchedulerTaskType.OnceEvent)
+			if (this.Task.Type == SchedulerTaskType.RunOnce || 
+			    this.Task.Type == SchedulerTaskType.RunOnceImmediate)
 			{
                 Log.WriteLine("C:\\PMCSTasks.txt", "RecorderProcess_SetTaskMissed: " + this.task.ObjectID.IDToString());
                 Log.WriteLine("C:\\PMCSTasks.txt", "->missed");
-                this.Task.Status = SchedulerTaskStatus.Missed;
+                this.Task.Status = SchedulerTaskStatus.missed;
                 this.Task.Commit();
 			}
 		}
@@ -731,7 +733,7 @@ namespace BraviVia.PMC.Plugins.Record
 		{
 			// One-off tasks use the stored start as it is. Other types keep the time of day and
 			// move it to today.
-			if (task.Type == SchedulerTaskType.Once)
+			if (task.Type == SchedulerTaskType.RunOnce)
 			{
 				return new DateTime(this.Task.StartTime.Ticks);
 			}
@@ -755,7 +757,7 @@ namespace BraviVia.PMC.Plugins.Record
 		        }
                 shiftHour = TimeSpan.FromHours(1).Ticks;
             }
-            else if (task.Type == SchedulerTaskType.UserReminder)
+            else if (task.Type == SchedulerTaskType.Debug)
             {
                 if (DateTime.Today > this.Task.StartTime.Date)
                 {
