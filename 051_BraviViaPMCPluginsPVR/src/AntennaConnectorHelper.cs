@@ -34,6 +34,7 @@ namespace BraviVia.PMC.Plugins.PVR
         {
           // Create missing object.
           AntennaConnector pAntennaConnector = new AntennaConnector();
+          pAntennaConnector.ObjectID = id;
           pAntennaConnector.AntennaID = id;             
           // The Create call must come before Commit, so the new record is stored before the next
           // call looks it up.

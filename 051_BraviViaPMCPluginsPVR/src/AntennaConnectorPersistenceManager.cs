@@ -15,8 +15,8 @@ namespace BraviVia.PMC.Plugins.PVR
       // The object store is turned off, so reads and writes go through the file wrapper added
       // next.
       ObjectStore.Enable = false;
-    	AddWrapper(new BaseWrapperFileWithCaching(typeof(FMRadioPvrChannelDescriptor), 
-				typeof(FMRadioPvrChannelDescriptorObjectID), PMC.Base.Environment.DataPath));
+    	AddWrapper(new BaseWrapperFileWithCaching(typeof(AntennaConnector), 
+				typeof(AntennaConnectorObjectID), PMC.Base.Environment.DataPath));
     }  
   }
 }

@@ -15,8 +15,8 @@ namespace BraviVia.PMC.Plugins.PVR
 			// With the object store disabled, storage is handled by the cached file wrapper under
 			// the data path.
 			ObjectStore.Enable = false;
-    	AddWrapper(new BaseWrapperFileWithCaching(typeof(FMRadioPvrChannelDescriptor), 
-				typeof(FMRadioPvrChannelDescriptorObjectID), PMC.Base.Environment.DataPath));
+    	AddWrapper(new BaseWrapperFileWithCaching(typeof(Antenna), 
+				typeof(AntennaObjectID), PMC.Base.Environment.DataPath));
     }  
   }
 }

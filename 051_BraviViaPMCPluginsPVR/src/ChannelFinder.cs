@@ -203,9 +203,9 @@ namespace BraviVia.PMC.Plugins.PVR
 				return;
 			}
 
-			// Delete mode scans nothing but still raises ChannelFindingDone, so callers always get
+			// Update mode scans nothing but still raises ChannelFindingDone, so callers always get
 			// the done event.
-			if(scanMode == ChannelFinderScanMode.Delete)
+			if(scanMode == ChannelFinderScanMode.Update)
 			{
 				RaiseChannelFindingDone();
 				return;
@@ -254,11 +254,11 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public void Cleanup()
 		{
-			// Only a Normal scan builds and locks the hook, so only that mode needs the full
+			// Only a Full scan builds and locks the hook, so only that mode needs the full
 			// teardown before the generic disconnect.
 			switch(_currentScanMode)
 			{
-				case ChannelFinderScanMode.Normal: 
+				case ChannelFinderScanMode.Full: 
 					CleanupChannelScan_Full(); 
 					break;
 			}
@@ -333,7 +333,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		{
 			// Auxiliary components never run a full scan. After a full scan, or after a failed
 			// one, control still falls through to the smart scan.
-			if (!_pvrComponent.IsAuxilary && scanMode == ChannelFinderScanMode.Normal)
+			if (!_pvrComponent.IsAuxilary && scanMode == ChannelFinderScanMode.Full)
 			{
 				QUASL.PTrace.D2(PTraceConfig.ChannelFinderTraceModule, String.Concat("full scan for device ", _pvrComponent.FullName));
 				try
@@ -352,10 +352,10 @@ namespace BraviVia.PMC.Plugins.PVR
 						RemoveChannelDescriptors(_pvrComponent);
 					}
 
-					if (this.PvrComponent.Configuration.ScanSettings is ScanSettingsDVBS)
+					if (this.Settings is ScanSettingsDVBS)
 					{
 						// Scan individual LNBs
-						ScanSettingsDVBS lnbSettings = this.PvrComponent.Configuration.ScanSettings as ScanSettingsDVBS;
+						ScanSettingsDVBS lnbSettings = this.Settings as ScanSettingsDVBS;
 						// Each LNB is scanned in turn. Disabled ones are skipped inside
 						// ExecuteChannelScan_Full.
 						foreach (LNBSettings lnb in lnbSettings.LNBSettings)

@@ -35,7 +35,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				if ( componentList == null || componentList.Count == 0 )
 				{
 					PTrace.D2( PTraceConfig.DefaultTraceModule, "required type not registered: " + type.FullName );
-					return( new ComponentTestResult( this, ComponentTestResultType.Failed, "required type " + type.FullName + " not registered" ) );
+					return( new ComponentTestResult( this, ComponentTestResultType.error, "required type " + type.FullName + " not registered" ) );
 				}
 			}
 
@@ -45,7 +45,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if ( componentList == null || componentList.Count == 0 )
 			{
 				PTrace.D2( PTraceConfig.DefaultTraceModule, "no pvr components found" );
-				return( new ComponentTestResult( this, ComponentTestResultType.Warning, "no PVR components registered" ) );
+				return( new ComponentTestResult( this, ComponentTestResultType.warning, "no PVR components registered" ) );
 			}
 			// A mismatch between the two interop interface types is only traced; the test still
 			// passes.

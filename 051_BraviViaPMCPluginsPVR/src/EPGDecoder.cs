@@ -14,13 +14,13 @@ using System.IO;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.Base.Logic;
+//using BraviVia.PMC.Base.Logic; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Base.UI;
-using BraviVia.PMC.Base.UI.Screens;
-using BraviVia.PMC.Base.UI.Tasks;
-using BraviVia.PMC.Configuration;
+//using BraviVia.PMC.Base.UI.Screens; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Base.UI.Tasks; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Configuration; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.PMCSettingsManager;
@@ -58,7 +58,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			PvrHook pvrHook = pvrComponent.CreateHook();
 			// Looked up only to reject devices without a guide decoder. The hook is released at
 			// once, and the extension is fetched again for each decode.
-			Interop.GalrozaPvrControlLib.IExtension epgDecoderExtension = pvrHook.Pvr.Source.Extensions["EpgDecoder"];
+			Interop.TaldeVel.IExtension epgDecoderExtension = pvrHook.Pvr.Source.Extensions["EpgDecoder"];
 			pvrHook.Disconnect();
 			
 			if (epgDecoderExtension == null)
@@ -314,7 +314,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			
 			// A channel with decoding disabled is still scanned when the configuration accepts
 			// channel switch mode.
-			if (channel.EPGDecodeEnable == false && _pvrComponent.Configuration.CanAcceptEPGMode(EPGDecoderMode.ChannelSwitch) == false)
+			if (channel.EPGDecodeEnable == false && _pvrComponent.Configuration.CanAcceptEPGMode(EPGDecoderMode.LiveStream) == false)
 			{
 				return;
 			}
@@ -327,7 +327,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 
 				IPvrChannelDescriptor channelDescriptor = GetChannelDescriptor(channel);
-				if (channelDescriptor.EPGSupported == EPGDataAvailabilty.Unsupported)
+				if (channelDescriptor.EPGSupported == EPGDataAvailabilty.Unavailable)
 				{
 					PTrace.D2(PTraceConfig.EPGTraceModule, _pvrComponent.FullName + " with channel " + channel.Name + " skipped because EPG data not available");
 					return;
@@ -407,7 +407,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// the Release() being called from GC.Collect will
 			// be called on a different thread than the DirectX
 			// stuff was created on and it will throw an exception
-			Interop.GalrozaPvrControlLib.IPvr pvr = pvrHook.Pvr;
+			Interop.TaldeVel.IPvr pvr = pvrHook.Pvr;
 
             PTrace.D2(PTraceConfig.EPGTraceModule, "Hook created");
 			// Check to see if we are set up to decode from the stream
@@ -559,9 +559,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 		}
 
-		private bool HasGraph(Interop.GalrozaPvrControlLib.IPvr pvr)
+		private bool HasGraph(Interop.TaldeVel.IPvr pvr)
 		{
-			if (pvr.State != Interop.GalrozaPvrControlLib.tagPvrState.PvrStateNotCreated)
+			if (pvr.State != Interop.TaldeVel.tagPvrState.pvrCreated)
 				return true;
 
 			return false;
@@ -569,7 +569,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		private void CreateAndRunPreviewGraph (PvrHook pvrHook, PvrStateManager stateManager, IPvrChannelDescriptor channelDescriptor)
 		{
-			Interop.GalrozaPvrControlLib.IPvr pvr = pvrHook.Pvr;
+			Interop.TaldeVel.IPvr pvr = pvrHook.Pvr;
 
 			// Lock the hook so no one will disturb here
 			pvrHook.Lock();
@@ -600,7 +600,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			pvrHook.Unlock();
 		}
 
-		private void DecodeChannel(BraviVia.PMC.Base.MediaItems.Channel c, Interop.GalrozaPvrControlLib.IExtension extension, IPvrChannelDescriptor channelDescriptor)
+		private void DecodeChannel(BraviVia.PMC.Base.MediaItems.Channel c, Interop.TaldeVel.IExtension extension, IPvrChannelDescriptor channelDescriptor)
 		{
 			if (extension == null)
 			{
@@ -611,17 +611,17 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			// Value is cast to the decoder interface. It is started with the temporary database
 			// path, so its output is what TransferData reads afterwards.
-			Interop.GalrozaEpgDecoderLib.IEpgDecoder epgDecoder = (Interop.GalrozaEpgDecoderLib.IEpgDecoder)extension.Value;
+			Interop.PcleEpgDecoderLib.IEpgDecoder epgDecoder = (Interop.PcleEpgDecoderLib.IEpgDecoder)extension.Value;
 			epgDecoder.ConnectionString = DatabasePath;
 
-			Interop.GalrozaEpgDecoderLib.EpgServices epgServices = new Interop.GalrozaEpgDecoderLib.EpgServicesClass();
-			Interop.GalrozaEpgDecoderLib.tagEpgContent epgContent = _pvrComponent.Configuration.GetEPGContent(_currentMode);
+			Interop.PcleEpgDecoderLib.EpgServices epgServices = new Interop.PcleEpgDecoderLib.EpgServicesClass();
+			Interop.PcleEpgDecoderLib.tagEpgContent epgContent = _pvrComponent.Configuration.GetEPGContent(_currentMode);
             
 			epgDecoder.Start(epgContent, epgServices);
 
 			try
 			{
-				Interop.GalrozaEpgDecoderLib.IEpgStatus epgStatus = epgDecoder.Status;
+				Interop.PcleEpgDecoderLib.IEpgStatus epgStatus = epgDecoder.Status;
 				if (epgStatus != null)
 				{
 					//Hook create takes approximately 1-2 seconds already waited
@@ -697,7 +697,7 @@ namespace BraviVia.PMC.Plugins.PVR
 								}
 								else
 								{
-									channelDescriptor.EPGSupported = EPGDataAvailabilty.Unsupported;
+									channelDescriptor.EPGSupported = EPGDataAvailabilty.Unavailable;
 								}
 							}
 							else
@@ -731,10 +731,10 @@ namespace BraviVia.PMC.Plugins.PVR
        private bool IsSignalStrengthValid(PvrHook pvrHook)
         {
             // Only DVB tuner inputs are checked. Every other input counts as good enough.
-            Interop.GalrozaPvrControlLib.IInput currentInput = (pvrHook.Pvr.Source as Interop.GalrozaPvrControlLib.IDeviceSource).CurrentInput;
-            if(currentInput is Interop.GalrozaPvrControlLib.IDVBTuner)
+            Interop.TaldeVel.IInput currentInput = (pvrHook.Pvr.Source as Interop.TaldeVel.IDeviceSource).CurrentInput;
+            if(currentInput is Interop.TaldeVel.IDVBTuner)
             {
-                Interop.GalrozaPvrControlLib.IDVBTuner dvbInput = (currentInput as Interop.GalrozaPvrControlLib.IDVBTuner);
+                Interop.TaldeVel.IDVBTuner dvbInput = (currentInput as Interop.TaldeVel.IDVBTuner);
                 if (dvbInput.SignalQuality < PvrHelper.SignalQualityAcceptableMinimum)
                 {
                     return false;

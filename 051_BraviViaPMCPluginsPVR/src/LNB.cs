@@ -37,15 +37,15 @@ namespace BraviVia.PMC.Plugins.PVR
 			_id = null;
 			int listId = 0;
 			int listItemId = 0;
-			paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_LIST_ID, ref listId);
-			paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_LIST_ITEM_ID, ref listItemId);
+			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelChannelListId, ref listId);
+			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelId, ref listItemId);
 			_id = new PvrChannelManagerListItemObjectID(listItemId, listId);
 
 			_satelliteCode = -1;
-			paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_SAT_REF, ref _satelliteCode);
+			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelSatellite, ref _satelliteCode);
 
 			int diSEqC = 0;
-			paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_DISEQC_POS2, ref diSEqC);
+			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbDiSEqCPosOpt, ref diSEqC);
 			_diSEqC = (DiSEqCType) diSEqC;
 
 			_lowFrequency = 9750000;
@@ -56,9 +56,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			// place.
 			try
 			{
-				paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_OLF, ref _lowFrequency);
-				paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_OHF, ref _highFrequency);
-				paramDisp.GetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_SWF, ref _switchFrequency);
+				paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbLowFrequency, ref _lowFrequency);
+				paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbHighFrequency, ref _highFrequency);
+				paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbSwitchFrequency, ref _switchFrequency);
 			}
 			catch {}
 		}
@@ -71,27 +71,27 @@ namespace BraviVia.PMC.Plugins.PVR
 		{
 			try
 			{
-				paramDisp.SetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_SAT_REF, _satelliteCode);
+				paramDisp.SetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelSatellite, _satelliteCode);
 			}
 			catch {}
 			try
 			{
-				paramDisp.SetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_DISEQC_POS2, (int) _diSEqC);
+				paramDisp.SetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbDiSEqCPosOpt, (int) _diSEqC);
 			}
 			catch {}
 			try
 			{
-				paramDisp.SetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_OLF, _lowFrequency);
+				paramDisp.SetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbLowFrequency, _lowFrequency);
 			}
 			catch {}
 			try
 			{
-				paramDisp.SetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_OHF, _highFrequency);
+				paramDisp.SetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbHighFrequency, _highFrequency);
 			}
 			catch {}
 			try
 			{
-				paramDisp.SetLongParam((int) Interop.TaldeVel._PropertyID.PID_XPNDR_LNB_PROP_SWF, _switchFrequency);
+				paramDisp.SetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelLnbSwitchFrequency, _switchFrequency);
 			}
 			catch {}
 		}

@@ -13,9 +13,9 @@ namespace BraviVia.PMC.Plugins.PVR
 		public static bool IsAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam((int) _PropertyID.PID_MEDIA_STREAM_TYPE, ref streamType);
+			paramDisp.GetLongParam((int) _MediaStreamProperty.propMediaStreamType, ref streamType);
 			_MediaStreamType type = (_MediaStreamType) streamType;
-			return type == _MediaStreamType.ePMC_STREAM_TYPE_AC3 || type == _MediaStreamType.ePMC_STREAM_TYPE_MPEG_AUDIO || type == _MediaStreamType.ePMC_STREAM_TYPE_AUDIO;
+			return type == _MediaStreamType.mediaAc3Audio || type == _MediaStreamType.mediaMpeg2Audio || type == _MediaStreamType.mediaAnalogAudio;
 		}
 
 		/// <summary>
@@ -24,15 +24,15 @@ namespace BraviVia.PMC.Plugins.PVR
 		public static bool IsVideoStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam((int) _PropertyID.PID_MEDIA_STREAM_TYPE, ref streamType);
+			paramDisp.GetLongParam((int) _MediaStreamProperty.propMediaStreamType, ref streamType);
 			switch ((_MediaStreamType) streamType)
 			{
-				case _MediaStreamType.ePMC_STREAM_TYPE_MPEG2_VIDEO_SD:
-				case _MediaStreamType.ePMC_STREAM_TYPE_MPEG2_VIDEO_HD:
-				case _MediaStreamType.ePMC_STREAM_TYPE_MPEG4_VIDEO_SD:
+				case _MediaStreamType.mediaMpeg2Video:
+				case _MediaStreamType.mediaAnalogVideo:
+				case _MediaStreamType.mediaMpeg4Video:
 					return true;
 			}
-			return ((_MediaStreamType) streamType == _MediaStreamType.ePMC_STREAM_TYPE_MPEG4_VIDEO_HD);
+			return ((_MediaStreamType) streamType == _MediaStreamType.mediaMpeg4AvcVideo);
 		}
 
 		/// <summary>
@@ -41,15 +41,15 @@ namespace BraviVia.PMC.Plugins.PVR
 		public static bool IsTeletextStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam((int) _PropertyID.PID_MEDIA_STREAM_TYPE, ref streamType);
+			paramDisp.GetLongParam((int) _MediaStreamProperty.propMediaStreamType, ref streamType);
 			_MediaStreamType type = (_MediaStreamType) streamType;
-			return type == _MediaStreamType.ePMC_STREAM_TYPE_TELETEXT || type == _MediaStreamType.ePMC_STREAM_TYPE_DVB_SUBTITLE;
+			return type == _MediaStreamType.mediaDvbTeletext || type == _MediaStreamType.mediaAnalogTeletext;
 		}
 
 		public static int GetAudioType(IGetSetParamDisp paramDisp)
 		{
 			int audioType = 0;
-			paramDisp.GetLongParam((int) _PropertyID.PID_AUDIO_STREAM_TYPE, ref audioType);
+			paramDisp.GetLongParam((int) _MediaStreamProperty.propMediaStreamAudioType, ref audioType);
 			return audioType;
 		}
 	}

@@ -1157,7 +1157,7 @@ namespace BraviVia.PMC.Plugins.PVR
                     }
                     catch
                     {
-                        return tagAnalogVideoStandard.PclePvrAnalogVideoStandard_None;
+                        return tagAnalogVideoStandard.AnalogVideo_None;
                     }
                 }
 
@@ -1274,10 +1274,10 @@ namespace BraviVia.PMC.Plugins.PVR
                     {
                         switch (this.State)
                         {
-                            case ObjectState.StateNone:
+                            case ObjectState s when s == ObjectState.StateNone:
                                 break;
 
-                            case ObjectState.StateCreated:
+                            case ObjectState s when s == ObjectState.StateCreated:
                                 break;
 
                             default:

@@ -22,6 +22,13 @@ namespace BraviVia.PMC.Plugins.PVR
       AddWrapper(new PvrChannelDescriptorWrapper(typeof(DVBTPvrChannelDescriptor), typeof(DVBTPvrChannelDescriptorObjectID)));
       AddWrapper(new PvrChannelDescriptorWrapper(typeof(DVBSPvrChannelDescriptor), typeof(DVBSPvrChannelDescriptorObjectID)));
       AddWrapper(new PvrChannelDescriptorWrapper(typeof(FMRadioPvrChannelDescriptor), typeof(FMRadioPvrChannelDescriptorObjectID)));
+
+      // The ID types are registered with the ID manager at construction, so the stored ids can be
+      // read back before any id of a type was made in this process.
+      ObjectIDManager.Instance.AddType(typeof(AnalogTVPvrChannelDescriptorObjectID));
+      ObjectIDManager.Instance.AddType(typeof(DVBTPvrChannelDescriptorObjectID));
+      ObjectIDManager.Instance.AddType(typeof(DVBSPvrChannelDescriptorObjectID));
+      ObjectIDManager.Instance.AddType(typeof(FMRadioPvrChannelDescriptorObjectID));
     }
 
     /// <summary>

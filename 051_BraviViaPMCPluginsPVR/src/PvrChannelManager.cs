@@ -339,7 +339,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// named by TunerName.
 			if (!ignoreLNB && pvrComponent.Configuration != null && pvrComponent.Configuration.CanSupportLNBConfiguration)
 			{
-				return P3._TunerType.AVC_TUNER_TYPE_DVB_DVBS;
+				return P3._TunerType.tunerLnb;
 			}
 			P3.IPvr Pvr = PvrHelper.GetPvr(pvrComponent);
 			int TunerType = 0;

@@ -4,13 +4,13 @@ namespace BraviVia.PMC.Plugins.PVR
     using System.Collections;
     using System.Diagnostics;
 
-	using PPTT = BraviVia.QUASL.PTraceConfig;
+	using PPTT = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 
-	using BraviVia.MCE.AddInCommon.Tuners;
+	//using BraviVia.MCE.AddInCommon.Tuners; // declared nowhere, and nothing in this file uses it
 
 	using BraviVia.PMC.Plugins.PVR;
 
-	using PclePvrControlLib;
+	using Interop.TaldeVel;
     using System.Threading;
 
     /// <summary>
@@ -78,11 +78,11 @@ namespace BraviVia.PMC.Plugins.PVR
 			IGetSetParamDisp getSetParamDisp = channelList as IGetSetParamDisp;
 
 			getSetParamDisp.GetLongParam(
-				(int)PcleTvChanLstConst._PcleTvGetSetTvChanLstIndexID.ePcleTvChanLstIndexID_CL_ID,
+				(int)_ChannelListProperty.propChannelListId,
 				ref _id);
             int tp = 0;
-            getSetParamDisp.GetLongParam((int)PcleTvChanLstConst._PcleTvGetSetTvChanLstIndexID.ePcleTvChanLstIndexID_CL_TYPE, ref tp);
-            _tunerType = (PclePvrControlLib._TunerType)tp;
+            getSetParamDisp.GetLongParam((int)_ChannelListProperty.propChannelListTunerType, ref tp);
+            _tunerType = (Interop.TaldeVel._TunerType)tp;
             PPTT.DefaultTraceModule.D2(pvrComponent.FullName + " has channel list index " + _id + " with type " + _tunerType.ToString());
             
         
@@ -256,7 +256,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
 				paramDisp = ChannelList[nIndex] as IGetSetParamDisp;
 				int nObjectId = 0;
-				paramDisp.GetLongParam((int)_PcleTvGetSetCLItemParamID.ePcleTvCLItemID_CH_ID, ref nObjectId);
+				paramDisp.GetLongParam((int)_ChannelProperty.propChannelId, ref nObjectId);
 				if(nObjectId == id.ObjectId)
 				{
 					return nIndex;

@@ -15,7 +15,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			switch (tunerType)
 			{
 					
-				case _TunerType.eDVBS:
+				case _TunerType.tunerLnb:
 				{
 					return new PvrLNBList(pvrComponent, channelManager, channelList, cookie, id);
 				}
@@ -32,7 +32,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			switch (tunerType)
 			{
 					
-				case _TunerType.eDVBS:
+				case _TunerType.tunerLnb:
 				{
 					return new PvrLNBList(pvrComponent, channelManager, channelList, cookie);
 				}
@@ -49,7 +49,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			switch (tunerType)
 			{
 					
-				case _TunerType.eDVBS:
+				case _TunerType.tunerLnb:
 				{
 					return new PvrLNBList(pvrComponent, channelManager, channelList);
 				}
@@ -73,7 +73,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 			
 			int tunerType = 0;
-			paramDisp.GetLongParam((int) _PropertyID.PID_TUNER_CAT, ref tunerType);
+			paramDisp.GetLongParam((int) _ChannelListProperty.propChannelListTunerType, ref tunerType);
 			return (_TunerType) tunerType;
 		}
 	}

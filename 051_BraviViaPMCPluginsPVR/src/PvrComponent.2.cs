@@ -9,13 +9,13 @@ using BraviVia.PMC;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.Base.Scheduler;
+//using BraviVia.PMC.Base.Scheduler; // declared nowhere: BraviVia.PMC.Base.Schedule, used here too
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Base.IPC;
-using BraviVia.PMC.Base.Scheduler.Tasks;
-using BraviVia.PMC.Base.EPG.Matchmaking;
+//using BraviVia.PMC.Base.Scheduler.Tasks; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Base.EPG.Matchmaking; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.Record;
 using Interop.TaldeVel;
 using Interop.PcleEpgDecoderLib;

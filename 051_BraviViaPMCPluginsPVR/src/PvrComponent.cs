@@ -11,7 +11,7 @@ using PMCPlayer     = BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Plugins.PVR.ComponentMessages;
 using OOF=BraviVia.OOF;
-using BraviVia.PMC.Plugins.PVR.Status;
+//using BraviVia.PMC.Plugins.PVR.Status; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Plugins.PVR
 {

@@ -9,8 +9,8 @@ namespace BraviVia.PMC.Plugins.PVR
 	public class PvrEpgDecoder: IDisposable
 	{
 		private PvrHook									_pvrHook;
-		private Interop.GalrozaPvrControlLib.IExtension	_extension;
-		private Interop.GalrozaEpgDecoderLib.IEpgDecoder	_decoder;
+		private Interop.TaldeVel.IExtension	_extension;
+		private Interop.PcleEpgDecoderLib.IEpgDecoder	_decoder;
 		private bool									_running = false;
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// <summary>
 		/// this function creates the epg grabber object and initializes it.
 		/// </summary>
-		public Interop.GalrozaEpgDecoderLib.IEpgDecoder Decoder
+		public Interop.PcleEpgDecoderLib.IEpgDecoder Decoder
 		{
 			get
 			{
@@ -40,7 +40,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					// Created only on first access and then reused. If the extension yields null,
 					// nothing is cached and the next access tries again; the connection string is
 					// set only once a decoder exists.
-					_decoder = (Interop.GalrozaEpgDecoderLib.IEpgDecoder) _extension.Value;
+					_decoder = (Interop.PcleEpgDecoderLib.IEpgDecoder) _extension.Value;
 					if(_decoder!=null)
 						_decoder.ConnectionString = DatabasePath;
 				}
@@ -77,8 +77,8 @@ namespace BraviVia.PMC.Plugins.PVR
 			if (!_running)
 			{
 				_running = true;
-				Interop.GalrozaEpgDecoderLib.EpgServices epgServices = new Interop.GalrozaEpgDecoderLib.EpgServicesClass();
-				Decoder.Start(Interop.GalrozaEpgDecoderLib.tagEpgContent.EIT_ACTUAL , epgServices);
+				Interop.PcleEpgDecoderLib.EpgServices epgServices = new Interop.PcleEpgDecoderLib.EpgServicesClass();
+				Decoder.Start(Interop.PcleEpgDecoderLib.tagEpgContent.EIT_ACTUAL , epgServices);
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// between LockState and UnlockState.
 			if (pvr==null)
 			{
-				pvr = new Pvr();
+				pvr = new PvrClass();
 				pvr.LockState();
 				pvr.Source = pvr.AvailableSources[sourceName]; // the source will be locked automatically by activating it
 				pvr.UnlockState();
@@ -49,7 +49,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		
 		static public IPvr GetExistingPvr(string sourceName)
 		{
-			Interop.TaldeVel.PvrControl pvrControl= new PvrControl();
+			Interop.TaldeVel.PvrControl pvrControl= new PvrControlClass();
 			
 			IPvrs pvrs = pvrControl.Pvrs;
 			int ci=pvrs.Count;
@@ -70,7 +70,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		public static System.Collections.ICollection GetExistingPvrs()
 		{
 			System.Collections.ArrayList pvrArray = new System.Collections.ArrayList();
-			Interop.TaldeVel.PvrControl pvrControl= new PvrControl();
+			Interop.TaldeVel.PvrControl pvrControl= new PvrControlClass();
 			
 			IPvrs pvrs = pvrControl.Pvrs;
 			int ci=pvrs.Count;
@@ -96,7 +96,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			try
 			{
 	
-				IPvr pvr = new Pvr();
+				IPvr pvr = new PvrClass();
 				//Collects all sources from the PVR (ISource)...
 				ISources sources = pvr.AvailableSources;
 				int ci=sources.Count;
@@ -156,7 +156,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			try 
 			{
 				PTrace.D2(PTraceConfig.DefaultTraceModule, "GetDeviceSource");
-				IPvr pvr = new Pvr(); 
+				IPvr pvr = new PvrClass(); 
 	
 				object source = pvr.AvailableSources[sourcename];
 				if (source == null) 
@@ -246,7 +246,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			try 
 			{
 				PTrace.D2(PTraceConfig.DefaultTraceModule, "registering at PVR");
-				IPvr3 pvr = new Pvr3();
+				IPvr3 pvr = new Pvr3Class();
 				IPvrDeviceEnumerator _pvrDeviceEnumerator = null;
 				pvr.GetDeviceEnumerator(out _pvrDeviceEnumerator);
 				_pvrDeviceEnumerator.RegisterClient(Process.GetCurrentProcess().Id); // do once per process
@@ -283,7 +283,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					try
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "unregister at PVR");
-						IPvr3 pvr = new Pvr3();
+						IPvr3 pvr = new Pvr3Class();
 						IPvrDeviceEnumerator _pvrDeviceEnumerator = null;
 						pvr.GetDeviceEnumerator(out _pvrDeviceEnumerator);
 						_pvrDeviceEnumerator.UnregisterClient();// undo once per process

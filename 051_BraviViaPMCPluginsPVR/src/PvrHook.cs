@@ -346,7 +346,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public bool IsRunning
 		{
-			get { return Pvr.State == Interop.TaldeVel.tagPvrState.tagPvrState_RUNNING; }
+			get { return Pvr.State == Interop.TaldeVel.tagPvrState.pvrRunning; }
 		}
 
 		public bool Run()

@@ -4,12 +4,12 @@ namespace BraviVia.PMC.Plugins.PVR
     using System.Collections;
     using System.Threading;
 
-	using PPTT = BraviVia.QUASL.PTraceConfig;
+	using PPTT = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 
-	using BraviVia.MCE.AddInCommon.Tuners;
-	using BraviVia.MCE.Views.Plugins.PVR;
+	//using BraviVia.MCE.AddInCommon.Tuners; // declared nowhere, and nothing in this file uses it
+	//using BraviVia.MCE.Views.Plugins.PVR; // declared nowhere, and nothing in this file uses it
 
-	using PclePvrControlLib;
+	using Interop.TaldeVel;
 
 	using BraviVia.PMC.Plugins.PVR;
 
@@ -140,7 +140,7 @@ namespace BraviVia.PMC.Plugins.PVR
                     lnb.CopyTo(item as IGetSetParamDisp);
                     ChannelList.Add(item);
                     int objId = 0;
-                    (item as IGetSetParamDisp).GetLongParam((int)_PcleTvGetSetCLItemParamID.ePcleTvCLItemID_CH_ID, ref objId);
+                    (item as IGetSetParamDisp).GetLongParam((int)_ChannelProperty.propChannelId, ref objId);
                     lnb.Id = new PvrChannelManagerListItemObjectID(_id, objId);
                     Commit();
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using BraviVia.QUASL;
 using BraviVia.PMC.Base;
 
 namespace BraviVia.PMC.Plugins.PVR

@@ -1,5 +1,5 @@
 using BraviVia.PMC.Plugins.PVR.Configuration;
-using BraviVia.PMC.Plugins.PVR.LoggerPvr;
+//using BraviVia.PMC.Plugins.PVR.LoggerPvr; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Plugins.PVR
 {

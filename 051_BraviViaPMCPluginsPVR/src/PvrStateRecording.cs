@@ -12,7 +12,7 @@ namespace BraviVia.PMC.Plugins.PVR
 	{
 		private IRecordingDeviceDestination _destination;
 		private IRecordingFormat _format;
-		private RecordingQuality _quality = RecordingQuality.DronLowDef;
+		private RecordingQuality _quality = RecordingQuality.Low;
 		private IPvrChannelDescriptor _channelDescriptor;
 		private string _language;
 

@@ -27,7 +27,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			PvrHook.Configuration.ConfigureAudio(PvrHook);
 
 			// The built-in quality is the fallback when the settings hold no recording quality.
-			RecordingQuality quality = RecordingQuality.DronLowDef;
+			RecordingQuality quality = RecordingQuality.Low;
 			// Use the recording quality specified in settings
 			
 			quality = SettingsHelper.GetRecordingQuality(quality);

@@ -8,8 +8,8 @@ namespace BraviVia.PMC.Plugins.PVR
   public class PvrTimeshiftController : IDisposable
   {
     private PvrHook _pvrHook;
-    private Interop.GalrozaPvrControlLib.IBuffer _buffer;
-    private Interop.GalrozaPvrControlLib.ITimeshiftControl _timeshiftControl;
+    private Interop.TaldeVel.IBuffer _buffer;
+    private Interop.TaldeVel.ITimeshiftControl _timeshiftControl;
 
     public PvrTimeshiftController(PvrHook pvrHook)
     {
@@ -26,7 +26,7 @@ namespace BraviVia.PMC.Plugins.PVR
     /// Resolved lazily and cached; stays null until the hook supplies a buffer, and after Dispose
     /// no new one is fetched.
     /// </summary>
-    private Interop.GalrozaPvrControlLib.IBuffer Buffer
+    private Interop.TaldeVel.IBuffer Buffer
     {
       get
       {
@@ -43,7 +43,7 @@ namespace BraviVia.PMC.Plugins.PVR
     /// Only a renderer that also implements ITimeshiftControl is used; otherwise this stays null
     /// and callers return early.
     /// </summary>
-    private Interop.GalrozaPvrControlLib.ITimeshiftControl TimeshiftControl
+    private Interop.TaldeVel.ITimeshiftControl TimeshiftControl
     {
       get
       {
@@ -51,10 +51,10 @@ namespace BraviVia.PMC.Plugins.PVR
         {
           if(_pvrHook != null)
           {
-            Interop.GalrozaPvrControlLib.IDestination renderer;
+            Interop.TaldeVel.IDestination renderer;
             renderer = _pvrHook.GetRenderer();
             if(renderer != null)
-	            _timeshiftControl = renderer as Interop.GalrozaPvrControlLib.ITimeshiftControl;
+	            _timeshiftControl = renderer as Interop.TaldeVel.ITimeshiftControl;
           }
         }
         return _timeshiftControl;

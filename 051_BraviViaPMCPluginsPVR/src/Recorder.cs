@@ -4,29 +4,30 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Threading;
 
-using Misc.IO;
+using BraviVia.Misc.IO;
 using BraviVia.OOF;
 using BraviVia.QUASL;
 using BraviVia.PMC.Base;
-using BraviVia.PMC.Base.Components;
+//using BraviVia.PMC.Base.Components; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.IPC;
-using BraviVia.PMC.Base.IPC.Messages;
+//using BraviVia.PMC.Base.IPC.Messages; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.OSD;
+//using BraviVia.PMC.Base.OSD; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.Base.Schedule;
-using BraviVia.PMC.Base.ScriptEngine;
+//using BraviVia.PMC.Base.ScriptEngine; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Plugins.PVR.ComponentMessages;
-using BraviVia.PMC.Plugins.PVR.ItemGenerators.RecordingTimeGenerators;
-using BraviVia.PMC.Plugins.PVR.RecordingConfigurator;
-using BraviVia.PMC.Plugins.PVR.MediaItems;
-using BraviVia.PMC.Plugins.PVR.MediaItemCommands;
-using BraviVia.PMC.Plugins.PVR.TeletextNS;
+//using BraviVia.PMC.Plugins.PVR.ItemGenerators.RecordingTimeGenerators; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Plugins.PVR.RecordingConfigurator; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Plugins.PVR.MediaItems; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Plugins.PVR.MediaItemCommands; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Plugins.PVR.TeletextNS; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Plugins.PVR.Properties;
 
-using Interop.GalrozaPvrControlLib;
+using Interop.TaldeVel;
 
 using BraviVia.PMC.Plugins.PVR.RecordingDestinations;
 
@@ -312,7 +313,7 @@ namespace BraviVia.PMC.Plugins.PVR
        		InitializeRecordingDeviceDestination(_recordingTask, new DateTime(_startTime));
 
             PTrace.D2(PTraceConfig.RecorderTraceModule, "Set Task State to running");
-            UpdateTaskStatus(SchedulerTaskStatus.Running);
+            UpdateTaskStatus(SchedulerTaskStatus.running);
 
 	        _mutedForRecording = false;
 	        _audioController = null;
@@ -329,7 +330,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				string language = GetRecordingLanguage();
 
                 // trigger hack scripts for normal running state
-				_pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent,OSDHackState.Unknown));
+				_pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent,OSDHackState.NoGraph));
 
 				PTrace.D2(PTraceConfig.RecorderTraceModule, "set to recording state");
 				stateManager.Set(new PvrStateRecording(RecorderConfig.Destination, RecorderConfig.Format, RecorderConfig.Quality, descriptor, language), propertiesPvr);
@@ -391,7 +392,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				ApplyLanguageSettings();
 
 				// trigger hack scripts for recording state
-                _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.PreviewMode));
+                _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.GraphBuild));
 
 				PTrace.D2(PTraceConfig.RecorderTraceModule,"Construct the PVR");
 				if (!_pvrHook.Construct())
@@ -422,7 +423,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 
 				PTrace.D2(PTraceConfig.RecorderTraceModule, "Recording started using PVR at "+DateTime.Now.ToString());
-                _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.RecordingMode));
+                _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.GraphRunning));
                 PTrace.D2(PTraceConfig.RecorderTraceModule, "Wait until "+new DateTime(_endTime).ToString()+" and stop recording");
 
 				PTrace.D2(PTraceConfig.RecorderTraceModule, "Recorder.startAt:"+DateTime.Now.ToString());
@@ -528,11 +529,11 @@ namespace BraviVia.PMC.Plugins.PVR
 					if (stateManager != null)
 					{
                         // trigger hack scripts for normal running state
-                        _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.Unknown));
+                        _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.NoGraph));
 						PTrace.D2(PTraceConfig.RecorderTraceModule, "Restore PVR state");
 						stateManager.Restore();
 						stateManager.Reset();
-                        _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.RecordingMode));
+                        _pvrComponent.Group.Send(new OSDHackTriggerNotification(_pvrComponent, OSDHackState.GraphRunning));
 					}
                     PTrace.D2(PTraceConfig.RecorderTraceModule, "Shutdown done");
                 }
@@ -600,7 +601,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// status is not set to WaitingForStart.
 			if (milliseconds > 0)
 			{
-				UpdateTaskStatus(SchedulerTaskStatus.WaitingForStart);
+				UpdateTaskStatus(SchedulerTaskStatus.waitingForRuntime);
 
 				while(milliseconds > 0 && !_stopping)
 				{

@@ -12,7 +12,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		IRecordingDeviceDestination _destination;
 		IRecordingFormat _format;
-		RecordingQuality _quality = RecordingQuality.Default;
+		RecordingQuality _quality = RecordingQuality.Auto;
 		PvrComponent _pvrComponent;
 		SchedulerRecordTask _task;
 
@@ -172,7 +172,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		private void InitializeQuality()
 		{
 			_quality = _task.Quality;
-			if(_quality == RecordingQuality.Default)
+			if(_quality == RecordingQuality.Auto)
 			{
 				string parameterName = "Capture.Quality";
 				if(_destination is RecordingDestinations.DVDRecordingDeviceDestination)
@@ -195,7 +195,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					}
 				}
 			}
-			_quality = RecordingQuality.Default;
+			_quality = RecordingQuality.Auto;
 		}
 	}
 }

@@ -15,7 +15,8 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		private static string _profileName = null;
 
-		private const string keyroot = @"Software\Contoso\MediaCenter";
+		// The key the settings manager (PmcSettingsManager) writes, e.g. Timeshift.Path and Capture.Quality.
+		private const string keyroot = @"Software\Elreno Systems\MediaCenter";
 
 		#endregion 
 
@@ -303,7 +304,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// <returns>The recording quality, or default setting.</returns>
 		public static RecordingQuality GetRecordingQuality(RecordingQuality quality, string parameterName)
 		{
-			if(quality == RecordingQuality.Default)
+			if(quality == RecordingQuality.Auto)
 			{
 				try
 				{
@@ -314,7 +315,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 				catch
 				{
-					quality = RecordingQuality.HighQuality;
+					quality = RecordingQuality.High;
 				}
 			}
 

@@ -12,16 +12,17 @@ using BraviVia.PMC;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Licensing;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.Scheduler;
+//using BraviVia.PMC.Base.Scheduler; // declared nowhere: BraviVia.PMC.Base.Schedule, used here too
 
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.Schedule;
-using BraviVia.PMC.Plugins.PVR.Pvrs;
-using BraviVia.PMC.Plugins.PVR.Helpers;
+//using BraviVia.PMC.Plugins.PVR.Pvrs; // declared nowhere, and nothing in this file uses it
+//using BraviVia.PMC.Plugins.PVR.Helpers; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Plugins.PVR.RecordingFormats;
 using BraviVia.PMC.Plugins.PVR.ComponentMessages;
 
-using PvrState = BraviVia.PMC.Plugins.PVR.PvrStateManager.PvrState;
+//using PvrState = BraviVia.PMC.Plugins.PVR.PvrStateManager.PvrState; // PvrState is no member of PvrStateManager, and nothing in this file uses the alias
 using CODEC.PVRBox.VMRControl;
 using CODEC.VRBox;
 
@@ -62,7 +63,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		private object _currentObject;
 		private Channel _currentChannel;
 		private IPvrChannelDescriptor _currentChannelDescriptor;
-		private PvrComponentPriority _currentPriority = PvrComponentPriority.Unknown;
+		private PvrComponentPriority _currentPriority = PvrComponentPriority.Lowest;
 		
 		private PvrComponent _pvrComponent;
 		private PvrHook _pvrHook;
@@ -405,42 +406,43 @@ namespace BraviVia.PMC.Plugins.PVR
 		public PlayerCapabilities GetCapabilities(object objectToBePlayed)
 		{
 			if (_pvrComponent == null) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			if (_usedForRecording) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}			
 			if (objectToBePlayed is BraviVia.PMC.Base.MediaItems.IChannelFinder) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			if (objectToBePlayed is ChannelFinderCalibration) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			if (objectToBePlayed is PvrChannelDescriptorEditor) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			if (objectToBePlayed is IPvrChannelDescriptor && (objectToBePlayed as IPvrChannelDescriptor).IsCalibrationChannel) {
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			// An LE license disables this player entirely.
 			if (BraviVia.PMC.Licensing.License.GetLicense().IsLE)
 			{
-				return (PlayerCapabilities.None);
+				return (PlayerCapabilities.Empty);
 			}
 			if (_pvrHook != null) {
 				// A device locked by another hook makes the player unavailable.
 				if (_pvrHook.LockedBySomeoneElse) {
-					return (PlayerCapabilities.None);
+					return (PlayerCapabilities.Empty);
 				}
 				if (_pvrHook.TimeshiftController != null) {
 					// With a timeshift controller, Stop and Play are mutually exclusive depending
 					// on whether it is playing. A hook without a controller allows only Stop.
-					PlayerCapabilities capabilities = PlayerCapabilities.Preview | PlayerCapabilities.Pause | PlayerCapabilities.Snapshot | PlayerCapabilities.Sound;
+					// The timeshift buffer gives a position to pause at (snapshots are offered through SnapshotEnabled).
+					PlayerCapabilities capabilities = PlayerCapabilities.Position | PlayerCapabilities.Pause;
 					if (this.PlayerState == PlayerState.Playing) {
 						capabilities |= PlayerCapabilities.Stop;
 					}
 					else {
-						capabilities |= PlayerCapabilities.Play;
+						capabilities |= PlayerCapabilities.Start;
 					}
 					return (capabilities);
 				}
@@ -448,7 +450,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					return (PlayerCapabilities.Stop);
 				}
 			}
-			return (PlayerCapabilities.None);
+			return (PlayerCapabilities.Empty);
 		}
 		
 		/// <summary>
@@ -578,7 +580,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				// this when the request has lower priority than the current playback. The
 				// exception is rethrown so the caller sees the refusal.
 				try {
-					((ComponentGroup)this.PvrComponent.Group).Send(new ChannelChangeRequest(this.PvrComponent, channel, channelDescriptor, PvrComponentPriority.Middle));
+					((ComponentGroup)this.PvrComponent.Group).Send(new ChannelChangeRequest(this.PvrComponent, channel, channelDescriptor, PvrComponentPriority.Normal));
 				}
 				catch (Exception ex) {
 					PTrace.D2(PTraceConfig.PlayerTraceModule, "ChannelChange denied (" + ex.Message + ")");
@@ -704,7 +706,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				PvrTuner 		tuner		  = _pvrHook.Tuner;
 				PvrStateManager stateManager  = _pvrHook.StateManager;
 				
-				this.PlayerState = PlayerState.Changing;
+				this.PlayerState = PlayerState.Preparing;
 
 				
 				bool playerChanged = false;
@@ -733,7 +735,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					PTrace.D2(PTraceConfig.PlayerTraceModule, "start new preview (TimeShifting=" + this.TimeShifting + ")");
 					_pvrHook.Lock();
 					try {
-						RaiseOSDChangedEvent(OSDHackState.Start);
+						RaiseOSDChangedEvent(OSDHackState.NoGraph);
 						
 						//
 						// We want to play record/timeshift, we don't have a channelDescriptor
@@ -756,7 +758,7 @@ namespace BraviVia.PMC.Plugins.PVR
 							stateManager.Set(new PvrStatePreview(channelDescriptor, finder), _pvrHook.Pvr);
 						}
 
-						RaiseOSDChangedEvent(OSDHackState.ShowVMRStatus);
+						RaiseOSDChangedEvent(OSDHackState.GraphBuild);
 
 						ConnectSettings(SettingsConnectType.Player);
 
@@ -809,7 +811,7 @@ namespace BraviVia.PMC.Plugins.PVR
 						}
 							
 						RaisePlayerPreparedEvent();
-						RaiseOSDChangedEvent(OSDHackState.Stop);
+						RaiseOSDChangedEvent(OSDHackState.GraphRunning);
 					}
 					catch (Exception ex) {
 						PTrace.DERR(PTraceConfig.DefaultTraceModule, _pvrComponent.FullName + ": " + ex.Message);
@@ -884,7 +886,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 				// Accept assignment only when everything's fine. Firstly we did this 
 				// when scan property assigned! Now give the user a chance to refuse this assignment!
-				_currentPriority = PvrComponentPriority.Middle;
+				_currentPriority = PvrComponentPriority.Normal;
 				// The current channel, descriptor and object are committed only after tuning
 				// succeeded. A refused tune returns earlier and leaves the previous values in
 				// place.
@@ -938,12 +940,12 @@ namespace BraviVia.PMC.Plugins.PVR
 					// Not timeshifting without file output
 					// Stop now and switch into timeshifting mode
 					// 
-					this.PlayerState = PlayerState.Changing;
+					this.PlayerState = PlayerState.Preparing;
 
 					PvrStateManager stateManager = _pvrHook.StateManager;
 					_pvrHook.Lock();
 					try {
-						RaiseOSDChangedEvent(OSDHackState.Start);
+						RaiseOSDChangedEvent(OSDHackState.NoGraph);
 
 						// Volume and mute are saved before the graph is rebuilt for timeshifting
 						// and written back after Run. A rebuilt graph would otherwise come up with
@@ -966,7 +968,7 @@ namespace BraviVia.PMC.Plugins.PVR
 						}
 						
 						ConnectSettings();
-						RaiseOSDChangedEvent(OSDHackState.ShowVMRStatus);
+						RaiseOSDChangedEvent(OSDHackState.GraphBuild);
 	
 						_pvrHook.Run();
 						
@@ -981,10 +983,10 @@ namespace BraviVia.PMC.Plugins.PVR
 					// This blocks the calling thread for 2.5 seconds, giving the new graph time to
 					// start before the OSD is released and Pause is issued.
 					Thread.Sleep(2500);
-					RaiseOSDChangedEvent(OSDHackState.Stop);
+					RaiseOSDChangedEvent(OSDHackState.GraphRunning);
 				}
 				// This is checked again because the block above may just have created the
-				// controller. If the switch failed, the state stays Changing.
+				// controller. If the switch failed, the state stays Preparing.
 				if (_pvrHook.TimeshiftController != null) {
 					//
 					// Switch to paused state
@@ -1014,11 +1016,11 @@ namespace BraviVia.PMC.Plugins.PVR
 					//
 					// Timeshifting active on file - so stop recording and switch to preview mode
 					// 
-					this.PlayerState = PlayerState.Changing;
+					this.PlayerState = PlayerState.Preparing;
 					PvrStateManager stateManager = _pvrHook.StateManager;
 					_pvrHook.Lock();
 					try {
-						RaiseOSDChangedEvent(OSDHackState.Start);
+						RaiseOSDChangedEvent(OSDHackState.NoGraph);
 
 						bool mute = Mute;
 						int  volume = Volume;
@@ -1040,7 +1042,7 @@ namespace BraviVia.PMC.Plugins.PVR
 						}
 						
 						ConnectSettings();
-						RaiseOSDChangedEvent(OSDHackState.ShowVMRStatus);
+						RaiseOSDChangedEvent(OSDHackState.GraphBuild);
 
 						_pvrHook.Run();
 		
@@ -1050,7 +1052,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					catch {}
 					_pvrHook.Unlock();
 					
-					RaiseOSDChangedEvent(OSDHackState.Stop);
+					RaiseOSDChangedEvent(OSDHackState.GraphRunning);
 					PlayerState = PlayerState.Playing;
 				}
 			}
@@ -1071,7 +1073,7 @@ namespace BraviVia.PMC.Plugins.PVR
 					// Remark: when we reach the end of the stream we will get a notification!
 					// 
 					_pvrHook.TimeshiftController.Stop();
-					this.PlayerState = PlayerState.Ended;
+					this.PlayerState = PlayerState.Stopped;
 				}
 			}
 		}
@@ -1109,9 +1111,9 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			DisconnectSettings();
 
-			// Resetting the priority to Unknown lets any later channel change request pass the
+			// Resetting the priority to Lowest lets any later channel change request pass the
 			// priority check.
-			_currentPriority = PvrComponentPriority.Unknown;
+			_currentPriority = PvrComponentPriority.Lowest;
 			
 			if (PlayerClosed != null) {
 				// PlayerClosed is raised before the window and hook are released, so listeners can
@@ -1125,7 +1127,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				//
 				// If OSD exists
 				// 
-				RaiseOSDChangedEvent(OSDHackState.Start);
+				RaiseOSDChangedEvent(OSDHackState.NoGraph);
 				try {
 					_pvrHook.StateManager.Restore();
 				}
@@ -1414,9 +1416,9 @@ namespace BraviVia.PMC.Plugins.PVR
 				if (CurrentObject is Channel) {
 					// Snapshots are offered only for television. Radio, finder and editor objects
 					// return false.
-					return ((CurrentObject as Channel).MediaType == MediaItemType.Television);
+					return ((CurrentObject as Channel).MediaType == MediaItemType.Video);
 				}
-				return ((CurrentObject is IPvrChannelDescriptor) && ((CurrentObject as IPvrChannelDescriptor).MediaType == MediaItemType.Television));
+				return ((CurrentObject is IPvrChannelDescriptor) && ((CurrentObject as IPvrChannelDescriptor).MediaType == MediaItemType.Video));
 			}
 		}
 		
@@ -1428,7 +1430,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public void Snapshot()
 		{
-			Snapshot(SnapshotType.Default);
+			Snapshot(SnapshotType.Normal);
 		}
 		
 		/// <summary>
@@ -1454,7 +1456,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public void Snapshot(Point position, Size size)
 		{
-			Snapshot(SnapshotType.Default, position, size);
+			Snapshot(SnapshotType.Normal, position, size);
 		}
 		
 		/// <summary>
@@ -1480,7 +1482,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				doKak.Take( snapshotSource.ManagerID, (long)handle, 0);
 				image = Image.FromHbitmap(handle);
 				// Save as selected channel's snapshot when it's the default version
-				if (type == SnapshotType.Default) {
+				if (type == SnapshotType.Normal) {
 					if (CurrentObject is Channel) {
 						BraviVia.PMC.Base.Player.SnapshotHelper.Save(image, CurrentObject as Channel);
 					}
@@ -1602,7 +1604,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// 
 			if (channelChangeRequest.Priority < _currentPriority) {
 				// Requests are refused only when their priority is lower than the current one.
-				// Equal priority replaces the current playback, and Unknown, after shutdown,
+				// Equal priority replaces the current playback, and Lowest, after shutdown,
 				// accepts anything.
 				PTrace.D2(PTraceConfig.PlayerTraceModule, "denied " + _currentPriority.ToString() + " greater than " + channelChangeRequest.Priority.ToString());
 				throw new Exception("PvrComponent busy");
@@ -1946,7 +1948,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			// Scrambled channels and channel finder scans keep their own splash, so signal quality
 			// does not replace it.
-			if (_currentChannel != null && _currentChannel.ScrambleState == ScrambleInformation.Yes) {
+			if (_currentChannel != null && _currentChannel.ScrambleState == ScrambleInformation.Scrambled) {
 				return;
 			}
 			if (_currentObject is IChannelFinder) {
@@ -1969,10 +1971,10 @@ namespace BraviVia.PMC.Plugins.PVR
 					this.Splash = new SplashControl();
 				}
 				try {
-					if (_currentChannel != null && _currentChannel.ScrambleState == ScrambleInformation.Yes) {
+					if (_currentChannel != null && _currentChannel.ScrambleState == ScrambleInformation.Scrambled) {
 						Splash.BackgroundImage = ImageScrambled;
 					}
-					else if (_currentChannel != null && _currentChannel.MediaType == MediaItemType.Radio) {
+					else if (_currentChannel != null && _currentChannel.MediaType == MediaItemType.Audio) {
 						Splash.BackgroundImage = ImageRadio;
 					}
 					else if (_currentObject is IChannelFinder) {

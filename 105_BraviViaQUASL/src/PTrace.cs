@@ -355,6 +355,30 @@ namespace BraviVia.QUASL
 		{
 			return string.Format("[{0}] {1}", m_Name, str);
 		}
+
+		[Conditional("TRACE")]
+		public void D2(string str)
+		{
+			PTrace.D2(this, str);
+		}
+
+		[Conditional("TRACE")]
+		public void DW(string str)
+		{
+			PTrace.DW(this, str);
+		}
+
+		[Conditional("TRACE")]
+		public void DERR(string str)
+		{
+			PTrace.DERR(this, str);
+		}
+
+		[Conditional("TRACE")]
+		public void DERR(Exception e)
+		{
+			PTrace.DERR(this, e);
+		}
 	}
 
 	/// <summary>

@@ -6,6 +6,7 @@ using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Plugins.PVR.RecordingFormats;
 using BraviVia.PMC.Plugins.PVR.RecordingDestinations;
@@ -340,7 +341,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
     private RecordingQuality GetTimeshiftQuality(PvrComponent pvrComponent, IRecordingFormat format)
     {
 
-      RecordingQuality quality = RecordingQuality.Best;
+      RecordingQuality quality = RecordingQuality.BestQuality;
 
       string tempString = "Capture.Quality";
 
@@ -363,11 +364,11 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
         foreach (RecordingQuality q in supportedQualities)
           if (q == quality) return quality;
       }
-      return RecordingQuality.Best;
+      return RecordingQuality.BestQuality;
     }
     public virtual bool CanAcceptEPGMode(EPGDecoderMode mode)
     {
-      if (mode == EPGDecoderMode.Satellite)
+      if (mode == EPGDecoderMode.Cleanup)
         return false;
       return true;
     }

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using BraviVia.PMC.Base;
 using Base = BraviVia.PMC.Base;
 
-using BraviVia.PMC.Plugins.PVR.MediaItems;
+//using BraviVia.PMC.Plugins.PVR.MediaItems; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Record;
@@ -114,7 +114,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
         _tvStandard.Value = _boundTVStandard.Value;
       }
       // Falls back to the country's default standard only when the tuner gives no standard.
-      if (_boundCountryCodeProperty != null && _boundCountryCodeProperty.CountryCode != null && _tvStandard.AnalogVideoStandard == tagAnalogVideoStandard.Null)
+      if (_boundCountryCodeProperty != null && _boundCountryCodeProperty.CountryCode != null && _tvStandard.AnalogVideoStandard == tagAnalogVideoStandard.AnalogVideo_None)
       {
         _tvStandard.Value = _boundCountryCodeProperty.CountryCode.DefaultVideoStandard;
       }
@@ -197,7 +197,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
         }
 
         // Preview always uses Good quality with MPEG audio, whatever quality is stored.
-        _previewFormat.SetSourceParameters(pvrHook.Pvr.Source.Parameters, RecordingQuality.Good, videoStandard, PvrAudioFormat.MPEG);
+        _previewFormat.SetSourceParameters(pvrHook.Pvr.Source.Parameters, RecordingQuality.High, videoStandard, PvrAudioFormat.MPEG);
       }
       catch (Exception ex)
       {

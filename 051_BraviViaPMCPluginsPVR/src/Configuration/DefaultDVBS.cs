@@ -12,6 +12,7 @@ using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Plugins.PVR.RecordingFormats;
 using BraviVia.PMC.Plugins.PVR.RecordingDestinations;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.Plugins.PVR.Properties;
 
 namespace BraviVia.PMC.Plugins.PVR.Configuration
@@ -530,7 +531,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 		{
 			if (objectToRecord is Channel)
 			{	
-				if ((objectToRecord as Channel).MediaType == MediaItemType.RadioChannel)
+				if ((objectToRecord as Channel).MediaType == MediaItemType.Audio)
 				{
 					if (destination is TranscodedFileRecordingDestination)
 					{
@@ -554,14 +555,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 		{
 			if (obj is Channel)
 			{
-				if ((obj as Channel).MediaType == MediaItemType.RadioChannel)
+				if ((obj as Channel).MediaType == MediaItemType.Audio)
 				{
 					return false;
 				}
 			}
 			if (obj is IPvrChannelDescriptor)
 			{
-				if ((obj as PvrChannelDescriptor).MediaType == MediaItemType.RadioChannel)
+				if ((obj as PvrChannelDescriptor).MediaType == MediaItemType.Audio)
 				{
 					return false;
 				}			
@@ -582,7 +583,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 		/// </summary>
 		public override void ConfigureRecording(PvrHook pvrHook, IRecordingDeviceDestination destination, IPvrRecordingFormat format, IPvrChannelDescriptor channelDescriptor)
 		{
-			if (channelDescriptor.MediaType == MediaItemType.RadioChannel)
+			if (channelDescriptor.MediaType == MediaItemType.Audio)
 			{	
 				pvrHook.Pvr.Compressor = pvrHook.Pvr.AvailableCompressors["NullCompressor"];
 				pvrHook.Pvr.Buffer = pvrHook.Pvr.AvailableBuffers["NullBuffer"];
@@ -618,7 +619,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 
 		public override tagEpgContent GetEPGContent(EPGDecoderMode mode)
 		{
-			if (mode ==	EPGDecoderMode.ScheduleEnhancedEPG)
+			if (mode ==	EPGDecoderMode.Normal)
 			{
 				return tagEpgContent.epgcontentEEPG;
 			}

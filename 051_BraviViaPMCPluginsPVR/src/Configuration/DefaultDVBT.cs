@@ -4,7 +4,7 @@ using BraviVia.PMC.Plugins.PVR;
 using BraviVia.PMC.Base.MediaItems;
 using QUASL=BraviVia.QUASL;
 using PMCMedia = BraviVia.PMC;
-using FilterGraphChannelFinder = BraviVia.PMC.Plugins.PVR.FilterGraph.ChannelFinder;
+//using FilterGraphChannelFinder = BraviVia.PMC.Plugins.PVR.FilterGraph.ChannelFinder; // declared nowhere, and nothing in this file uses it
 
 namespace BraviVia.PMC.Plugins.PVR.Configuration
 {

@@ -10,6 +10,7 @@ using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Plugins.PVR.RecordingFormats;
 using BraviVia.PMC.Plugins.PVR.RecordingDestinations;
@@ -238,7 +239,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 
         public virtual tagEpgContent GetEPGContent(EPGDecoderMode mode)
         {
-            if (mode == EPGDecoderMode.ScheduleEnhancedEPG)
+            if (mode == EPGDecoderMode.Normal)
             {
                 return tagEpgContent.epgcontentEEPG;
             }

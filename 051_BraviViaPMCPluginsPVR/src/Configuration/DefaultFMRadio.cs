@@ -5,16 +5,17 @@ using PMCSettings							= BraviVia.PMC.PMCSettingsManager;
 
 using BraviVia.PMC.Plugins.PVR;
 using BraviVia.PMC.Plugins.PVR.RecordingFormats;
-using BraviVia.PMC.Plugins.PVR.FilterGraph;
+//using BraviVia.PMC.Plugins.PVR.FilterGraph; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.Base.Scheduler;
+//using BraviVia.PMC.Base.Scheduler; // declared nowhere: BraviVia.PMC.Base.Schedule, used here too
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Schedule;
-using FilterGraphChannelFinder = BraviVia.PMC.Plugins.PVR.FilterGraph.ChannelFinder;
+//using FilterGraphChannelFinder = BraviVia.PMC.Plugins.PVR.FilterGraph.ChannelFinder; // declared nowhere, and nothing in this file uses it
 
 using QUASL									= BraviVia.QUASL;
 
@@ -215,7 +216,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 			if(format == null)
 			{
 				format = FileAudio.Instance;
-				quality = RecordingQuality.NA;
+				quality = RecordingQuality.Auto;
 			}
 
 			tagAnalogVideoStandard videoStandard = FormatHelper.GetVideoStandard(channelDescriptor);

@@ -29,14 +29,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
         {
           object v = SettingsHelper.GetValue("Capture.Quality", _deviceName);
           // Parsing ignores case. A missing, null or unknown stored value throws and falls back to
-          // RecordingQuality.Quality.
+          // RecordingQuality.Normal.
           return (RecordingQuality)Enum.Parse(typeof(RecordingQuality), v.ToString(), true);
         }
         catch
         {
-          // This default is not the same as the RecordingQuality.Best that GetTimeshiftQuality
+          // This default is not the same as the RecordingQuality.BestQuality that GetTimeshiftQuality
           // falls back to.
-          return RecordingQuality.Quality;
+          return RecordingQuality.Normal;
         }
       }
       set

@@ -1,7 +1,7 @@
 using BraviVia.PMC.Base;
 using Base = BraviVia.PMC.Base;
 
-using BraviVia.PMC.Plugins.PVR.MediaItems;
+//using BraviVia.PMC.Plugins.PVR.MediaItems; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Record;

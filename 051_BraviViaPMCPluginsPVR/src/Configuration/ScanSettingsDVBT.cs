@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using BraviVia.PMC.Base;
 using Interop.TaldeVel;
 using BraviVia.PMC.Plugins.PVR;
 using BraviVia.QUASL;

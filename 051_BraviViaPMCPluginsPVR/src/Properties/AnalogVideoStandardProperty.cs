@@ -3,7 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using OOF.Win.Design;
+//using OOF.Win.Design; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace BraviVia.PMC.Plugins.PVR.Properties
@@ -19,7 +19,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		/// </summary>
 		/// <param name="deviceName">Name of the BDA device, typically from IBDACapture</param>
 		public AnalogVideoStandardProperty(string deviceName)
-			: this(deviceName, Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideoStandard_Default)
+			: this(deviceName, Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None)
 		{}
 
 		/// <summary>
@@ -27,7 +27,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		/// </summary>
 		/// <param name="deviceName">Name of the BDA device, typically from IBDACapture</param>
 		public AnalogVideoStandardProperty(string deviceName, int antennaIndex)
-			: this(deviceName, antennaIndex, Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideoStandard_Default)
+			: this(deviceName, antennaIndex, Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None)
 		{}
 
 		/// <summary>

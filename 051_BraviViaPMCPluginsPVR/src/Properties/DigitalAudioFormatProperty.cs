@@ -127,7 +127,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 					// channel does; each listed name is a _MediaStreamType enum name.
 					object channel = ((pvrHook.Pvr.Source as Interop.TaldeVel.IDeviceSource).CurrentInput as Interop.TaldeVel.ITuner3).GetChannel3();
 					
-					IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(channel, (int)_PVR_PROPID.PVR_PROPID_STREAMS);
+					IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(channel, (int)_ChannelProperty.propChannelMediaStreams);
 
 					if (mediaStreams != null)
 					{
@@ -164,16 +164,16 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		private bool IsAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam((int)_PVR_PROPID.PVR_PROPID_STREAM_TYPE, ref streamType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref streamType);
 			_MediaStreamType mType = (_MediaStreamType)streamType;
 
-			return mType == _MediaStreamType.MEDIA_TYPE_AUDIO || mType == _MediaStreamType.MEDIA_TYPE_AUDIO_DIGITAL;
+			return mType == _MediaStreamType.mediaMpeg2Audio || mType == _MediaStreamType.mediaAc3Audio;
 		}
 
 		private string GetAudioFormat(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam((int)_PVR_PROPID.PVR_PROPID_STREAM_TYPE, ref streamType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref streamType);
 			_MediaStreamType mType = (_MediaStreamType)streamType;
 			return mType.ToString();
 		}
@@ -186,7 +186,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			{
 				object input = (pvrHook.Pvr.Source as Interop.TaldeVel.IDeviceSource).CurrentInput;
 				
-				Interop.TaldeVel.IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(input, (int)_PVR_PROPID.PVR_PROPID_STREAMS_ACTIVE);
+				Interop.TaldeVel.IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(input, (int)_TunerProperty.propTunerMediaStreams);
 				if (mediaStreams != null)
 				{
 					int count = mediaStreams.Count;
@@ -265,7 +265,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 
 		private object GetMediaStream(object channel, string audioformat, int audioType)
 		{
-			Interop.TaldeVel.IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(channel, (int)_PVR_PROPID.PVR_PROPID_STREAMS);
+			Interop.TaldeVel.IMediaStreams3 mediaStreams = this.GetMediasStreamsCollection(channel, (int)_ChannelProperty.propChannelMediaStreams);
 			if (mediaStreams != null)
 			{
 				int count = mediaStreams.Count;

@@ -279,7 +279,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			int type = 0;
 			paramDisp.GetLongParam(0x3001, ref type);
 			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((type2 == _MediaStreamType.AC3Audio) || (type2 == _MediaStreamType.MPEGAudio) || (type2 == _MediaStreamType.PCMAudio));
+			return ((type2 == _MediaStreamType.mediaAc3Audio) || (type2 == _MediaStreamType.mediaMpeg2Audio) || (type2 == _MediaStreamType.mediaAnalogAudio));
 		}
 
 		private bool IsVideoStream(IGetSetParamDisp paramDisp)
@@ -287,7 +287,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			int type = 0;
 			paramDisp.GetLongParam(0x3001, ref type);
 			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((((type2 == _MediaStreamType.MPEG2Video) || (type2 == _MediaStreamType.AVCVideo)) || (type2 == _MediaStreamType.HDMPEG2Video)) || (type2 == _MediaStreamType.HDAVCVideo));
+			return ((((type2 == _MediaStreamType.mediaMpeg2Video) || (type2 == _MediaStreamType.mediaMpeg4AvcVideo)) || (type2 == _MediaStreamType.mediaMpeg4Video)) || (type2 == _MediaStreamType.mediaAnalogVideo));
 		}
 
 		private int GetAudioType(IGetSetParamDisp paramDisp)

@@ -4,9 +4,9 @@ using System.Threading;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using OOF.Win.Design;
+//using OOF.Win.Design; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.PMCSettingsManager;
-using PcleControls;
+//using PcleControls; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC;
 
 namespace BraviVia.PMC.Plugins.PVR.Properties

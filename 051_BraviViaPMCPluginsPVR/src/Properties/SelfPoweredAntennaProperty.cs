@@ -55,15 +55,15 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
                 pvrHook.Lock();
                 try
                 {
-                    Interop.GalrozaPvrControlLib.IInput input = (pvrHook.Pvr.Source as Interop.GalrozaPvrControlLib.IDeviceSource).CurrentInput;
+                    Interop.TaldeVel.IInput input = (pvrHook.Pvr.Source as Interop.TaldeVel.IDeviceSource).CurrentInput;
                     // The setting goes to the antenna the input reports as current, not to
                     // _antennaIndex.
-                    if (input is Interop.GalrozaPvrControlLib.IAntennaConfig3)
+                    if (input is Interop.TaldeVel.IAntennaConfig3)
                     {
                         int antennaIndex = 0;
-                        (input as Interop.GalrozaPvrControlLib.IAntennaConfig3).GetCurrentAntenna(out antennaIndex);
+                        (input as Interop.TaldeVel.IAntennaConfig3).GetCurrentAntenna(out antennaIndex);
                         QUASL.PTrace.D2(PTraceConfig.DefaultTraceModule, "SetAntennaPower for antenna " + antennaIndex + " to " + _value);
-                        (input as Interop.GalrozaPvrControlLib.IAntennaConfig3).SetAntennaPower((int)antennaIndex, (int)_value);
+                        (input as Interop.TaldeVel.IAntennaConfig3).SetAntennaPower((int)antennaIndex, (int)_value);
                     }
                 }
                 catch (Exception ex)

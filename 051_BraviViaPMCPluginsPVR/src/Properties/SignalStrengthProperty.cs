@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using OOF.Win.Design;
+//using OOF.Win.Design; // declared nowhere, and nothing in this file uses it
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace BraviVia.PMC.Plugins.PVR.Properties

@@ -7,7 +7,7 @@ using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Licensing;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
-using BraviVia.QUASL.FilterGraphTools;
+//using BraviVia.QUASL.FilterGraphTools; // declared nowhere, and nothing in this file uses it
 
 using System.Timers;
 
@@ -50,12 +50,12 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
 			}
 
 			_recordingQuality = new RecordingQualityProperty();
-			_recordingQuality.Add(RecordingQuality.HQ);
+			_recordingQuality.Add(RecordingQuality.High);
 			if (FeatureChecker.HasFeature(FeatureChecker.FeatureType.MPEG2))
 			{
-				_recordingQuality.Add(RecordingQuality.SP);
-				_recordingQuality.Add(RecordingQuality.LP);
-				_recordingQuality.Add(RecordingQuality.EP);
+				_recordingQuality.Add(RecordingQuality.Normal);
+				_recordingQuality.Add(RecordingQuality.LongPlay);
+				_recordingQuality.Add(RecordingQuality.Low);
 			}
 
 			// HQ is always added, so the count goes above one only when the MPEG2 feature adds SP,
@@ -613,10 +613,10 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
 		{
 			switch (quality)
 			{
-				case RecordingQuality.DVD_EP:
+				case RecordingQuality.Low:
 					return new TimeSpan(0, 0, 134, 0, 0);
 
-				case RecordingQuality.DVD_SP:
+				case RecordingQuality.Normal:
 					return new TimeSpan(0, 0, 110, 0, 0);
 
 				default:
@@ -672,7 +672,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
 		{
 			get
 			{
-				return RecordingQuality.DVD_SP;
+				return RecordingQuality.Normal;
 			}
 		}
 

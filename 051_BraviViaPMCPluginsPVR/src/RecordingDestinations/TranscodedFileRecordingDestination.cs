@@ -5,6 +5,7 @@ using BraviVia.PMC.Base.MediaItems;
 using BraviVia.QUASL;
 using BraviVia.PMC.Licensing;
 using BraviVia.PMC.Base.Record;
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
@@ -72,7 +73,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
 		{
 			get
 			{
-				return RecordingQuality.DVD_SP;
+				return RecordingQuality.Normal;
 			}
 		}
 		#endregion IPvrRecordingDeviceDestination

@@ -32,9 +32,9 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 			// LP is not in the list. Any quality other than HQ and SP takes the default branches
 			// below.
 			ArrayList list = new ArrayList();
-			list.Add( RecordingQuality.DVD_HQ );
-			list.Add( RecordingQuality.DVD_SP );
-			list.Add( RecordingQuality.DVD_EP );
+			list.Add( RecordingQuality.High );
+			list.Add( RecordingQuality.Normal );
+			list.Add( RecordingQuality.Low );
 			_supportedQuality = (RecordingQuality[]) list.ToArray( typeof(RecordingQuality) );
 
 			_instance = this;
@@ -77,7 +77,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 		public bool CanSupport(IRecordingDeviceDestination destination, PvrComponent pvrComponent, MediaItemType mediaType)
 		{
 			// can only record tv and cam signals
-			if ( !(mediaType == MediaItemType.TV || mediaType == MediaItemType.CamSat))
+			if ( !(mediaType == MediaItemType.Video || mediaType == MediaItemType.Video))
 			{
 				return false;
 			}
@@ -102,14 +102,14 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 			{
 				switch ( quality )
 				{
-					case RecordingQuality.DVD_HQ:
+					case RecordingQuality.High:
 						FormatHelper.SetParameter( parameters, "Video.Width",       720 );
 						FormatHelper.SetParameter( parameters, "Video.Height",      FormatHelper.GetFrameHeight( videoStandard ) );
 						FormatHelper.SetParameter( parameters, "Video.FrameRate",   FormatHelper.GetFrameRate( videoStandard ) );
 						FormatHelper.SetParameter( parameters, "Audio.SampleRate",  48000 );
 						FormatHelper.SetParameter( parameters, "Audio.BitPerSample",  16);
 						break;
-					case RecordingQuality.DVD_SP:
+					case RecordingQuality.Normal:
 						FormatHelper.SetParameter( parameters, "Video.Width",       720 );
 						FormatHelper.SetParameter( parameters, "Video.Height",      FormatHelper.GetFrameHeight( videoStandard ) );
 						FormatHelper.SetParameter( parameters, "Video.FrameRate",   FormatHelper.GetFrameRate( videoStandard ) );
@@ -145,7 +145,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 
 				switch (quality)
 				{
-					case RecordingQuality.DVD_HQ:
+					case RecordingQuality.High:
 						averageBitRate = maxBitRate = 6000000;
 						maxBitRate     = maxBitRate * (100 + percent) / 100;
 
@@ -176,7 +176,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 						FormatHelper.SetParameter( parameters, "Audio.Mode",      		2 );
 						break;
 
-					case RecordingQuality.DVD_SP:
+					case RecordingQuality.Normal:
 						averageBitRate = maxBitRate = 5000000;
 						maxBitRate     = maxBitRate * (100 + percent) / 100;
 
@@ -252,8 +252,8 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 
 			switch ( quality )
 			{
-				case RecordingQuality.DVD_HQ:
-				case RecordingQuality.DVD_SP:
+				case RecordingQuality.High:
+				case RecordingQuality.Normal:
 					// HQ and SP share the high-quality DVD mode even though their bit rates
 					// differ.
 					dvdDest.SetMode( (int) FormatHelper.GetDVDMode( videoStandard, true ) );		//true = high quality

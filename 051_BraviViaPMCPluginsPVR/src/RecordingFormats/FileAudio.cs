@@ -4,14 +4,15 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 	using System.ComponentModel;
 	using System.Collections;
 	using BraviVia.PMC.Base;
-	using BraviVia.PMC.Base.Devices;
+	//using BraviVia.PMC.Base.Devices; // declared nowhere, and nothing in this file uses it
 	using BraviVia.PMC.Base.Schedule;
 	using BraviVia.PMC.Base.MediaItems;
 
-	using Devices;
+	//using Devices; // declared nowhere, and nothing in this file uses it
 	using Configuration;
 	using RecordingDestinations;
 	using BraviVia.QUASL ;
+	using PTraceConfig = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 	
 	/// <summary>
 	/// Summary description for FileAudio.
@@ -39,8 +40,8 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 		public FileAudio()
 		{
             ArrayList supportedQuality = new ArrayList();
-            supportedQuality.Add(RecordingQuality.AudioMaximum);
-            supportedQuality.Add(RecordingQuality.AudioStandard);
+            supportedQuality.Add(RecordingQuality.High);
+            supportedQuality.Add(RecordingQuality.Normal);
             _supportedQuality = (RecordingQuality[])supportedQuality.ToArray(typeof(RecordingQuality));
 			// Each new construction replaces the shared Instance, so only the last object built is
 			// reachable through it.
@@ -89,7 +90,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 		/// </summary>
 		public bool CanSupport(IRecordingDeviceDestination destination, PvrComponent pvrComponent, MediaItemType mediaType)
 		{
-			if (mediaType != MediaItemType.Audio && mediaType != MediaItemType.Radio)
+			if (mediaType != MediaItemType.Audio && mediaType != MediaItemType.Audio)
 				return false;
 			
 			if (!(destination is TranscodedFileRecordingDestination))
@@ -107,7 +108,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// 44100 Hz standard setting.
 				switch (quality)
 				{
-                    case RecordingQuality.AudioMaximum:
+                    case RecordingQuality.High:
 						FormatHelper.SetParameter(parameters, "Audio.SampleRate", 48000);
 						break;
 					default:
@@ -131,7 +132,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// Both branches differ only in bit rate: 256000 for maximum and 192000 otherwise.
 				switch (quality)
 				{
-					case RecordingQuality.AudioMaximum:
+					case RecordingQuality.High:
 						FormatHelper.SetParameter(parameters, "Audio.BitRate", 256000);
 						FormatHelper.SetParameter(parameters, "Audio.CRC", 1);
 						FormatHelper.SetParameter(parameters, "Audio.Quality", 0);

@@ -4,14 +4,15 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 	using System.ComponentModel;
 	using System.Collections;
 	using BraviVia.PMC.Base;
-	using BraviVia.PMC.Base.Devices;
+	//using BraviVia.PMC.Base.Devices; // declared nowhere, and nothing in this file uses it
 	using BraviVia.PMC.Base.Schedule;
 	using BraviVia.PMC.Base.MediaItems;
 
-	using Devices;
+	//using Devices; // declared nowhere, and nothing in this file uses it
 	using Configuration;
 	using RecordingDestinations;
 	using BraviVia.QUASL ;
+	using PTraceConfig = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 	
 	/// <summary>
 	/// Summary description for FileDivX.
@@ -46,7 +47,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
             // HomeTheater comes first and so is the first preset SupportedQualities reports.
             supportedQuality.Add(RecordingQuality.HomeTheater);
             supportedQuality.Add(RecordingQuality.Portable);
-            supportedQuality.Add(RecordingQuality.HandHeld);
+            supportedQuality.Add(RecordingQuality.Handheld);
             _supportedQuality = (RecordingQuality[])supportedQuality.ToArray(typeof(RecordingQuality));
 			_instance = this;
 		}
@@ -103,7 +104,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// at portable settings.
 				switch (quality)
 				{
-					case RecordingQuality.HandHeld:
+					case RecordingQuality.Handheld:
 						PTrace.D1(PTraceConfig.RecorderTraceModule, "Apply SourceParamters with quality handheld");
 						// The handheld picture size and 15000 frame rate are fixed values that do
 						// not depend on the TV standard.
@@ -152,7 +153,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// gave the same quality, or the encoder input and output disagree.
 				switch (quality)
 				{
-					case RecordingQuality.HandHeld:
+					case RecordingQuality.Handheld:
 						FormatHelper.SetParameter(parameters, "Video.GopSize", FormatHelper.GetGopSize(videoStandard));
 						FormatHelper.SetParameter(parameters, "Video.TopField", 1);
 						FormatHelper.SetParameter(parameters, "Video.FrameRate", 15000);

@@ -4,15 +4,16 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 	using System.ComponentModel;
 	using System.Collections;
 	using BraviVia.PMC.Base;
-	using BraviVia.PMC.Base.Devices;
+	//using BraviVia.PMC.Base.Devices; // declared nowhere, and nothing in this file uses it
 	using BraviVia.PMC.Base.Schedule;
 	using BraviVia.PMC.Base.MediaItems;
-	using BraviVia.PMC.Base.Adapter;
+	//using BraviVia.PMC.Base.Adapter; // declared nowhere, and nothing in this file uses it
 
-	using Devices;
+	//using Devices; // declared nowhere, and nothing in this file uses it
 	using Configuration;
 	using RecordingDestinations;
 	using BraviVia.QUASL ;
+	using PTraceConfig = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 	
 	/// <summary>
 	/// Summary description for FileMPEG.
@@ -40,13 +41,13 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 			// The MPEG-2 presets are offered only when the feature is present.
 			if ( FeatureChecker.HasFeature(FeatureChecker.FeatureType.MPEG2) )
 			{
-                list.Add(RecordingQuality.MPEG2DvdQuality);
-                list.Add(RecordingQuality.MPEG2SuperQuality);
-                list.Add(RecordingQuality.MPEG2StandardQuality);
+                list.Add(RecordingQuality.DVD);
+                list.Add(RecordingQuality.DVD_LONG);
+                list.Add(RecordingQuality.SVCD);
 			}	
                // MPEG1 is always listed and always last. Without the MPEG-2 feature, it is the
                // only quality offered.
-               list.Add(RecordingQuality.MPEG1);
+               list.Add(RecordingQuality.VCD);
 
 			_supportedQuality = (RecordingQuality[])list.ToArray(typeof(RecordingQuality));
 			_instance = this;
@@ -108,21 +109,21 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// list.
 				switch (quality)
 				{
-                    case RecordingQuality.MPEG2DvdQuality:
+                    case RecordingQuality.DVD:
 						FormatHelper.SetParameter(parameters, "Video.Width", 720);
 						FormatHelper.SetParameter(parameters, "Video.Height", FormatHelper.GetFrameHeight(videoStandard));
 						FormatHelper.SetParameter(parameters, "Video.FrameRate", FormatHelper.GetFrameRate(videoStandard));
 						FormatHelper.SetParameter(parameters, "Audio.SampleRate", 48000);
 						FormatHelper.SetParameter(parameters, "Audio.BitPerSample", 16);
 						break;
-                    case RecordingQuality.MPEG2SuperQuality:
+                    case RecordingQuality.DVD_LONG:
 						FormatHelper.SetParameter(parameters, "Video.Width", 352);
 						FormatHelper.SetParameter(parameters, "Video.Height", FormatHelper.GetFrameHeight(videoStandard));
 						FormatHelper.SetParameter(parameters, "Video.FrameRate", FormatHelper.GetFrameRate(videoStandard));
 						FormatHelper.SetParameter(parameters, "Audio.SampleRate", 48000);
 						FormatHelper.SetParameter(parameters, "Audio.BitPerSample", 16);
 						break;
-                    case RecordingQuality.MPEG2StandardQuality:
+                    case RecordingQuality.SVCD:
 						// Standard quality keeps full frame height but uses a narrower width of
 						// 480.
 						FormatHelper.SetParameter(parameters, "Video.Width", 480);
@@ -165,7 +166,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 
 				switch (quality)
 				{
-                    case RecordingQuality.MPEG2DvdQuality:
+                    case RecordingQuality.DVD:
 						maxBitRate = minBitRate = 6000000;
 						
 						// Integer arithmetic: 6000000 * 105 / 100 = 6300000. The multiplication
@@ -193,7 +194,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 						FormatHelper.SetParameter(parameters, "Audio.Quality", 0);
 						FormatHelper.SetParameter(parameters, "Audio.Mode", (int)Interop.TaldeVel.tagMPEGMPAMode.FULL_STEREO);
 						break;
-                    case RecordingQuality.MPEG2SuperQuality:
+                    case RecordingQuality.DVD_LONG:
 						// The same rule applied gives a maximum of 3675000.
 						maxBitRate = minBitRate = 3500000;
 
@@ -222,7 +223,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 						FormatHelper.SetParameter(parameters, "Audio.Quality", 0);
 						FormatHelper.SetParameter(parameters, "Audio.Mode", (int)Interop.TaldeVel.tagMPEGMPAMode.FULL_STEREO);
 						break;
-                    case RecordingQuality.MPEG2StandardQuality:
+                    case RecordingQuality.SVCD:
 						// The maximum works out to 2350000 * 105 / 100 = 2467500.
 						maxBitRate = minBitRate = 2350000;
 
@@ -284,7 +285,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 
                 // Runs after the switch and applies only to the DVD and super presets. Standard
                 // and MPEG1 keep whatever audio format was already set on the parameters.
-                if (quality == RecordingQuality.MPEG2DvdQuality || quality == RecordingQuality.MPEG2SuperQuality)
+                if (quality == RecordingQuality.DVD || quality == RecordingQuality.DVD_LONG)
 				{
 					// Any audio format other than AC3 takes the default value.
 					switch (audioFormat)

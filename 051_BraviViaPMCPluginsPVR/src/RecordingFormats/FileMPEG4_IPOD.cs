@@ -35,8 +35,8 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 			// values.
 			ArrayList list = new ArrayList();
 
-			list.Add(RecordingQuality.ESD);
-			list.Add(RecordingQuality.HalfESD);
+			list.Add(RecordingQuality.Portable);
+			list.Add(RecordingQuality.Handheld);
 			_supportedQuality = (RecordingQuality[])list.ToArray(typeof(RecordingQuality));
 
 			_instance = this;
@@ -56,7 +56,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 		public bool CanSupport(IRecordingDeviceDestination destination, PvrComponent pvrComponent, MediaItemType mediaType)
 		{
 			// Supports only Audio and TV recording
-			if (mediaType == MediaItemType.Radio || mediaType == MediaItemType.TV)
+			if (mediaType == MediaItemType.Audio || mediaType == MediaItemType.Video)
 			{
 				// Only TranscodedFileRecordingDestination as destination supported
 				if (!(destination is TranscodedFileRecordingDestination))
@@ -83,7 +83,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// unchanged.
 				switch (quality)
 				{
-					case RecordingQuality.ESD:
+					case RecordingQuality.Portable:
 						// ESD captures at 480x352, while HalfESD captures at 320x240; the audio is
 						// 48000 Hz at 16 bits in both cases.
 						FormatHelper.SetParameter(parameters, "Video.Width", 480);
@@ -93,7 +93,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 						FormatHelper.SetParameter(parameters, "Audio.SampleRate", 48000);
 						FormatHelper.SetParameter(parameters, "Audio.BitPerSample", 16);
 						break;
-					case RecordingQuality.HalfESD:
+					case RecordingQuality.Handheld:
 						FormatHelper.SetParameter(parameters, "Video.Width", 320);
 						FormatHelper.SetParameter(parameters, "Video.Height", 240);
 						FormatHelper.SetParameter(parameters, "Video.FrameRate", FormatHelper.GetFrameRate(videoStandard));
@@ -120,7 +120,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 				// them in step.
 				switch (quality)
 				{
-					case RecordingQuality.ESD:
+					case RecordingQuality.Portable:
 						FormatHelper.SetParameter(parameters, "Video.Type", 2); // H264
 						// The group-of-pictures size follows the video standard: 15 for the
 						// 480-line NTSC and PAL-M standards, 12 for all others.
@@ -147,7 +147,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 						FormatHelper.SetParameter(parameters, "Audio.Quality", 0);
 						FormatHelper.SetParameter(parameters, "Audio.Mode", 2);
 						break;
-					case RecordingQuality.HalfESD:
+					case RecordingQuality.Handheld:
 						FormatHelper.SetParameter(parameters, "Video.Type", 2); // H264
 						FormatHelper.SetParameter(parameters, "Video.GopSize", FormatHelper.GetGopSize(videoStandard));
 						FormatHelper.SetParameter(parameters, "Video.TopField", 1); // top

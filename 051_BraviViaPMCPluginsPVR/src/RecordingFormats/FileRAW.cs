@@ -52,7 +52,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 		public bool CanSupport(IRecordingDeviceDestination destination, PvrComponent pvrComponent, MediaItemType mediaType)
 		{
 			// Supports only Audio and TV recording
-			if (mediaType == MediaItemType.Radio || mediaType == MediaItemType.TV)
+			if (mediaType == MediaItemType.Audio || mediaType == MediaItemType.Video)
 			{
 				// Only TranscodedFileRecordingDestination as destination supported
 				if (!(destination is TranscodedFileRecordingDestination))

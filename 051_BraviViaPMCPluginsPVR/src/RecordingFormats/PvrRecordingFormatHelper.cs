@@ -70,7 +70,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 			{
 				return (objToUse as IChannelDescriptor).MediaType;
 			}
-			return MediaItemType.TV;
+			return MediaItemType.Video;
 		}
 	}
 }
