@@ -13,7 +13,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
             tunerName = tunerName.ToLower();
 
             if (tunerName.ToLower().StartsWith("analogtv"))
-				return PvrConfigurationAcceptType.Standard;
+				return PvrConfigurationAcceptType.GenericSupport;
 			else
 				return PvrConfigurationAcceptType.NotSupported;
 		}

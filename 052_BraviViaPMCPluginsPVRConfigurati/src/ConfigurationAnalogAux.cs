@@ -16,7 +16,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
 			// must come first.
 			if (tunerName.ToLower().StartsWith("composite") ||
 				tunerName.ToLower().StartsWith("svideo"))
-				return PvrConfigurationAcceptType.Standard;
+				return PvrConfigurationAcceptType.GenericSupport;
 			else
 				return PvrConfigurationAcceptType.NotSupported;
 		}

@@ -4,7 +4,6 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
 	using System.Windows.Forms;
 	
 	using BraviVia.PMC.Plugins.PVR ;
-	using BraviVia.PMC.Plugins.PVR.Serialization;
 	
 	public class ConfigurationDVBS : DefaultDVBS, IPvrConfiguration
 	{
@@ -21,7 +20,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
             // Matches "dvbs" anywhere in the lowercased tuner name, so any name containing that
             // text is accepted.
             if (tunerName.ToLower().IndexOf("dvbs") >= 0)
-				return PvrConfigurationAcceptType.Standard;
+				return PvrConfigurationAcceptType.GenericSupport;
 
 			return PvrConfigurationAcceptType.NotSupported;
 		}

@@ -19,7 +19,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
 		public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
 		{
             if (tunerName.ToLower().IndexOf("dvbt") >= 0)
-				return PvrConfigurationAcceptType.Standard;
+				return PvrConfigurationAcceptType.GenericSupport;
 
 			return PvrConfigurationAcceptType.NotSupported;
 		}

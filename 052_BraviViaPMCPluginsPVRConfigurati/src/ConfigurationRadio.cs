@@ -8,7 +8,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
 		{
             // Matches "fmradio" anywhere in the lowercased tuner name; a null name throws.
             if (tunerName.ToLower().IndexOf("fmradio") >= 0)
-				return PvrConfigurationAcceptType.Standard;
+				return PvrConfigurationAcceptType.GenericSupport;
 			else
 				return PvrConfigurationAcceptType.NotSupported;
 		}

@@ -16,8 +16,8 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV100e
 			// Source match is a case-sensitive substring test; tuner match is a lowercased prefix
 			// test. Null sourceName or tunerName throws.
 			if( sourceName.IndexOf( "PCTV 100e" ) >= 0  && tunerName.ToLower().StartsWith( "analogtv" ) )
-				return PvrConfigurationAcceptType.Filter;
-			return PvrConfigurationAcceptType.CantAccept;
+				return PvrConfigurationAcceptType.FullSupport;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 		
 		public override bool CanSupportTeletext
@@ -40,9 +40,9 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV100e
 			if( sourceName.IndexOf( "PCTV 100e" ) >= 0 )
 			{
 				if( tunerName.ToLower().StartsWith( "composite" ) || tunerName.ToLower().StartsWith( "svideo" ) )
-					return PvrConfigurationAcceptType.Filter;
+					return PvrConfigurationAcceptType.FullSupport;
 			}
-			return PvrConfigurationAcceptType.CantAccept;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		/// <summary>

@@ -36,23 +36,23 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV200e
 			// here.
 			if (sourceName.IndexOf("PCTV 60e") >= 0)
 			{
-				return PvrConfigurationAcceptType.Complete;
+				return PvrConfigurationAcceptType.FullSupport;
 			}
 
 			if (sourceName.IndexOf("PCTV 200e") >= 0)
 			{
-				return PvrConfigurationAcceptType.Complete;
+				return PvrConfigurationAcceptType.FullSupport;
 			}
 
 			// Unlike the two checks above, this name must match exactly, with no extra text.
 			if (sourceName == "Elreno PMC 200e")
 			{
-				return PvrConfigurationAcceptType.Complete;
+				return PvrConfigurationAcceptType.FullSupport;
 			}
 
 			// Any other name is left as Unknown rather than rejected, so other configurations can
 			// still claim the device.
-			return PvrConfigurationAcceptType.Unknown;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 

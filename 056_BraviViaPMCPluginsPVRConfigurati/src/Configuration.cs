@@ -12,15 +12,15 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV400e
   /// </summary>
   public class Configuration : DefaultDVBS, IPvrConfiguration
   {
-    public bool CanAccept(string sourceName, string tunerName)
+    public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
     {
       // Case-sensitive substring match, so any source name containing the text qualifies; a null
       // source name throws. The tuner name is never consulted.
-      if (sourceName.IndexOf("PCTV 400") >= 0) return true;
+      if (sourceName.IndexOf("PCTV 400") >= 0) return PvrConfigurationAcceptType.FullSupport;
       // Exact, case-sensitive match only, unlike the substring test above.
-      if (sourceName == @"Elreno PMC 400") return true;
+      if (sourceName == @"Elreno PMC 400") return PvrConfigurationAcceptType.FullSupport;
 
-      return false;
+      return PvrConfigurationAcceptType.NotSupported;
     }
 
     #region IPvrConfiguration Members
@@ -34,14 +34,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV400e
       return base.CanAcceptEPGMode(mode);
     }
 
-    void IPvrConfiguration.ConfigureScan(PvrHook hook)
+    void IPvrConfiguration.ConfigureScan(PvrHook hook, int antennaIndex)
     {
-      base.ConfigureScan(hook);
+      base.ConfigureScan(hook, antennaIndex);
     }
 
-    IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(PvrComponent component)
+    IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(PvrComponent component, int antennaIndex)
     {
-      return base.CreateChannelDescriptorEditor(component);
+      return base.CreateChannelDescriptorEditor(component, antennaIndex);
     }
 
     bool IPvrConfiguration.CanSupportChannelFinderCalibration

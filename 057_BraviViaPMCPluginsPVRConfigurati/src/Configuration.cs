@@ -2,7 +2,6 @@ using System;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Plugins.PVR.Configuration;
-using BraviVia.PMC.Plugins.PVR.Configuration.AnalogBase;
 
 namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVStereo
 {
@@ -30,9 +29,9 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVStereo
             return base.IsDisplayObject(testObject);
         }
 
-        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(PvrComponent pvrComponent)
+        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(PvrComponent pvrComponent, int antennaIndex)
         {
-            return base.CreateChannelDescriptorEditor(pvrComponent);
+            return base.CreateChannelDescriptorEditor(pvrComponent, antennaIndex);
         }
 
         bool IPvrConfiguration.CanSupportChannelFinderCalibration
@@ -69,15 +68,15 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVStereo
 
         #region IConfiguration Members
 
-        public bool CanAccept(string sourceName, string tunerName)
+        public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
         {
             // The match is case-sensitive and culture-sensitive, and tunerName is ignored. A null
             // sourceName throws NullReferenceException, and an empty one returns false.
             if (sourceName.IndexOf("PCTV Stereo") >= 0)
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
-            return false;
+            return PvrConfigurationAcceptType.NotSupported;
         }
 
         #endregion

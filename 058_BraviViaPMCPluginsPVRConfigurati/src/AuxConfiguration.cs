@@ -11,7 +11,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 	/// Claims composite and S-video inputs of PCTV 3010i and 7010i cards, with the same primary and
 	/// secondary sharing as the tuner inputs.
 	/// </summary>
-	public class AuxConfiguration : global::BraviVia.PMC.Plugins.PVR.DefaultAnalogAux, IPvrConfiguration
+	public class AuxConfiguration : global::BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalogAux, IPvrConfiguration
 	{
 		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
 		{
@@ -20,14 +20,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 				// The tuner name must start with the prefix, so a name that only contains it is
 				// ignored.
 				if( tunerName.ToLower().StartsWith( "composite" ) || tunerName.ToLower().StartsWith( "svideo" ) )
-					return PvrConfigurationAcceptType.Accept;
+					return PvrConfigurationAcceptType.FullSupport;
 			}
 			if( sourceName.IndexOf( "PCTV 7010i" ) >= 0 )
 			{
 				if( tunerName.ToLower().StartsWith( "composite" ) || tunerName.ToLower().StartsWith( "svideo" ) )
-					return PvrConfigurationAcceptType.Accept;
+					return PvrConfigurationAcceptType.FullSupport;
 			}
-			return PvrConfigurationAcceptType.Ignore;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		public override void InitializeSettings( PvrHook pvrHook )

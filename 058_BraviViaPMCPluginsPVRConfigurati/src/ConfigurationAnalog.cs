@@ -13,7 +13,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 	/// Claims the analog TV tuner of PCTV 3010i and 7010i cards; an odd-indexed secondary tuner
 	/// shares scanning and settings with its even-indexed primary.
 	/// </summary>
-	public class ConfigurationAnalog : global::BraviVia.PMC.Plugins.PVR.DefaultAnalog, IPvrConfiguration
+	public class ConfigurationAnalog : global::BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalog, IPvrConfiguration
 	{
 		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
 		{
@@ -21,10 +21,10 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 			// Source name matching is case-sensitive, while the tuner name is lowered and must
 			// start with the prefix.
 			if( sourceName.IndexOf( "PCTV 3010i" ) >= 0 && tunerName.ToLower().StartsWith( "analogtv" ) )
-				return PvrConfigurationAcceptType.Accept;
+				return PvrConfigurationAcceptType.FullSupport;
 			if( sourceName.IndexOf( "PCTV 7010i" ) >= 0 && tunerName.ToLower().StartsWith( "analogtv" ) )
-				return PvrConfigurationAcceptType.Accept;
-			return PvrConfigurationAcceptType.Ignore;
+				return PvrConfigurationAcceptType.FullSupport;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		public override int AntennaCount

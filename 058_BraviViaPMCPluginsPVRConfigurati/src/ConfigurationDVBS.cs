@@ -5,24 +5,25 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 	using BraviVia.PMC.Base.EPG;
 	using Interop.TaldeVel;
 	using BraviVia.PMC.Plugins.PVR;
+	using FeatureChecker = BraviVia.PMC.Plugins.PVR.FeatureChecker;
 	using BraviVia.PMC.Base.MediaItems;
 
 	/// <summary>
 	/// Satellite is never claimed for these cards, because CanAccept always ignores every source.
 	/// </summary>
-	public class ConfigurationDVBS : global::BraviVia.PMC.Plugins.PVR.DefaultDVBS, IPvrConfiguration
+	public class ConfigurationDVBS : global::BraviVia.PMC.Plugins.PVR.Configuration.DefaultDVBS, IPvrConfiguration
 	{
 		public ConfigurationDVBS()
 		{
 			// Throws when MPEG2 decoding is unavailable, so this configuration cannot be built
 			// without it.
-			if( !FeatureChecker.HasFeature( FeatureChecker.FeatureType.mpeg2dec ) )
+			if( !FeatureChecker.HasFeature( FeatureChecker.FeatureType.MPEG2 ) )
 				throw new Exception( "MPEG2 feature not installed" );
 		}
 		
 		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
 		{
-			return PvrConfigurationAcceptType.Ignore;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		/// <summary>

@@ -6,6 +6,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 	using BraviVia.PMC.Base.EPG;
 	using Interop.TaldeVel;
 	using BraviVia.PMC.Plugins.PVR;
+	using FeatureChecker = BraviVia.PMC.Plugins.PVR.FeatureChecker;
 	using BraviVia.PMC.Plugins.PVR.Properties;
 	using BraviVia.PMC.Base.MediaItems;
 
@@ -35,7 +36,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 
 		public ConfigurationDigital()
 		{
-			if( !FeatureChecker.HasFeature( FeatureChecker.FeatureType.mpeg2dec ) )
+			if( !FeatureChecker.HasFeature( FeatureChecker.FeatureType.MPEG2 ) )
 				throw new Exception( "MPEG2 feature not installed" );
 		}
 
@@ -44,12 +45,12 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 			// Here the tuner name only needs to contain "dvbt" anywhere, unlike the analog prefix
 			// test.
 			if( sourceName.IndexOf( "PCTV 2000i" ) >= 0 && tunerName.ToLower().IndexOf( "dvbt" ) >= 0 )
-				return PvrConfigurationAcceptType.Accept;
+				return PvrConfigurationAcceptType.FullSupport;
 			if( sourceName.IndexOf( "PCTV 3010i" ) >= 0 && tunerName.ToLower().IndexOf( "dvbt" ) >= 0 )
-				return PvrConfigurationAcceptType.Accept;
+				return PvrConfigurationAcceptType.FullSupport;
 			if( sourceName.IndexOf( "PCTV 7010i" ) >= 0 && tunerName.ToLower().IndexOf( "dvbt" ) >= 0 )
-                return PvrConfigurationAcceptType.Accept;
-			return PvrConfigurationAcceptType.Ignore;
+                return PvrConfigurationAcceptType.FullSupport;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		public override int AntennaCount

@@ -6,6 +6,7 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 	using BraviVia.PMC.Base;
 	using Interop.TaldeVel;
 	using BraviVia.PMC.Plugins.PVR;
+	using PTraceConfig = BraviVia.PMC.Plugins.PVR.PTraceConfig;
 	using BraviVia.PMC.Base.MediaItems;
 
 	/// <summary>

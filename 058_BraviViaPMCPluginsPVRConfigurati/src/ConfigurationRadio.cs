@@ -19,10 +19,10 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTVx010iX
 		{
 			// A tuner name containing "fmradio" anywhere matches, in any case.
 			if( sourceName.IndexOf( "PCTV 3010i" ) >= 0 && tunerName.ToLower().IndexOf( "fmradio" ) >= 0 )
-				return PvrConfigurationAcceptType.Accept;
+				return PvrConfigurationAcceptType.FullSupport;
 			if( sourceName.IndexOf( "PCTV 7010i" ) >= 0 && tunerName.ToLower().IndexOf( "fmradio" ) >= 0 )
-				return PvrConfigurationAcceptType.Accept;
-			return PvrConfigurationAcceptType.Ignore;
+				return PvrConfigurationAcceptType.FullSupport;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		public override int AntennaCount

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using PmcLanguageManagerLib;
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 {

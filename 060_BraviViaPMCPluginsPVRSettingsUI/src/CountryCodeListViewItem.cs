@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using PmcLanguageManagerLib;
 
 using BraviVia.PMC.Plugins.PVR.Properties;
 

@@ -186,7 +186,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 		private void InitializeBands()
 		{
 			this.comboBoxBand.Items.Clear();
-			Interop.GalrozaPvrControlLib.IBands bands = this.Bands;
+			Interop.TaldeVel.IBands bands = this.Bands;
 			// Without bands only the frequency is shown, and band selection is disabled.
 			if (bands == null || bands.Count == 0)
 			{
@@ -201,7 +201,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			// The band collection is indexed from 1 to Count, not from 0.
 			for(int i = 1; i <= n; i++)
 			{
-				Interop.GalrozaPvrControlLib.IBand band = bands[i];
+				Interop.TaldeVel.IBand band = bands[i];
 				this.comboBoxBand.Items.Add(new BandListViewItem(band));
 			}
 			this.comboBoxBand.SelectedItem = GetBand(_editor.Frequency);
@@ -307,7 +307,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
         #region Properties
 
-        public Interop.GalrozaPvrControlLib.IBands Bands
+        public Interop.TaldeVel.IBands Bands
         {
             get
             {
@@ -317,7 +317,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
                 {
                     // Returns null when the tuner cast or the COM call fails. Callers treat null
                     // like an empty band list.
-                    return (Interop.GalrozaPvrControlLib.IBands)((Interop.GalrozaPvrControlLib.ITunerInput)this.Player.PvrHook.Tuner.Tuner).Bands;
+                    return (Interop.TaldeVel.IBands)((Interop.TaldeVel.ITunerInput)this.Player.PvrHook.Tuner.Tuner).Bands;
                 }
                 catch
                 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BraviVia.QUASL;
 using Elreno.Spezi.Controls;
 using BraviVia.PMC.Base.MediaItems;
-using Interop.GalrozaPvrControlLib;
+using Interop.TaldeVel;
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Plugins.PVR.Properties;
 
@@ -175,7 +175,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
 			base.Dispose(disposing);
 		}
 
-		public Interop.GalrozaPvrControlLib.IBands Bands {
+		public Interop.TaldeVel.IBands Bands {
 			get {
 				if (_editor == null)
 					return null;

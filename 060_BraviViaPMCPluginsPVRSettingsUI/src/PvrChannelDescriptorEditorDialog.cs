@@ -6,11 +6,8 @@ using System.Windows.Forms;
 
 using Elreno.Spezi.Controls;
 using BraviVia.QUASL;
-using BraviVia.Plugins;
-using BraviVia.Plugins.Player;
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Plugins.PVR.Properties;
-using BraviVia.Plugins.ChannelTypes;
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
 	/// <summary>Summary description for PvrChannelDescriptorEditorDialog.</summary>
@@ -20,17 +17,17 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
 
     private System.ComponentModel.IContainer components;
 
-    private PclePanel pclePanelChannel;
-    private PclePanel pclePanelAdvanced;
-    private PclePanel pclePanelPreview;
+    private GalrozaPanel pclePanelChannel;
+    private GalrozaPanel pclePanelAdvanced;
+    private GalrozaPanel pclePanelPreview;
     private Label labelBand;
     private Label labelFrequency;
     private Label labelFineTuning;
     private Label labelSignalStrength;
     private ComboBox comboBoxBand;
     private NumericUpDown numericUpDownFrequency;
-    private PcleSlider pcleSliderFineTuning;
-    private PcleGraphBar pcleGraphBarSignalStrength;
+    private GalrozaSlider pcleSliderFineTuning;
+    private GalrozaGraphBar pcleGraphBarSignalStrength;
     private Label labelCountryCode;
     private Label labelSignalType;
     private Label labelStandard;
@@ -38,8 +35,8 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
     private ComboBox comboBoxSignalType;
     private ComboBox comboBoxStandard;
     private Panel panelPreviewFrame;
-    private PcleButton pcleButtonCancel;
-    private PcleButton pcleButtonOK;
+    private GalrozaButton pcleButtonCancel;
+    private GalrozaButton pcleButtonOK;
 
     private AnalogPvrChannelDescriptorEditor _editor;
     #endregion
@@ -233,9 +230,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
       //
       // pclePanelChannel
       //
-      this.pclePanelChannel = new Elreno.Spezi.Controls.PclePanel();
-      this.pcleGraphBarSignalStrength = new Elreno.Spezi.Controls.PcleGraphBar();
-      this.pcleSliderFineTuning = new Elreno.Spezi.Controls.PcleSlider(this.components);
+      this.pclePanelChannel = new Elreno.Spezi.Controls.GalrozaPanel();
+      this.pcleGraphBarSignalStrength = new Elreno.Spezi.Controls.GalrozaGraphBar();
+      this.pcleSliderFineTuning = new Elreno.Spezi.Controls.GalrozaSlider(this.components);
       this.numericUpDownFrequency = new System.Windows.Forms.NumericUpDown();
       this.comboBoxBand = new System.Windows.Forms.ComboBox();
       this.labelSignalStrength = new System.Windows.Forms.Label();
@@ -245,7 +242,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
       //
       // pclePanelAdvanced
       //
-      this.pclePanelAdvanced = new Elreno.Spezi.Controls.PclePanel();
+      this.pclePanelAdvanced = new Elreno.Spezi.Controls.GalrozaPanel();
       this.comboBoxStandard = new System.Windows.Forms.ComboBox();
       this.comboBoxSignalType = new System.Windows.Forms.ComboBox();
       this.comboBoxCountryCode = new System.Windows.Forms.ComboBox();
@@ -255,10 +252,10 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
       //
       // pclePanelPreview
       //
-      this.pclePanelPreview = new Elreno.Spezi.Controls.PclePanel();
+      this.pclePanelPreview = new Elreno.Spezi.Controls.GalrozaPanel();
       this.panelPreviewFrame = new System.Windows.Forms.Panel();
-      this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
-      this.pcleButtonOK = new Elreno.Spezi.Controls.PcleButton(this.components);
+      this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+      this.pcleButtonOK = new Elreno.Spezi.Controls.GalrozaButton(this.components);
       this.pclePanelChannel.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.numericUpDownFrequency)).BeginInit();
       this.pclePanelAdvanced.SuspendLayout();
@@ -678,7 +675,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
           _editor.CountryCode = o.CountryCode;
           
           // Resetting to None makes UpdateVideoStandard select the new country's default standard.
-          _editor.VideoStandard = Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideoNone;
+          _editor.VideoStandard = Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None;
           UpdateCountryCode();
           UpdateVideoStandard();
           // The tuner is played with the new country before the band list, which is read from the
@@ -778,7 +775,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
       Interop.TaldeVel.tagAnalogVideoStandard videoStandard = _editor.VideoStandard;
 
       // None means "use the country default". If no item matches, the current selection is kept.
-      if(videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideoNone && _editor.CountryCode != null) {
+      if(videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None && _editor.CountryCode != null) {
         videoStandard = _editor.CountryCode.DefaultVideoStandard;
       }
       foreach(TranslatedListViewItem o in comboBoxStandard.Items) {

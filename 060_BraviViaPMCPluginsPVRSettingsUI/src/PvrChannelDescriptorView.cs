@@ -11,7 +11,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
         private System.Windows.Forms.Label labelVideoStandard;
         private System.Windows.Forms.Label labelScrambled;
         private System.Windows.Forms.Label labelAntenna;
-        private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBox1;
+        private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBox1;
         private PvrChannelDescriptor _channelDescriptor;
 
         public PvrChannelDescriptorView(PvrChannelDescriptor channelDescriptor)
@@ -57,7 +57,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
             this.labelVideoStandard = new System.Windows.Forms.Label();
             this.labelScrambled = new System.Windows.Forms.Label();
             this.labelAntenna = new System.Windows.Forms.Label();
-            this.pcleCheckBox1 = new Elreno.Spezi.Controls.PcleCheckBox();
+            this.pcleCheckBox1 = new Elreno.Spezi.Controls.GalrozaCheckBox();
             this.SuspendLayout();
             // 
             // labelFrequency
@@ -169,7 +169,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
                 Interop.TaldeVel.tagAnalogVideoStandard videoStandard = atcd.VideoStandard;
                 // A stored standard of None falls back to the country's default when a country
                 // code is known.
-                if((videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.tagAnalogVideoNone) &&
+                if((videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None) &&
                     (atcd.CountryCode != null))
                     videoStandard = atcd.CountryCode.DefaultVideoStandard;
 
@@ -177,7 +177,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
                     Global.Translated(videoStandard.ToString()));
 
                 // A standard that is still None after the fallback has nothing to show.
-                labelVideoStandard.Visible = !(videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.tagAnalogVideoNone);
+                labelVideoStandard.Visible = !(videoStandard == Interop.TaldeVel.tagAnalogVideoStandard.AnalogVideo_None);
             }
             else
                 labelVideoStandard.Visible = false;

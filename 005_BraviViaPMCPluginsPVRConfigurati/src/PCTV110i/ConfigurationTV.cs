@@ -9,14 +9,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV110i
     {
         #region IPvrConfiguration Members
 
-        public bool CanAccept(string sourceName, string tunerName)
+        public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
         {
             // Tuner name must begin with "analogtv" in any case. A null source or tuner name
             // throws.
             if (sourceName.IndexOf("PCTV 110i") >= 0 && tunerName.ToLower().StartsWith("analogtv"))
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
 
-            return false;
+            return PvrConfigurationAcceptType.NotSupported;
         }
 
         #endregion

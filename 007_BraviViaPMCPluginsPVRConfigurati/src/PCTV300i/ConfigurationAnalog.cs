@@ -13,22 +13,22 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV300i
     /// </summary>
     public class ConfigurationAnalog : DefaultAnalog, IPvrConfiguration
 	{
-		public bool CanAccept( string sourceName, string tunerName )
+		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
 		{
 			// An exact match on the full device name is accepted whatever the tuner name is.
 			if( sourceName == "Elreno PCTV 300i Stereo DVB-T Analog (PCI)" )
 			{
-				return true;
+				return PvrConfigurationAcceptType.FullSupport;
 			}
             // Otherwise the name only has to contain "PCTV 300i" (case-sensitive, at any position)
             // and the tuner name must start with "analogtv" in any case. A null source or tuner
             // name throws here.
             if (sourceName.IndexOf("PCTV 300i") >= 0 && tunerName.ToLower().StartsWith("analogtv"))
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
 
-			return false;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		//---------------------------------------------------------------------
@@ -45,9 +45,9 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV300i
 			return base.IsDisplayObject( obj );
 		}
 
-		IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor( PvrComponent component )
+		IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor( PvrComponent component, int antennaIndex )
 		{
-			return base.CreateChannelDescriptorEditor( component );
+			return base.CreateChannelDescriptorEditor( component, antennaIndex );
 		}
 
 		bool IPvrConfiguration.CanSupportChannelFinderCalibration

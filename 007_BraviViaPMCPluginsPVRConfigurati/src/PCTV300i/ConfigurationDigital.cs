@@ -13,22 +13,22 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV300i
     /// </summary>
     public class ConfigurationDigital : DefaultDVBT, IPvrConfiguration
 	{
-		public bool CanAccept( string sourceName, string tunerName )
+		public PvrConfigurationAcceptType CanAccept( string sourceName, string tunerName )
 		{
             // An exact match on the full digital device name is accepted without looking at the
             // tuner name.
             if (sourceName == "Elreno PCTV 300i Stereo DVB-T Digital (PCI)")
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
             // Unlike the analogue prefix test, "dvbt" may appear anywhere in the lowered tuner
             // name, so "xDVBT" is accepted as well. A null name throws.
             if (sourceName.IndexOf("PCTV 300i") >= 0 && tunerName.ToLower().IndexOf("dvbt") >= 0)
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
 
-			return false;
+			return PvrConfigurationAcceptType.NotSupported;
 		}
 
 		//---------------------------------------------------------------------
@@ -40,14 +40,14 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV300i
 			return base.CanAcceptEPGMode( mode );
 		}
 
-		void IPvrConfiguration.ConfigureScan( PvrHook hook )
+		void IPvrConfiguration.ConfigureScan( PvrHook hook, int antennaIndex )
 		{
-			base.ConfigureScan( hook );
+			base.ConfigureScan( hook, antennaIndex );
 		}
 
-		IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor( PvrComponent component )
+		IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor( PvrComponent component, int antennaIndex )
 		{
-			return base.CreateChannelDescriptorEditor( component );
+			return base.CreateChannelDescriptorEditor( component, antennaIndex );
 		}
 
 		bool IPvrConfiguration.CanSupportChannelFinderCalibration

@@ -2,10 +2,6 @@ using System;
 
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.MediaView;
-using BraviVia.PMC.Base.MediaState;
-using BraviVia.PMC.Base.MediaSource;
-using BraviVia.PMC.Base.MediaPlayer;
 
 namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV310i
 {
@@ -23,22 +19,22 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV310i
         /// <summary>
         /// Exposes the base scan configuration through the interface without changing it.
         /// </summary>
-        void IPvrConfiguration.ConfigureScan(PvrHook a)
-        { base.ConfigureScan(a); }
+        void IPvrConfiguration.ConfigureScan(PvrHook a, int antennaIndex)
+        { base.ConfigureScan(a, antennaIndex); }
 
-        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(BraviVia.PMC.Plugins.PVR.PvrComponent a)
-        { return base.CreateChannelDescriptorEditor(a); }
+        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(BraviVia.PMC.Plugins.PVR.PvrComponent a, int antennaIndex)
+        { return base.CreateChannelDescriptorEditor(a, antennaIndex); }
 
-        public bool CanAccept(string sourceName, string tunerName)
+        public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
         {
             // Unlike the analog check this is a substring test, so "dvbt" anywhere in the lowered
             // tuner name matches, e.g. "BDA DVBT Tuner".
             if (sourceName.IndexOf("PCTV 310i") >= 0 && tunerName.ToLower().IndexOf("dvbt") >= 0)
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
 
-            return false;
+            return PvrConfigurationAcceptType.NotSupported;
         }
 
         bool IPvrConfiguration.CanSupportChannelFinderCalibration

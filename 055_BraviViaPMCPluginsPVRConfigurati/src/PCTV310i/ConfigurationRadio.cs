@@ -18,19 +18,19 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV310i
         bool IPvrConfiguration.IsDisplayObject(object a)
         { return base.IsDisplayObject(a); }
 
-        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(BraviVia.PMC.Plugins.PVR.PvrComponent a)
-        { return base.CreateChannelDescriptorEditor(a); }
+        IChannelDescriptorEditor IPvrConfiguration.CreateChannelDescriptorEditor(BraviVia.PMC.Plugins.PVR.PvrComponent a, int antennaIndex)
+        { return base.CreateChannelDescriptorEditor(a, antennaIndex); }
 
-        public bool CanAccept(string sourceName, string tunerName)
+        public PvrConfigurationAcceptType CanAccept(string sourceName, string tunerName)
         {
             // Substring test on the lowered tuner name: "FMRadio" matches anywhere, but "FM Radio"
             // with a space does not.
             if (sourceName.IndexOf("PCTV 310i") >= 0 && tunerName.ToLower().IndexOf("fmradio") >= 0)
             {
-                return true;
+                return PvrConfigurationAcceptType.FullSupport;
             }
 
-            return false;
+            return PvrConfigurationAcceptType.NotSupported;
         }
 
         bool IPvrConfiguration.CanSupportChannelFinderCalibration
