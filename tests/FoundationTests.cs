@@ -64,29 +64,40 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void LoggerNamedInConfigWritesThroughPTrace()
 		{
-			ILogger logger = Logger.GetLogger("Tests");
-			Assert.Equal("LORRETOR.Logging.Quasl.QuaslLogger", logger.GetType().FullName);
-			StringWriter text = new StringWriter();
-			TextWriterTraceListener listener = new TextWriterTraceListener(text);
-			Trace.Listeners.Add(listener);
+			// A domain of its own reads the configuration file fresh, whatever other tests did to this one's.
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+			AppDomain domain = AppDomain.CreateDomain("logging", null, setup);
 			try
 			{
-				PTrace.Level = TraceLevel.Warning;
-				logger.Error("disk {0} full", 2);
-				logger.Debug("not shown");
-				using (new PTraceIndent())
-					logger.Warn("inner");
-				listener.Flush();
+				domain.DoCallBack(LogThroughConfiguredLogger);
+				Assert.Equal("LORRETOR.Logging.Quasl.QuaslLogger", domain.GetData("logger"));
+				string output = (string)domain.GetData("output");
+				Assert.Contains("Error", output);
+				Assert.Contains("disk 2 full", output);
+				Assert.Contains("WARNING", output);
+				Assert.DoesNotContain("not shown", output);
 			}
 			finally
 			{
-				Trace.Listeners.Remove(listener);
+				AppDomain.Unload(domain);
 			}
-			string output = text.ToString();
-			Assert.Contains("Error", output);
-			Assert.Contains("disk 2 full", output);
-			Assert.Contains("WARNING", output);
-			Assert.DoesNotContain("not shown", output);
+		}
+
+		static void LogThroughConfiguredLogger()
+		{
+			ILogger logger = Logger.GetLogger("Tests");
+			StringWriter text = new StringWriter();
+			Trace.Listeners.Add(new TextWriterTraceListener(text));
+			PTrace.Level = TraceLevel.Warning;
+			logger.Error("disk {0} full", 2);
+			logger.Debug("not shown");
+			using (new PTraceIndent())
+				logger.Warn("inner");
+			Trace.Flush();
+			AppDomain.CurrentDomain.SetData("logger", logger.GetType().FullName);
+			AppDomain.CurrentDomain.SetData("output", text.ToString());
 		}
 	}
 
