@@ -4,10 +4,14 @@ using System.IO;
 using System.Threading;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Plugins.PVR;
 using BraviVia.PMC.Plugins.PVR.Configuration;
+using BraviVia.PMC.Plugins.PVR.Teletext;
 using Microsoft.Win32;
 using Xunit;
 
@@ -27,6 +31,39 @@ namespace MediaCenter.Tests
 		{
 			return tuner.ToLower().StartsWith("fmradio") ? PvrConfigurationAcceptType.GenericSupport : PvrConfigurationAcceptType.NotSupported;
 		}
+	}
+
+	/// <summary>Teletext pages as received: 26 rows of 40 bytes, unused bytes Hamming coded 0.</summary>
+	public class TestTeletext : TeletextAdapter
+	{
+		static readonly byte[] Codes = { 0x15, 0x02, 0x49, 0x5E, 0x64, 0x73, 0x38, 0x2F, 0xD0, 0xC7, 0x8C, 0x9B, 0xA1, 0xB6, 0xFD, 0xEA };
+		public Hashtable Pages = new Hashtable();
+		public byte[] NewPage(int page)
+		{
+			byte[] rows = new byte[26 * 40];
+			for (int i = 0; i < rows.Length; i++)
+				rows[i] = 0x15;
+			Pages[page] = rows;
+			return rows;
+		}
+		public static void Nibbles(byte[] rows, int at, params int[] nibbles)
+		{
+			for (int i = 0; i < nibbles.Length; i++)
+				rows[at + i] = Codes[nibbles[i]];
+		}
+		public static void Text(byte[] rows, int at, string text)
+		{
+			for (int i = 0; i < text.Length; i++)
+				rows[at + i] = (byte)text[i];
+		}
+		public override int GetSubPageCount(int nPage) { return Pages.Contains(nPage) ? 1 : 0; }
+		public override int GetLastReceivedSubPage(int nPage) { return 1; }
+		public override bool GetPage(int nPage, int nSubPage, ref byte[] rows, ref byte[] controlBits, ref byte[] language, ref byte[] reserved1, ref byte[] reserved2)
+		{
+			rows = (byte[])Pages[nPage];
+			return rows != null;
+		}
+		public override int GetCNI() { return 0; }
 	}
 
 	public class PvrTests
@@ -115,6 +152,100 @@ namespace MediaCenter.Tests
 			string[] files = Directory.GetFiles(capture, "*.mpg", SearchOption.AllDirectories);
 			Assert.Single(files);
 			Assert.True(new FileInfo(files[0]).Length > 0);
+		}
+
+		[Fact]
+		public void TeletextPageAndTopMenuDecoded()
+		{
+			TestTeletext adapter = new TestTeletext();
+			byte[] rows = adapter.NewPage(0x100);
+			TestTeletext.Text(rows, 40, "\x01Hello");
+			TeletextPage page = new TeletextPage(0x100, 1);
+			new TeletextParser(new TeletextCharSet()).Decode(rows, 0, page);
+			TeletextChar h = (TeletextChar)page.Characters[41];
+			Assert.Equal('H', h.WideChar);
+			Assert.Equal(0x0F0F0000u, h.ForegroundColor);
+			Assert.Equal(0x0F0F0F0Fu, ((TeletextChar)page.Characters[40]).ForegroundColor);
+
+			byte[] btt = adapter.NewPage(0x1F0);
+			TestTeletext.Nibbles(btt, 40, 2, 6); // pages 100 and 101
+			TestTeletext.Nibbles(btt, 3 * 40 + 20, 3); // page 200
+			TestTeletext.Nibbles(btt, 21 * 40, 1, 15, 1, 0, 0, 0, 0, 2); // AIT on page 1F1
+			byte[] ait = adapter.NewPage(0x1F1);
+			TestTeletext.Nibbles(ait, 40, 1, 0, 0);
+			TestTeletext.Text(ait, 48, "Index");
+			TestTeletext.Nibbles(ait, 60, 2, 0, 0);
+			TestTeletext.Text(ait, 68, "Sport");
+			TeletextMenu menu = null;
+			Assert.True(new TeletextTOP(adapter).Update(ref menu));
+			Assert.Equal(2, menu.Items.Count);
+			TeletextMenuItem index = (TeletextMenuItem)menu.Items[0];
+			Assert.Equal("100 - Index", index.Name.TrimEnd());
+			Assert.Equal(0x101, ((TeletextMenuItem)index.Items[0]).Page);
+			Assert.Equal("200 - Sport", ((TeletextMenuItem)menu.Items[1]).Name.TrimEnd());
+		}
+
+		[Fact]
+		public void RecordPluginProcessFoundByNameAndStoppedByMessage()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			foreach (Type t in new Type[] { typeof(Channel), typeof(BaseMediaItem) })
+			{
+				BasePersistenceManager storage = new BasePersistenceManager(t);
+				storage.AddWrapper(new MemoryWrapper(t, t == typeof(Channel) ? typeof(ChannelObjectID) : typeof(BaseMediaItemObjectIDMS2)));
+				storage.PrepareStorage();
+			}
+			new SchedulerTaskPersistenceManager().PrepareStorage();
+			new SchedulerTaskResultPersistenceManager().PrepareStorage();
+			Channel channel = new Channel();
+			channel.Name = "Sport";
+			channel.MediaType = MediaItemType.Video;
+			channel.Create();
+			channel.Commit();
+			FileRecorder recorder = new FileRecorder();
+			recorder.Folder = TestFiles.NewFolder();
+			ArrayList seen = ArrayList.Synchronized(new ArrayList());
+			IPCMessageManager ipc = EventManager.Instance;
+			ipc.AddFilter(new IPCMessageFilter("SchedulerTask.", delegate(object s, IPCMessage m) { seen.Add(m.Header + "|" + m.Data); }));
+			ipc.BeginReceive();
+
+			PluginManager.Instance.LoadPlugin(Path.Combine(Path.GetDirectoryName(typeof(PvrTests).Assembly.Location), "PMC.Plugins.Record.dll"));
+			PluginManager.Instance.InitializeComponents();
+			ArrayList found = PluginManager.Instance.FindComponents("BraviVia.PMC.Plugins.Record.RecorderProcess");
+			Assert.Single(found);
+			BraviVia.PMC.Plugins.Record.RecorderProcess process = (BraviVia.PMC.Plugins.Record.RecorderProcess)found[0];
+			SchedulerRecordTask task = RecorderHelper.CreateRecordTask(channel, DateTime.Now.ToUniversalTime(), TimeSpan.FromMinutes(10), SchedulerTaskType.RunOnceImmediate, RecordingQuality.Normal, false, true);
+			string id = task.ObjectID.IDToString();
+			// RecorderHelper keeps the first recorders it finds for the process's life: given directly, as the other tests' recorders may be cached
+			process.Recorder = recorder;
+			process.Task = task;
+			process.IPCConnect();
+			try
+			{
+				process.Start();
+				Assert.True(Wait(delegate { return recorder.IsRecording(); }));
+				ipc.SendMessage("Command.Recorder.Stop", id);
+				Assert.True(Wait(delegate { return seen.Contains("SchedulerTask.Finished|" + id); }));
+				Assert.True(new FileInfo(Path.Combine(recorder.Folder, "Sport.mpg")).Length > 0);
+			}
+			finally
+			{
+				process.IPCDisconnect();
+				new Query(typeof(SchedulerRecordTask)).DeleteAndCommit();
+			}
+		}
+
+		delegate bool Condition();
+
+		static bool Wait(Condition condition)
+		{
+			for (int i = 0; i < 300; i++)
+			{
+				if (condition())
+					return true;
+				Thread.Sleep(100);
+			}
+			return false;
 		}
 	}
 }
