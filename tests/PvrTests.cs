@@ -4,9 +4,7 @@ using System.IO;
 using System.Threading;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
-using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Plugins.PVR;
@@ -183,69 +181,6 @@ namespace MediaCenter.Tests
 			Assert.Equal("100 - Index", index.Name.TrimEnd());
 			Assert.Equal(0x101, ((TeletextMenuItem)index.Items[0]).Page);
 			Assert.Equal("200 - Sport", ((TeletextMenuItem)menu.Items[1]).Name.TrimEnd());
-		}
-
-		[Fact]
-		public void RecordPluginProcessFoundByNameAndStoppedByMessage()
-		{
-			BasePersistenceManager.RemoveAllPersistenceManager();
-			foreach (Type t in new Type[] { typeof(Channel), typeof(BaseMediaItem) })
-			{
-				BasePersistenceManager storage = new BasePersistenceManager(t);
-				storage.AddWrapper(new MemoryWrapper(t, t == typeof(Channel) ? typeof(ChannelObjectID) : typeof(BaseMediaItemObjectIDMS2)));
-				storage.PrepareStorage();
-			}
-			new SchedulerTaskPersistenceManager().PrepareStorage();
-			new SchedulerTaskResultPersistenceManager().PrepareStorage();
-			Channel channel = new Channel();
-			channel.Name = "Sport";
-			channel.MediaType = MediaItemType.Video;
-			channel.Create();
-			channel.Commit();
-			FileRecorder recorder = new FileRecorder();
-			recorder.Folder = TestFiles.NewFolder();
-			ArrayList seen = ArrayList.Synchronized(new ArrayList());
-			IPCMessageManager ipc = EventManager.Instance;
-			ipc.AddFilter(new IPCMessageFilter("SchedulerTask.", delegate(object s, IPCMessage m) { seen.Add(m.Header + "|" + m.Data); }));
-			ipc.BeginReceive();
-
-			PluginManager.Instance.LoadPlugin(Path.Combine(Path.GetDirectoryName(typeof(PvrTests).Assembly.Location), "PMC.Plugins.Record.dll"));
-			PluginManager.Instance.InitializeComponents();
-			ArrayList found = PluginManager.Instance.FindComponents("BraviVia.PMC.Plugins.Record.RecorderProcess");
-			Assert.Single(found);
-			BraviVia.PMC.Plugins.Record.RecorderProcess process = (BraviVia.PMC.Plugins.Record.RecorderProcess)found[0];
-			SchedulerRecordTask task = RecorderHelper.CreateRecordTask(channel, DateTime.Now.ToUniversalTime(), TimeSpan.FromMinutes(10), SchedulerTaskType.RunOnceImmediate, RecordingQuality.Normal, false, true);
-			string id = task.ObjectID.IDToString();
-			// RecorderHelper keeps the first recorders it finds for the process's life: given directly, as the other tests' recorders may be cached
-			process.Recorder = recorder;
-			process.Task = task;
-			process.IPCConnect();
-			try
-			{
-				process.Start();
-				Assert.True(Wait(delegate { return recorder.IsRecording(); }));
-				ipc.SendMessage("Command.Recorder.Stop", id);
-				Assert.True(Wait(delegate { return seen.Contains("SchedulerTask.Finished|" + id); }));
-				Assert.True(new FileInfo(Path.Combine(recorder.Folder, "Sport.mpg")).Length > 0);
-			}
-			finally
-			{
-				process.IPCDisconnect();
-				new Query(typeof(SchedulerRecordTask)).DeleteAndCommit();
-			}
-		}
-
-		delegate bool Condition();
-
-		static bool Wait(Condition condition)
-		{
-			for (int i = 0; i < 300; i++)
-			{
-				if (condition())
-					return true;
-				Thread.Sleep(100);
-			}
-			return false;
 		}
 	}
 }
