@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using BraviVia.Misc.IO;
 using BraviVia.QUASL;
@@ -47,7 +48,7 @@ namespace MediaCenter.Tests
 			MemoryStream ms = new MemoryStream();
 			ByteArrayConverter.WriteInt32(ms, 0x01020304);
 			ByteArrayConverter.WriteInt64(ms, -2);
-			Assert.Equal(new byte[] { 4, 3, 2, 1 }, ms.ToArray().AsSpanPrefix(4));
+			Assert.Equal(new byte[] { 4, 3, 2, 1 }, ms.ToArray().Take(4));
 			ms.Position = 0;
 			Assert.Equal(0x01020304, ByteArrayConverter.ReadInt32(ms));
 			Assert.Equal(-2L, ByteArrayConverter.ReadInt64(ms));
@@ -108,13 +109,6 @@ namespace MediaCenter.Tests
 			string dir = Path.Combine(Path.GetTempPath(), "mctests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			return dir;
-		}
-
-		public static byte[] AsSpanPrefix(this byte[] bytes, int count)
-		{
-			byte[] prefix = new byte[count];
-			Array.Copy(bytes, prefix, count);
-			return prefix;
 		}
 	}
 }
