@@ -5,6 +5,7 @@ using System.Threading;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Plugins.PVR;
@@ -134,6 +135,16 @@ namespace MediaCenter.Tests
 			channel.AddChannelDescriptor(descriptor);
 			channel.Create();
 			channel.Commit();
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Timeshift.Enable", "True");
+			Player player = (Player)new PlayerFactory().CreatePlayer(dvbt);
+			player.PreparePlayer(channel);
+			player.Play(channel);
+			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			Thread.Sleep(1500);
+			Assert.True(player.PositionMaximum.MilliSeconds > 0);
+			player.ShutdownPlayer();
+
 			Recorder recorder = (Recorder)dvbt.Recorder;
 			Assert.True(recorder.CanAcceptForRecording(channel));
 			SchedulerRecordTask task = new SchedulerRecordTask();
