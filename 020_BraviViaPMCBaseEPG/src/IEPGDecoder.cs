@@ -54,7 +54,10 @@ namespace BraviVia.PMC.Base.EPG
     LiveStream, 
 
     //Only clean up (for example when there are too many contents)
-    Cleanup
+    Cleanup,
+
+    //the guide carried in an MPEG-2 transport stream (asked by the 3.10e analog configuration)
+    EPG_MODE_MPEG2_TRANSPORT
   }
 
   /// <summary>

@@ -15,10 +15,10 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.Generic
             tunerName = tunerName.ToLower();
 
             // Only the analog input of a source whose name contains the exact, case-sensitive text
-            // "PCTV 310e" gets Optimized, so it can rank above the generic analog set-up's
-            // Standard.
+            // "PCTV 310e" gets FullSupport, so it can rank above the generic analog set-up's
+            // GenericSupport.
             if ((sourceName.IndexOf("PCTV 310e") >= 0) && tunerName.ToLower().StartsWith("analogtv"))
-				return PvrConfigurationAcceptType.Optimized;
+				return PvrConfigurationAcceptType.FullSupport;
 			else
 				return PvrConfigurationAcceptType.NotSupported;
 		}
