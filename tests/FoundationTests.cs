@@ -26,6 +26,8 @@ namespace MediaCenter.Tests
 			File.WriteAllText(Path.Combine(dir, "app_en.xml"), "<stringtable language=\"en\"><string id=\"ok.Text\">OK</string></stringtable>");
 			File.WriteAllText(Path.Combine(dir, "app_de.xml"), "<stringtable language=\"de\"><string id=\"ok.Text\">Weiter</string></stringtable>");
 			LanguageManager lm = LanguageManager.GetInstance();
+			lm.Clear(); // the one instance: tables and settings other tests gave it go
+			lm.ForceEmptyString = false;
 			lm.BasePath = dir;
 			Assert.True(lm.LoadResource("app", new CultureInfo("en-US")));
 			Button ok = new Button();

@@ -199,7 +199,7 @@ namespace BraviVia.PMC.Tools.EPG.GIST.Wizard
                   PTrace.D2(PMCEPG.PTraceConfig.DefaultTraceModule, 
                      "decode all channels");
                   decoder.StartEPGDecodeAllChannels(
-                     PMCEPGDecoder.EPGDecoderMode.MostComplete);
+                     PMCEPGDecoder.EPGDecoderMode.Normal);
                   PTrace.D2(PMCEPG.PTraceConfig.DefaultTraceModule, 
                      "download finished");
                   // Keeps the process alive for 20 seconds after decoding returns, before Main

@@ -80,8 +80,8 @@ namespace BraviVia.PMC.Base
 		}
 
 		/// <summary>
-		/// Loads one assembly (a relative path counts from the current folder); once the components
-		/// are initialized, its components are made and initialized at once.
+		/// Loads one assembly (a relative path counts from the current folder) and makes its components,
+		/// so that they can be found at once; once the components are initialized, they are initialized too.
 		/// </summary>
 		public void LoadPlugin(string path)
 		{
@@ -89,8 +89,9 @@ namespace BraviVia.PMC.Base
 			if (asm == null || _assemblies.Contains(asm))
 				return;
 			_assemblies.Add(asm);
+			ArrayList made = CreateComponents(asm);
 			if (_initialized)
-				InitializeComponents(CreateComponents(asm));
+				InitializeComponents(made);
 		}
 
 		public void InitializeComponents()

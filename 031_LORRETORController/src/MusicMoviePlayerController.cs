@@ -171,7 +171,7 @@ namespace LORRETOR.Controller
 				this.visualization.Playlist.Repeat = true;
 				this.visualization.Playlist.Shuffle = false;
 				this.visualization.Playlist.Clear();
-				this.visualization.Playlist.Add(Movie.MovieController.GetPlaylist(playlistId), Player.PlayMode.Office, true);
+				this.visualization.Playlist.Add(Movie.MovieController.GetPlaylist(playlistId), LORRETOR.Controller.Media.PlayMode.PlayAllFlat, true);
 				// Prepares the list to start at index 0.
 				this.visualization.Playlist.RefreshList(0);
 			}

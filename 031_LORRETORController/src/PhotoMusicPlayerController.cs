@@ -131,7 +131,7 @@ namespace LORRETOR.Controller
 				this.backgroundMusic.Playlist.Repeat = true;
 				this.backgroundMusic.Playlist.Shuffle = false;
 				this.backgroundMusic.Playlist.Clear();
-				this.backgroundMusic.Playlist.Add(Music.MusicController.GetPlaylist(playlistId), Player.PlayMode.Office, true);
+				this.backgroundMusic.Playlist.Add(Music.MusicController.GetPlaylist(playlistId), LORRETOR.Controller.Media.PlayMode.PlayAllFlat, true);
 				this.backgroundMusic.Playlist.RefreshList(0);
 			}
 			catch (Exception exp)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using BraviVia.PMC;
+using PMCSettingsManager = BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Logging;
 
 namespace LORRETOR.Controller.Base

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 
 using BraviVia.PMC;
+using PMCSettingsManager = BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.Controller.Base
 {

@@ -1,5 +1,6 @@
 using System;
 using BraviVia.PMC;
+using PMCSettingsManager = BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Logging;
 
 namespace LORRETOR.Controller.Base

@@ -13,7 +13,7 @@ namespace LORRETOR.Controller.Browser
 	/// on some event, redefine FillSubitems to refresh the internal 
 	/// structure of this FolderList.
 	/// </remarks>
-	public abstract class FolderList : CollectionBase, IFolder
+	public abstract class FolderList : CollectionBase, IFolder, IItemList
 	{
 		private IFolder parentFolder; 
 		private IItem lastVisitedItem;

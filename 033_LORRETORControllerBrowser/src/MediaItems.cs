@@ -24,7 +24,7 @@ namespace LORRETOR.Controller.Browser
 		{
 			IQuery result = new BaseMediaItemQuery(DisplayName, _mediaItemType);
 
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 			return result;
 		}
 	}
@@ -49,7 +49,7 @@ namespace LORRETOR.Controller.Browser
 			QueryExpressionTag query = new QueryExpressionTag("LastImported");
 			result.And(query);
 
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 			return result;
 		}
 	}
@@ -67,7 +67,7 @@ namespace LORRETOR.Controller.Browser
 		protected override IQuery CreateQuery()
 		{
 			IQuery result = new BaseMediaItemQuery(DisplayName, _mediaItemType);
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 
 			return result;
 		}
@@ -128,7 +128,7 @@ namespace LORRETOR.Controller.Browser
 		protected override IQuery CreateQuery()
 		{
 			IQuery result = new GenreQuery(DisplayName, _mediaItemType);
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 
 			return result;
 		}
@@ -147,7 +147,7 @@ namespace LORRETOR.Controller.Browser
 				genreName = LanguageManager.GetInstance().GetString("UNNAMED_GENRE");
 
 			// Music is grouped further by artist and album; other media types list items directly.
-			if (_mediaItemType == MediaItemType.Music)
+			if (_mediaItemType == MediaItemType.Audio)
 				list.Add(new MediaArtistsByGenre(this, genreName, genre.Name, _mediaItemType));
 			else
 				list.Add(new MediaByGenre(this, genreName, genre.Name, _mediaItemType));
@@ -176,7 +176,7 @@ namespace LORRETOR.Controller.Browser
 					result.And(query);
 				}
 
-				result.Sorting = QuerySortType.Asc;
+				result.Sorting = QuerySortType.ascending;
 				return result;
 			}
 		}
@@ -195,7 +195,7 @@ namespace LORRETOR.Controller.Browser
 		protected override IQuery CreateQuery()
 		{
 			IQuery result = new AlbumQuery(DisplayName, _mediaItemType);
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 
 			return result;
 		}
@@ -244,7 +244,7 @@ namespace LORRETOR.Controller.Browser
 				result.And(query2);
 			}
 
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 			return result;
 		}
 
@@ -267,7 +267,7 @@ namespace LORRETOR.Controller.Browser
 		/// </summary>
 		protected override void ProcessItemPrepare(ArrayList list)
 		{
-			if (_mediaItemType == MediaItemType.Music)
+			if (_mediaItemType == MediaItemType.Audio)
 			{
 				list.Add(new MediaByAlbum(this, LanguageManager.GetInstance().GetString("QUERY_ALL_ALBUMS"), null, _artist, _genre, _mediaItemType));
 			}
@@ -315,7 +315,7 @@ namespace LORRETOR.Controller.Browser
 				result.And(queryGenre);
 			}
 
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 
 			return result;
 		}
@@ -343,7 +343,7 @@ namespace LORRETOR.Controller.Browser
 				result.And(query);
 			}
 
-			result.Sorting = QuerySortType.Asc;
+			result.Sorting = QuerySortType.ascending;
 			return result;
 		}
 
@@ -366,8 +366,8 @@ namespace LORRETOR.Controller.Browser
 		/// </summary>
 		protected override void ProcessItemPrepare(ArrayList list)
 		{
-			if (_mediaItemType == MediaItemType.Music)
-				list.Add(new AlbumByArtist(this, LanguageManager.GetInstance().GetString("QUERY_ALL_ARTISTS"), null, _genre, MediaItemType.Music));
+			if (_mediaItemType == MediaItemType.Audio)
+				list.Add(new AlbumByArtist(this, LanguageManager.GetInstance().GetString("QUERY_ALL_ARTISTS"), null, _genre, MediaItemType.Audio));
 		}
 	}	
 }

@@ -5,14 +5,10 @@ using System.Windows.Forms;
 
 using LORRETOR.Logging;
 
-using PMC.Settings;
-using PMC.Templates.MediaItems;
 using LORRETOR.Controller.Browser;
-using PMC.Player.Base;
 using LORRETOR.PVR.Facade;
 using LORRETOR.Typedefs;
 
-using PMC.CustomExceptions;
 
 #endregion
 

@@ -7,6 +7,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using LORRETOR.Typedefs;
 using LORRETOR.Controller.Base;
+using DoubleHandler = LORRETOR.Typedefs.DoubleHandler;
 using LORRETOR.PVR.Facade;
 using LORRETOR.Logging;
 

@@ -30,7 +30,7 @@ namespace LORRETOR.Controller.ChannelPlayer
             selectedIPMCEpgEntry = null;
             currentlySelectedTime = DateTime.Now;
             mode = EpgMode.TimeMode;
-            channelType = ChannelMediaType.TV;
+            channelType = ChannelMediaType.videoChannel;
             pmcEpgEntriesList = new PMCEpgEntry[0];
 
             // Starts on the channel the TV facade has stored, so channel mode has a channel before
@@ -364,8 +364,8 @@ namespace LORRETOR.Controller.ChannelPlayer
                 return false;
             }
 
-            return anIPMCEpgEntry.RecordingStatus == PMCRecordingTaskStatus.Recording_StartPending ||
-                   anIPMCEpgEntry.RecordingStatus == PMCRecordingTaskStatus.Recording;
+            return anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.Preparing ||
+                   anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.Running;
         }
 
         public bool IsScheduledForRecording(IPMCEpgEntry anIPMCEpgEntry)
@@ -377,8 +377,8 @@ namespace LORRETOR.Controller.ChannelPlayer
 
             // Any status other than NotRecorded or Recorded counts, so entries that are recording
             // or pending recording also return true.
-            return !(anIPMCEpgEntry.RecordingStatus == PMCRecordingTaskStatus.NotRecorded) &&
-                   !(anIPMCEpgEntry.RecordingStatus == PMCRecordingTaskStatus.Recorded);
+            return !(anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.None) &&
+                   !(anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.Missed);
         }
 
         public bool CancelRecording(IPMCEpgEntry anIPMCEpgEntry)

@@ -168,7 +168,7 @@ namespace LORRETOR.Controller.ChannelPlayer
         /// </summary>
         public RecordedShowsFolder(ChannelMediaType aChannelMediaType, 
             RecordedShowItem anItem)
-            : this(ChannelMediaType.TV)
+            : this(ChannelMediaType.videoChannel)
         {
             channelMediaType = aChannelMediaType;
             item = anItem;
@@ -185,7 +185,7 @@ namespace LORRETOR.Controller.ChannelPlayer
             }
 
             MediaItemType mediaItemType =
-                channelMediaType == ChannelMediaType.TV ? MediaItemType.TV : MediaItemType.Radio;
+                channelMediaType == ChannelMediaType.videoChannel ? MediaItemType.Video : MediaItemType.Audio;
 
             IQuery query = new BaseMediaItemQuery("Recorded Shows",
                                                   mediaItemType);

@@ -76,7 +76,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 		/// </summary>
 		public void Initialize(ChannelMediaType aMediaType)
 		{
-			if ( aMediaType == ChannelMediaType.Tv )
+			if ( aMediaType == ChannelMediaType.videoChannel )
 			{
 				facade = PlayerManager.Instance.TvFacade;
 			}
@@ -215,8 +215,8 @@ namespace LORRETOR.Controller.ChannelPlayer
 			{
 				if(!(task == null))
 				{
-					if(task.Status == PMCRecordingTaskStatus.EXECUTING 
-						|| task.Status == PMCRecordingTaskStatus.READY)
+					if(task.Status == LORRETORRecordingTaskStatus.Running 
+						|| task.Status == LORRETORRecordingTaskStatus.Preparing)
 					{
 						// A task without a channel matches either media type, so it is aborted by
 						// both the TV and the radio call.
@@ -415,7 +415,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 			{	
 				task = Facade.CreateRecordingTask(aDestination == DEST_FILE_WRITER, aDuration, true);			
 			}
-			catch (PersistenceManagerNotFoundException e)
+			catch (LORRETOR.PVR.Facade.PersistenceManagerNotFoundException e)
 			{
 				throw new StartInstantRecordingFailedException(e);
 			}

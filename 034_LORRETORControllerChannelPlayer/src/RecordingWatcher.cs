@@ -71,8 +71,8 @@ namespace LORRETOR.Controller.ChannelPlayer
 			// the task was not started properly
 			DateTime start = aTaskItem.StartTime.AddMinutes(1);
 			if(start < DateTime.Now &&
-				aTaskItem.Status != PMCRecordingTaskStatus.EXECUTING &&
-				aTaskItem.Status != PMCRecordingTaskStatus.READY)
+				aTaskItem.Status != LORRETORRecordingTaskStatus.Running &&
+				aTaskItem.Status != LORRETORRecordingTaskStatus.Preparing)
 			{
 				Logger.GetLogger().Error("Task was not started in due time on channel " + 
 					aTaskItem.Channel.Name + ". Start time: " + aTaskItem.StartTime.ToLongTimeString());

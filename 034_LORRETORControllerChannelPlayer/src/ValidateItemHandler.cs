@@ -1,4 +1,5 @@
 using LORRETOR.Controller.Browser;
+using LORRETOR.Typedefs;
 
 namespace LORRETOR.Controller.ChannelPlayer
 {

@@ -90,7 +90,7 @@ namespace LORRETOR.Controller.Media
 		public void FillPlaylist(PlaylistController aPlaylist)
 		{
 			int selectedItemIndex = 0;
-			if ((SelectedItem is IRemovableItem) && ((IRemovableItem)SelectedItem).ItemType == RemovableItemType.Unknown)
+			if ((SelectedItem is IRemovableItem) && ((IRemovableItem)SelectedItem).ItemType == RemovableItemType.itNone)
 				selectedItemIndex = AddUnknownRemovableToPlaylist(aPlaylist, (IRemovableItem)SelectedItem);
 			else if (!playPressed)
 				selectedItemIndex = AddItemToPlaylist(aPlaylist, SelectedItem);

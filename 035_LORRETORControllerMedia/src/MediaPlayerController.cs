@@ -833,7 +833,7 @@ namespace LORRETOR.Controller.Media
             try
             {
                 BaseMediaItem snapshotItem = new BaseMediaItem();
-                snapshotItem.MediaType = MediaItemType.Photo;
+                snapshotItem.MediaType = MediaItemType.Image;
                 snapshotItem.StoragePath = fileName;
                 snapshotItem.Title = Path.GetFileNameWithoutExtension(fileName);
                 snapshotItem.Description = "Snapshot file";

@@ -32,25 +32,25 @@ namespace LORRETOR.Controller.Movie
         public static IFolder GetAllMovies()
         {
             string label = LanguageManager.GetInstance().GetString("LABEL_ALL_MOVIES");
-            return new Browser.MediaItems(null, label, MediaItemType.Movies);
+            return new Browser.MediaItems(null, label, MediaItemType.Video);
         }
 
         public static IFolder GetAllMovieGenres()
         {
             string label = LanguageManager.GetInstance().GetString("LABEL_MOVIE_GENRES");
-            return new Browser.MediaGenres(null, label, MediaItemType.Movies);            
+            return new Browser.MediaGenres(null, label, MediaItemType.Video);            
         }
 
         public static IFolder GetAllMoviePlaylists()
         {
             string label = LanguageManager.GetInstance().GetString("LABEL_MOVIE_PLAYLISTS");
-            return new MediaPlaylists(null, label, MediaItemType.LocalPlaylists);            
+            return new MediaPlaylists(null, label, MediaItemType.VideoPlaylist);            
         }
 
         public static IFolder GetNewMovies()
         {
             string label = LanguageManager.GetInstance().GetString("LABEL_MOVIE_LAST_IMPORTED");
-            return new LastImportedMediaItems(null, label, MediaItemType.Movies);
+            return new LastImportedMediaItems(null, label, MediaItemType.Video);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace LORRETOR.Controller.Movie
         public static IFolder GetPlaylist(string aPlaylistName)
         {
             // find the playlist
-            IFolder playlist = new MediaPlaylists(null, "All playlists", MediaItemType.LocalPlaylists);
+            IFolder playlist = new MediaPlaylists(null, "All playlists", MediaItemType.VideoPlaylist);
             IFolder requestedPlaylist = null;
             foreach(IFolder subitem in playlist.Subitems)
             {

@@ -32,15 +32,15 @@ namespace LORRETOR.Controller.Movie
             string driveLabel = null;
             bool showAsVCD = true;
 
-            if (cdType == RemovableItemType.DVD)
+            if (cdType == RemovableItemType.itDVD)
             {
                 driveLabel = LanguageManager.GetInstance().GetString("LABEL_PLAY_DVD");
             }
-            else if (cdType == RemovableItemType.SVCD)
+            else if (cdType == RemovableItemType.itSVCD)
             {
                 driveLabel = LanguageManager.GetInstance().GetString("LABEL_PLAY_SVCD");
             }
-            else if (cdType == RemovableItemType.VCD)
+            else if (cdType == RemovableItemType.itVCD)
             {
                 driveLabel = LanguageManager.GetInstance().GetString("LABEL_PLAY_VCD");
             }

@@ -23,7 +23,7 @@ namespace LORRETOR.Controller.Music
                 // The disc type is read from the root path, so only the media now in the drive
                 // decides whether an audio-CD item is shown.
                 RemovableItemType removableType = MMediaItems.GetItemType(aDrive.RootPath);
-                if (removableType == RemovableItemType.AudioCd)
+                if (removableType == RemovableItemType.itAudioCD)
                 {
                     String trackString = BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_PLAY_AUDIO_CD");
                     String displayString = String.Format("{0}({1})", trackString, aDrive.RootPath);

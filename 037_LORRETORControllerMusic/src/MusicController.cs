@@ -29,7 +29,7 @@ namespace LORRETOR.Controller.Music
             {
                 IQuery query = new ArtistQuery(base.DisplayName, this.mediaItemType);
                 // Artists are listed in descending order.
-                query.Sorting = QuerySortType.Descending;
+                query.Sorting = QuerySortType.descending;
 
                 return query;
             }
@@ -69,22 +69,22 @@ namespace LORRETOR.Controller.Music
 
 		public static IFolder GetAllMusicPlaylists()
 		{
-            return new MediaPlaylists(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_PLAYLISTS"), MediaItemType.MusicPlaylist);
+            return new MediaPlaylists(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_PLAYLISTS"), MediaItemType.AudioPlaylist);
 		}
 
 		public static IFolder GetAllMusicGenres()
 		{
-            return new MediaGenres(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_GENRES"), MediaItemType.Music);
+            return new MediaGenres(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_GENRES"), MediaItemType.Audio);
 		}
 
         public static IFolder GetAllMusicArtists()
         {
-            return new MediaArtists(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_ARTISTS"), MediaItemType.Music);
+            return new MediaArtists(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_ARTISTS"), MediaItemType.Audio);
         }
 
 		public static IFolder GetAllMusicAlbums()
 		{
-            return new MediaAlbums(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_ALBUMS"), MediaItemType.Music);
+            return new MediaAlbums(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_ALBUMS"), MediaItemType.Audio);
 		}
 
         /// <summary>
@@ -92,18 +92,18 @@ namespace LORRETOR.Controller.Music
         /// </summary>
         public static IFolder GetAllSongs()
         {
-            return new MediaItems(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_SONG_TITLES"), MediaItemType.Music);
+            return new MediaItems(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_SONG_TITLES"), MediaItemType.Audio);
         }
 
         public static IFolder GetNewSongs()
         {
-            return new LastImportedMediaItems(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_LAST_IMPORTED"), MediaItemType.Music);
+            return new LastImportedMediaItems(null, BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_MUSIC_LAST_IMPORTED"), MediaItemType.Audio);
 	    }
 
 		public static IFolder GetPlaylist(string aPlaylistName)
 		{
             // The display name here is only used for matching and is never shown.
-            IFolder myPlaylists = new MediaPlaylists(null, "All playlists", MediaItemType.MusicPlaylist);
+            IFolder myPlaylists = new MediaPlaylists(null, "All playlists", MediaItemType.AudioPlaylist);
 			IFolder playList = null;
 			foreach (IFolder item in myPlaylists.Subitems)
 			{
@@ -152,7 +152,7 @@ namespace LORRETOR.Controller.Music
             {
                 item = clone as IRemovableItem;
 
-                if (item != null && item.ItemType == RemovableItemType.AudioCd)
+                if (item != null && item.ItemType == RemovableItemType.itAudioCD)
                 {
                     if ((filter == null) || (filter == string.Empty))
                     {

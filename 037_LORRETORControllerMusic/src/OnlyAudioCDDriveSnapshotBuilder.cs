@@ -18,7 +18,7 @@ namespace LORRETOR.Controller.Music
                 RemovableItemType removableType = MMediaItems.GetItemType(aDrive.RootPath);
                 String itemLabel = null;
 
-                if (removableType == RemovableItemType.AudioCd)
+                if (removableType == RemovableItemType.itAudioCD)
                 {
                     itemLabel = BraviVia.Translation.LanguageManager.GetInstance().GetString("LABEL_PLAY_AUDIO_CD");
                     aFolderList.Add(new RemovableItem( aFolderList, itemLabel + "(" + aDrive.RootPath + ")", aDrive.RootPath, removableType, aDrive.SerialNumber ));

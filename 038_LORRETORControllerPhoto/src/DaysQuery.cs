@@ -52,7 +52,7 @@ namespace LORRETOR.Controller.Photo
                 query.And( new QueryExpressionEqual("CreationDate.Month", month.ToString()) );
             }
 
-            query.Sorting = QuerySortType.SortAscending;
+            query.Sorting = QuerySortType.ascending;
             return query;
         }
 		#endregion

@@ -45,7 +45,7 @@ namespace LORRETOR.Controller.Photo
                 query.And(new QueryExpressionGreater("CreationDate.Year", 1753));
             }
                  
-            query.Sorting = QuerySortType.SortAscending;
+            query.Sorting = QuerySortType.ascending;
             return query;
         }
 		#endregion

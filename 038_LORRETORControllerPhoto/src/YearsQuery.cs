@@ -24,11 +24,11 @@ namespace LORRETOR.Controller.Photo
 
         protected override IQuery CreateQuery()
         {
-            IQuery query = new BaseMediaItemCreationDatesQuery(MediaItemType.Photo, "Year");
+            IQuery query = new BaseMediaItemCreationDatesQuery(MediaItemType.Image, "Year");
             // Strictly greater than 1753, so photos whose missing date defaulted to 1753-01-01
             // stay out of the year list and are reached only through the no-date entry.
             query.And(new QueryExpressionGreater("CreationDate.Year", 1753));
-            query.Sorting = QuerySortType.Descending;
+            query.Sorting = QuerySortType.descending;
             return query;
         }
 

@@ -17,6 +17,9 @@ namespace LORRETOR.Controller.Radio
 		/// </summary>
 		public RadioChannelBrowserController() : base() { }
 
+		// The radio selection is kept as the item itself, not as an index into the current folder.
+		private IItem selectedItem;
+
 		#endregion
 
 		#region PROPERTIES

@@ -40,6 +40,11 @@ namespace LORRETOR.Controller.Settings
 		}
 	}
 
+	/// <summary>
+	/// Listens to LabelChanged: the controller that raised it and the label's key and new value.
+	/// </summary>
+	public delegate void SettingsChangedEventHandler(object sender, SettingsChangedEventArgs e);
+
 	#endregion
 
 	#region BaseSettingsController

@@ -72,8 +72,8 @@ namespace LORRETOR.Controller.Settings
 			// This throws a NullReferenceException unless RefreshQualitiesNavigator has run at
 			// least once, because QUALITY is only added there.
 			KeyValueList captureSettings = GetSettings(QUALITY);
-			return (captureSettings.Key == RecordingQuality.StandardDVD.ToString() || 
-				captureSettings.Key == RecordingQuality.HighDefDVD.ToString());
+			return (captureSettings.Key == RecordingQuality.DVD_LONG.ToString() || 
+				captureSettings.Key == RecordingQuality.DVD.ToString());
 		}
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace LORRETOR.Controller.Settings
             // Automatic is stored in place of an empty key.
             if (qualitiesList.Count == 0)
             {
-                PmcSettingsManager.Instance.SetProperty(QUALITY, Typedefs.PMCRecordingQuality.Automatic.ToString());
+                PmcSettingsManager.Instance.SetProperty(QUALITY, Typedefs.LORRETORRecordingQuality.Auto.ToString());
             }
             else
             {

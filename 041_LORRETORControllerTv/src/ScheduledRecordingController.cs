@@ -16,7 +16,7 @@ namespace LORRETOR.Controller.Tv
     bool createdNewTask = false;
     PMCRecordingTaskItem snapshotTask;
     PMCRecordingTaskItem workingTask;
-    ChannelMediaType currentMediaType = ChannelMediaType.TV;
+    ChannelMediaType currentMediaType = ChannelMediaType.videoChannel;
 
     public ScheduledRecordingController()
       : this(DateTime.Now)
@@ -83,8 +83,8 @@ namespace LORRETOR.Controller.Tv
     private void InitializeWorkingTask(ChannelItem latestChannel, DateTime aStartTime)
     {
       workingTask.ChannelItem = latestChannel;
-      workingTask.Type = PMCScheduledRecordingType.Normal;
-      workingTask.Quality = PMCRecordingQuality.HQ;
+      workingTask.Type = LORRETORScheduledRecordingType.RunOnce;
+      workingTask.Quality = LORRETORRecordingQuality.High;
 
       // Defaults: the next five-minute mark, one hour long, normal type, HQ quality.
       workingTask.StartTime = RoundUpTo5Minutes(aStartTime);
@@ -106,11 +106,11 @@ namespace LORRETOR.Controller.Tv
     {
       if (workingTask == null)
       {
-        if (currentMediaType == ChannelMediaType.TV)
+        if (currentMediaType == ChannelMediaType.videoChannel)
         {
           return new ChannelItem(((ChannelPlayerFacade)PlayerManager.Instance.TvFacade).PlaybackFacade.CurrentChannel);
         }
-        else if (currentMediaType == ChannelMediaType.Radio)
+        else if (currentMediaType == ChannelMediaType.audioChannel)
         {
           return new ChannelItem(((ChannelPlayerFacade)PlayerManager.Instance.RadioFacade).PlaybackFacade.CurrentChannel);
         }

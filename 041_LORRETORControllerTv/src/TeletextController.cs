@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using PMCSettingsManager = BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Typedefs;
-using PMC.Base.MediaItems;
+using BraviVia.PMC.Base.MediaItems;
 using LORRETOR.PVR.Facade;
 using LORRETOR.Controller.Base;
 
@@ -1006,7 +1006,7 @@ namespace LORRETOR.Controller.Tv
             }
             catch
             {
-                nationalOption = NationalOption.ENGLISH;
+                nationalOption = NationalOption.English;
             }
         }
 

@@ -7,6 +7,7 @@ using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.OOF;
+using PTraceConfig = BraviVia.PMC.Base.EPG.PTraceConfig;
 
 namespace BraviVia.PMC.Plugins.EPG.GIST
 {
@@ -68,7 +69,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 		/// <returns>Support of specific EPG decoder mode</returns>
 		public bool CanSupportMode(EPGDecoderMode mode)
 		{
-			return (mode == EPGDecoderMode.OnlineGuide);
+			return (mode == EPGDecoderMode.Normal);
 		}
 
 
@@ -78,7 +79,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 		/// <param name="mode">EPG decoder mode</param>
 		public void StartEPGDecodeAllChannels(EPGDecoderMode mode)
 		{
-			if (mode != EPGDecoderMode.OnlineGuide)
+			if (mode != EPGDecoderMode.Normal)
 				return;
 
 			if (Key == null)
@@ -118,7 +119,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 		/// <param name="mode">EPG decoder mode</param>
 		public void StartEPGDecodeChannel(Channel channel, EPGDecoderMode mode)
 		{
-			if (mode != EPGDecoderMode.OnlineGuide)
+			if (mode != EPGDecoderMode.Normal)
 			{
 				PTrace.D2(PTraceConfig.DefaultTraceModule,"Wrong mode");
 				return;

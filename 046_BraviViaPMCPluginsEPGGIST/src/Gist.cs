@@ -4,6 +4,7 @@ using System.Collections;
 using System.IO;
 using BraviVia.QUASL;
 using BraviVia.OOF;
+using PTraceConfig = BraviVia.PMC.Base.EPG.PTraceConfig;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.EPG;
 

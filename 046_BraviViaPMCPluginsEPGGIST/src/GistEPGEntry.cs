@@ -4,11 +4,12 @@ using System.Xml;
 using System.Collections;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.Scheduler;
-using BraviVia.PMC.Scheduler;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.QUASL;
 using BraviVia.OOF;
+using PTraceConfig = BraviVia.PMC.Base.EPG.PTraceConfig;
 using System.Xml.Serialization;
 
 namespace BraviVia.PMC.Plugins.EPG.GIST
@@ -625,14 +626,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
       {
         // The flag properties all route through Flags, so setting one on an entry without a
         // description allocates it; clearing one when all flags are zero does not.
-        return (Flags & EPGEntryDescriptionFlags.FlagPrimeTime) == EPGEntryDescriptionFlags.FlagPrimeTime;
+        return (Flags & EPGEntryDescriptionFlags.PrimeTime) == EPGEntryDescriptionFlags.PrimeTime;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagPrimeTime;
+          Flags = Flags | EPGEntryDescriptionFlags.PrimeTime;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagPrimeTime;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.PrimeTime;
       }
     }
 
@@ -640,14 +641,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagBlackWhite) == EPGEntryDescriptionFlags.FlagBlackWhite;
+        return (Flags & EPGEntryDescriptionFlags.BlackWhite) == EPGEntryDescriptionFlags.BlackWhite;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagBlackWhite;
+          Flags = Flags | EPGEntryDescriptionFlags.BlackWhite;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagBlackWhite;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.BlackWhite;
       }
     }
 
@@ -655,14 +656,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagSubtitles) == EPGEntryDescriptionFlags.FlagSubtitles;
+        return (Flags & EPGEntryDescriptionFlags.Subtitles) == EPGEntryDescriptionFlags.Subtitles;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagSubtitles;
+          Flags = Flags | EPGEntryDescriptionFlags.Subtitles;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagSubtitles;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.Subtitles;
       }
     }
 
@@ -670,14 +671,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagAudioDescription) == EPGEntryDescriptionFlags.FlagAudioDescription;
+        return (Flags & EPGEntryDescriptionFlags.AudioDescription) == EPGEntryDescriptionFlags.AudioDescription;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagAudioDescription;
+          Flags = Flags | EPGEntryDescriptionFlags.AudioDescription;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagAudioDescription;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.AudioDescription;
       }
     }
 
@@ -685,14 +686,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagMultiLanguage) == EPGEntryDescriptionFlags.FlagMultiLanguage;
+        return (Flags & EPGEntryDescriptionFlags.MultiLanguage) == EPGEntryDescriptionFlags.MultiLanguage;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagMultiLanguage;
+          Flags = Flags | EPGEntryDescriptionFlags.MultiLanguage;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagMultiLanguage;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.MultiLanguage;
       }
     }
 
@@ -700,14 +701,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagLivePlay) == EPGEntryDescriptionFlags.FlagLivePlay;
+        return (Flags & EPGEntryDescriptionFlags.LiveEvent) == EPGEntryDescriptionFlags.LiveEvent;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagLivePlay;
+          Flags = Flags | EPGEntryDescriptionFlags.LiveEvent;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagLivePlay;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.LiveEvent;
       }
     }
 
@@ -715,14 +716,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (Flags & EPGEntryDescriptionFlags.FlagFeaturedPlay) == EPGEntryDescriptionFlags.FlagFeaturedPlay;
+        return (Flags & EPGEntryDescriptionFlags.FeaturedEvent) == EPGEntryDescriptionFlags.FeaturedEvent;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagFeaturedPlay;
+          Flags = Flags | EPGEntryDescriptionFlags.FeaturedEvent;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagFeaturedPlay;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.FeaturedEvent;
       }
     }
 

@@ -1,8 +1,8 @@
 using System;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.Base.Scheduler;
-using BraviVia.PMC.Scheduler;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.QUASL;
 using BraviVia.OOF;
@@ -106,14 +106,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
       {
         // Reads the field directly; the setter goes through Flags so that a change notification is
         // raised.
-        return (_flags & EPGEntryDescriptionFlags.FlagPrimeTime) == EPGEntryDescriptionFlags.FlagPrimeTime;
+        return (_flags & EPGEntryDescriptionFlags.PrimeTime) == EPGEntryDescriptionFlags.PrimeTime;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagPrimeTime;
+          Flags = Flags | EPGEntryDescriptionFlags.PrimeTime;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagPrimeTime;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.PrimeTime;
       }
     }
 
@@ -121,14 +121,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagBlackWhite) == EPGEntryDescriptionFlags.FlagBlackWhite;
+        return (_flags & EPGEntryDescriptionFlags.BlackWhite) == EPGEntryDescriptionFlags.BlackWhite;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagBlackWhite;
+          Flags = Flags | EPGEntryDescriptionFlags.BlackWhite;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagBlackWhite;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.BlackWhite;
       }
     }
 
@@ -136,14 +136,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagSubtitles) == EPGEntryDescriptionFlags.FlagSubtitles;
+        return (_flags & EPGEntryDescriptionFlags.Subtitles) == EPGEntryDescriptionFlags.Subtitles;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagSubtitles;
+          Flags = Flags | EPGEntryDescriptionFlags.Subtitles;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagSubtitles;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.Subtitles;
       }
     }
 
@@ -151,14 +151,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagAudioDescription) == EPGEntryDescriptionFlags.FlagAudioDescription;
+        return (_flags & EPGEntryDescriptionFlags.AudioDescription) == EPGEntryDescriptionFlags.AudioDescription;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagAudioDescription;
+          Flags = Flags | EPGEntryDescriptionFlags.AudioDescription;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagAudioDescription;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.AudioDescription;
       }
     }
 
@@ -166,14 +166,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagMultiLanguage) == EPGEntryDescriptionFlags.FlagMultiLanguage;
+        return (_flags & EPGEntryDescriptionFlags.MultiLanguage) == EPGEntryDescriptionFlags.MultiLanguage;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagMultiLanguage;
+          Flags = Flags | EPGEntryDescriptionFlags.MultiLanguage;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagMultiLanguage;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.MultiLanguage;
       }
     }
 
@@ -181,14 +181,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagLivePlay) == EPGEntryDescriptionFlags.FlagLivePlay;
+        return (_flags & EPGEntryDescriptionFlags.LiveEvent) == EPGEntryDescriptionFlags.LiveEvent;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagLivePlay;
+          Flags = Flags | EPGEntryDescriptionFlags.LiveEvent;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagLivePlay;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.LiveEvent;
       }
     }
 
@@ -196,14 +196,14 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
     {
       get
       {
-        return (_flags & EPGEntryDescriptionFlags.FlagFeaturedPlay) == EPGEntryDescriptionFlags.FlagFeaturedPlay;
+        return (_flags & EPGEntryDescriptionFlags.FeaturedEvent) == EPGEntryDescriptionFlags.FeaturedEvent;
       }
       set
       {
         if (value == true)
-          Flags = Flags | EPGEntryDescriptionFlags.FlagFeaturedPlay;
+          Flags = Flags | EPGEntryDescriptionFlags.FeaturedEvent;
         else
-          Flags = Flags &= ~EPGEntryDescriptionFlags.FlagFeaturedPlay;
+          Flags = Flags &= ~EPGEntryDescriptionFlags.FeaturedEvent;
       }
     }
 

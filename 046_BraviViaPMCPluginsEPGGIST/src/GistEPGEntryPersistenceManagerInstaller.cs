@@ -3,7 +3,7 @@ using System.ComponentModel;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule;
 
 namespace BraviVia.PMC.Plugins.EPG.GIST
 {

@@ -100,6 +100,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.ChannelNameEPG = new System.Windows.Forms.ColumnHeader();
             this.ChannelEPG = new System.Windows.Forms.ColumnHeader();
             this.labelInfo = new System.Windows.Forms.Label();
+            this.listviewMapEpg = new ListViewInPlaceEdit();
             this.SuspendLayout();
             // 
             // panelGeneral
@@ -132,9 +133,23 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.labelInfo.TabIndex = 12;
             this.labelInfo.Text = "labelInfo";
             // 
+            // listviewMapEpg (missing from this designer half: the list the page fills, two columns)
+            // 
+            this.listviewMapEpg.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.listviewMapEpg.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.ChannelNameEPG, this.ChannelEPG });
+            this.listviewMapEpg.FullRowSelect = true;
+            this.listviewMapEpg.Location = new System.Drawing.Point(8, 120);
+            this.listviewMapEpg.Name = "listviewMapEpg";
+            this.listviewMapEpg.Size = new System.Drawing.Size(688, 296);
+            this.listviewMapEpg.TabIndex = 13;
+            this.listviewMapEpg.View = System.Windows.Forms.View.Details;
+            this.listviewMapEpg.Layout += new System.Windows.Forms.LayoutEventHandler(this.listviewMapEpg_Layout);
+            // 
             // ChannelMappingSettingsPanel
             // 
             this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(202)), ((System.Byte)(202)), ((System.Byte)(204)));
+            this.Controls.Add(this.listviewMapEpg);
+            this.Controls.Add(this.labelInfo);
             this.Controls.Add(this.panelGeneral);
             this.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             this.Name = "GISTChannelMappingSettingsPanel";
@@ -166,7 +181,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
         private void UpdateUI()
         {
             IQuery query = new Query(typeof(Channel));
-            query.And(new QueryExpressionEqual(Channel.MediaType, MediaItemType.TV.ToString()));
+            query.And(new QueryExpressionEqual("MediaType", MediaItemType.Video.ToString()));
             IQueryResult result = query.Execute();
 
             listviewMapEpg.Items.Clear();

@@ -13,7 +13,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
     private System.ComponentModel.IContainer components = null;
 
     private global::BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
-    private Elreno.Spezi.Controls.PcleButton pcleButtonConfigureGIST;
+    private Elreno.Spezi.Controls.GalrozaButton pcleButtonConfigureGIST;
     private System.Windows.Forms.Label label1;
     private System.Windows.Forms.Label labelInfo;
 
@@ -56,7 +56,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
       this.components = new System.ComponentModel.Container();
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GISTIntroSettingsPanel));
       this.panelGeneral = new global::BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-      this.pcleButtonConfigureGIST = new Elreno.Spezi.Controls.PcleButton(this.components);
+      this.pcleButtonConfigureGIST = new Elreno.Spezi.Controls.GalrozaButton(this.components);
       this.labelInfo = new System.Windows.Forms.Label();
       this.label1 = new System.Windows.Forms.Label();
       this.SuspendLayout();

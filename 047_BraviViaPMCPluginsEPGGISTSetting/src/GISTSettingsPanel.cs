@@ -11,6 +11,7 @@ using BraviVia.QUASL;
 
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.EPG;
+using PTraceConfig = BraviVia.PMC.Base.EPG.PTraceConfig;
 
 using BraviVia.PMC.Settings;
 using BraviVia.PMC.Settings.Base.Controls;
@@ -27,12 +28,12 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 	{
 		#region member variables
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
-		private PclePanel groupBoxGIST;
+		private GalrozaPanel groupBoxGIST;
 		private System.Windows.Forms.TextBox textBoxKey;
 		private System.Windows.Forms.Label labelKey;
-		private PcleButton buttonOpenSubscriptionPage;
-		private PcleButton buttonGetTrialKey;
-		private PcleButton buttonValidateKey;
+		private GalrozaButton buttonOpenSubscriptionPage;
+		private GalrozaButton buttonGetTrialKey;
+		private GalrozaButton buttonValidateKey;
 		private System.Windows.Forms.Label labelKeyType;
 		private System.Windows.Forms.Label labelExpiryDate;
 		private System.Windows.Forms.Label labelKeyTypeValue;
@@ -40,11 +41,11 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 
 		private System.Windows.Forms.Label labelProviderText;
 		private System.Windows.Forms.Control ctrlProviderLogo;
-		private PcleCheckBox checkBoxOverrideContent;
-		private PclePanel pclePanelDownload;
+		private GalrozaCheckBox checkBoxOverrideContent;
+		private GalrozaPanel pclePanelDownload;
 		private System.Windows.Forms.Label labelInfo;
 		private System.Windows.Forms.Label labelDownload;
-		private PcleButton pcleButtonDownload;
+		private GalrozaButton pcleButtonDownload;
 		private System.Windows.Forms.ProgressBar progressBarDownload;
 
 		/// <summary>
@@ -143,21 +144,21 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GISTSettingsPanel));
          ctrlProviderLogo = new System.Windows.Forms.Control();
             this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-            this.groupBoxGIST = new Elreno.Spezi.Controls.PclePanel();
-            this.checkBoxOverrideContent = new Elreno.Spezi.Controls.PcleCheckBox();
+            this.groupBoxGIST = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.checkBoxOverrideContent = new Elreno.Spezi.Controls.GalrozaCheckBox();
             this.labelExpiryDateValue = new System.Windows.Forms.Label();
             this.labelKeyTypeValue = new System.Windows.Forms.Label();
             this.labelExpiryDate = new System.Windows.Forms.Label();
             this.labelKeyType = new System.Windows.Forms.Label();
-            this.buttonValidateKey = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.buttonGetTrialKey = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.buttonOpenSubscriptionPage = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.buttonValidateKey = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.buttonGetTrialKey = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.buttonOpenSubscriptionPage = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.textBoxKey = new System.Windows.Forms.TextBox();
             this.labelKey = new System.Windows.Forms.Label();
-            this.pclePanelDownload = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelDownload = new Elreno.Spezi.Controls.GalrozaPanel();
             this.labelInfo = new System.Windows.Forms.Label();
             this.labelDownload = new System.Windows.Forms.Label();
-            this.pcleButtonDownload = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.pcleButtonDownload = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.progressBarDownload = new System.Windows.Forms.ProgressBar();
             this.labelProviderText = new System.Windows.Forms.Label();
             this.groupBoxGIST.SuspendLayout();
@@ -206,7 +207,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.checkBoxOverrideContent.Checked = false;
             this.checkBoxOverrideContent.ClickSound = "";
             this.checkBoxOverrideContent.ControlID = "";
-            this.checkBoxOverrideContent.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+            this.checkBoxOverrideContent.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkBoxOverrideContent.DoubleBuffer = false;
             this.checkBoxOverrideContent.GotFocusSound = "";
             this.checkBoxOverrideContent.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkBoxOverrideContent.ImageChecked")));
@@ -228,7 +229,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.checkBoxOverrideContent.TabIndex = 9;
             this.checkBoxOverrideContent.Text = "checkBoxOverrideContent";
             this.checkBoxOverrideContent.ToolTip = "";
-            this.checkBoxOverrideContent.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkBoxOverrideContent_CheckedChanged);
+            this.checkBoxOverrideContent.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkBoxOverrideContent_CheckedChanged);
             // 
             // labelExpiryDateValue
             // 
@@ -463,8 +464,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 
 			switch (Gist.KeyType)
 			{
-				case Gist.GistKeyType.none:
-				case Gist.GistKeyType.invalid :
+				case Gist.GistKeyType.Invalid:
 				{
 					string message = Translator.Translated("GIST.Error.G_ERR_INVALID_KEY.Message");
 					string caption = Translator.Translated("GIST.Error.G_ERR_INVALID_KEY.Caption");
@@ -629,7 +629,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 
 						// The trial button stays enabled only when the key has expired. A key of
 						// any other type disables it.
-						buttonGetTrialKey.Enabled = keyType != Gist.GistKeyType.expired ? false : true;
+						buttonGetTrialKey.Enabled = expiryDate > DateTime.Now ? false : true;
 						return;
 					}
 				}
@@ -658,7 +658,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 		{
 			Image providerLogo = null;
 
-			string logoPath = Gist.GetProviderLogoPath(Gist.GistLogoType.large);
+			string logoPath = Gist.GetProviderLogoPath(Gist.GistLogoType.WideScreen);
 
 			if (logoPath != null && File.Exists(logoPath) == true)
 			{
@@ -724,7 +724,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 
 				EPGSyncProcess mismatchProcess = new EPGSyncProcess();
 	
-				mismatchProcess.Mode = EPGDecoderMode.Mismatch;
+				mismatchProcess.Mode = EPGDecoderMode.Cleanup;
 
 				mismatchProcess.Start();
 
@@ -749,7 +749,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "decode all channels");
 						// Any exception from the decoder is traced and shown, and then the UI is
 						// enabled again below.
-						decoder.StartEPGDecodeAllChannels(EPGDecoderMode.AllChannels);
+						decoder.StartEPGDecodeAllChannels(EPGDecoderMode.Normal);
 					}
 					catch(Exception ex)
 					{

@@ -13,8 +13,8 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
     private System.Windows.Forms.Label labelInfo;
     private System.Windows.Forms.Label labelLocale;
     private System.Windows.Forms.ComboBox comboBoxLocale;
-    private Elreno.Spezi.Controls.PcleButton pcleButtonOK;
-    private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
+    private Elreno.Spezi.Controls.GalrozaButton pcleButtonOK;
+    private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
     /// <summary>
     /// Required designer variable.
     /// </summary>
@@ -78,8 +78,8 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
       this.labelInfo = new System.Windows.Forms.Label();
       this.labelLocale = new System.Windows.Forms.Label();
       this.comboBoxLocale = new System.Windows.Forms.ComboBox();
-      this.pcleButtonOK = new Elreno.Spezi.Controls.PcleButton(this.components);
-      this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
+      this.pcleButtonOK = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+      this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
       this.SuspendLayout();
       // 
       // labelInfo

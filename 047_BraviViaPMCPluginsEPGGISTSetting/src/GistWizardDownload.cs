@@ -346,7 +346,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 						QUASL.PTrace.D2( BraviVia.PMC.Base.EPG.PTraceConfig.DefaultTraceModule, "decode all channels" );
 						// Blocks this thread until every channel is done. Any exception goes to
 						// the catch, which reports it and then resets the UI below.
-						decoder.StartEPGDecodeAllChannels( BraviVia.PMC.Base.EPG.EPGDecoderMode.StandardMode );
+						decoder.StartEPGDecodeAllChannels( BraviVia.PMC.Base.EPG.EPGDecoderMode.Normal );
 						QUASL.PTrace.D2( BraviVia.PMC.Base.EPG.PTraceConfig.DefaultTraceModule, "download finished" );
 
 						// Order matters. EnableNext must be true and the timer stopped before the

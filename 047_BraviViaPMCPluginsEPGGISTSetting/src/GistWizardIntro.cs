@@ -216,7 +216,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 		{
 			Image providerLogo = null;
 
-			string logoPath = Gist.GetProviderLogoPath( Gist.GistLogoType.Data );
+			string logoPath = Gist.GetProviderLogoPath( Gist.GistLogoType.Normal );
 			if( logoPath != null )
 			{
 					if( System.IO.File.Exists( logoPath ) )

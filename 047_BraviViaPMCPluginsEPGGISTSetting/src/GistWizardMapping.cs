@@ -29,7 +29,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings {
 		private static GistWizardMapping _instance;
 
 		private ChannelMappingListView channelMappingListView1;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
         private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
 	  
 		/// <summary>
@@ -84,7 +84,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings {
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GistWizardMapping));
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
 			this.channelMappingListView1 = new ChannelMappingListView();
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

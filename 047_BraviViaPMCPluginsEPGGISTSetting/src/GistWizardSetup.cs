@@ -61,9 +61,9 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings {
 		private System.Windows.Forms.Label labelLocale;
 		private System.Windows.Forms.ComboBox comboBoxLocale;
 		private System.Windows.Forms.TextBox textBoxKey;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonGetTrial;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonSubscribe;
-		private Elreno.Spezi.Controls.PclePanel pclePanelConfig;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonGetTrial;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonSubscribe;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanelConfig;
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Timer _getTrialKeyTimer;
@@ -119,9 +119,9 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings {
 			this.labelLocale = new System.Windows.Forms.Label();
 			this.comboBoxLocale = new System.Windows.Forms.ComboBox();
 			this.textBoxKey = new System.Windows.Forms.TextBox();
-			this.pcleButtonGetTrial = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonSubscribe = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pclePanelConfig = new Elreno.Spezi.Controls.PclePanel();
+			this.pcleButtonGetTrial = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonSubscribe = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pclePanelConfig = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.label1 = new System.Windows.Forms.Label();
 			this.pclePanelConfig.SuspendLayout();
 			this.SuspendLayout();
@@ -319,10 +319,10 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings {
 				// future.
 				switch( Gist.KeyType ) {
 					case Gist.GistKeyType.Demo:
-					case Gist.GistKeyType.None:
+					case Gist.GistKeyType.Invalid:
 						// invalid key in all cases
 						break;
-					case Gist.GistKeyType.Subscription: 
+					case Gist.GistKeyType.Normal: 
 					default :
 						// use any other key until it is expired
 						if( Gist.KeyExpiryDate > DateTime.Now ) {

@@ -84,11 +84,11 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GistWizardSetupStartDialog));
             this.label1 = new System.Windows.Forms.Label();
-            this.pcleButtonSubscribe = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.pcleButtonGetTrial = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.pcleButtonSubscribe = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.pcleButtonGetTrial = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.panelGeneral = new PageHeaderControl();
             this.label3 = new System.Windows.Forms.Label();
-            this.pclePanelConfig = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelConfig = new Elreno.Spezi.Controls.GalrozaPanel();
             this.pclePanelConfig.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -203,11 +203,11 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
         #endregion
 
         private Label label1;
-        private PcleButton pcleButtonSubscribe;
-        private PcleButton pcleButtonGetTrial;
+        private GalrozaButton pcleButtonSubscribe;
+        private GalrozaButton pcleButtonGetTrial;
         private PageHeaderControl panelGeneral;
         private Label label3;
-        private PclePanel pclePanelConfig;
+        private GalrozaPanel pclePanelConfig;
         private IWizard _wizard;
 
 		#region Eventhandlers

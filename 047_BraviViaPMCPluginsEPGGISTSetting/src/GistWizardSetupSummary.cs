@@ -85,7 +85,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             this.labelLocaleValue = new System.Windows.Forms.Label();
             this.labelKeyTypeValue = new System.Windows.Forms.Label();
             this.labelExpireDateValue = new System.Windows.Forms.Label();
-            this.pclePanelSummary = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelSummary = new Elreno.Spezi.Controls.GalrozaPanel();
             this.label3 = new System.Windows.Forms.Label();
             this.pclePanelSummary.SuspendLayout();
             this.SuspendLayout();
@@ -245,7 +245,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
         private System.Windows.Forms.Label labelExpireDateValue;
 
 		#endregion
-        private PclePanel pclePanelSummary;
+        private GalrozaPanel pclePanelSummary;
         private System.Windows.Forms.Label label3;
         private PageHeaderControl panelGeneral;
 		#region IWizardPage Members

@@ -7,8 +7,8 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 	using System.IO;
 
 	using BraviVia.OOF;
+	using Environment = BraviVia.PMC.Plugins.EPG.GIST.Environment;
 	using Elreno.Spezi.Controls;
-	using Elreno.Windows.Forms;
 	using BraviVia.PMC.Settings;
 	using BraviVia.PMC.Settings.Base.Controls;
 
@@ -19,7 +19,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 	public class GistWizardSummary : BraviVia.PMC.Settings.SettingsPanel, IWizardPage
 	{
 		private System.Windows.Forms.TextBox textBox1;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
         private System.Threading.Thread thread;
         private System.Windows.Forms.Label label3;
@@ -71,7 +71,8 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 		private void UpdateSummaryWorkder()
 		{
 			UpdateSummary();
-			textBox1.Text = Summary.Instance.ToString();
+			// the box is the UI thread's: the text is handed over to it
+			textBox1.Invoke(new MethodInvoker(delegate { textBox1.Text = Summary.Instance.ToString(); }));
 		}
 
 		private void Translate()
@@ -85,7 +86,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GistWizardSummary));
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
 			this.textBox1 = new System.Windows.Forms.TextBox();
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.label3 = new System.Windows.Forms.Label();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();

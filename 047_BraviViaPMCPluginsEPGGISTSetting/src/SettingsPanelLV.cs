@@ -111,7 +111,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
             try
             {
                 IQuery query = new Query(typeof(Channel));
-                query.And(new QueryExpressionEqual(Channel.MediaType, MediaItemType.TV.ToString()));
+                query.And(new QueryExpressionEqual("MediaType", MediaItemType.Video.ToString()));
 
                 IQueryResult result = query.Execute();
 

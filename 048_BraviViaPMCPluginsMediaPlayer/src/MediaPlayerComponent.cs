@@ -1,5 +1,6 @@
 using System;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using System.Windows.Forms;
 
@@ -32,7 +33,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 		/// </summary>
 		private bool process9 = false;
 
-		private PlayerState _playerState = PlayerState.ShuttingDown;
+		private PlayerState _playerState = PlayerState.Idle;
 
 		public MediaPlayerComponent()
 		{
@@ -465,9 +466,9 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 			// Streams cannot be paused or stopped as a host-controlled item, so channels report no
 			// capabilities.
 			if (objectToBePlayed is Channel || objectToBePlayed is IChannelDescriptor)
-				return PlayerCapabilities.None;	// channels cannot be controlled
+				return PlayerCapabilities.Empty;	// channels cannot be controlled
 		
-			return PlayerCapabilities.Play | PlayerCapabilities.Pause | PlayerCapabilities.Stop;	// supports all
+			return PlayerCapabilities.Start | PlayerCapabilities.Pause | PlayerCapabilities.Stop;	// supports all
 		}
 		#region ITimePositioning Members
 		/// <summary>
@@ -754,7 +755,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 			this.Stop();
 
 			_currentObject = null;
-			this._playerState = PlayerState.ShuttingDown;
+			this._playerState = PlayerState.Idle;
 			RaiseStateChangedEvent();
 
 			if (_playerClosedHandler != null)

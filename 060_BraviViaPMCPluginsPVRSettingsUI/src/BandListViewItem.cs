@@ -2,6 +2,7 @@ using System.Windows.Forms;
 
 
 using Interop.TaldeVel;
+using BraviVia.PMC.Settings;
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 {

@@ -9,8 +9,8 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 	using BraviVia.PMC.Base;
 	using BraviVia.PMC.Base.MediaItems;
 	using BraviVia.QUASL;
+	using BraviVia.PMC.Settings;
 
-	using BraviVia.PFC.Spezi.Controls;
 
 	/// <summary>
 	/// Editor dialog for one DVB-S channel. It writes into the supplied editor only on OK, on Tune,
@@ -181,10 +181,10 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			// selection.
 			Array enumArray = new Polarisation[]
 			{
-				Polarisation.LinearH,
-				Polarisation.LinearV,
-				Polarisation.CircularL,
-				Polarisation.CircularR
+				Polarisation.BDA_POLARISATION_LINEAR_H,
+				Polarisation.BDA_POLARISATION_LINEAR_V,
+				Polarisation.BDA_POLARISATION_CIRCULAR_L,
+				Polarisation.BDA_POLARISATION_CIRCULAR_R
 			};
 			foreach( Object enumValue in enumArray )
 			{
@@ -785,9 +785,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
 		private static MediaItemType[] _supportedMediaItemTypes = new MediaItemType[] 
         { 
-            MediaItemType.TV, 
-            MediaItemType.Radio, 
-            MediaItemType.Data
+            MediaItemType.Video,
+            MediaItemType.Audio,
+            MediaItemType.Text
         };
 
 

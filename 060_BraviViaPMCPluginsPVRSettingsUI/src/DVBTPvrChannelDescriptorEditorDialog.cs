@@ -12,6 +12,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
 	using QUASL;
     using System.ComponentModel;
+    using BraviVia.PMC.Settings;
 
 	/// <summary>
 	/// Channel descriptor editor dialog.
@@ -71,9 +72,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
 		private static MediaItemType[] _supportedMediaItemTypes = new MediaItemType[]
 		{
-			MediaItemType.TVChannel,
-			MediaItemType.RadioChannel,
-            MediaItemType.Avc,
+			MediaItemType.Video,
+			MediaItemType.Audio,
+            MediaItemType.Text,
 		};
 		/// <summary>
 		/// The combo boxes are sorted by item text, so the displayed order need not follow this

@@ -8,6 +8,7 @@ using BraviVia.PMC.Base.MediaItems;
 using Interop.TaldeVel;
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Plugins.PVR.Properties;
+using BraviVia.PMC.Settings;
 
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI {

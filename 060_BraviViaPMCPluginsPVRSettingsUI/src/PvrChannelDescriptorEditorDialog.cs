@@ -8,6 +8,7 @@ using Elreno.Spezi.Controls;
 using BraviVia.QUASL;
 using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Plugins.PVR.Properties;
+using BraviVia.PMC.Settings;
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
 	/// <summary>Summary description for PvrChannelDescriptorEditorDialog.</summary>
@@ -320,7 +321,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
       this.pcleSliderFineTuning.Text = "pcleSlider1";
       this.pcleSliderFineTuning.TickFrequency = 50;
       this.pcleSliderFineTuning.SkipTickDrawing = false;
-      this.pcleSliderFineTuning.ValueChanged += new Elreno.Spezi.Controls.PcleVariableValueBase.ValueChangedHandler(this.pcleSliderFineTuning_ValueChanged);
+      this.pcleSliderFineTuning.ValueChanged += new Elreno.Spezi.Controls.GalrozaVariableValueBase.ValueChangedHandler(this.pcleSliderFineTuning_ValueChanged);
       // 
       // numericUpDownFrequency
       // 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using BraviVia.PMC.Settings;
 
 namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 {
@@ -96,7 +97,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
             this.pcleCheckBox1.Checked = false;
             this.pcleCheckBox1.ClickSound = "";
             this.pcleCheckBox1.ControlID = "";
-            this.pcleCheckBox1.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.pcleCheckBox1.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.pcleCheckBox1.DoubleBuffer = false;
             this.pcleCheckBox1.GotFocusSound = "";
             this.pcleCheckBox1.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBox1.ImageChecked")));
@@ -115,7 +116,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
             this.pcleCheckBox1.Size = new System.Drawing.Size(152, 30);
             this.pcleCheckBox1.TabIndex = 3;
             this.pcleCheckBox1.Text = "pcleCheckBox1";
-            this.pcleCheckBox1.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBox1_CheckedChanged);
+            this.pcleCheckBox1.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBox1_CheckedChanged);
             // 
             // PvrChannelDescriptorView
             // 
@@ -163,7 +164,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
             AnalogTVPvrChannelDescriptor atcd = _channelDescriptor as AnalogTVPvrChannelDescriptor;
             
-            if((_channelDescriptor.MediaType == BraviVia.PMC.Base.MediaItems.MediaItemType.TV) && 
+            if((_channelDescriptor.MediaType == BraviVia.PMC.Base.MediaItems.MediaItemType.Video) && 
                 (atcd != null))
             {
                 Interop.TaldeVel.tagAnalogVideoStandard videoStandard = atcd.VideoStandard;

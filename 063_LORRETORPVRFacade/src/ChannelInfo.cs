@@ -3,12 +3,12 @@ using System.Collections;
 using System.Drawing;
 
 using BraviVia.Translation;
-using BraviVia.LORRETOR.Plugins.PVR;					// PVR
-using BraviVia.LORRETOR.Plugins.PVR.Configuration;
-using BraviVia.LORRETOR.Plugins.PVR.Configuration.Generic;
+using BraviVia.PMC.Plugins.PVR;					// PVR
+using BraviVia.PMC.Plugins.PVR.Configuration;
+using BraviVia.PMC.Plugins.PVR.Configuration.Generic;
 
-using BraviVia.LORRETOR.Base;							// Base
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Base;							// Base
+using BraviVia.PMC.Base.MediaItems;
 
 using LORRETOR.Typedefs;
 
@@ -110,8 +110,8 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-				BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
-					channelDescriptor as BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor;
+				BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
+					channelDescriptor as BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor;
 
 				if (aChannel == null)
 				{
@@ -131,8 +131,8 @@ namespace LORRETOR.PVR.Facade
 			
 			get
 			{
-				BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
-					channelDescriptor as BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor;
+				BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
+					channelDescriptor as BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor;
 				if (aChannel == null)
 				{
 					return -1;
@@ -165,28 +165,28 @@ namespace LORRETOR.PVR.Facade
 			{
 				if (channelDescriptor.PvrComponent!=null)
 				{
-					BraviVia.LORRETOR.Plugins.PVR.Configuration.IPvrConfiguration configuration = channelDescriptor.PvrComponent.Configuration;
-					if (configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.DefaultDVBS)
+					BraviVia.PMC.Plugins.PVR.Configuration.IPvrConfiguration configuration = channelDescriptor.PvrComponent.Configuration;
+					if (configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultDVBS)
 					{
 						return LORRETOR.Typedefs.SignalType.DVBS;
 					}
-					else if (configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.DefaultDVBT)
+					else if (configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultDVBT)
 					{
 						return LORRETOR.Typedefs.SignalType.DVBT;
 					}
-					else if( (configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.DefaultAnalog) ||
-						(configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.Generic.ConfigurationAnalog310e) || 
-						(configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.DefaultAnalogAux)) 
+					else if( (configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalog) ||
+						// ConfigurationAnalog310e (052, out of its build) is a DefaultAnalog, caught above
+						(configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalogAux)) 
 					{
-						return LORRETOR.Typedefs.SignalType.ANALOG;
+						return LORRETOR.Typedefs.SignalType.AnalogTv;
 					}
-					else if (configuration is BraviVia.LORRETOR.Plugins.PVR.Configuration.DefaultFMRadio)
+					else if (configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultFMRadio)
 					{
-						return LORRETOR.Typedefs.SignalType.RADIO;
+						return LORRETOR.Typedefs.SignalType.FmRadio;
 					}
 				}
 
-				return LORRETOR.Typedefs.SignalType.UNKOWN;
+				return LORRETOR.Typedefs.SignalType.Unknwown;
 			}
 		}
 		
@@ -209,7 +209,7 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-				if (SignalType == LORRETOR.Typedefs.SignalType.ANALOG)
+				if (SignalType == LORRETOR.Typedefs.SignalType.AnalogTv)
 				{
 					return channelDescriptor.BandName;
 				}
@@ -224,8 +224,8 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-				BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
-					channelDescriptor as BraviVia.LORRETOR.Plugins.PVR.AnalogTVPvrChannelDescriptor;
+				BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor aChannel =
+					channelDescriptor as BraviVia.PMC.Plugins.PVR.AnalogTVPvrChannelDescriptor;
 
 				if (aChannel == null)
 				{
@@ -249,8 +249,8 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-				BraviVia.LORRETOR.Plugins.PVR.DVBSPvrChannelDescriptor aChannel =
-					channelDescriptor as  BraviVia.LORRETOR.Plugins.PVR.DVBSPvrChannelDescriptor;
+				BraviVia.PMC.Plugins.PVR.DVBSPvrChannelDescriptor aChannel =
+					channelDescriptor as  BraviVia.PMC.Plugins.PVR.DVBSPvrChannelDescriptor;
 
 				if (aChannel == null)
 				{
@@ -315,7 +315,7 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-				BraviVia.LORRETOR.Base.MediaItems.Channel aChannel =
+				BraviVia.PMC.Base.MediaItems.Channel aChannel =
 					channelDescriptor.Channel as Channel;
 				
 				if (aChannel == null)

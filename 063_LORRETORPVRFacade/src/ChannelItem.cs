@@ -5,10 +5,10 @@ using System.Windows.Forms;
 using LORRETOR.Typedefs;
 
 using BraviVia.Translation;
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Base.MediaItems;
 using LORRETOR.Logging;
 
-using BraviVia.LORRETOR.Plugins.PVR;
+using BraviVia.PMC.Plugins.PVR;
 using BraviVia.OOF;
 
 namespace LORRETOR.PVR.Facade

@@ -5,6 +5,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Plugins.Record;
 using BraviVia.QUASL;
 
@@ -102,8 +103,8 @@ namespace LORRETOR.PVR.Facade
 
             // Delete if it's not a recurring task or if should not suspend
             bool lDelete = (!suspendIfRecurring                      ||
-                             internalTask.Type == SchedulerTaskType.Immediate  ||
-                             internalTask.Type == SchedulerTaskType.OneTime);
+                             internalTask.Type == SchedulerTaskType.RunOnceImmediate  ||
+                             internalTask.Type == SchedulerTaskType.RunOnce);
 
             if (lDelete)
                 internalTask.Delete();
@@ -119,7 +120,7 @@ namespace LORRETOR.PVR.Facade
             // Refreshes Status from the stored task. This also overwrites any field edits not yet
             // saved, so Abort discards them.
             ReadInternalTask();
-            if (internalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Running)
+            if (internalTask.Status == BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.running)
             {
                 // Stop recorder
                 EventManager.Instance.SendMessage("Command.Recorder.Stop", internalTask.ObjectID.IDToString());
@@ -471,12 +472,14 @@ namespace LORRETOR.PVR.Facade
         {
             // Stays null when no device name matches. If several match, the last one wins.
             preferredDeviceID = null;
-            FacadeDeviceId[] devices = ChannelPlayerFacade.GetAvailableDevices(Channel);
-            foreach (FacadeDeviceId id in devices)
+            // the available devices are the channel's descriptors, named by their ids
+            if (Channel == null)
+                return;
+            foreach (BraviVia.OOF.IObjectID id in Channel.ChannelDescriptors)
             {
-                if (id.DeviceName == internalTask.ChannelDescriptorID)
+                if (id.IDToString() == internalTask.ChannelDescriptorID)
                 {
-                    preferredDeviceID = id;
+                    preferredDeviceID = new FacadeDeviceId(id, id.IDToString());
                 }
             }
         }
@@ -584,14 +587,14 @@ namespace LORRETOR.PVR.Facade
                 case ScheduledRecordingType.Monthly           :
                     return SchedulerTaskType.Monthly;
                 case ScheduledRecordingType.RunImmediately    :
-                    return SchedulerTaskType.Immediate;
+                    return SchedulerTaskType.RunOnceImmediate;
                 case ScheduledRecordingType.WeekDays          :
                     return SchedulerTaskType.WeekDays;
                 case ScheduledRecordingType.Weekly            :
                     return SchedulerTaskType.Weekly;
                 // Any unlisted type is stored as a one-time task.
                 default                                       :
-                    return SchedulerTaskType.OneTime;
+                    return SchedulerTaskType.RunOnce;
             }
         }
 
@@ -605,7 +608,7 @@ namespace LORRETOR.PVR.Facade
                     return ScheduledRecordingType.Hourly;
                 case SchedulerTaskType.Monthly     :
                     return ScheduledRecordingType.Monthly;
-                case SchedulerTaskType.Immediate   :
+                case SchedulerTaskType.RunOnceImmediate   :
                     return ScheduledRecordingType.RunImmediately;
                 case SchedulerTaskType.WeekDays    :
                     return ScheduledRecordingType.WeekDays;
@@ -623,7 +626,7 @@ namespace LORRETOR.PVR.Facade
             {
                 case PMCRecordingQuality.VCD     : return RecordingQuality.VCD;
                 case PMCRecordingQuality.SVCD    : return RecordingQuality.SVCD;
-                case PMCRecordingQuality.DVDLong : return RecordingQuality.DVDLong;
+                case PMCRecordingQuality.DVDLong : return RecordingQuality.DVD_LONG;
                 case PMCRecordingQuality.DVD     : return RecordingQuality.DVD;
                 // Unknown qualities fall back to Auto, and GetPMCQuality does the same in the
                 // other direction.
@@ -637,7 +640,7 @@ namespace LORRETOR.PVR.Facade
             {
                 case RecordingQuality.VCD     : return PMCRecordingQuality.VCD;
                 case RecordingQuality.SVCD    : return PMCRecordingQuality.SVCD;
-                case RecordingQuality.DVDLong : return PMCRecordingQuality.DVDLong;
+                case RecordingQuality.DVD_LONG : return PMCRecordingQuality.DVDLong;
                 case RecordingQuality.DVD     : return PMCRecordingQuality.DVD;
                 default                       : return PMCRecordingQuality.Auto;
             }
@@ -648,13 +651,13 @@ namespace LORRETOR.PVR.Facade
             switch (aStatus)
             {
                 // A failed scheduler task is shown as missed.
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Failed   : return PMCRecordingTaskStatus.Missed;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.None     : return PMCRecordingTaskStatus.None;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Paused   : return PMCRecordingTaskStatus.Paused;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Pending  : return PMCRecordingTaskStatus.Pending;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Preparing: return PMCRecordingTaskStatus.Preparing;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Running  : return PMCRecordingTaskStatus.Running;
-                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.Waiting  : return PMCRecordingTaskStatus.Waiting;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.missed   : return PMCRecordingTaskStatus.Missed;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.none     : return PMCRecordingTaskStatus.None;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.paused   : return PMCRecordingTaskStatus.Paused;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.pending  : return PMCRecordingTaskStatus.Pending;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.preparingToRun: return PMCRecordingTaskStatus.Preparing;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.running  : return PMCRecordingTaskStatus.Running;
+                case BraviVia.PMC.Base.Schedule.SchedulerTaskStatus.waitingForRuntime  : return PMCRecordingTaskStatus.Waiting;
                 default                                                         : return PMCRecordingTaskStatus.None;
             }
         }

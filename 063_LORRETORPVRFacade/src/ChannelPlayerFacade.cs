@@ -9,11 +9,12 @@ using CODEC.VRBox;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.MediaItems;
 
-using BraviVia.PMC.Misc;
+//using BraviVia.PMC.Misc; // declared nowhere
 using BraviVia.Misc.Windows;
 using BraviVia.Misc.IO;
 
@@ -1634,14 +1635,14 @@ namespace LORRETOR.PVR.Facade
             PlayerCapabilities caps = player.GetCapabilities(
                 player.CurrentObject);
 
-            hasTimeshifting = (caps & PlayerCapabilities.PlayerCapTimeShifting) != 0;
+            hasTimeshifting = (caps & PlayerCapabilities.Position) != 0;
 
             if (this.PlayerStateChanged != null)
                 this.PlayerStateChanged(sender, e);
         }
 
 
-        private void OnGraphChanged(object sender, BraviVia.PMC.Base.Player.OSDHackEventArgs e)
+        private void OnGraphChanged(object sender, BraviVia.LORRETOR.Base.Player.OSDHackEventArgs e)
         {
             // Once an OSD is attached, only graph events from that player are forwarded. Before
             // attachment, events from every player pass through.
@@ -1649,11 +1650,11 @@ namespace LORRETOR.PVR.Facade
                 this.osdAttachedPlayer != (sender as IPlayer))
                 return;
 
-            if (e.State == BraviVia.PMC.Base.Player.OSDHackState.Active)
+            if (e.State == BraviVia.PMC.Base.Player.OSDHackState.GraphRunning)
             {
                 Messages.PostMessage(recordingFacade.EventSinkHandle, (uint)IPCMessages.IPC_GRAPH_ACTIVE, IntPtr.Zero, IntPtr.Zero);
             }
-            else if (e.State == BraviVia.PMC.Base.Player.OSDHackState.UIReady)
+            else if (e.State == BraviVia.PMC.Base.Player.OSDHackState.GraphBuild)
             {
                 Messages.PostMessage(recordingFacade.EventSinkHandle, (uint)IPCMessages.IPC_GRAPH_UIREADY, IntPtr.Zero, IntPtr.Zero);
             }
@@ -1747,6 +1748,20 @@ namespace LORRETOR.PVR.Facade
         }
 
 
+        /// <summary>
+        /// Every stored recording task, each as a PMCRecordingTask.
+        /// </summary>
+        public static PMCRecordingTask[] GetScheduledRecordings()
+        {
+            ArrayList tasks = new ArrayList();
+            IQueryResult result = new Query(typeof(SchedulerRecordTask)).Execute();
+            if (result != null)
+                foreach (SchedulerRecordTask task in result)
+                    tasks.Add(new PMCRecordingTask(task));
+            return (PMCRecordingTask[])tasks.ToArray(typeof(PMCRecordingTask));
+        }
+
+
         internal static PMCRecordingTaskItem[] GetRunningRecordings(bool onlyInstantRecordings)
         {
             PMCRecordingTaskItem[] runningRecordings = null;
@@ -1766,11 +1781,10 @@ namespace LORRETOR.PVR.Facade
                             continue;
 
                         // When onlyInstantRecordings is false, every task counts. Otherwise only
-                        // instant recordings count. In both cases the status must be running or
-                        // repeat.
+                        // instant recordings count. In both cases the status must be running.
                         if ((recTask.IsInstantRecording == true) || (onlyInstantRecordings == false))
                         {
-                            if ((recTask.Status == PMCRecordingTaskStatus.PMCRecordingStatusRunning) || (recTask.Status == PMCRecordingTaskStatus.PMCRecordingStatusRepeat))
+                            if (recTask.Status == LORRETORRecordingTaskStatus.Running)
                             {
                                 recordings.Add(recTask);
                             }

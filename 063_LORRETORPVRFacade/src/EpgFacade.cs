@@ -162,8 +162,8 @@ namespace LORRETOR.PVR.Facade
 			{
 				// A channel of the wrong media type yields null, not an empty array, so callers
 				// must check for null.
-				if ((aChannelType == ChannelMediaType.TV && !TvFacade.IsTvChannel(aChannel)) ||
-					(aChannelType == ChannelMediaType.Radio && !RadioFacade.IsRadioChannel(aChannel)))
+				if ((aChannelType == ChannelMediaType.videoChannel && !TvFacade.IsTvChannel(aChannel)) ||
+					(aChannelType == ChannelMediaType.audioChannel && !RadioFacade.IsRadioChannel(aChannel)))
 					return null;
 			}
 
@@ -286,8 +286,8 @@ namespace LORRETOR.PVR.Facade
         {
             // Keeps the channel only if its type matches the requested type; any other
             // ChannelMediaType value rejects every channel.
-            if (!(aChannelType == ChannelMediaType.TV && TvFacade.IsTvChannel(channel)) &&
-                !(aChannelType == ChannelMediaType.Radio && RadioFacade.IsRadioChannel(channel)))
+            if (!(aChannelType == ChannelMediaType.videoChannel && TvFacade.IsTvChannel(channel)) &&
+                !(aChannelType == ChannelMediaType.audioChannel && RadioFacade.IsRadioChannel(channel)))
                 return false;
 
             // Drops channels that are not in the TV facade's channel list, even for radio

@@ -1,5 +1,5 @@
 using System;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule; // was BraviVia.PMC.Base.Scheduler, declared nowhere
 
 namespace LORRETOR.PVR.Facade
 {

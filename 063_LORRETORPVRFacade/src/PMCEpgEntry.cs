@@ -4,10 +4,10 @@ using BraviVia.PMC.Base.MediaItems;
 
 namespace LORRETOR.PVR.Facade
 {
-    public class PMCEpgEntry : PMC.Typedefs.IPMCEpgEntry
+    public class PMCEpgEntry : LORRETOR.Typedefs.IPMCEpgEntry
     {
-        private PMC.PVR.Facade.ChannelItem channelItem;
-        private PMC.Typedefs.PMCRecordingQuality quality;
+        private LORRETOR.PVR.Facade.ChannelItem channelItem;
+        private LORRETOR.Typedefs.LORRETORRecordingQuality quality;
 
         private BraviVia.PMC.Base.EPG.EPGEntry _entry;
 
@@ -19,7 +19,7 @@ namespace LORRETOR.PVR.Facade
 
         #region IPMCEpgEntry Members
 
-        public PMC.Typedefs.IChannelItem ChannelItem
+        public LORRETOR.Typedefs.IChannelItem ChannelItem
         {
             get
             {
@@ -95,7 +95,7 @@ namespace LORRETOR.PVR.Facade
 
         #region IPMCEpgEntry Members
 
-        public PMC.Typedefs.PMCRecordingQuality Quality
+        public LORRETOR.Typedefs.LORRETORRecordingQuality Quality
         {
             get
             {
@@ -111,7 +111,7 @@ namespace LORRETOR.PVR.Facade
 
         #region IPMCEpgEntry Members
 
-        public PMC.Typedefs.PMCRecordingTaskStatus RecordingStatus
+        public LORRETOR.Typedefs.LORRETORRecordingTaskStatus RecordingStatus
         {
             get
             {
@@ -135,7 +135,7 @@ namespace LORRETOR.PVR.Facade
 
         #region IPMCEpgEntry Members
 
-        public bool IsEqual(PMC.Typedefs.IPMCEpgEntry anEntry)
+        public bool IsEqual(LORRETOR.Typedefs.IPMCEpgEntry anEntry)
         {
             // Only PMCEpgEntry instances can match; equality is by guide ObjectID, not reference.
             PMCEpgEntry pmcEntry = anEntry as PMCEpgEntry;
@@ -167,7 +167,7 @@ namespace LORRETOR.PVR.Facade
 
         #region IPMCEpgEntry Members
 
-        public PMC.Typedefs.IPMCRecordingTaskItem CreateRecordingTaskItem()
+        public LORRETOR.Typedefs.IPMCRecordingTaskItem CreateRecordingTaskItem()
         {
             PMCRecordingTaskItem pmcRecordingTaskItem = new PMCRecordingTaskItem();
             pmcRecordingTaskItem.ChannelItem = this.channelItem;
@@ -176,7 +176,7 @@ namespace LORRETOR.PVR.Facade
             // Uses whatever Quality was last assigned, or the enum's default value if it was never
             // set.
             pmcRecordingTaskItem.Quality = this.quality;
-            pmcRecordingTaskItem.Type = PMC.Typedefs.PMCScheduledRecordingType.eOne_Single;
+            pmcRecordingTaskItem.Type = LORRETOR.Typedefs.LORRETORScheduledRecordingType.RunOnce;
             // The task follows the guide, so changes to the entry's times are meant to carry over
             // to the recording.
             pmcRecordingTaskItem.SyncFromEPG = true;
@@ -196,7 +196,7 @@ namespace LORRETOR.PVR.Facade
         /// </summary>
         public bool DeleteRecordingSchedule()
         {
-            PMC.Typedefs.IPMCRecordingTaskItem correspondentRecordingTask = this.GetCorrespondentRecordingTask();
+            LORRETOR.Typedefs.IPMCRecordingTaskItem correspondentRecordingTask = this.GetCorrespondentRecordingTask();
             if (correspondentRecordingTask != null)
             {
                 correspondentRecordingTask.CancelRecording();
@@ -209,7 +209,7 @@ namespace LORRETOR.PVR.Facade
         /// Scans every recording task and returns the first whose EPGEntryID equals this entry's
         /// ObjectID, or null when there is none or the task list is null.
         /// </summary>
-        public PMC.Typedefs.IPMCRecordingTaskItem GetCorrespondentRecordingTask()
+        public LORRETOR.Typedefs.IPMCRecordingTaskItem GetCorrespondentRecordingTask()
         {
             PMCRecordingTaskItem[] itemArray = RecordingFacade.RecordingTaskItems;
             // A null task list is treated as no scheduled recordings.
@@ -252,11 +252,11 @@ namespace LORRETOR.PVR.Facade
         #endregion
 
         #region Helpers
-        private PMC.Typedefs.PMCRecordingTaskStatus GetRecordingStatus()
+        private LORRETOR.Typedefs.LORRETORRecordingTaskStatus GetRecordingStatus()
         {
-            PMC.Typedefs.IPMCRecordingTaskItem recTask = GetCorrespondentRecordingTask();
+            LORRETOR.Typedefs.IPMCRecordingTaskItem recTask = GetCorrespondentRecordingTask();
             // No matching task is reported as eNone rather than null.
-            if (null == recTask) return PMC.Typedefs.PMCRecordingTaskStatus.eNone;
+            if (null == recTask) return LORRETOR.Typedefs.LORRETORRecordingTaskStatus.None;
 
             return recTask.Status;
         }

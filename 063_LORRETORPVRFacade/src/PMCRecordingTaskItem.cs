@@ -127,13 +127,13 @@ namespace LORRETOR.PVR.Facade
 			}
 		}
 
-		public PMCScheduledRecordingType Type
+		public LORRETORScheduledRecordingType Type
 		{
 			get { return recType; }
 			set { recType = value; }
 		}
 
-		public PMCRecordingQuality Quality
+		public LORRETORRecordingQuality Quality
 		{
 			get { return recQuality; }
 			set { recQuality = value; }
@@ -174,7 +174,7 @@ namespace LORRETOR.PVR.Facade
 		
 		public bool IsRunning
 		{
-			get { return (Status == PMCRecordingTaskStatus.Recording) || (Status == PMCRecordingTaskStatus.OnTheAir); }
+			get { return Status == LORRETORRecordingTaskStatus.Running; }
 		}
 
 		public bool ShutdownWhenCompleted
@@ -195,7 +195,7 @@ namespace LORRETOR.PVR.Facade
 			set { endPadding = value; }
 		}
 
-		public PMCRecordingTaskStatus Status
+		public LORRETORRecordingTaskStatus Status
 		{
 			// Live status from the task. After Dispose, the status from the last read is returned.
 			get { return (internalTask != null) ? GetPMCStatus(internalTask.Status) : status; }
@@ -284,7 +284,7 @@ namespace LORRETOR.PVR.Facade
 			// A format that lists no qualities still offers Unknown as the one choice.
 			if (quality.Count == 0)
 			{
-				quality.Add(PMCRecordingQuality.Unknown);
+				quality.Add(LORRETORRecordingQuality.Auto);
 			}
 			return quality;
 		}
@@ -444,8 +444,8 @@ namespace LORRETOR.PVR.Facade
             Stop();
             // One-off and instant tasks are always deleted. A recurring task is only suspended for
             // its next run when asked to, and is deleted otherwise.
-            bool deleteTask = !suspendIfRecurring || internalTask.Type == SchedulerTaskType.DeleteWhenDone ||
-				              internalTask.Type == SchedulerTaskType.Once;
+            bool deleteTask = !suspendIfRecurring || internalTask.Type == SchedulerTaskType.RunOnceImmediate ||
+				              internalTask.Type == SchedulerTaskType.RunOnce;
 			if (deleteTask)
 			{
 				internalTask.Delete();
@@ -483,8 +483,8 @@ namespace LORRETOR.PVR.Facade
 
 		public bool IsRecurrent()
 		{
-			// Everything other than Instant and Once counts as recurrent, NotSet included.
-			return Type != PMCScheduledRecordingType.Instant && Type != PMCScheduledRecordingType.Once;
+			// Everything other than RunImmediately and RunOnce counts as recurrent.
+			return Type != LORRETORScheduledRecordingType.RunImmediately && Type != LORRETORScheduledRecordingType.RunOnce;
 		}
 
 		public PMCRecordingTaskItem GetClosestConflictingTask()
@@ -609,13 +609,13 @@ namespace LORRETOR.PVR.Facade
 			{
 				if (TvFacade.IsTvChannel(Channel))
 				{
-					return ChannelMediaType.Television;
+					return ChannelMediaType.videoChannel;
 				}
 				if (RadioFacade.IsRadioChannel(Channel))
 				{
-					return ChannelMediaType.Radio;
+					return ChannelMediaType.audioChannel;
 				}
-				return ChannelMediaType.Unknown;
+				return ChannelMediaType.unknownChannel;
 			}
 		}
 
@@ -638,13 +638,13 @@ namespace LORRETOR.PVR.Facade
 		private System.DateTime startTime;
 		private System.DateTime endTime;
         private System.TimeSpan preloadTime;
-		private PMCScheduledRecordingType recType;
-		private PMCRecordingQuality recQuality;
+		private LORRETORScheduledRecordingType recType;
+		private LORRETORRecordingQuality recQuality;
 		private bool syncFromEPG;
 		private bool syncTimeFromEPG;
 		private IObjectID epgEntryID;
 		private string title;
-		private PMCRecordingTaskStatus status;
+		private LORRETORRecordingTaskStatus status;
 		private IObjectID objectID;
 		private string destination;
 		private string format;
@@ -717,15 +717,15 @@ namespace LORRETOR.PVR.Facade
 				}
 				internalTask.Title = title;
 				internalTask.RecordingDeviceDestination = ChannelPlayerFacade.GetDestinationByName(destination, Channel);
-				// For instant recordings only the pre-open flag is set, and the task's quality and
+				// For instant recordings only the instant-recording flag is set, and the task's quality and
 				// format are left as they were.
 				if (instantRecording)
 				{
-					internalTask.RecordFlags |= SchedulerRecordTaskFlags.PreOpenFile;
+					internalTask.RecordFlags |= SchedulerRecordTaskFlags.InstantRecording;
 				}
 				else
 				{
-					internalTask.RecordFlags &= ~SchedulerRecordTaskFlags.PreOpenFile;
+					internalTask.RecordFlags &= ~SchedulerRecordTaskFlags.InstantRecording;
 					internalTask.Quality = GetQuality(recQuality);
 					internalTask.Format = ChannelPlayerFacade.GetFormatByName(internalTask.RecordingDeviceDestination, Channel, Format);
 				}
@@ -748,7 +748,7 @@ namespace LORRETOR.PVR.Facade
 			StartPadding = internalTask.RecordingStartPadding;
             EndPadding = internalTask.RecordingEndPadding;
 
-			if (PMCScheduledRecordingType.Once == recType || PMCScheduledRecordingType.Instant == recType)
+			if (LORRETORScheduledRecordingType.RunOnce == recType || LORRETORScheduledRecordingType.RunImmediately == recType)
 			{
 				startTime = internalTask.StartTime.ToLocalTime();
 			}
@@ -770,8 +770,8 @@ namespace LORRETOR.PVR.Facade
 			title = internalTask.Title;
 			status = GetPMCStatus(internalTask.Status);
 			objectID = internalTask.ObjectID;
-			// Instant recordings are recognised only by the pre-open flag.
-			instantRecording = (internalTask.RecordFlags & SchedulerRecordTaskFlags.PreOpenFile) != 0;
+			// Instant recordings are recognised only by the instant-recording flag.
+			instantRecording = (internalTask.RecordFlags & SchedulerRecordTaskFlags.InstantRecording) != 0;
 			ReadDestination();
 			ReadFormat();
 			ReadPreferredDeviceId();
@@ -840,7 +840,7 @@ namespace LORRETOR.PVR.Facade
 			{
 				Unlock();
 			}
-			if (internalTask.Status == SchedulerTaskStatus.Recording)
+			if (internalTask.Status == SchedulerTaskStatus.running)
 			{
 				EventManager.Instance.SendMessage("Command.Recorder.Stop", internalTask.ObjectID.IDToString());
 				EventManager.Instance.SendMessage("Command.Task.Stop", internalTask.ObjectID.IDToString());
@@ -887,191 +887,196 @@ namespace LORRETOR.PVR.Facade
 		}
 
 		/// <summary>
-		/// Once and any unlisted value map to Once. Instant is stored as a task that is deleted
-		/// when done.
+		/// RunOnce and any unlisted value map to RunOnce. RunImmediately is stored as a one-off task
+		/// that runs at once.
 		/// </summary>
-		private SchedulerTaskType GetScheduleType(PMCScheduledRecordingType aType)
+		private SchedulerTaskType GetScheduleType(LORRETORScheduledRecordingType aType)
 		{
 			switch (aType)
 			{
-				case PMCScheduledRecordingType.NotSet:
-					return SchedulerTaskType.Unknown;
+				case LORRETORScheduledRecordingType.Hourly:
+					return SchedulerTaskType.Hourly;
 
-				case PMCScheduledRecordingType.Daily:
+				case LORRETORScheduledRecordingType.Daily:
 					return SchedulerTaskType.Daily;
 
-				case PMCScheduledRecordingType.Instant:
-					return SchedulerTaskType.DeleteWhenDone;
+				case LORRETORScheduledRecordingType.RunImmediately:
+					return SchedulerTaskType.RunOnceImmediate;
 
-				case PMCScheduledRecordingType.Weekends:
-					return SchedulerTaskType.WeeklyWeekends;
+				case LORRETORScheduledRecordingType.Monthly:
+					return SchedulerTaskType.Monthly;
 
-				case PMCScheduledRecordingType.Weekdays:
-					return SchedulerTaskType.WeeklyWeekdays;
+				case LORRETORScheduledRecordingType.WeekDays:
+					return SchedulerTaskType.WeekDays;
 
-				case PMCScheduledRecordingType.Weekly:
-					return SchedulerTaskType.WeeklyEveryTimeOnThisChannel;
+				case LORRETORScheduledRecordingType.Weekly:
+					return SchedulerTaskType.Weekly;
 
 				default:
-					return SchedulerTaskType.Once;
+					return SchedulerTaskType.RunOnce;
 			}
 		}
 
-		private PMCScheduledRecordingType GetPMCScheduleType(SchedulerTaskType aType)
+		private LORRETORScheduledRecordingType GetPMCScheduleType(SchedulerTaskType aType)
 		{
 			switch (aType)
 			{
-				case SchedulerTaskType.Unknown:
-					return PMCScheduledRecordingType.NotSet;
+				case SchedulerTaskType.Hourly:
+					return LORRETORScheduledRecordingType.Hourly;
 
 				case SchedulerTaskType.Daily:
-					return PMCScheduledRecordingType.Daily;
+					return LORRETORScheduledRecordingType.Daily;
 
-				case SchedulerTaskType.DeleteWhenDone:
-					return PMCScheduledRecordingType.Instant;
+				case SchedulerTaskType.RunOnceImmediate:
+					return LORRETORScheduledRecordingType.RunImmediately;
 
-				case SchedulerTaskType.WeeklyWeekdays:
-					return PMCScheduledRecordingType.Weekdays;
+				case SchedulerTaskType.WeekDays:
+					return LORRETORScheduledRecordingType.WeekDays;
 
-				case SchedulerTaskType.WeeklyWeekends:
-					return PMCScheduledRecordingType.Weekends;
+				case SchedulerTaskType.Monthly:
+					return LORRETORScheduledRecordingType.Monthly;
 
-				case SchedulerTaskType.WeeklyEveryTimeOnThisChannel:
-					return PMCScheduledRecordingType.Weekly;
+				case SchedulerTaskType.Weekly:
+					return LORRETORScheduledRecordingType.Weekly;
 
 				default:
-					return PMCScheduledRecordingType.Once;
+					return LORRETORScheduledRecordingType.RunOnce;
 			}
 		}
 
 		/// <summary>
 		/// This switch and GetPMCQuality must stay exact inverses. A value added to only one of
-		/// them reads back as Unknown after a save.
+		/// them reads back as Auto after a save.
 		/// </summary>
-		private RecordingQuality GetQuality(PMCRecordingQuality aQuality)
+		private RecordingQuality GetQuality(LORRETORRecordingQuality aQuality)
 		{
 			switch (aQuality)
 			{
-				case PMCRecordingQuality.Best:
+				case LORRETORRecordingQuality.Auto:
+					return RecordingQuality.Auto;
+
+				case LORRETORRecordingQuality.VCD:
+					return RecordingQuality.VCD;
+
+				case LORRETORRecordingQuality.SVCD:
+					return RecordingQuality.SVCD;
+
+				case LORRETORRecordingQuality.DVDLong:
+					return RecordingQuality.DVD_LONG;
+
+				case LORRETORRecordingQuality.DVD:
+					return RecordingQuality.DVD;
+
+				case LORRETORRecordingQuality.BestQuality:
 					return RecordingQuality.BestQuality;
 
-				case PMCRecordingQuality.Medium:
-					return RecordingQuality.HighQuality;
-		
-				case PMCRecordingQuality.Low:
-					return RecordingQuality.MediumQuality;
+				case LORRETORRecordingQuality.Handheld:
+					return RecordingQuality.Handheld;
 
-				case PMCRecordingQuality.Least:
-					return RecordingQuality.LowQuality;
+				case LORRETORRecordingQuality.HomeTheatre:
+					return RecordingQuality.HomeTheater;
 
-				case PMCRecordingQuality.ManualCBR:
-					return RecordingQuality.ManualCbrHighQuality;
+				case LORRETORRecordingQuality.LongPlay:
+					return RecordingQuality.LongPlay;
 
-				case PMCRecordingQuality.ManualCBR_LowQuality:
-					return RecordingQuality.ManualCbrLowQuality;
+				case LORRETORRecordingQuality.Normal:
+					return RecordingQuality.Normal;
 
-				case PMCRecordingQuality.ManualVBR:
-					return RecordingQuality.ManualVbrHighQuality;
+				case LORRETORRecordingQuality.Portable:
+					return RecordingQuality.Portable;
 
-				case PMCRecordingQuality.ManualVBR_LowQuality:
-					return RecordingQuality.ManualVbrLowQuality;
+				case LORRETORRecordingQuality.Stream:
+					return RecordingQuality.Stream;
 
-				case PMCRecordingQuality.ManualVBR_Bitrate:
-					return RecordingQuality.ManualBitrateVbrLowQuality;
+				case LORRETORRecordingQuality.Low:
+					return RecordingQuality.Low;
 
-				case PMCRecordingQuality.Manual_Medium_LowQuality:
-					return RecordingQuality.VeryHighQuality;
-
-				case PMCRecordingQuality.Manual_High_HighQuality:
-					return RecordingQuality.VeryLowQuality;
-
-				case PMCRecordingQuality.SameAsInput:
-					return RecordingQuality.SameAsInput;
-
-				case PMCRecordingQuality.Manual_ExtraLow_VeryLowQuality:
-					return RecordingQuality.UltraLowQuality;
+				case LORRETORRecordingQuality.High:
+					return RecordingQuality.High;
 
 				default:
-					return  RecordingQuality.Unknown;
+					return RecordingQuality.Auto;
 			}
 		}
 
-		private PMCRecordingQuality GetPMCQuality(RecordingQuality aQuality)
+		private LORRETORRecordingQuality GetPMCQuality(RecordingQuality aQuality)
 		{
 			switch (aQuality)
 			{
+				case RecordingQuality.Auto:
+					return LORRETORRecordingQuality.Auto;
+
+				case RecordingQuality.VCD:
+					return LORRETORRecordingQuality.VCD;
+
+				case RecordingQuality.SVCD:
+					return LORRETORRecordingQuality.SVCD;
+
+				case RecordingQuality.DVD_LONG:
+					return LORRETORRecordingQuality.DVDLong;
+
+				case RecordingQuality.DVD:
+					return LORRETORRecordingQuality.DVD;
+
 				case RecordingQuality.BestQuality:
-					return PMCRecordingQuality.Best;
+					return LORRETORRecordingQuality.BestQuality;
 
-				case RecordingQuality.HighQuality:
-					return PMCRecordingQuality.Medium;		
-			
-				case RecordingQuality.MediumQuality:
-					return PMCRecordingQuality.Low;
+				case RecordingQuality.Handheld:
+					return LORRETORRecordingQuality.Handheld;
 
-				case RecordingQuality.LowQuality:
-					return PMCRecordingQuality.Least;
+				case RecordingQuality.HomeTheater:
+					return LORRETORRecordingQuality.HomeTheatre;
 
-				case RecordingQuality.ManualCbrHighQuality:
-					return PMCRecordingQuality.ManualCBR;
-		
-				case RecordingQuality.ManualCbrLowQuality:
-					return PMCRecordingQuality.ManualCBR_LowQuality;
+				case RecordingQuality.LongPlay:
+					return LORRETORRecordingQuality.LongPlay;
 
-				case RecordingQuality.ManualVbrHighQuality:
-					return PMCRecordingQuality.ManualVBR;
+				case RecordingQuality.Normal:
+					return LORRETORRecordingQuality.Normal;
 
-				case RecordingQuality.ManualVbrLowQuality:
-					return PMCRecordingQuality.ManualVBR_LowQuality;
+				case RecordingQuality.Portable:
+					return LORRETORRecordingQuality.Portable;
 
-				case RecordingQuality.ManualBitrateVbrLowQuality:
-					return PMCRecordingQuality.ManualVBR_Bitrate;
+				case RecordingQuality.Stream:
+					return LORRETORRecordingQuality.Stream;
 
-				case RecordingQuality.VeryHighQuality:
-					return PMCRecordingQuality.Manual_Medium_LowQuality;
+				case RecordingQuality.Low:
+					return LORRETORRecordingQuality.Low;
 
-				case RecordingQuality.VeryLowQuality:
-					return PMCRecordingQuality.Manual_High_HighQuality;
-
-				case RecordingQuality.SameAsInput:
-					return PMCRecordingQuality.SameAsInput;
-
-				case RecordingQuality.UltraLowQuality:
-					return PMCRecordingQuality.Manual_ExtraLow_VeryLowQuality;
+				case RecordingQuality.High:
+					return LORRETORRecordingQuality.High;
 
 				default:
-					return PMCRecordingQuality.Unknown;
+					return LORRETORRecordingQuality.Auto;
 			}
 		}
 
-		private PMCRecordingTaskStatus GetPMCStatus(SchedulerTaskStatus aStatus)
+		private LORRETORRecordingTaskStatus GetPMCStatus(SchedulerTaskStatus aStatus)
 		{
 			switch (aStatus)
 			{
-				case SchedulerTaskStatus.Conflict:
-					return PMCRecordingTaskStatus.Conflict;
+				case SchedulerTaskStatus.none:
+					return LORRETORRecordingTaskStatus.None;
 
-				case SchedulerTaskStatus.Disabled:
-					return PMCRecordingTaskStatus.Disabled;
+				case SchedulerTaskStatus.pending:
+					return LORRETORRecordingTaskStatus.Pending;
 
-				case SchedulerTaskStatus.Error:	
-					return PMCRecordingTaskStatus.Error;
+				case SchedulerTaskStatus.preparingToRun:
+					return LORRETORRecordingTaskStatus.Preparing;
 
-				case SchedulerTaskStatus.Executed:
-					return PMCRecordingTaskStatus.Executed;
+				case SchedulerTaskStatus.waitingForRuntime:
+					return LORRETORRecordingTaskStatus.Waiting;
 
-				case SchedulerTaskStatus.OnTheAir:	
-					return PMCRecordingTaskStatus.OnTheAir;			
+				case SchedulerTaskStatus.running:
+					return LORRETORRecordingTaskStatus.Running;
 
-				case SchedulerTaskStatus.Recording:
-					return PMCRecordingTaskStatus.Recording;
+				case SchedulerTaskStatus.paused:
+					return LORRETORRecordingTaskStatus.Paused;
 
-				case SchedulerTaskStatus.Scheduled:
-					return PMCRecordingTaskStatus.Scheduled;
+				case SchedulerTaskStatus.missed:
+					return LORRETORRecordingTaskStatus.Missed;
 
 				default:
-					// Statuses without a mapping are shown as Disabled.
-					return PMCRecordingTaskStatus.Disabled;
+					return LORRETORRecordingTaskStatus.None;
 			}
 		}
 

@@ -7,6 +7,7 @@ using LORRETOR.Typedefs;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Plugins.PVR;
 

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.EPG;
-using BraviVia.PMC.PVR.Entry.Configuration;
-using BraviVia.PMC.PVR.Player;
+//using BraviVia.PMC.PVR.Entry.Configuration; // declared nowhere
+//using BraviVia.PMC.PVR.Player; // declared nowhere
 
 namespace LORRETOR.PVR.Facade
 {

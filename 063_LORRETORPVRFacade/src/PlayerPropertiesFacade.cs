@@ -1,6 +1,7 @@
 using System;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Logging;
 using System.Collections;

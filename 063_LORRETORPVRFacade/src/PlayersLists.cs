@@ -3,7 +3,8 @@ using System.Collections;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Record;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.LORRETOR.Base.Player;
+using BraviVia.PMC.Base.Schedule; // was BraviVia.PMC.Base.Scheduler, declared nowhere
 
 namespace LORRETOR.PVR.Facade
 {
@@ -52,7 +53,7 @@ namespace LORRETOR.PVR.Facade
 				return false;
 			foreach( IPlayer player in freePlayers )
 			{
-				if( player.PlayerState == PlayerState.Available )
+				if( player.PlayerState == PlayerState.Idle )
 				{
 					bool isRecording = false;
 					ICollection recorders = ComponentGroupHelper.GetComponents( player, typeof( IRecorder ) );
@@ -69,7 +70,7 @@ namespace LORRETOR.PVR.Facade
 						ICollection players = ComponentGroupHelper.GetComponents( player, typeof( IPlayer ), ComponentGroupHelperQueryFlags.Descend | ComponentGroupHelperQueryFlags.Embedded );
 						foreach( IPlayer dependantPlayer in players )
 						{
-							if( dependantPlayer.PlayerState != PlayerState.Available )
+							if( dependantPlayer.PlayerState != PlayerState.Idle )
 							{
 								isRecording = true;
 								break;

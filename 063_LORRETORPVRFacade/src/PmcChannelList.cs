@@ -5,7 +5,7 @@ using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
 using LORRETOR.Logging;
-using BraviVia.Interop.Misc;
+//using BraviVia.Interop.Misc; // declared nowhere
 
 namespace LORRETOR.PVR.Facade
 {

@@ -3,11 +3,11 @@ using System.Collections;
 using BraviVia.OOF;
 using BraviVia.Misc.IO;
 using BraviVia.Translation;
-using BraviVia.PMC.Logging;
+//using BraviVia.PMC.Logging; // declared nowhere
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.IPC;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule; // was BraviVia.PMC.Base.Scheduler, declared nowhere
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;

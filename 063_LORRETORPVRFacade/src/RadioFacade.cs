@@ -1,11 +1,12 @@
 using BraviVia.OOF;
 using BraviVia.Misc.IO;
 using System.Threading;
-using BraviVia.PMC.Logging;
+//using BraviVia.PMC.Logging; // declared nowhere
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.IPC;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule; // was BraviVia.PMC.Base.Scheduler, declared nowhere
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
@@ -59,7 +60,7 @@ namespace LORRETOR.PVR.Facade
 			}
 
 			// Internet Radio is Internet TV (how appropriate!)
-			if (aChannel.MediaType != MediaItemType.InternetTV)
+			if (aChannel.MediaType != MediaItemType.Audio)
 			{
 				return false;
 			}
@@ -88,7 +89,7 @@ namespace LORRETOR.PVR.Facade
 			}
 
 			// Internet Radio is Internet TV (how appropriate!)
-			if (aChannel.MediaType != MediaItemType.InternetTV)
+			if (aChannel.MediaType != MediaItemType.Audio)
 			{
 				return false;
 			}

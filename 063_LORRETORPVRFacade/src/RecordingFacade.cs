@@ -1,21 +1,22 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using Elreno.Interop;
-using BraviVia.PMC.Scheduler;
-using BraviVia.PMC.MediaItems;
+//using Elreno.Interop; // declared nowhere
+//using BraviVia.PMC.Scheduler; // declared nowhere
+//using BraviVia.PMC.MediaItems; // declared nowhere
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Record;
-using BraviVia.PMC.MessageServer;
+//using BraviVia.PMC.MessageServer; // declared nowhere
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.OOF;
-using BraviVia.OSD;
+//using BraviVia.OSD; // declared nowhere
 using BraviVia.Misc.IO;
 using BraviVia.Misc.Windows;
-using BraviVia.PMC.Logging;
+//using BraviVia.PMC.Logging; // declared nowhere
 
 namespace LORRETOR.PVR.Facade
 {
@@ -46,7 +47,7 @@ namespace LORRETOR.PVR.Facade
 		/// start or stop event fires.
 		/// </summary>
 		private int m_aActiveRecordingsNumber = 0;
-		private static BraviVia.PMC.Logging.ILogger logger = BraviVia.PMC.Logging.Logger.GetLogger( typeof( RecordingFacade ).ToString() );
+		private static LORRETOR.Logging.ILogger logger = LORRETOR.Logging.Logger.GetLogger( typeof( RecordingFacade ).ToString() );
 
 		public RecordingFacade()
 		{
@@ -242,7 +243,7 @@ namespace LORRETOR.PVR.Facade
 			{
 				return null;
 			}
-			IRecordingFormat[] lFormats = lHddDestination.GetSupportedFormats( null, MediaItemType.Recording );
+			IRecordingFormat[] lFormats = lHddDestination.GetSupportedFormats( null, MediaItemType.Video );
 			if ( lFormats == null )
 			{
 				return null;
@@ -268,7 +269,7 @@ namespace LORRETOR.PVR.Facade
 			{
 				return null;
 			}
-			IRecordingFormat[] lFormats = lHddDestination.GetSupportedFormats( null, MediaItemType.Recording );
+			IRecordingFormat[] lFormats = lHddDestination.GetSupportedFormats( null, MediaItemType.Video );
 			if ( lFormats == null )
 			{
 				return null;
@@ -475,7 +476,7 @@ namespace LORRETOR.PVR.Facade
 						// With instantRecordingOnly set, only tasks carrying the RecordInstant
 						// flag are stopped; otherwise the first active recorder is stopped.
 						if (instantRecordingOnly == false ||
-							(((uint)recorder.Task.RecordFlags & (uint)SchedulerRecordTaskFlags.RecordInstant) > 0))
+							(((uint)recorder.Task.RecordFlags & (uint)SchedulerRecordTaskFlags.InstantRecording) > 0))
 						{
 							recorder.StopRecording();
 							EventManager.Instance.SendMessage("Command.Recorder.Stop",recorder.Task.ObjectID.IDToString());
@@ -526,21 +527,21 @@ namespace LORRETOR.PVR.Facade
 			// Start time is stored in UTC.
 			lRecordTask.StartTime = new DateTime( DateTime.Now.Ticks ).ToUniversalTime();
 			lRecordTask.Duration = duration;
-			lRecordTask.Type = SchedulerTaskType.Record;
+			lRecordTask.Type = SchedulerTaskType.RunOnce;
 			lRecordTask.RecordingDeviceDestination = ChannelPlayerFacade.GetDestinationByName( captureToHdd ? ChannelPlayerFacade.DEST_FILE_WRITER : ChannelPlayerFacade.DEST_DVD_RECORDER, lRecordTask.Channel );
 			lRecordTask.SyncFromEPG = false;
 			lRecordTask.SyncTimeFromEPG = false;
 			// Set for every task here and cleared again below for non-instant ones, so only
 			// instant tasks keep the flag.
-			lRecordTask.RecordFlags |= SchedulerRecordTaskFlags.RecordInstant;
+			lRecordTask.RecordFlags |= SchedulerRecordTaskFlags.InstantRecording;
 			lRecordTask.RecordingStartPadding = TimeSpan.Zero;
 			lRecordTask.RecordingEndPadding = TimeSpan.Zero;
 			
 			if ( instantRecording == true )
 			{
-				lRecordTask.Quality = RecordingQuality.qualityHigh;
+				lRecordTask.Quality = RecordingQuality.High;
 				lRecordTask.Format = null;
-				lRecordTask.RecordFlags |= SchedulerRecordTaskFlags.RecordInstant;
+				lRecordTask.RecordFlags |= SchedulerRecordTaskFlags.InstantRecording;
 			}
 			else
 			{
@@ -554,7 +555,7 @@ namespace LORRETOR.PVR.Facade
 					lRecordTask.Quality = GetQualityFromString( BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.Instance.GetProperty( "General.DVDBurner.Quality" ) );
 					lRecordTask.Format = ChannelPlayerFacade.GetFormatByName( lRecordTask.RecordingDeviceDestination, lRecordTask.Channel, BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.Instance.GetProperty( "General.DVDBurner.Format" ) );
 				}
-				lRecordTask.RecordFlags &= ~SchedulerRecordTaskFlags.RecordInstant;
+				lRecordTask.RecordFlags &= ~SchedulerRecordTaskFlags.InstantRecording;
 			}
 			lRecordTask.Create();
 
@@ -595,7 +596,7 @@ namespace LORRETOR.PVR.Facade
 			}
 			catch
 			{
-				return RecordingQuality.qualityHigh;
+				return RecordingQuality.High;
 			}
 		}
 

@@ -6,7 +6,8 @@ using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
-using LanguageManager = BraviVia.PMC.LanguageManager;
+using BraviVia.LORRETOR.Base.Player;
+using LanguageManager = BraviVia.Translation.LanguageManager;
 using LORRETOR.Logging;
 
 namespace LORRETOR.PVR.Facade {
@@ -27,7 +28,7 @@ namespace LORRETOR.PVR.Facade {
 
 			// If the active player is not a Control, this yields null and the setter leaves the
 			// facade without a player.
-			Control playerControl = BraviVia.PMC.Base.Player.PlayerProcess.Instance.Player as Control;
+			Control playerControl = BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance.Player as Control;
       CurrentPlayer = playerControl;
     }
 

@@ -7,6 +7,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 
 using LORRETOR.Logging;
 
@@ -139,7 +140,7 @@ namespace LORRETOR.PVR.Facade
       {
         return false;
       }
-      else if (aChannel.MediaType != MediaItemType.Tv)
+      else if (aChannel.MediaType != MediaItemType.Video)
       {
         return false;
       }

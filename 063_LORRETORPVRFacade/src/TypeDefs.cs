@@ -1,4 +1,4 @@
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule; // was BraviVia.PMC.Base.Scheduler, declared nowhere
 using BraviVia.PMC.Base.Teletext;
 using BraviVia.PMC.Plugins.Record;
 
@@ -8,7 +8,8 @@ namespace LORRETOR.PVR.Facade
 	/// <summary>
 	/// Callback that carries a single numeric value.
 	/// </summary>
-	public delegate void DoubleHandler( double aValue );
+	// another version of LORRETOR.Typedefs.DoubleHandler (089), whose two-argument form the facade raises:
+	//public delegate void DoubleHandler( double aValue );
 
 	public	enum	ScheduledRecordingType
 	{

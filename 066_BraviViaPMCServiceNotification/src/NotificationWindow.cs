@@ -38,6 +38,11 @@ namespace BraviVia.PMC.Service.Notification
 
         #region Constructors and Destructors ********************************
 
+        protected NotificationWindow()
+        {
+            InitializeComponent();
+        }
+
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(NotificationWindow));

@@ -82,11 +82,11 @@ namespace BraviVia.PMC.Service.Plugin.EPG.Sync
             task = new SchedulerProcessExecutorTask();
 
             task.ProcessClassName = ProcessClass.FullName;
-            task.Type = SchedulerTaskType.DailyOnce;
+            task.Type = SchedulerTaskType.Daily;
             // First run is today at the configured time, e.g. midnight plus 02:00:00 gives 02:00.
             task.StartTime = new DateTime(DateTime.Today.Ticks + StartTime.Ticks);
             task.Duration = new TimeSpan(0, 3, 0, 0, 0);
-            task.Priority = SchedulerTaskPriority.TimeAutonomous;
+            task.Priority = SchedulerTaskPriority.Lowest;
             // Created suspended; this plugin never clears the flag, so the job stays paused until
             // something else resumes it.
             task.Suspended = true;

@@ -81,12 +81,12 @@ namespace BraviVia.PMC.Service.Plugin.EPG.Sync
 
             task = new SchedulerProcessExecutorTask();
             task.ProcessClassName = ProcessClass.FullName;
-            task.Type = SchedulerTaskType.DailyOnce;
+            task.Type = SchedulerTaskType.Daily;
             // First run is today at the configured time, e.g. midnight plus 00:30:00 gives 00:30.
             task.StartTime = new DateTime(DateTime.Today.Ticks + StartTime.Ticks);
             // The job window is 3 hours.
             task.Duration = new TimeSpan(0, 3, 0, 0, 0);
-            task.Priority = SchedulerTaskPriority.TimeAutonomous;
+            task.Priority = SchedulerTaskPriority.Lowest;
             // Created suspended; this plugin never clears the flag, so the job stays paused until
             // something else resumes it.
             task.Suspended = true;
@@ -181,7 +181,7 @@ namespace BraviVia.PMC.Service.Plugin.EPG.Sync
         public EPGSyncFullProcess()
         {
             // Full sync runs the decoders in Insert mode.
-            base.Mode = EPGDecoderMode.Insert;
+            base.Mode = EPGDecoderMode.Normal;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace BraviVia.PMC.Service.Plugin.EPG.Sync
         {
             // The result comes only from the base EPG feature flag. The feature argument is not
             // consulted, so Sync and Cleanup always get the same answer.
-            return BraviVia.PMC.Base.EPG.FeatureChecker.HasFeature(BraviVia.PMC.Base.EPG.FeatureChecker.FeatureType.EPG);
+            return BraviVia.PMC.Base.EPG.FeatureChecker.HasFeature(BraviVia.PMC.Base.EPG.FeatureChecker.FeatureType.FullEPG);
         }
     }
 }

@@ -251,8 +251,8 @@ namespace BraviVia.PMC.Service.Plugin.EPG.TitanTV
             schedulerRecordTask.Channel = channel;
             schedulerRecordTask.StartTime = startTime;
             schedulerRecordTask.Duration = duration;
-            schedulerRecordTask.Type = SchedulerTaskType.Record;
-            schedulerRecordTask.Quality = RecordingQuality.HighQuality;
+            schedulerRecordTask.Type = SchedulerTaskType.RunOnce;
+            schedulerRecordTask.Quality = RecordingQuality.High;
             schedulerRecordTask.Title = title;
             schedulerRecordTask.ShortDescription = description;
             schedulerRecordTask.PreloadTime = new TimeSpan(0, 0, 0, 10, 0); //10 sec before

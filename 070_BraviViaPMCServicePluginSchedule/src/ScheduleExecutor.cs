@@ -191,10 +191,10 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			}
 
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "->pending");
-			if (Task.Status != SchedulerTaskStatus.Missed)
+			if (Task.Status != SchedulerTaskStatus.missed)
 			{
 				// A Missed status is kept. Every other status goes back to Pending.
-				Task.Status = SchedulerTaskStatus.Pending;
+				Task.Status = SchedulerTaskStatus.pending;
 			}
 			Task.AnnounceExecutionEnd();
 			Task.Commit();
@@ -202,7 +202,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			UpdateNextRunTime();
 			// A missed task is kept even when it has no next run time, so it stays visible as
 			// missed. Only a task that finished normally and has no future run is deleted.
-			if (NextRunTime == DateTime.MinValue && Task.Status != SchedulerTaskStatus.Missed)
+			if (NextRunTime == DateTime.MinValue && Task.Status != SchedulerTaskStatus.missed)
 			{
 				//
 				// no next runtime -> delete it
@@ -354,10 +354,10 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			{
 				if (raskAsRecordTask.Channel == null)
 				{
-					if (obj.Task.Status != SchedulerTaskStatus.Missed)
+					if (obj.Task.Status != SchedulerTaskStatus.missed)
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed (no channel)");
-						obj.Task.Status = SchedulerTaskStatus.Missed;
+						obj.Task.Status = SchedulerTaskStatus.missed;
 						obj.Task.Commit();
 
 						// announce
@@ -377,29 +377,29 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			{
 				// A timer task with no future run but an end time still ahead has already started.
 				// It is turned into a Manual task so that the next Start runs it at once.
-				if (bAlreadyMissed == false && obj.Task.Type == SchedulerTaskType.Timer && obj.NextRunTime == DateTime.MinValue)
+				if (bAlreadyMissed == false && obj.Task.Type == SchedulerTaskType.RunOnce && obj.NextRunTime == DateTime.MinValue)
 				{
 					// existing record task, started not too long ago
 					// start immediately
 					if (obj.Task.EndTime > DateTime.Now.ToUniversalTime())
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "->recording has already begun. start immediately");
-						obj.Task.Type = SchedulerTaskType.Manual;
+						obj.Task.Type = SchedulerTaskType.RunOnceImmediate;
 					}
 				}
 
 				// Manual tasks become pending even without a next run time, because they are
 				// started on demand.
-				if (bAlreadyMissed == false && (obj.NextRunTime != DateTime.MinValue || obj.Task.Type == SchedulerTaskType.Manual))
+				if (bAlreadyMissed == false && (obj.NextRunTime != DateTime.MinValue || obj.Task.Type == SchedulerTaskType.RunOnceImmediate))
 				{
 					// new task -> pending
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "->pending");
-					obj.Task.Status = SchedulerTaskStatus.Pending;
+					obj.Task.Status = SchedulerTaskStatus.pending;
 					obj.Task.Commit();
 				}
 				else
 				{
-					if (obj.Task.Status == SchedulerTaskStatus.Missed)
+					if (obj.Task.Status == SchedulerTaskStatus.missed)
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "->delete_missed");
 						// The setting is read from the current user's registry. If it is absent or
@@ -413,7 +413,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 					else
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed (no next run)");
-						obj.Task.Status = SchedulerTaskStatus.Missed;
+						obj.Task.Status = SchedulerTaskStatus.missed;
 						obj.Task.Commit();
 
 						if (raskAsRecordTask != null)
@@ -433,7 +433,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 				{
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed (suspened an no next run)");
 
-					obj.Task.Status = SchedulerTaskStatus.Missed;
+					obj.Task.Status = SchedulerTaskStatus.missed;
 					// A suspended task that has no run left is unsuspended so it does not stay
 					// suspended forever.
 					obj.Task.Suspended = false;
@@ -449,7 +449,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 				else
 				{
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "->pending");
-					obj.Task.Status = SchedulerTaskStatus.Pending;
+					obj.Task.Status = SchedulerTaskStatus.pending;
 					obj.Task.Commit();
 				}
 			}
@@ -545,7 +545,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 					if (raskAsRecordTask.Channel == null)
 					{
 						PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed (no channel)");
-						obj.Task.Status = SchedulerTaskStatus.Missed;
+						obj.Task.Status = SchedulerTaskStatus.missed;
 						obj.Task.Commit();
 
 						// announce
@@ -554,15 +554,15 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 					}
 				}
 
-				if (obj.Task.Type == SchedulerTaskType.Manual)
+				if (obj.Task.Type == SchedulerTaskType.RunOnceImmediate)
 				{
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "->pending");
 					// A Manual task runs once and then goes back to Timer scheduling.
-					obj.Task.Type = SchedulerTaskType.Timer;
-					obj.Task.Status = SchedulerTaskStatus.Pending;
+					obj.Task.Type = SchedulerTaskType.RunOnce;
+					obj.Task.Status = SchedulerTaskStatus.pending;
 				}
 
-				if (obj.Task.Status == SchedulerTaskStatus.Pending)
+				if (obj.Task.Status == SchedulerTaskStatus.pending)
 				{
 					// If another process has already claimed execution, this start is skipped and
 					// the task stays pending.
@@ -579,7 +579,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 					obj.Task.LastRunTime = new DateTime((DateTime.Now.ToUniversalTime()).Ticks);
 
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "->preparingToRun");
-					obj.Task.Status = SchedulerTaskStatus.PreparingToRun;
+					obj.Task.Status = SchedulerTaskStatus.preparingToRun;
 					// Commit happens before Process.Start so that the PreparingToRun or Running
 					// status and the run count are saved even if starting the worker fails or the
 					// service dies.
@@ -600,7 +600,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 							EventManager.Instance.SendMessage("Command.Notification", "Information:@taskstarted.process;" + taskAsProcessExecutorTask.ProcessName);
 
 							// set status directly, otherwise the updated runtime will be lost if the programm is forcibly et
-							obj.Task.Status = SchedulerTaskStatus.Running;
+							obj.Task.Status = SchedulerTaskStatus.running;
 						}
 
 						//
@@ -653,7 +653,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			if (obj.Task.Suspended == true && obj.NextRunTime == DateTime.MinValue)
 			{
 				PTrace.D2(PTraceConfig.DefaultTraceModule, "->missed (suspended and no next runtime)");
-				obj.Task.Status = SchedulerTaskStatus.Missed;
+				obj.Task.Status = SchedulerTaskStatus.missed;
 				obj.Task.Commit();
 				bResetToPending = false;
 			}
@@ -661,7 +661,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			if (bResetToPending)
 			{
 				PTrace.D2(PTraceConfig.DefaultTraceModule, "->pending");
-				obj.Task.Status = SchedulerTaskStatus.Pending;
+				obj.Task.Status = SchedulerTaskStatus.pending;
 				obj.Task.Commit();
 			}
 
@@ -675,9 +675,9 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		{
 			// Only a pending task is reset. Missed or other statuses are kept so they stay
 			// visible.
-			if (obj.Task.Status == SchedulerTaskStatus.Pending)
+			if (obj.Task.Status == SchedulerTaskStatus.pending)
 			{
-				obj.Task.Status = SchedulerTaskStatus.None;
+				obj.Task.Status = SchedulerTaskStatus.none;
 				obj.Task.AnnounceExecutionEnd();
 				obj.Task.Commit();
 			}
@@ -687,12 +687,12 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		public override ScheduleExecutorState Prepare(ScheduleExecutor obj)
 		{
 			// Only pending tasks are prepared. Other statuses are ignored.
-			if (obj.Task.Status != SchedulerTaskStatus.Pending)
+			if (obj.Task.Status != SchedulerTaskStatus.pending)
 			{
 				return this;
 			}
 
-			if (obj.Task.Suspended == false && obj.Task.Type != SchedulerTaskType.Manual)
+			if (obj.Task.Suspended == false && obj.Task.Type != SchedulerTaskType.RunOnceImmediate)
 			{
 				// preload scheduler plugin
 				SchedulerPlugin.Initialize();

@@ -12,7 +12,6 @@ using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Record;
 using BraviVia.PMC.Base.Schedule;
-using BraviVia.PMC.Base.Scheduler;
 using BraviVia.PMC.Service.Base;
 using BraviVia.QUASL;
 
@@ -74,16 +73,16 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			ArrayList recorders = PluginManager.Instance.FindComponents(typeof(RecorderProcess));
 			if (recorders.Count == 0)
 			{
-				return new ComponentTestResult(this, ComponentTestResultType.NotRunning);
+				return new ComponentTestResult(this, ComponentTestResultType.error);
 			}
 
 			recorders = PluginManager.Instance.FindComponents(typeof(IRecorder));
 			if (recorders.Count == 0)
 			{
-				return new ComponentTestResult(this, ComponentTestResultType.NotRunning);
+				return new ComponentTestResult(this, ComponentTestResultType.error);
 			}
 
-			return new ComponentTestResult(this, ComponentTestResultType.Ok);
+			return new ComponentTestResult(this, ComponentTestResultType.ok);
 		}
 
 		#endregion
@@ -183,7 +182,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 				{
 					foreach (ScheduleExecutor executor in _schedulerObjectsToRunNextTime)
 					{
-						if ((executor.Task as SchedulerRecordTask != null) && (executor.Task.Status == SchedulerTaskStatus.Waiting) && (!executor.Task.Suspended))
+						if ((executor.Task as SchedulerRecordTask != null) && (executor.Task.Status == SchedulerTaskStatus.pending) && (!executor.Task.Suspended))
 						{
 							return false;
 						}
@@ -500,7 +499,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			{
 				if (executor.IsWaitingToBeExecuted())
 				{
-					if ((executor.Task.Status == SchedulerTaskStatus.Waiting) || (executor.Task.Suspended))
+					if ((executor.Task.Status == SchedulerTaskStatus.pending) || (executor.Task.Suspended))
 					{
 						if (executor.Task as SchedulerRecordTask != null)
 						{
@@ -518,7 +517,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 						// The first RunImmediate executor found drops the timed executors
 						// collected so far, and from then on timed executors are no longer
 						// considered.
-						if (executor.Task.Type == SchedulerTaskType.RunImmediate)
+						if (executor.Task.Type == SchedulerTaskType.RunOnceImmediate)
 						{
 							if (!runImmediatePending)
 							{
@@ -620,7 +619,9 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		{
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "Prepare Tasks");
 
-			foreach (ScheduleExecutor executor in _schedulerObjectsToRunNextTime)
+			// A copy: preparing commits tasks, and the change events this raises re-plan on the
+			// watcher's thread, which clears the list while it is walked here.
+			foreach (ScheduleExecutor executor in new ArrayList(_schedulerObjectsToRunNextTime))
 			{
 				executor.Prepare();
 			}
@@ -640,7 +641,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 
 			foreach (ScheduleExecutor executor in _schedulerObjects)
 			{
-				if ((executor.State == ScheduleExecutorState.StatePending) && (executor.Task.Type == SchedulerTaskType.RunImmediate))
+				if ((executor.State == ScheduleExecutorState.StatePending) && (executor.Task.Type == SchedulerTaskType.RunOnceImmediate))
 				{
 					try
 					{

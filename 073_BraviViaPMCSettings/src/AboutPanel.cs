@@ -10,17 +10,17 @@ using System.Text;
 using BraviVia.PMC.Base;
 using Elreno.Spezi.Controls;
 using System.Management;
-using OOF; 
+using BraviVia.OOF; 
 using CPUCounter; 
 using Microsoft.Win32;
 
 using BraviVia.PMC.Licensing;
+using License = BraviVia.PMC.Licensing.License;
+using MessageBox = BraviVia.PMC.Settings.Base.Controls.MessageBox;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Settings;
 using BraviVia.PMC.Settings.Sysinfo;
-using BraviVia.PMC.Settings.Base.Generics;
 using BraviVia.PMC.Settings.Base.Controls;
-using BraviVia.PMC.Settings.Base.Interfaces;
 using BraviVia.PMC.Base.Player;
 using System.Text.RegularExpressions;
 
@@ -43,13 +43,13 @@ namespace BraviVia.PMC.Settings
 		}
 
 		private BraviVia.PMC.Settings.Sysinfo.SummaryTextBox sumTextBox;
-		private PcleTextControl textUpdateDescription;
+		private GalrozaTextControl textUpdateDescription;
 		private Label pcleTextRAM;
 		private PageHeaderControl panelGeneral;		
 		private Label pcleTextOS;
-		private PclePanel pclePanelSummary;
+		private GalrozaPanel pclePanelSummary;
 		private Label labelPMC;
-		private PclePanel panelSystem;
+		private GalrozaPanel panelSystem;
 		private Label labelSWDesc;
 		private Label labelHWDesc;
 		private Label labelHW;
@@ -109,8 +109,8 @@ namespace BraviVia.PMC.Settings
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AboutPanel));
 			this.sumTextBox = new BraviVia.PMC.Settings.Sysinfo.SummaryTextBox();
-			this.textUpdateDescription = new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelSystem = new Elreno.Spezi.Controls.PclePanel();
+			this.textUpdateDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelSystem = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.labelHW = new System.Windows.Forms.Label();
 			this.labelHWDesc = new System.Windows.Forms.Label();
 			this.labelSWDesc = new System.Windows.Forms.Label();
@@ -118,7 +118,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleTextRAM = new System.Windows.Forms.Label();
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
 			this.pcleTextOS = new System.Windows.Forms.Label();
-			this.pclePanelSummary = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanelSummary = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.panelSystem.SuspendLayout();
 			this.pclePanelSummary.SuspendLayout();
@@ -142,7 +142,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textUpdateDescription
 			// 
-			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateDescription.ControlID = null;
@@ -155,7 +155,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateDescription.Selectable = false;
 			this.textUpdateDescription.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoScaling;
+			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateDescription.TabIndex = 1;
 			this.textUpdateDescription.TextTransparency = 1;
 			this.textUpdateDescription.ToolTip = "";

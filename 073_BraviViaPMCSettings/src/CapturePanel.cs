@@ -23,67 +23,67 @@ namespace BraviVia.PMC.Settings
 	public class CapturePanel : SettingsPanel
 	{
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
-		private Elreno.Spezi.Controls.PcleTextControl textCaptureLabel;
-		private Elreno.Spezi.Controls.PcleTextControl textCaptureDescription;
-		private Elreno.Spezi.Controls.PcleTextControl textVideoQualityValue;
-		private Elreno.Spezi.Controls.PcleSlider sliderVideoQuality;
-		private Elreno.Spezi.Controls.PcleTextControl textVideoQuality;
-		private Elreno.Spezi.Controls.PcleTextControl textPDistance;
-		private Elreno.Spezi.Controls.PcleTextControl textAudioBitRate;
-		private Elreno.Spezi.Controls.PcleTextControl textAudioCompressor;
-		private Elreno.Spezi.Controls.PcleTextControl textVideoResolution;
+		private Elreno.Spezi.Controls.GalrozaTextControl textCaptureLabel;
+		private Elreno.Spezi.Controls.GalrozaTextControl textCaptureDescription;
+		private Elreno.Spezi.Controls.GalrozaTextControl textVideoQualityValue;
+		private Elreno.Spezi.Controls.GalrozaSlider sliderVideoQuality;
+		private Elreno.Spezi.Controls.GalrozaTextControl textVideoQuality;
+		private Elreno.Spezi.Controls.GalrozaTextControl textPDistance;
+		private Elreno.Spezi.Controls.GalrozaTextControl textAudioBitRate;
+		private Elreno.Spezi.Controls.GalrozaTextControl textAudioCompressor;
+		private Elreno.Spezi.Controls.GalrozaTextControl textVideoResolution;
 		private BraviVia.PMC.Settings.Capture.DestinationFormatControl _fileFormatControl;
-		private Elreno.Spezi.Controls.PcleTextControl textVideoCompressor;
-		private Elreno.Spezi.Controls.PcleButton buttonCaptureFileBrowse;
-		private Elreno.Spezi.Controls.PcleCheckBox checkRecompress;
-		private Elreno.Spezi.Controls.PcleRadioButton radioMpeg4;
-		private Elreno.Spezi.Controls.PcleTextControl textGopSize;
-		private Elreno.Spezi.Controls.PclePanel panelDVDCaptureFormat;
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControl1;
-		private Elreno.Spezi.Controls.PcleTextControl textCaptureHeader;
-		private Elreno.Spezi.Controls.PclePanel pcleCapturePanel;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButton1;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButton2;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButton3;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButton4;
-		private Elreno.Spezi.Controls.PcleTextControl staticVideoCompress;
-		private Elreno.Spezi.Controls.PcleTextControl staticAudioCompress;
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControl3;
-		private Elreno.Spezi.Controls.PcleRadioButton radioQualityBetter;
-		private Elreno.Spezi.Controls.PcleRadioButton radioVideoQualityGood;
+		private Elreno.Spezi.Controls.GalrozaTextControl textVideoCompressor;
+		private Elreno.Spezi.Controls.GalrozaButton buttonCaptureFileBrowse;
+		private Elreno.Spezi.Controls.GalrozaCheckBox checkRecompress;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioMpeg4;
+		private Elreno.Spezi.Controls.GalrozaTextControl textGopSize;
+		private Elreno.Spezi.Controls.GalrozaPanel panelDVDCaptureFormat;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControl1;
+		private Elreno.Spezi.Controls.GalrozaTextControl textCaptureHeader;
+		private Elreno.Spezi.Controls.GalrozaPanel pcleCapturePanel;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButton1;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButton2;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButton3;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButton4;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticVideoCompress;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticAudioCompress;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControl3;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioQualityBetter;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioVideoQualityGood;
 		private System.Windows.Forms.ComboBox comboDiscBurner;
-		private Elreno.Spezi.Controls.PcleTextControl staticDiscBurner;
-		private Elreno.Spezi.Controls.PcleButton pcleButton1;
-		private Elreno.Spezi.Controls.PcleRadioButton radioQualityBest;
-		private Elreno.Spezi.Controls.PcleTextControl staticChapterPoints;
-		private Elreno.Spezi.Controls.PcleRadioButton radioNoDVDMenu;
-		private Elreno.Spezi.Controls.PcleRadioButton radioDVDMenu;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticDiscBurner;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButton1;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioQualityBest;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticChapterPoints;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioNoDVDMenu;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioDVDMenu;
 		private System.Windows.Forms.NumericUpDown numericChapterPoints;
-		private Elreno.Spezi.Controls.PcleTextControl staticMinutes;
-		private Elreno.Spezi.Controls.PcleTextControl staticAudioCapture;
-		private Elreno.Spezi.Controls.PcleRadioButton radioMPA;
-		private Elreno.Spezi.Controls.PcleRadioButton radioDolbyDual;
-		private Elreno.Spezi.Controls.PcleRadioButton radioDolby5;
-		private Elreno.Spezi.Controls.PcleTextControl staticDVDRecorder;
-		private Elreno.Spezi.Controls.PcleRadioButton radioGoodQuality;
-		private Elreno.Spezi.Controls.PcleRadioButton radioBetterQuality;
-		private Elreno.Spezi.Controls.PcleRadioButton radioBestQuality;
-		private Elreno.Spezi.Controls.PcleTextControl staticDVDQuality;
-		private Elreno.Spezi.Controls.PcleTextControl staticChapters;
-		private Elreno.Spezi.Controls.PcleRadioButton radioNoMenu;
-		private Elreno.Spezi.Controls.PcleRadioButton radioMenu;
-		private Elreno.Spezi.Controls.PcleTextControl staticMinute;
-		private Elreno.Spezi.Controls.PclePanel panelAudiocapture;
-		private Elreno.Spezi.Controls.PcleTextControl textParentalControlConfirm;
-		private Elreno.Spezi.Controls.PcleTextBox textboxParentalControlConfirm;
-		private Elreno.Spezi.Controls.PclePanel panelDVDQuality;
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControl4;
-		private Elreno.Spezi.Controls.PcleTextBox pcleTextBox1;
-		private Elreno.Spezi.Controls.PcleTextControl staticHeader;
-		private Elreno.Spezi.Controls.PclePanel panelCaptureFilePath;
-		private Elreno.Spezi.Controls.PcleTextControl freeSpaceCapture;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticMinutes;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticAudioCapture;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioMPA;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioDolbyDual;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioDolby5;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticDVDRecorder;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioGoodQuality;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioBetterQuality;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioBestQuality;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticDVDQuality;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticChapters;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioNoMenu;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioMenu;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticMinute;
+		private Elreno.Spezi.Controls.GalrozaPanel panelAudiocapture;
+		private Elreno.Spezi.Controls.GalrozaTextControl textParentalControlConfirm;
+		private BraviVia.BaseControls.GalrozaTextBox textboxParentalControlConfirm;
+		private Elreno.Spezi.Controls.GalrozaPanel panelDVDQuality;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControl4;
+		private BraviVia.BaseControls.GalrozaTextBox pcleTextBox1;
+		private Elreno.Spezi.Controls.GalrozaTextControl staticHeader;
+		private Elreno.Spezi.Controls.GalrozaPanel panelCaptureFilePath;
+		private Elreno.Spezi.Controls.GalrozaTextControl freeSpaceCapture;
 		private System.Windows.Forms.TextBox textboxCaptureFilePath;
-		private Elreno.Spezi.Controls.PcleTextControl textCaptureFilePath;
+		private Elreno.Spezi.Controls.GalrozaTextControl textCaptureFilePath;
 
 		private System.ComponentModel.IContainer components;
 
@@ -152,7 +152,7 @@ namespace BraviVia.PMC.Settings
 
 			// Initialize the destination & format controls
 			_fileFormatControl.Destination = GetDestination("FileWriter");
-			_fileFormatControl.MediaType = MediaItemType.VideoPersistentMedia;
+			_fileFormatControl.MediaType = MediaItemType.Video;
 			_fileFormatControl.IgnoreRAW = false;
 			_fileFormatControl.FormatSettingsID = "Capture.Format";
 			_fileFormatControl.QualitySettingsID = "Capture.Quality";
@@ -161,15 +161,15 @@ namespace BraviVia.PMC.Settings
 			AudioProfiles profile = PmcSettingsManager.GetAudioCapQuality();
 			switch (profile)
 			{
-				case AudioProfiles.MPEG:
+				case AudioProfiles.MPA:
 					radioMPA.Checked = true;
 					break;
 
-				case AudioProfiles.DolbyPro:
+				case AudioProfiles.Dolby2Channel:
 					radioDolbyDual.Checked = true;
 					break;
 
-				case AudioProfiles.Dolby5Point1:
+				case AudioProfiles.Dolby51Channel:
 					radioDolby5.Checked = true;
 					break;
 			}
@@ -180,11 +180,11 @@ namespace BraviVia.PMC.Settings
 			// The stored value maps to the radios as DVDGood = Best, DVDGood3 = Good and DVDGood2
 			// = Better, matching the click handlers further down. A missing or unknown value shows
 			// Better but nothing is written back.
-			if (pipeQuality.Equals(RecordingQuality.DVDGood.ToString()))
+			if (pipeQuality.Equals(RecordingQuality.High.ToString()))
 				radioBestQuality.Checked = true;
-			else if (pipeQuality.Equals(RecordingQuality.DVDGood3.ToString()))
+			else if (pipeQuality.Equals(RecordingQuality.Low.ToString()))
 				radioGoodQuality.Checked = true;
-			else if (pipeQuality.Equals(RecordingQuality.DVDGood2.ToString()))
+			else if (pipeQuality.Equals(RecordingQuality.Normal.ToString()))
 				radioBetterQuality.Checked = true;
 			else
 				radioBetterQuality.Checked = true;
@@ -266,7 +266,7 @@ namespace BraviVia.PMC.Settings
 			// Dolby choices are enabled only for FilmGood or FilmBest quality together with the
 			// IsDolby2Available license. Otherwise MPEG is checked and saved, overwriting any
 			// stored Dolby profile on every reload or format change.
-			bool bFormatSet32k = (_fileFormatControl.Quality  == RecordingQuality.FilmGood ||  _fileFormatControl.Quality == RecordingQuality.FilmBest);
+			bool bFormatSet32k = (_fileFormatControl.Quality  == RecordingQuality.DVD_LONG ||  _fileFormatControl.Quality == RecordingQuality.DVD);
 
             bool bDolby2On = bMPEG2Licensed && bFormatSet32k;
 			bool bDolby51On = bMPEG2Licensed && bFormatSet32k;
@@ -275,7 +275,7 @@ namespace BraviVia.PMC.Settings
 			{
 				radioMPA.Checked = true;
 				radioDolby5.Checked = radioDolbyDual.Checked = false;
-				Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.MPEG.ToString());
+				Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.MPA.ToString());
 			}
 
 			radioDolbyDual.Enabled = bDolby2On;
@@ -407,66 +407,66 @@ namespace BraviVia.PMC.Settings
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CapturePanel));
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-			this.staticHeader = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textCaptureHeader = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleTextControl1 = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textCaptureLabel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textCaptureDescription = new Elreno.Spezi.Controls.PcleTextControl();
-			this.radioMpeg4 = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.textVideoQualityValue = new Elreno.Spezi.Controls.PcleTextControl();
-			this.sliderVideoQuality = new Elreno.Spezi.Controls.PcleSlider(this.components);
-			this.textVideoQuality = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textPDistance = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textAudioBitRate = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textAudioCompressor = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textGopSize = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textVideoResolution = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textVideoCompressor = new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelDVDCaptureFormat = new Elreno.Spezi.Controls.PclePanel();
-			this.panelDVDQuality = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleTextControl4 = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleTextBox1 = new Elreno.Spezi.Controls.PcleTextBox();
-			this.radioGoodQuality = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioBetterQuality = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioBestQuality = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.staticDVDQuality = new Elreno.Spezi.Controls.PcleTextControl();
-			this.staticMinute = new Elreno.Spezi.Controls.PcleTextControl();
-			this.radioMenu = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioNoMenu = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.staticChapters = new Elreno.Spezi.Controls.PcleTextControl();
-			this.staticDVDRecorder = new Elreno.Spezi.Controls.PcleTextControl();
+			this.staticHeader = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textCaptureHeader = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleTextControl1 = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textCaptureLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textCaptureDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.radioMpeg4 = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.textVideoQualityValue = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.sliderVideoQuality = new Elreno.Spezi.Controls.GalrozaSlider(this.components);
+			this.textVideoQuality = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textPDistance = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textAudioBitRate = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textAudioCompressor = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textGopSize = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textVideoResolution = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textVideoCompressor = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelDVDCaptureFormat = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.panelDVDQuality = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleTextControl4 = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleTextBox1 = new BraviVia.BaseControls.GalrozaTextBox();
+			this.radioGoodQuality = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioBetterQuality = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioBestQuality = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.staticDVDQuality = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.staticMinute = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.radioMenu = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioNoMenu = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.staticChapters = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.staticDVDRecorder = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.numericChapterPoints = new System.Windows.Forms.NumericUpDown();
 			this.comboDiscBurner = new System.Windows.Forms.ComboBox();
-			this.staticMinutes = new Elreno.Spezi.Controls.PcleTextControl();
-			this.radioDVDMenu = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioNoDVDMenu = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.staticChapterPoints = new Elreno.Spezi.Controls.PcleTextControl();
-			this.radioQualityBest = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleButton1 = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.staticDiscBurner = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleTextControl3 = new Elreno.Spezi.Controls.PcleTextControl();
-			this.radioQualityBetter = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioVideoQualityGood = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.buttonCaptureFileBrowse = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleCapturePanel = new Elreno.Spezi.Controls.PclePanel();
-			this.checkRecompress = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.panelAudiocapture = new Elreno.Spezi.Controls.PclePanel();
-			this.textParentalControlConfirm = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textboxParentalControlConfirm = new Elreno.Spezi.Controls.PcleTextBox();
-			this.radioMPA = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioDolbyDual = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioDolby5 = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.staticAudioCapture = new Elreno.Spezi.Controls.PcleTextControl();
-			this.staticAudioCompress = new Elreno.Spezi.Controls.PcleTextControl();
-			this.staticVideoCompress = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleRadioButton1 = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleRadioButton2 = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleRadioButton3 = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleRadioButton4 = new Elreno.Spezi.Controls.PcleRadioButton();
+			this.staticMinutes = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.radioDVDMenu = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioNoDVDMenu = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.staticChapterPoints = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.radioQualityBest = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleButton1 = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.staticDiscBurner = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleTextControl3 = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.radioQualityBetter = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioVideoQualityGood = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.buttonCaptureFileBrowse = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleCapturePanel = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.checkRecompress = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.panelAudiocapture = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.textParentalControlConfirm = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textboxParentalControlConfirm = new BraviVia.BaseControls.GalrozaTextBox();
+			this.radioMPA = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioDolbyDual = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioDolby5 = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.staticAudioCapture = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.staticAudioCompress = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.staticVideoCompress = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleRadioButton1 = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleRadioButton2 = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleRadioButton3 = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleRadioButton4 = new Elreno.Spezi.Controls.GalrozaRadioButton();
 
-			this.panelCaptureFilePath = new Elreno.Spezi.Controls.PclePanel();
-			this.freeSpaceCapture = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textCaptureFilePath = new Elreno.Spezi.Controls.PcleTextControl();
+			this.panelCaptureFilePath = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.freeSpaceCapture = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textCaptureFilePath = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.textboxCaptureFilePath = new System.Windows.Forms.TextBox();
 			this._fileFormatControl = new BraviVia.PMC.Settings.Capture.DestinationFormatControl();
 			this.labelExplanation = new System.Windows.Forms.Label();
@@ -490,7 +490,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticHeader
 			// 
-			this.staticHeader.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticHeader.BackColor = System.Drawing.Color.Transparent;
 			this.staticHeader.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticHeader.ControlID = null;
@@ -503,7 +503,7 @@ namespace BraviVia.PMC.Settings
 			this.staticHeader.Offset = new System.Drawing.Point(0, 0);
 			this.staticHeader.Selectable = false;
 			this.staticHeader.Size = new System.Drawing.Size(496, 24);
-			this.staticHeader.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticHeader.TabIndex = 3;
 			this.staticHeader.TabStop = false;
 			this.staticHeader.Text = "Setup parameter for video, audio and DVD recording";
@@ -513,7 +513,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textCaptureHeader
 			// 
-			this.textCaptureHeader.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textCaptureHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textCaptureHeader.BackColor = System.Drawing.Color.Transparent;
 			this.textCaptureHeader.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textCaptureHeader.ControlID = "";
@@ -526,7 +526,7 @@ namespace BraviVia.PMC.Settings
 			this.textCaptureHeader.Offset = new System.Drawing.Point(0, 0);
 			this.textCaptureHeader.Selectable = false;
 			this.textCaptureHeader.Size = new System.Drawing.Size(496, 24);
-			this.textCaptureHeader.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textCaptureHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textCaptureHeader.TabIndex = 2;
 			this.textCaptureHeader.TabStop = false;
 			this.textCaptureHeader.Text = "Set the default video and audio capture formats";
@@ -546,7 +546,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// pcleTextControl1
 			// 
-			this.pcleTextControl1.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.pcleTextControl1.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControl1.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControl1.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControl1.ControlID = "";
@@ -557,7 +557,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleTextControl1.Name = "pcleTextControl1";
 			this.pcleTextControl1.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControl1.Selectable = false;
-			this.pcleTextControl1.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.pcleTextControl1.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControl1.TabIndex = 0;
 			this.pcleTextControl1.TextTransparency = 1;
 			this.pcleTextControl1.ToolTip = "";
@@ -565,7 +565,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textCaptureLabel
 			// 
-			this.textCaptureLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textCaptureLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textCaptureLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textCaptureLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textCaptureLabel.ControlID = null;
@@ -578,7 +578,7 @@ namespace BraviVia.PMC.Settings
 			this.textCaptureLabel.Offset = new System.Drawing.Point(0, 0);
 			this.textCaptureLabel.Selectable = false;
 			this.textCaptureLabel.Size = new System.Drawing.Size(472, 24);
-			this.textCaptureLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textCaptureLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textCaptureLabel.TabIndex = 0;
 			this.textCaptureLabel.TabStop = false;
 			this.textCaptureLabel.Text = "Capture";
@@ -587,7 +587,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textCaptureDescription
 			// 
-			this.textCaptureDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textCaptureDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textCaptureDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textCaptureDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textCaptureDescription.ControlID = "";
@@ -598,7 +598,7 @@ namespace BraviVia.PMC.Settings
 			this.textCaptureDescription.Name = "textCaptureDescription";
 			this.textCaptureDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textCaptureDescription.Selectable = false;
-			this.textCaptureDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textCaptureDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textCaptureDescription.TabIndex = 0;
 			this.textCaptureDescription.TextTransparency = 1;
 			this.textCaptureDescription.ToolTip = "";
@@ -630,7 +630,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoQualityValue
 			// 
-			this.textVideoQualityValue.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textVideoQualityValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoQualityValue.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoQualityValue.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textVideoQualityValue.ControlID = "";
@@ -641,7 +641,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoQualityValue.Name = "textVideoQualityValue";
 			this.textVideoQualityValue.Offset = new System.Drawing.Point(0, 0);
 			this.textVideoQualityValue.Selectable = false;
-			this.textVideoQualityValue.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textVideoQualityValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoQualityValue.TabIndex = 0;
 			this.textVideoQualityValue.TextTransparency = 1;
 			this.textVideoQualityValue.ToolTip = "";
@@ -669,11 +669,11 @@ namespace BraviVia.PMC.Settings
 			this.sliderVideoQuality.TabIndex = 9;
 			this.sliderVideoQuality.Text = "pcleSlider1";
 			this.sliderVideoQuality.ToolTip = "";
-			this.sliderVideoQuality.ValueChanged += new Elreno.Spezi.Controls.PcleVariableValueBase.ValueChangedHandler(this.sliderVideoQuality_ValueChanged);
+			this.sliderVideoQuality.ValueChanged += new Elreno.Spezi.Controls.GalrozaVariableValueBase.ValueChangedHandler(this.sliderVideoQuality_ValueChanged);
 			// 
 			// textVideoQuality
 			// 
-			this.textVideoQuality.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textVideoQuality.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoQuality.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoQuality.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textVideoQuality.ControlID = "";
@@ -684,7 +684,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoQuality.Name = "textVideoQuality";
 			this.textVideoQuality.Offset = new System.Drawing.Point(0, 0);
 			this.textVideoQuality.Selectable = false;
-			this.textVideoQuality.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textVideoQuality.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoQuality.TabIndex = 0;
 			this.textVideoQuality.TextTransparency = 1;
 			this.textVideoQuality.ToolTip = "";
@@ -692,7 +692,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textPDistance
 			// 
-			this.textPDistance.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textPDistance.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textPDistance.BackColor = System.Drawing.Color.Transparent;
 			this.textPDistance.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textPDistance.ControlID = "";
@@ -703,7 +703,7 @@ namespace BraviVia.PMC.Settings
 			this.textPDistance.Name = "textPDistance";
 			this.textPDistance.Offset = new System.Drawing.Point(0, 0);
 			this.textPDistance.Selectable = false;
-			this.textPDistance.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textPDistance.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textPDistance.TabIndex = 0;
 			this.textPDistance.TextTransparency = 1;
 			this.textPDistance.ToolTip = "";
@@ -711,7 +711,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textAudioBitRate
 			// 
-			this.textAudioBitRate.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textAudioBitRate.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textAudioBitRate.BackColor = System.Drawing.Color.Transparent;
 			this.textAudioBitRate.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textAudioBitRate.ControlID = "";
@@ -722,7 +722,7 @@ namespace BraviVia.PMC.Settings
 			this.textAudioBitRate.Name = "textAudioBitRate";
 			this.textAudioBitRate.Offset = new System.Drawing.Point(0, 0);
 			this.textAudioBitRate.Selectable = false;
-			this.textAudioBitRate.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textAudioBitRate.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textAudioBitRate.TabIndex = 0;
 			this.textAudioBitRate.TextTransparency = 1;
 			this.textAudioBitRate.ToolTip = "";
@@ -730,7 +730,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textAudioCompressor
 			// 
-			this.textAudioCompressor.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textAudioCompressor.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textAudioCompressor.BackColor = System.Drawing.Color.Transparent;
 			this.textAudioCompressor.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textAudioCompressor.ControlID = "";
@@ -741,7 +741,7 @@ namespace BraviVia.PMC.Settings
 			this.textAudioCompressor.Name = "textAudioCompressor";
 			this.textAudioCompressor.Offset = new System.Drawing.Point(0, 0);
 			this.textAudioCompressor.Selectable = false;
-			this.textAudioCompressor.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textAudioCompressor.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textAudioCompressor.TabIndex = 0;
 			this.textAudioCompressor.TextTransparency = 1;
 			this.textAudioCompressor.ToolTip = "";
@@ -749,7 +749,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textGopSize
 			// 
-			this.textGopSize.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textGopSize.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGopSize.BackColor = System.Drawing.Color.Transparent;
 			this.textGopSize.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGopSize.ControlID = "";
@@ -760,7 +760,7 @@ namespace BraviVia.PMC.Settings
 			this.textGopSize.Name = "textGopSize";
 			this.textGopSize.Offset = new System.Drawing.Point(0, 0);
 			this.textGopSize.Selectable = false;
-			this.textGopSize.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textGopSize.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGopSize.TabIndex = 0;
 			this.textGopSize.TextTransparency = 1;
 			this.textGopSize.ToolTip = "";
@@ -768,7 +768,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoResolution
 			// 
-			this.textVideoResolution.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textVideoResolution.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoResolution.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoResolution.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textVideoResolution.ControlID = "";
@@ -779,7 +779,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoResolution.Name = "textVideoResolution";
 			this.textVideoResolution.Offset = new System.Drawing.Point(0, 0);
 			this.textVideoResolution.Selectable = false;
-			this.textVideoResolution.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textVideoResolution.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoResolution.TabIndex = 0;
 			this.textVideoResolution.TextTransparency = 1;
 			this.textVideoResolution.ToolTip = "";
@@ -787,7 +787,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoCompressor
 			// 
-			this.textVideoCompressor.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textVideoCompressor.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoCompressor.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoCompressor.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textVideoCompressor.ControlID = "";
@@ -798,7 +798,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoCompressor.Name = "textVideoCompressor";
 			this.textVideoCompressor.Offset = new System.Drawing.Point(0, 0);
 			this.textVideoCompressor.Selectable = false;
-			this.textVideoCompressor.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textVideoCompressor.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoCompressor.TabIndex = 0;
 			this.textVideoCompressor.TextTransparency = 1;
 			this.textVideoCompressor.ToolTip = "";
@@ -852,7 +852,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// pcleTextControl4
 			// 
-			this.pcleTextControl4.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.pcleTextControl4.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControl4.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControl4.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControl4.ControlID = null;
@@ -864,7 +864,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleTextControl4.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControl4.Selectable = false;
 			this.pcleTextControl4.Size = new System.Drawing.Size(168, 23);
-			this.pcleTextControl4.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.pcleTextControl4.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControl4.TabIndex = 11;
 			this.pcleTextControl4.Text = "Confirm password:";
 			this.pcleTextControl4.TextTransparency = 1;
@@ -876,14 +876,12 @@ namespace BraviVia.PMC.Settings
 			// 
 			this.pcleTextBox1.BackColor = System.Drawing.Color.FromArgb(192, 192, 192);
 			this.pcleTextBox1.ControlID = null;
-			this.pcleTextBox1.ForegroundTransparency = 1F;
 			this.pcleTextBox1.Location = new System.Drawing.Point(192, 216);
 			this.pcleTextBox1.Name = "pcleTextBox1";
 			this.pcleTextBox1.PasswordChar = '*';
 			this.pcleTextBox1.Size = new System.Drawing.Size(128, 22);
 			this.pcleTextBox1.TabIndex = 10;
 			this.pcleTextBox1.Text = "password";
-			this.pcleTextBox1.Transparency = 1;
 			this.pcleTextBox1.Visible = false;
 			// 
 			// radioGoodQuality
@@ -894,7 +892,7 @@ namespace BraviVia.PMC.Settings
 			this.radioGoodQuality.Checked = false;
 			this.radioGoodQuality.ClickSound = "";
 			this.radioGoodQuality.ControlID = null;
-			this.radioGoodQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioGoodQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioGoodQuality.DoubleBuffer = false;
 			this.radioGoodQuality.GotFocusSound = "";
 			this.radioGoodQuality.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioGoodQuality.ImageChecked")));
@@ -924,7 +922,7 @@ namespace BraviVia.PMC.Settings
 			this.radioBetterQuality.Checked = false;
 			this.radioBetterQuality.ClickSound = "";
 			this.radioBetterQuality.ControlID = null;
-			this.radioBetterQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioBetterQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioBetterQuality.DoubleBuffer = false;
 			this.radioBetterQuality.GotFocusSound = "";
 			this.radioBetterQuality.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioBetterQuality.ImageChecked")));
@@ -954,7 +952,7 @@ namespace BraviVia.PMC.Settings
 			this.radioBestQuality.Checked = false;
 			this.radioBestQuality.ClickSound = "";
 			this.radioBestQuality.ControlID = null;
-			this.radioBestQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioBestQuality.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioBestQuality.DoubleBuffer = false;
 			this.radioBestQuality.GotFocusSound = "";
 			this.radioBestQuality.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioBestQuality.ImageChecked")));
@@ -978,7 +976,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticDVDQuality
 			// 
-			this.staticDVDQuality.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticDVDQuality.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticDVDQuality.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.staticDVDQuality.BackColor = System.Drawing.Color.Transparent;
 			this.staticDVDQuality.CaptionScale = new System.Drawing.Size(1000, 1000);
@@ -991,7 +989,7 @@ namespace BraviVia.PMC.Settings
 			this.staticDVDQuality.Offset = new System.Drawing.Point(0, 0);
 			this.staticDVDQuality.Selectable = false;
 			this.staticDVDQuality.Size = new System.Drawing.Size(152, 16);
-			this.staticDVDQuality.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticDVDQuality.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticDVDQuality.TabIndex = 28;
 			this.staticDVDQuality.TabStop = false;
 			this.staticDVDQuality.Text = "Video quality";
@@ -1001,7 +999,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticMinute
 			// 
-			this.staticMinute.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticMinute.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticMinute.BackColor = System.Drawing.Color.Transparent;
 			this.staticMinute.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticMinute.ControlID = null;
@@ -1013,7 +1011,7 @@ namespace BraviVia.PMC.Settings
 			this.staticMinute.Offset = new System.Drawing.Point(0, 0);
 			this.staticMinute.Selectable = false;
 			this.staticMinute.Size = new System.Drawing.Size(72, 24);
-			this.staticMinute.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticMinute.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticMinute.TabIndex = 32;
 			this.staticMinute.TabStop = false;
 			this.staticMinute.Text = "minute";
@@ -1028,7 +1026,7 @@ namespace BraviVia.PMC.Settings
 			this.radioMenu.Checked = false;
 			this.radioMenu.ClickSound = "";
 			this.radioMenu.ControlID = null;
-			this.radioMenu.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioMenu.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioMenu.DoubleBuffer = false;
 			this.radioMenu.GotFocusSound = "";
 			this.radioMenu.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioMenu.ImageChecked")));
@@ -1057,7 +1055,7 @@ namespace BraviVia.PMC.Settings
 			this.radioNoMenu.Checked = false;
 			this.radioNoMenu.ClickSound = "";
 			this.radioNoMenu.ControlID = null;
-			this.radioNoMenu.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioNoMenu.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioNoMenu.DoubleBuffer = false;
 			this.radioNoMenu.GotFocusSound = "";
 			this.radioNoMenu.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioNoMenu.ImageChecked")));
@@ -1081,7 +1079,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticChapters
 			// 
-			this.staticChapters.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticChapters.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticChapters.BackColor = System.Drawing.Color.Transparent;
 			this.staticChapters.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticChapters.ControlID = null;
@@ -1093,7 +1091,7 @@ namespace BraviVia.PMC.Settings
 			this.staticChapters.Offset = new System.Drawing.Point(0, 0);
 			this.staticChapters.Selectable = false;
 			this.staticChapters.Size = new System.Drawing.Size(328, 16);
-			this.staticChapters.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticChapters.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticChapters.TabIndex = 29;
 			this.staticChapters.TabStop = false;
 			this.staticChapters.Text = "Would you like your DVD to include menus?";
@@ -1103,7 +1101,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticDVDRecorder
 			// 
-			this.staticDVDRecorder.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticDVDRecorder.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticDVDRecorder.BackColor = System.Drawing.Color.Transparent;
 			this.staticDVDRecorder.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticDVDRecorder.ControlID = null;
@@ -1115,7 +1113,7 @@ namespace BraviVia.PMC.Settings
 			this.staticDVDRecorder.Offset = new System.Drawing.Point(0, 0);
 			this.staticDVDRecorder.Selectable = false;
 			this.staticDVDRecorder.Size = new System.Drawing.Size(592, 16);
-			this.staticDVDRecorder.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticDVDRecorder.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticDVDRecorder.TabIndex = 23;
 			this.staticDVDRecorder.TabStop = false;
 			this.staticDVDRecorder.Text = "DVD Recorder";
@@ -1161,7 +1159,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticMinutes
 			// 
-			this.staticMinutes.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticMinutes.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticMinutes.BackColor = System.Drawing.Color.Transparent;
 			this.staticMinutes.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticMinutes.ControlID = "";
@@ -1172,7 +1170,7 @@ namespace BraviVia.PMC.Settings
 			this.staticMinutes.Name = "staticMinutes";
 			this.staticMinutes.Offset = new System.Drawing.Point(0, 0);
 			this.staticMinutes.Selectable = false;
-			this.staticMinutes.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticMinutes.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticMinutes.TabIndex = 0;
 			this.staticMinutes.TextTransparency = 1;
 			this.staticMinutes.ToolTip = "";
@@ -1228,7 +1226,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticChapterPoints
 			// 
-			this.staticChapterPoints.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticChapterPoints.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticChapterPoints.BackColor = System.Drawing.Color.Transparent;
 			this.staticChapterPoints.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticChapterPoints.ControlID = "";
@@ -1239,7 +1237,7 @@ namespace BraviVia.PMC.Settings
 			this.staticChapterPoints.Name = "staticChapterPoints";
 			this.staticChapterPoints.Offset = new System.Drawing.Point(0, 0);
 			this.staticChapterPoints.Selectable = false;
-			this.staticChapterPoints.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticChapterPoints.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticChapterPoints.TabIndex = 0;
 			this.staticChapterPoints.TextTransparency = 1;
 			this.staticChapterPoints.ToolTip = "";
@@ -1293,7 +1291,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticDiscBurner
 			// 
-			this.staticDiscBurner.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticDiscBurner.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticDiscBurner.BackColor = System.Drawing.Color.Transparent;
 			this.staticDiscBurner.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticDiscBurner.ControlID = "";
@@ -1304,7 +1302,7 @@ namespace BraviVia.PMC.Settings
 			this.staticDiscBurner.Name = "staticDiscBurner";
 			this.staticDiscBurner.Offset = new System.Drawing.Point(0, 0);
 			this.staticDiscBurner.Selectable = false;
-			this.staticDiscBurner.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticDiscBurner.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticDiscBurner.TabIndex = 0;
 			this.staticDiscBurner.TextTransparency = 1;
 			this.staticDiscBurner.ToolTip = "";
@@ -1312,7 +1310,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// pcleTextControl3
 			// 
-			this.pcleTextControl3.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.pcleTextControl3.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControl3.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControl3.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControl3.ControlID = "";
@@ -1323,7 +1321,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleTextControl3.Name = "pcleTextControl3";
 			this.pcleTextControl3.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControl3.Selectable = false;
-			this.pcleTextControl3.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.pcleTextControl3.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControl3.TabIndex = 0;
 			this.pcleTextControl3.TextTransparency = 1;
 			this.pcleTextControl3.ToolTip = "";
@@ -1431,7 +1429,7 @@ namespace BraviVia.PMC.Settings
 			this.checkRecompress.Checked = true;
 			this.checkRecompress.ClickSound = "";
 			this.checkRecompress.ControlID = null;
-			this.checkRecompress.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.checkRecompress.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkRecompress.DoubleBuffer = false;
 			this.checkRecompress.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.checkRecompress.GotFocusSound = "";
@@ -1452,7 +1450,7 @@ namespace BraviVia.PMC.Settings
 			this.checkRecompress.TabIndex = 18;
 			this.checkRecompress.Text = "&Recompress for digital";
 			this.checkRecompress.ToolTip = "";
-			this.checkRecompress.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkRecompress_CheckedChanged);
+			this.checkRecompress.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkRecompress_CheckedChanged);
 			// 
 			// panelAudiocapture
 			// 
@@ -1477,7 +1475,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textParentalControlConfirm
 			// 
-			this.textParentalControlConfirm.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textParentalControlConfirm.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textParentalControlConfirm.BackColor = System.Drawing.Color.Transparent;
 			this.textParentalControlConfirm.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textParentalControlConfirm.ControlID = null;
@@ -1489,7 +1487,7 @@ namespace BraviVia.PMC.Settings
 			this.textParentalControlConfirm.Offset = new System.Drawing.Point(0, 0);
 			this.textParentalControlConfirm.Selectable = false;
 			this.textParentalControlConfirm.Size = new System.Drawing.Size(168, 23);
-			this.textParentalControlConfirm.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textParentalControlConfirm.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textParentalControlConfirm.TabIndex = 11;
 			this.textParentalControlConfirm.Text = "Confirm password:";
 			this.textParentalControlConfirm.TextTransparency = 1;
@@ -1501,14 +1499,12 @@ namespace BraviVia.PMC.Settings
 			// 
 			this.textboxParentalControlConfirm.BackColor = System.Drawing.Color.FromArgb(192, 192, 192);
 			this.textboxParentalControlConfirm.ControlID = null;
-			this.textboxParentalControlConfirm.ForegroundTransparency = 1F;
 			this.textboxParentalControlConfirm.Location = new System.Drawing.Point(192, 216);
 			this.textboxParentalControlConfirm.Name = "textboxParentalControlConfirm";
 			this.textboxParentalControlConfirm.PasswordChar = '*';
 			this.textboxParentalControlConfirm.Size = new System.Drawing.Size(128, 22);
 			this.textboxParentalControlConfirm.TabIndex = 10;
 			this.textboxParentalControlConfirm.Text = "password";
-			this.textboxParentalControlConfirm.Transparency = 1;
 			this.textboxParentalControlConfirm.Visible = false;
 			// 
 			// radioMPA
@@ -1518,7 +1514,7 @@ namespace BraviVia.PMC.Settings
 			this.radioMPA.Checked = false;
 			this.radioMPA.ClickSound = "";
 			this.radioMPA.ControlID = null;
-			this.radioMPA.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioMPA.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioMPA.DoubleBuffer = false;
 			this.radioMPA.GotFocusSound = "";
 			this.radioMPA.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioMPA.ImageChecked")));
@@ -1547,7 +1543,7 @@ namespace BraviVia.PMC.Settings
 			this.radioDolbyDual.Checked = false;
 			this.radioDolbyDual.ClickSound = "";
 			this.radioDolbyDual.ControlID = null;
-			this.radioDolbyDual.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioDolbyDual.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioDolbyDual.DoubleBuffer = false;
 			this.radioDolbyDual.GotFocusSound = "";
 			this.radioDolbyDual.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioDolbyDual.ImageChecked")));
@@ -1576,7 +1572,7 @@ namespace BraviVia.PMC.Settings
 			this.radioDolby5.Checked = false;
 			this.radioDolby5.ClickSound = "";
 			this.radioDolby5.ControlID = null;
-			this.radioDolby5.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ImageWithTextLeft;
+			this.radioDolby5.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioDolby5.DoubleBuffer = false;
 			this.radioDolby5.GotFocusSound = "";
 			this.radioDolby5.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioDolby5.ImageChecked")));
@@ -1600,7 +1596,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticAudioCapture
 			// 
-			this.staticAudioCapture.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticAudioCapture.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticAudioCapture.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.staticAudioCapture.BackColor = System.Drawing.Color.Transparent;
 			this.staticAudioCapture.CaptionScale = new System.Drawing.Size(1000, 1000);
@@ -1613,7 +1609,7 @@ namespace BraviVia.PMC.Settings
 			this.staticAudioCapture.Offset = new System.Drawing.Point(0, 0);
 			this.staticAudioCapture.Selectable = false;
 			this.staticAudioCapture.Size = new System.Drawing.Size(152, 16);
-			this.staticAudioCapture.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticAudioCapture.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticAudioCapture.TabIndex = 13;
 			this.staticAudioCapture.TabStop = false;
 			this.staticAudioCapture.Text = "Audio compression";
@@ -1628,7 +1624,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticAudioCompress
 			// 
-			this.staticAudioCompress.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticAudioCompress.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticAudioCompress.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.staticAudioCompress.BackColor = System.Drawing.Color.Transparent;
 			this.staticAudioCompress.CaptionScale = new System.Drawing.Size(1000, 1000);
@@ -1640,7 +1636,7 @@ namespace BraviVia.PMC.Settings
 			this.staticAudioCompress.Name = "staticAudioCompress";
 			this.staticAudioCompress.Offset = new System.Drawing.Point(0, 0);
 			this.staticAudioCompress.Selectable = false;
-			this.staticAudioCompress.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticAudioCompress.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticAudioCompress.TabIndex = 0;
 			this.staticAudioCompress.TextTransparency = 1;
 			this.staticAudioCompress.ToolTip = "";
@@ -1648,7 +1644,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// staticVideoCompress
 			// 
-			this.staticVideoCompress.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.staticVideoCompress.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticVideoCompress.BackColor = System.Drawing.Color.Transparent;
 			this.staticVideoCompress.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticVideoCompress.ControlID = "";
@@ -1659,7 +1655,7 @@ namespace BraviVia.PMC.Settings
 			this.staticVideoCompress.Name = "staticVideoCompress";
 			this.staticVideoCompress.Offset = new System.Drawing.Point(0, 0);
 			this.staticVideoCompress.Selectable = false;
-			this.staticVideoCompress.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.staticVideoCompress.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticVideoCompress.TabIndex = 0;
 			this.staticVideoCompress.TextTransparency = 1;
 			this.staticVideoCompress.ToolTip = "";
@@ -1785,7 +1781,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// freeSpaceCapture
 			// 
-			this.freeSpaceCapture.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.freeSpaceCapture.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.freeSpaceCapture.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.freeSpaceCapture.BackColor = System.Drawing.Color.Transparent;
 			this.freeSpaceCapture.CaptionScale = new System.Drawing.Size(1000, 1000);
@@ -1799,7 +1795,7 @@ namespace BraviVia.PMC.Settings
 			this.freeSpaceCapture.Offset = new System.Drawing.Point(0, 0);
 			this.freeSpaceCapture.Selectable = false;
 			this.freeSpaceCapture.Size = new System.Drawing.Size(300, 23);
-			this.freeSpaceCapture.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.freeSpaceCapture.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.freeSpaceCapture.TabIndex = 15;
 			this.freeSpaceCapture.Text = "Free:";
 			this.freeSpaceCapture.TextTransparency = 1;
@@ -1808,7 +1804,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textCaptureFilePath
 			// 
-			this.textCaptureFilePath.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+			this.textCaptureFilePath.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textCaptureFilePath.BackColor = System.Drawing.Color.Transparent;
 			this.textCaptureFilePath.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textCaptureFilePath.ControlID = null;
@@ -1821,7 +1817,7 @@ namespace BraviVia.PMC.Settings
 			this.textCaptureFilePath.Offset = new System.Drawing.Point(0, 0);
 			this.textCaptureFilePath.Selectable = false;
 			this.textCaptureFilePath.Size = new System.Drawing.Size(192, 24);
-			this.textCaptureFilePath.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+			this.textCaptureFilePath.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textCaptureFilePath.TabIndex = 0;
 			this.textCaptureFilePath.TabStop = false;
 			this.textCaptureFilePath.Text = "&Destination:";
@@ -1923,32 +1919,32 @@ namespace BraviVia.PMC.Settings
 
 		private void radioMPA_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.MPEG.ToString());
+			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.MPA.ToString());
 		}
 
 		private void radioDolbyDual_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.DolbyPro.ToString());
+			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.Dolby2Channel.ToString());
 		}
 
 		private void radioDolby5_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.Dolby5Point1.ToString());
+			Global.SM.SetProperty("Audio.TVCapture.Profile", AudioProfiles.Dolby51Channel.ToString());
 		}
 
 		private void radioGoodQuality_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.DVDGood3.ToString());
+			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.Low.ToString());
 		}
 
 		private void radioBetterQuality_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.DVDGood2.ToString());
+			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.Normal.ToString());
 		}
 
 		private void radioBestQuality_Click(object sender, System.EventArgs e)
 		{
-			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.DVDGood.ToString());
+			Global.SM.SetProperty("General.DVDBurner.Quality", RecordingQuality.High.ToString());
 		}
 
 		private void radioNoMenu_Click(object sender, System.EventArgs e)

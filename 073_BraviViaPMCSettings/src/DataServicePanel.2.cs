@@ -27,20 +27,20 @@ namespace BraviVia.PMC.Settings
         #region Controls
 
         System.ComponentModel.IContainer            components = null;
-        PclePanel panelTeletext;
-        PcleCheckBox pcleAutoUpdate;
-        PcleCheckBox checkHiddenText;
+        GalrozaPanel panelTeletext;
+        GalrozaCheckBox pcleAutoUpdate;
+        GalrozaCheckBox checkHiddenText;
         ComboBox comboTeletextLevel;
-        PcleTextControl textTeletextLevel;
-        PclePanel panelEPG;
-        PcleCheckBox checkNextView;
-        PclePanel panelDordaLin;
-        PcleButton buttonConfigureDordaLin;
-        PclePanel panelGeneral;
-        PcleTextControl pcleTextControl2;
-        PcleTextControl pcleTextControl1;
-        PcleTextControl textDataServices;
-        PcleButton buttonInternetEPG;
+        GalrozaTextControl textTeletextLevel;
+        GalrozaPanel panelEPG;
+        GalrozaCheckBox checkNextView;
+        GalrozaPanel panelDordaLin;
+        GalrozaButton buttonConfigureDordaLin;
+        GalrozaPanel panelGeneral;
+        GalrozaTextControl pcleTextControl2;
+        GalrozaTextControl pcleTextControl1;
+        GalrozaTextControl textDataServices;
+        GalrozaButton buttonInternetEPG;
         #endregion
 
         /// <summary>
@@ -176,20 +176,20 @@ namespace BraviVia.PMC.Settings
         {
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(DataServicePanel));
-            this.panelTeletext = new Elreno.Spezi.Controls.PclePanel();
-            this.pcleAutoUpdate = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.checkHiddenText = new Elreno.Spezi.Controls.PcleCheckBox();
+            this.panelTeletext = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.pcleAutoUpdate = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.checkHiddenText = new Elreno.Spezi.Controls.GalrozaCheckBox();
             this.comboTeletextLevel = new System.Windows.Forms.ComboBox();
-            this.textTeletextLevel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelEPG = new Elreno.Spezi.Controls.PclePanel();
-            this.checkNextView = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.panelDordaLin = new Elreno.Spezi.Controls.PclePanel();
-            this.buttonConfigureDordaLin = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.panelGeneral = new Elreno.Spezi.Controls.PclePanel();
-            this.textDataServices = new Elreno.Spezi.Controls.PcleTextControl();
-            this.pcleTextControl2 = new Elreno.Spezi.Controls.PcleTextControl();
-            this.pcleTextControl1 = new Elreno.Spezi.Controls.PcleTextControl();
-            this.buttonInternetEPG = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.textTeletextLevel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelEPG = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.checkNextView = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.panelDordaLin = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.buttonConfigureDordaLin = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.panelGeneral = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textDataServices = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.pcleTextControl2 = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.pcleTextControl1 = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.buttonInternetEPG = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.panelTeletext.SuspendLayout();
             this.panelEPG.SuspendLayout();
             this.panelDordaLin.SuspendLayout();
@@ -242,7 +242,7 @@ namespace BraviVia.PMC.Settings
             this.pcleAutoUpdate.Size = new System.Drawing.Size(368, 24);
             this.pcleAutoUpdate.TabIndex = 7;
             this.pcleAutoUpdate.Text = "Auto update pages";
-            this.pcleAutoUpdate.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleAutoUpdate_CheckedChanged);
+            this.pcleAutoUpdate.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleAutoUpdate_CheckedChanged);
             // 
             // checkHiddenText
             // 
@@ -271,7 +271,7 @@ namespace BraviVia.PMC.Settings
             this.checkHiddenText.Size = new System.Drawing.Size(368, 24);
             this.checkHiddenText.TabIndex = 6;
             this.checkHiddenText.Text = "Enable &hidden text";
-            this.checkHiddenText.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkHiddenText_CheckedChanged);
+            this.checkHiddenText.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkHiddenText_CheckedChanged);
             // 
             // comboTeletextLevel
             // 

@@ -243,7 +243,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaAutoUpdate.Checked = false;
 			this.galrozaAutoUpdate.ClickSound = "";
 			this.galrozaAutoUpdate.ControlID = null;
-			this.galrozaAutoUpdate.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaAutoUpdate.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaAutoUpdate.DoubleBuffer = false;
 			this.galrozaAutoUpdate.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.galrozaAutoUpdate.GotFocusSound = "";
@@ -273,7 +273,7 @@ namespace BraviVia.PMC.Settings
 			this.checkHiddenText.Checked = false;
 			this.checkHiddenText.ClickSound = "";
 			this.checkHiddenText.ControlID = null;
-			this.checkHiddenText.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.checkHiddenText.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkHiddenText.DoubleBuffer = false;
 			this.checkHiddenText.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.checkHiddenText.GotFocusSound = "";
@@ -307,7 +307,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textTeletextLevel
 			// 
-			this.textTeletextLevel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.SingleBitpertTxt;
+			this.textTeletextLevel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textTeletextLevel.BackColor = System.Drawing.Color.Transparent;
 			this.textTeletextLevel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textTeletextLevel.ControlID = null;
@@ -320,7 +320,7 @@ namespace BraviVia.PMC.Settings
 			this.textTeletextLevel.Offset = new System.Drawing.Point(0, 0);
 			this.textTeletextLevel.Selectable = false;
 			this.textTeletextLevel.Size = new System.Drawing.Size(208, 23);
-			this.textTeletextLevel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchNone;
+			this.textTeletextLevel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textTeletextLevel.TabIndex = 0;
 			this.textTeletextLevel.Text = "Teletext level:";
 			this.textTeletextLevel.TextTransparency = 1;
@@ -352,7 +352,7 @@ namespace BraviVia.PMC.Settings
 			this.checkNextView.Checked = true;
 			this.checkNextView.ClickSound = "";
 			this.checkNextView.ControlID = null;
-			this.checkNextView.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.checkNextView.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkNextView.DoubleBuffer = false;
 			this.checkNextView.Enabled = false;
 			this.checkNextView.Font = new System.Drawing.Font("Arial", 9.75F);
@@ -451,7 +451,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textDataServices
 			// 
-			this.textDataServices.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.SingleBitpertTxt;
+			this.textDataServices.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textDataServices.BackColor = System.Drawing.Color.Transparent;
 			this.textDataServices.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textDataServices.ControlID = null;
@@ -464,7 +464,7 @@ namespace BraviVia.PMC.Settings
 			this.textDataServices.Offset = new System.Drawing.Point(0, 0);
 			this.textDataServices.Selectable = false;
 			this.textDataServices.Size = new System.Drawing.Size(496, 24);
-			this.textDataServices.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchNone;
+			this.textDataServices.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textDataServices.TabIndex = 3;
 			this.textDataServices.TabStop = false;
 			this.textDataServices.Text = "Configure data services like Teletext and EPG";
@@ -474,7 +474,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// galrozaTextControl2
 			// 
-			this.galrozaTextControl2.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.SingleBitpertTxt;
+			this.galrozaTextControl2.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.galrozaTextControl2.BackColor = System.Drawing.Color.Transparent;
 			this.galrozaTextControl2.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.galrozaTextControl2.ControlID = "";
@@ -485,7 +485,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaTextControl2.Name = "galrozaTextControl2";
 			this.galrozaTextControl2.Offset = new System.Drawing.Point(0, 0);
 			this.galrozaTextControl2.Selectable = false;
-			this.galrozaTextControl2.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchNone;
+			this.galrozaTextControl2.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.galrozaTextControl2.TabIndex = 0;
 			this.galrozaTextControl2.TextTransparency = 1;
 			this.galrozaTextControl2.ToolTip = "";
@@ -493,7 +493,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// galrozaTextControl1
 			// 
-			this.galrozaTextControl1.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.SingleBitpertTxt;
+			this.galrozaTextControl1.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.galrozaTextControl1.BackColor = System.Drawing.Color.Transparent;
 			this.galrozaTextControl1.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.galrozaTextControl1.ControlID = "";
@@ -504,7 +504,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaTextControl1.Name = "galrozaTextControl1";
 			this.galrozaTextControl1.Offset = new System.Drawing.Point(0, 0);
 			this.galrozaTextControl1.Selectable = false;
-			this.galrozaTextControl1.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchNone;
+			this.galrozaTextControl1.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.galrozaTextControl1.TabIndex = 0;
 			this.galrozaTextControl1.TextTransparency = 1;
 			this.galrozaTextControl1.ToolTip = "";
@@ -512,7 +512,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textDataServicesLabel
 			// 
-			this.textDataServicesLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.SingleBitpertTxt;
+			this.textDataServicesLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textDataServicesLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textDataServicesLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textDataServicesLabel.ControlID = null;
@@ -525,7 +525,7 @@ namespace BraviVia.PMC.Settings
 			this.textDataServicesLabel.Offset = new System.Drawing.Point(0, 0);
 			this.textDataServicesLabel.Selectable = false;
 			this.textDataServicesLabel.Size = new System.Drawing.Size(472, 24);
-			this.textDataServicesLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchNone;
+			this.textDataServicesLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textDataServicesLabel.TabIndex = 4;
 			this.textDataServicesLabel.TabStop = false;
 			this.textDataServicesLabel.Text = "Data services";

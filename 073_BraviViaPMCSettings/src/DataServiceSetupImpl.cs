@@ -1,4 +1,3 @@
-using BraviVia.PMC.SystemManager.Settings;
 
 namespace BraviVia.PMC.Settings
 {

@@ -2,25 +2,25 @@ namespace BraviVia.PMC.Settings
 {
     partial class DescriptionsPanel : SettingsPanel
     {
-        private Elreno.Spezi.Controls.PclePanel panelChannels;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsChannels;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsChannels;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsDisplay;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsVideo;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsAudio;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsDisplay;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsCapture;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsTimeshifting;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsPlayback;
-        private Elreno.Spezi.Controls.PclePanel panelDescriptionsGeneral;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsAudio;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsCapture;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsTimeshifting;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsPlayback;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsGeneral;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsVideo;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsLabel;
-        private Elreno.Spezi.Controls.PcleTextControl textDescriptionsDescription;
+        private Elreno.Spezi.Controls.GalrozaPanel panelChannels;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsChannels;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsChannels;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsDisplay;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsVideo;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsAudio;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsDisplay;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsCapture;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsTimeshifting;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsPlayback;
+        private Elreno.Spezi.Controls.GalrozaPanel panelDescriptionsGeneral;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsAudio;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsCapture;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsTimeshifting;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsPlayback;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsGeneral;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsVideo;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl textDescriptionsDescription;
 
         /// <summary> 
         /// Required designer variable.
@@ -46,25 +46,25 @@ namespace BraviVia.PMC.Settings
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(DescriptionsPanel));
-            this.panelChannels = new Elreno.Spezi.Controls.PclePanel();
-            this.textDescriptionsLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsDescription = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelDescriptionsChannels = new Elreno.Spezi.Controls.PclePanel();
-            this.textDescriptionsChannels = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelDescriptionsDisplay = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsVideo = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsAudio = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsCapture = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsTimeshifting = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsPlayback = new Elreno.Spezi.Controls.PclePanel();
-            this.panelDescriptionsGeneral = new Elreno.Spezi.Controls.PclePanel();
-            this.textDescriptionsDisplay = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsAudio = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsCapture = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsTimeshifting = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsPlayback = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsGeneral = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textDescriptionsVideo = new Elreno.Spezi.Controls.PcleTextControl();
+            this.panelChannels = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textDescriptionsLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelDescriptionsChannels = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textDescriptionsChannels = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelDescriptionsDisplay = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsVideo = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsAudio = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsCapture = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsTimeshifting = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsPlayback = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.panelDescriptionsGeneral = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textDescriptionsDisplay = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsAudio = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsCapture = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsTimeshifting = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsPlayback = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsGeneral = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textDescriptionsVideo = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panelChannels.SuspendLayout();
             this.panelDescriptionsChannels.SuspendLayout();
             this.panelDescriptionsDisplay.SuspendLayout();
@@ -94,7 +94,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsLabel
             // 
-            this.textDescriptionsLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsLabel.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsLabel.ControlID = null;
             this.textDescriptionsLabel.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -102,7 +102,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsLabel.Location = new System.Drawing.Point(77, 13);
             this.textDescriptionsLabel.Name = "textDescriptionsLabel";
             this.textDescriptionsLabel.Size = new System.Drawing.Size(496, 24);
-            this.textDescriptionsLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsLabel.TabIndex = 0;
             this.textDescriptionsLabel.Text = "Settings";
             this.textDescriptionsLabel.TextTransparency = 1D;
@@ -110,7 +110,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsDescription
             // 
-            this.textDescriptionsDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsDescription.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsDescription.ControlID = null;
             this.textDescriptionsDescription.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -118,7 +118,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsDescription.Location = new System.Drawing.Point(77, 30);
             this.textDescriptionsDescription.Name = "textDescriptionsDescription";
             this.textDescriptionsDescription.Size = new System.Drawing.Size(496, 24);
-            this.textDescriptionsDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsDescription.TabIndex = 1;
             this.textDescriptionsDescription.Text = "Here are the available user settings";
             this.textDescriptionsDescription.TextTransparency = 1D;
@@ -143,7 +143,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsChannels
             // 
-            this.textDescriptionsChannels.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsChannels.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsChannels.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsChannels.ControlID = null;
             this.textDescriptionsChannels.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -151,7 +151,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsChannels.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsChannels.Name = "textDescriptionsChannels";
             this.textDescriptionsChannels.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsChannels.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsChannels.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsChannels.TabIndex = 0;
             this.textDescriptionsChannels.Text = "Scan and manage TV channels";
             this.textDescriptionsChannels.TextTransparency = 1D;
@@ -278,7 +278,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsDisplay
             // 
-            this.textDescriptionsDisplay.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsDisplay.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsDisplay.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsDisplay.ControlID = null;
             this.textDescriptionsDisplay.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -286,7 +286,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsDisplay.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsDisplay.Name = "textDescriptionsDisplay";
             this.textDescriptionsDisplay.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsDisplay.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsDisplay.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsDisplay.TabIndex = 0;
             this.textDescriptionsDisplay.Text = "Various display settings and picture controls";
             this.textDescriptionsDisplay.TextTransparency = 1D;
@@ -294,7 +294,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsAudio
             // 
-            this.textDescriptionsAudio.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsAudio.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsAudio.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsAudio.ControlID = null;
             this.textDescriptionsAudio.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -302,7 +302,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsAudio.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsAudio.Name = "textDescriptionsAudio";
             this.textDescriptionsAudio.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsAudio.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsAudio.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsAudio.TabIndex = 0;
             this.textDescriptionsAudio.Text = "Audio settings";
             this.textDescriptionsAudio.TextTransparency = 1D;
@@ -310,7 +310,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsCapture
             // 
-            this.textDescriptionsCapture.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsCapture.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsCapture.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsCapture.ControlID = null;
             this.textDescriptionsCapture.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -318,7 +318,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsCapture.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsCapture.Name = "textDescriptionsCapture";
             this.textDescriptionsCapture.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsCapture.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsCapture.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsCapture.TabIndex = 0;
             this.textDescriptionsCapture.Text = "Capture parameters settings";
             this.textDescriptionsCapture.TextTransparency = 1D;
@@ -326,7 +326,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsTimeshifting
             // 
-            this.textDescriptionsTimeshifting.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsTimeshifting.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsTimeshifting.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsTimeshifting.ControlID = null;
             this.textDescriptionsTimeshifting.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -334,7 +334,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsTimeshifting.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsTimeshifting.Name = "textDescriptionsTimeshifting";
             this.textDescriptionsTimeshifting.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsTimeshifting.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsTimeshifting.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsTimeshifting.TabIndex = 0;
             this.textDescriptionsTimeshifting.Text = "Timeshifting parameters settings";
             this.textDescriptionsTimeshifting.TextTransparency = 1D;
@@ -342,7 +342,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsPlayback
             // 
-            this.textDescriptionsPlayback.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsPlayback.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsPlayback.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsPlayback.ControlID = null;
             this.textDescriptionsPlayback.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -350,7 +350,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsPlayback.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsPlayback.Name = "textDescriptionsPlayback";
             this.textDescriptionsPlayback.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsPlayback.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsPlayback.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsPlayback.TabIndex = 0;
             this.textDescriptionsPlayback.Text = "Video and audio playback settings";
             this.textDescriptionsPlayback.TextTransparency = 1D;
@@ -358,7 +358,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsGeneral
             // 
-            this.textDescriptionsGeneral.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsGeneral.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsGeneral.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsGeneral.ControlID = null;
             this.textDescriptionsGeneral.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -366,7 +366,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsGeneral.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsGeneral.Name = "textDescriptionsGeneral";
             this.textDescriptionsGeneral.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsGeneral.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsGeneral.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsGeneral.TabIndex = 0;
             this.textDescriptionsGeneral.Text = "Miscellaneous user settings";
             this.textDescriptionsGeneral.TextTransparency = 1D;
@@ -374,7 +374,7 @@ namespace BraviVia.PMC.Settings
             // 
             // textDescriptionsVideo
             // 
-            this.textDescriptionsVideo.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.SingleBitPerPixelGridFit;
+            this.textDescriptionsVideo.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textDescriptionsVideo.BackColor = System.Drawing.Color.Transparent;
             this.textDescriptionsVideo.ControlID = null;
             this.textDescriptionsVideo.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -382,7 +382,7 @@ namespace BraviVia.PMC.Settings
             this.textDescriptionsVideo.Location = new System.Drawing.Point(16, 14);
             this.textDescriptionsVideo.Name = "textDescriptionsVideo";
             this.textDescriptionsVideo.Size = new System.Drawing.Size(550, 18);
-            this.textDescriptionsVideo.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+            this.textDescriptionsVideo.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textDescriptionsVideo.TabIndex = 0;
             this.textDescriptionsVideo.Text = "Video settings";
             this.textDescriptionsVideo.TextTransparency = 1D;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using Elreno.Spezi.Controls;
 using BraviVia.Translation;
-using BraviVia.Commons.Forms;
 
 namespace BraviVia.PMC.Settings
 {

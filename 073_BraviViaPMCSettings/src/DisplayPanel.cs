@@ -17,33 +17,33 @@ namespace BraviVia.PMC.Settings
 	{
 		private System.ComponentModel.IContainer components = null;
 
-		private Elreno.Spezi.Controls.PclePanel panelDisplaySettings;
-		private Elreno.Spezi.Controls.PcleCheckBox checkCropping;
-		private Elreno.Spezi.Controls.PcleCheckBox checkHWAccel;
+		private Elreno.Spezi.Controls.GalrozaPanel panelDisplaySettings;
+		private Elreno.Spezi.Controls.GalrozaCheckBox checkCropping;
+		private Elreno.Spezi.Controls.GalrozaCheckBox checkHWAccel;
 		private ComboBox comboAspectRatio;
 		private PageHeaderControl panelGeneral;
-		private Elreno.Spezi.Controls.PcleCheckBox checkEnableOSD;
-		private Elreno.Spezi.Controls.PcleCheckBox checkHiResolutionOSD;
-		private Elreno.Spezi.Controls.PcleTextControl textOsdSeconds;
+		private Elreno.Spezi.Controls.GalrozaCheckBox checkEnableOSD;
+		private Elreno.Spezi.Controls.GalrozaCheckBox checkHiResolutionOSD;
+		private Elreno.Spezi.Controls.GalrozaTextControl textOsdSeconds;
 		private System.Windows.Forms.NumericUpDown numericOSDTime;
-		private Elreno.Spezi.Controls.PcleTextControl textOsdTransparencyValue;
-		private Elreno.Spezi.Controls.PcleSlider sliderOsdTransparency;
-		private Elreno.Spezi.Controls.PcleTextControl textOsdTransparency;
-		private Elreno.Spezi.Controls.PcleTextControl textOsdDuration;
-		private Elreno.Spezi.Controls.PclePanel panelOsd;
-		private Elreno.Spezi.Controls.PclePanel panelVideoInterlace;
-		private Elreno.Spezi.Controls.PcleRadioButton radio2FieldsDeinterlaced;
-		private Elreno.Spezi.Controls.PcleRadioButton radio2FieldsInterlaced;
-		private Elreno.Spezi.Controls.PcleRadioButton tvRadioButton;
-		private Elreno.Spezi.Controls.PcleRadioButton pcRadioButton;
-		private Elreno.Spezi.Controls.PclePanel panelVideostartsize;
-		private Elreno.Spezi.Controls.PcleRadioButton radioWindow;
-		private Elreno.Spezi.Controls.PcleRadioButton radioFullscreen;
-		private Elreno.Spezi.Controls.PclePanel panelAspectRatio;
-		private Elreno.Spezi.Controls.PclePanel panelEffects;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheck3dEffects;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckAudioEffects;
-		private Elreno.Spezi.Controls.PcleTextControl textAspectRatio;
+		private Elreno.Spezi.Controls.GalrozaTextControl textOsdTransparencyValue;
+		private Elreno.Spezi.Controls.GalrozaSlider sliderOsdTransparency;
+		private Elreno.Spezi.Controls.GalrozaTextControl textOsdTransparency;
+		private Elreno.Spezi.Controls.GalrozaTextControl textOsdDuration;
+		private Elreno.Spezi.Controls.GalrozaPanel panelOsd;
+		private Elreno.Spezi.Controls.GalrozaPanel panelVideoInterlace;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radio2FieldsDeinterlaced;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radio2FieldsInterlaced;
+		private Elreno.Spezi.Controls.GalrozaRadioButton tvRadioButton;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcRadioButton;
+		private Elreno.Spezi.Controls.GalrozaPanel panelVideostartsize;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioWindow;
+		private Elreno.Spezi.Controls.GalrozaRadioButton radioFullscreen;
+		private Elreno.Spezi.Controls.GalrozaPanel panelAspectRatio;
+		private Elreno.Spezi.Controls.GalrozaPanel panelEffects;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheck3dEffects;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckAudioEffects;
+		private Elreno.Spezi.Controls.GalrozaTextControl textAspectRatio;
 
 		// Our positions for scaling
 		private int rSize = 0;
@@ -123,32 +123,32 @@ namespace BraviVia.PMC.Settings
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(DisplayPanel));
 			this.panelGeneral = new PageHeaderControl();
-			this.panelDisplaySettings = new Elreno.Spezi.Controls.PclePanel();
-			this.tvRadioButton = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcRadioButton = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.checkCropping = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.checkHWAccel = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.panelDisplaySettings = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.tvRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.checkCropping = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.checkHWAccel = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.comboAspectRatio = new System.Windows.Forms.ComboBox();
-			this.checkEnableOSD = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.textOsdSeconds = new Elreno.Spezi.Controls.PcleTextControl();
+			this.checkEnableOSD = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.textOsdSeconds = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.numericOSDTime = new System.Windows.Forms.NumericUpDown();
-			this.textOsdTransparencyValue = new Elreno.Spezi.Controls.PcleTextControl();
-			this.sliderOsdTransparency = new Elreno.Spezi.Controls.PcleSlider(components);
-			this.textOsdTransparency = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textOsdDuration = new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelOsd = new Elreno.Spezi.Controls.PclePanel();
-			this.panelVideoInterlace = new Elreno.Spezi.Controls.PclePanel();
-			this.radio2FieldsDeinterlaced = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radio2FieldsInterlaced = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.panelVideostartsize = new Elreno.Spezi.Controls.PclePanel();
-			this.radioWindow = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.radioFullscreen = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.panelAspectRatio = new Elreno.Spezi.Controls.PclePanel();
-			this.textAspectRatio = new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelEffects = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleCheckAudioEffects = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.pcleCheck3dEffects = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.checkHiResolutionOSD = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.textOsdTransparencyValue = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.sliderOsdTransparency = new Elreno.Spezi.Controls.GalrozaSlider(components);
+			this.textOsdTransparency = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textOsdDuration = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelOsd = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.panelVideoInterlace = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.radio2FieldsDeinterlaced = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radio2FieldsInterlaced = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.panelVideostartsize = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.radioWindow = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.radioFullscreen = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.panelAspectRatio = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.textAspectRatio = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelEffects = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleCheckAudioEffects = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.pcleCheck3dEffects = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.checkHiResolutionOSD = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.panelDisplaySettings.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.numericOSDTime)).BeginInit();
 			this.panelOsd.SuspendLayout();
@@ -185,7 +185,7 @@ namespace BraviVia.PMC.Settings
 			this.tvRadioButton.Checked = false;
 			this.tvRadioButton.ClickSound = "";
 			this.tvRadioButton.ControlID = null;
-			this.tvRadioButton.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.tvRadioButton.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.tvRadioButton.DoubleBuffer = false;
 			this.tvRadioButton.GotFocusSound = "";
 			this.tvRadioButton.ImageChecked = ((System.Drawing.Image)(resources.GetObject("tvRadioButton.ImageChecked")));
@@ -205,7 +205,7 @@ namespace BraviVia.PMC.Settings
 			this.tvRadioButton.TabIndex = 7;
 			this.tvRadioButton.Text = "TVSet";
 			this.tvRadioButton.ToolTip = "";
-			this.tvRadioButton.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.tvRadioButton_CheckedChanged);
+			this.tvRadioButton.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.tvRadioButton_CheckedChanged);
 			// 
 			// pcRadioButton
 			// 
@@ -214,7 +214,7 @@ namespace BraviVia.PMC.Settings
 			this.pcRadioButton.Checked = false;
 			this.pcRadioButton.ClickSound = "";
 			this.pcRadioButton.ControlID = null;
-			this.pcRadioButton.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.pcRadioButton.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcRadioButton.DoubleBuffer = false;
 			this.pcRadioButton.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.pcRadioButton.GotFocusSound = "";
@@ -235,7 +235,7 @@ namespace BraviVia.PMC.Settings
 			this.pcRadioButton.TabIndex = 6;
 			this.pcRadioButton.Text = "Monitor";
 			this.pcRadioButton.ToolTip = "";
-			this.pcRadioButton.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcRadioButton_CheckedChanged);
+			this.pcRadioButton.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcRadioButton_CheckedChanged);
 			// 
 			// checkCropping
 			// 
@@ -244,7 +244,7 @@ namespace BraviVia.PMC.Settings
 			this.checkCropping.Checked = false;
 			this.checkCropping.ClickSound = "";
 			this.checkCropping.ControlID = null;
-			this.checkCropping.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.checkCropping.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkCropping.DoubleBuffer = false;
 			this.checkCropping.GotFocusSound = "";
 			this.checkCropping.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkCropping.ImageChecked")));
@@ -264,7 +264,7 @@ namespace BraviVia.PMC.Settings
 			this.checkCropping.TabIndex = 5;
 			this.checkCropping.Text = "Cr&opping";
 			this.checkCropping.ToolTip = "";
-			this.checkCropping.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkCropping_CheckedChanged);
+			this.checkCropping.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkCropping_CheckedChanged);
 			// 
 			// checkHWAccel
 			// 
@@ -273,7 +273,7 @@ namespace BraviVia.PMC.Settings
 			this.checkHWAccel.Checked = false;
 			this.checkHWAccel.ClickSound = "";
 			this.checkHWAccel.ControlID = null;
-			this.checkHWAccel.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.checkHWAccel.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkHWAccel.DoubleBuffer = false;
 			this.checkHWAccel.GotFocusSound = "";
 			this.checkHWAccel.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkHWAccel.ImageChecked")));
@@ -292,7 +292,7 @@ namespace BraviVia.PMC.Settings
 			this.checkHWAccel.Size = new System.Drawing.Size(250, 24);
 			this.checkHWAccel.TabIndex = 5;
 			this.checkHWAccel.ToolTip = "";
-			this.checkHWAccel.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkHWAccel_CheckedChanged);
+			this.checkHWAccel.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkHWAccel_CheckedChanged);
 			// 
 			// comboAspectRatio
 			// 
@@ -310,7 +310,7 @@ namespace BraviVia.PMC.Settings
 			this.checkEnableOSD.Checked = false;
 			this.checkEnableOSD.ClickSound = "";
 			this.checkEnableOSD.ControlID = null;
-			this.checkEnableOSD.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.checkEnableOSD.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkEnableOSD.DoubleBuffer = false;
 			this.checkEnableOSD.GotFocusSound = "";
 			this.checkEnableOSD.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkEnableOSD.ImageChecked")));
@@ -330,11 +330,11 @@ namespace BraviVia.PMC.Settings
 			this.checkEnableOSD.TabIndex = 0;
 			this.checkEnableOSD.Text = "&Enable OSD";
 			this.checkEnableOSD.ToolTip = "";
-			this.checkEnableOSD.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkEnableOSD_CheckedChanged);
+			this.checkEnableOSD.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkEnableOSD_CheckedChanged);
 			// 
 			// textOsdSeconds
 			// 
-			this.textOsdSeconds.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.USEDEFAULT;
+			this.textOsdSeconds.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textOsdSeconds.BackColor = System.Drawing.Color.Transparent;
 			this.textOsdSeconds.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textOsdSeconds.ControlID = null;
@@ -347,7 +347,7 @@ namespace BraviVia.PMC.Settings
 			this.textOsdSeconds.Offset = new System.Drawing.Point(0, 0);
 			this.textOsdSeconds.Selectable = false;
 			this.textOsdSeconds.Size = new System.Drawing.Size(88, 24);
-			this.textOsdSeconds.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.USEDEFAULT;
+			this.textOsdSeconds.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textOsdSeconds.TabIndex = 6;
 			this.textOsdSeconds.Text = "sec";
 			this.textOsdSeconds.TextTransparency = 1F;
@@ -383,7 +383,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textOsdTransparencyValue
 			// 
-			this.textOsdTransparencyValue.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.USEDEFAULT;
+			this.textOsdTransparencyValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textOsdTransparencyValue.BackColor = System.Drawing.Color.Transparent;
 			this.textOsdTransparencyValue.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textOsdTransparencyValue.ControlID = null;
@@ -395,7 +395,7 @@ namespace BraviVia.PMC.Settings
 			this.textOsdTransparencyValue.Offset = new System.Drawing.Point(0, 0);
 			this.textOsdTransparencyValue.Selectable = false;
 			this.textOsdTransparencyValue.Size = new System.Drawing.Size(24, 24);
-			this.textOsdTransparencyValue.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.USEDEFAULT;
+			this.textOsdTransparencyValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textOsdTransparencyValue.TabIndex = 4;
 			this.textOsdTransparencyValue.Text = "50";
 			this.textOsdTransparencyValue.TextTransparency = 1F;
@@ -427,11 +427,11 @@ namespace BraviVia.PMC.Settings
 			this.sliderOsdTransparency.TickFrequency = 10;
 			this.sliderOsdTransparency.ToolTip = "";
 			this.sliderOsdTransparency.Value = 10;
-			this.sliderOsdTransparency.ValueChanged += new Elreno.Spezi.Controls.PcleVariableValueBase.ValueChangedHandler(this.sliderOsdTransparency_ValueChanged);
+			this.sliderOsdTransparency.ValueChanged += new Elreno.Spezi.Controls.GalrozaVariableValueBase.ValueChangedHandler(this.sliderOsdTransparency_ValueChanged);
 			// 
 			// textOsdTransparency
 			// 
-			this.textOsdTransparency.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.USEDEFAULT;
+			this.textOsdTransparency.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textOsdTransparency.BackColor = System.Drawing.Color.Transparent;
 			this.textOsdTransparency.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textOsdTransparency.ControlID = null;
@@ -444,7 +444,7 @@ namespace BraviVia.PMC.Settings
 			this.textOsdTransparency.Offset = new System.Drawing.Point(0, 0);
 			this.textOsdTransparency.Selectable = false;
 			this.textOsdTransparency.Size = new System.Drawing.Size(116, 24);
-			this.textOsdTransparency.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.USEDEFAULT;
+			this.textOsdTransparency.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textOsdTransparency.TabIndex = 2;
 			this.textOsdTransparency.TabStop = false;
 			this.textOsdTransparency.Text = "&Transparency:";
@@ -454,7 +454,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textOsdDuration
 			// 
-			this.textOsdDuration.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.USEDEFAULT;
+			this.textOsdDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textOsdDuration.BackColor = System.Drawing.Color.Transparent;
 			this.textOsdDuration.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textOsdDuration.ControlID = null;
@@ -467,7 +467,7 @@ namespace BraviVia.PMC.Settings
 			this.textOsdDuration.Offset = new System.Drawing.Point(0, 0);
 			this.textOsdDuration.Selectable = false;
 			this.textOsdDuration.Size = new System.Drawing.Size(88, 24);
-			this.textOsdDuration.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.USEDEFAULT;
+			this.textOsdDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textOsdDuration.TabIndex = 0;
 			this.textOsdDuration.TabStop = false;
 			this.textOsdDuration.Text = "&Duration:";
@@ -528,7 +528,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsDeinterlaced.Checked = false;
 			this.radio2FieldsDeinterlaced.ClickSound = "";
 			this.radio2FieldsDeinterlaced.ControlID = null;
-			this.radio2FieldsDeinterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.radio2FieldsDeinterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radio2FieldsDeinterlaced.DoubleBuffer = false;
 			this.radio2FieldsDeinterlaced.GotFocusSound = "";
 			this.radio2FieldsDeinterlaced.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radio2FieldsDeinterlaced.ImageChecked")));
@@ -548,7 +548,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsDeinterlaced.TabIndex = 4;
 			this.radio2FieldsDeinterlaced.Text = "2 fields &de-interlaced";
 			this.radio2FieldsDeinterlaced.ToolTip = "";
-			this.radio2FieldsDeinterlaced.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.radio2FieldsDeinterlaced_CheckedChanged);
+			this.radio2FieldsDeinterlaced.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.radio2FieldsDeinterlaced_CheckedChanged);
 			// 
 			// radio2FieldsInterlaced
 			// 
@@ -557,7 +557,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsInterlaced.Checked = false;
 			this.radio2FieldsInterlaced.ClickSound = "";
 			this.radio2FieldsInterlaced.ControlID = null;
-			this.radio2FieldsInterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.radio2FieldsInterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radio2FieldsInterlaced.DoubleBuffer = false;
 			this.radio2FieldsInterlaced.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
 			this.radio2FieldsInterlaced.GotFocusSound = "";
@@ -578,7 +578,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsInterlaced.TabIndex = 3;
 			this.radio2FieldsInterlaced.Text = "&2 fields interlaced";
 			this.radio2FieldsInterlaced.ToolTip = "";
-			this.radio2FieldsInterlaced.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.radio2FieldsInterlaced_CheckedChanged);
+			this.radio2FieldsInterlaced.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.radio2FieldsInterlaced_CheckedChanged);
 			// 
 			// panelVideostartsize
 			// 
@@ -607,7 +607,7 @@ namespace BraviVia.PMC.Settings
 			this.radioWindow.Checked = false;
 			this.radioWindow.ClickSound = "";
 			this.radioWindow.ControlID = null;
-			this.radioWindow.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.radioWindow.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioWindow.DoubleBuffer = false;
 			this.radioWindow.GotFocusSound = "";
 			this.radioWindow.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioWindow.ImageChecked")));
@@ -627,7 +627,7 @@ namespace BraviVia.PMC.Settings
 			this.radioWindow.TabIndex = 12;
 			this.radioWindow.Text = "Window";
 			this.radioWindow.ToolTip = "";
-			this.radioWindow.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.radioWindow_CheckedChanged);
+			this.radioWindow.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.radioWindow_CheckedChanged);
 			// 
 			// radioFullscreen
 			// 
@@ -636,7 +636,7 @@ namespace BraviVia.PMC.Settings
 			this.radioFullscreen.Checked = false;
 			this.radioFullscreen.ClickSound = "";
 			this.radioFullscreen.ControlID = null;
-			this.radioFullscreen.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.radioFullscreen.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radioFullscreen.DoubleBuffer = false;
 			this.radioFullscreen.GotFocusSound = "";
 			this.radioFullscreen.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radioFullscreen.ImageChecked")));
@@ -656,7 +656,7 @@ namespace BraviVia.PMC.Settings
 			this.radioFullscreen.TabIndex = 11;
 			this.radioFullscreen.Text = "Fullscreen";
 			this.radioFullscreen.ToolTip = "";
-			this.radioFullscreen.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.radioFullscreen_CheckedChanged);
+			this.radioFullscreen.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.radioFullscreen_CheckedChanged);
 			// 
 			// panelAspectRatio
 			// 
@@ -680,7 +680,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textAspectRatio
 			// 
-			this.textAspectRatio.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.USEDEFAULT;
+			this.textAspectRatio.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textAspectRatio.BackColor = System.Drawing.Color.Transparent;
 			this.textAspectRatio.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textAspectRatio.ControlID = null;
@@ -693,7 +693,7 @@ namespace BraviVia.PMC.Settings
 			this.textAspectRatio.Offset = new System.Drawing.Point(0, 0);
 			this.textAspectRatio.Selectable = false;
 			this.textAspectRatio.Size = new System.Drawing.Size(232, 24);
-			this.textAspectRatio.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.USEDEFAULT;
+			this.textAspectRatio.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textAspectRatio.TabIndex = 11;
 			this.textAspectRatio.TabStop = false;
 			this.textAspectRatio.Text = "&Available aspect ratios:";
@@ -738,7 +738,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleCheckAudioEffects.Checked = false;
 			this.pcleCheckAudioEffects.ClickSound = "";
 			this.pcleCheckAudioEffects.ControlID = null;
-			this.pcleCheckAudioEffects.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.pcleCheckAudioEffects.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckAudioEffects.DoubleBuffer = false;
 			this.pcleCheckAudioEffects.GotFocusSound = "";
 			this.pcleCheckAudioEffects.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckAudioEffects.ImageChecked")));
@@ -758,7 +758,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleCheckAudioEffects.TabIndex = 7;
 			this.pcleCheckAudioEffects.Text = "Enable audio effects";
 			this.pcleCheckAudioEffects.ToolTip = "";
-			this.pcleCheckAudioEffects.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckAudioEffects_CheckedChanged);
+			this.pcleCheckAudioEffects.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckAudioEffects_CheckedChanged);
 			this.pcleCheckAudioEffects.Visible = false;
 			// 
 			// pcleCheck3dEffects
@@ -768,7 +768,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleCheck3dEffects.Checked = false;
 			this.pcleCheck3dEffects.ClickSound = "";
 			this.pcleCheck3dEffects.ControlID = null;
-			this.pcleCheck3dEffects.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.pcleCheck3dEffects.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheck3dEffects.DoubleBuffer = false;
 			this.pcleCheck3dEffects.GotFocusSound = "";
 			this.pcleCheck3dEffects.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheck3dEffects.ImageChecked")));
@@ -788,7 +788,7 @@ namespace BraviVia.PMC.Settings
 			this.pcleCheck3dEffects.TabIndex = 6;
 			this.pcleCheck3dEffects.Text = "Enable 3D effects";
 			this.pcleCheck3dEffects.ToolTip = "";
-			this.pcleCheck3dEffects.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheck3DEffect_CheckedChanged);
+			this.pcleCheck3dEffects.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheck3DEffect_CheckedChanged);
 			this.pcleCheck3dEffects.Visible = false;
 			// 
 			// checkHiResolutionOSD
@@ -798,7 +798,7 @@ namespace BraviVia.PMC.Settings
 			this.checkHiResolutionOSD.Checked = false;
 			this.checkHiResolutionOSD.ClickSound = "";
 			this.checkHiResolutionOSD.ControlID = null;
-			this.checkHiResolutionOSD.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Matte;
+			this.checkHiResolutionOSD.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkHiResolutionOSD.DoubleBuffer = false;
 			this.checkHiResolutionOSD.GotFocusSound = "";
 			this.checkHiResolutionOSD.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkHiResolutionOSD.ImageChecked")));
@@ -818,7 +818,7 @@ namespace BraviVia.PMC.Settings
 			this.checkHiResolutionOSD.TabIndex = 7;
 			this.checkHiResolutionOSD.Text = "&Hi Resolution OSD";
 			this.checkHiResolutionOSD.ToolTip = "";
-			this.checkHiResolutionOSD.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkHiResolutionOSD_CheckedChanged);
+			this.checkHiResolutionOSD.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkHiResolutionOSD_CheckedChanged);
 			// 
 			// DisplayPanel
 			// 
@@ -886,14 +886,14 @@ namespace BraviVia.PMC.Settings
 			// selected one writes.
 			if(newValue)
 			{
-				Global.SM.SetProperty("Video.Display.PreferredOutput", PMCSettingsManager.DisplayTypeEnum.TV.ToString());
+				Global.SM.SetProperty("Video.Display.PreferredOutput", PMCSettingsManager.DisplayTypeEnum.TVSet.ToString());
 			}
 		}
 		private void pcRadioButton_CheckedChanged(bool newValue)
 		{
 			if(newValue)
 			{
-				Global.SM.SetProperty("Video.Display.PreferredOutput", PMCSettingsManager.DisplayTypeEnum.PC.ToString());
+				Global.SM.SetProperty("Video.Display.PreferredOutput", PMCSettingsManager.DisplayTypeEnum.Monitor.ToString());
 			}
 		}
 		private void radioWindow_CheckedChanged(bool newValue)
@@ -1031,12 +1031,12 @@ namespace BraviVia.PMC.Settings
 				}
 			}
 
-			tvRadioButton.Text = Global.LM.GetString(PMCSettingsManager.DisplayTypeEnum.TV.ToString());
-			pcRadioButton.Text = Global.LM.GetString(PMCSettingsManager.DisplayTypeEnum.PC.ToString());
+			tvRadioButton.Text = Global.LM.GetString(PMCSettingsManager.DisplayTypeEnum.TVSet.ToString());
+			pcRadioButton.Text = Global.LM.GetString(PMCSettingsManager.DisplayTypeEnum.Monitor.ToString());
 			PMCSettingsManager.DisplayTypeEnum displayType = PMCSettingsManager.PmcSettingsManager.GetDisplayType();
 
 			// Exactly one of the pair ends up checked, and any type other than TV selects PC.
-			tvRadioButton.Checked = displayType == PMCSettingsManager.DisplayTypeEnum.TV;
+			tvRadioButton.Checked = displayType == PMCSettingsManager.DisplayTypeEnum.TVSet;
 			pcRadioButton.Checked = !tvRadioButton.Checked;
 
 			radioWindow.Checked = !Global.SM.GetPropertyAsBool("Video.Display.StartFullSize", false);

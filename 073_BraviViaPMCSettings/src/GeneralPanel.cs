@@ -9,8 +9,8 @@ using System.Globalization;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.RALRONOR;
-using LanguageManager;
-using Misc.Windows.Forms;
+using BraviVia.Translation;
+using BraviVia.Misc.Windows.Forms;
 
 /// <summary>
 /// General settings panel. Contains settings for the appearance of PMC
@@ -32,34 +32,34 @@ namespace BraviVia.PMC.Settings
         private bool bDisplay               =true;
 
         #region GUI Built-in Vars
-        private Elreno.Spezi.Controls.PclePanel panelGeneral;
-            private Elreno.Spezi.Controls.PcleTextControl textGeneralLabel;
-            private Elreno.Spezi.Controls.PcleTextControl textGeneralDescription;
-        private Elreno.Spezi.Controls.PclePanel panelAppearance;
+        private Elreno.Spezi.Controls.GalrozaPanel panelGeneral;
+            private Elreno.Spezi.Controls.GalrozaTextControl textGeneralLabel;
+            private Elreno.Spezi.Controls.GalrozaTextControl textGeneralDescription;
+        private Elreno.Spezi.Controls.GalrozaPanel panelAppearance;
             private System.Windows.Forms.ComboBox comboTheme;
             private System.Windows.Forms.ComboBox comboLanguage;
-            private Elreno.Spezi.Controls.PcleTextControl textTheme;
-            private Elreno.Spezi.Controls.PcleTextControl textLanguage;
-        private Elreno.Spezi.Controls.PclePanel panelScreenSaver;
-            private Elreno.Spezi.Controls.PcleCheckBox checkGeneralDisableSaver;
-            private Elreno.Spezi.Controls.PcleTextBox textboxParentalControlConfirm;
-            private Elreno.Spezi.Controls.PcleTextControl textParentalControlConfirm;
-        private Elreno.Spezi.Controls.PclePanel panelTimeshiftFiles;
-            private Elreno.Spezi.Controls.PcleCheckBox checkEnableTimeshifting;
-            private Elreno.Spezi.Controls.PcleButton buttonTimeshiftFilePathBrowse;
-            private Elreno.Spezi.Controls.PcleTextControl textTimeshiftFilePath;
-            private Elreno.Spezi.Controls.PcleTextControl textMaxDuration;
+            private Elreno.Spezi.Controls.GalrozaTextControl textTheme;
+            private Elreno.Spezi.Controls.GalrozaTextControl textLanguage;
+        private Elreno.Spezi.Controls.GalrozaPanel panelScreenSaver;
+            private Elreno.Spezi.Controls.GalrozaCheckBox checkGeneralDisableSaver;
+            private BraviVia.BaseControls.GalrozaTextBox textboxParentalControlConfirm;
+            private Elreno.Spezi.Controls.GalrozaTextControl textParentalControlConfirm;
+        private Elreno.Spezi.Controls.GalrozaPanel panelTimeshiftFiles;
+            private Elreno.Spezi.Controls.GalrozaCheckBox checkEnableTimeshifting;
+            private Elreno.Spezi.Controls.GalrozaButton buttonTimeshiftFilePathBrowse;
+            private Elreno.Spezi.Controls.GalrozaTextControl textTimeshiftFilePath;
+            private Elreno.Spezi.Controls.GalrozaTextControl textMaxDuration;
             private System.Windows.Forms.NumericUpDown numericMaxDuration;
-        private Elreno.Spezi.Controls.PclePanel panelSkipButtons;
+        private Elreno.Spezi.Controls.GalrozaPanel panelSkipButtons;
             private System.Windows.Forms.NumericUpDown numericSkipForward;
             private System.Windows.Forms.NumericUpDown numericSkipBack;
-            private Elreno.Spezi.Controls.PcleTextControl textSkipForward;
-            private Elreno.Spezi.Controls.PcleTextControl textSkipBack;
+            private Elreno.Spezi.Controls.GalrozaTextControl textSkipForward;
+            private Elreno.Spezi.Controls.GalrozaTextControl textSkipBack;
             private System.Windows.Forms.TextBox textboxTimeshiftFilePath;
-            private Elreno.Spezi.Controls.PcleSlider sliderTimeshift;
-            private Elreno.Spezi.Controls.PcleCheckBox TimeshiftStop;
-            private Elreno.Spezi.Controls.PcleTextControl timshiftDiscSpace;
-            private Elreno.Spezi.Controls.PcleTextControl freeSpaceTimeshift;
+            private Elreno.Spezi.Controls.GalrozaSlider sliderTimeshift;
+            private Elreno.Spezi.Controls.GalrozaCheckBox TimeshiftStop;
+            private Elreno.Spezi.Controls.GalrozaTextControl timshiftDiscSpace;
+            private Elreno.Spezi.Controls.GalrozaTextControl freeSpaceTimeshift;
             private System.ComponentModel.IContainer components;
         #endregion
 
@@ -264,34 +264,34 @@ namespace BraviVia.PMC.Settings
         {
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GeneralPanel));
-            this.panelGeneral = new Elreno.Spezi.Controls.PclePanel();
-            this.textGeneralLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textGeneralDescription = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelAppearance = new Elreno.Spezi.Controls.PclePanel();
+            this.panelGeneral = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textGeneralLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textGeneralDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelAppearance = new Elreno.Spezi.Controls.GalrozaPanel();
             this.comboTheme = new System.Windows.Forms.ComboBox();
             this.comboLanguage = new System.Windows.Forms.ComboBox();
-            this.textTheme = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textLanguage = new Elreno.Spezi.Controls.PcleTextControl();
-            this.checkGeneralDisableSaver = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.panelScreenSaver = new Elreno.Spezi.Controls.PclePanel();
-            this.textParentalControlConfirm = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textboxParentalControlConfirm = new Elreno.Spezi.Controls.PcleTextBox();
-            this.panelTimeshiftFiles = new Elreno.Spezi.Controls.PclePanel();
-            this.freeSpaceTimeshift = new Elreno.Spezi.Controls.PcleTextControl();
-            this.timshiftDiscSpace = new Elreno.Spezi.Controls.PcleTextControl();
-            this.TimeshiftStop = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.sliderTimeshift = new Elreno.Spezi.Controls.PcleSlider(this.components);
+            this.textTheme = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textLanguage = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.checkGeneralDisableSaver = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.panelScreenSaver = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.textParentalControlConfirm = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textboxParentalControlConfirm = new BraviVia.BaseControls.GalrozaTextBox();
+            this.panelTimeshiftFiles = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.freeSpaceTimeshift = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.timshiftDiscSpace = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.TimeshiftStop = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.sliderTimeshift = new Elreno.Spezi.Controls.GalrozaSlider(this.components);
             this.textboxTimeshiftFilePath = new System.Windows.Forms.TextBox();
-            this.checkEnableTimeshifting = new Elreno.Spezi.Controls.PcleCheckBox();
+            this.checkEnableTimeshifting = new Elreno.Spezi.Controls.GalrozaCheckBox();
             this.numericMaxDuration = new System.Windows.Forms.NumericUpDown();
-            this.buttonTimeshiftFilePathBrowse = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.textTimeshiftFilePath = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textMaxDuration = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelSkipButtons = new Elreno.Spezi.Controls.PclePanel();
+            this.buttonTimeshiftFilePathBrowse = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.textTimeshiftFilePath = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textMaxDuration = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelSkipButtons = new Elreno.Spezi.Controls.GalrozaPanel();
             this.numericSkipForward = new System.Windows.Forms.NumericUpDown();
             this.numericSkipBack = new System.Windows.Forms.NumericUpDown();
-            this.textSkipForward = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textSkipBack = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textSkipForward = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textSkipBack = new Elreno.Spezi.Controls.GalrozaTextControl();
 
             this.panelGeneral.SuspendLayout();
             this.panelAppearance.SuspendLayout();
@@ -316,9 +316,8 @@ namespace BraviVia.PMC.Settings
             this.panelGeneral.RescaleMode = false;
             this.panelGeneral.Size = new System.Drawing.Size(632, 66);
             this.panelGeneral.TabIndex = 0;
-            this.panelGeneral.Transparency = ((double)(1));
             // textGeneralLabel
-            this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textGeneralLabel.BackColor = System.Drawing.Color.Transparent;
             this.textGeneralLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textGeneralLabel.ControlID = null;
@@ -331,14 +330,14 @@ namespace BraviVia.PMC.Settings
             this.textGeneralLabel.Offset = new System.Drawing.Point(0, 0);
             this.textGeneralLabel.Selectable = false;
             this.textGeneralLabel.Size = new System.Drawing.Size(496, 24);
-            this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textGeneralLabel.TabIndex = 0;
             this.textGeneralLabel.TabStop = false;
             this.textGeneralLabel.Text = "General";
             this.textGeneralLabel.TextTransparency = ((double)(1));
             this.textGeneralLabel.VerticalAlign = System.Drawing.StringAlignment.Center;
             // textGeneralDescription
-            this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textGeneralDescription.BackColor = System.Drawing.Color.Transparent;
             this.textGeneralDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textGeneralDescription.ControlID = null;
@@ -351,7 +350,7 @@ namespace BraviVia.PMC.Settings
             this.textGeneralDescription.Offset = new System.Drawing.Point(0, 0);
             this.textGeneralDescription.Selectable = false;
             this.textGeneralDescription.Size = new System.Drawing.Size(496, 24);
-            this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textGeneralDescription.TabIndex = 1;
             this.textGeneralDescription.TabStop = false;
             this.textGeneralDescription.Text = "Change miscellaneous settings for PMC";
@@ -374,7 +373,6 @@ namespace BraviVia.PMC.Settings
             this.panelAppearance.Size = new System.Drawing.Size(272, 152);
             this.panelAppearance.TabIndex = 1;
             this.panelAppearance.Text = "Appearance";
-            this.panelAppearance.Transparency = ((double)(1));
             // comboTheme
             this.comboTheme.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboTheme.Font = new System.Drawing.Font("Arial", 9.75F);
@@ -392,7 +390,7 @@ namespace BraviVia.PMC.Settings
             this.comboLanguage.TabIndex = 0;
             this.comboLanguage.SelectedIndexChanged += new System.EventHandler(this.comboLanguage_SelectedIndexChanged);
             // textTheme
-            this.textTheme.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textTheme.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textTheme.BackColor = System.Drawing.Color.Transparent;
             this.textTheme.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textTheme.ControlID = null;
@@ -405,14 +403,14 @@ namespace BraviVia.PMC.Settings
             this.textTheme.Offset = new System.Drawing.Point(0, 0);
             this.textTheme.Selectable = false;
             this.textTheme.Size = new System.Drawing.Size(184, 16);
-            this.textTheme.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textTheme.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textTheme.TabIndex = 2;
             this.textTheme.TabStop = false;
             this.textTheme.Text = "&Theme:";
             this.textTheme.TextTransparency = ((double)(1));
             this.textTheme.VerticalAlign = System.Drawing.StringAlignment.Near;
             // textLanguage
-            this.textLanguage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textLanguage.BackColor = System.Drawing.Color.Transparent;
             this.textLanguage.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textLanguage.ControlID = null;
@@ -425,7 +423,7 @@ namespace BraviVia.PMC.Settings
             this.textLanguage.Offset = new System.Drawing.Point(0, 0);
             this.textLanguage.Selectable = false;
             this.textLanguage.Size = new System.Drawing.Size(192, 16);
-            this.textLanguage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textLanguage.TabIndex = 0;
             this.textLanguage.TabStop = false;
             this.textLanguage.Text = "&Language:";
@@ -437,7 +435,7 @@ namespace BraviVia.PMC.Settings
             this.checkGeneralDisableSaver.Checked = false;
             this.checkGeneralDisableSaver.ClickSound = "";
             this.checkGeneralDisableSaver.ControlID = null;
-            this.checkGeneralDisableSaver.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Automatic;
+            this.checkGeneralDisableSaver.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkGeneralDisableSaver.DoubleBuffer = false;
             this.checkGeneralDisableSaver.Font = new System.Drawing.Font("Arial", 9.75F);
             this.checkGeneralDisableSaver.GotFocusSound = "";
@@ -457,7 +455,7 @@ namespace BraviVia.PMC.Settings
             this.checkGeneralDisableSaver.Size = new System.Drawing.Size(216, 24);
             this.checkGeneralDisableSaver.TabIndex = 3;
             this.checkGeneralDisableSaver.Text = "Disable";
-            this.checkGeneralDisableSaver.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkGeneralDisableSaver_CheckedChanged);
+            this.checkGeneralDisableSaver.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkGeneralDisableSaver_CheckedChanged);
             // panelScreenSaver
             this.panelScreenSaver.ControlID = "";
             this.panelScreenSaver.Controls.Add(this.textParentalControlConfirm);
@@ -473,9 +471,8 @@ namespace BraviVia.PMC.Settings
             this.panelScreenSaver.Size = new System.Drawing.Size(336, 88);
             this.panelScreenSaver.TabIndex = 3;
             this.panelScreenSaver.Text = "Screen saver";
-            this.panelScreenSaver.Transparency = ((double)(1));
             // textParentalControlConfirm
-            this.textParentalControlConfirm.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textParentalControlConfirm.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textParentalControlConfirm.BackColor = System.Drawing.Color.Transparent;
             this.textParentalControlConfirm.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textParentalControlConfirm.ControlID = null;
@@ -487,7 +484,7 @@ namespace BraviVia.PMC.Settings
             this.textParentalControlConfirm.Offset = new System.Drawing.Point(0, 0);
             this.textParentalControlConfirm.Selectable = false;
             this.textParentalControlConfirm.Size = new System.Drawing.Size(168, 23);
-            this.textParentalControlConfirm.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textParentalControlConfirm.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textParentalControlConfirm.TabIndex = 11;
             this.textParentalControlConfirm.Text = "Confirm password:";
             this.textParentalControlConfirm.TextTransparency = ((double)(1));
@@ -496,14 +493,12 @@ namespace BraviVia.PMC.Settings
             // textboxParentalControlConfirm
             this.textboxParentalControlConfirm.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(192)), ((System.Byte)(192)));
             this.textboxParentalControlConfirm.ControlID = null;
-            this.textboxParentalControlConfirm.ForegroundTransparency = ((System.Single)(1.0f));
             this.textboxParentalControlConfirm.Location = new System.Drawing.Point(192, 216);
             this.textboxParentalControlConfirm.Name = "textboxParentalControlConfirm";
             this.textboxParentalControlConfirm.PasswordChar = '*';
             this.textboxParentalControlConfirm.Size = new System.Drawing.Size(128, 22);
             this.textboxParentalControlConfirm.TabIndex = 10;
             this.textboxParentalControlConfirm.Text = "password";
-            this.textboxParentalControlConfirm.Transparency = ((double)(1));
             this.textboxParentalControlConfirm.Visible = false;
             // panelTimeshiftFiles
             this.panelTimeshiftFiles.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(204)), ((System.Byte)(204)), ((System.Byte)(204)));
@@ -529,9 +524,8 @@ namespace BraviVia.PMC.Settings
             this.panelTimeshiftFiles.Size = new System.Drawing.Size(336, 256);
             this.panelTimeshiftFiles.TabIndex = 4;
             this.panelTimeshiftFiles.Text = "Timeshift settings";
-            this.panelTimeshiftFiles.Transparency = ((double)(1));
             // freeSpaceTimeshift
-            this.freeSpaceTimeshift.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.freeSpaceTimeshift.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.freeSpaceTimeshift.BackColor = System.Drawing.Color.Transparent;
             this.freeSpaceTimeshift.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.freeSpaceTimeshift.ControlID = null;
@@ -544,13 +538,13 @@ namespace BraviVia.PMC.Settings
             this.freeSpaceTimeshift.Offset = new System.Drawing.Point(0, 0);
             this.freeSpaceTimeshift.Selectable = false;
             this.freeSpaceTimeshift.Size = new System.Drawing.Size(176, 23);
-            this.freeSpaceTimeshift.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.freeSpaceTimeshift.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.freeSpaceTimeshift.TabIndex = 14;
             this.freeSpaceTimeshift.Text = "Free:";
             this.freeSpaceTimeshift.TextTransparency = ((double)(1));
             this.freeSpaceTimeshift.VerticalAlign = System.Drawing.StringAlignment.Center;
             // timshiftDiscSpace
-            this.timshiftDiscSpace.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.timshiftDiscSpace.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.timshiftDiscSpace.BackColor = System.Drawing.Color.Transparent;
             this.timshiftDiscSpace.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.timshiftDiscSpace.ControlID = null;
@@ -563,7 +557,7 @@ namespace BraviVia.PMC.Settings
             this.timshiftDiscSpace.Offset = new System.Drawing.Point(0, 0);
             this.timshiftDiscSpace.Selectable = false;
             this.timshiftDiscSpace.Size = new System.Drawing.Size(232, 23);
-            this.timshiftDiscSpace.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.timshiftDiscSpace.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.timshiftDiscSpace.TabIndex = 13;
             this.timshiftDiscSpace.Text = "File size (MB):";
             this.timshiftDiscSpace.TextTransparency = ((double)(1));
@@ -574,7 +568,7 @@ namespace BraviVia.PMC.Settings
             this.TimeshiftStop.Checked = false;
             this.TimeshiftStop.ClickSound = "";
             this.TimeshiftStop.ControlID = null;
-            this.TimeshiftStop.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Automatic;
+            this.TimeshiftStop.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.TimeshiftStop.DoubleBuffer = false;
             this.TimeshiftStop.Font = new System.Drawing.Font("Arial", 9.75F);
             this.TimeshiftStop.GotFocusSound = "";
@@ -594,7 +588,7 @@ namespace BraviVia.PMC.Settings
             this.TimeshiftStop.Size = new System.Drawing.Size(304, 24);
             this.TimeshiftStop.TabIndex = 12;
             this.TimeshiftStop.Text = "Overwrite buffer if completely filled up";
-            this.TimeshiftStop.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.TimeshiftStop_CheckedChanged);
+            this.TimeshiftStop.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.TimeshiftStop_CheckedChanged);
             // sliderTimeshift
             this.sliderTimeshift.BackColor = System.Drawing.Color.Transparent;
             this.sliderTimeshift.BackgroundImage = ((System.Drawing.Bitmap)(resources.GetObject("sliderTimeshift.BackgroundImage")));
@@ -618,7 +612,7 @@ namespace BraviVia.PMC.Settings
             this.sliderTimeshift.TabIndex = 11;
             this.sliderTimeshift.Text = "pcleSlider1";
             this.sliderTimeshift.Value = 10;
-            this.sliderTimeshift.ValueChanged += new Elreno.Spezi.Controls.PcleVariableValueBase.ValueChangedHandler(this.sliderTimeshift_ValueChanged);
+            this.sliderTimeshift.ValueChanged += new Elreno.Spezi.Controls.GalrozaVariableValueBase.ValueChangedHandler(this.sliderTimeshift_ValueChanged);
             // textboxTimeshiftFilePath
             this.textboxTimeshiftFilePath.Font = new System.Drawing.Font("Arial", 9.75F);
             this.textboxTimeshiftFilePath.Location = new System.Drawing.Point(16, 192);
@@ -633,7 +627,7 @@ namespace BraviVia.PMC.Settings
             this.checkEnableTimeshifting.Checked = false;
             this.checkEnableTimeshifting.ClickSound = "";
             this.checkEnableTimeshifting.ControlID = null;
-            this.checkEnableTimeshifting.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Automatic;
+            this.checkEnableTimeshifting.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkEnableTimeshifting.DoubleBuffer = false;
             this.checkEnableTimeshifting.Font = new System.Drawing.Font("Arial", 9.75F);
             this.checkEnableTimeshifting.GotFocusSound = "";
@@ -653,7 +647,7 @@ namespace BraviVia.PMC.Settings
             this.checkEnableTimeshifting.Size = new System.Drawing.Size(304, 24);
             this.checkEnableTimeshifting.TabIndex = 5;
             this.checkEnableTimeshifting.Text = "Enable &timeshifting";
-            this.checkEnableTimeshifting.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkEnableTimeshifting_CheckedChanged);
+            this.checkEnableTimeshifting.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkEnableTimeshifting_CheckedChanged);
             // numericMaxDuration
             this.numericMaxDuration.Font = new System.Drawing.Font("Arial", 9.75F);
             this.numericMaxDuration.Increment = new System.Decimal(new int[] {
@@ -700,7 +694,7 @@ namespace BraviVia.PMC.Settings
             this.buttonTimeshiftFilePathBrowse.Text = "Bro&wse...";
             this.buttonTimeshiftFilePathBrowse.Click += new System.EventHandler(this.buttonTimeshiftFilePathBrowse_Click);
             // textTimeshiftFilePath
-            this.textTimeshiftFilePath.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textTimeshiftFilePath.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textTimeshiftFilePath.BackColor = System.Drawing.Color.Transparent;
             this.textTimeshiftFilePath.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textTimeshiftFilePath.ControlID = null;
@@ -713,14 +707,14 @@ namespace BraviVia.PMC.Settings
             this.textTimeshiftFilePath.Offset = new System.Drawing.Point(0, 0);
             this.textTimeshiftFilePath.Selectable = false;
             this.textTimeshiftFilePath.Size = new System.Drawing.Size(272, 23);
-            this.textTimeshiftFilePath.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textTimeshiftFilePath.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textTimeshiftFilePath.TabIndex = 4;
             this.textTimeshiftFilePath.TabStop = false;
             this.textTimeshiftFilePath.Text = "&Destination:";
             this.textTimeshiftFilePath.TextTransparency = ((double)(1));
             this.textTimeshiftFilePath.VerticalAlign = System.Drawing.StringAlignment.Center;
             // textMaxDuration
-            this.textMaxDuration.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textMaxDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textMaxDuration.BackColor = System.Drawing.Color.Transparent;
             this.textMaxDuration.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textMaxDuration.ControlID = null;
@@ -733,7 +727,7 @@ namespace BraviVia.PMC.Settings
             this.textMaxDuration.Offset = new System.Drawing.Point(0, 0);
             this.textMaxDuration.Selectable = false;
             this.textMaxDuration.Size = new System.Drawing.Size(304, 23);
-            this.textMaxDuration.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textMaxDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textMaxDuration.TabIndex = 2;
             this.textMaxDuration.Text = "Maximum &duration (minutes):";
             this.textMaxDuration.TextTransparency = ((double)(1));
@@ -755,7 +749,6 @@ namespace BraviVia.PMC.Settings
             this.panelSkipButtons.Size = new System.Drawing.Size(272, 176);
             this.panelSkipButtons.TabIndex = 6;
             this.panelSkipButtons.Text = "\"Skip\" buttons on remote control";
-            this.panelSkipButtons.Transparency = ((double)(1));
             // numericSkipForward
             this.numericSkipForward.Location = new System.Drawing.Point(16, 112);
             this.numericSkipForward.Maximum = new System.Decimal(new int[] {
@@ -805,7 +798,7 @@ namespace BraviVia.PMC.Settings
             this.numericSkipBack.ValueChanged += new System.EventHandler(this.numericSkipBack_ValueChanged);
             this.numericSkipBack.Leave += new System.EventHandler(this.numericSkipBack_Leave);
             // textSkipForward
-            this.textSkipForward.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textSkipForward.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textSkipForward.BackColor = System.Drawing.Color.Transparent;
             this.textSkipForward.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textSkipForward.ControlID = null;
@@ -817,14 +810,14 @@ namespace BraviVia.PMC.Settings
             this.textSkipForward.Offset = new System.Drawing.Point(0, 0);
             this.textSkipForward.Selectable = false;
             this.textSkipForward.Size = new System.Drawing.Size(184, 23);
-            this.textSkipForward.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textSkipForward.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textSkipForward.TabIndex = 2;
             this.textSkipForward.TabStop = false;
             this.textSkipForward.Text = "Skip &forward (sec):";
             this.textSkipForward.TextTransparency = ((double)(1));
             this.textSkipForward.VerticalAlign = System.Drawing.StringAlignment.Center;
             // textSkipBack
-            this.textSkipBack.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+            this.textSkipBack.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textSkipBack.BackColor = System.Drawing.Color.Transparent;
             this.textSkipBack.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textSkipBack.ControlID = null;
@@ -836,7 +829,7 @@ namespace BraviVia.PMC.Settings
             this.textSkipBack.Offset = new System.Drawing.Point(0, 0);
             this.textSkipBack.Selectable = false;
             this.textSkipBack.Size = new System.Drawing.Size(192, 23);
-            this.textSkipBack.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+            this.textSkipBack.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textSkipBack.TabIndex = 0;
             this.textSkipBack.TabStop = false;
             this.textSkipBack.Text = "Skip &back (sec):";
@@ -985,17 +978,17 @@ namespace BraviVia.PMC.Settings
 
             switch(PmcSettingsManager.GetRecordingQuality())
             {
-                case Base.Schedule.RecordingQuality.LOW:
+                case BraviVia.PMC.Base.Schedule.RecordingQuality.VCD:
                     videobitrate = 1150000;
                     break;
-                case Base.Schedule.RecordingQuality.MEDIUM:
+                case BraviVia.PMC.Base.Schedule.RecordingQuality.SVCD:
                     videobitrate = 2350000;
                     break;
-                case Base.Schedule.RecordingQuality.HIGH:
+                case BraviVia.PMC.Base.Schedule.RecordingQuality.DVD_LONG:
                     videobitrate = 3500000;
                     break;
                 default:
-                case Base.Schedule.RecordingQuality.BEST:
+                case BraviVia.PMC.Base.Schedule.RecordingQuality.DVD:
                     videobitrate = 6000000;
                     break;
             }           
@@ -1062,7 +1055,7 @@ namespace BraviVia.PMC.Settings
         {
 
             FolderBrowserDialog dialog = new FolderBrowserDialog();
-            dialog.RootFolder = Environment.SpecialFolder.Desktop;
+            dialog.RootFolder = System.Environment.SpecialFolder.Desktop;
 
             // The stored path ends in a backslash, so GetDirectoryName removes only that separator
             // and the dialog opens on the folder itself.

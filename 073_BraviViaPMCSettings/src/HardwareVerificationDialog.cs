@@ -2,9 +2,9 @@ namespace BraviVia.PMC.Settings
 {
 	public class HardwareVerificationDialog : System.Windows.Forms.Form
 	{
-		private Elreno.Spezi.Controls.PcleButton pcleButtonRetry;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonIgnore;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonAbort;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonRetry;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonIgnore;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonAbort;
 		private System.Windows.Forms.TextBox textBox1;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
@@ -51,9 +51,9 @@ namespace BraviVia.PMC.Settings
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(HardwareVerificationDialog));
-			this.pcleButtonRetry = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonIgnore = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonAbort = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonRetry = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonIgnore = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonAbort = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.textBox1 = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();

@@ -14,7 +14,7 @@ namespace BraviVia.PMC.Settings
 	using BraviVia.PMC.Base.MediaItems.Queries;
 	using BraviVia.PMC.Base.Teletext;
 	using BraviVia.PMC.Base.EPG;
-	using BraviVia.PMC.Base.Scheduler;
+	using BraviVia.PMC.Base.Schedule;
 	using BraviVia.PMC.Settings.Base.Controls;
 	using BraviVia.PMC.Licensing;
 	
@@ -443,7 +443,7 @@ namespace BraviVia.PMC.Settings
 			// staticFreeDB
 			// 
 			this.staticFreeDB.AllowDrop = true;
-			this.staticFreeDB.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.staticFreeDB.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.staticFreeDB.BackColor = System.Drawing.Color.Transparent;
 			this.staticFreeDB.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.staticFreeDB.ControlID = null;
@@ -455,7 +455,7 @@ namespace BraviVia.PMC.Settings
 			this.staticFreeDB.Offset = new System.Drawing.Point(0, 0);
 			this.staticFreeDB.Selectable = false;
 			this.staticFreeDB.Size = new System.Drawing.Size(300, 24);
-			this.staticFreeDB.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.staticFreeDB.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.staticFreeDB.TabIndex = 7;
 			this.staticFreeDB.Text = "Local free DB database:";
 			this.staticFreeDB.TextTransparency = 1;
@@ -471,7 +471,7 @@ namespace BraviVia.PMC.Settings
 			this.checkMusicShuffle.Checked = false;
 			this.checkMusicShuffle.ClickSound = "";
 			this.checkMusicShuffle.ControlID = null;
-			this.checkMusicShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkMusicShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkMusicShuffle.DoubleBuffer = false;
 			this.checkMusicShuffle.GotFocusSound = "";
 			this.checkMusicShuffle.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkMusicShuffle.ImageChecked")));
@@ -501,7 +501,7 @@ namespace BraviVia.PMC.Settings
 			this.checkMusicRepeat.Checked = false;
 			this.checkMusicRepeat.ClickSound = "";
 			this.checkMusicRepeat.ControlID = null;
-			this.checkMusicRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkMusicRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkMusicRepeat.DoubleBuffer = false;
 			this.checkMusicRepeat.GotFocusSound = "";
 			this.checkMusicRepeat.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkMusicRepeat.ImageChecked")));
@@ -531,7 +531,7 @@ namespace BraviVia.PMC.Settings
 			this.checkShowMp3Tag.Checked = false;
 			this.checkShowMp3Tag.ClickSound = "";
 			this.checkShowMp3Tag.ControlID = null;
-			this.checkShowMp3Tag.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkShowMp3Tag.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkShowMp3Tag.DoubleBuffer = false;
 			this.checkShowMp3Tag.GotFocusSound = "";
 			this.checkShowMp3Tag.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkShowMp3Tag.ImageChecked")));
@@ -566,7 +566,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVisualization
 			// 
-			this.textVisualization.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textVisualization.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVisualization.BackColor = System.Drawing.Color.Transparent;
 			this.textVisualization.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textVisualization.ControlID = null;
@@ -578,7 +578,7 @@ namespace BraviVia.PMC.Settings
 			this.textVisualization.Offset = new System.Drawing.Point(0, 0);
 			this.textVisualization.Selectable = false;
 			this.textVisualization.Size = new System.Drawing.Size(200, 24);
-			this.textVisualization.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textVisualization.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVisualization.TabIndex = 0;
 			this.textVisualization.Text = "Static &visualization:";
 			this.textVisualization.TextTransparency = 1;
@@ -619,7 +619,7 @@ namespace BraviVia.PMC.Settings
 			this.checkMovieShuffle.Checked = false;
 			this.checkMovieShuffle.ClickSound = "";
 			this.checkMovieShuffle.ControlID = null;
-			this.checkMovieShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkMovieShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkMovieShuffle.DoubleBuffer = false;
 			this.checkMovieShuffle.GotFocusSound = "";
 			this.checkMovieShuffle.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkMovieShuffle.ImageChecked")));
@@ -648,7 +648,7 @@ namespace BraviVia.PMC.Settings
 			this.checkMovieRepeat.Checked = false;
 			this.checkMovieRepeat.ClickSound = "";
 			this.checkMovieRepeat.ControlID = null;
-			this.checkMovieRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkMovieRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkMovieRepeat.DoubleBuffer = false;
 			this.checkMovieRepeat.GotFocusSound = "";
 			this.checkMovieRepeat.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkMovieRepeat.ImageChecked")));
@@ -677,7 +677,7 @@ namespace BraviVia.PMC.Settings
 			this.checkEnableSubtitles.Checked = false;
 			this.checkEnableSubtitles.ClickSound = "";
 			this.checkEnableSubtitles.ControlID = null;
-			this.checkEnableSubtitles.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkEnableSubtitles.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkEnableSubtitles.DoubleBuffer = false;
 			this.checkEnableSubtitles.GotFocusSound = "";
 			this.checkEnableSubtitles.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkEnableSubtitles.ImageChecked")));
@@ -712,7 +712,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textSubtitleLanguage
 			// 
-			this.textSubtitleLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textSubtitleLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textSubtitleLanguage.BackColor = System.Drawing.Color.Transparent;
 			this.textSubtitleLanguage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textSubtitleLanguage.ControlID = null;
@@ -724,7 +724,7 @@ namespace BraviVia.PMC.Settings
 			this.textSubtitleLanguage.Offset = new System.Drawing.Point(0, 0);
 			this.textSubtitleLanguage.Selectable = false;
 			this.textSubtitleLanguage.Size = new System.Drawing.Size(176, 24);
-			this.textSubtitleLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textSubtitleLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textSubtitleLanguage.TabIndex = 2;
 			this.textSubtitleLanguage.TabStop = false;
 			this.textSubtitleLanguage.Text = "&Subtitle language:";
@@ -746,7 +746,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textAudioLanguage
 			// 
-			this.textAudioLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textAudioLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textAudioLanguage.BackColor = System.Drawing.Color.Transparent;
 			this.textAudioLanguage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textAudioLanguage.ControlID = null;
@@ -758,7 +758,7 @@ namespace BraviVia.PMC.Settings
 			this.textAudioLanguage.Offset = new System.Drawing.Point(0, 0);
 			this.textAudioLanguage.Selectable = false;
 			this.textAudioLanguage.Size = new System.Drawing.Size(176, 24);
-			this.textAudioLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textAudioLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textAudioLanguage.TabIndex = 0;
 			this.textAudioLanguage.TabStop = false;
 			this.textAudioLanguage.Text = "&Audio language:";
@@ -780,7 +780,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textMenuLanguage
 			// 
-			this.textMenuLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textMenuLanguage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textMenuLanguage.BackColor = System.Drawing.Color.Transparent;
 			this.textMenuLanguage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textMenuLanguage.ControlID = null;
@@ -792,7 +792,7 @@ namespace BraviVia.PMC.Settings
 			this.textMenuLanguage.Offset = new System.Drawing.Point(0, 0);
 			this.textMenuLanguage.Selectable = false;
 			this.textMenuLanguage.Size = new System.Drawing.Size(176, 24);
-			this.textMenuLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textMenuLanguage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textMenuLanguage.TabIndex = 4;
 			this.textMenuLanguage.TabStop = false;
 			this.textMenuLanguage.Text = "&Menu language:";
@@ -837,7 +837,7 @@ namespace BraviVia.PMC.Settings
 			this.checkPhotoShuffle.Checked = false;
 			this.checkPhotoShuffle.ClickSound = "";
 			this.checkPhotoShuffle.ControlID = null;
-			this.checkPhotoShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkPhotoShuffle.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkPhotoShuffle.DoubleBuffer = false;
 			this.checkPhotoShuffle.GotFocusSound = "";
 			this.checkPhotoShuffle.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkPhotoShuffle.ImageChecked")));
@@ -867,7 +867,7 @@ namespace BraviVia.PMC.Settings
 			this.checkPhotoRepeat.Checked = false;
 			this.checkPhotoRepeat.ClickSound = "";
 			this.checkPhotoRepeat.ControlID = null;
-			this.checkPhotoRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkPhotoRepeat.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkPhotoRepeat.DoubleBuffer = false;
 			this.checkPhotoRepeat.GotFocusSound = "";
 			this.checkPhotoRepeat.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkPhotoRepeat.ImageChecked")));
@@ -927,7 +927,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textSlideSeconds
 			// 
-			this.textSlideSeconds.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textSlideSeconds.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textSlideSeconds.BackColor = System.Drawing.Color.Transparent;
 			this.textSlideSeconds.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textSlideSeconds.ControlID = null;
@@ -939,7 +939,7 @@ namespace BraviVia.PMC.Settings
 			this.textSlideSeconds.Offset = new System.Drawing.Point(0, 0);
 			this.textSlideSeconds.Selectable = false;
 			this.textSlideSeconds.Size = new System.Drawing.Size(48, 23);
-			this.textSlideSeconds.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textSlideSeconds.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textSlideSeconds.TabIndex = 11;
 			this.textSlideSeconds.Text = "sec";
 			this.textSlideSeconds.TextTransparency = 1;
@@ -955,7 +955,7 @@ namespace BraviVia.PMC.Settings
 			this.checkShowPhotoCaptions.Checked = false;
 			this.checkShowPhotoCaptions.ClickSound = "";
 			this.checkShowPhotoCaptions.ControlID = null;
-			this.checkShowPhotoCaptions.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkShowPhotoCaptions.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkShowPhotoCaptions.DoubleBuffer = false;
 			this.checkShowPhotoCaptions.GotFocusSound = "";
 			this.checkShowPhotoCaptions.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkShowPhotoCaptions.ImageChecked")));
@@ -990,7 +990,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textBackgroundMusicPlaylist
 			// 
-			this.textBackgroundMusicPlaylist.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textBackgroundMusicPlaylist.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textBackgroundMusicPlaylist.BackColor = System.Drawing.Color.Transparent;
 			this.textBackgroundMusicPlaylist.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textBackgroundMusicPlaylist.ControlID = null;
@@ -1002,7 +1002,7 @@ namespace BraviVia.PMC.Settings
 			this.textBackgroundMusicPlaylist.Offset = new System.Drawing.Point(0, 0);
 			this.textBackgroundMusicPlaylist.Selectable = false;
 			this.textBackgroundMusicPlaylist.Size = new System.Drawing.Size(176, 24);
-			this.textBackgroundMusicPlaylist.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textBackgroundMusicPlaylist.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textBackgroundMusicPlaylist.TabIndex = 4;
 			this.textBackgroundMusicPlaylist.TabStop = false;
 			this.textBackgroundMusicPlaylist.Text = "&Background music playlist:";
@@ -1013,7 +1013,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textTransitionType
 			// 
-			this.textTransitionType.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textTransitionType.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textTransitionType.BackColor = System.Drawing.Color.Transparent;
 			this.textTransitionType.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textTransitionType.ControlID = null;
@@ -1025,7 +1025,7 @@ namespace BraviVia.PMC.Settings
 			this.textTransitionType.Offset = new System.Drawing.Point(0, 0);
 			this.textTransitionType.Selectable = false;
 			this.textTransitionType.Size = new System.Drawing.Size(176, 24);
-			this.textTransitionType.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textTransitionType.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textTransitionType.TabIndex = 2;
 			this.textTransitionType.TabStop = false;
 			this.textTransitionType.Text = "&Transition type:";
@@ -1036,7 +1036,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textSlideDuration
 			// 
-			this.textSlideDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Subpixel;
+			this.textSlideDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textSlideDuration.BackColor = System.Drawing.Color.Transparent;
 			this.textSlideDuration.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textSlideDuration.ControlID = null;
@@ -1048,7 +1048,7 @@ namespace BraviVia.PMC.Settings
 			this.textSlideDuration.Offset = new System.Drawing.Point(0, 0);
 			this.textSlideDuration.Selectable = false;
 			this.textSlideDuration.Size = new System.Drawing.Size(176, 24);
-			this.textSlideDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoScaling;
+			this.textSlideDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textSlideDuration.TabIndex = 0;
 			this.textSlideDuration.TabStop = false;
 			this.textSlideDuration.Text = "&Slide duration:";
@@ -1064,7 +1064,7 @@ namespace BraviVia.PMC.Settings
 			this.checkColorCorrect.Checked = false;
 			this.checkColorCorrect.ClickSound = "";
 			this.checkColorCorrect.ControlID = null;
-			this.checkColorCorrect.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkColorCorrect.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkColorCorrect.DoubleBuffer = false;
 			this.checkColorCorrect.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.checkColorCorrect.GotFocusSound = "";
@@ -1096,7 +1096,7 @@ namespace BraviVia.PMC.Settings
 			this.checkPanScan.Checked = false;
 			this.checkPanScan.ClickSound = "";
 			this.checkPanScan.ControlID = null;
-			this.checkPanScan.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkPanScan.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkPanScan.DoubleBuffer = false;
 			this.checkPanScan.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.checkPanScan.GotFocusSound = "";
@@ -1135,7 +1135,7 @@ namespace BraviVia.PMC.Settings
 			this.checkCDAutoPlayback.Checked = false;
 			this.checkCDAutoPlayback.ClickSound = "";
 			this.checkCDAutoPlayback.ControlID = null;
-			this.checkCDAutoPlayback.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Text;
+			this.checkCDAutoPlayback.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkCDAutoPlayback.DoubleBuffer = false;
 			this.checkCDAutoPlayback.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.checkCDAutoPlayback.GotFocusSound = "";

@@ -10,12 +10,12 @@ namespace BraviVia.PMC.Settings {
   public class RemotePanel : SettingsPanel {
     #region Instances variables
     private PageHeaderControl panelChannels;
-    private PcleTextControl remoteHeaderLabel;
-    private PcleTextControl remoteHeaderDescription;
+    private GalrozaTextControl remoteHeaderLabel;
+    private GalrozaTextControl remoteHeaderDescription;
     private System.Windows.Forms.PictureBox pictureBox1;
     private System.Windows.Forms.PictureBox pictureBox2;
-    private PcleRadioButton oldRemoteRadioButton;
-    private PcleRadioButton newRemoteRadioButton;
+    private GalrozaRadioButton oldRemoteRadioButton;
+    private GalrozaRadioButton newRemoteRadioButton;
     private System.ComponentModel.IContainer components = null;
     #endregion /// ####################################################################################
     
@@ -46,12 +46,12 @@ namespace BraviVia.PMC.Settings {
     private void InitializeComponent() {
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(RemotePanel));
       this.panelChannels = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
-      this.remoteHeaderLabel = new Elreno.Spezi.Controls.PcleTextControl();
-      this.remoteHeaderDescription = new Elreno.Spezi.Controls.PcleTextControl();
+      this.remoteHeaderLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+      this.remoteHeaderDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
       this.pictureBox1 = new System.Windows.Forms.PictureBox();
       this.pictureBox2 = new System.Windows.Forms.PictureBox();
-      this.oldRemoteRadioButton = new Elreno.Spezi.Controls.PcleRadioButton();
-      this.newRemoteRadioButton = new Elreno.Spezi.Controls.PcleRadioButton();
+      this.oldRemoteRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+      this.newRemoteRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
       this.SuspendLayout();
       // 
       // panelChannels

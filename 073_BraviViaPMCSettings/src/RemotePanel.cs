@@ -94,7 +94,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// remoteHeaderLabel
 			// 
-			this.remoteHeaderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+			this.remoteHeaderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.remoteHeaderLabel.BackColor = System.Drawing.Color.Transparent;
 			this.remoteHeaderLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.remoteHeaderLabel.ControlID = null;
@@ -107,7 +107,7 @@ namespace BraviVia.PMC.Settings
 			this.remoteHeaderLabel.Offset = new System.Drawing.Point(0, 0);
 			this.remoteHeaderLabel.Selectable = false;
 			this.remoteHeaderLabel.Size = new System.Drawing.Size(547, 24);
-			this.remoteHeaderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.WidthOnly;
+			this.remoteHeaderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.remoteHeaderLabel.TabIndex = 0;
 			this.remoteHeaderLabel.Text = "Remote control";
 			this.remoteHeaderLabel.TextTransparency = 1;
@@ -116,7 +116,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// remoteHeaderDescription
 			// 
-			this.remoteHeaderDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+			this.remoteHeaderDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.remoteHeaderDescription.BackColor = System.Drawing.Color.Transparent;
 			this.remoteHeaderDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.remoteHeaderDescription.ControlID = null;
@@ -129,7 +129,7 @@ namespace BraviVia.PMC.Settings
 			this.remoteHeaderDescription.Offset = new System.Drawing.Point(0, 0);
 			this.remoteHeaderDescription.Selectable = false;
 			this.remoteHeaderDescription.Size = new System.Drawing.Size(547, 24);
-			this.remoteHeaderDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.WidthOnly;
+			this.remoteHeaderDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.remoteHeaderDescription.TabIndex = 1;
 			this.remoteHeaderDescription.Text = "Select a remote control to be used with Contoso Media Hub";
 			this.remoteHeaderDescription.TextTransparency = 1;
@@ -184,7 +184,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaRadioButtonRC6.Checked = true;
 			this.galrozaRadioButtonRC6.ClickSound = "";
 			this.galrozaRadioButtonRC6.ControlID = null;
-			this.galrozaRadioButtonRC6.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaRadioButtonRC6.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaRadioButtonRC6.DoubleBuffer = false;
 			this.galrozaRadioButtonRC6.GotFocusSound = "";
 			this.galrozaRadioButtonRC6.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaRadioButtonRC6.ImageChecked")));
@@ -216,7 +216,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaRadioMiro.Checked = true;
 			this.galrozaRadioMiro.ClickSound = "";
 			this.galrozaRadioMiro.ControlID = null;
-			this.galrozaRadioMiro.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaRadioMiro.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaRadioMiro.DoubleBuffer = false;
 			this.galrozaRadioMiro.GotFocusSound = "";
 			this.galrozaRadioMiro.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaRadioMiro.ImageChecked")));
@@ -248,7 +248,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaRadioDeltron.Checked = true;
 			this.galrozaRadioDeltron.ClickSound = "";
 			this.galrozaRadioDeltron.ControlID = null;
-			this.galrozaRadioDeltron.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaRadioDeltron.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaRadioDeltron.DoubleBuffer = false;
 			this.galrozaRadioDeltron.GotFocusSound = "";
 			this.galrozaRadioDeltron.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaRadioDeltron.ImageChecked")));
@@ -280,7 +280,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaRadioRC5.Checked = true;
 			this.galrozaRadioRC5.ClickSound = "";
 			this.galrozaRadioRC5.ControlID = null;
-			this.galrozaRadioRC5.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaRadioRC5.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaRadioRC5.DoubleBuffer = false;
 			this.galrozaRadioRC5.GotFocusSound = "";
 			this.galrozaRadioRC5.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaRadioRC5.ImageChecked")));
@@ -312,7 +312,7 @@ namespace BraviVia.PMC.Settings
 			this.galrozaRadioNoRemote.Checked = true;
 			this.galrozaRadioNoRemote.ClickSound = "";
 			this.galrozaRadioNoRemote.ControlID = null;
-			this.galrozaRadioNoRemote.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.galrozaRadioNoRemote.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaRadioNoRemote.DoubleBuffer = false;
 			this.galrozaRadioNoRemote.GotFocusSound = "";
 			this.galrozaRadioNoRemote.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaRadioNoRemote.ImageChecked")));

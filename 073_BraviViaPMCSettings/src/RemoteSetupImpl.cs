@@ -5,6 +5,15 @@ namespace BraviVia.PMC.Settings {
 	public class RemoteSetupImpl : SettingsImpl {
     #region Constructors
     public RemoteSetupImpl() : base("Remote control", typeof(RemotePanel)) {
+      _instance = this;
+    }
+
+    static RemoteSetupImpl _instance;
+    /// <summary>
+    /// The page the settings program made (made here if it has none yet), for the wizard end page.
+    /// </summary>
+    public static RemoteSetupImpl Instance {
+      get { return _instance != null ? _instance : new RemoteSetupImpl(); }
     }
     #endregion /// ####################################################
 

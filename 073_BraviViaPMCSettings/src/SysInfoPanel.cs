@@ -26,13 +26,13 @@ namespace BraviVia.PMC.Settings {
         #region Controls
 
         private PMC.Settings.Sysinfo.SummaryTextBox sumTextBox;
-        private Elreno.Spezi.Controls.PcleTextControl textUpdateDescription;
-        private Elreno.Spezi.Controls.PcleTextControl textUpdateAboutHeaderMessage;
-        private Elreno.Spezi.Controls.PcleTextControl textUpdateAboutHeader;
+        private Elreno.Spezi.Controls.GalrozaTextControl textUpdateDescription;
+        private Elreno.Spezi.Controls.GalrozaTextControl textUpdateAboutHeaderMessage;
+        private Elreno.Spezi.Controls.GalrozaTextControl textUpdateAboutHeader;
         private System.Windows.Forms.Label pcleTextRAM;
         private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
         private System.Windows.Forms.Label pcleTextOS;
-        private Elreno.Spezi.Controls.PclePanel pclePanelSummary;
+        private Elreno.Spezi.Controls.GalrozaPanel pclePanelSummary;
         private System.Windows.Forms.Label labelPMC;
         private System.Windows.Forms.Label labelOS;
         private System.Windows.Forms.Label labelMem;
@@ -41,7 +41,7 @@ namespace BraviVia.PMC.Settings {
         private System.Windows.Forms.Label labelCPUDesc;
         private System.Windows.Forms.Label labelMemDesc;
         private System.Windows.Forms.Label labelVideoDesc;
-        private Elreno.Spezi.Controls.PclePanel panelSystem;
+        private Elreno.Spezi.Controls.GalrozaPanel panelSystem;
         private System.Windows.Forms.Label labelGraphicVendor;
         private System.Windows.Forms.Label labelGraphicMem;
         private System.Windows.Forms.Label labelGraphicDriver;
@@ -76,7 +76,7 @@ namespace BraviVia.PMC.Settings {
         private Font fnt = null;
         private Font fntBig = null;
         private bool bDVB_S2 = false;
-        private Elreno.Spezi.Controls.PcleButton buttonTestHDD;
+        private Elreno.Spezi.Controls.GalrozaButton buttonTestHDD;
         private System.Windows.Forms.Timer timer1;
         private PMC.Settings.Capture.DestinationFormatControl _fileFormatControl;
 
@@ -157,12 +157,12 @@ namespace BraviVia.PMC.Settings {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(SysInfoPanel));
             this.timer1 = new System.Windows.Forms.Timer(components);
             this.sumTextBox = new BraviVia.PMC.Settings.Sysinfo.SummaryTextBox();
-            this.textUpdateDescription = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textUpdateDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.labelCPU1 = new System.Windows.Forms.Label();
             this.labelCPU2 = new System.Windows.Forms.Label();
-            this.textUpdateAboutHeaderMessage = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textUpdateAboutHeader = new Elreno.Spezi.Controls.PcleTextControl();
-            this.panelSystem = new Elreno.Spezi.Controls.PclePanel();
+            this.textUpdateAboutHeaderMessage = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textUpdateAboutHeader = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.panelSystem = new Elreno.Spezi.Controls.GalrozaPanel();
             this.labelHW = new System.Windows.Forms.Label();
             this.labelHWDesc = new System.Windows.Forms.Label();
             this.labelHDDInfo = new System.Windows.Forms.Label();
@@ -181,11 +181,11 @@ namespace BraviVia.PMC.Settings {
             this.labelMem = new System.Windows.Forms.Label();
             this.labelOS = new System.Windows.Forms.Label();
             this.labelPMC = new System.Windows.Forms.Label();
-            this.buttonTestHDD = new Elreno.Spezi.Controls.PcleButton(components);
+            this.buttonTestHDD = new Elreno.Spezi.Controls.GalrozaButton(components);
             this.pcleTextRAM = new System.Windows.Forms.Label();
             this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
             this.pcleTextOS = new System.Windows.Forms.Label();
-            this.pclePanelSummary = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelSummary = new Elreno.Spezi.Controls.GalrozaPanel();
             this.panel1 = new System.Windows.Forms.Panel();
             this.panelSystem.SuspendLayout();
             this.pclePanelSummary.SuspendLayout();
@@ -214,7 +214,7 @@ namespace BraviVia.PMC.Settings {
             // 
             // textUpdateDescription
             // 
-            this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.BestPerformance;
+            this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textUpdateDescription.BackColor = System.Drawing.Color.Transparent;
             this.textUpdateDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textUpdateDescription.ControlID = null;
@@ -227,7 +227,7 @@ namespace BraviVia.PMC.Settings {
             this.textUpdateDescription.Offset = new System.Drawing.Point(0, 0);
             this.textUpdateDescription.Selectable = false;
             this.textUpdateDescription.Size = new System.Drawing.Size(496, 24);
-            this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.ScaleToFit;
+            this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textUpdateDescription.TabIndex = 1;
             this.textUpdateDescription.TextTransparency = 1;
             this.textUpdateDescription.ToolTip = "";
@@ -257,7 +257,7 @@ namespace BraviVia.PMC.Settings {
             // 
             // textUpdateAboutHeaderMessage
             // 
-            this.textUpdateAboutHeaderMessage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.BestPerformance;
+            this.textUpdateAboutHeaderMessage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textUpdateAboutHeaderMessage.BackColor = System.Drawing.Color.Transparent;
             this.textUpdateAboutHeaderMessage.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textUpdateAboutHeaderMessage.ControlID = null;
@@ -270,7 +270,7 @@ namespace BraviVia.PMC.Settings {
             this.textUpdateAboutHeaderMessage.Offset = new System.Drawing.Point(0, 0);
             this.textUpdateAboutHeaderMessage.Selectable = false;
             this.textUpdateAboutHeaderMessage.Size = new System.Drawing.Size(496, 24);
-            this.textUpdateAboutHeaderMessage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.ScaleToFit;
+            this.textUpdateAboutHeaderMessage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textUpdateAboutHeaderMessage.TabIndex = 2;
             this.textUpdateAboutHeaderMessage.TabStop = false;
             this.textUpdateAboutHeaderMessage.TextTransparency = 1;
@@ -279,7 +279,7 @@ namespace BraviVia.PMC.Settings {
             // 
             // textUpdateAboutHeader
             // 
-            this.textUpdateAboutHeader.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.BestPerformance;
+            this.textUpdateAboutHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textUpdateAboutHeader.BackColor = System.Drawing.Color.Transparent;
             this.textUpdateAboutHeader.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textUpdateAboutHeader.ControlID = null;
@@ -292,7 +292,7 @@ namespace BraviVia.PMC.Settings {
             this.textUpdateAboutHeader.Offset = new System.Drawing.Point(0, 0);
             this.textUpdateAboutHeader.Selectable = false;
             this.textUpdateAboutHeader.Size = new System.Drawing.Size(496, 24);
-            this.textUpdateAboutHeader.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.ScaleToFit;
+            this.textUpdateAboutHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textUpdateAboutHeader.TabIndex = 1;
             this.textUpdateAboutHeader.TabStop = false;
             this.textUpdateAboutHeader.TextTransparency = 1;

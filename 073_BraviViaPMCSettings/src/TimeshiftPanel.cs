@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Elreno.Spezi.Controls;
 
-using BraviVia.Applications.Kernel;
 
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.Player;
@@ -21,25 +20,25 @@ namespace BraviVia.PMC.Settings
 	/// </summary>
 	public class TimeshiftPanel : SettingsPanel
 	{
-		private PclePanel panelTimeshift;
-		private PcleTextControl textTimeshiftLabel;
-		private PcleTextControl textTimeshiftDescription;
+		private GalrozaPanel panelTimeshift;
+		private GalrozaTextControl textTimeshiftLabel;
+		private GalrozaTextControl textTimeshiftDescription;
 
-		private PclePanel panelTimeshifting;
-		private PcleCheckBox checkEnableTimeshifting;
-		private PclePanel panelSkipButtons;
+		private GalrozaPanel panelTimeshifting;
+		private GalrozaCheckBox checkEnableTimeshifting;
+		private GalrozaPanel panelSkipButtons;
 		private NumericUpDown numericSkipForward;
 		private NumericUpDown numericSkipBack;
-		private PcleTextControl textSkipForward;
-		private PcleTextControl textSkipBack;
-		private PclePanel panelTimeshiftFiles;
+		private GalrozaTextControl textSkipForward;
+		private GalrozaTextControl textSkipBack;
+		private GalrozaPanel panelTimeshiftFiles;
 		private NumericUpDown numericMaxDuration;
 		private NumericUpDown numericMaxFileSize;
-		private PcleButton buttonTimeshiftFilePathBrowse;
-		private PcleTextBox textboxTimeshiftFilePath;
-		private PcleTextControl textTimeshiftFilePath;
-		private PcleTextControl textMaxDuration;
-		private PcleTextControl textMaxFileSize;
+		private GalrozaButton buttonTimeshiftFilePathBrowse;
+		private BraviVia.BaseControls.GalrozaTextBox textboxTimeshiftFilePath;
+		private GalrozaTextControl textTimeshiftFilePath;
+		private GalrozaTextControl textMaxDuration;
+		private GalrozaTextControl textMaxFileSize;
 
 		/// <summary>
 		/// Required designer variable.
@@ -132,24 +131,24 @@ namespace BraviVia.PMC.Settings
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TimeshiftPanel));
-			this.panelTimeshift				= new Elreno.Spezi.Controls.PclePanel();
-			this.textTimeshiftLabel			= new Elreno.Spezi.Controls.PcleTextControl();
-			this.textTimeshiftDescription	= new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelTimeshifting			= new Elreno.Spezi.Controls.PclePanel();
-			this.checkEnableTimeshifting	= new Elreno.Spezi.Controls.PcleCheckBox();
-			this.panelSkipButtons			= new Elreno.Spezi.Controls.PclePanel();
+			this.panelTimeshift				= new Elreno.Spezi.Controls.GalrozaPanel();
+			this.textTimeshiftLabel			= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textTimeshiftDescription	= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelTimeshifting			= new Elreno.Spezi.Controls.GalrozaPanel();
+			this.checkEnableTimeshifting	= new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.panelSkipButtons			= new Elreno.Spezi.Controls.GalrozaPanel();
 			this.numericSkipForward			= new System.Windows.Forms.NumericUpDown();
 			this.numericSkipBack			= new System.Windows.Forms.NumericUpDown();
-			this.textSkipForward			= new Elreno.Spezi.Controls.PcleTextControl();
-			this.textSkipBack				= new Elreno.Spezi.Controls.PcleTextControl();
-			this.panelTimeshiftFiles		= new Elreno.Spezi.Controls.PclePanel();
+			this.textSkipForward			= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textSkipBack				= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.panelTimeshiftFiles		= new Elreno.Spezi.Controls.GalrozaPanel();
 			this.numericMaxDuration			= new System.Windows.Forms.NumericUpDown();
 			this.numericMaxFileSize			= new System.Windows.Forms.NumericUpDown();
-			this.buttonTimeshiftFilePathBrowse = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.textboxTimeshiftFilePath	= new Elreno.Spezi.Controls.PcleTextBox();
-			this.textTimeshiftFilePath		= new Elreno.Spezi.Controls.PcleTextControl();
-			this.textMaxDuration			= new Elreno.Spezi.Controls.PcleTextControl();
-			this.textMaxFileSize			= new Elreno.Spezi.Controls.PcleTextControl();
+			this.buttonTimeshiftFilePathBrowse = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.textboxTimeshiftFilePath	= new BraviVia.BaseControls.GalrozaTextBox();
+			this.textTimeshiftFilePath		= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textMaxDuration			= new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textMaxFileSize			= new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.panelTimeshift.SuspendLayout();
 			this.panelTimeshifting.SuspendLayout();
 			this.panelSkipButtons.SuspendLayout();
@@ -178,7 +177,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textTimeshiftLabel
 			// 
-			this.textTimeshiftLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textTimeshiftLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textTimeshiftLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textTimeshiftLabel.ControlID = null;
 			this.textTimeshiftLabel.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -186,7 +185,7 @@ namespace BraviVia.PMC.Settings
 			this.textTimeshiftLabel.Location = new System.Drawing.Point(72, 8);
 			this.textTimeshiftLabel.Name = "textTimeshiftLabel";
 			this.textTimeshiftLabel.Size = new System.Drawing.Size(496, 19);
-			this.textTimeshiftLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textTimeshiftLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textTimeshiftLabel.TabIndex = 0;
 			this.textTimeshiftLabel.Text = "Timeshift";
 			this.textTimeshiftLabel.TextTransparency = 1F;
@@ -194,7 +193,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textTimeshiftDescription
 			// 
-			this.textTimeshiftDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textTimeshiftDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textTimeshiftDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textTimeshiftDescription.ControlID = null;
 			this.textTimeshiftDescription.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -202,7 +201,7 @@ namespace BraviVia.PMC.Settings
 			this.textTimeshiftDescription.Location = new System.Drawing.Point(72, 24);
 			this.textTimeshiftDescription.Name = "textTimeshiftDescription";
 			this.textTimeshiftDescription.Size = new System.Drawing.Size(512, 32);
-			this.textTimeshiftDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textTimeshiftDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textTimeshiftDescription.TabIndex = 1;
 			this.textTimeshiftDescription.TabStop = false;
 			this.textTimeshiftDescription.Text = "Set the defaults for timeshifting and for the remote control buttons";
@@ -232,7 +231,7 @@ namespace BraviVia.PMC.Settings
 			this.checkEnableTimeshifting.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.checkEnableTimeshifting.Checked = false;
 			this.checkEnableTimeshifting.ControlID = null;
-			this.checkEnableTimeshifting.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.checkEnableTimeshifting.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.checkEnableTimeshifting.ImageChecked = ((System.Drawing.Image)(resources.GetObject("checkEnableTimeshifting.ImageChecked")));
 			this.checkEnableTimeshifting.ImageCheckedDisabled = ((System.Drawing.Image)(resources.GetObject("checkEnableTimeshifting.ImageCheckedDisabled")));
 			this.checkEnableTimeshifting.ImageCheckedDown = ((System.Drawing.Image)(resources.GetObject("checkEnableTimeshifting.ImageCheckedDown")));
@@ -247,7 +246,7 @@ namespace BraviVia.PMC.Settings
 			this.checkEnableTimeshifting.Size = new System.Drawing.Size(232, 24);
 			this.checkEnableTimeshifting.TabIndex = 0;
 			this.checkEnableTimeshifting.Text = "Enable &timeshifting";
-			this.checkEnableTimeshifting.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.checkEnableTimeshifting_CheckedChanged);
+			this.checkEnableTimeshifting.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.checkEnableTimeshifting_CheckedChanged);
 			// 
 			// panelSkipButtons
 			// 
@@ -319,14 +318,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textSkipForward
 			// 
-			this.textSkipForward.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textSkipForward.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textSkipForward.BackColor = System.Drawing.Color.Transparent;
 			this.textSkipForward.ControlID = null;
 			this.textSkipForward.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textSkipForward.Location = new System.Drawing.Point(24, 88);
 			this.textSkipForward.Name = "textSkipForward";
 			this.textSkipForward.Size = new System.Drawing.Size(232, 23);
-			this.textSkipForward.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textSkipForward.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textSkipForward.TabIndex = 2;
 			this.textSkipForward.TabStop = false;
 			this.textSkipForward.Text = "Skip &forward (sec):";
@@ -335,14 +334,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textSkipBack
 			// 
-			this.textSkipBack.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textSkipBack.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textSkipBack.BackColor = System.Drawing.Color.Transparent;
 			this.textSkipBack.ControlID = null;
 			this.textSkipBack.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textSkipBack.Location = new System.Drawing.Point(24, 24);
 			this.textSkipBack.Name = "textSkipBack";
 			this.textSkipBack.Size = new System.Drawing.Size(232, 23);
-			this.textSkipBack.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textSkipBack.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textSkipBack.TabIndex = 0;
 			this.textSkipBack.TabStop = false;
 			this.textSkipBack.Text = "Skip &back (sec):";
@@ -439,25 +438,23 @@ namespace BraviVia.PMC.Settings
 			// textboxTimeshiftFilePath
 			// 
 			this.textboxTimeshiftFilePath.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.textboxTimeshiftFilePath.ForegroundTransparency = 1F;
 			this.textboxTimeshiftFilePath.Location = new System.Drawing.Point(16, 112);
 			this.textboxTimeshiftFilePath.Name = "textboxTimeshiftFilePath";
 			this.textboxTimeshiftFilePath.Size = new System.Drawing.Size(400, 22);
 			this.textboxTimeshiftFilePath.TabIndex = 5;
 			this.textboxTimeshiftFilePath.Text = "pcleTextBox1";
-			this.textboxTimeshiftFilePath.Transparency = 1F;
 			this.textboxTimeshiftFilePath.TextChanged += new System.EventHandler(this.textboxTimeshiftFilePath_TextChanged);
 			// 
 			// textTimeshiftFilePath
 			// 
-			this.textTimeshiftFilePath.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textTimeshiftFilePath.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textTimeshiftFilePath.BackColor = System.Drawing.Color.Transparent;
 			this.textTimeshiftFilePath.ControlID = null;
 			this.textTimeshiftFilePath.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textTimeshiftFilePath.Location = new System.Drawing.Point(16, 88);
 			this.textTimeshiftFilePath.Name = "textTimeshiftFilePath";
 			this.textTimeshiftFilePath.Size = new System.Drawing.Size(392, 23);
-			this.textTimeshiftFilePath.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textTimeshiftFilePath.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textTimeshiftFilePath.TabIndex = 4;
 			this.textTimeshiftFilePath.TabStop = false;
 			this.textTimeshiftFilePath.Text = "&Timeshift file path:";
@@ -466,14 +463,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textMaxDuration
 			// 
-			this.textMaxDuration.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textMaxDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textMaxDuration.BackColor = System.Drawing.Color.Transparent;
 			this.textMaxDuration.ControlID = null;
 			this.textMaxDuration.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textMaxDuration.Location = new System.Drawing.Point(240, 24);
 			this.textMaxDuration.Name = "textMaxDuration";
 			this.textMaxDuration.Size = new System.Drawing.Size(264, 23);
-			this.textMaxDuration.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textMaxDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textMaxDuration.TabIndex = 2;
 			this.textMaxDuration.Text = "Maximum &duration (minutes):";
 			this.textMaxDuration.TextTransparency = 1F;
@@ -481,14 +478,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textMaxFileSize
 			// 
-			this.textMaxFileSize.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFitScale12;
+			this.textMaxFileSize.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textMaxFileSize.BackColor = System.Drawing.Color.Transparent;
 			this.textMaxFileSize.ControlID = null;
 			this.textMaxFileSize.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textMaxFileSize.Location = new System.Drawing.Point(16, 24);
 			this.textMaxFileSize.Name = "textMaxFileSize";
 			this.textMaxFileSize.Size = new System.Drawing.Size(208, 23);
-			this.textMaxFileSize.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.FitOutside;
+			this.textMaxFileSize.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textMaxFileSize.TabIndex = 0;
 			this.textMaxFileSize.Text = "&Maximum file size (MB):";
 			this.textMaxFileSize.TextTransparency = 1F;
@@ -564,16 +561,16 @@ namespace BraviVia.PMC.Settings
 			int bitRate = 192000; // Assume 192kbit/s for audio.
 			switch ( PmcSettingsManager.GetRecordingQuality() )
 			{
-				case RecordingQuality.GOOD:
+				case RecordingQuality.VCD:
 					bitRate+=1150000;
 					break;
-				case RecordingQuality.HIGH:
+				case RecordingQuality.SVCD:
 					bitRate+=2350000;
 					break;
-				case RecordingQuality.WORSE:
+				case RecordingQuality.DVD:
 					bitRate+=6000000;
 					break;
-				case RecordingQuality.BAD:
+				case RecordingQuality.DVD_LONG:
 					bitRate+=3500000;
 					break;
 				default:

@@ -32,14 +32,14 @@ namespace BraviVia.PMC.Settings
 	public class WebUpdatePanel : SettingsPanel
 	{
 
-		private PcleTextControl textUpdateDescription;
-		private PcleButton buttonWebUpdate;
-		private PcleTextControl textWebUpdate;
+		private GalrozaTextControl textUpdateDescription;
+		private GalrozaButton buttonWebUpdate;
+		private GalrozaTextControl textWebUpdate;
 		private BraviVia.PMC.Settings.Controls.PageHeaderControl panelGeneral;
-		private PcleTextControl textGeneralLabel;
-		private PcleTextControl textGeneralDescription;
-		private PcleTextControl textUpdateHeader;
-		private PcleTextControl textUpdateHeaderMessage;
+		private GalrozaTextControl textGeneralLabel;
+		private GalrozaTextControl textGeneralDescription;
+		private GalrozaTextControl textUpdateHeader;
+		private GalrozaTextControl textUpdateHeaderMessage;
 		
 		private System.ComponentModel.IContainer components = null;
 		
@@ -74,16 +74,16 @@ namespace BraviVia.PMC.Settings
 			// The resource manager is keyed on this type, so the image names below must match
 			// entries in the resources for WebUpdatePanel.
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WebUpdatePanel));
-			this.textUpdateDescription = new Elreno.Spezi.Controls.PcleTextControl();
+			this.textUpdateDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
 			// The button is created with the components container, so it is disposed together with
 			// that container in Dispose.
-			this.buttonWebUpdate = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.textWebUpdate = new Elreno.Spezi.Controls.PcleTextControl();
+			this.buttonWebUpdate = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.textWebUpdate = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.panelGeneral = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
-			this.textGeneralLabel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textGeneralDescription = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textUpdateHeader = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textUpdateHeaderMessage = new Elreno.Spezi.Controls.PcleTextControl();
+			this.textGeneralLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textGeneralDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textUpdateHeader = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textUpdateHeaderMessage = new Elreno.Spezi.Controls.GalrozaTextControl();
 			// Layout stays suspended while properties are set, so the Layout handler is not raised
 			// once for each change.
 			this.panelGeneral.SuspendLayout();
@@ -91,7 +91,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textUpdateDescription
 			// 
-			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateDescription.ControlID = null;
@@ -104,7 +104,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateDescription.Selectable = false;
 			this.textUpdateDescription.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateDescription.TabIndex = 1;
 			this.textUpdateDescription.Text = "Update and Upgrades for PMC";
 			this.textUpdateDescription.TextTransparency = 1;
@@ -138,7 +138,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textWebUpdate
 			// 
-			this.textWebUpdate.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textWebUpdate.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textWebUpdate.BackColor = System.Drawing.Color.Transparent;
 			this.textWebUpdate.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textWebUpdate.ControlID = null;
@@ -150,7 +150,7 @@ namespace BraviVia.PMC.Settings
 			this.textWebUpdate.Offset = new System.Drawing.Point(0, 0);
 			this.textWebUpdate.Selectable = false;
 			this.textWebUpdate.Size = new System.Drawing.Size(216, 24);
-			this.textWebUpdate.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textWebUpdate.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textWebUpdate.TabIndex = 15;
 			this.textWebUpdate.Text = "Check for Web updates";
 			this.textWebUpdate.TextTransparency = 1;
@@ -167,7 +167,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textGeneralLabel
 			// 
-			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralLabel.ControlID = "";
@@ -178,14 +178,14 @@ namespace BraviVia.PMC.Settings
 			this.textGeneralLabel.Name = "textGeneralLabel";
 			this.textGeneralLabel.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralLabel.Selectable = false;
-			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralLabel.TabIndex = 0;
 			this.textGeneralLabel.TextTransparency = 1;
 			this.textGeneralLabel.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// textGeneralDescription
 			// 
-			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralDescription.ControlID = "";
@@ -196,14 +196,14 @@ namespace BraviVia.PMC.Settings
 			this.textGeneralDescription.Name = "textGeneralDescription";
 			this.textGeneralDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralDescription.Selectable = false;
-			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralDescription.TabIndex = 0;
 			this.textGeneralDescription.TextTransparency = 1;
 			this.textGeneralDescription.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// textUpdateHeader
 			// 
-			this.textUpdateHeader.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textUpdateHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateHeader.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateHeader.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateHeader.ControlID = null;
@@ -216,7 +216,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateHeader.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateHeader.Selectable = false;
 			this.textUpdateHeader.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateHeader.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textUpdateHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateHeader.TabIndex = 1;
 			this.textUpdateHeader.TabStop = false;
 			this.textUpdateHeader.Text = "Update";
@@ -225,7 +225,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textUpdateHeaderMessage
 			// 
-			this.textUpdateHeaderMessage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.textUpdateHeaderMessage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateHeaderMessage.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateHeaderMessage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateHeaderMessage.ControlID = null;
@@ -238,7 +238,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateHeaderMessage.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateHeaderMessage.Selectable = false;
 			this.textUpdateHeaderMessage.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateHeaderMessage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.textUpdateHeaderMessage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateHeaderMessage.TabIndex = 2;
 			this.textUpdateHeaderMessage.TabStop = false;
 			this.textUpdateHeaderMessage.Text = "Check for updates or upgrades for Contoso MediaCenter";

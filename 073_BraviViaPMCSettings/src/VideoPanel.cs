@@ -183,7 +183,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoLabel
 			// 
-			this.textVideoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+			this.textVideoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoLabel.ControlID = null;
 			this.textVideoLabel.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -191,7 +191,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoLabel.Location = new System.Drawing.Point(77, 13);
 			this.textVideoLabel.Name = "textVideoLabel";
 			this.textVideoLabel.Size = new System.Drawing.Size(496, 24);
-			this.textVideoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Clip;
+			this.textVideoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoLabel.TabIndex = 0;
 			this.textVideoLabel.TabStop = false;
 			this.textVideoLabel.Text = "Video";
@@ -200,7 +200,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoDescription
 			// 
-			this.textVideoDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+			this.textVideoDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoDescription.ControlID = null;
 			this.textVideoDescription.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -208,7 +208,7 @@ namespace BraviVia.PMC.Settings
 			this.textVideoDescription.Location = new System.Drawing.Point(77, 34);
 			this.textVideoDescription.Name = "textVideoDescription";
 			this.textVideoDescription.Size = new System.Drawing.Size(496, 24);
-			this.textVideoDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Clip;
+			this.textVideoDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoDescription.TabIndex = 1;
 			this.textVideoDescription.TabStop = false;
 			this.textVideoDescription.Text = "Change the video input, video standard and interlace settings";
@@ -256,14 +256,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoStandard
 			// 
-			this.textVideoStandard.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+			this.textVideoStandard.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoStandard.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoStandard.ControlID = null;
 			this.textVideoStandard.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textVideoStandard.Location = new System.Drawing.Point(16, 24);
 			this.textVideoStandard.Name = "textVideoStandard";
 			this.textVideoStandard.Size = new System.Drawing.Size(216, 23);
-			this.textVideoStandard.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Clip;
+			this.textVideoStandard.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoStandard.TabIndex = 2;
 			this.textVideoStandard.TabStop = false;
 			this.textVideoStandard.Text = "Video &standard:";
@@ -272,14 +272,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textVideoInput
 			// 
-			this.textVideoInput.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+			this.textVideoInput.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textVideoInput.BackColor = System.Drawing.Color.Transparent;
 			this.textVideoInput.ControlID = null;
 			this.textVideoInput.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.textVideoInput.Location = new System.Drawing.Point(16, 88);
 			this.textVideoInput.Name = "textVideoInput";
 			this.textVideoInput.Size = new System.Drawing.Size(224, 16);
-			this.textVideoInput.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Clip;
+			this.textVideoInput.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textVideoInput.TabIndex = 0;
 			this.textVideoInput.TabStop = false;
 			this.textVideoInput.Text = "&Video input:";
@@ -312,7 +312,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsDeinterlaced.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.radio2FieldsDeinterlaced.Checked = false;
 			this.radio2FieldsDeinterlaced.ControlID = null;
-			this.radio2FieldsDeinterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.DifferentImages;
+			this.radio2FieldsDeinterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radio2FieldsDeinterlaced.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radio2FieldsDeinterlaced.ImageChecked")));
 			this.radio2FieldsDeinterlaced.ImageCheckedDisabled = ((System.Drawing.Image)(resources.GetObject("radio2FieldsDeinterlaced.ImageCheckedDisabled")));
 			this.radio2FieldsDeinterlaced.ImageCheckedDown = ((System.Drawing.Image)(resources.GetObject("radio2FieldsDeinterlaced.ImageCheckedDown")));
@@ -335,7 +335,7 @@ namespace BraviVia.PMC.Settings
 			this.radio2FieldsInterlaced.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.radio2FieldsInterlaced.Checked = false;
 			this.radio2FieldsInterlaced.ControlID = null;
-			this.radio2FieldsInterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.DifferentImages;
+			this.radio2FieldsInterlaced.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radio2FieldsInterlaced.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radio2FieldsInterlaced.ImageChecked")));
 			this.radio2FieldsInterlaced.ImageCheckedDisabled = ((System.Drawing.Image)(resources.GetObject("radio2FieldsInterlaced.ImageCheckedDisabled")));
 			this.radio2FieldsInterlaced.ImageCheckedDown = ((System.Drawing.Image)(resources.GetObject("radio2FieldsInterlaced.ImageCheckedDown")));
@@ -358,7 +358,7 @@ namespace BraviVia.PMC.Settings
 			this.radio1Field.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.radio1Field.Checked = false;
 			this.radio1Field.ControlID = null;
-			this.radio1Field.DisplayMode = Elreno.Spezi.Controls.DisplayMode.DifferentImages;
+			this.radio1Field.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.radio1Field.ImageChecked = ((System.Drawing.Image)(resources.GetObject("radio1Field.ImageChecked")));
 			this.radio1Field.ImageCheckedDisabled = ((System.Drawing.Image)(resources.GetObject("radio1Field.ImageCheckedDisabled")));
 			this.radio1Field.ImageCheckedDown = ((System.Drawing.Image)(resources.GetObject("radio1Field.ImageCheckedDown")));
@@ -396,14 +396,14 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textDeinterlaceQualityValue
 			// 
-			this.textDeinterlaceQualityValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+			this.textDeinterlaceQualityValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textDeinterlaceQualityValue.BackColor = System.Drawing.Color.Transparent;
 			this.textDeinterlaceQualityValue.ControlID = null;
 			this.textDeinterlaceQualityValue.HorizontalAlign = System.Drawing.StringAlignment.Center;
 			this.textDeinterlaceQualityValue.Location = new System.Drawing.Point(240, 32);
 			this.textDeinterlaceQualityValue.Name = "textDeinterlaceQualityValue";
 			this.textDeinterlaceQualityValue.Size = new System.Drawing.Size(32, 23);
-			this.textDeinterlaceQualityValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Clip;
+			this.textDeinterlaceQualityValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textDeinterlaceQualityValue.TabIndex = 1;
 			this.textDeinterlaceQualityValue.Text = "100";
 			this.textDeinterlaceQualityValue.TextTransparency = 1;

@@ -23,19 +23,19 @@ namespace BraviVia.PMC.Settings
 		const string rKeyFrequence = @"Software\Elreno Systems\WebUpdater";
 		const string rValFrequence = "Frequence";
 		
-		private PcleTextControl textUpdateDescription;
-		private PcleButton buttonWebUpdate;
+		private GalrozaTextControl textUpdateDescription;
+		private GalrozaButton buttonWebUpdate;
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
-		private PcleTextControl textGeneralLabel;
-		private PcleTextControl textGeneralDescription;
-		private PcleTextControl textUpdateHeader;
-		private PcleTextControl textUpdateHeaderMessage;
+		private GalrozaTextControl textGeneralLabel;
+		private GalrozaTextControl textGeneralDescription;
+		private GalrozaTextControl textUpdateHeader;
+		private GalrozaTextControl textUpdateHeaderMessage;
 		private ComboBox comboWebUpdate;
 		private System.Windows.Forms.PictureBox pictureBox1;
-		private PclePanel panelWebFilePath;
-		private PcleButton buttonWebFileBrowse;
+		private GalrozaPanel panelWebFilePath;
+		private GalrozaButton buttonWebFileBrowse;
 		private TextBox textboxWebFilePath;
-		private PclePanel pclepanelWebUpdate;
+		private GalrozaPanel pclepanelWebUpdate;
 
 		public WebUpdatePanel()
 		{
@@ -68,26 +68,26 @@ namespace BraviVia.PMC.Settings
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WebUpdatePanel));
-			this.textUpdateDescription = new Elreno.Spezi.Controls.PcleTextControl();
-			this.buttonWebUpdate = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.textUpdateDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.buttonWebUpdate = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-			this.textGeneralLabel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textGeneralDescription = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textUpdateHeader = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textUpdateHeaderMessage = new Elreno.Spezi.Controls.PcleTextControl();
+			this.textGeneralLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textGeneralDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textUpdateHeader = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textUpdateHeaderMessage = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.comboWebUpdate = new System.Windows.Forms.ComboBox();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
-			this.panelWebFilePath = new Elreno.Spezi.Controls.PclePanel();
+			this.panelWebFilePath = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.textboxWebFilePath = new System.Windows.Forms.TextBox();
-			this.buttonWebFileBrowse = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pclepanelWebUpdate = new Elreno.Spezi.Controls.PclePanel();
+			this.buttonWebFileBrowse = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pclepanelWebUpdate = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.panelWebFilePath.SuspendLayout();
 			this.pclepanelWebUpdate.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// textUpdateDescription
 			// 
-			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textUpdateDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateDescription.ControlID = null;
@@ -100,7 +100,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateDescription.Selectable = false;
 			this.textUpdateDescription.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Normal;
+			this.textUpdateDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateDescription.TabIndex = 1;
 			this.textUpdateDescription.Text = "Update and Upgrades for PMC";
 			this.textUpdateDescription.TextTransparency = 1;
@@ -141,7 +141,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textGeneralLabel
 			// 
-			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralLabel.ControlID = "";
@@ -152,7 +152,7 @@ namespace BraviVia.PMC.Settings
 			this.textGeneralLabel.Name = "textGeneralLabel";
 			this.textGeneralLabel.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralLabel.Selectable = false;
-			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Normal;
+			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralLabel.TabIndex = 0;
 			this.textGeneralLabel.TextTransparency = 1;
 			this.textGeneralLabel.ToolTip = "";
@@ -160,7 +160,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textGeneralDescription
 			// 
-			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralDescription.ControlID = "";
@@ -171,7 +171,7 @@ namespace BraviVia.PMC.Settings
 			this.textGeneralDescription.Name = "textGeneralDescription";
 			this.textGeneralDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralDescription.Selectable = false;
-			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Normal;
+			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralDescription.TabIndex = 0;
 			this.textGeneralDescription.TextTransparency = 1;
 			this.textGeneralDescription.ToolTip = "";
@@ -179,7 +179,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textUpdateHeader
 			// 
-			this.textUpdateHeader.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textUpdateHeader.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateHeader.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateHeader.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateHeader.ControlID = null;
@@ -192,7 +192,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateHeader.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateHeader.Selectable = false;
 			this.textUpdateHeader.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateHeader.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Normal;
+			this.textUpdateHeader.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateHeader.TabIndex = 1;
 			this.textUpdateHeader.TabStop = false;
 			this.textUpdateHeader.Text = "Update";
@@ -202,7 +202,7 @@ namespace BraviVia.PMC.Settings
 			// 
 			// textUpdateHeaderMessage
 			// 
-			this.textUpdateHeaderMessage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+			this.textUpdateHeaderMessage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textUpdateHeaderMessage.BackColor = System.Drawing.Color.Transparent;
 			this.textUpdateHeaderMessage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textUpdateHeaderMessage.ControlID = null;
@@ -215,7 +215,7 @@ namespace BraviVia.PMC.Settings
 			this.textUpdateHeaderMessage.Offset = new System.Drawing.Point(0, 0);
 			this.textUpdateHeaderMessage.Selectable = false;
 			this.textUpdateHeaderMessage.Size = new System.Drawing.Size(496, 24);
-			this.textUpdateHeaderMessage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Normal;
+			this.textUpdateHeaderMessage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textUpdateHeaderMessage.TabIndex = 2;
 			this.textUpdateHeaderMessage.TabStop = false;
 			this.textUpdateHeaderMessage.Text = "Check for updates or upgrades for Nimbus MediaCenter";

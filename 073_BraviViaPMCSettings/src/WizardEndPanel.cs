@@ -9,8 +9,6 @@ using System.Globalization;
 using System.Resources;
 using System.Reflection;
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.Layout;
-using Elreno.Spezi.Misc;
 using BraviVia.OOF;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.Player;
@@ -31,13 +29,13 @@ namespace BraviVia.PMC.Settings
     {
         private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
 
-        private PcleTextControl textWizardComplete;
-        private PcleTextControl pcleTextChannels;
+        private GalrozaTextControl textWizardComplete;
+        private GalrozaTextControl pcleTextChannels;
         private System.Windows.Forms.PictureBox pictureBox1;
-        private Elreno.Spezi.Controls.PcleCheckBox checkStartup;
+        private Elreno.Spezi.Controls.GalrozaCheckBox checkStartup;
         private System.Windows.Forms.PictureBox pictureInfo;
-        private Elreno.Spezi.Controls.PcleCheckBox checkReadme;
-        private Elreno.Spezi.Controls.PcleTextControl labelGist;
+        private Elreno.Spezi.Controls.GalrozaCheckBox checkReadme;
+        private Elreno.Spezi.Controls.GalrozaTextControl labelGist;
         private System.Windows.Forms.PictureBox GistPicture;
         private IQueryResult channelsQuery;
         /// <summary>
@@ -56,12 +54,12 @@ namespace BraviVia.PMC.Settings
         /// "composite" in any letter case, so video inputs are not reported as found TV channels.
         /// Null gives false.
         /// </summary>
-        public static bool IsTvChannel(Channel aChannel)
+        public static bool IsTvChannel(BraviVia.PMC.Base.MediaItems.Channel aChannel)
         {
             if (aChannel == null)
                 return false;
 
-            if (aChannel.MediaType != MediaItemType.Analog)
+            if (aChannel.MediaType != MediaItemType.Video)
                 return false;
 
             string s;
@@ -93,7 +91,7 @@ namespace BraviVia.PMC.Settings
                 IQuery query = new ChannelQuery_All();
                 channelsQuery = query.Execute();
 
-                foreach (Channel channel in channelsQuery)
+                foreach (BraviVia.PMC.Base.MediaItems.Channel channel in channelsQuery)
                     if (IsTvChannel(channel))
                         channelCount++;
             }
@@ -228,13 +226,13 @@ namespace BraviVia.PMC.Settings
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WizardEndPanel));
             this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-            this.textWizardComplete = new Elreno.Spezi.Controls.PcleTextControl();
-            this.pcleTextChannels = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textWizardComplete = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.pcleTextChannels = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.checkStartup = new Elreno.Spezi.Controls.PcleCheckBox();
+            this.checkStartup = new Elreno.Spezi.Controls.GalrozaCheckBox();
             this.pictureInfo = new System.Windows.Forms.PictureBox();
-            this.checkReadme = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.labelGist = new Elreno.Spezi.Controls.PcleTextControl();
+            this.checkReadme = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.labelGist = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.GistPicture = new System.Windows.Forms.PictureBox();
             this.SuspendLayout();
             // 
@@ -251,7 +249,7 @@ namespace BraviVia.PMC.Settings
             // 
             this.textWizardComplete.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
-            this.textWizardComplete.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+            this.textWizardComplete.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textWizardComplete.BackColor = System.Drawing.Color.Transparent;
             this.textWizardComplete.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textWizardComplete.ControlID = null;
@@ -264,7 +262,7 @@ namespace BraviVia.PMC.Settings
             this.textWizardComplete.Offset = new System.Drawing.Point(0, 0);
             this.textWizardComplete.Selectable = false;
             this.textWizardComplete.Size = new System.Drawing.Size(440, 96);
-            this.textWizardComplete.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Grow;
+            this.textWizardComplete.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textWizardComplete.TabIndex = 9;
             this.textWizardComplete.TabStop = false;
             this.textWizardComplete.Text = "Success";
@@ -276,7 +274,7 @@ namespace BraviVia.PMC.Settings
             // 
             this.pcleTextChannels.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 				 | System.Windows.Forms.AnchorStyles.Right)));
-            this.pcleTextChannels.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+            this.pcleTextChannels.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.pcleTextChannels.BackColor = System.Drawing.Color.Transparent;
             this.pcleTextChannels.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.pcleTextChannels.ControlID = null;
@@ -289,7 +287,7 @@ namespace BraviVia.PMC.Settings
             this.pcleTextChannels.Offset = new System.Drawing.Point(0, 0);
             this.pcleTextChannels.Selectable = false;
             this.pcleTextChannels.Size = new System.Drawing.Size(552, 80);
-            this.pcleTextChannels.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Grow;
+            this.pcleTextChannels.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.pcleTextChannels.TabIndex = 10;
             this.pcleTextChannels.TabStop = false;
             this.pcleTextChannels.Text = "Found channels?";
@@ -314,7 +312,7 @@ namespace BraviVia.PMC.Settings
             this.checkStartup.Checked = true;
             this.checkStartup.ClickSound = "";
             this.checkStartup.ControlID = null;
-            this.checkStartup.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ShowProductSpecific;
+            this.checkStartup.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkStartup.DoubleBuffer = false;
             this.checkStartup.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             this.checkStartup.GotFocusSound = "";
@@ -356,7 +354,7 @@ namespace BraviVia.PMC.Settings
             this.checkReadme.Checked = true;
             this.checkReadme.ClickSound = "";
             this.checkReadme.ControlID = null;
-            this.checkReadme.DisplayMode = Elreno.Spezi.Controls.DisplayMode.ShowProductSpecific;
+            this.checkReadme.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkReadme.DoubleBuffer = false;
             this.checkReadme.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             this.checkReadme.GotFocusSound = "";
@@ -382,7 +380,7 @@ namespace BraviVia.PMC.Settings
             // 
             this.labelGist.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
 				 | System.Windows.Forms.AnchorStyles.Right));
-            this.labelGist.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+            this.labelGist.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.labelGist.BackColor = System.Drawing.Color.Transparent;
             this.labelGist.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.labelGist.ControlID = null;
@@ -395,7 +393,7 @@ namespace BraviVia.PMC.Settings
             this.labelGist.Offset = new System.Drawing.Point(0, 0);
             this.labelGist.Selectable = false;
             this.labelGist.Size = new System.Drawing.Size(560, 168);
-            this.labelGist.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Grow;
+            this.labelGist.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.labelGist.TabIndex = 24;
             this.labelGist.TabStop = false;
             this.labelGist.Text = "epgData.com activation";
@@ -491,9 +489,9 @@ namespace BraviVia.PMC.Settings
                 Global.SM.SetProperty("Capture.Format", "MPEG");
 
             if (BraviVia.PMC.Licensing.License.GetLicense().IsMPEG2Available())
-                Global.SM.SetProperty("Capture.Quality", RecordingQuality.MPEG2_Broadcast.ToString());
+                Global.SM.SetProperty("Capture.Quality", RecordingQuality.DVD_LONG.ToString());
             else
-                Global.SM.SetProperty("Capture.Quality", RecordingQuality.MPEG1_Internet.ToString());
+                Global.SM.SetProperty("Capture.Quality", RecordingQuality.VCD.ToString());
             // Runs after the capture properties above have been set.
             Global.SM.SetPMCSettings();
 

@@ -3,9 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using BraviVia.OOF;
-using BraviVia.LORRETOR.Base.MediaItems;
-using BraviVia.LORRETOR.Base.EPG;
-using BraviVia.LORRETOR.Base.Schedule;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.EPG;
+using BraviVia.PMC.Base.Schedule;
 
 namespace BraviVia.LORRETOR.Tools.EPGBrowser
 {
@@ -38,7 +38,7 @@ namespace BraviVia.LORRETOR.Tools.EPGBrowser
 			{
 				_channel = channel;
 				this.Text = channel.Name;
-				this.SubItems.Add(channel.ChannelType.ToString());
+				this.SubItems.Add(channel.MediaType.ToString());
 			}
 
 			public Channel Channel

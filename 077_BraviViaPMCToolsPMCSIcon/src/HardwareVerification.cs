@@ -8,7 +8,8 @@ using BraviVia.PMC.Base.MediaItems;
 
 
 using BraviVia.PMC.Service.Base;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Settings;
 
 namespace BraviVia.PMC.Tools.PMCSIcon
 {
@@ -37,7 +38,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
                 
 				foreach (ComponentTestResult testResult in testResults)
 				{
-					if (testResult.Type != ComponentTestResultType.Passed)
+					if (testResult.Type != ComponentTestResultType.ok)
 					{
 						string	tempString = StringTranslator.GetText(testResult.Message);
 						if (tempString != null  &&  tempString != string.Empty)

@@ -232,7 +232,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 					if (task is SchedulerRecordTask) 
 					{
 						// Put all finally missed tasks into the Missed Items menu
-						if (task.Status == SchedulerTaskStatus.FinishedAndMissed)
+						if (task.Status == SchedulerTaskStatus.missed)
 						{
 							// Missed tasks get no status line or action submenu.
 							mnitMissedItems.MenuItems.Add(taskMenu);
@@ -274,7 +274,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 							}
 							if (!task.SuspendedNextRun)
 							{
-								if (task.Type != SchedulerTaskType.Record && task.Type != SchedulerTaskType.RoboGuide)
+								if (task.Type != SchedulerTaskType.RunOnce && task.Type != SchedulerTaskType.RunOnceImmediate)
 								{
 									taskMenu.MenuItems.Add(new TaskMenuItem(task, StringTranslator.GetText("SuspendForNextRun"), TaskMenuItemAction.SuspendNextRun));
 								}
@@ -470,7 +470,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 
 			foreach (SchedulerRecordTask task in queryResult) 
 			{
-				if (task.Status == SchedulerTaskStatus.FinishedAndMissed)  
+				if (task.Status == SchedulerTaskStatus.missed)  
 				{
 					// The deletion is persisted by the Commit that follows it.
 					task.Delete();
@@ -738,7 +738,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			if (this.serverRunning == false)
 				return false;
 
-			return task.Status == SchedulerTaskStatus.GatheringContent || task.Status == SchedulerTaskStatus.Logging || task.Status == SchedulerTaskStatus.RecordingStreams;
+			return task.Status == SchedulerTaskStatus.running;
 		}
 
 

@@ -12,7 +12,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 	/// <summary>
 	/// Summary description for MessageBox.
 	/// </summary>
-	public class MessageBox : GalrozaForm
+	public class MessageBox : PcleForm
 	{
 		private const int leftMargin = 10;
 		private const int topMargin = 10;

@@ -47,9 +47,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 					processMenu.MenuItems.Add(statusMenu);
 					processMenu.MenuItems.Add(new MenuItem("-"));
 
-					bool canStop = process.Status == SchedulerTaskStatus.Started ||
-						process.Status == SchedulerTaskStatus.Restarted ||
-						process.Status == SchedulerTaskStatus.StopFailed;
+					bool canStop = process.Status == SchedulerTaskStatus.running;
 					if (canStop)
                         processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("Stop"), TaskMenuItemAction.Stop));
 					else

@@ -22,7 +22,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 		{
 			try
 			{
-                IQuery query = new BaseMediaItemQuery("Recorded Shows", MediaItemType.VideoFile);
+                IQuery query = new BaseMediaItemQuery("Recorded Shows", MediaItemType.Video);
 				query.And(new QueryExpressionTag("OneWeekOld"));
 				query.And(new QueryExpressionEqual("SourceType", "TV"));
 

@@ -9,6 +9,7 @@ using BraviVia.PMC.Service.Base;
 using BraviVia.PMC.Service.Notification;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.Misc.IO;
+using LORRETOR.UI.Main;
 namespace BraviVia.PMC.Tools.PMCSIcon
 {
 	/// <summary>

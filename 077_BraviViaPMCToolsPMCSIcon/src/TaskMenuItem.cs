@@ -146,7 +146,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 
 			Text = displayname;
 
-			if (!task.Suspended && task.Status != SchedulerTaskStatus.NotActivated && task.Status != SchedulerTaskStatus.Failed)
+			if (!task.Suspended && task.Status != SchedulerTaskStatus.none && task.Status != SchedulerTaskStatus.missed)
 			{	// Enable check flag, if task is active or waiting
 				Checked = true;
 			}
@@ -163,11 +163,11 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 
 
 		/// <summary>
-		/// Preparing and finishing also count as running.
+		/// Preparing also counts as running.
 		/// </summary>
 		private bool IsRunning(AbstractSchedulerTask task)
 		{
-			return task.Status == SchedulerTaskStatus.Running || task.Status == SchedulerTaskStatus.Preparing || task.Status == SchedulerTaskStatus.Finishing;
+			return task.Status == SchedulerTaskStatus.running || task.Status == SchedulerTaskStatus.preparingToRun;
 		}
 
 
@@ -181,18 +181,18 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			time = time.ToLocalTime();
 			switch (task.Type)
 			{
-				case SchedulerTaskType.Once:
+				case SchedulerTaskType.RunOnce:
 					return StringTranslator.GetText("onceat") + " "  + time.ToString();
 				case SchedulerTaskType.Hourly:
 					// Repeating schedules show only the time of day, as the date changes each run.
 					return StringTranslator.GetText("hourlyat") + " "  + time.TimeOfDay.ToString();
 				case SchedulerTaskType.Daily:
 					return StringTranslator.GetText("dailyat") + " " + time.TimeOfDay.ToString();
-				case SchedulerTaskType.MonthDaily:
+				case SchedulerTaskType.Monthly:
 					return StringTranslator.GetText("monthlyat") + " "  + time.ToString();
 				case SchedulerTaskType.Weekly: 
 					return  StringTranslator.GetText("weeklyat") + " "  + time.ToString();
-				case SchedulerTaskType.WeekDaily:
+				case SchedulerTaskType.WeekDays:
 					return StringTranslator.GetText("weekdaysat") + " " + time.TimeOfDay.ToString();
 				default:
 					return time.ToString();

@@ -13,14 +13,14 @@ using BraviVia.PMC;
 
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Processes;
-using BraviVia.PMC.Base.Comm;
+using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.UI;
 using BraviVia.PMC.Base.Settings;
 using BraviVia.PMC.Base.MediaItems;
 
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Plugins.Record;
-using BraviVia.PMC.Base.Data;
+using Environment = System.Environment;
 
 namespace BraviVia.PMC.Tools.Recorder
 {
@@ -30,7 +30,7 @@ namespace BraviVia.PMC.Tools.Recorder
 	/// MediaItems and DBConnection.  Finally the actual RecorderProcess is created
 	/// and executed.
 	/// </summary>
-	public class RecorderMain : PMCApplication
+	public partial class RecorderMain : PMCApplication
 	{
 		[STAThread]
 		static void Main(string[] args)

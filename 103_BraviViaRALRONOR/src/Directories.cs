@@ -47,7 +47,7 @@ namespace BraviVia.RALRONOR
             Control page = XmlResourceManager.GlobalInstance.CreateObject(resource, "Page.Directories") as Control;
 
             // Fetch control
-            m_List = FormsHelper.FindControl(page, "List") as ListView;
+            m_List = XmlForms.Controls.Form.FindControl(page, "List") as ListView;
             // Double-click and the Browse button both end in __Browse, so both paths must keep the
             // Tag holding an ItemTypes value.
             m_List.DoubleClick += new EventHandler(OnListDoubleClick);
@@ -67,7 +67,7 @@ namespace BraviVia.RALRONOR
                 m_List.Items.Add(item);
             }
 
-            m_Browse = FormsHelper.FindControl(page, "Browse");
+            m_Browse = XmlForms.Controls.Form.FindControl(page, "Browse");
             // Browse starts disabled because nothing is selected yet; the selection handler
             // enables it.
             m_Browse.Enabled = false;

@@ -130,9 +130,9 @@ namespace BraviVia.RALRONOR
             Control page = XmlResourceManager.GlobalInstance.CreateObject(resource, "Page.MediaImport") as Control;
 
             // Fetch control
-            m_Desc = FormsHelper.FindControl(page, "Description");
-            m_Desc2 = FormsHelper.FindControl(page, "Description2");
-            m_List = FormsHelper.FindControl(page, "List") as ListView;
+            m_Desc = XmlForms.Controls.Form.FindControl(page, "Description");
+            m_Desc2 = XmlForms.Controls.Form.FindControl(page, "Description2");
+            m_List = XmlForms.Controls.Form.FindControl(page, "List") as ListView;
             m_List.Columns.Add("Path", -1, HorizontalAlignment.Left);
 
             // Folder ids are passed as ints to SHGetFolderPath; an empty result means the folder
@@ -140,7 +140,7 @@ namespace BraviVia.RALRONOR
             int[] folders = new int[] { (int) Environment.SpecialFolder.MyMusic, (int) Environment.SpecialFolder.MyPictures, (int) Environment.SpecialFolder.MyVideos };
             foreach (int folder in folders)
             {
-                string path = BraviVia.Misc.IO.FileSystemInfo.SHGetFolderPath(folder);
+                string path = Environment.GetFolderPath((Environment.SpecialFolder)folder);
                 if (path != string.Empty)
                 {
                     ListViewItem item = new ListViewItem(path);

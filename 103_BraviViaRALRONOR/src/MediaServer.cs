@@ -87,7 +87,7 @@ namespace BraviVia.RALRONOR
 
             // Get MediaServer version
             RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Elreno Systems\MediaManager");
-            Control versionControl = FormsHelper.FindControl(page, "Version");
+            Control versionControl = XmlForms.Controls.Form.FindControl(page, "Version");
             // A missing key or value shows "Unknown". A value that is not a string makes the cast
             // fail.
             versionControl.Text = (key != null) ? (string)key.GetValue("Version", "Unknown") : "Unknown";

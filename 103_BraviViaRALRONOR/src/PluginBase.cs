@@ -89,20 +89,20 @@ namespace BraviVia.RALRONOR
                 // Create page
                 Control page = XmlResourceManager.GlobalInstance.CreateObject(resource, "Page.PluginBase") as Control;
 
-                m_Enable = FormsHelper.FindControl(page, "Enable") as CheckBox;
+                m_Enable = XmlForms.Controls.Form.FindControl(page, "Enable") as CheckBox;
                 // The checkbox is checked only for Running; any other state shows as unchecked.
                 m_Enable.Checked = (m_Plugin.WorkflowState == WorkflowStates.Running);
 
                 IPRecurrentTask recurrentPlugin = m_Plugin as IPRecurrentTask;
                 if (recurrentPlugin != null)
                 {
-                    m_StartDelay = FormsHelper.FindControl(page, "StartDelay");
+                    m_StartDelay = XmlForms.Controls.Form.FindControl(page, "StartDelay");
                     // The text fields are filled with TimeSpan.ToString so Apply can parse them
                     // back.
                     m_StartDelay.Text = recurrentPlugin.StartDelay.ToString();
-                    m_LoopInterval = FormsHelper.FindControl(page, "LoopInterval");
+                    m_LoopInterval = XmlForms.Controls.Form.FindControl(page, "LoopInterval");
                     m_LoopInterval.Text = recurrentPlugin.LoopInterval.ToString();
-                    m_ExecuteNow = FormsHelper.FindControl(page, "ExecuteNow");
+                    m_ExecuteNow = XmlForms.Controls.Form.FindControl(page, "ExecuteNow");
                     m_ExecuteNow.Click += new EventHandler(OnExecuteNow);
                 }
                 return page;

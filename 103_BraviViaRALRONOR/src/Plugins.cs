@@ -82,7 +82,7 @@ namespace BraviVia.RALRONOR
                 Control page = XmlResourceManager.GlobalInstance.CreateObject(resource, "Page.Plugins") as Control;
 
                 // Fetch control
-                m_List = FormsHelper.FindControl(page, "List") as ListView;
+                m_List = XmlForms.Controls.Form.FindControl(page, "List") as ListView;
                 m_List.DoubleClick += new EventHandler(OnListDoubleClick);
                 m_List.SelectedIndexChanged += new EventHandler(OnListSelectedIndexChanged);
                 m_List.Columns.Add("Name", 200, HorizontalAlignment.Left);
@@ -106,12 +106,12 @@ namespace BraviVia.RALRONOR
                     }
                 }
 
-                m_Start = FormsHelper.FindControl(page, "Start");
+                m_Start = XmlForms.Controls.Form.FindControl(page, "Start");
                 // Start and Stop stay disabled until a row is selected.
                 m_Start.Enabled = false;
                 m_Start.Click += new EventHandler(OnStartClick);
 
-                m_Stop = FormsHelper.FindControl(page, "Stop");
+                m_Stop = XmlForms.Controls.Form.FindControl(page, "Stop");
                 m_Stop.Enabled = false;
                 m_Stop.Click += new EventHandler(OnStopClick);
 

@@ -90,8 +90,8 @@ namespace BraviVia.RALRONOR
             Control page = XmlResourceManager.GlobalInstance.CreateObject(resource, "Page.RestrictedAccess") as Control;
 
             // Fetch control
-            m_Desc = FormsHelper.FindControl(page, "Description");
-            m_PIN = FormsHelper.FindControl(page, "PIN");
+            m_Desc = XmlForms.Controls.Form.FindControl(page, "Description");
+            m_PIN = XmlForms.Controls.Form.FindControl(page, "PIN");
 
             // The PIN is loaded from the browse flags; if the search PIN differs, that difference
             // is not shown.

@@ -173,6 +173,11 @@ namespace BraviVia.QUASL
 			}
 		}
 		[Conditional("TRACE")]
+		public static void WriteLine(PTraceModule module, string message, TraceLevel level)
+		{
+			WriteLine(module.Format(message), level);
+		}
+		[Conditional("TRACE")]
 		public static void WriteLine(string message)
 		{
 			WriteLine(message, TraceLevel.Info);

@@ -34,3 +34,207 @@ void *GetParent(void *hWnd)
 {
 	return 0;
 }
+
+/* Stand-in for the setupapi.dll device list that Misc.IO's DeviceManager reads at the programs' start (mapped by
+   <dllmap dll="setupapi.dll"> of Misc.IO.dll.config): the present devices are the entries of
+   /sys/bus/<bus>/devices, their instance ids "<bus>\<name>". */
+#include <dirent.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+typedef struct { int count; char ids[4096][128]; } DevSet;
+typedef struct { int cbSize; unsigned char ClassGuid[16]; int DevInst; void *Reserved; } SP_DEVINFO_DATA;
+
+void *SetupDiGetClassDevs(void *classGuid, void *enumerator, void *hwndParent, int flags)
+{
+	DevSet *set = calloc(1, sizeof(DevSet));
+	DIR *buses = opendir("/sys/bus");
+	struct dirent *b, *d;
+	char path[512];
+	if (!buses) return set;
+	while ((b = readdir(buses)) && set->count < 4096) {
+		if (b->d_name[0] == '.') continue;
+		snprintf(path, sizeof path, "/sys/bus/%s/devices", b->d_name);
+		DIR *devs = opendir(path);
+		if (!devs) continue;
+		while ((d = readdir(devs)) && set->count < 4096)
+			if (d->d_name[0] != '.')
+				snprintf(set->ids[set->count++], 128, "%s\\%s", b->d_name, d->d_name);
+		closedir(devs);
+	}
+	closedir(buses);
+	return set;
+}
+
+int SetupDiEnumDeviceInfo(void *set, int index, SP_DEVINFO_DATA *data)
+{
+	if (index >= ((DevSet *)set)->count) return 0;
+	data->DevInst = index;
+	return 1;
+}
+
+int SetupDiGetDeviceInstanceId(void *set, SP_DEVINFO_DATA *data, char *id, int size, int *required)
+{
+	const char *s = ((DevSet *)set)->ids[data->DevInst];
+	*required = strlen(s) + 1;
+	if (*required > size) return 0;
+	strcpy(id, s);
+	return 1;
+}
+
+int SetupDiDestroyDeviceInfoList(void *set)
+{
+	free(set);
+	return 1;
+}
+
+/* kernel32 and CRT entry points of 008 DiscSpeed's disk test (kernel32.dll and msvcrt.dll mapped
+   here by DiscSpeed.dll.config): the test file is a plain file, a handle is its descriptor. */
+#include <fcntl.h>
+#include <stdlib.h>
+#include <time.h>
+#include <unistd.h>
+
+void *VirtualAlloc(void *address, unsigned size, unsigned type, unsigned protect)
+{
+	void *p = 0;
+	return posix_memalign(&p, 4096, size) == 0 ? p : 0;
+}
+
+int VirtualFree(void *address, unsigned size, unsigned type)
+{
+	free(address);
+	return 1;
+}
+
+void *new(unsigned size)
+{
+	return malloc(size);
+}
+
+void delete(void *p)
+{
+	free(p);
+}
+
+/* GENERIC_WRITE 0x40000000 / GENERIC_READ 0x80000000; CREATE_ALWAYS 2 / OPEN_EXISTING 3;
+   FILE_FLAG_WRITE_THROUGH 0x80000000 makes every write synchronous */
+void *CreateFileA(const char *name, unsigned access, unsigned share, void *security, unsigned disposition, unsigned flags, void *templ)
+{
+	int mode = (access & 0x40000000) ? ((access & 0x80000000) ? O_RDWR : O_WRONLY) : O_RDONLY;
+	if (disposition == 2)
+		mode |= O_CREAT | O_TRUNC;
+	if (flags & 0x80000000)
+		mode |= O_SYNC;
+	int fd = open(name, mode, 0644);
+	return (void *)(long)(fd < 0 ? -1 : fd);
+}
+
+int WriteFile(void *file, const void *buf, unsigned size, unsigned *written, void *overlapped)
+{
+	unsigned done = 0;
+	while (done < size) {
+		long n = write((int)(long)file, (const char *)buf + done, size - done);
+		if (n <= 0)
+			break;
+		done += n;
+	}
+	*written = done;
+	return done == size;
+}
+
+int ReadFile(void *file, void *buf, unsigned size, unsigned *got, void *overlapped)
+{
+	unsigned done = 0;
+	while (done < size) {
+		long n = read((int)(long)file, (char *)buf + done, size - done);
+		if (n < 0)
+			return 0;
+		if (n == 0)
+			break;
+		done += n;
+	}
+	*got = done;
+	return 1;
+}
+
+int FlushFileBuffers(void *file)
+{
+	return fsync((int)(long)file) == 0;
+}
+
+/* a null handle is no descriptor (0 would be stdin) */
+int CloseHandle(void *handle)
+{
+	return handle != 0 && close((int)(long)handle) == 0;
+}
+
+int DeleteFileA(const char *name)
+{
+	return unlink(name) == 0;
+}
+
+unsigned GetTickCount(void)
+{
+	struct timespec t;
+	clock_gettime(CLOCK_MONOTONIC, &t);
+	return (unsigned)(t.tv_sec * 1000 + t.tv_nsec / 1000000);
+}
+
+void Sleep(unsigned ms)
+{
+	usleep(ms * 1000);
+}
+
+/* there are no waitable objects here: a null or unknown handle fails at once (WAIT_FAILED) */
+unsigned WaitForSingleObject(void *handle, unsigned ms)
+{
+	return 0xFFFFFFFF;
+}
+
+/* kernel32 (033 LogicalDrive): a drive is a folder. GetDriveType: 5 (CD/DVD) for a mount point of
+   an iso9660/udf file system, 3 (fixed) for another folder, 1 (no root) when there is no folder.
+   GetVolumeInformation: the label is the folder's name, the serial number its device and inode. */
+#include <sys/stat.h>
+
+int GetDriveType(const char *root)
+{
+	struct stat st;
+	char dev[512], dir[512], type[64];
+	int result = 3;
+	if (root == NULL || stat(root, &st) != 0 || !S_ISDIR(st.st_mode))
+		return 1;
+	FILE *mounts = fopen("/proc/mounts", "r");
+	if (mounts == NULL)
+		return result;
+	while (fscanf(mounts, "%511s %511s %63s %*[^\n]", dev, dir, type) == 3)
+		if (strcmp(dir, root) == 0 && (strcmp(type, "iso9660") == 0 || strcmp(type, "udf") == 0))
+			result = 5;
+	fclose(mounts);
+	return result;
+}
+
+int GetVolumeInformation(const char *root, char *name, int nameSize, int *serial, int *maxComponent, int *flags, char *fsName, int fsNameSize)
+{
+	struct stat st;
+	if (root == NULL || stat(root, &st) != 0 || !S_ISDIR(st.st_mode))
+		return 0;
+	size_t len = strlen(root);
+	while (len > 1 && root[len - 1] == '/')
+		len--;
+	const char *start = root + len;
+	while (start > root && start[-1] != '/')
+		start--;
+	if (name != NULL && nameSize > 0)
+		snprintf(name, nameSize, "%.*s", (int)(root + len - start), start);
+	if (serial != NULL)
+		*serial = (int)(st.st_dev ^ st.st_ino);
+	if (maxComponent != NULL)
+		*maxComponent = 255;
+	if (flags != NULL)
+		*flags = 0;
+	if (fsName != NULL && fsNameSize > 0)
+		fsName[0] = 0;
+	return 1;
+}

@@ -37,6 +37,90 @@ public struct HDSpeed
 		}
 	}
 
+	/// <summary>
+	/// Names the test file and the number of bytes each measurement writes and reads.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool Init(string file, int size)
+	{
+		Module.j = (sbyte*)Marshal.StringToHGlobalAnsi(file).ToPointer();
+		Module.k = Module.j;
+		Module.n = (uint)size;
+		Module.h = 1;
+		Module.e = null;
+		return true;
+	}
+
+	/// <summary>
+	/// Writes the test file once (through to the disk) and gives the bytes per second and the
+	/// share of one CPU, in percent, the process used meanwhile.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool MeasureWrite(bool bPageAligned, ref double speed, ref double cpuLoad)
+	{
+		int aligned = bPageAligned ? 1 : 0;
+		sbyte* buf = GetBuffer(Module.n, aligned);
+		for (uint i = 0; i < Module.n; i++)
+			buf[i] = (sbyte)Module.rand();
+		// CREATE_ALWAYS; page-aligned buffers allow FILE_FLAG_NO_BUFFERING, the others go through
+		// the cache and FILE_FLAG_WRITE_THROUGH.
+		void* file = Module.CreateFileA(Module.k, 0x40000000, 0, null, 2, bPageAligned ? 0xA0000000 : 0x80000080, null);
+		if (file == (void*)(-1))
+		{
+			FreeBuffer(buf, aligned);
+			return false;
+		}
+		uint done = 0;
+		TimeSpan cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime;
+		uint start = Module.GetTickCount();
+		int ok = Module.WriteFile(file, buf, Module.n, &done, null);
+		Module.FlushFileBuffers(file);
+		uint ms = Module.GetTickCount() - start;
+		Measured(ms, done, cpu, ref speed, ref cpuLoad);
+		Module.CloseHandle(file);
+		FreeBuffer(buf, aligned);
+		return ok != 0 && done == Module.n;
+	}
+
+	/// <summary>
+	/// Reads the test file written by MeasureWrite once and gives the bytes per second and the
+	/// process's CPU share in percent.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool MeasureRead(bool bPageAligned, ref double speed, ref double cpuLoad)
+	{
+		int aligned = bPageAligned ? 1 : 0;
+		sbyte* buf = GetBuffer(Module.n, aligned);
+		// GENERIC_READ, FILE_SHARE_READ, OPEN_EXISTING
+		void* file = Module.CreateFileA(Module.k, 0x80000000, 1, null, 3, bPageAligned ? 0x20000000u : 0x80u, null);
+		if (file == (void*)(-1))
+		{
+			FreeBuffer(buf, aligned);
+			return false;
+		}
+		uint done = 0;
+		TimeSpan cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime;
+		uint start = Module.GetTickCount();
+		int ok = Module.ReadFile(file, buf, Module.n, &done, null);
+		uint ms = Module.GetTickCount() - start;
+		Measured(ms, done, cpu, ref speed, ref cpuLoad);
+		Module.CloseHandle(file);
+		FreeBuffer(buf, aligned);
+		return ok != 0 && done == Module.n;
+	}
+
+	/// <summary>
+	/// A run shorter than the tick resolution counts as one millisecond.
+	/// </summary>
+	private static void Measured(uint ms, uint bytes, TimeSpan cpuBefore, ref double speed, ref double cpuLoad)
+	{
+		if (ms == 0)
+			ms = 1;
+		speed = bytes * 1000.0 / ms;
+		TimeSpan cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime - cpuBefore;
+		cpuLoad = cpu.TotalMilliseconds * 100.0 / ms;
+	}
+
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool DeInit()
 	{

@@ -32,7 +32,7 @@ namespace LORRETOR.Controller.AutoPlay
 
         bool disposed = false;
         string theDriveLetter;
-        private RemovableItemType theDiscType = RemovableItemType.NotFound;
+        private RemovableItemType theDiscType = RemovableItemType.itNone;
         private string theLabel;
         private int theSerialNumber = -1;
         private System.Windows.Forms.Timer delayEventTimer;
@@ -166,11 +166,11 @@ namespace LORRETOR.Controller.AutoPlay
                 mediaPlayerController.Playlist.Clear();
                 // File discs are loaded as the drive's root folder filtered by media kind. Any
                 // other disc type is added as one item for the whole disc.
-                if (RemovableItemType.File == theDiscType)
+                if (RemovableItemType.itFiles == theDiscType)
                 {
                     IFolder folder = new FileFolder(null, theDriveLetter, theDriveLetter, myFilter);
 
-                    mediaPlayerController.Playlist.Add(folder, PlayMode.ShuffResetList, !(mediaPlayerController is PhotoMusicPlayerController));
+                    mediaPlayerController.Playlist.Add(folder, PlayMode.PlayAllDeep, !(mediaPlayerController is PhotoMusicPlayerController));
                 }
                 else
                 {
@@ -218,7 +218,7 @@ namespace LORRETOR.Controller.AutoPlay
         /// </summary>
         private RemovableItemType QueryDisk()
         {
-            theDiscType = RemovableItemType.NotFound;
+            theDiscType = RemovableItemType.itNone;
 
             // If the disk info cannot be read, the disc is reported as NotFound and no files are
             // scanned.
@@ -229,10 +229,10 @@ namespace LORRETOR.Controller.AutoPlay
             theDiscType = MMediaItems.GetItemType(theDriveLetter);
             switch (theDiscType)
             {
-                case RemovableItemType.Dvd:
-                case RemovableItemType.Vcd:
-                case RemovableItemType.Vcd2:
-                case RemovableItemType.AudioCd:
+                case RemovableItemType.itDVD:
+                case RemovableItemType.itVCD:
+                case RemovableItemType.itSVCD:
+                case RemovableItemType.itAudioCD:
                     return theDiscType;
                 default:
                     // AnalyzeInfo only ORs bits into actualContent, so it must be cleared before a
@@ -250,7 +250,7 @@ namespace LORRETOR.Controller.AutoPlay
                     }
                     // actualContent is a flag set, and zero means no media file was found in any
                     // folder scanned. Any bit, e.g. Music alone, makes the disc a File disc.
-                    theDiscType = actualContent == 0 ? RemovableItemType.NotFound : RemovableItemType.File;
+                    theDiscType = actualContent == 0 ? RemovableItemType.itNone : RemovableItemType.itFiles;
                     return theDiscType;
             }
         }

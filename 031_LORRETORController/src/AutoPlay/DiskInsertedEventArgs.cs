@@ -9,7 +9,7 @@ namespace LORRETOR.Controller.AutoPlay
 	/// </summary>
 	public class DiskInsertedEventArgs : EventArgs
 	{
-		private Navigator.RemovableItemType removableItemType = Navigator.RemovableItemType.Unknown;
+		private Navigator.RemovableItemType removableItemType = Navigator.RemovableItemType.itNone;
 		private DiskContents discContent = DiskContents.Unknown;
 
 		public DiskInsertedEventArgs(Navigator.RemovableItemType aRemovableItemType, DiskContents aDiscContent)

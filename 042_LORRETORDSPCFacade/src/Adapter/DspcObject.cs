@@ -79,7 +79,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
             logger.Debug("IDSCallback.DomainChange " + Domain);
             if (CurrentDomainChanged != null)
 			{
-                this.CurrentDomainChanged(Domain);
+                this.CurrentDomainChanged((DvdDomains)Domain);
 			}
 			logger.Debug(Domain.ToString()); 
 			CheckAspectRatio();
@@ -294,7 +294,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
         }
         public MMediaItemType MediaType
         {
-            get { return this.DirectShow.SourceType; }
+            get { return (MMediaItemType)this.DirectShow.SourceType; }
         }
 
         public bool Mute

@@ -121,7 +121,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
             }
             try
             {
-                this.DirectShow.MenuControl.ShowMenu(menuID, 0);
+                this.DirectShow.MenuControl.ShowMenu((tagDVD_MENU_ID)menuID, 0);
             }
             catch (Exception e)
             {
@@ -174,7 +174,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
             }
             catch
             { }
-            return domain;
+            return (DvdDomains)domain;
         }
         private bool HasMenu()
         {

@@ -58,6 +58,11 @@ namespace LORRETOR.DSPC.Facade.Adapter
             get { throw new NotSupportedException("OSD is not supported in this mode."); }
         }
 
+        public bool Snapshot(string filename)
+        {
+            throw new NotSupportedException("Snapshot is not supported in this mode.");
+        }
+
         public double OsdTransparency
         {
             set { }

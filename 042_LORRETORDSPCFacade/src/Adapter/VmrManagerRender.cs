@@ -6,7 +6,7 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
 using CODEC.VRBox;
-using Lorretor=BraviVia.LORRETOR;
+using Lorretor=BraviVia.PMC;
 using LORRETOR.Logging;
 using LORRETOR.DSPC.Facade.Players;
 
@@ -182,7 +182,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
 
 				// Under hardware acceleration only the deinterlacer choice changes; with
 				// deinterlacing off the decoder is used either way.
-				bool hwAccel = Lorretor.LORRETORSettingsManager.LorretorSettingsManager.GetInstance().GetPropertyAsBool("General.UseHardwareAccel", false);
+				bool hwAccel = Lorretor.PMCSettingsManager.PmcSettingsManager.GetInstance().GetPropertyAsBool("General.UseHardwareAccel", false);
 
 				if (Deinterlacing)
 				{

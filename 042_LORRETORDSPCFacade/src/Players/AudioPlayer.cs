@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using LORRETOR.Logging;
 using LORRETOR.DSPC.Facade.Adapter;
 
-using Lorretor=BraviVia.LORRETOR;
-using BraviVia.LORRETOR.Licensing;
+using Lorretor=BraviVia.PMC;
+using BraviVia.PMC.Licensing;
 
 
 

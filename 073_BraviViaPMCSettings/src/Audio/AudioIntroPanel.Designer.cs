@@ -88,7 +88,7 @@ namespace BraviVia.PMC.Settings.Audio
 			this.galrozaCheckBoxSPDIF.Checked = false;
 			this.galrozaCheckBoxSPDIF.ClickSound = "";
 			this.galrozaCheckBoxSPDIF.ControlID = "";
-			this.galrozaCheckBoxSPDIF.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Default;
+			this.galrozaCheckBoxSPDIF.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.galrozaCheckBoxSPDIF.DoubleBuffer = false;
 			this.galrozaCheckBoxSPDIF.GotFocusSound = "";
 			this.galrozaCheckBoxSPDIF.ImageChecked = ((System.Drawing.Image)(resources.GetObject("galrozaCheckBoxSPDIF.ImageChecked")));

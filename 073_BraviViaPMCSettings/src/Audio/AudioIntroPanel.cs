@@ -5,6 +5,7 @@ using System.Resources;
 using System.Windows.Forms;
 
 using BraviVia.PMC.Settings.Controls;
+using BraviVia.PMC.Settings.Base.Controls;
 using Elreno.Spezi.Controls;
 
 namespace BraviVia.PMC.Settings.Audio
@@ -118,7 +119,7 @@ namespace BraviVia.PMC.Settings.Audio
 		{
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AudioIntroPanel));
-            this.panelGeneral = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
+            this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
             this.galrozaButton1 = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.SuspendLayout();
             // 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Resources;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.QUASL;
 
 namespace BraviVia.PMC.Settings.Audio

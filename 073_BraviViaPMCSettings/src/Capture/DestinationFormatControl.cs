@@ -4,7 +4,6 @@ using System.Drawing;
 using System.ComponentModel;
 using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Base.MediaItems;
-using BraviVia.PMC.ServiceClientProxy.Config;
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace BraviVia.PMC.Settings.Capture
@@ -21,7 +20,7 @@ namespace BraviVia.PMC.Settings.Capture
 		private System.ComponentModel.Container components = null;
 
 		private IRecordingDeviceDestination _destination = null;
-		private MediaItemType _mediaType = MediaItemType.None;
+		private MediaItemType _mediaType = MediaItemType.Unknown;
 
 		private string _formatSettingsID = null;
 		private string _qualitySettingsID = null;
@@ -128,7 +127,7 @@ namespace BraviVia.PMC.Settings.Capture
 				if (comboBoxQuality.SelectedItem != null)
 					return (comboBoxQuality.SelectedItem as RecordingQualityListItem).Quality;
 				else
-					return RecordingQuality.Custom;
+					return RecordingQuality.Auto;
 			}
 		}
 
@@ -204,10 +203,10 @@ namespace BraviVia.PMC.Settings.Capture
 					{
 						RecordingQualityListItem newItem = null;
 						foreach (RecordingQuality quality in qualities)
-							if (quality != RecordingQuality.Custom)
+							if (quality != RecordingQuality.Auto)
 							{
 								newItem = new RecordingQualityListItem(quality);
-								if (savedQuality == RecordingQuality.Custom || savedQuality == quality)
+								if (savedQuality == RecordingQuality.Auto || savedQuality == quality)
 									selectedItem = newItem;
 								comboBoxQuality.Items.Add(newItem);
 							}
@@ -231,9 +230,9 @@ namespace BraviVia.PMC.Settings.Capture
 				// With no format an empty string is stored, clearing the saved choice.
 				IRecordingFormat selectedFormat = Format;
 				if (selectedFormat != null)
-					Global.SM.ConfigService.SetScopeProperty(ScopeName.PMC, FormatSettingsID, selectedFormat.Name);
+					Global.SM.SetProperty(FormatSettingsID, selectedFormat.Name);
 				else
-					Global.SM.ConfigService.SetScopeProperty(ScopeName.PMC, FormatSettingsID, "");
+					Global.SM.SetProperty(FormatSettingsID, "");
 			}
 
 			if (QualitySettingsID != null)
@@ -241,11 +240,11 @@ namespace BraviVia.PMC.Settings.Capture
 				// Quality is stored twice: under a general key and under one per format, e.g. ID
 				// "Rec.Q" with format "MPEG2" gives "Rec.Q.MPEG2". With nothing selected the text
 				// "Custom" is written.
-				Global.SM.ConfigService.SetScopeProperty(ScopeName.PMC, QualitySettingsID, Quality.ToString() );
+				Global.SM.SetProperty(QualitySettingsID, Quality.ToString() );
 				
 				IRecordingFormat selectedFormat = Format;
 				if (selectedFormat != null)
-					Global.SM.ConfigService.SetScopeProperty(ScopeName.PMC, QualitySettingsID + "." + selectedFormat.Name, Quality.ToString() );
+					Global.SM.SetProperty(QualitySettingsID + "." + selectedFormat.Name, Quality.ToString() );
 			}
 		}
 

@@ -6,7 +6,7 @@ using BraviVia.PMC.Settings.Base;
 
 namespace BraviVia.PMC.Settings.Channels
 {
-	public class ChannelPanel : Base.SettingsPanel
+	public class ChannelPanel : SettingsPanel
 	{
         private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
         private System.ComponentModel.IContainer components;

@@ -7,6 +7,7 @@ using BraviVia.OOF;
 
 namespace BraviVia.PMC.Settings.Controls
 {
+	using Channel = BraviVia.PMC.Base.MediaItems.Channel;
 	public class ChannelListPageControl : PageControl
 	{
 		public ChannelListPageControl(ChannelList channelList)

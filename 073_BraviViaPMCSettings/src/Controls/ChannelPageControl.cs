@@ -8,6 +8,7 @@ using BraviVia.OOF;
 
 namespace BraviVia.PMC.Settings.Controls
 {
+	using Channel = BraviVia.PMC.Base.MediaItems.Channel;
 	/// <summary>
 	/// Holds one collapsible page per name in Content, plus one page per device and per channel
 	/// list. Pages are found by their Name or by their ChannelList object, so names must stay

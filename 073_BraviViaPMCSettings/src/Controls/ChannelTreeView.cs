@@ -10,9 +10,11 @@ using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 
 namespace BraviVia.PMC.Settings.Controls
 {
+	using Channel = BraviVia.PMC.Base.MediaItems.Channel;
 	public class ChannelTreeView : System.Windows.Forms.TreeView
 	{
 		private System.Collections.ArrayList _content = null;

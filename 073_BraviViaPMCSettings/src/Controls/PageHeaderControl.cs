@@ -11,8 +11,8 @@ namespace BraviVia.PMC.Settings.Controls
 	/// </summary>
 	public class PageHeaderControl : System.Windows.Forms.UserControl
 	{
-		private Elreno.Spezi.Controls.PcleTextControl textGeneralLabel;
-		private Elreno.Spezi.Controls.PcleTextControl textGeneralDescription;
+		private Elreno.Spezi.Controls.GalrozaTextControl textGeneralLabel;
+		private Elreno.Spezi.Controls.GalrozaTextControl textGeneralDescription;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -81,13 +81,13 @@ namespace BraviVia.PMC.Settings.Controls
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.textGeneralLabel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.textGeneralDescription = new Elreno.Spezi.Controls.PcleTextControl();
+			this.textGeneralLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.textGeneralDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.SuspendLayout();
 			// 
 			// textGeneralLabel
 			// 
-			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Font;
+			this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralLabel.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralLabel.ControlID = null;
@@ -100,7 +100,7 @@ namespace BraviVia.PMC.Settings.Controls
 			this.textGeneralLabel.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralLabel.Selectable = false;
 			this.textGeneralLabel.Size = new System.Drawing.Size(496, 24);
-			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Spacing;
+			this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralLabel.TabIndex = 0;
 			this.textGeneralLabel.TabStop = false;
 			this.textGeneralLabel.Text = "Hardware settings";
@@ -109,7 +109,7 @@ namespace BraviVia.PMC.Settings.Controls
 			// 
 			// textGeneralDescription
 			// 
-			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Font;
+			this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.textGeneralDescription.BackColor = System.Drawing.Color.Transparent;
 			this.textGeneralDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.textGeneralDescription.ControlID = null;
@@ -122,7 +122,7 @@ namespace BraviVia.PMC.Settings.Controls
 			this.textGeneralDescription.Offset = new System.Drawing.Point(0, 0);
 			this.textGeneralDescription.Selectable = false;
 			this.textGeneralDescription.Size = new System.Drawing.Size(496, 18);
-			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Spacing;
+			this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.textGeneralDescription.TabIndex = 1;
 			this.textGeneralDescription.TabStop = false;
 			this.textGeneralDescription.Text = "Configure hardware settings for a specific device";

@@ -1,6 +1,7 @@
 namespace BraviVia.PMC.Settings.Controls{
 
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using System;
 using System.Drawing;
 using System.Collections;
@@ -10,6 +11,7 @@ using BraviVia;
 using BraviVia.QUASL;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using PlayerProcess = BraviVia.LORRETOR.Base.Player.PlayerProcess;
 using BraviVia.PMC.Base.MediaItems;
 
 
@@ -280,7 +282,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		try
 		{
 			// Playback starts only when no scan is running and an enabled channel finder exists.
-			if(ChannelFinderProcess.Instance.ScanMode != ChannelFinderScanMode.NoScan)
+			if(ChannelFinderProcess.Instance.ScanMode != ChannelFinderScanMode.Smart)
 				return;
 			if(ChannelFinderProcess.Instance.CurrentChannelFinder == null || ChannelFinderProcess.Instance.CurrentChannelFinder.Enabled == false)
 				return;				

@@ -50,8 +50,8 @@ namespace BraviVia.PMC.Settings.ImportExport
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
 		private System.Windows.Forms.TreeView treeViewIOComponents;
 		private System.Windows.Forms.Label labelDescription;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonExport;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonImport;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonExport;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonImport;
 		private System.ComponentModel.IContainer components = null;
 		#endregion
 
@@ -101,8 +101,8 @@ namespace BraviVia.PMC.Settings.ImportExport
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
 			this.treeViewIOComponents = new System.Windows.Forms.TreeView();
 			this.labelDescription = new System.Windows.Forms.Label();
-			this.pcleButtonExport = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonImport = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonExport = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonImport = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// panelGeneral

@@ -46,10 +46,10 @@ namespace BraviVia.PMC.Settings.Profiles
 		private System.Windows.Forms.Label labelSelectedProfile;
         private ListView listViewProfiles;
         private ColumnHeader columnHeaderProfileName;
-        private Elreno.Spezi.Controls.PcleButton pcleButtonSelectProfile;
-        private Elreno.Spezi.Controls.PcleButton pcleButtonNewProfile;
-        private Elreno.Spezi.Controls.PcleButton pcleButtonDeleteProfile;
-        private Elreno.Spezi.Controls.PclePanel pclePanelProfiles;
+        private Elreno.Spezi.Controls.GalrozaButton pcleButtonSelectProfile;
+        private Elreno.Spezi.Controls.GalrozaButton pcleButtonNewProfile;
+        private Elreno.Spezi.Controls.GalrozaButton pcleButtonDeleteProfile;
+        private Elreno.Spezi.Controls.GalrozaPanel pclePanelProfiles;
         /// <summary>
         /// Required designer variable.
         /// </summary>
@@ -108,10 +108,10 @@ namespace BraviVia.PMC.Settings.Profiles
             this.panelGeneral = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
             this.labelSelectedProfile = new System.Windows.Forms.Label();
             this.listViewProfiles = new System.Windows.Forms.ListView();
-            this.pcleButtonSelectProfile = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.pcleButtonNewProfile = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.pcleButtonDeleteProfile = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.pclePanelProfiles = new Elreno.Spezi.Controls.PclePanel();
+            this.pcleButtonSelectProfile = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.pcleButtonNewProfile = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.pcleButtonDeleteProfile = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.pclePanelProfiles = new Elreno.Spezi.Controls.GalrozaPanel();
             this.columnHeaderProfileName = new System.Windows.Forms.ColumnHeader();
             this.panelGeneral.SuspendLayout();
             this.pclePanelProfiles.SuspendLayout();

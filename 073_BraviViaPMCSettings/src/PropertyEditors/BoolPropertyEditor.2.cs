@@ -8,7 +8,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors {
 	/// Check box bound to a boolean setting. It binds either to a named property of an object
 	/// through PropertyHelper, or to an IProperty whose outside changes it follows.
 	/// </summary>
-	public class BoolPropertyEditor:PcleCheckBox {
+	public class BoolPropertyEditor:GalrozaCheckBox {
 		private object _objectToConfigure;
 		private string _propertyName;
 		private IProperty _property;
@@ -33,7 +33,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors {
 			// The value must be a bool, or the cast throws. It is set before subscribing to
 			// CheckedChanged, so the initial value is not written back.
 			this.Checked=(bool) PropertyHelper.GetValue(_objectToConfigure,_propertyName);
-			this.CheckedChanged+=new PcleCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
+			this.CheckedChanged+=new GalrozaCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
 		}
 	
 		public BoolPropertyEditor(IProperty property) { 
@@ -56,7 +56,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors {
 			this.OffsetDownChecked=new Point(1,1);
 			// Same rule as the named-property form: bool only, set before subscribing.
 			this.Checked=(bool) property.Value;
-			this.CheckedChanged+=new PcleCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
+			this.CheckedChanged+=new GalrozaCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
 			
 			// Only the IProperty form follows outside changes.
 			_property.ValueChanged+=new EventHandler(_property_ValueChanged);

@@ -5,7 +5,7 @@ using BraviVia.PMC.Base;
 
 namespace BraviVia.PMC.Settings.PropertyEditors
 {
-	public class BoolPropertyEditor : PcleCheckBox
+	public class BoolPropertyEditor : GalrozaCheckBox
 	{
 		object _objectToConfigure;
 		string _propertyName;
@@ -19,7 +19,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			this.Name = propertyName;
             this.Text = Global.Translated(propertyName);
             this.Size = new Size(100, 24);
-            this.DisplayMode = DisplayMode.TEXT_AND_IMAGE;
+            this.DisplayMode = DisplayMode.TwoFoot;
 			this.CaptionHorizontalAlign = StringAlignment.Near;
 			this.CaptionVerticalAlign = StringAlignment.Near;
 			this.Offset = new System.Drawing.Point(25,5);
@@ -27,7 +27,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			this.OffsetDownChecked = new System.Drawing.Point(1,1);
 			// The property must hold a bool; the unboxing cast throws otherwise.
 			this.Checked = (bool) PropertyHelper.GetValue( _objectToConfigure, _propertyName);
-			this.CheckedChanged += new PcleCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
+			this.CheckedChanged += new GalrozaCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
 			// Attached after the initial Size is set, so construction does not trigger the height
 			// adjustment.
 			this.SizeChanged +=new EventHandler(BoolPropertyEditor_SizeChanged);
@@ -41,14 +41,14 @@ namespace BraviVia.PMC.Settings.PropertyEditors
             this.Size = new Size(100, 24);
             this.CaptionVerticalAlign = StringAlignment.Center;
             this.CaptionHorizontalAlign = StringAlignment.Near;
-            this.DisplayMode = DisplayMode.TEXT_AND_IMAGE;
+            this.DisplayMode = DisplayMode.TwoFoot;
             this.CaptionHorizontalAlign = StringAlignment.Near;
             this.CaptionVerticalAlign = StringAlignment.Near;
             this.Offset = new System.Drawing.Point(25, 5);
             this.OffsetDown = new System.Drawing.Point(1, 1);
             this.OffsetDownChecked = new System.Drawing.Point(1, 1);
             this.Checked = (bool)property.Value;
-            this.CheckedChanged += new PcleCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
+            this.CheckedChanged += new GalrozaCheckable.CheckedChangedHandler(BoolPropertyEditor_CheckedChanged);
             this.SizeChanged += new EventHandler(BoolPropertyEditor_SizeChanged);
             _property.ValueChanged += new EventHandler(_property_ValueChanged);
         }

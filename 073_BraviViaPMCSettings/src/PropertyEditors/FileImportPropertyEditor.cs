@@ -9,11 +9,11 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 {
 	public class FileImportPropertyEditor : System.Windows.Forms.UserControl, ICompareablePropertyEditor
 	{
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
 		private System.Windows.Forms.TextBox textBoxFilename;
-		private Elreno.Spezi.Controls.PcleButton pcleBrowseButton;
+		private Elreno.Spezi.Controls.GalrozaButton pcleBrowseButton;
 		private System.ComponentModel.IContainer components;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxEnable;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxEnable;
 
 		private FileImportProperty _property;
 
@@ -71,10 +71,10 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FileImportPropertyEditor));
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.textBoxFilename = new System.Windows.Forms.TextBox();
-			this.pcleBrowseButton = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleCheckBoxEnable = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.pcleBrowseButton = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleCheckBoxEnable = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -134,7 +134,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			this.pcleCheckBoxEnable.Checked = false;
 			this.pcleCheckBoxEnable.ClickSound = "";
 			this.pcleCheckBoxEnable.ControlID = "";
-			this.pcleCheckBoxEnable.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.pcleCheckBoxEnable.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxEnable.DoubleBuffer = false;
 			this.pcleCheckBoxEnable.GotFocusSound = "";
 			this.pcleCheckBoxEnable.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBox1.ImageChecked")));
@@ -154,7 +154,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			this.pcleCheckBoxEnable.TabIndex = 10;
 			this.pcleCheckBoxEnable.Text = "pcleCheckBoxEnable";
 			this.pcleCheckBoxEnable.ToolTip = "";
-			this.pcleCheckBoxEnable.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxEnable_CheckedChanged);
+			this.pcleCheckBoxEnable.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxEnable_CheckedChanged);
 			// 
 			// FileImportPropertyEditor
 			// 

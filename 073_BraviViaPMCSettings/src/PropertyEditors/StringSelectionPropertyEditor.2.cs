@@ -17,7 +17,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 	{
 		#region helper classes
 
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControl1;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControl1;
 		private System.Windows.Forms.ComboBox pcleComboBox1;
 		private class TranslatedListViewItem : ListViewItem
 		{
@@ -115,7 +115,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(StringSelectionPropertyEditor));
-			this.pcleTextControl1 = new Elreno.Spezi.Controls.PcleTextControl();
+			this.pcleTextControl1 = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.pcleComboBox1 = new System.Windows.Forms.ComboBox();
 			this.SuspendLayout();
 			// 

@@ -40,7 +40,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			}
 		}
 
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControl1;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControl1;
 		private System.Windows.Forms.ComboBox pcleComboBox1;
 		private IProperty _property;
 
@@ -117,7 +117,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 		private void InitializeComponent()
 		{
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(StringSelectionPropertyEditor));
-			this.pcleTextControl1 = new Elreno.Spezi.Controls.PcleTextControl();
+			this.pcleTextControl1 = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.pcleComboBox1 = new System.Windows.Forms.ComboBox();
 			this.SuspendLayout();
 			// 
@@ -135,7 +135,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			// 
 			// pcleTextControl1
 			// 
-			this.pcleTextControl1.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.None;
+			this.pcleTextControl1.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControl1.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControl1.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControl1.ControlID = null;
@@ -146,7 +146,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			this.pcleTextControl1.Name = "pcleTextControl1";
 			this.pcleTextControl1.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControl1.Size = new System.Drawing.Size(330, 23);
-			this.pcleTextControl1.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.pcleTextControl1.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControl1.TabIndex = 0;
 			this.pcleTextControl1.Text = "pcleTextControl1";
 			this.pcleTextControl1.TextTransparency = 1;

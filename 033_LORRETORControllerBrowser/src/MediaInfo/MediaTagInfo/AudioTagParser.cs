@@ -24,20 +24,20 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 			LORRETOR.Logging.Logger.GetLogger().Debug("Parsing audio tag information. File=" + filePath);
 
 			// Open the input file - MP3 or WMA.
-			BraviVia.MediaTag_ManagedWrapper.minitialize();           
+			BraviVia.MediaTag.ManagedWrapper.minitialize();           
 			// The reader type follows the extension: MP3 for ".mp3", otherwise WMA, since only
 			// those two pass the check above.
-			BraviVia.MediaTag tags = BraviVia.MediaTag.CreateInstance((fileExtension == ".mp3")
-				? BraviVia.MediaTag.Types.MP3 : BraviVia.MediaTag.Types.WMA);
-			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.Flags.MT_FULL_READ);
+			BraviVia.MediaTag.MediaTag tags = BraviVia.MediaTag.MediaTag.CreateInstance((fileExtension == ".mp3")
+				? BraviVia.MediaTag.MediaTag.Types.ID3 : BraviVia.MediaTag.MediaTag.Types.WMA);
+			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.MediaTag.Flags.None);
 			
 			// Get the album, author and comment from the file.
-			String album =  (String)tags.GetTag(BraviVia.MediaTag.Tags.MT_ALBUM);
-			String artist = (String)tags.GetTag(BraviVia.MediaTag.Tags.MT_ARTIST);
-			String comment = (String)tags.GetTag(BraviVia.MediaTag.Tags.MT_COMMENT);
+			String album =  (String)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Album);
+			String artist = (String)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Artist);
+			String comment = (String)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Comment);
 			
 			// Shutdown the tag
-			BraviVia.MediaTag_ManagedWrapper.mterminate();
+			BraviVia.MediaTag.ManagedWrapper.mterminate();
 			LORRETOR.Logging.Logger.GetLogger().Debug("Parsed audiotag information. File=" + filePath);
 			return new AudioTag(album, artist, comment);
 		}

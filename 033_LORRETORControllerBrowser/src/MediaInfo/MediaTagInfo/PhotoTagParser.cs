@@ -4,7 +4,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 {
 	public class PhotoTagParser
 	{
-		BraviVia.MediaTag tags;
+		BraviVia.MediaTag.MediaTag tags;
 
 		/// <summary>
 		/// Reads the EXIF date, mirror flag and rotation; the casts throw if the library returns
@@ -12,20 +12,20 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 		/// </summary>
 		public ExifTag ParseFile(string filePath)
 		{
-			BraviVia.MediaTag_ManagedWrapper.minitialize();
+			BraviVia.MediaTag.ManagedWrapper.minitialize();
 			
-			tags = BraviVia.MediaTag.CreateInstance(BraviVia.MediaTag.Types.EXIF);
-			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.Flags.MT_FULL_READ);
+			tags = BraviVia.MediaTag.MediaTag.CreateInstance(BraviVia.MediaTag.MediaTag.Types.EXIF);
+			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.MediaTag.Flags.None);
 			
 			// Exif files.
-			DateTime exifCreationDate = (DateTime)tags.GetTag(BraviVia.MediaTag.Tags.MT_TAKEN_ON);
+			DateTime exifCreationDate = (DateTime)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.CreationDate);
 			// The year is always passed as 0 here; it is not derived from the capture date.
 			int exifCreationYear = 0;
-			bool exifMirror = (bool)tags.GetTag(BraviVia.MediaTag.Tags.MT_MIRROR);
-			int exifRotation = (int)tags.GetTag(BraviVia.MediaTag.Tags.MT_ROTATION);
+			bool exifMirror = (bool)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Mirror);
+			int exifRotation = (int)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Rotation);
 			
 			// Terminate is reached only when all tag reads succeed.
-			BraviVia.MediaTag_ManagedWrapper.mterminate();
+			BraviVia.MediaTag.ManagedWrapper.mterminate();
 			
 			return new ExifTag(exifCreationDate, exifCreationYear, exifMirror, exifRotation);
 		}

@@ -20,13 +20,13 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 	{
         #region Constructing/destructing
 
-        private PcleTextControl pcleTextControlName;
+        private GalrozaTextControl pcleTextControlName;
 
         private TextBox textBoxName;
-        private PcleTextControl pcleTextControlEditor;
+        private GalrozaTextControl pcleTextControlEditor;
         private ListView listViewEditors;
-		private PcleButton pcleButtonCancel;
-		private PcleButton pcleButtonOk;
+		private GalrozaButton pcleButtonCancel;
+		private GalrozaButton pcleButtonOk;
         private System.ComponentModel.IContainer components;
 
 		public ChannelDescriptorEditorSelector()
@@ -104,12 +104,12 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 		{
             this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ChannelDescriptorEditorSelector));
-			this.pcleTextControlName = new Elreno.Spezi.Controls.PcleTextControl();
+			this.pcleTextControlName = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.textBoxName = new System.Windows.Forms.TextBox();
 			this.listViewEditors = new System.Windows.Forms.ListView();
-			this.pcleTextControlEditor = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonOk = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleTextControlEditor = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonOk = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// pcleTextControlName

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.QUASL;
 
 namespace BraviVia.PMC.Settings.Channel.Editor
@@ -16,12 +17,12 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 	/// </summary>
 	public class ChannelDescriptorEditorSelector : System.Windows.Forms.Form
 	{
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControlName;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControlName;
 		private System.Windows.Forms.TextBox textBoxName;
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControlEditor;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControlEditor;
 		private System.Windows.Forms.ListView listViewEditors;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonOk;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonOk;
 		private System.ComponentModel.IContainer components;
 
 		private IChannelDescriptorEditor _editor;
@@ -116,17 +117,17 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 		{
 			this.components = new System.ComponentModel.Container();
 			ResourceManager resources = new ResourceManager(typeof(ChannelDescriptorEditorSelector));
-			this.pcleTextControlName = new Elreno.Spezi.Controls.PcleTextControl();
+			this.pcleTextControlName = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.textBoxName = new TextBox();
 			this.listViewEditors = new ListView();
-			this.pcleTextControlEditor = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonOk = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleTextControlEditor = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonOk = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// pcleTextControlName
 			// 
-			this.pcleTextControlName.AntiAlias = ((Elreno.Spezi.Controls.PcleTextAntiAlias)(Elreno.Spezi.Controls.PcleTextAntiAlias.High));
+			this.pcleTextControlName.AntiAlias = ((Elreno.Spezi.Controls.GalrozaTextAntiAlias)(Elreno.Spezi.Controls.GalrozaTextAntiAlias.None));
 			this.pcleTextControlName.BackColor = Color.Transparent;
 			this.pcleTextControlName.CaptionScale = new Size(1000, 1000);
 			this.pcleTextControlName.ControlID = null;
@@ -137,7 +138,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.pcleTextControlName.Name = "pcleTextControlName";
 			this.pcleTextControlName.Offset = new Point(0, 0);
 			this.pcleTextControlName.Size = new Size(75, 23);
-			this.pcleTextControlName.StretchMode = ((Elreno.Spezi.Controls.PcleTextStretchModes)(Elreno.Spezi.Controls.PcleTextStretchModes.Relative));
+			this.pcleTextControlName.StretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal));
 			this.pcleTextControlName.TabIndex = 0;
 			this.pcleTextControlName.Text = "pcleTextControlName";
 			this.pcleTextControlName.TextTransparency = 1;
@@ -167,7 +168,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			// 
 			// pcleTextControlEditor
 			// 
-			this.pcleTextControlEditor.AntiAlias = ((Elreno.Spezi.Controls.PcleTextAntiAlias)(Elreno.Spezi.Controls.PcleTextAntiAlias.High));
+			this.pcleTextControlEditor.AntiAlias = ((Elreno.Spezi.Controls.GalrozaTextAntiAlias)(Elreno.Spezi.Controls.GalrozaTextAntiAlias.None));
 			this.pcleTextControlEditor.BackColor = Color.Transparent;
 			this.pcleTextControlEditor.CaptionScale = new Size(1000, 1000);
 			this.pcleTextControlEditor.ControlID = null;
@@ -178,7 +179,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.pcleTextControlEditor.Name = "pcleTextControlEditor";
 			this.pcleTextControlEditor.Offset = new Point(0, 0);
 			this.pcleTextControlEditor.Size = new Size(75, 23);
-			this.pcleTextControlEditor.StretchMode = ((Elreno.Spezi.Controls.PcleTextStretchModes)(Elreno.Spezi.Controls.PcleTextStretchModes.Relative));
+			this.pcleTextControlEditor.StretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal));
 			this.pcleTextControlEditor.TabIndex = 3;
 			this.pcleTextControlEditor.Text = "pcleTextControlEditors";
 			this.pcleTextControlEditor.TextTransparency = 1;

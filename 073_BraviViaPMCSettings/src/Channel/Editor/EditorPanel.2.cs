@@ -27,22 +27,22 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 		#region Member Variables.
 		private bool						bInit	= false;
 		private PageHeaderControl panelGeneral;
-		private PclePanel pclePanelChannelList;
-		private PclePanel pclePanelChannelInfo;
-		private PcleIconButton pcleButtonStationLogo;
-		private PcleButton pcleButtonAddChannel;
-		private PcleButton pcleButtonRemoveChannel;
-		private PcleButton pcleButtonEditChannel;
-		private PcleButton pcleButtonPreview;
+		private GalrozaPanel pclePanelChannelList;
+		private GalrozaPanel pclePanelChannelInfo;
+		private GalrozaIconButton pcleButtonStationLogo;
+		private GalrozaButton pcleButtonAddChannel;
+		private GalrozaButton pcleButtonRemoveChannel;
+		private GalrozaButton pcleButtonEditChannel;
+		private GalrozaButton pcleButtonPreview;
 		private Elreno.Spezi.Controls.Frame.FrameControl frameControlPreview;
-		private PclePanel pclePanelChannelDetails;
+		private GalrozaPanel pclePanelChannelDetails;
 		private ChannelTreeView listView20051;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 		private PlayerControl			_playerControl;
-		private PcleButton pcleButtonChannelName;
+		private GalrozaButton pcleButtonChannelName;
 		private string                   _lastDirName;
 		private Channel					_currentChannel;
 		private IChannelDescriptor		_currentChannelDescriptor;
@@ -168,17 +168,17 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(EditorPanel));
 			this.panelGeneral = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
-			this.pclePanelChannelList = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanelChannelList = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.listView20051 = new BraviVia.PMC.Settings.Controls.ChannelTreeView();
-			this.pcleButtonRemoveChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonAddChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonEditChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonPreview = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pclePanelChannelInfo = new Elreno.Spezi.Controls.PclePanel();
+			this.pcleButtonRemoveChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonAddChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonEditChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonPreview = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pclePanelChannelInfo = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.frameControlPreview = new Elreno.Spezi.Controls.Frame.FrameControl();
-			this.pcleButtonStationLogo = new BraviVia.PMC.Settings.Controls.PcleIconButton(this.components);
-			this.pclePanelChannelDetails = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleButtonChannelName = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonStationLogo = new BraviVia.PMC.Settings.Controls.GalrozaIconButton(this.components);
+			this.pclePanelChannelDetails = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleButtonChannelName = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.panelGeneral.SuspendLayout();
 			this.pclePanelChannelList.SuspendLayout();
 			this.pclePanelChannelInfo.SuspendLayout();

@@ -11,6 +11,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
+using PlayerProcess = BraviVia.LORRETOR.Base.Player.PlayerProcess;
 using BraviVia.PMC.Settings;
 using BraviVia.PMC.Settings.Base;
 using BraviVia.PMC.Settings.Base.Controls;
@@ -18,7 +19,6 @@ using BraviVia.PMC.Settings.Controls;
 
 using BraviVia.PMC.Settings.Channel.Favourites;
 
-using PSST.PMC.UI;
 
 namespace BraviVia.PMC.Settings.Channel.Editor
 {
@@ -30,22 +30,22 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 
 		//ui
 		private Base.Controls.PageHeaderControl panelGeneral;
-		private Elreno.Spezi.Controls.PclePanel pclePanelChannelList;
-		private Elreno.Spezi.Controls.PclePanel pclePanelChannelInfo;
-		private PcleIconButton pcleButtonStationLogo;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonAddChannel;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonRemoveChannel;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonExportChannellist;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonEditChannel;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonPreview;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanelChannelList;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanelChannelInfo;
+		private GalrozaIconButton pcleButtonStationLogo;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonAddChannel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonRemoveChannel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonExportChannellist;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonEditChannel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonPreview;
 		private Elreno.Spezi.Controls.Frame.FrameControl frameControlPreview;
-		private Elreno.Spezi.Controls.PclePanel pclePanelChannelDetails;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanelChannelDetails;
 		private BraviVia.PMC.Settings.Controls.ChannelTreeView listView20051;
 
 		private static bool bInit = false;
 		private BraviVia.PMC.Settings.Controls.PlayerControl _playerControl = null;
 		private System.ComponentModel.IContainer components = null;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonChannelName;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonChannelName;
 
 		private string _lastDirName;
 		private Channel _currentChannel;
@@ -157,18 +157,18 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(EditorPanel));
 			this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-			this.pclePanelChannelList = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanelChannelList = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.listView20051 = new BraviVia.PMC.Settings.Controls.ChannelTreeView();
-			this.pcleButtonRemoveChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonExportChannellist = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonAddChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonEditChannel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonPreview = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pclePanelChannelInfo = new Elreno.Spezi.Controls.PclePanel();
+			this.pcleButtonRemoveChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonExportChannellist = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonAddChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonEditChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonPreview = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pclePanelChannelInfo = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.frameControlPreview = new Elreno.Spezi.Controls.Frame.FrameControl();
-			this.pcleButtonStationLogo = new BraviVia.PMC.Settings.Controls.PcleIconButton(this.components);
-			this.pclePanelChannelDetails = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleButtonChannelName = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonStationLogo = new BraviVia.PMC.Settings.Controls.GalrozaIconButton(this.components);
+			this.pclePanelChannelDetails = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleButtonChannelName = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.panelGeneral.SuspendLayout();
 			this.pclePanelChannelList.SuspendLayout();
 			this.pclePanelChannelInfo.SuspendLayout();

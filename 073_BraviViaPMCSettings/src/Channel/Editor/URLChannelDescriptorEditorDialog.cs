@@ -13,12 +13,12 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TextBox textBoxURL;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
-		private Elreno.Spezi.Controls.PcleTextControl pcleTextControlURL;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButtonAudio;
-		private Elreno.Spezi.Controls.PcleRadioButton pcleRadioButtonVideo;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonOk;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaTextControl pcleTextControlURL;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButtonAudio;
+		private Elreno.Spezi.Controls.GalrozaRadioButton pcleRadioButtonVideo;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonOk;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
 		private IChannelDescriptorEditor	_editor;
 
 		/// <summary>
@@ -95,12 +95,12 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(URLChannelDescriptorEditorDialog));
 			this.textBoxURL = new System.Windows.Forms.TextBox();
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleTextControlURL = new Elreno.Spezi.Controls.PcleTextControl();
-			this.pcleRadioButtonAudio = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleRadioButtonVideo = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.pcleButtonOk = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleTextControlURL = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.pcleRadioButtonAudio = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleRadioButtonVideo = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.pcleButtonOk = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -130,7 +130,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			// 
 			// pcleTextControlURL
 			// 
-			this.pcleTextControlURL.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+			this.pcleTextControlURL.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControlURL.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControlURL.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControlURL.ControlID = null;
@@ -141,7 +141,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.pcleTextControlURL.Name = "pcleTextControlURL";
 			this.pcleTextControlURL.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControlURL.Size = new System.Drawing.Size(75, 23);
-			this.pcleTextControlURL.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.None;
+			this.pcleTextControlURL.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControlURL.TabIndex = 3;
 			this.pcleTextControlURL.Text = "pcleTextControl1";
 			this.pcleTextControlURL.TextTransparency = 1;
@@ -170,7 +170,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.pcleRadioButtonAudio.Size = new System.Drawing.Size(176, 24);
 			this.pcleRadioButtonAudio.TabIndex = 0;
 			this.pcleRadioButtonAudio.Text = "pcleRadioButton1";
-			this.pcleRadioButtonAudio.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Win32;
+			this.pcleRadioButtonAudio.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleRadioButtonAudio.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.pcleRadioButtonAudio.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
 			this.pcleRadioButtonAudio.Offset = new System.Drawing.Point(25, 5);
@@ -200,7 +200,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			this.pcleRadioButtonVideo.Size = new System.Drawing.Size(184, 30);
 			this.pcleRadioButtonVideo.TabIndex = 1;
 			this.pcleRadioButtonVideo.Text = "pcleRadioButton2";
-			this.pcleRadioButtonVideo.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Win32;
+			this.pcleRadioButtonVideo.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleRadioButtonVideo.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.pcleRadioButtonVideo.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
 			this.pcleRadioButtonVideo.Offset = new System.Drawing.Point(25, 5);

@@ -261,7 +261,7 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 			if (aChannel == null)
 				return false;
 
-			if (aChannel.MediaType != MediaItemType.TV)
+			if (aChannel.MediaType != MediaItemType.Video)
 				return false;
 	
 			foreach (IChannelDescriptor descriptor in aChannel.ChannelDescriptors)
@@ -285,7 +285,7 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 			if (aChannel == null)
 				return false;
 
-			if (aChannel.MediaType != MediaItemType.Radio)
+			if (aChannel.MediaType != MediaItemType.Audio)
 				return false;
 
 			return true;

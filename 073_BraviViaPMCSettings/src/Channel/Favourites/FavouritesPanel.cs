@@ -7,8 +7,9 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.PMC.Settings.Base.Controls;
 using BraviVia.PMC.Settings.Controls;
 using BraviVia.QUASL;
@@ -873,11 +874,11 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 				}
 			}
 			if(createMyFavourites)
-				CreateVideoFavouritesChannelList(ChannelListEditMode.AddToList | ChannelListEditMode.MoveInChannelList,!Global.IsWizardMode());
+				CreateVideoFavouritesChannelList(ChannelListEditMode.AddRemoveChannels | ChannelListEditMode.ReorderChannels,!Global.IsWizardMode());
 			if(!createdAllVideo)
-				CreateChannelList("AllVideo",new ChannelQuery_AllVideo(),true,ChannelListEditMode.MoveInChannelList);
+				CreateChannelList("AllVideo",new ChannelQuery_AllVideo(),true,ChannelListEditMode.ReorderChannels);
 			if(!createdAllAudio)
-				CreateChannelList("AllAudio",new ChannelQuery_AllAudio(),true,ChannelListEditMode.MoveInChannelList);
+				CreateChannelList("AllAudio",new ChannelQuery_AllAudio(),true,ChannelListEditMode.ReorderChannels);
 		}
 
 		#region CreateVideoFavouritesChannelList
@@ -1127,19 +1128,19 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 			ChannelListPageControl pageControl = this.destinationList.ExpandedPage as ChannelListPageControl;
 			// Adding needs a source selection, an expanded list page, and the AddToList flag on
 			// that list.
-			galrozaButtonAddToList.Enabled = ((node != null) && (pageControl!=null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.AddToList) == ChannelListEditMode.AddToList)); 
+			galrozaButtonAddToList.Enabled = ((node != null) && (pageControl!=null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.AddRemoveChannels) == ChannelListEditMode.AddRemoveChannels)); 
 
 			// update buttons for destination list
-			galrozaButtonRemoveFromList.Enabled = ((pageControl !=null) && (pageControl.SelectedItem != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.AddToList) == ChannelListEditMode.AddToList));
+			galrozaButtonRemoveFromList.Enabled = ((pageControl !=null) && (pageControl.SelectedItem != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.AddRemoveChannels) == ChannelListEditMode.AddRemoveChannels));
 			galrozaButtonNewList.Enabled = true;
 			// System lists, such as AllVideo, AllAudio and the favourites lists, can be neither
 			// renamed nor deleted.
 			galrozaButtonRenameList.Enabled    = pageControl!=null && !pageControl.ChannelList.SystemList;
 			galrozaButtonRemoveList.Enabled    = pageControl!=null && !pageControl.ChannelList.SystemList;
-			galrozaButtonMoveDownInList.Enabled= ((pageControl != null) && (pageControl.SelectedChannel != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.MoveInChannelList) == ChannelListEditMode.MoveInChannelList));
-			galrozaButtonMoveUpInList.Enabled  = ((pageControl != null) && (pageControl.SelectedChannel != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.MoveInChannelList) == ChannelListEditMode.MoveInChannelList));
+			galrozaButtonMoveDownInList.Enabled= ((pageControl != null) && (pageControl.SelectedChannel != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.ReorderChannels) == ChannelListEditMode.ReorderChannels));
+			galrozaButtonMoveUpInList.Enabled  = ((pageControl != null) && (pageControl.SelectedChannel != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.ReorderChannels) == ChannelListEditMode.ReorderChannels));
 			// Compacting counts as moving, so it needs the MoveInChannelList flag.
-			galrozaButtonCompactList.Enabled	= ((pageControl != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.MoveInChannelList) == ChannelListEditMode.MoveInChannelList));
+			galrozaButtonCompactList.Enabled	= ((pageControl != null) && ((pageControl.ChannelList.EditMode & ChannelListEditMode.ReorderChannels) == ChannelListEditMode.ReorderChannels));
         }
 		#endregion
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
 using BraviVia.PMC.Settings.Controls;
+using BraviVia.PMC.Settings.Base.Controls;
 
 namespace BraviVia.PMC.Settings.Channel.Matching
 {
@@ -14,11 +15,11 @@ namespace BraviVia.PMC.Settings.Channel.Matching
 	public class MatchingPanel : SettingsPanel
 	{
 		private PageHeaderControl panelGeneral;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonJoin;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonSplit;
-		private Elreno.Spezi.Controls.PclePanel pclePanel2;
-		private Elreno.Spezi.Controls.PclePanel pclePanel3;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonJoin;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonSplit;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel2;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel3;
 		private ChannelTreeView destList;
 		private ChannelTreeView sourceList;
 		/// <summary>
@@ -88,13 +89,13 @@ namespace BraviVia.PMC.Settings.Channel.Matching
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(MatchingPanel));
             this.panelGeneral = new PageHeaderControl();
-            this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
-            this.pcleButtonSplit = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.pcleButtonJoin = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.pcleButtonSplit = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.pcleButtonJoin = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.destList = new BraviVia.PMC.Settings.Controls.ChannelTreeView();
             this.sourceList = new BraviVia.PMC.Settings.Controls.ChannelTreeView();
-            this.pclePanel2 = new Elreno.Spezi.Controls.PclePanel();
-            this.pclePanel3 = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanel2 = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.pclePanel3 = new Elreno.Spezi.Controls.GalrozaPanel();
             this.panelGeneral.SuspendLayout();
             this.pclePanel1.SuspendLayout();
             this.pclePanel2.SuspendLayout();

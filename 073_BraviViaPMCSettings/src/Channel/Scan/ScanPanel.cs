@@ -13,6 +13,7 @@ using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.PMC.Settings.Base.Controls;
 using BraviVia.PMC.Settings.Channel.Editor;
 using BraviVia.PMC.Settings.Channel.Favourites;
@@ -298,7 +299,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 
                         // Marking the list Auto lets the sweep below delete it if no channels
                         // remain after the inactive ones are removed.
-                        pcl.Type = ChannelListType.Auto;
+                        pcl.Type = ChannelListType.SystemList;
                         cHelp.RemoveInactiveChannels(pcl);
 
                         // The device list is built between the two removals, so the second removal
@@ -312,7 +313,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
                     // their deletion is committed together with the updated lists.
                     foreach (ChannelList cl in cHelp.ChannelLists.Values)
                     {
-                        if (cl.Type == ChannelListType.Auto && cl.Channels.Count == 0)
+                        if (cl.Type == ChannelListType.SystemList && cl.Channels.Count == 0)
                             cl.Delete();
 
                         cTrans.Add(cl);
@@ -430,7 +431,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
                 ChannelFinderProcess process = ChannelFinderProcess.Instance;
 
                 // The scan mode must be set before Start.
-                process.ScanMode = ChannelFinderScanMode.Partial;
+                process.ScanMode = ChannelFinderScanMode.Full;
 
                 process.Start();
             }

@@ -9,7 +9,9 @@ using Elreno.Spezi.Controls.ImageList;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
+using PlayerProcess = BraviVia.LORRETOR.Base.Player.PlayerProcess;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.PMC.Settings.Controls;
 using BraviVia.QUASL;
 
@@ -23,15 +25,15 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 	/// </summary>
 	public class ScanPreviewPanel : System.Windows.Forms.UserControl
 	{
-		private PclePanel pclePanel1;
-    	private PcleButton buttonStop;
-    	private PcleButton buttonSkip;
+		private GalrozaPanel pclePanel1;
+    	private GalrozaButton buttonStop;
+    	private GalrozaButton buttonSkip;
 		private ColumnHeader columnHeaderName;
-    	private PcleTextControl pcleTextControlScanInfo;
+    	private GalrozaTextControl pcleTextControlScanInfo;
 		private ProgressBar pcleProgressBarScanProgress;
 		private ListView2005 listView2005Channels;
 		private FrameControl frameControlPreview;
-		private PclePanel pclePanel2;
+		private GalrozaPanel pclePanel2;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -120,15 +122,15 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ScanPreviewPanel));
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.listView2005Channels = new Elreno.Spezi.Controls.ImageList.ListView2005();
 			this.columnHeaderName = new System.Windows.Forms.ColumnHeader();
 			this.frameControlPreview = new Elreno.Spezi.Controls.Frame.FrameControl();
-			this.buttonStop = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.buttonSkip = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleTextControlScanInfo = new Elreno.Spezi.Controls.PcleTextControl();
+			this.buttonStop = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.buttonSkip = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleTextControlScanInfo = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.pcleProgressBarScanProgress = new System.Windows.Forms.ProgressBar();
-			this.pclePanel2 = new Elreno.Spezi.Controls.PclePanel();
+			this.pclePanel2 = new Elreno.Spezi.Controls.GalrozaPanel();
 			this.pclePanel1.SuspendLayout();
 			this.pclePanel2.SuspendLayout();
 			this.SuspendLayout();
@@ -228,7 +230,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			// 
 			// pcleTextControlScanInfo
 			// 
-			this.pcleTextControlScanInfo.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+			this.pcleTextControlScanInfo.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.pcleTextControlScanInfo.BackColor = System.Drawing.Color.Transparent;
 			this.pcleTextControlScanInfo.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.pcleTextControlScanInfo.ControlID = null;
@@ -240,7 +242,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleTextControlScanInfo.Offset = new System.Drawing.Point(0, 0);
 			this.pcleTextControlScanInfo.Selectable = false;
 			this.pcleTextControlScanInfo.Size = new System.Drawing.Size(448, 23);
-			this.pcleTextControlScanInfo.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.DisableStretch;
+			this.pcleTextControlScanInfo.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.pcleTextControlScanInfo.TabIndex = 3;
 			this.pcleTextControlScanInfo.Text = "pcleTextControl1";
 			this.pcleTextControlScanInfo.TextTransparency = 1;

@@ -15,7 +15,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
     #region ctors
     
     public ScanSettingsImpl() 
-      : base( "Channels.Scan", typeof( Configuration.ScanPanel ) )
+      : base( "Channels.Scan", typeof( ScanPanel ) )
     {
       Global.Initialize();
 

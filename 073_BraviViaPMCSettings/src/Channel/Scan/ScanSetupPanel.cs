@@ -6,6 +6,7 @@ using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.QUASL;
 
 namespace BraviVia.PMC.Settings.Channel.Scan
@@ -29,15 +30,15 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 				get { return _channelFinder; }
 			}
 		}
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
 		private Elreno.Spezi.Controls.ImageList.ListView2005 listViewChannelFinders;
 		private System.Windows.Forms.ColumnHeader columnHeaderChannelFinder;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxAdditiveScan;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxAllowDuplicateChannels;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxAutoAssignStationLogo;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxCreateMyFavourites;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxAdditiveScan;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxAllowDuplicateChannels;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxAutoAssignStationLogo;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxCreateMyFavourites;
 		private System.ComponentModel.IContainer components;
-		public PcleButton buttonStart;
+		public GalrozaButton buttonStart;
 		public ScanSetupPanel()
 		{
 			InitializeComponent();
@@ -96,14 +97,14 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ScanSetupPanel));
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleCheckBoxAutoAssignStationLogo = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.pcleCheckBoxCreateMyFavourites = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.pcleCheckBoxAdditiveScan = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.buttonStart = new Elreno.Spezi.Controls.PcleButton(components);
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleCheckBoxAutoAssignStationLogo = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.pcleCheckBoxCreateMyFavourites = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.pcleCheckBoxAdditiveScan = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.buttonStart = new Elreno.Spezi.Controls.GalrozaButton(components);
 			this.listViewChannelFinders = new Elreno.Spezi.Controls.ImageList.ListView2005();
 			this.columnHeaderChannelFinder = new System.Windows.Forms.ColumnHeader();
-			this.pcleCheckBoxAllowDuplicateChannels = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.pcleCheckBoxAllowDuplicateChannels = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -135,7 +136,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAutoAssignStationLogo.Checked = false;
 			this.pcleCheckBoxAutoAssignStationLogo.ClickSound = "";
 			this.pcleCheckBoxAutoAssignStationLogo.ControlID = null;
-			this.pcleCheckBoxAutoAssignStationLogo.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.pcleCheckBoxAutoAssignStationLogo.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxAutoAssignStationLogo.DoubleBuffer = false;
 			this.pcleCheckBoxAutoAssignStationLogo.GotFocusSound = "";
 			this.pcleCheckBoxAutoAssignStationLogo.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxAutoAssignStationLogo.ImageChecked")));
@@ -157,7 +158,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAutoAssignStationLogo.TabIndex = 4;
 			this.pcleCheckBoxAutoAssignStationLogo.Text = "Channel.Scan.Setup.AutoAssignStationLogo";
 			this.pcleCheckBoxAutoAssignStationLogo.ToolTip = "";
-			this.pcleCheckBoxAutoAssignStationLogo.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxAutoAssignStationLogo_CheckedChanged);
+			this.pcleCheckBoxAutoAssignStationLogo.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxAutoAssignStationLogo_CheckedChanged);
 			// 
 			// pcleCheckBoxCreateMyFavourites
 			// 
@@ -167,7 +168,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxCreateMyFavourites.Checked = false;
 			this.pcleCheckBoxCreateMyFavourites.ClickSound = "";
 			this.pcleCheckBoxCreateMyFavourites.ControlID = null;
-			this.pcleCheckBoxCreateMyFavourites.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.pcleCheckBoxCreateMyFavourites.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxCreateMyFavourites.DoubleBuffer = false;
 			this.pcleCheckBoxCreateMyFavourites.GotFocusSound = "";
 			this.pcleCheckBoxCreateMyFavourites.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxCreateMyFavourites.ImageChecked")));
@@ -190,7 +191,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxCreateMyFavourites.Text = "Channel.Scan.Setup.AutoAssignStationLogo";
 			this.pcleCheckBoxCreateMyFavourites.ToolTip = "";
 			this.pcleCheckBoxCreateMyFavourites.Visible = false;
-			this.pcleCheckBoxCreateMyFavourites.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxCreateMyFavourites_CheckedChanged);
+			this.pcleCheckBoxCreateMyFavourites.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxCreateMyFavourites_CheckedChanged);
 			// 
 			// pcleCheckBoxAdditiveScan
 			// 
@@ -200,7 +201,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAdditiveScan.Checked = false;
 			this.pcleCheckBoxAdditiveScan.ClickSound = "";
 			this.pcleCheckBoxAdditiveScan.ControlID = null;
-			this.pcleCheckBoxAdditiveScan.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.pcleCheckBoxAdditiveScan.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxAdditiveScan.DoubleBuffer = false;
 			this.pcleCheckBoxAdditiveScan.GotFocusSound = "";
 			this.pcleCheckBoxAdditiveScan.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxAdditiveScan.ImageChecked")));
@@ -222,7 +223,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAdditiveScan.TabIndex = 2;
 			this.pcleCheckBoxAdditiveScan.Text = "Channel.Scan.Setup.AdditiveScan";
 			this.pcleCheckBoxAdditiveScan.ToolTip = "";
-			this.pcleCheckBoxAdditiveScan.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxAdditiveScan_CheckedChanged);
+			this.pcleCheckBoxAdditiveScan.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxAdditiveScan_CheckedChanged);
 			// 
 			// buttonStart
 			// 
@@ -272,7 +273,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAllowDuplicateChannels.Checked = false;
 			this.pcleCheckBoxAllowDuplicateChannels.ClickSound = "";
 			this.pcleCheckBoxAllowDuplicateChannels.ControlID = null;
-			this.pcleCheckBoxAllowDuplicateChannels.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+			this.pcleCheckBoxAllowDuplicateChannels.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxAllowDuplicateChannels.DoubleBuffer = false;
 			this.pcleCheckBoxAllowDuplicateChannels.GotFocusSound = "";
 			this.pcleCheckBoxAllowDuplicateChannels.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxAllowDuplicateChannels.ImageChecked")));
@@ -294,7 +295,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pcleCheckBoxAllowDuplicateChannels.TabIndex = 3;
 			this.pcleCheckBoxAllowDuplicateChannels.Text = "Channel.Scan.Setup.AllowDuplicates";
 			this.pcleCheckBoxAllowDuplicateChannels.ToolTip = "";
-			this.pcleCheckBoxAllowDuplicateChannels.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxAllowDuplicateChannels_CheckedChanged);
+			this.pcleCheckBoxAllowDuplicateChannels.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxAllowDuplicateChannels_CheckedChanged);
 			// 
 			// ScanSetupPanel
 			// 

@@ -12,6 +12,7 @@ using System.Drawing.Imaging;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.QUASL;
 
 
@@ -26,9 +27,9 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		private System.Windows.Forms.Timer timer1;
 		private System.Windows.Forms.Timer timer2;
 		private System.Windows.Forms.Label label1;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
 		private System.Windows.Forms.Label label2;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonPause;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonPause;
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelScanWizard;
 
 		bool bPause = false;
@@ -244,8 +245,8 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.timer1 = new System.Windows.Forms.Timer( this.components );
 			this.timer2 = new System.Windows.Forms.Timer( this.components );
 			this.label1 = new System.Windows.Forms.Label();
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleButtonPause = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleButtonPause = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.label2 = new System.Windows.Forms.Label();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();

@@ -59,9 +59,9 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
 
       foreach (System.Windows.Forms.Control c in this.Controls)
       {
-        // PclePanel controls keep their own text. Every other control's Name serves as its
+        // GalrozaPanel controls keep their own text. Every other control's Name serves as its
         // translation key.
-        if (!(c is Elreno.Spezi.Controls.PclePanel))
+        if (!(c is Elreno.Spezi.Controls.GalrozaPanel))
           c.Text = Global.Translated(c.Name);
 
 
@@ -172,7 +172,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
     private void AddIntro(string subpageId, ResourceManager resources) 
     {
       Label intro = new Label();
-      Elreno.Spezi.Controls.PcleButton button = new Elreno.Spezi.Controls.PcleButton();
+      Elreno.Spezi.Controls.GalrozaButton button = new Elreno.Spezi.Controls.GalrozaButton();
 
       // 
       // label

@@ -13,7 +13,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
 	/// <summary>
 	/// Zusammenfassung für AntennaCalibrationIntroPanel.
 	/// </summary>
-	public class AntennaCalibrationIntroPanel: BraviVia.PMC.Settings.Base.SettingsPanel
+	public class AntennaCalibrationIntroPanel: BraviVia.PMC.Settings.SettingsPanel
 	{
 		private BraviVia.PMC.Settings.Base.Controls.PageHeaderControl panelGeneral;
 		private System.ComponentModel.IContainer components;

@@ -5,7 +5,9 @@ using Elreno.Spezi.Controls;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
+using PlayerProcess = BraviVia.LORRETOR.Base.Player.PlayerProcess;
 using BraviVia.PMC.Settings.Base;
+using PTraceConfig = BraviVia.PMC.Settings.Base.PTraceConfig;
 using BraviVia.PMC.Settings.Base.Controls;
 using BraviVia.PMC.Settings.Controls;
 using BraviVia.QUASL;
@@ -163,6 +165,23 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration {
 				MB.Show( this, "Error.Playback.Failed", /*Caption*/"PMC.Settings.Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
 				AdjustInfoView( false );
 			}
+		}
+
+		/// <summary>
+		/// Starts the calibration scan of the device, or stops the running one; either way
+		/// CalibrationScanFinished brings the views back.
+		/// </summary>
+		private void pcleButtonScan_Click( object sender, EventArgs e ) {
+			if( _running ) {
+				_channelFinderCalibration.StopCalibrationScan();
+				return;
+			}
+			_running = true;
+			pcleButtonScan.Text = Global.Translated( "Channel.Calibrate.Device.Scan.Stop.Text" );
+			AdjustInfoView( false );
+			AdjustListView( false );
+			_channelFinderCalibration.CalibrationScanFinished += _channelFinderCalibration_CalibrationScanFinished;
+			_channelFinderCalibration.StartCalibrationScan();
 		}
 
 		/// <summary>

@@ -23,15 +23,15 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
         private IChannelFinderCalibration _channelFinderCalibration;
         private BraviVia.PMC.Settings.Controls.PageHeaderControl panelGeneral;
         private System.Windows.Forms.ColumnHeader columnHeaderName;
-        private PclePanel pclePanelChannels;
-        private PclePanel pclePanelPreview;
+        private GalrozaPanel pclePanelChannels;
+        private GalrozaPanel pclePanelPreview;
         private BraviVia.PMC.Settings.Controls.PlayerControl _playerControl = null;
         private FrameControl frameControl1;
         private Label labelSignalStrength;
         private Label labelSignalQuality;
-        private PcleButton pcleButtonScan;
+        private GalrozaButton pcleButtonScan;
         private ListView listViewChannels;
-        private PcleCheckBox pcleCheckBoxSelfPoweredAntenna;
+        private GalrozaCheckBox pcleCheckBoxSelfPoweredAntenna;
         private Thread _workerThread;
         private bool _running = false;
         private ProgressBar progressBarSignalStrength;
@@ -152,12 +152,12 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CalibrationPanel));
             this.panelGeneral = new BraviVia.PMC.Settings.Controls.PageHeaderControl();
-            this.pclePanelChannels = new Elreno.Spezi.Controls.PclePanel();
-            this.pcleCheckBoxSelfPoweredAntenna = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.pcleButtonScan = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.pclePanelChannels = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.pcleCheckBoxSelfPoweredAntenna = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.pcleButtonScan = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.listViewChannels = new System.Windows.Forms.ListView();
             this.columnHeaderName = new System.Windows.Forms.ColumnHeader();
-            this.pclePanelPreview = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelPreview = new Elreno.Spezi.Controls.GalrozaPanel();
             this.labelSignalQuality = new System.Windows.Forms.Label();
             this.labelSignalStrength = new System.Windows.Forms.Label();
             this.frameControl1 = new Elreno.Spezi.Controls.Frame.FrameControl();
@@ -223,7 +223,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
             this.pcleCheckBoxSelfPoweredAntenna.Size = new System.Drawing.Size(288, 30);
             this.pcleCheckBoxSelfPoweredAntenna.TabIndex = 2;
             this.pcleCheckBoxSelfPoweredAntenna.Text = "pcleCheckBox1";
-            this.pcleCheckBoxSelfPoweredAntenna.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxSelfPoweredAntenna_CheckedChanged);
+            this.pcleCheckBoxSelfPoweredAntenna.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxSelfPoweredAntenna_CheckedChanged);
             // 
             // pcleButtonScan
             // 

@@ -8,14 +8,14 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
     {
         private PageHeaderControl panelGeneral;
         private System.Windows.Forms.ColumnHeader columnHeaderName;
-        private PclePanel pclePanelChannels;
-        private PclePanel pclePanelPreview;
+        private GalrozaPanel pclePanelChannels;
+        private GalrozaPanel pclePanelPreview;
         private Elreno.Spezi.Controls.Frame.FrameControl frameControl1;
         private System.Windows.Forms.Label labelSignalStrength;
         private System.Windows.Forms.Label labelSignalQuality;
-        private PcleButton pcleButtonScan;
+        private GalrozaButton pcleButtonScan;
         private System.Windows.Forms.ListView listViewChannels;
-        private PcleCheckBox pcleCheckBoxSelfPoweredAntenna;
+        private GalrozaCheckBox pcleCheckBoxSelfPoweredAntenna;
         private System.Windows.Forms.ProgressBar progressBarSignalStrength;
         private System.Windows.Forms.ProgressBar progressBarSignalQuality;
         private System.ComponentModel.IContainer components = null;
@@ -39,12 +39,12 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CalibrationPanel));
             this.panelGeneral = new BraviVia.PMC.Settings.Base.Controls.PageHeaderControl();
-            this.pclePanelChannels = new Elreno.Spezi.Controls.PclePanel();
-            this.pcleCheckBoxSelfPoweredAntenna = new Elreno.Spezi.Controls.PcleCheckBox();
-            this.pcleButtonScan = new Elreno.Spezi.Controls.PcleButton(this.components);
+            this.pclePanelChannels = new Elreno.Spezi.Controls.GalrozaPanel();
+            this.pcleCheckBoxSelfPoweredAntenna = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.pcleButtonScan = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.listViewChannels = new System.Windows.Forms.ListView();
             this.columnHeaderName = new System.Windows.Forms.ColumnHeader();
-            this.pclePanelPreview = new Elreno.Spezi.Controls.PclePanel();
+            this.pclePanelPreview = new Elreno.Spezi.Controls.GalrozaPanel();
             this.labelSignalQuality = new System.Windows.Forms.Label();
             this.labelSignalStrength = new System.Windows.Forms.Label();
             this.frameControl1 = new FrameControl();
@@ -89,7 +89,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
             this.pcleCheckBoxSelfPoweredAntenna.Checked = false;
             this.pcleCheckBoxSelfPoweredAntenna.ClickSound = "";
             this.pcleCheckBoxSelfPoweredAntenna.ControlID = "";
-            this.pcleCheckBoxSelfPoweredAntenna.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Black;
+            this.pcleCheckBoxSelfPoweredAntenna.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.pcleCheckBoxSelfPoweredAntenna.DoubleBuffer = false;
             this.pcleCheckBoxSelfPoweredAntenna.GotFocusSound = "";
             this.pcleCheckBoxSelfPoweredAntenna.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxSelfPoweredAntenna.ImageChecked")));
@@ -110,7 +110,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
             this.pcleCheckBoxSelfPoweredAntenna.Size = new System.Drawing.Size(288, 30);
             this.pcleCheckBoxSelfPoweredAntenna.TabIndex = 2;
             this.pcleCheckBoxSelfPoweredAntenna.Text = "pcleCheckBox1";
-            this.pcleCheckBoxSelfPoweredAntenna.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxSelfPoweredAntenna_CheckedChanged);
+            this.pcleCheckBoxSelfPoweredAntenna.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxSelfPoweredAntenna_CheckedChanged);
             // 
             // pcleButtonScan
             // 

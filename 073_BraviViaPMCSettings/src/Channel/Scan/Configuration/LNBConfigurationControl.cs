@@ -14,12 +14,12 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 	/// </summary>
 	public class LNBConfigurationControl : UserControl
 	{
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxEnable;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxImport;
-		private Elreno.Spezi.Controls.PclePanel pclePanel1;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonImport;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxEnable;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxImport;
+		private Elreno.Spezi.Controls.GalrozaPanel pclePanel1;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonImport;
 		private ComboBox comboBoxSatellite;
-		private Elreno.Spezi.Controls.PcleCheckBox pcleCheckBoxIgnoreScrambled;
+		private Elreno.Spezi.Controls.GalrozaCheckBox pcleCheckBoxIgnoreScrambled;
 		private TextBox textBoxFilename;
 		/// <summary> 
 		/// Required designer variable.
@@ -102,13 +102,13 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(LNBConfigurationControl));
-			this.pcleCheckBoxEnable = new Elreno.Spezi.Controls.PcleCheckBox();
-			this.pclePanel1 = new Elreno.Spezi.Controls.PclePanel();
-			this.pcleCheckBoxImport = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.pcleCheckBoxEnable = new Elreno.Spezi.Controls.GalrozaCheckBox();
+			this.pclePanel1 = new Elreno.Spezi.Controls.GalrozaPanel();
+			this.pcleCheckBoxImport = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.textBoxFilename = new System.Windows.Forms.TextBox();
 			this.comboBoxSatellite = new System.Windows.Forms.ComboBox();
-			this.pcleButtonImport = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleCheckBoxIgnoreScrambled = new Elreno.Spezi.Controls.PcleCheckBox();
+			this.pcleButtonImport = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleCheckBoxIgnoreScrambled = new Elreno.Spezi.Controls.GalrozaCheckBox();
 			this.pclePanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -120,7 +120,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			this.pcleCheckBoxEnable.Checked = false;
 			this.pcleCheckBoxEnable.ClickSound = "";
 			this.pcleCheckBoxEnable.ControlID = "";
-			this.pcleCheckBoxEnable.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Stretched;
+			this.pcleCheckBoxEnable.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxEnable.DoubleBuffer = false;
 			this.pcleCheckBoxEnable.GotFocusSound = "";
 			this.pcleCheckBoxEnable.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxEnable.ImageChecked")));
@@ -140,7 +140,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			this.pcleCheckBoxEnable.TabIndex = 0;
 			this.pcleCheckBoxEnable.Text = "pcleCheckBox1";
 			this.pcleCheckBoxEnable.ToolTip = "";
-			this.pcleCheckBoxEnable.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxEnable_CheckedChanged);
+			this.pcleCheckBoxEnable.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxEnable_CheckedChanged);
 			// 
 			// pclePanel1
 			// 
@@ -169,7 +169,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			this.pcleCheckBoxImport.Checked = false;
 			this.pcleCheckBoxImport.ClickSound = "";
 			this.pcleCheckBoxImport.ControlID = "";
-			this.pcleCheckBoxImport.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Stretched;
+			this.pcleCheckBoxImport.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxImport.DoubleBuffer = false;
 			this.pcleCheckBoxImport.GotFocusSound = "";
 			this.pcleCheckBoxImport.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxImport.ImageChecked")));
@@ -189,7 +189,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			this.pcleCheckBoxImport.TabIndex = 2;
 			this.pcleCheckBoxImport.Text = "pcleCheckBox1";
 			this.pcleCheckBoxImport.ToolTip = "";
-			this.pcleCheckBoxImport.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.pcleCheckBoxImport_CheckedChanged);
+			this.pcleCheckBoxImport.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.pcleCheckBoxImport_CheckedChanged);
 			// 
 			// textBoxFilename
 			// 
@@ -239,7 +239,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			this.pcleCheckBoxIgnoreScrambled.Checked = false;
 			this.pcleCheckBoxIgnoreScrambled.ClickSound = "";
 			this.pcleCheckBoxIgnoreScrambled.ControlID = "";
-			this.pcleCheckBoxIgnoreScrambled.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Stretched;
+			this.pcleCheckBoxIgnoreScrambled.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
 			this.pcleCheckBoxIgnoreScrambled.DoubleBuffer = false;
 			this.pcleCheckBoxIgnoreScrambled.GotFocusSound = "";
 			this.pcleCheckBoxIgnoreScrambled.ImageChecked = ((System.Drawing.Image)(resources.GetObject("pcleCheckBoxIgnoreScrambled.ImageChecked")));

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Settings.Base;
 
 namespace BraviVia.PMC.Settings.Channel.Scan.Configuration

@@ -1,4 +1,4 @@
-namespace BraviVia.LORRETOR.Tools.SchedulerManager
+namespace BraviVia.PMC.Tools.SchedulerManager
 {
     using System;
     using System.Windows.Forms;

@@ -598,7 +598,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
                 // Building a DateTime from ticks gives Kind Unspecified, even though the value is
                 // in UTC.
                 task.StartTime = new System.DateTime((System.DateTime.Now).ToUniversalTime().Ticks);
-                task.Type = SchedulerTaskType.ONCE;
+                task.Type = SchedulerTaskType.RunOnce;
                 task.PreloadTime = System.TimeSpan.MinValue;
                 // An immediate recording lasts 30 seconds from now.
                 task.Duration = new System.TimeSpan(0, 0, 0, 30, 0);

@@ -369,27 +369,27 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 
 				SchedulerRecordTask srt = new SchedulerRecordTask();
 				srt.Channel = myChannel;
-				srt.Type = SchedulerTaskType.OTRTask;
+				srt.Type = SchedulerTaskType.RunOnce;
 
 				if(checkBoxUseDifferentTaskTypes.Checked)
 				{
-					// Values 5 to 9 keep OTRTask, so about half the tasks stay that type.
+					// Values 5 to 9 keep RunOnce, so about half the tasks stay that type.
 					switch(rand.Next(10))
 					{
 						case 0:
-							srt.Type = SchedulerTaskType.OTRSeries;
+							srt.Type = SchedulerTaskType.Weekly;
 							break;
 						case 1:
-							srt.Type = SchedulerTaskType.RecordTask;
+							srt.Type = SchedulerTaskType.Daily;
 							break;
 						case 2:
-							srt.Type = SchedulerTaskType.RunOnceTask;
+							srt.Type = SchedulerTaskType.RunOnceImmediate;
 							break;
 						case 3:
-							srt.Type = SchedulerTaskType.RunOnceSeries;
+							srt.Type = SchedulerTaskType.WeekDays;
 							break;
 						case 4:
-							srt.Type = SchedulerTaskType.RunOnceEvent;
+							srt.Type = SchedulerTaskType.Hourly;
 							break;
 						default:
 							break;
@@ -401,16 +401,16 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 					switch(rand.Next(4))
 					{
 						case 0:
-							srt.Quality = RecordingQuality.MSP6000;
+							srt.Quality = RecordingQuality.BestQuality;
 							break;
 						case 1:
-							srt.Quality = RecordingQuality.MSP3000;
+							srt.Quality = RecordingQuality.High;
 							break;
 						case 2:
-							srt.Quality = RecordingQuality.MSP1500;
+							srt.Quality = RecordingQuality.Normal;
 							break;
 						case 3:
-							srt.Quality = RecordingQuality.Standard;
+							srt.Quality = RecordingQuality.LongPlay;
 							break;
 						default:
 							break;
@@ -425,16 +425,16 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 							srt.Priority = SchedulerTaskPriority.High;
 							break;
 						case 1:
-							srt.Priority = SchedulerTaskPriority.AboveNormal;
+							srt.Priority = SchedulerTaskPriority.High;
 							break;
 						case 2:
 							srt.Priority = SchedulerTaskPriority.Normal;
 							break;
 						case 3:
-							srt.Priority = SchedulerTaskPriority.BelowNormal;
+							srt.Priority = SchedulerTaskPriority.Low;
 							break;
 						case 4:
-							srt.Priority = SchedulerTaskPriority.Idle;
+							srt.Priority = SchedulerTaskPriority.Lowest;
 							break;
 						default:
 							break;

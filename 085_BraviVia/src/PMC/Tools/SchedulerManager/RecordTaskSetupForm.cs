@@ -50,14 +50,14 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 			dateTimePickerPreload.Value = new DateTime( DateTime.Now.Date.Ticks + 100000000L );
 			// These are the enum names, and buttonCreate_Click parses the selected text back with
 			// Enum.Parse, so each entry must match a SchedulerTaskType name.
-			comboBoxRunMode.Items.Add( SchedulerTaskType.Timed.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.Manual.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.CommandLine.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.AfterRecording.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.BeforePlayback.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.BeforeRecordingCAS.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.AfterRecordingCAS.ToString() );
-			comboBoxRunMode.Items.Add( SchedulerTaskType.BeforePlaybackCAS.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.RunOnce.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.RunOnceImmediate.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.Hourly.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.Daily.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.Weekly.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.WeekDays.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.Monthly.ToString() );
+			comboBoxRunMode.Items.Add( SchedulerTaskType.Debug.ToString() );
 
 			comboBoxRunMode.SelectedIndex = 0;
 

@@ -45,7 +45,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 			task.Channel = channel;
 			task.StartTime = startTime;
 			task.Duration = duration;
-			task.Quality = BraviVia.PMC.Base.Schedule.RecordingQuality.QFull;
+			task.Quality = BraviVia.PMC.Base.Schedule.RecordingQuality.BestQuality;
 			task.Create();
 
 			transaction.Add( task );

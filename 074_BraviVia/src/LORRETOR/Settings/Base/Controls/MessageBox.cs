@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace BraviVia.LORRETOR.Settings.Base.Controls
+namespace BraviVia.PMC.Settings.Base.Controls
 {
 	/// <summary>
 	/// Static entry point only: every Show overload builds and shows a MessageBoxWindow, never an

@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using Elreno.Spezi.Controls;
 
-namespace BraviVia.LORRETOR.Settings.Base.Controls
+namespace BraviVia.PMC.Settings.Base.Controls
 {
 	public class PageHeaderControl : UserControl {
-        private PcleTextControl textGeneralLabel;
-        private PcleTextControl textGeneralDescription;
+        private GalrozaTextControl textGeneralLabel;
+        private GalrozaTextControl textGeneralDescription;
 		private Container components = null;
 		
 		public PageHeaderControl() {
@@ -39,18 +39,18 @@ namespace BraviVia.LORRETOR.Settings.Base.Controls
         {
             // Translations are format strings with {0} replaced by the argument, so a stray brace
             // in a translation throws FormatException.
-            textGeneralDescription.Text = string.Format(QUASL.LanguageManager.Translator.Translated(suffix + "textGeneralDescription.Text"), argument);
-            textGeneralLabel.Text = string.Format(QUASL.LanguageManager.Translator.Translated(suffix + "textGeneralLabel.Text"), argument);
+            textGeneralDescription.Text = string.Format(Global.Translated(suffix + "textGeneralDescription.Text"), argument);
+            textGeneralLabel.Text = string.Format(Global.Translated(suffix + "textGeneralLabel.Text"), argument);
         }
 
 		private void InitializeComponent() {
-            this.textGeneralLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.textGeneralDescription = new Elreno.Spezi.Controls.PcleTextControl();
+            this.textGeneralLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.textGeneralDescription = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.SuspendLayout();
             // 
             // textGeneralLabel
             // 
-            this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+            this.textGeneralLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textGeneralLabel.BackColor = System.Drawing.Color.Transparent;
             this.textGeneralLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textGeneralLabel.ControlID = null;
@@ -63,7 +63,7 @@ namespace BraviVia.LORRETOR.Settings.Base.Controls
             this.textGeneralLabel.Offset = new System.Drawing.Point(0, 0);
             this.textGeneralLabel.Selectable = false;
             this.textGeneralLabel.Size = new System.Drawing.Size(496, 24);
-            this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+            this.textGeneralLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textGeneralLabel.TabIndex = 0;
             this.textGeneralLabel.TabStop = false;
             this.textGeneralLabel.Text = "Hardware settings";
@@ -72,7 +72,7 @@ namespace BraviVia.LORRETOR.Settings.Base.Controls
             // 
             // textGeneralDescription
             // 
-            this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+            this.textGeneralDescription.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.textGeneralDescription.BackColor = System.Drawing.Color.Transparent;
             this.textGeneralDescription.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.textGeneralDescription.ControlID = null;
@@ -85,7 +85,7 @@ namespace BraviVia.LORRETOR.Settings.Base.Controls
             this.textGeneralDescription.Offset = new System.Drawing.Point(0, 0);
             this.textGeneralDescription.Selectable = false;
             this.textGeneralDescription.Size = new System.Drawing.Size(496, 18);
-            this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+            this.textGeneralDescription.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.textGeneralDescription.TabIndex = 1;
             this.textGeneralDescription.TabStop = false;
             this.textGeneralDescription.Text = "Configure hardware settings for a specific device";

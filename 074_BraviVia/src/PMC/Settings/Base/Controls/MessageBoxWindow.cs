@@ -9,8 +9,8 @@ namespace BraviVia.PMC.Settings.Base.Controls
 	{
 		private System.Windows.Forms.Label labelIcon;
 		private System.Windows.Forms.Label labelMessage;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonOK;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonOK;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
 		private System.ComponentModel.IContainer components = null;
 
 		public MessageBoxWindow()
@@ -47,8 +47,8 @@ namespace BraviVia.PMC.Settings.Base.Controls
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(MessageBox));
 			this.labelIcon = new System.Windows.Forms.Label();
 			this.labelMessage = new System.Windows.Forms.Label();
-			this.pcleButtonOK = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonOK = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// labelMessage

@@ -7,8 +7,8 @@ namespace BraviVia.PMC.Settings.Base.Controls { 	public class TextInputBox : Sys
 	{
 		private System.Windows.Forms.Label labelMessage;
 		private System.Windows.Forms.TextBox textBoxInput;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonOK;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonOK;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
 		private System.ComponentModel.IContainer components;
 
 		private TextInputBoxValidatorMethod _validator = null;
@@ -50,8 +50,8 @@ namespace BraviVia.PMC.Settings.Base.Controls { 	public class TextInputBox : Sys
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TextInputBox));
 			this.labelMessage = new System.Windows.Forms.Label();
 			this.textBoxInput = new System.Windows.Forms.TextBox();
-			this.pcleButtonOK = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonOK = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// labelMessage

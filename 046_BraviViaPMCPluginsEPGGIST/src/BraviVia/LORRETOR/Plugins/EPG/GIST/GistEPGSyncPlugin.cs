@@ -2,10 +2,10 @@ using System;
 using System.ComponentModel;
 using Microsoft.Win32;
 using BraviVia.OOF;
-using BraviVia.LORRETOR.Base;
-using BraviVia.LORRETOR.Base.EPG;
-using BraviVia.LORRETOR.Base.Schedule;
-using BraviVia.LORRETOR.Service.Base;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.EPG;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Service.Base;
 
 namespace BraviVia.LORRETOR.Plugins.EPG.GIST
 {
@@ -49,13 +49,13 @@ namespace BraviVia.LORRETOR.Plugins.EPG.GIST
             }
             task = new SchedulerProcessExecutorTask();
             task.ProcessClassName = ProcessClass.FullName;
-            task.Type = SchedulerTaskType.ReccuringOnce;
+            task.Type = SchedulerTaskType.Daily;
             // Today's date plus the start time, e.g. 00:10:00 gives today at 00:10, which may
             // already be in the past.
             task.StartTime = new DateTime(DateTime.Today.Ticks + StartTime.Ticks);
             // Three hours, as days, hours, minutes, seconds, milliseconds.
             task.Duration = new TimeSpan(0, 3, 0, 0, 0);
-            task.Priority = SchedulerTaskPriority.IdleTime;
+            task.Priority = SchedulerTaskPriority.Lowest;
             task.Suspended = false;
             // Create must come before Commit so the new task is persisted.
             task.Create();

@@ -1,6 +1,7 @@
 using System.Collections;
-using BraviVia.LORRETOR.Base;
-using BraviVia.LORRETOR.Base.EPG;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.EPG;
+using BraviVia.PMC.Plugins.EPG.GIST;
 
 namespace BraviVia.LORRETOR.Plugins.EPG.GIST
 {
@@ -8,7 +9,7 @@ namespace BraviVia.LORRETOR.Plugins.EPG.GIST
     {
         public GistEPGSyncProcess()
         {
-            Mode = EPGDecoderMode.Complete;
+            Mode = EPGDecoderMode.Normal;
             // Resolved once at construction, so a decoder registered later is not picked up by
             // this instance.
             DecoderToUse = GistEPGDecoder;

@@ -7,10 +7,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using Elreno.Spezi.Controls;
-	using Elreno.Spezi.UI;
-	using Elreno.Spezi.Plugin;
 	using BraviVia.OOF;
-	using RalviTec.QUASL.Controls;
 	using BraviVia.PMC;
 	using BraviVia.PMC.Settings;
 	using BraviVia.PMC.PMCSettingsManager;
@@ -23,9 +20,9 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 	public class WizardForm : System.Windows.Forms.Form, BraviVia.PMC.Plugins.EPG.GIST.Settings.IWizard
 	{
 		private System.Windows.Forms.Panel panelWizardPage;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonCancel;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonNext;
-		private Elreno.Spezi.Controls.PcleButton pcleButtonPrev;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonCancel;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonNext;
+		private Elreno.Spezi.Controls.GalrozaButton pcleButtonPrev;
 		private System.ComponentModel.IContainer components;
 
 		private IWizardPage _currentPage = null;
@@ -88,9 +85,9 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(WizardForm));
 			this.panelWizardPage = new System.Windows.Forms.Panel();
-			this.pcleButtonCancel = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonNext = new Elreno.Spezi.Controls.PcleButton(this.components);
-			this.pcleButtonPrev = new Elreno.Spezi.Controls.PcleButton(this.components);
+			this.pcleButtonCancel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonNext = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+			this.pcleButtonPrev = new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.SuspendLayout();
 			// 
 			// panelWizardPage
