@@ -11,6 +11,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void ScriptApiListsChannelsAndPlansRecordings()
 		{
+			TestFiles.InOwnDomain(ScriptApiListsChannelsAndPlansRecordingsInItsDomain);
+		}
+
+		static void ScriptApiListsChannelsAndPlansRecordingsInItsDomain()
+		{
 			string run = Guid.NewGuid().ToString("N").Substring(0, 6);
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new BasePersistenceManager(typeof(MI.Channel)).AddWrapper(new MemoryWrapper(typeof(MI.Channel), typeof(MI.ChannelObjectID)));

@@ -106,6 +106,27 @@ namespace MediaCenter.Tests
 
 	static class TestFiles
 	{
+		/// <summary>
+		/// Runs a test's body in an application domain of its own, so that the programs' singletons it starts
+		/// (plug-in manager, settings and their cache, stores, the media server's context, plug-ins' threads)
+		/// are its own and go with it.
+		/// </summary>
+		public static void InOwnDomain(CrossAppDomainDelegate body)
+		{
+			AppDomainSetup setup = new AppDomainSetup();
+			setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+			AppDomain domain = AppDomain.CreateDomain("test", null, setup);
+			try
+			{
+				domain.DoCallBack(body);
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
 		public static string NewFolder()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "mctests", Guid.NewGuid().ToString("N"));

@@ -164,6 +164,7 @@ namespace MediaCenter.Tests
 					}
 			};
 			answer.Start();
+			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(GISTSettingsImpl).Assembly.Location); // the Settings program looks for its plug-ins from its folder
 			SettingsForm form = SettingsForm.CreateInstance("Settings");
 			SettingsControl control = form.SettingsControl;
 			control.LoadFile(Path.GetFileName(typeof(GISTSettingsImpl).Assembly.Location));

@@ -12,7 +12,7 @@ namespace MediaCenter.Tests
 {
 	public class MediaItemsTests
 	{
-		static void Mp3(string path, string artist, string album, string genre, uint year)
+		internal static void Mp3(string path, string artist, string album, string genre, uint year)
 		{
 			byte[] frame = new byte[417];
 			frame[0] = 0xFF; frame[1] = 0xFB; frame[2] = 0x90; frame[3] = 0x64;
@@ -39,6 +39,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void MediaOfAnImportFolderFoundByTagsDatesAndPlaylists()
+		{
+			TestFiles.InOwnDomain(MediaOfAnImportFolderFoundByTagsDatesAndPlaylistsInItsDomain);
+		}
+
+		static void MediaOfAnImportFolderFoundByTagsDatesAndPlaylistsInItsDomain()
 		{
 			string run = Guid.NewGuid().ToString("N").Substring(0, 6);
 			string folder = TestFiles.NewFolder();

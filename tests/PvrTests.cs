@@ -96,6 +96,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void TunerDevicesScannedAndAChannelRecorded()
 		{
+			TestFiles.InOwnDomain(TunerDevicesScannedAndAChannelRecordedInItsDomain);
+		}
+
+		static void TunerDevicesScannedAndAChannelRecordedInItsDomain()
+		{
 			string data = TestFiles.NewFolder();
 			string card = "Tests Card " + Guid.NewGuid().ToString("N");
 			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";DVBT;FMRadio\n");
@@ -137,11 +142,13 @@ namespace MediaCenter.Tests
 			channel.Commit();
 			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
 				k.SetValue("Timeshift.Enable", "True");
+			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True"); // also where the settings are cached
 			Player player = (Player)new PlayerFactory().CreatePlayer(dvbt);
 			player.PreparePlayer(channel);
 			player.Play(channel);
 			Assert.Equal(PlayerState.Playing, player.PlayerState);
-			Thread.Sleep(1500);
+			for (int i = 0; i < 100 && player.PositionMaximum.MilliSeconds == 0; i++)
+				Thread.Sleep(100);
 			Assert.True(player.PositionMaximum.MilliSeconds > 0);
 			player.ShutdownPlayer();
 

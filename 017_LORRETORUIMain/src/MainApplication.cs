@@ -202,7 +202,7 @@ namespace LORRETOR.UI.Main {
 
 			if( temp == null ) {
 				string msg = "Cannot locate settings!";
-				PMC.UI.Forms.FatalError.Display(msg, msg);
+				LORRETOR.UI.Forms.FatalError.Display(msg, msg);
 				return false;
 			}
 			
@@ -221,7 +221,7 @@ namespace LORRETOR.UI.Main {
 				fsc.LoadTransitions(setting);
 			} catch ( Exception ex ) {
 				string msg = LanguageManager.GetInstance().GetString("ERR_CANNOT_LOAD_TRANSITIONS");
-				PMC.UI.Forms.FatalError.Display(msg, ex.Message);
+				LORRETOR.UI.Forms.FatalError.Display(msg, ex.Message);
 				return false;
 			}
 

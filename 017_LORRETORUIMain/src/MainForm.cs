@@ -12,28 +12,28 @@ namespace LORRETOR.UI.Main {
 	/// Main window. It owns the palette and floating managers, the frame drawer, mouse idle
 	/// filtering and the remote icon.
 	/// </summary>
-	public class MainForm : FormWithoutTitle, PMC.UI.Forms.IMainForm {
-		PMC.Typedefs.MouseActivityHandler mouseActivityHandler;
-		PMC.Typedefs.MouseActivityHandler mouseIdleHandler;
+	public class MainForm : FormWithoutTitle, LORRETOR.UI.Forms.IMainForm {
+		LORRETOR.Typedefs.MouseActivityHandler mouseActivityHandler;
+		LORRETOR.Typedefs.MouseActivityHandler mouseIdleHandler;
 
 		Size minSizeWithPalettes;
 		bool overlayFillsTheWindow = false;
 
 		MouseMessageFilter mouseMessageFilter;
-		PMC.UI.Forms.PaletteContainerManager paletteContainerManager;
-		PMC.UI.Forms.FloatingContainerManager floatingContainerManager;
+		LORRETOR.UI.Forms.PaletteContainerManager paletteContainerManager;
+		LORRETOR.UI.Forms.FloatingContainerManager floatingContainerManager;
 
-		PMC.UI.Forms.PlayerFrameDrawer playerFrameDrawer;
+		LORRETOR.UI.Forms.PlayerFrameDrawer playerFrameDrawer;
 
-		PMC.UI.Forms.FormMode formMode;
+		LORRETOR.UI.Forms.FormMode formMode;
 
-		static PMC.UI.Forms.DefaultCursorVisibilitySemaphor cursorVisibilitySemaphor = new PMC.UI.Forms.DefaultCursorVisibilitySemaphor();
+		static LORRETOR.UI.Forms.DefaultCursorVisibilitySemaphor cursorVisibilitySemaphor = new LORRETOR.UI.Forms.DefaultCursorVisibilitySemaphor();
 
 		bool closing = false;
 
-		PMC.UI.Forms.RemoteIcon remoteIcon;
+		LORRETOR.UI.Forms.RemoteIcon remoteIcon;
 
-		System.Windows.Forms.IMessageFilter wndProcHook = new PMC.UI.Forms.CancelAutoPlay();
+		System.Windows.Forms.IMessageFilter wndProcHook = new LORRETOR.UI.Forms.CancelAutoPlay();
 
 		/// <summary>
 		/// Required designer variable.
@@ -48,24 +48,24 @@ namespace LORRETOR.UI.Main {
 
 			// The form registers itself as the global main form before the docking and
 			// form-switching singletons are bound to it.
-			PMC.UI.Forms.PmcForm.MainForm = this;
+			LORRETOR.UI.Forms.PmcForm.MainForm = this;
 
 			// Save initial size as minimal size if palettes are visible:
 			MinSizeWithPalettes = new System.Drawing.Size(400, 300);
 
 			// Initialize docking framework:
-			PMC.UI.Forms.PmcDockingManager manager = new PMC.UI.Forms.PmcDockingManager();
+			LORRETOR.UI.Forms.PmcDockingManager manager = new LORRETOR.UI.Forms.PmcDockingManager();
 
 			manager.Initialize(this);
 			PMC.UI.Docking.DockingManager.SetInstance(manager);
 
-			paletteContainerManager = new PMC.UI.Forms.PaletteContainerManager(this);
-			floatingContainerManager = new PMC.UI.Forms.FloatingContainerManager();
+			paletteContainerManager = new LORRETOR.UI.Forms.PaletteContainerManager(this);
+			floatingContainerManager = new LORRETOR.UI.Forms.FloatingContainerManager();
 
-			PMC.UI.FormSwitching.FormSwitchingController.GetInstance().SetMainForm(this);
+			LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance().SetMainForm(this);
 
 			// Create & initialize frame drawer:
-			playerFrameDrawer = new PMC.UI.Forms.PlayerFrameDrawer(this);
+			playerFrameDrawer = new LORRETOR.UI.Forms.PlayerFrameDrawer(this);
 			// The frame drawer starts off and is switched on later through EnableFrameDrawer.
 			playerFrameDrawer.Enabled = false;
 		}
@@ -89,10 +89,10 @@ namespace LORRETOR.UI.Main {
 		/// 2-foot TV or home form is shown first.
 		/// </summary>
 		public void Initialize() {
-			PMC.UI.FormSwitching.FormSwitchingController fsc = PMC.UI.FormSwitching.FormSwitchingController.GetInstance();
+			LORRETOR.UI.FormSwitching.FormSwitchingController fsc = LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance();
 
 			if( MainApplication.Start10ft ) {
-				fsc.SwitchToForm(PMC.UI.Forms.MappedAction.ACTION_HOME);
+				fsc.SwitchToForm(LORRETOR.UI.Forms.MappedAction.ACTION_HOME);
 			}
 
 			if( MainApplication.StartFullscreen ) {
@@ -114,10 +114,10 @@ namespace LORRETOR.UI.Main {
 			Activate();
 
 			if( !MainApplication.Start10ft ) {
-				if( PMC.UI.Forms.TvPlayerUI.HaveChannels() ) {
-					fsc.SwitchToForm(PMC.UI.Forms.MappedAction.ACTION_TV_2FT);
+				if( LORRETOR.UI.Forms.TvPlayerUI.HaveChannels() ) {
+					fsc.SwitchToForm(LORRETOR.UI.Forms.MappedAction.ACTION_TV_2FT);
 				} else {
-					fsc.SwitchToForm(PMC.UI.Forms.MappedAction.ACTION_HOME_2FT);
+					fsc.SwitchToForm(LORRETOR.UI.Forms.MappedAction.ACTION_HOME_2FT);
 				}
 			}
 
@@ -131,7 +131,7 @@ namespace LORRETOR.UI.Main {
 
 			System.Windows.Forms.Application.AddMessageFilter(mouseMessageFilter);
 
-			mouseMessageFilter.AddPaletteVisibilitySemaphor(PMC.UI.FormSwitching.FormSwitchingController.GetInstance());
+			mouseMessageFilter.AddPaletteVisibilitySemaphor(LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance());
 			mouseMessageFilter.AddPaletteVisibilitySemaphor(floatingContainerManager);
 			mouseMessageFilter.AddCursorVisibilitySemaphor(cursorVisibilitySemaphor);
 			mouseMessageFilter.Start();
@@ -150,7 +150,7 @@ namespace LORRETOR.UI.Main {
 				playerFrameDrawer.ProcessMessage(ref m);
 			}
 		}
-		public event PMC.Typedefs.MouseActivityHandler MouseActivity {
+		public event LORRETOR.Typedefs.MouseActivityHandler MouseActivity {
 			add {
 				// Subscriptions lock on the form instance. The raise methods below read the
 				// delegate without this lock.
@@ -164,7 +164,7 @@ namespace LORRETOR.UI.Main {
 				}
 			}
 		}
-		public event PMC.Typedefs.MouseActivityHandler MouseIdle {
+		public event LORRETOR.Typedefs.MouseActivityHandler MouseIdle {
 			add {
 				lock( this ) {
 					mouseIdleHandler += value;
@@ -195,7 +195,7 @@ namespace LORRETOR.UI.Main {
 
 				UninitializeSpecificRemoteComponents();
 
-				PMC.UI.FormSwitching.FormSwitchingController fsc = PMC.UI.FormSwitching.FormSwitchingController.GetInstance();
+				LORRETOR.UI.FormSwitching.FormSwitchingController fsc = LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance();
 				// FormSwitchingController is a singleton, so disposing the main form also disposes
 				// it.
 				fsc.Dispose();
@@ -275,10 +275,10 @@ namespace LORRETOR.UI.Main {
 		public void SelectCaption() {
 			// The mouse capture is released, and a fake caption click starts a native window drag.
 			// A maximized window is not moved.
-			PMC.UI.FX.User32.ReleaseCapture();
+			LORRETOR.UI.FX.User32.ReleaseCapture();
 
 			if( !IsMaximized() ) {
-				PMC.UI.FX.User32.SendMessage(this.Handle, (int)PMC.UI.FX.WMessages.WM_NCLBUTTONDOWN, (IntPtr)(int)PMC.UI.FX.WMessages.HTCAPTION, (IntPtr)0);
+				LORRETOR.UI.FX.User32.SendMessage(this.Handle, (int)LORRETOR.UI.FX.WMessages.WM_NCLBUTTONDOWN, (IntPtr)(int)LORRETOR.UI.FX.WMessages.HTCAPTION, (IntPtr)0);
 			}
 		}
 
@@ -363,7 +363,7 @@ namespace LORRETOR.UI.Main {
 		/// <summary>
 		/// Gets or sets the form mode.
 		/// </summary>
-		public PMC.UI.Forms.FormMode Mode {
+		public LORRETOR.UI.Forms.FormMode Mode {
 			get {
 				return formMode;
 			}
@@ -378,7 +378,7 @@ namespace LORRETOR.UI.Main {
 			}
 		}
 
-		public void AddCursorVisibilitySemaphor(PMC.UI.Forms.ICursorVisibilitySemaphor cursorVisibilitySemaphor) {
+		public void AddCursorVisibilitySemaphor(LORRETOR.UI.Forms.ICursorVisibilitySemaphor cursorVisibilitySemaphor) {
 			if (mouseMessageFilter == null) {
 				return;
 			}
@@ -386,7 +386,7 @@ namespace LORRETOR.UI.Main {
 			mouseMessageFilter.AddCursorVisibilitySemaphor(cursorVisibilitySemaphor);
 		}
 
-		public void RemoveCursorVisibilitySemaphor(PMC.UI.Forms.ICursorVisibilitySemaphor cursorVisibilitySemaphor) {
+		public void RemoveCursorVisibilitySemaphor(LORRETOR.UI.Forms.ICursorVisibilitySemaphor cursorVisibilitySemaphor) {
 			if (mouseMessageFilter == null) {
 				return;
 			}
@@ -394,7 +394,7 @@ namespace LORRETOR.UI.Main {
 			mouseMessageFilter.RemoveCursorVisibilitySemaphor(cursorVisibilitySemaphor);
 		}
 
-		public void AddPaletteVisibilitySemaphor(PMC.UI.Forms.IPaletteVisibilitySemaphor paletteVisibilitySemaphor) {
+		public void AddPaletteVisibilitySemaphor(LORRETOR.UI.Forms.IPaletteVisibilitySemaphor paletteVisibilitySemaphor) {
 			if (mouseMessageFilter == null) {
 				return;
 			}
@@ -402,7 +402,7 @@ namespace LORRETOR.UI.Main {
 			mouseMessageFilter.AddPaletteVisibilitySemaphor(paletteVisibilitySemaphor);
 		}
 		
-		public void RemovePaletteVisibilitySemaphor(PMC.UI.Forms.IPaletteVisibilitySemaphor paletteVisibilitySemaphor) {
+		public void RemovePaletteVisibilitySemaphor(LORRETOR.UI.Forms.IPaletteVisibilitySemaphor paletteVisibilitySemaphor) {
 			if (mouseMessageFilter == null) {
 				return;
 			}
@@ -415,13 +415,13 @@ namespace LORRETOR.UI.Main {
 			return (mouseMessageFilter == null) || mouseMessageFilter.CursorVisible;
 		}
 
-		public PMC.UI.Forms.PaletteContainerManager PaletteContainerManager {
+		public LORRETOR.UI.Forms.PaletteContainerManager PaletteContainerManager {
 			get {
 				return paletteContainerManager;
 			}
 		}
 
-		public PMC.UI.Forms.FloatingContainerManager FloatingContainerManager {
+		public LORRETOR.UI.Forms.FloatingContainerManager FloatingContainerManager {
 			get {
 				return floatingContainerManager;
 			}
@@ -477,7 +477,7 @@ namespace LORRETOR.UI.Main {
 		/// 	e.MappedKeyData().
 		/// </summary>
 		public void DispatchKeyDown(KeyEventArgs e) {
-			PMC.UI.Forms.BaseForm form = PMC.UI.FormSwitching.FormSwitchingController.GetInstance().CurrentForm;
+			LORRETOR.UI.Forms.BaseForm form = LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance().CurrentForm;
 
 			if (form != null) {
 				form.HandleExternalKeyDown(e);
@@ -494,47 +494,47 @@ namespace LORRETOR.UI.Main {
 			}
 		}
 
-		bool PMC.UI.Forms.IMainForm.TopMost {
+		bool LORRETOR.UI.Forms.IMainForm.TopMost {
 			get { return base.TopMost; }
 			set { base.TopMost = value; }
 		}
 
-		void PMC.UI.Forms.IMainForm.Close() {
+		void LORRETOR.UI.Forms.IMainForm.Close() {
 			base.Close();
 		}
 
-		void PMC.UI.Forms.IMainForm.Activate() {
+		void LORRETOR.UI.Forms.IMainForm.Activate() {
 			base.Activate();
 		}
 
-		System.Drawing.Size PMC.UI.Forms.IMainForm.Size {
+		System.Drawing.Size LORRETOR.UI.Forms.IMainForm.Size {
 			get {
 				return base.Size;
 			}
 		}
 
-		System.Drawing.Point PMC.UI.Forms.IMainForm.Location {
+		System.Drawing.Point LORRETOR.UI.Forms.IMainForm.Location {
 			get {
 				return base.Location;
 			}
 		}
 
-		event System.EventHandler PMC.UI.Forms.IMainForm.Resize {
+		event System.EventHandler LORRETOR.UI.Forms.IMainForm.Resize {
 			add { base.Resize += value; }
 			remove { base.Resize -= value; }
 		}
 
-		event System.EventHandler PMC.UI.Forms.IMainForm.LocationChanged {
+		event System.EventHandler LORRETOR.UI.Forms.IMainForm.LocationChanged {
 			add { base.LocationChanged += value; }
 			remove { base.LocationChanged -= value; }
 		}
 
-		event System.EventHandler PMC.UI.Forms.IMainForm.Activated {
+		event System.EventHandler LORRETOR.UI.Forms.IMainForm.Activated {
 			add { base.Activated += value; }
 			remove { base.Activated -= value; }
 		}
 
-		event System.EventHandler PMC.UI.Forms.IMainForm.Deactivate {
+		event System.EventHandler LORRETOR.UI.Forms.IMainForm.Deactivate {
 			add { base.Deactivate += value; }
 			remove { base.Deactivate -= value; }
 		}
@@ -554,15 +554,15 @@ namespace LORRETOR.UI.Main {
 		void OnDisplayContextMenu() {
 			// The menu is shown only when the main form, a picture-in-picture window or a palette
 			// container has focus.
-			if (ActiveForm != this && ! (ActiveForm is PMC.UI.Forms.PipContainerWindow) && ! paletteContainerManager.HasPaletteContainerFocus)
+			if (ActiveForm != this && ! (ActiveForm is LORRETOR.UI.Forms.PipContainerWindow) && ! paletteContainerManager.HasPaletteContainerFocus)
 				return;
 
-			PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().Show(this, PointToClient(Cursor.Position));
+			LORRETOR.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().Show(this, PointToClient(Cursor.Position));
 		}
 
 		
 		protected override void OnClosing(CancelEventArgs e) {
-			PMC.UI.Forms.BaseForm currentForm = PMC.UI.FormSwitching.FormSwitchingController.GetInstance().CurrentForm;
+			LORRETOR.UI.Forms.BaseForm currentForm = LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance().CurrentForm;
 			// IsClosing is true while the current form and the user are asked, and stays true only
 			// if the close is not cancelled.
 			closing = true;
@@ -574,11 +574,11 @@ namespace LORRETOR.UI.Main {
 			if (!e.Cancel) {
 				// check to determine if we are doing an instant recording
 				// ask user if they want to continue
-				if( PMC.UI.Forms.ChannelPlayerUI.IsTvInstantRecording() || PMC.UI.Forms.ChannelPlayerUI.IsRadioInstantRecording() ) {
+				if( LORRETOR.UI.Forms.ChannelPlayerUI.IsTvInstantRecording() || LORRETOR.UI.Forms.ChannelPlayerUI.IsRadioInstantRecording() ) {
 					// Answering Yes stops every instant recording before closing. Answering No
 					// cancels the close.
 					if ((Forms.MessageBoxResult.Yes == Forms.SkinedMessageBox.ShowYesNoDialog(null, LanguageManager.GetInstance().GetString("MSG_STOP_RECORD_ON_EXIT"), Forms.MessageBoxIconType.Warning)) ) {
-					PMC.UI.Forms.ChannelPlayerUI.StopAllInstantRecordings();
+					LORRETOR.UI.Forms.ChannelPlayerUI.StopAllInstantRecordings();
 					} else {
 						e.Cancel = true;
 					}
@@ -612,7 +612,7 @@ namespace LORRETOR.UI.Main {
 
 			if (!isNewRemote) return;
 
-			remoteIcon = new PMC.UI.Forms.RemoteIcon(this);
+			remoteIcon = new LORRETOR.UI.Forms.RemoteIcon(this);
 		}
 
 		void UninitializeSpecificRemoteComponents() {

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BraviVia.LORRETOR.Tools.SamplePlayer.EPGBrowser;
+using BraviVia.PMC.Tools.SamplePlayer.EPGBrowser;
 
 namespace BraviVia.LORRETOR.Service.Plugin.SamplePlayer
 {

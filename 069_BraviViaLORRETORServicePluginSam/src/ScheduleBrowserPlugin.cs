@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BraviVia.LORRETOR.Tools.SamplePlayer.Recording;
+using BraviVia.PMC.Tools.SamplePlayer.Recording;
 
 namespace BraviVia.LORRETOR.Service.Plugin.SamplePlayer
 {

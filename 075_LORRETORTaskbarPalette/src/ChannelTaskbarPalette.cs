@@ -18,7 +18,7 @@ namespace LORRETOR.Taskbar.Palette
 
 			Log.Write(instanceCount, "ChannelTaskbarPalette: initialize mode");
 			playerPalette.SetCurrentMode(monitorTaskbar.Position == TaskbarPositionEnum.Horizontal ?
-											PlayerPaletteMode.Horizontal : PlayerPaletteMode.Vertical,
+											PlayerPaletteMode.TaskbarHorizontal : PlayerPaletteMode.TaskbarVertical,
 											true);
 
 			// Taskbar mode is wired at construction, unlike the other buttons, which wait for a

@@ -66,12 +66,12 @@ namespace LORRETOR.Taskbar.Palette {
 
       // Button IDs that match neither jump button fall through with only the base handling
       // applied.
-      if (buttonId == (int)Buttons.JUMP_FORWARD) {
+      if (buttonId == (int)ControlIdsEnum.JUMP_FORWARD) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Enable JUMP_FORWARD button");
         playerPalette.EnabledJumpForwardButton = isEnabled;
       }
 
-      if (buttonId == (int)Buttons.JUMP_BACK) {
+      if (buttonId == (int)ControlIdsEnum.JUMP_BACK) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Enable JUMP_BACK button");
         playerPalette.EnabledJumpBackButton = isEnabled;
       }
@@ -90,12 +90,12 @@ namespace LORRETOR.Taskbar.Palette {
 
       // Each subscribe message adds another handler, whatever isEnabled says, so a repeated
       // subscribe for the same button makes one click jump once per subscription.
-      if (buttonId == (int)Buttons.JUMP_FORWARD) {
+      if (buttonId == (int)ControlIdsEnum.JUMP_FORWARD) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Subscribe JUMP_FORWARD button");
         playerPalette.JumpForward += new EventHandler(OnJumpForward);
       }
 
-      if (buttonId == (int)Buttons.JUMP_BACK) {
+      if (buttonId == (int)ControlIdsEnum.JUMP_BACK) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Subscribe JUMP_BACK button");
         playerPalette.JumpBack += new EventHandler(OnJumpBack);
       }

@@ -2,9 +2,9 @@ using System;
 using System.Runtime.InteropServices;
 
 using System.Windows.Forms;
-using BraviVia.LORRETOR.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using BraviVia.Misc.Windows;
-using LORRETOR.Taskbar.Win32;
+using LORRETOR.UI.Palettes;
 
 namespace LORRETOR.Taskbar.Palette
 {

@@ -446,7 +446,7 @@ namespace LORRETOR.Taskbar.Palette
 			// The true argument is passed both here and at construction. Refresh is raised
 			// afterwards, once the layout has changed, so listeners see the new mode.
 			playerPalette.SetCurrentMode(position == TaskbarPositionEnum.Horizontal ?
-											PlayerPaletteMode.Horizontal : PlayerPaletteMode.Vertical,
+											PlayerPaletteMode.TaskbarHorizontal : PlayerPaletteMode.TaskbarVertical,
 											true);
 
 			if (onRefresh != null)

@@ -1,4 +1,4 @@
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Base.MediaItems;
 using System.Windows.Forms;
 
 namespace BraviVia.LORRETOR.Tools.SamplePlayer.Channels

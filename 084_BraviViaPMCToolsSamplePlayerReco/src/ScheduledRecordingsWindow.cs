@@ -215,7 +215,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 				return;
 			}
 			ArrayList list = new ArrayList(items.Items);
-			list.Sort(new SchedulerTaskComparer(SchedulerTaskCompareMethod.date));
+			list.Sort(new SchedulerTaskComparer(SchedulerTaskCompareMethod.StartTime));
 
 			// Add them all
 			foreach ( SchedulerRecordTask task in list )
@@ -268,7 +268,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 				if ( _taskView == null )
 				{
 					_taskView = new ScheduledRecordTaskView();
-					_taskView.AttachToWindow((Control)this, DockPosition.bottom, DockFlags.edgeTop|DockFlags.edgeRight|DockFlags.edgeLeft);
+					_taskView.AttachToWindow((Control)this, DockPosition.Bottom, DockFlags.SameWidth);
 				}
 
 				// Activate

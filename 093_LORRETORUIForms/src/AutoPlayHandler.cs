@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using LORRETOR.Controller.AutoPlay;
 using LORRETOR.Logging;
 using LORRETOR.Controller;
-using PMC;
+// using PMC; (no such namespace)
 using LORRETOR.Typedefs;
 using LORRETOR.Controller.Browser;
 using LORRETOR.UI.Palettes;

@@ -3,9 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using BraviVia.Translation;
-using BraviVia.LORRETOR.LORRETORSettingsManager;
-using BraviVia.LORRETOR.IPC;
-using BraviVia.LORRETOR.Licensing;
+using BraviVia.PMC.PMCSettingsManager;
+using BraviVia.PMC.Base.IPC;
+using BraviVia.PMC.Licensing;
 
 using LORRETOR.Logging;
 using LORRETOR.Controller.ChannelPlayer;

@@ -6,7 +6,7 @@ using System.Collections;
 using Elreno.Spezi.Controls;
 
 using BraviVia.Translation;
-using BraviVia.XmlSkinEngine;
+// using BraviVia.XmlSkinEngine; (no such namespace)
 
 using LORRETOR.Controller;
 using LORRETOR.Controller.Settings;

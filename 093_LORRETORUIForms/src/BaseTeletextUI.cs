@@ -3,7 +3,7 @@ using LORRETOR.Typedefs;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Controller.ChannelPlayer;
-using LORRETOR.Licensing;
+using BraviVia.PMC.Licensing;
 using Elreno.Spezi.Controls;
 
 namespace LORRETOR.UI.Forms

@@ -1,3 +1,4 @@
+using LORRETOR.Typedefs;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -5,7 +6,7 @@ using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.ListBox;
 using Elreno.Spezi.Controls.ListBox.TextImage;
 using LORRETOR.Controller.Browser;
-using PMCSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.UI.Forms
 {
@@ -19,8 +20,8 @@ namespace LORRETOR.UI.Forms
     private System.Windows.Forms.Timer resetSelectionTimer = null;
     private bool fireSelectionOnTimer = false;
     private PiconTable piconTable = null;
-    protected PcleTextControl currentFolderLabel;
-    protected PcleMiniScrollListBox itemsListView;
+    protected GalrozaTextControl currentFolderLabel;
+    protected GalrozaMiniScrollListBox itemsListView;
     private System.ComponentModel.IContainer components = null;
     private int oldSelectedIndex = -1;
     #endregion
@@ -299,8 +300,8 @@ namespace LORRETOR.UI.Forms
 		{
       this.components = new System.ComponentModel.Container();
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Browser10ftUI));
-      this.currentFolderLabel = new Elreno.Spezi.Controls.PcleTextControl();
-      this.itemsListView = new Elreno.Spezi.Controls.PcleMiniScrollListBox(this.components);
+      this.currentFolderLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+      this.itemsListView = new Elreno.Spezi.Controls.GalrozaMiniScrollListBox(this.components);
       this.panel.SuspendLayout();
       this.SuspendLayout();
       // 
@@ -312,7 +313,7 @@ namespace LORRETOR.UI.Forms
       // 
       // currentFolderLabel
       // 
-      this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+      this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Normal;
       this.currentFolderLabel.BackColor = System.Drawing.Color.Transparent;
       this.currentFolderLabel.ControlID = "34";
       this.currentFolderLabel.DoubleBuffer = true;
@@ -323,7 +324,7 @@ namespace LORRETOR.UI.Forms
       this.currentFolderLabel.MinWidthShrink = 0.7;
       this.currentFolderLabel.Name = "currentFolderLabel";
       this.currentFolderLabel.Size = new System.Drawing.Size(472, 40);
-      this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Both;
+      this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
       this.currentFolderLabel.TabIndex = 30;
       this.currentFolderLabel.Text = "<current folder>";
       this.currentFolderLabel.TextTransparency = 0.3;
@@ -343,10 +344,10 @@ namespace LORRETOR.UI.Forms
       this.itemsListView.ButtonUpImageDisabled = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDisabled"));
       this.itemsListView.ButtonUpImageDown = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDown"));
       this.itemsListView.ButtonUpImageOver = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageOver"));
-      this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Normal;
+      this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Normal;
       this.itemsListView.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
       this.itemsListView.CaptionScale = new System.Drawing.Size(870, 860);
-      this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Height;
+      this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Height;
       this.itemsListView.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
       this.itemsListView.ControlID = "21";
       this.itemsListView.DoubleBuffer = true;

@@ -1,6 +1,6 @@
 namespace LORRETOR.UI.Forms
 {
-    using Logging;
+    using LORRETOR.Logging;
     using System.Windows.Forms;
     using System.Runtime.InteropServices;
 

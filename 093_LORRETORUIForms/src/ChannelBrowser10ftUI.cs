@@ -1,10 +1,12 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
 using BraviVia;
-using PmcSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.UI;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;
@@ -12,10 +14,10 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Settings;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.Palettes;
-using PMC.Utils.Windows;
+using BraviVia.Misc.Windows;
 using Elreno.Spezi;
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.Skin;
+// using Elreno.Spezi.Skin; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {

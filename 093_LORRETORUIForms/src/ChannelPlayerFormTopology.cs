@@ -1,3 +1,4 @@
+using LORRETOR.PVR.Facade;
 using LORRETOR.Logging;
 using BraviVia.PMC;
 using System;
@@ -13,7 +14,7 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.Palettes;
-using LORRETOR.UI.XmlForms.SkinedFormControls;
+// using LORRETOR.UI.XmlForms.SkinedFormControls; (no such namespace)
 using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.OSD;
 using Elreno.Spezi.Controls.Sound;

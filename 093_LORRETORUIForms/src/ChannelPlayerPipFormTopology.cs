@@ -1,3 +1,5 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System.Windows.Forms;
 
 using LORRETOR.Controller;
@@ -12,7 +14,7 @@ using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.OSD;
 using BraviVia.QUASL;
 using BraviVia.Translation;
-using Elreno.UIBase;
+// using Elreno.UIBase; (no such namespace)
 using System.Threading;
 
 using Elreno.Spezi;

@@ -30,7 +30,7 @@ namespace LORRETOR.UI.Forms
 
         BaseForm baseForm;
 
-        PcleTextControl navigationPathControl, dateTimeControl;
+        GalrozaTextControl navigationPathControl, dateTimeControl;
         Timer refreshTimer;
 
         #endregion
@@ -48,14 +48,14 @@ namespace LORRETOR.UI.Forms
             baseForm = aBaseForm;
 
             ControlFactory factory = new ControlFactory("DateTime", "31");
-            dateTimeControl = factory.CreateTextControl() as PcleTextControl;
+            dateTimeControl = factory.CreateTextControl() as GalrozaTextControl;
             dateTimeControl.Parent = baseForm.GetPanel();
             // Fill the clock at once so it is not empty until the first timer tick.
             SetCurrentTime();
 
             factory = new ControlFactory("NavigationPath", "32");
-            navigationPathControl = factory.CreateTextControl() as PcleTextControl;
-            navigationPathControl.StretchMode = PcleTextStretchModes.Absolute2;
+            navigationPathControl = factory.CreateTextControl() as GalrozaTextControl;
+            navigationPathControl.StretchMode = GalrozaTextStretchModes.Absolute2;
             navigationPathControl.Trimming = StringTrimming.EllipsisCharacter;
             navigationPathControl.Parent = baseForm.GetPanel();
         }

@@ -1,7 +1,8 @@
+using BraviVia.PMC.UI.Forms;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using PMC.Images;
+// using PMC.Images; (no such namespace)
 using LORRETOR.Typedefs;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Media;
@@ -17,13 +18,13 @@ using BraviVia.PMC.Licensing;
 using LORRETOR.UI.Palettes;
 using LORRETOR.UI.Controls;
 using LORRETOR.UI.Docking;
-using LORRETOR.UI.Forms.CommonObjects;
-using LORRETOR.UI.Forms.Tv;
-using LORRETOR.UI.Forms.Tv.Teletext;
-using LORRETOR.UI.Forms.Tv.Epg;
-using LORRETOR.UI.Forms.Radio;
+// using LORRETOR.UI.Forms.CommonObjects; (no such namespace)
+// using LORRETOR.UI.Forms.Tv; (no such namespace)
+// using LORRETOR.UI.Forms.Tv.Teletext; (no such namespace)
+// using LORRETOR.UI.Forms.Tv.Epg; (no such namespace)
+// using LORRETOR.UI.Forms.Radio; (no such namespace)
 using LORRETOR.UI.FX;
-using LORRETOR.UI.Popup;
+// using LORRETOR.UI.Popup; (no such namespace)
 using LanguageManager = BraviVia.Translation.LanguageManager;
 
 namespace LORRETOR.UI.Forms

@@ -1,10 +1,11 @@
+using LORRETOR.PVR.Facade;
 using System;
-using LORRETOR.UI.Forms.MessageBoxSkinSpace;
+// using LORRETOR.UI.Forms.MessageBoxSkinSpace; (no such namespace)
 using BraviVia.Translation;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.PMC.Base.Schedule;
-using BraviVia.Logging;
+using LORRETOR.Logging;
 using LORRETOR.Typedefs;
 
 namespace LORRETOR.UI.Forms

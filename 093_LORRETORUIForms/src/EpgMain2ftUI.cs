@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using LORRETOR.UI.Controls;
 
-using PMC.Delegates;
+// using PMC.Delegates; (no such namespace)
 using LORRETOR.Typedefs;
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;

@@ -8,7 +8,7 @@ namespace LORRETOR.UI.Forms
 		public static void Display (string displayMessage, string traceMessage)
 		{
 			// The box is modal, so the trace is logged only after the user dismisses it.
-			MessageBox.Show(displayMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			System.Windows.Forms.MessageBox.Show(displayMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			Logger.GetLogger().Error(traceMessage);
 		}
 	}

@@ -5,9 +5,9 @@ using XmlForms;
 using LORRETOR.Logging;
 using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.Forms;
-using Elreno.Spezi.Controls.PaintingTools;
+// using Elreno.Spezi.Controls.PaintingTools; (no such namespace)
 using Elreno.Spezi.Controls.Sound;
-using BraviVia.Ipc;
+using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.UI.Palettes;
 using System.IO;
@@ -54,7 +54,7 @@ namespace LORRETOR.UI.Forms
                 // directory.
                 return Path.GetFullPath(Path.Combine(
                     FormSkinner.CurrentSkinDirPath,
-                    @"PMC.UI.Forms.TenFt\DefaultSkin10Foot\Generated"));
+                    @"LORRETOR.UI.Forms.TenFt\DefaultSkin10Foot\Generated"));
             }
         }
 

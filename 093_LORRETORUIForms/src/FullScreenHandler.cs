@@ -9,9 +9,9 @@ namespace LORRETOR.UI.Forms
 {
     #region Events
 
-    public delegate void OverlayFillModeChangedEventHandler(bool overlayFillsWindow);
-    public delegate void WindowMaximizedStateChangedEventHandler(bool windowIsMaximized);
-    public delegate void ControlParentChangedEventHandler(Control parent);
+    // declared in Interfaces.cs: public delegate void OverlayFillModeChangedEventHandler(bool overlayFillsWindow);
+    // declared in Interfaces.cs: public delegate void WindowMaximizedStateChangedEventHandler(bool windowIsMaximized);
+    // declared in Interfaces.cs: public delegate void ControlParentChangedEventHandler(Control parent);
 
     #endregion
 
@@ -33,8 +33,8 @@ namespace LORRETOR.UI.Forms
 
         #region Fields
 
-        PclePanel normalPanel = null;
-        PclePanel fullscreenPanel = null;
+        Elreno.Spezi.Controls.GalrozaPanel normalPanel = null;
+        Elreno.Spezi.Controls.GalrozaPanel fullscreenPanel = null;
 
         protected Control playerControl = null;
         protected Control osdContainer = null;
@@ -62,7 +62,7 @@ namespace LORRETOR.UI.Forms
         /// A non-null value re-applies the current mode, which takes effect only once the other
         /// panel is set too. Null clears the field without moving any control.
         /// </summary>
-        public PclePanel NormalPanel
+        public Elreno.Spezi.Controls.GalrozaPanel NormalPanel
         {
             set
             {
@@ -79,7 +79,7 @@ namespace LORRETOR.UI.Forms
             }
         }
 
-        public PclePanel FullscreenPanel
+        public Elreno.Spezi.Controls.GalrozaPanel FullscreenPanel
         {
             set
             {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Reflection;
 
 using Elreno.Spezi.Controls;
-using BraviVia.XmlSkinEngine;
+// using BraviVia.XmlSkinEngine; (no such namespace)
 using BraviVia.Translation;
 using BraviVia.PMC.PMCSettingsManager;
 

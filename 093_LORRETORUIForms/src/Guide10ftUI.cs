@@ -1,3 +1,5 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -6,7 +8,7 @@ using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.ListBox.CompoundItem;
 
 using BraviVia.PMC.PMCSettingsManager;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;

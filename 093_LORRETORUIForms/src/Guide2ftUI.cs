@@ -7,7 +7,7 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.UI;
-using Misc.Windows.Controls;
+// using Misc.Windows.Controls; (no such namespace)
 using Elreno.Spezi.Controls;
 
 namespace LORRETOR.UI.Forms

@@ -1,3 +1,5 @@
+using Elreno.Elrivia.Controls;
+using LORRETOR.PVR.Facade;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -6,7 +8,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Elreno.Spezi.Controls;
 using LORRETOR.UI.Forms.Controls;
-using LORRETOR.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;
@@ -14,7 +16,7 @@ using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Logging;
 using LORRETOR.Typedefs;
-using LORRETORSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.UI.Forms
 {
@@ -588,7 +590,7 @@ namespace LORRETOR.UI.Forms
       /// </summary>
       private void InitializeComponent() {
          System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(GuideUI));
-         this.ObjectNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
+         this.ObjectNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
          this.ByTimeRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
          this.ByChannelRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
          this.StateImages = new LORRETOR.UI.Forms.Controls.WinImageList();

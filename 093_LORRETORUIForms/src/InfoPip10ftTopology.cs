@@ -1,8 +1,9 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using BraviVia.QUASL;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.ChannelPlayer;

@@ -1,4 +1,4 @@
-using PMC.Base;
+using BraviVia.PMC.Base;
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Tv;
@@ -26,7 +26,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         bool sentinel;
 
-        PcleTextControl colonStatic;
+        GalrozaTextControl colonStatic;
         /// <summary>
         /// The task duration when the dialog opened; stop-time edits are clamped to it.
         /// </summary>
@@ -200,16 +200,16 @@ namespace LORRETOR.UI.Forms
 		#region Generated
 		// Required designer method - do not modify this code using Visual Studio code editor.
 		private void InitializeComponent() {
-			this.okButton = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.recordStopTime = new Elreno.Spezi.Controls.PcleTextControl();
-			this.cancelButton = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.recordShowFormat = new Elreno.Spezi.Controls.PcleTextControl();
-			this.recordShowDuration = new Elreno.Spezi.Controls.PcleTextControl();
-			this.recordShowChannel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.stopButton = new Elreno.Spezi.Controls.PcleRadioButton();
-			this.channelText = new Elreno.Spezi.Controls.PcleTextControl();
-			this.formatText = new Elreno.Spezi.Controls.PcleTextControl();
-			this.colonStatic = new Elreno.Spezi.Controls.PcleTextControl();
+			this.okButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.recordStopTime = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.cancelButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.recordShowFormat = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.recordShowDuration = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.recordShowChannel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.stopButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+			this.channelText = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.formatText = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.colonStatic = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.panel.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -231,8 +231,8 @@ namespace LORRETOR.UI.Forms
 			// okButton
 			// 
 			this.okButton.BackColor = System.Drawing.Color.Transparent;
-			this.okButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
-			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.TruncateMiddleend;
+			this.okButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.TruncateMiddleend;
 			this.okButton.Checked = false;
 			this.okButton.ClickSound = "";
 			this.okButton.ControlID = "23";
@@ -269,7 +269,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordStopTime
 			// 
-			this.recordStopTime.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.recordStopTime.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.recordStopTime.BackColor = System.Drawing.Color.Transparent;
 			this.recordStopTime.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordStopTime.ControlID = "5";
@@ -283,7 +283,7 @@ namespace LORRETOR.UI.Forms
 			this.recordStopTime.Offset = new System.Drawing.Point(0, 0);
 			this.recordStopTime.Selectable = false;
 			this.recordStopTime.Size = new System.Drawing.Size(130, 26);
-			this.recordStopTime.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.recordStopTime.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.recordStopTime.TabIndex = 25;
 			this.recordStopTime.Text = "Stop time:";
 			this.recordStopTime.TextTransparency = 0.5;
@@ -292,8 +292,8 @@ namespace LORRETOR.UI.Forms
 			// cancelButton
 			// 
 			this.cancelButton.BackColor = System.Drawing.Color.Transparent;
-			this.cancelButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
-			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.TruncateMiddleend;
+			this.cancelButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.TruncateMiddleend;
 			this.cancelButton.Checked = false;
 			this.cancelButton.ClickSound = "";
 			this.cancelButton.ControlID = "24";
@@ -330,7 +330,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowFormat
 			// 
-			this.recordShowFormat.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.recordShowFormat.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.recordShowFormat.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowFormat.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowFormat.ControlID = "6";
@@ -344,7 +344,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowFormat.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowFormat.Selectable = false;
 			this.recordShowFormat.Size = new System.Drawing.Size(130, 26);
-			this.recordShowFormat.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.recordShowFormat.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.recordShowFormat.TabIndex = 27;
 			this.recordShowFormat.Text = "Format:";
 			this.recordShowFormat.TextTransparency = 0.5;
@@ -352,7 +352,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowDuration
 			// 
-			this.recordShowDuration.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.recordShowDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.recordShowDuration.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowDuration.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowDuration.ControlID = "4";
@@ -366,7 +366,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowDuration.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowDuration.Selectable = false;
 			this.recordShowDuration.Size = new System.Drawing.Size(130, 26);
-			this.recordShowDuration.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.recordShowDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.recordShowDuration.TabIndex = 26;
 			this.recordShowDuration.Text = "Duration:";
 			this.recordShowDuration.TextTransparency = 0.5;
@@ -374,7 +374,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowChannel
 			// 
-			this.recordShowChannel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.recordShowChannel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.recordShowChannel.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowChannel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowChannel.ControlID = "3";
@@ -388,7 +388,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowChannel.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowChannel.Selectable = false;
 			this.recordShowChannel.Size = new System.Drawing.Size(130, 26);
-			this.recordShowChannel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.recordShowChannel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.recordShowChannel.TabIndex = 24;
 			this.recordShowChannel.Text = "Channel:";
 			this.recordShowChannel.TextTransparency = 0.5;
@@ -397,8 +397,8 @@ namespace LORRETOR.UI.Forms
 			// stopButton
 			// 
 			this.stopButton.BackColor = System.Drawing.Color.Transparent;
-			this.stopButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
-			this.stopButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.stopButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.stopButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.stopButton.Checked = false;
 			this.stopButton.ClickSound = "";
 			this.stopButton.ControlID = "22";
@@ -434,7 +434,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// channelText
 			// 
-			this.channelText.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.channelText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.channelText.BackColor = System.Drawing.Color.Transparent;
 			this.channelText.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.channelText.ControlID = "13";
@@ -448,14 +448,14 @@ namespace LORRETOR.UI.Forms
 			this.channelText.Offset = new System.Drawing.Point(0, 0);
 			this.channelText.Selectable = false;
 			this.channelText.Size = new System.Drawing.Size(75, 23);
-			this.channelText.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.channelText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.channelText.TabIndex = 35;
 			this.channelText.TextTransparency = 0.5;
 			this.channelText.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// formatText
 			// 
-			this.formatText.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+			this.formatText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
 			this.formatText.BackColor = System.Drawing.Color.Transparent;
 			this.formatText.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.formatText.ControlID = "17";
@@ -469,14 +469,14 @@ namespace LORRETOR.UI.Forms
 			this.formatText.Offset = new System.Drawing.Point(0, 0);
 			this.formatText.Selectable = false;
 			this.formatText.Size = new System.Drawing.Size(75, 23);
-			this.formatText.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.formatText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.formatText.TabIndex = 36;
 			this.formatText.TextTransparency = 0.5;
 			this.formatText.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// colonStatic
 			// 
-			this.colonStatic.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearTypeGridFit;
+			this.colonStatic.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
 			this.colonStatic.BackColor = System.Drawing.Color.Transparent;
 			this.colonStatic.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.colonStatic.ControlID = "10";
@@ -491,7 +491,7 @@ namespace LORRETOR.UI.Forms
 			this.colonStatic.Offset = new System.Drawing.Point(0, 0);
 			this.colonStatic.Selectable = false;
 			this.colonStatic.Size = new System.Drawing.Size(75, 23);
-			this.colonStatic.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Autoscroll;
+			this.colonStatic.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
 			this.colonStatic.TabIndex = 37;
 			this.colonStatic.Text = ":";
 			this.colonStatic.TextTransparency = 0.5;
@@ -539,15 +539,15 @@ namespace LORRETOR.UI.Forms
 		DurationNavigator durationNavigator;
 		HourNavigator stopHourNavigator;
 		MinuteNavigator stopMinuteNavigator;
-		PcleTextControl channelText;
-		PcleRadioButton okButton;
-		PcleTextControl recordStopTime;
-		PcleRadioButton cancelButton;
-		PcleTextControl recordShowFormat;
-		PcleTextControl recordShowDuration;
-		PcleTextControl recordShowChannel;
-		PcleRadioButton stopButton;
-		PcleTextControl formatText;
+		GalrozaTextControl channelText;
+		GalrozaRadioButton okButton;
+		GalrozaTextControl recordStopTime;
+		GalrozaRadioButton cancelButton;
+		GalrozaTextControl recordShowFormat;
+		GalrozaTextControl recordShowDuration;
+		GalrozaTextControl recordShowChannel;
+		GalrozaRadioButton stopButton;
+		GalrozaTextControl formatText;
 
 		/// <summary>
 		/// Builds the three navigators outside the designer code. Each reports numeric entry start

@@ -6,8 +6,9 @@ using LORRETOR.Controller.Browser;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Main;
 using LORRETOR.UI.Palettes;
-using Pmc.Misc.Windows;
+using BraviVia.Misc.Windows;
 using BraviVia.Translation;
+using BraviVia.PMC.UI.Forms;
 
 
 namespace LORRETOR.UI.Forms

@@ -8,15 +8,15 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls;
-using BraviVia.IPC;
-using BraviVia.LanguageManager;
-using BraviVia.PlatformEvents;
 using BraviVia.PMC.Base.IPC;
-using BraviVia.PMC.CommandManager;
-using BraviVia.PMC.Controller.Base;
+using BraviVia.Translation;
+// using BraviVia.PlatformEvents; (no such namespace)
+using BraviVia.PMC.Base.IPC;
+// using BraviVia.PMC.CommandManager; (no such namespace)
+// using BraviVia.PMC.Controller.Base; (no such namespace)
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
-using BraviVia.XmlForms.XF_System;
+// using BraviVia.XmlForms.XF_System; (no such namespace)
 using Timer = System.Timers.Timer;
 
 namespace LORRETOR.UI.Forms

@@ -1,5 +1,5 @@
 using System;
-using SmartCard.Logging;
+using LORRETOR.Logging;
 using BraviVia.PMC;
 using LORRETOR.UI.FX;
 using System.Windows.Forms;
@@ -7,7 +7,7 @@ using LORRETOR.UI.Palettes;
 using BraviVia.Translation;
 using LORRETOR.Controller;
 using LORRETOR.UI.Main;
-using LORRETOR.UI.Controls.ClockControl;
+// using LORRETOR.UI.Controls.ClockControl; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {

@@ -1,4 +1,4 @@
-using SmartCard.Logging;
+using LORRETOR.Logging;
 
 using BraviVia.PMC;
 using LORRETOR.Controller;
@@ -11,7 +11,7 @@ using DragAndDropList;
 using ListControl = DragAndDropList.ListControl2ft;
 
 using LORRETOR.UI.Main;
-using LORRETOR.UI.Controls.ClockControl;
+// using LORRETOR.UI.Controls.ClockControl; (no such namespace)
 using BraviVia.Translation;
 
 namespace LORRETOR.UI.Forms

@@ -1,5 +1,5 @@
 using System.Text;
-using SmartCard.Logging;
+using LORRETOR.Logging;
 
 using BraviVia.PMC;
 using LORRETOR.Controller;
@@ -12,7 +12,7 @@ using DragAndDropList;
 using ListControl = DragAndDropList.ListControl2ft;
 
 using LORRETOR.UI.Main;
-using LORRETOR.UI.Controls.ClockControl;
+// using LORRETOR.UI.Controls.ClockControl; (no such namespace)
 using BraviVia.Translation;
 
 namespace LORRETOR.UI.Forms

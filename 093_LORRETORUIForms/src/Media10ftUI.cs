@@ -1,7 +1,8 @@
+using LORRETOR.Typedefs;
 using System;
 using LORRETOR.UI.Palettes;
 using LORRETOR.Controller;
-using LORRETOR.Controller.AudioCD;
+// using LORRETOR.Controller.AudioCD; (no such namespace)
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Movie;
 using LORRETOR.Controller.Radio;

@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using BraviVia.PMC.TypeDefinitions;
+using LORRETOR.Typedefs;
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.UserInterface;
+// using Elreno.Spezi.UserInterface; (no such namespace)
 using BraviVia.Translation;
 
 namespace LORRETOR.UI.Forms

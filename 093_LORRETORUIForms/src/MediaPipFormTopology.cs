@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using BraviVia.QUASL;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.ChannelPlayer;

@@ -1,9 +1,10 @@
+using LORRETOR.Typedefs;
 using System.Windows.Forms;
 
 using System.ComponentModel;
 using System;
 using LORRETOR.Controller.Media;
-using PMC.Base;
+using BraviVia.PMC.Base;
 using LORRETOR.Controller.Movie;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Browser;
@@ -24,8 +25,8 @@ namespace LORRETOR.UI.Forms
     {
         private UnselectableCheckBox shuffleCheckBox;
         private UnselectableCheckBox repeatCheckBox;
-        private PcleTextControl shuffleTextControl;
-        private PcleTextControl repeatTextControl;
+        private GalrozaTextControl shuffleTextControl;
+        private GalrozaTextControl repeatTextControl;
 
         private LORRETOR.Controller.Settings.MediaSettingsController mediaSettingsController;
         private LORRETOR.Controller.Media.MediaPlayerController mediaPlayerController;
@@ -581,8 +582,8 @@ namespace LORRETOR.UI.Forms
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(MediaPlayer10ftUI));
             this.repeatCheckBox = new LORRETOR.UI.Forms.UnselectableCheckBox();
             this.shuffleCheckBox = new LORRETOR.UI.Forms.UnselectableCheckBox();
-            this.shuffleTextControl = new Elreno.Spezi.Controls.PcleTextControl();
-            this.repeatTextControl = new Elreno.Spezi.Controls.PcleTextControl();
+            this.shuffleTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.repeatTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panel.SuspendLayout();
             // 
             // itemsListView
@@ -626,7 +627,7 @@ namespace LORRETOR.UI.Forms
             this.repeatCheckBox.Size = new System.Drawing.Size(40, 24);
             this.repeatCheckBox.TabIndex = 0;
             this.repeatCheckBox.TabStop = false;
-            this.repeatCheckBox.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.OnCheckedChangedRepeat);
+            this.repeatCheckBox.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.OnCheckedChangedRepeat);
             // 
             // shuffleCheckBox
             // 
@@ -651,11 +652,11 @@ namespace LORRETOR.UI.Forms
             this.shuffleCheckBox.Size = new System.Drawing.Size(40, 24);
             this.shuffleCheckBox.TabIndex = 0;
             this.shuffleCheckBox.TabStop = false;
-            this.shuffleCheckBox.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.OnCheckedChangedShuffle);
+            this.shuffleCheckBox.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.OnCheckedChangedShuffle);
             // 
             // shuffleTextControl
             // 
-            this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Enabled;
+            this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enabled;
             this.shuffleTextControl.BackColor = System.Drawing.Color.Transparent;
             this.shuffleTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.shuffleTextControl.ControlID = "50";
@@ -666,7 +667,7 @@ namespace LORRETOR.UI.Forms
             this.shuffleTextControl.Name = "shuffleTextControl";
             this.shuffleTextControl.Offset = new System.Drawing.Point(0, 0);
             this.shuffleTextControl.Size = new System.Drawing.Size(80, 23);
-            this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Borders;
+            this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Borders;
             this.shuffleTextControl.TabIndex = 0;
             this.shuffleTextControl.TabStop = false;
             this.shuffleTextControl.Text = "Shuffle";
@@ -675,7 +676,7 @@ namespace LORRETOR.UI.Forms
             // 
             // repeatTextControl
             // 
-            this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Enabled;
+            this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enabled;
             this.repeatTextControl.BackColor = System.Drawing.Color.Transparent;
             this.repeatTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.repeatTextControl.ControlID = "51";
@@ -686,7 +687,7 @@ namespace LORRETOR.UI.Forms
             this.repeatTextControl.Name = "repeatTextControl";
             this.repeatTextControl.Offset = new System.Drawing.Point(0, 0);
             this.repeatTextControl.Size = new System.Drawing.Size(80, 23);
-            this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Borders;
+            this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Borders;
             this.repeatTextControl.TabIndex = 0;
             this.repeatTextControl.TabStop = false;
             this.repeatTextControl.Text = "Repeat";

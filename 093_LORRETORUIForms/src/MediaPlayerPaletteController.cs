@@ -12,13 +12,13 @@ using LORRETOR.Logging;
 
 using LORRETOR.Typedefs;
 
-using LORRETOR.UI.Forms.Message;
+// using LORRETOR.UI.Forms.Message; (no such namespace)
 using LORRETOR.UI.Palettes;
 
 using BraviVia.Translation;
-using BraviVia.Util;
-using LORRETOR.UI.Palettes.UseCase;
-using LORRETOR.UI.Forms.PlayListArchive;
+// using BraviVia.Util; (no such namespace)
+// using LORRETOR.UI.Palettes.UseCase; (no such namespace)
+// using LORRETOR.UI.Forms.PlayListArchive; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {

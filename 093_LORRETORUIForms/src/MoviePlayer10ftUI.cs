@@ -1,3 +1,4 @@
+using LORRETOR.Typedefs;
 using System;
 using System.Windows.Forms;
 

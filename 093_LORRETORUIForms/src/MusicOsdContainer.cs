@@ -1,7 +1,7 @@
 using System.Windows.Forms;
-using BraviVia.PMC.TypeDefinitions;
+using LORRETOR.Typedefs;
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.UserInterface;
+// using Elreno.Spezi.UserInterface; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {

@@ -1,4 +1,4 @@
-using BraviVia.PMC.TypeDefinitions;
+using LORRETOR.Typedefs;
 using System.Drawing;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls;

@@ -1,3 +1,4 @@
+using Elreno.Elrivia.Controls;
 using System;
 using Elreno.Spezi.Controls;
 

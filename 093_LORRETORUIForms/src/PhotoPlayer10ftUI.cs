@@ -1,3 +1,4 @@
+using LORRETOR.Typedefs;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -20,7 +21,7 @@ namespace LORRETOR.UI.Forms
     public class PhotoPlayer10ftUI : MediaPlayer10ftUI
     {
         private UnselectableCheckBox thumbnailCheckBox;
-	    private Elreno.Spezi.Controls.PcleTextControl thumbnailTextControl;
+	    private Elreno.Spezi.Controls.GalrozaTextControl thumbnailTextControl;
         private PhotoList photoListView;
 
         private ThumbnailsCollection thumbCollection;
@@ -415,7 +416,7 @@ namespace LORRETOR.UI.Forms
 	        System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PhotoPlayer10ftUI));
             this.photoListView = new PhotoList();
             this.thumbnailCheckBox = new UnselectableCheckBox();
-            this.thumbnailTextControl = new PcleTextControl();
+            this.thumbnailTextControl = new GalrozaTextControl();
             this.panel.SuspendLayout();
             // 
             // itemsListView
@@ -451,7 +452,7 @@ namespace LORRETOR.UI.Forms
 	        this.photoListView.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDisabled")));
 	        this.photoListView.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDown")));
 	        this.photoListView.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageOver")));
-            this.photoListView.CaptionAntiAlias = PcleTextAntiAlias.CleartypeGridFit;
+            this.photoListView.CaptionAntiAlias = GalrozaTextAntiAlias.CleartypeGridFit;
             this.photoListView.ControlID = "25";
 	        this.photoListView.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.photoListView.EffectiveHeight = 100;
@@ -499,11 +500,11 @@ namespace LORRETOR.UI.Forms
             this.thumbnailCheckBox.Size = new System.Drawing.Size(40, 24);
             this.thumbnailCheckBox.TabIndex = 0;
             this.thumbnailCheckBox.TabStop = false;
-            this.thumbnailCheckBox.CheckedChanged += new Elreno.Spezi.Controls.PcleCheckable.CheckedChangedHandler(this.OnThumbnailCheckedChanged);
+            this.thumbnailCheckBox.CheckedChanged += new Elreno.Spezi.Controls.GalrozaCheckable.CheckedChangedHandler(this.OnThumbnailCheckedChanged);
             // 
             // thumbnailTextControl
             // 
-            this.thumbnailTextControl.AntiAlias = PcleTextAntiAlias.SystemDefault;
+            this.thumbnailTextControl.AntiAlias = GalrozaTextAntiAlias.SystemDefault;
             this.thumbnailTextControl.BackColor = System.Drawing.Color.Transparent;
             this.thumbnailTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.thumbnailTextControl.ControlID = "52";
@@ -514,7 +515,7 @@ namespace LORRETOR.UI.Forms
             this.thumbnailTextControl.Name = "thumbnailTextControl";
             this.thumbnailTextControl.Offset = new Point(0, 0);
             this.thumbnailTextControl.Size = new System.Drawing.Size(80, 23);
-            this.thumbnailTextControl.StretchMode = PcleTextStretchModes.StretchToControlHeight;
+            this.thumbnailTextControl.StretchMode = GalrozaTextStretchModes.StretchToControlHeight;
             this.thumbnailTextControl.TabIndex = 0;
             this.thumbnailTextControl.TabStop = false;
             this.thumbnailTextControl.Text = "Thumbnail";

@@ -3,7 +3,7 @@ using XmlForms;
 using LORRETOR.UI.Controls;
 using System.Drawing;
 using LORRETOR.UI.Docking;
-using LanguageManager;
+using BraviVia.Translation;
 using LORRETOR.Typedefs;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Movie;
@@ -12,13 +12,13 @@ using LORRETOR.Controller.Music;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.Photo;
 using LORRETOR.Controller.Tv;
-using LORRETOR.Controller.Base.Plugin;
+// using LORRETOR.Controller.Base.Plugin; (no such namespace)
 using LORRETOR.UI.FX;
 using LORRETOR.UI.ImageCaching;
 using LORRETOR.UI.Palettes; 
 using TvTypedefs = LORRETOR.Controller.Tv.Typedefs;
 using LORRETOR.Controller;
-using LORRETOR.Licensing;
+using BraviVia.PMC.Licensing;
 
 namespace LORRETOR.UI.Forms
 {

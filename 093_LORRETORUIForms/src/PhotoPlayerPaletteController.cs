@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using LORRETOR.UI.Controls;
 using LORRETOR.UI.Forms;
 using LORRETOR.Typedefs;
-using LanguageManager;
+using BraviVia.Translation;
 using LORRETOR.UI.Palettes;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.Docking;
@@ -11,7 +11,7 @@ using LORRETOR.Controller;
 using LORRETOR.Controller.Photo;
 using LORRETOR.Controller.Music;
 using LORRETOR.Controller.Tv;
-using LORRETOR.Controller.Tv.Overlays;
+// using LORRETOR.Controller.Tv.Overlays; (no such namespace)
 using LORRETOR.Controller.Movie;
 using LORRETOR.Controller.Settings;
 

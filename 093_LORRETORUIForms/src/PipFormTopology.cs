@@ -17,7 +17,7 @@ namespace LORRETOR.UI.Forms
 
         public override void SetUp()
         {
-            PclePanel panel = BaseForm.GetPanel();
+            Elreno.Spezi.Controls.GalrozaPanel panel = BaseForm.GetPanel();
             panel.RescaleMode = true;
             panel.SmoothResize = true;
         }

@@ -1,16 +1,16 @@
 using System;
 using System.Windows.Forms;
 
-using BraviVia.Misc.Skinning;
+// using BraviVia.Misc.Skinning; (no such namespace)
 
 using Elreno.Spezi.Controls;
-using BraviVia.App.MediaPlayer.UI;
-using BraviVia.App.MediaPlayer;
-using BraviVia.Misc;
-using BraviVia.Misc.Images;
+// using BraviVia.App.MediaPlayer.UI; (no such namespace)
+// using BraviVia.App.MediaPlayer; (no such namespace)
+// using BraviVia.Misc; (no such namespace)
+// using BraviVia.Misc.Images; (no such namespace)
 using BraviVia.Misc.Windows;
-using BraviVia.Misc.Skinning.Controls;
-using BraviVia.Misc.Text;
+// using BraviVia.Misc.Skinning.Controls; (no such namespace)
+// using BraviVia.Misc.Text; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {
@@ -61,7 +61,7 @@ namespace LORRETOR.UI.Forms
 			InitializeFullScreenHandler();
 		}
 
-		protected PclePanel PlayerPanel
+		protected Elreno.Spezi.Controls.GalrozaPanel PlayerPanel
 		{
 			get { return playerPanel; }
 		}
@@ -231,7 +231,7 @@ namespace LORRETOR.UI.Forms
 		private const int WM_MBUTTONUP = 0x0208;
 		private const int MK_RBUTTON = 0x0002;
 
-		PclePanel playerPanel;
+		Elreno.Spezi.Controls.GalrozaPanel playerPanel;
 		OsdContainer osdContainer;
 		Control playerControl;
 		#endregion

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BraviVia.Translation;
 
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.Controls.Palettes;
+// using Elreno.Spezi.Controls.Palettes; (no such namespace)
 using LORRETOR.Logging;
 
 using LORRETOR.Controller;
@@ -45,7 +45,7 @@ namespace LORRETOR.UI.Forms
         ///  Provides access to private Panel.
         /// </summary>
         /// <returns></returns>
-        public Elreno.Spezi.Controls.PclePanel GetPanel()
+        public Elreno.Spezi.Controls.GalrozaPanel GetPanel()
         {
             return panel;
         }
@@ -124,7 +124,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private void InitializeComponent()
         {
-            this.panel = new Elreno.Spezi.Controls.PclePanel();
+            this.panel = new Elreno.Spezi.Controls.GalrozaPanel();
             this.SuspendLayout();
             // 
             // panel
@@ -155,7 +155,7 @@ namespace LORRETOR.UI.Forms
 
         private System.ComponentModel.Container components = null;
 
-        protected Elreno.Spezi.Controls.PclePanel panel;
+        protected Elreno.Spezi.Controls.GalrozaPanel panel;
         private static IMainForm mainForm = null;
     }
 }

@@ -1,3 +1,5 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -5,7 +7,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Elreno.Spezi;
-using Elreno.Spezi.Skin;
+// using Elreno.Spezi.Skin; (no such namespace)
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;

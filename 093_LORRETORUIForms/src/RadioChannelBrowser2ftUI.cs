@@ -1,7 +1,7 @@
 namespace LORRETOR.UI.Forms
 {
     using BraviVia.Translation;
-    using PMC;
+    // using PMC; (no such namespace)
     using LORRETOR.Controller;
     using LORRETOR.Controller.Browser;
     using LORRETOR.Controller.ChannelPlayer;
@@ -26,8 +26,8 @@ namespace LORRETOR.UI.Forms
         private WinComboBox listsCombo;
         private System.ComponentModel.Container components = null;
         private ColumnHeader columnHeader1;
-        private Elreno.Spezi.Controls.PcleTextControl comboLabel;
-        private Elreno.Spezi.Controls.PcleTextControl channelsLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl comboLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl channelsLabel;
         private ToolTip toolTip;
         
         public RadioChannelBrowser2ftUI()
@@ -231,8 +231,8 @@ namespace LORRETOR.UI.Forms
 			this.channelsList = new LORRETOR.UI.Forms.Controls.ChannelListView();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.listsCombo = new LORRETOR.UI.Forms.WinComboBox();
-			this.comboLabel = new Elreno.Spezi.Controls.PcleTextControl();
-			this.channelsLabel = new Elreno.Spezi.Controls.PcleTextControl();
+			this.comboLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+			this.channelsLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.panel.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -277,7 +277,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// comboLabel
 			// 
-			this.comboLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.VeryLow;
+			this.comboLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.VeryLow;
 			this.comboLabel.BackColor = System.Drawing.Color.Transparent;
 			this.comboLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.comboLabel.ControlID = "25";
@@ -290,7 +290,7 @@ namespace LORRETOR.UI.Forms
 			this.comboLabel.Offset = new System.Drawing.Point(0, 0);
 			this.comboLabel.Selectable = false;
 			this.comboLabel.Size = new System.Drawing.Size(144, 23);
-			this.comboLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+			this.comboLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
 			this.comboLabel.TabIndex = 5;
 			this.comboLabel.TabStop = false;
 			this.comboLabel.Text = "Channel lists";
@@ -301,7 +301,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// channelsLabel
 			// 
-			this.channelsLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.VeryLow;
+			this.channelsLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.VeryLow;
 			this.channelsLabel.BackColor = System.Drawing.Color.Transparent;
 			this.channelsLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.channelsLabel.ControlID = "26";
@@ -314,7 +314,7 @@ namespace LORRETOR.UI.Forms
 			this.channelsLabel.Offset = new System.Drawing.Point(0, 0);
 			this.channelsLabel.Selectable = false;
 			this.channelsLabel.Size = new System.Drawing.Size(144, 23);
-			this.channelsLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+			this.channelsLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
 			this.channelsLabel.TabIndex = 6;
 			this.channelsLabel.TabStop = false;
 			this.channelsLabel.Text = "Channels";

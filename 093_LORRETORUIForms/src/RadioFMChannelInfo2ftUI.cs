@@ -15,8 +15,8 @@ namespace LORRETOR.UI.Forms
 	/// </summary>
 	public class RadioFmChannelInfo2ftUI : BaseChannelInfo2ftUI
 	{
-        private PcleTextControl radioCountryNameLabel;
-        private PcleTextControl radioCountryNameTextControl;
+        private GalrozaTextControl radioCountryNameLabel;
+        private GalrozaTextControl radioCountryNameTextControl;
         
         /// <summary>
         /// The base constructor runs first, so the base controls already exist when this adds its
@@ -50,8 +50,8 @@ namespace LORRETOR.UI.Forms
 
         private void InitializeComponent()
         {
-            this.radioCountryNameLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.radioCountryNameTextControl = new Elreno.Spezi.Controls.PcleTextControl();
+            this.radioCountryNameLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.radioCountryNameTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -63,7 +63,7 @@ namespace LORRETOR.UI.Forms
             // 
             // radioCountryNameLabel
             // 
-            this.radioCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+            this.radioCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
             this.radioCountryNameLabel.BackColor = System.Drawing.Color.Transparent;
             this.radioCountryNameLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.radioCountryNameLabel.ControlID = "53";
@@ -78,7 +78,7 @@ namespace LORRETOR.UI.Forms
             this.radioCountryNameLabel.Selectable = false;
             this.radioCountryNameLabel.Size = new System.Drawing.Size(144, 24);
             this.radioCountryNameLabel.StretchMode =
-                Elreno.Spezi.Controls.PcleTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
             this.radioCountryNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.radioCountryNameLabel.TabIndex = 2;
             this.radioCountryNameLabel.Text = "CountryName";
@@ -88,7 +88,7 @@ namespace LORRETOR.UI.Forms
             // 
             // radioCountryNameTextControl
             // 
-            this.radioCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Default;
+            this.radioCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
             this.radioCountryNameTextControl.BackColor = System.Drawing.Color.Transparent;
             this.radioCountryNameTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.radioCountryNameTextControl.ControlID = "73";
@@ -103,7 +103,7 @@ namespace LORRETOR.UI.Forms
             this.radioCountryNameTextControl.Selectable = false;
             this.radioCountryNameTextControl.Size = new System.Drawing.Size(144, 24);
             this.radioCountryNameTextControl.StretchMode =
-                Elreno.Spezi.Controls.PcleTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
             this.radioCountryNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.radioCountryNameTextControl.TabIndex = 15;
             this.radioCountryNameTextControl.TextTransparency = 1;

@@ -1,3 +1,4 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Threading;
 using System.Windows.Forms;

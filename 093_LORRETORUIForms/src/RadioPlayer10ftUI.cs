@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
-using PmcSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;

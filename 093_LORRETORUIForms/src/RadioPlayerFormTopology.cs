@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using BraviVia.Translation;
 
 using LORRETOR.Typedefs;
-using PMC.Base;
+using BraviVia.PMC.Base;
 
 using LORRETOR.Logging;
 

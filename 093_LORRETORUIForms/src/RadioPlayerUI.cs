@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Elreno.Internationalization;
+// using Elreno.Internationalization; (no such namespace)
 
 using LORRETOR.UI.Controls;
 using LORRETOR.UI.Docking;

@@ -8,15 +8,15 @@ using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Tv;
-using QUASL;
-using BraviVia.Settings;
+using BraviVia.QUASL;
+// using BraviVia.Settings; (no such namespace)
 using BraviVia.Translation;
 using Elreno.Spezi.Controls;
 using LORRETOR.UI.FX;
-using xFormsLib;
-using Elreno.Shared;
-using Misc.Windows;
-using Elreno.Spezi.Errors.UserCodes;
+// using xFormsLib; (no such namespace)
+// using Elreno.Shared; (no such namespace)
+using BraviVia.Misc.Windows;
+// using Elreno.Spezi.Errors.UserCodes; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {

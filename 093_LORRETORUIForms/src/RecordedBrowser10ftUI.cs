@@ -6,7 +6,7 @@ using BraviVia.QUASL;
 using BraviVia.Translation;
 using Elreno.Spezi.Controls;
 
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 
 using LORRETOR.Controller;
 using LORRETOR.Controller.Base;
@@ -23,7 +23,7 @@ using LORRETOR.Controller.Browser;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.Palettes;
 using LORRETOR.UI.Controls;
-using PMCSettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.UI.Forms
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls;
 
-using LORRETOR.UI.DataFactories;
+// using LORRETOR.UI.DataFactories; (no such namespace)
 
 using LORRETOR.Typedefs;
 using LORRETOR.Controller;

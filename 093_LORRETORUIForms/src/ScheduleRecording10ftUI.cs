@@ -1,3 +1,4 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Collections;
 using System.Drawing;
@@ -20,30 +21,30 @@ namespace LORRETOR.UI.Forms {
 		private Control currentControl;
 		private ChannelBrowserController channelFolderController;
 		private System.ComponentModel.Container components;
-		private PcleTextControl recordShowFormat;
-		private PcleTextControl recordShowFrequency;
-		private PcleTextControl recordShowDuration;
-		private PcleTextControl recordShowDay;
-		private PcleTextControl recordShowChannel;
-		private PcleRadioButton channelButton;
-		private PcleRadioButton doneButton;
-		private PcleTextControl recordStartTime;
-		private PcleTextControl recordStopTime;
-		private PcleTextControl pcleTextControl1;
-		private PcleTextControl pcleTextControl2;
-		private PcleNavigator dayNavigator;
-		private PcleNavigator startHourNavigator;
-		private PcleNavigator startMinuteNavigator;
-		private PcleNavigator stopHourNavigator;
-		private PcleNavigator stopMinuteNavigator;
-		private PcleNavigator durationNavigator;
-		private PcleNavigator frequencyNavigator;
-		private PcleNavigator destinationNavigator;
-		private PcleTextControl recordShowDestination;
-		private PcleNavigator formatNavigator;
-		private PcleNavigator preferredDeviceNavigator;
-		private PcleTextControl deviceLabel;
-		private PcleRadioButton cancelButton;
+		private GalrozaTextControl recordShowFormat;
+		private GalrozaTextControl recordShowFrequency;
+		private GalrozaTextControl recordShowDuration;
+		private GalrozaTextControl recordShowDay;
+		private GalrozaTextControl recordShowChannel;
+		private GalrozaRadioButton channelButton;
+		private GalrozaRadioButton doneButton;
+		private GalrozaTextControl recordStartTime;
+		private GalrozaTextControl recordStopTime;
+		private GalrozaTextControl pcleTextControl1;
+		private GalrozaTextControl pcleTextControl2;
+		private Elreno.Elrivia.Controls.GalrozaNavigator dayNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator startHourNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator startMinuteNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator stopHourNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator stopMinuteNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator durationNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator frequencyNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator destinationNavigator;
+		private GalrozaTextControl recordShowDestination;
+		private Elreno.Elrivia.Controls.GalrozaNavigator formatNavigator;
+		private Elreno.Elrivia.Controls.GalrozaNavigator preferredDeviceNavigator;
+		private GalrozaTextControl deviceLabel;
+		private GalrozaRadioButton cancelButton;
 
 		public override void Initialize() {
 			base.Initialize();
@@ -289,7 +290,7 @@ namespace LORRETOR.UI.Forms {
 				return;
 			}
 			System.Diagnostics.Trace.WriteLine("numeric input produced " + numericInput.Number.ToString(), "NumericInput");
-			PcleNavigator navigator = currentControl as PcleNavigator;
+			Elreno.Elrivia.Controls.GalrozaNavigator navigator = currentControl as Elreno.Elrivia.Controls.GalrozaNavigator;
 			// Digits are only applied when they are within the limit for the focused field (23, 59
 			// or 999). Input above the limit is dropped and entry restarts.
 			if (navigator != null && numericInput.Number <= maximumValue) {
@@ -538,7 +539,7 @@ namespace LORRETOR.UI.Forms {
 		}
 
 		private void minute_ClickNext(object sender, System.EventArgs e) {
-			PcleNavigator navigator = sender as PcleNavigator;
+			Elreno.Elrivia.Controls.GalrozaNavigator navigator = sender as Elreno.Elrivia.Controls.GalrozaNavigator;
 			if (navigator == null) {
 				return;
 			}
@@ -550,7 +551,7 @@ namespace LORRETOR.UI.Forms {
 		}
 
 		private void minute_ClickPrev(object sender, System.EventArgs e) {
-			PcleNavigator navigator = sender as PcleNavigator;
+			Elreno.Elrivia.Controls.GalrozaNavigator navigator = sender as Elreno.Elrivia.Controls.GalrozaNavigator;
 			if (navigator == null) {
 				return;
 			}
@@ -587,7 +588,7 @@ namespace LORRETOR.UI.Forms {
 		}
 
 		private void navigator_Leave(object sender, System.EventArgs e) {
-			PcleNavigator navigator = sender as PcleNavigator;
+			Elreno.Elrivia.Controls.GalrozaNavigator navigator = sender as Elreno.Elrivia.Controls.GalrozaNavigator;
 			if (navigator == null) {
 				return;
 			}
@@ -598,7 +599,7 @@ namespace LORRETOR.UI.Forms {
 		}
 
 		private void navigator_EnterNavigableState(object sender, System.EventArgs e) {
-			PcleNavigator navigator = sender as PcleNavigator;
+			Elreno.Elrivia.Controls.GalrozaNavigator navigator = sender as Elreno.Elrivia.Controls.GalrozaNavigator;
 			if (navigator == null) {
 				return;
 			}
@@ -629,30 +630,30 @@ namespace LORRETOR.UI.Forms {
 
 		private void InitializeComponent() {
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ScheduleRecording10ftUI));
-			channelButton = new PcleRadioButton();
-			recordShowFormat = new PcleTextControl();
-			recordShowFrequency = new PcleTextControl();
-			recordShowDuration = new PcleTextControl();
-			recordStartTime = new PcleTextControl();
-			recordShowDay = new PcleTextControl();
-			recordShowChannel = new PcleTextControl();
-			doneButton = new PcleRadioButton();
-			recordStopTime = new PcleTextControl();
-			pcleTextControl1 = new PcleTextControl();
-			pcleTextControl2 = new PcleTextControl();
-			dayNavigator = new PcleNavigator();
-			startHourNavigator = new PcleNavigator();
-			startMinuteNavigator = new PcleNavigator();
-			stopHourNavigator = new PcleNavigator();
-			stopMinuteNavigator = new PcleNavigator();
-			durationNavigator = new PcleNavigator();
-			frequencyNavigator = new PcleNavigator();
-			formatNavigator = new PcleNavigator();
-			recordShowDestination = new PcleTextControl();
-			destinationNavigator = new PcleNavigator();
-			cancelButton = new PcleRadioButton();
-			preferredDeviceNavigator = new PcleNavigator();
-			deviceLabel = new PcleTextControl();
+			channelButton = new GalrozaRadioButton();
+			recordShowFormat = new GalrozaTextControl();
+			recordShowFrequency = new GalrozaTextControl();
+			recordShowDuration = new GalrozaTextControl();
+			recordStartTime = new GalrozaTextControl();
+			recordShowDay = new GalrozaTextControl();
+			recordShowChannel = new GalrozaTextControl();
+			doneButton = new GalrozaRadioButton();
+			recordStopTime = new GalrozaTextControl();
+			pcleTextControl1 = new GalrozaTextControl();
+			pcleTextControl2 = new GalrozaTextControl();
+			dayNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			startHourNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			startMinuteNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			stopHourNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			stopMinuteNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			durationNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			frequencyNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			formatNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			recordShowDestination = new GalrozaTextControl();
+			destinationNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			cancelButton = new GalrozaRadioButton();
+			preferredDeviceNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+			deviceLabel = new GalrozaTextControl();
 			panel.SuspendLayout();
 			SuspendLayout();
 			// 
@@ -690,9 +691,9 @@ namespace LORRETOR.UI.Forms {
 			// channelButton
 			// 
 			channelButton.BackColor = Color.Transparent;
-			channelButton.CaptionAntiAlias = PcleTextAntiAlias.AntiAlias;
+			channelButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			channelButton.CaptionHorizontalAlign = StringAlignment.Center;
-			channelButton.CaptionStretchMode = PcleTextStretchModes.Ellipsis;
+			channelButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
 			channelButton.Checked = false;
 			channelButton.ClickSound = "";
 			channelButton.ControlID = "13";
@@ -727,7 +728,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowFormat
 			// 
-			recordShowFormat.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowFormat.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowFormat.BackColor = Color.Transparent;
 			recordShowFormat.CaptionScale = new Size(1000, 1000);
 			recordShowFormat.ControlID = "9";
@@ -740,7 +741,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowFormat.Name = "recordShowFormat";
 			recordShowFormat.Offset = new Point(0, 0);
 			recordShowFormat.Size = new Size(130, 26);
-			recordShowFormat.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowFormat.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowFormat.TabIndex = 0;
 			recordShowFormat.TabStop = false;
 			recordShowFormat.Text = "Format:";
@@ -749,7 +750,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowFrequency
 			// 
-			recordShowFrequency.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowFrequency.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowFrequency.BackColor = Color.Transparent;
 			recordShowFrequency.CaptionScale = new Size(1000, 1000);
 			recordShowFrequency.ControlID = "8";
@@ -762,7 +763,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowFrequency.Name = "recordShowFrequency";
 			recordShowFrequency.Offset = new Point(0, 0);
 			recordShowFrequency.Size = new Size(130, 26);
-			recordShowFrequency.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowFrequency.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowFrequency.TabIndex = 0;
 			recordShowFrequency.TabStop = false;
 			recordShowFrequency.Text = "Frequency:";
@@ -771,7 +772,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDuration
 			// 
-			recordShowDuration.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowDuration.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowDuration.BackColor = Color.Transparent;
 			recordShowDuration.CaptionScale = new Size(1000, 1000);
 			recordShowDuration.ControlID = "7";
@@ -784,7 +785,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDuration.Name = "recordShowDuration";
 			recordShowDuration.Offset = new Point(0, 0);
 			recordShowDuration.Size = new Size(130, 26);
-			recordShowDuration.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowDuration.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowDuration.TabIndex = 0;
 			recordShowDuration.TabStop = false;
 			recordShowDuration.Text = "Duration:";
@@ -793,7 +794,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordStartTime
 			// 
-			recordStartTime.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordStartTime.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordStartTime.BackColor = Color.Transparent;
 			recordStartTime.CaptionScale = new Size(1000, 1000);
 			recordStartTime.ControlID = "5";
@@ -806,7 +807,7 @@ namespace LORRETOR.UI.Forms {
 			recordStartTime.Name = "recordStartTime";
 			recordStartTime.Offset = new Point(0, 0);
 			recordStartTime.Size = new Size(130, 26);
-			recordStartTime.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordStartTime.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordStartTime.TabIndex = 0;
 			recordStartTime.TabStop = false;
 			recordStartTime.Text = "Start time:";
@@ -815,7 +816,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDay
 			// 
-			recordShowDay.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowDay.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowDay.BackColor = Color.Transparent;
 			recordShowDay.CaptionScale = new Size(1000, 1000);
 			recordShowDay.ControlID = "4";
@@ -828,7 +829,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDay.Name = "recordShowDay";
 			recordShowDay.Offset = new Point(0, 0);
 			recordShowDay.Size = new Size(130, 26);
-			recordShowDay.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowDay.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowDay.TabIndex = 0;
 			recordShowDay.TabStop = false;
 			recordShowDay.Text = "Day:";
@@ -837,7 +838,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowChannel
 			// 
-			recordShowChannel.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowChannel.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowChannel.BackColor = Color.Transparent;
 			recordShowChannel.CaptionScale = new Size(1000, 1000);
 			recordShowChannel.ControlID = "3";
@@ -850,7 +851,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowChannel.Name = "recordShowChannel";
 			recordShowChannel.Offset = new Point(0, 0);
 			recordShowChannel.Size = new Size(130, 26);
-			recordShowChannel.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowChannel.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowChannel.TabIndex = 0;
 			recordShowChannel.Text = "Channel:";
 			recordShowChannel.TextTransparency = 0.5;
@@ -859,8 +860,8 @@ namespace LORRETOR.UI.Forms {
 			// doneButton
 			// 
 			doneButton.BackColor = Color.Transparent;
-			doneButton.CaptionAntiAlias = PcleTextAntiAlias.AntiAlias;
-			doneButton.CaptionStretchMode = PcleTextStretchModes.Ellipsis;
+			doneButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			doneButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
 			doneButton.Checked = false;
 			doneButton.ClickSound = "";
 			doneButton.ControlID = "22";
@@ -896,7 +897,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordStopTime
 			// 
-			recordStopTime.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordStopTime.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordStopTime.BackColor = Color.Transparent;
 			recordStopTime.CaptionScale = new Size(1000, 1000);
 			recordStopTime.ControlID = "6";
@@ -909,7 +910,7 @@ namespace LORRETOR.UI.Forms {
 			recordStopTime.Name = "recordStopTime";
 			recordStopTime.Offset = new Point(0, 0);
 			recordStopTime.Size = new Size(130, 26);
-			recordStopTime.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordStopTime.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordStopTime.TabIndex = 0;
 			recordStopTime.TabStop = false;
 			recordStopTime.Text = "Stop time:";
@@ -918,7 +919,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// pcleTextControl1
 			// 
-			pcleTextControl1.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			pcleTextControl1.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			pcleTextControl1.BackColor = Color.Transparent;
 			pcleTextControl1.CaptionScale = new Size(1000, 1000);
 			pcleTextControl1.ControlID = "10";
@@ -931,7 +932,7 @@ namespace LORRETOR.UI.Forms {
 			pcleTextControl1.Name = "pcleTextControl1";
 			pcleTextControl1.Offset = new Point(0, 0);
 			pcleTextControl1.Size = new Size(20, 26);
-			pcleTextControl1.StretchMode = PcleTextStretchModes.Ellipsis;
+			pcleTextControl1.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			pcleTextControl1.TabIndex = 9;
 			pcleTextControl1.Text = ":";
 			pcleTextControl1.TextTransparency = 1D;
@@ -939,7 +940,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// pcleTextControl2
 			// 
-			pcleTextControl2.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			pcleTextControl2.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			pcleTextControl2.BackColor = Color.Transparent;
 			pcleTextControl2.CaptionScale = new Size(1000, 1000);
 			pcleTextControl2.ControlID = "11";
@@ -952,7 +953,7 @@ namespace LORRETOR.UI.Forms {
 			pcleTextControl2.Name = "pcleTextControl2";
 			pcleTextControl2.Offset = new Point(0, 0);
 			pcleTextControl2.Size = new Size(20, 26);
-			pcleTextControl2.StretchMode = PcleTextStretchModes.Ellipsis;
+			pcleTextControl2.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			pcleTextControl2.TabIndex = 10;
 			pcleTextControl2.Text = ":";
 			pcleTextControl2.TextTransparency = 1D;
@@ -1255,7 +1256,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDestination
 			// 
-			recordShowDestination.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			recordShowDestination.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			recordShowDestination.BackColor = Color.Transparent;
 			recordShowDestination.CaptionScale = new Size(1000, 1000);
 			recordShowDestination.ControlID = "12";
@@ -1268,7 +1269,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDestination.Name = "recordShowDestination";
 			recordShowDestination.Offset = new Point(0, 0);
 			recordShowDestination.Size = new Size(160, 26);
-			recordShowDestination.StretchMode = PcleTextStretchModes.Ellipsis;
+			recordShowDestination.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			recordShowDestination.TabIndex = 0;
 			recordShowDestination.TabStop = false;
 			recordShowDestination.Text = "Destination:";
@@ -1313,8 +1314,8 @@ namespace LORRETOR.UI.Forms {
 			// cancelButton
 			// 
 			cancelButton.BackColor = Color.Transparent;
-			cancelButton.CaptionAntiAlias = PcleTextAntiAlias.AntiAlias;
-			cancelButton.CaptionStretchMode = PcleTextStretchModes.Ellipsis;
+			cancelButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			cancelButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
 			cancelButton.Checked = false;
 			cancelButton.ClickSound = "";
 			cancelButton.ControlID = "24";
@@ -1384,7 +1385,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// deviceLabel
 			// 
-			deviceLabel.AntiAlias = PcleTextAntiAlias.AntiAlias;
+			deviceLabel.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
 			deviceLabel.BackColor = Color.Transparent;
 			deviceLabel.CaptionScale = new Size(1000, 1000);
 			deviceLabel.ControlID = "26";
@@ -1397,7 +1398,7 @@ namespace LORRETOR.UI.Forms {
 			deviceLabel.Name = "deviceLabel";
 			deviceLabel.Offset = new Point(0, 0);
 			deviceLabel.Size = new Size(160, 26);
-			deviceLabel.StretchMode = PcleTextStretchModes.Ellipsis;
+			deviceLabel.StretchMode = GalrozaTextStretchModes.Ellipsis;
 			deviceLabel.TabIndex = 0;
 			deviceLabel.TabStop = false;
 			deviceLabel.Text = "Device:";

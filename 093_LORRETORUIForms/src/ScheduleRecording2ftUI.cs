@@ -15,7 +15,8 @@ namespace LORRETOR.UI.Forms
 	using BraviVia.Translation;
 	using BraviVia.Misc.Windows;
 
-using BraviVia.Licensing;
+using LORRETOR.PVR.Facade;
+using BraviVia.PMC.Licensing;
 using System.Collections.Generic;
 
     public class ScheduleRecording2ftUI : ScheduleRecordingUI
@@ -40,7 +41,7 @@ using System.Collections.Generic;
         private LORRETOR.UI.Forms.WinLabel PreferredDeviceLabel;
 
         private System.ComponentModel.IContainer components;
-        private Elreno.Spezi.Controls.GalrozaNavigator ChannelNavigator;
+        private Elreno.Elrivia.Controls.GalrozaNavigator ChannelNavigator;
         public event BrowseForChannelEventHandler BrowseForChannel;
 
         private DateTime startTime;
@@ -929,7 +930,7 @@ using System.Collections.Generic;
             this.FormatLabel = new LORRETOR.UI.Forms.WinLabel();
             this.DestinationLabel = new LORRETOR.UI.Forms.WinLabel();
             this.PreferredDeviceLabel = new LORRETOR.UI.Forms.WinLabel();
-            this.ChannelNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
+            this.ChannelNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
             this.ShutdownWhenDone = new LORRETOR.UI.Controls.WinCheckBox();
             this.StartPaddingTextBox = new LORRETOR.UI.Forms.WinTextBox();
             this.EndPaddingTextBox = new LORRETOR.UI.Forms.WinTextBox();

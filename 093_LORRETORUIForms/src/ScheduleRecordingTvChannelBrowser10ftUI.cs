@@ -3,7 +3,7 @@ using System.Text;
 using System.Windows.Forms;
 using Elreno;
 using Elreno.Spezi;
-using Elreno.Spezi.UI;
+// using Elreno.Spezi.UI; (no such namespace)
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;
 using BraviVia.Translation;

@@ -1,3 +1,5 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,8 +1,9 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Text;
 using LORRETOR.Typedefs;
 using BraviVia.Translation;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 
 namespace LORRETOR.UI.Forms {
     /// <summary>

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using BraviVia.XmlSkinEngine;
+// using BraviVia.XmlSkinEngine; (no such namespace)
 
 using LORRETOR.Controller;
 

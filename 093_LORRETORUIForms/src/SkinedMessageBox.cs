@@ -1,4 +1,4 @@
-using Elreno.Spezi.Controls.Button;
+// using Elreno.Spezi.Controls.Button; (no such namespace)
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.Translation;
 using LORRETOR.Controller.Browser;

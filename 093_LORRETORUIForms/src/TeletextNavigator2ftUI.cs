@@ -11,8 +11,8 @@ using LORRETOR.UI.Controls;
 
 using BraviVia.Translation;
 using Elreno.Spezi.Controls;
-using Elreno.Spezi.SpeziGraphics;
-using PMC.Licensing;
+// using Elreno.Spezi.SpeziGraphics; (no such namespace)
+using BraviVia.PMC.Licensing;
 using LORRETOR.Controller.ChannelPlayer;
 using BraviVia.PMC.PMCSettingsManager;
 

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using BraviVia.QUASL;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.UI.FX;
 
 /*------------------------------------------------------------------------------------------

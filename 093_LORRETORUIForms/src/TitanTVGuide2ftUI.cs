@@ -2,14 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Misc.Windows;
+using BraviVia.Misc.Windows;
 using System.Diagnostics;
 
 
 using LORRETOR.UI.Controls;
 using Elreno.Spezi.Controls;
 using LORRETOR.UI.Forms;
-using LanguageManager.Controls;
+// using LanguageManager.Controls; (no such namespace)
 
 using StatusLevel  = ElrenoExceptionHandler.StatusLevel;
 
@@ -23,8 +23,8 @@ namespace LORRETOR.UI.Forms
     {
 
         #region Controls
-        private PcleRadioButton URLRadioButton;
-        private PcleTextControl DescriptionTextControl;
+        private GalrozaRadioButton URLRadioButton;
+        private GalrozaTextControl DescriptionTextControl;
         private WinPictureBox LogoPictureBox;
         #endregion
 
@@ -60,8 +60,8 @@ namespace LORRETOR.UI.Forms
         private void InitializeComponent()
         {
           System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TitanTVGuide2ftUI));
-          this.URLRadioButton = new Elreno.Spezi.Controls.PcleRadioButton();
-          this.DescriptionTextControl = new Elreno.Spezi.Controls.PcleTextControl();
+          this.URLRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+          this.DescriptionTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
           this.LogoPictureBox = new LORRETOR.UI.Controls.WinPictureBox();
           this.panel.SuspendLayout();
           this.SuspendLayout();
@@ -102,7 +102,7 @@ namespace LORRETOR.UI.Forms
           // 
           // DescriptionTextControl
           // 
-          this.DescriptionTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Off;
+          this.DescriptionTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
           this.DescriptionTextControl.BackColor = System.Drawing.Color.Transparent;
           this.DescriptionTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
           this.DescriptionTextControl.ControlID = "175";
@@ -114,7 +114,7 @@ namespace LORRETOR.UI.Forms
           this.DescriptionTextControl.Offset = new System.Drawing.Point(0, 0);
           this.DescriptionTextControl.Selectable = false;
           this.DescriptionTextControl.Size = new System.Drawing.Size(440, 96);
-          this.DescriptionTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.NoStretch;
+          this.DescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoStretch;
           this.DescriptionTextControl.TabIndex = 1;
           this.DescriptionTextControl.Text = "DescriptionTextControl";
           this.DescriptionTextControl.TextTransparency = 1;

@@ -17,22 +17,22 @@ namespace LORRETOR.UI.Forms
     /// </summary>
     public class TvAnalogChannelInfo2ftUI : BaseChannelInfo2ftUI
     {
-        private PcleTextControl tvAnalogSignalTypeLabel;
-        private PcleTextControl tvAnalogDeviceLabel;
-        private PcleTextControl tvAnalogBandNameLabel;
-        private PcleTextControl tvAnalogCountryCodeLabel;
-        private PcleTextControl tvAnalogTvStandardLabel;
-        private PcleTextControl tvAnalogCNILabel;
-        private PcleTextControl tvAnalogVbiDataRateLabel;
-        private PcleTextControl tvAnalogCountryNameLabel;
-        private PcleTextControl tvAnalogSignalTypeTextControl;
-        private PcleTextControl tvAnalogDeviceTextControl;
-        private PcleTextControl tvAnalogBandNameTextControl;
-        private PcleTextControl tvAnalogCountryCodeTextControl;
-        private PcleTextControl tvAnalogTvStandardTextControl;
-        private PcleTextControl tvAnalogTvCniTextControl;
-        private PcleTextControl tvAnalogVbiRateTextControl;
-        private PcleTextControl tvAnalogCountryNameTextControl;
+        private GalrozaTextControl tvAnalogSignalTypeLabel;
+        private GalrozaTextControl tvAnalogDeviceLabel;
+        private GalrozaTextControl tvAnalogBandNameLabel;
+        private GalrozaTextControl tvAnalogCountryCodeLabel;
+        private GalrozaTextControl tvAnalogTvStandardLabel;
+        private GalrozaTextControl tvAnalogCNILabel;
+        private GalrozaTextControl tvAnalogVbiDataRateLabel;
+        private GalrozaTextControl tvAnalogCountryNameLabel;
+        private GalrozaTextControl tvAnalogSignalTypeTextControl;
+        private GalrozaTextControl tvAnalogDeviceTextControl;
+        private GalrozaTextControl tvAnalogBandNameTextControl;
+        private GalrozaTextControl tvAnalogCountryCodeTextControl;
+        private GalrozaTextControl tvAnalogTvStandardTextControl;
+        private GalrozaTextControl tvAnalogTvCniTextControl;
+        private GalrozaTextControl tvAnalogVbiRateTextControl;
+        private GalrozaTextControl tvAnalogCountryNameTextControl;
 
 		public TvAnalogChannelInfo2ftUI( IChannelInfo aChannelInfo ) :
             base( aChannelInfo )
@@ -75,22 +75,22 @@ namespace LORRETOR.UI.Forms
         #region Designer generated code
         private void InitializeComponent()
         {
-            tvAnalogCountryNameLabel = new PcleTextControl();
-            tvAnalogCountryNameTextControl = new PcleTextControl();
-            tvAnalogSignalTypeLabel = new PcleTextControl();
-            tvAnalogDeviceLabel = new PcleTextControl();
-            tvAnalogBandNameLabel = new PcleTextControl();
-            tvAnalogCountryCodeLabel = new PcleTextControl();
-            tvAnalogTvStandardLabel = new PcleTextControl();
-            tvAnalogCNILabel = new PcleTextControl();
-            tvAnalogVbiDataRateLabel = new PcleTextControl();
-            tvAnalogSignalTypeTextControl = new PcleTextControl();
-            tvAnalogDeviceTextControl = new PcleTextControl();
-            tvAnalogBandNameTextControl = new PcleTextControl();
-            tvAnalogCountryCodeTextControl = new PcleTextControl();
-            tvAnalogTvStandardTextControl = new PcleTextControl();
-            tvAnalogTvCniTextControl = new PcleTextControl();
-            tvAnalogVbiRateTextControl = new PcleTextControl();
+            tvAnalogCountryNameLabel = new GalrozaTextControl();
+            tvAnalogCountryNameTextControl = new GalrozaTextControl();
+            tvAnalogSignalTypeLabel = new GalrozaTextControl();
+            tvAnalogDeviceLabel = new GalrozaTextControl();
+            tvAnalogBandNameLabel = new GalrozaTextControl();
+            tvAnalogCountryCodeLabel = new GalrozaTextControl();
+            tvAnalogTvStandardLabel = new GalrozaTextControl();
+            tvAnalogCNILabel = new GalrozaTextControl();
+            tvAnalogVbiDataRateLabel = new GalrozaTextControl();
+            tvAnalogSignalTypeTextControl = new GalrozaTextControl();
+            tvAnalogDeviceTextControl = new GalrozaTextControl();
+            tvAnalogBandNameTextControl = new GalrozaTextControl();
+            tvAnalogCountryCodeTextControl = new GalrozaTextControl();
+            tvAnalogTvStandardTextControl = new GalrozaTextControl();
+            tvAnalogTvCniTextControl = new GalrozaTextControl();
+            tvAnalogVbiRateTextControl = new GalrozaTextControl();
             panel.SuspendLayout();
             SuspendLayout();
             // 
@@ -116,7 +116,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryNameLabel
             // 
-            tvAnalogCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogCountryNameLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryNameLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryNameLabel.ControlID = "53";
@@ -129,7 +129,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryNameLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryNameLabel.Selectable = false;
             tvAnalogCountryNameLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryNameLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogCountryNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogCountryNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryNameLabel.TabIndex = 2;
             tvAnalogCountryNameLabel.Text = "CountryName";
@@ -139,7 +139,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogSignalTypeLabel
             // 
-            tvAnalogSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogSignalTypeLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogSignalTypeLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogSignalTypeLabel.ControlID = "55";
@@ -152,7 +152,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogSignalTypeLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogSignalTypeLabel.Selectable = false;
             tvAnalogSignalTypeLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogSignalTypeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogSignalTypeLabel.TabIndex = 3;
             tvAnalogSignalTypeLabel.Text = "SignalType";
@@ -162,7 +162,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogDeviceLabel
             // 
-            tvAnalogDeviceLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogDeviceLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogDeviceLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogDeviceLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogDeviceLabel.ControlID = "56";
@@ -175,7 +175,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogDeviceLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogDeviceLabel.Selectable = false;
             tvAnalogDeviceLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogDeviceLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogDeviceLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogDeviceLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogDeviceLabel.TabIndex = 4;
             tvAnalogDeviceLabel.Text = "DeviceCh";
@@ -185,7 +185,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogBandNameLabel
             // 
-            tvAnalogBandNameLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogBandNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogBandNameLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogBandNameLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogBandNameLabel.ControlID = "57";
@@ -198,7 +198,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogBandNameLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogBandNameLabel.Selectable = false;
             tvAnalogBandNameLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogBandNameLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogBandNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogBandNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogBandNameLabel.TabIndex = 5;
             tvAnalogBandNameLabel.Text = "BandName";
@@ -208,7 +208,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryCodeLabel
             // 
-            tvAnalogCountryCodeLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogCountryCodeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogCountryCodeLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryCodeLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryCodeLabel.ControlID = "58";
@@ -221,7 +221,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryCodeLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryCodeLabel.Selectable = false;
             tvAnalogCountryCodeLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryCodeLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogCountryCodeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogCountryCodeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryCodeLabel.TabIndex = 7;
             tvAnalogCountryCodeLabel.Text = "CountryCode";
@@ -231,7 +231,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvStandardLabel
             // 
-            tvAnalogTvStandardLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogTvStandardLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogTvStandardLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvStandardLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvStandardLabel.ControlID = "59";
@@ -244,7 +244,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvStandardLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvStandardLabel.Selectable = false;
             tvAnalogTvStandardLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvStandardLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogTvStandardLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogTvStandardLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvStandardLabel.TabIndex = 8;
             tvAnalogTvStandardLabel.Text = "TvStandard";
@@ -254,7 +254,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCNILabel
             // 
-            tvAnalogCNILabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogCNILabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogCNILabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCNILabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCNILabel.ControlID = "60";
@@ -267,7 +267,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCNILabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCNILabel.Selectable = false;
             tvAnalogCNILabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCNILabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogCNILabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogCNILabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCNILabel.TabIndex = 9;
             tvAnalogCNILabel.Text = "tvCNI";
@@ -277,7 +277,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogVbiDataRateLabel
             // 
-            tvAnalogVbiDataRateLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogVbiDataRateLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogVbiDataRateLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogVbiDataRateLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogVbiDataRateLabel.ControlID = "61";
@@ -290,7 +290,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogVbiDataRateLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogVbiDataRateLabel.Selectable = false;
             tvAnalogVbiDataRateLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogVbiDataRateLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogVbiDataRateLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogVbiDataRateLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogVbiDataRateLabel.TabIndex = 10;
             tvAnalogVbiDataRateLabel.Text = "VbiDataRate";
@@ -300,7 +300,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryNameTextControl
             // 
-            tvAnalogCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogCountryNameTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryNameTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryNameTextControl.ControlID = "73";
@@ -313,7 +313,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryNameTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryNameTextControl.Selectable = false;
             tvAnalogCountryNameTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogCountryNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryNameTextControl.TabIndex = 15;
             tvAnalogCountryNameTextControl.TextTransparency = 1;
@@ -322,7 +322,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogSignalTypeTextControl
             // 
-            tvAnalogSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogSignalTypeTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogSignalTypeTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogSignalTypeTextControl.ControlID = "75";
@@ -335,7 +335,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogSignalTypeTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogSignalTypeTextControl.Selectable = false;
             tvAnalogSignalTypeTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogSignalTypeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogSignalTypeTextControl.TabIndex = 14;
             tvAnalogSignalTypeTextControl.TextTransparency = 1;
@@ -344,7 +344,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogDeviceTextControl
             // 
-            tvAnalogDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogDeviceTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogDeviceTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogDeviceTextControl.ControlID = "76";
@@ -357,7 +357,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogDeviceTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogDeviceTextControl.Selectable = false;
             tvAnalogDeviceTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogDeviceTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogDeviceTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogDeviceTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogDeviceTextControl.TabIndex = 15;
             tvAnalogDeviceTextControl.TextTransparency = 1;
@@ -366,7 +366,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogBandNameTextControl
             // 
-            tvAnalogBandNameTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogBandNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogBandNameTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogBandNameTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogBandNameTextControl.ControlID = "77";
@@ -379,7 +379,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogBandNameTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogBandNameTextControl.Selectable = false;
             tvAnalogBandNameTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogBandNameTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogBandNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogBandNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogBandNameTextControl.TabIndex = 16;
             tvAnalogBandNameTextControl.TextTransparency = 1;
@@ -388,7 +388,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryCodeTextControl
             // 
-            tvAnalogCountryCodeTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogCountryCodeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogCountryCodeTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryCodeTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryCodeTextControl.ControlID = "78";
@@ -401,7 +401,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryCodeTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryCodeTextControl.Selectable = false;
             tvAnalogCountryCodeTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryCodeTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogCountryCodeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogCountryCodeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryCodeTextControl.TabIndex = 18;
             tvAnalogCountryCodeTextControl.TextTransparency = 1;
@@ -410,7 +410,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvStandardTextControl
             // 
-            tvAnalogTvStandardTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogTvStandardTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogTvStandardTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvStandardTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvStandardTextControl.ControlID = "79";
@@ -423,7 +423,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvStandardTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvStandardTextControl.Selectable = false;
             tvAnalogTvStandardTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvStandardTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogTvStandardTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogTvStandardTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvStandardTextControl.TabIndex = 19;
             tvAnalogTvStandardTextControl.TextTransparency = 1;
@@ -432,7 +432,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvCniTextControl
             // 
-            tvAnalogTvCniTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogTvCniTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogTvCniTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvCniTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvCniTextControl.ControlID = "80";
@@ -445,7 +445,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvCniTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvCniTextControl.Selectable = false;
             tvAnalogTvCniTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvCniTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogTvCniTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogTvCniTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvCniTextControl.TabIndex = 20;
             tvAnalogTvCniTextControl.TextTransparency = 1;
@@ -454,7 +454,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogVbiRateTextControl
             // 
-            tvAnalogVbiRateTextControl.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.System;
+            tvAnalogVbiRateTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
             tvAnalogVbiRateTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogVbiRateTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogVbiRateTextControl.ControlID = "81";
@@ -467,7 +467,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogVbiRateTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogVbiRateTextControl.Selectable = false;
             tvAnalogVbiRateTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogVbiRateTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scalable;
+            tvAnalogVbiRateTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
             tvAnalogVbiRateTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogVbiRateTextControl.TabIndex = 21;
             tvAnalogVbiRateTextControl.TextTransparency = 1;

@@ -1,3 +1,5 @@
+using LORRETOR.PVR.Facade;
+using LORRETOR.Typedefs;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -5,15 +7,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elreno;
 using Elreno.Spezi;
-using BraviVia.Modular;
-using BraviVia.Drawing;
+// using BraviVia.Modular; (no such namespace)
+// using BraviVia.Drawing; (no such namespace)
 using BraviVia.QUASL;
 using LORRETOR.UI.FX;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Browser;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller.ChannelPlayer;
-using PMC.SettingsManager;
+using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Controller.Settings;
 using BraviVia.Translation;
 using System.Diagnostics;

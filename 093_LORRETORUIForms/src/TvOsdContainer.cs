@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls;
 using BraviVia.Translation;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Logging;
 
 namespace LORRETOR.UI.Forms

@@ -1,9 +1,10 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Threading;
 using System.Windows.Forms;
 using BraviVia.QUASL;
 using BraviVia.Translation;
-using PMC.Base.IPC;
+using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.ChannelPlayer;

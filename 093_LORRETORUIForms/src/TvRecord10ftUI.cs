@@ -16,7 +16,7 @@ namespace LORRETOR.UI.Forms
     public class TvRecord10ftUI : Record10ftUI
     {
         private System.ComponentModel.IContainer components = null;
-        private PcleRadioButton guideButton;
+        private GalrozaRadioButton guideButton;
         EpgController epgController;
 
         public TvRecord10ftUI()
@@ -80,7 +80,7 @@ namespace LORRETOR.UI.Forms
 
         private void InitializeComponent()
         {
-            this.guideButton = new PcleRadioButton();
+            this.guideButton = new GalrozaRadioButton();
             this.panel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -93,9 +93,9 @@ namespace LORRETOR.UI.Forms
             // guideButton
             // 
             this.guideButton.BackColor = System.Drawing.Color.Transparent;
-            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Cleartype;
+            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Cleartype;
             this.guideButton.CaptionHorizontalAlign = System.Drawing.StringAlignment.Center;
-            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Orginal;
+            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Orginal;
             this.guideButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.guideButton.Checked = false;
             this.guideButton.ClickSound = "";

@@ -1,7 +1,8 @@
+using LORRETOR.PVR.Facade;
 using System;
 using System.Drawing;
-using BraviVia.Modular;
-using BraviVia.WinForms.Controls;
+// using BraviVia.Modular; (no such namespace)
+// using BraviVia.WinForms.Controls; (no such namespace)
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;
 

@@ -1,6 +1,7 @@
 namespace LORRETOR.UI.Forms.TenFt
 {
     using System;
+    using Elreno.Elrivia.Controls;
     using System.Collections;
     using System.ComponentModel;
     using System.Drawing;
@@ -9,7 +10,6 @@ namespace LORRETOR.UI.Forms.TenFt
     using LORRETOR.Controller.Settings;
     using LORRETOR.Controller;
     using LORRETOR.Typedefs;
-    using LORRETOR.UI.Forms.Common;
     using Elreno.Spezi.Controls;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elreno.Spezi.Controls.ListBox;
 using Elreno.Spezi.Controls.ListBox.TextImage;
-using LORRETOR.Globals;
 using LORRETOR.Controller.Browser;
 using LORRETOR.UI.FX;
 using LORRETOR.Logging;

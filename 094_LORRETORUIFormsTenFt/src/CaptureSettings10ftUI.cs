@@ -1,6 +1,7 @@
 namespace LORRETOR.UI.Forms.TenFt
 {
     using System.ComponentModel;
+    using Elreno.Elrivia.Controls;
     using System.Windows.Forms;
     using LORRETOR.Controller;
     using LORRETOR.Controller.Settings;

@@ -15,8 +15,7 @@ using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;
 
 using LORRETOR.UI.Forms;
-using LORRETOR.UI.Forms.FX;
-using LORRETOR.UI.Forms.FX.TextEffect;
+using LORRETOR.UI.FX;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

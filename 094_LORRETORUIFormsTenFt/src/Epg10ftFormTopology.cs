@@ -20,7 +20,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		/// <summary>
 		/// Progress bar indicating the played portion of the current show.
 		/// </summary>
-		private PcleProgressBar ShowProgressProgressBar;
+		private GalrozaProgressBar ShowProgressProgressBar;
 
 		/// <summary>
 		/// Epg controller instance used to communicate with epg entities.
@@ -52,7 +52,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			: base(aBaseForm, aPlayerPaletteType)
 		{
 			// Common controls
-			ShowProgressProgressBar = new PcleProgressBar();
+			ShowProgressProgressBar = new GalrozaProgressBar();
 			// The progress bar shows percent, 0 to 100; the value assigned in OnTimerTick is taken
 			// to lie in this range.
 			ShowProgressProgressBar.ControlID = "88";

@@ -8,7 +8,6 @@ namespace LORRETOR.UI.Forms.TenFt
     using BraviVia.PMC.PMCSettingsManager;
     using LORRETOR.Controller.Settings;
     using LORRETOR.Controller;
-    using LORRETOR.UI.Forms.Common;
 
     /// <summary>
     /// General settings page. Language, skin and screen-saver changes take effect immediately

@@ -13,8 +13,7 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms.TenFt;
 
-using Language = LanguageManager.LanguageManager;
-using PMC.Settings;
+using Language = BraviVia.Translation.LanguageManager;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

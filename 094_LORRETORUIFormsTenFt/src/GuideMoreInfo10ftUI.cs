@@ -11,8 +11,7 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms.TenFt;
 
-using PMC.Settings;
-using Language = LanguageManager.LanguageManager;
+using Language = BraviVia.Translation.LanguageManager;
 
 namespace LORRETOR.UI.Forms.TenFt
 {
@@ -22,11 +21,11 @@ namespace LORRETOR.UI.Forms.TenFt
     /// </summary>
     public class GuideMoreInfo10ftUI : BaseForm
     {
-        private Elreno.Spezi.Controls.PcleTextControl DescriptionLabel;
-        private Elreno.Spezi.Controls.PcleTextControl HeaderLabel;
-        private Elreno.Spezi.Controls.PcleTextControl TitleLabel;
-        private Elreno.Spezi.Controls.PcleButton BackButton;
-        private Elreno.Spezi.Controls.PcleTextControl BackLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl DescriptionLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl HeaderLabel;
+        private Elreno.Spezi.Controls.GalrozaTextControl TitleLabel;
+        private Elreno.Spezi.Controls.GalrozaButton BackButton;
+        private Elreno.Spezi.Controls.GalrozaTextControl BackLabel;
 
         private EpgController epgController = null;
         private System.ComponentModel.IContainer components = null;
@@ -156,11 +155,11 @@ namespace LORRETOR.UI.Forms.TenFt
         {
             this.components = new System.ComponentModel.Container();
             System.Resources.ResourceManager res_strings = new System.Resources.ResourceManager(typeof(GuideMoreInfo10ftUI));
-            this.HeaderLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.TitleLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.DescriptionLabel = new Elreno.Spezi.Controls.PcleTextControl();
-            this.BackButton = new Elreno.Spezi.Controls.PcleButton(this.components);
-            this.BackLabel = new Elreno.Spezi.Controls.PcleTextControl();
+            this.HeaderLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.TitleLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.DescriptionLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
+            this.BackButton = new Elreno.Spezi.Controls.GalrozaButton(this.components);
+            this.BackLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -176,7 +175,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // HeaderLabel
             //
-            this.HeaderLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Strong;
+            this.HeaderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
             this.HeaderLabel.BackColor = System.Drawing.Color.Transparent;
             this.HeaderLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.HeaderLabel.ControlID = "190";
@@ -187,7 +186,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.HeaderLabel.Name = "HeaderLabel";
             this.HeaderLabel.Offset = new System.Drawing.Point(0, 0);
             this.HeaderLabel.Size = new System.Drawing.Size(544, 40);
-            this.HeaderLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Both;
+            this.HeaderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
             this.HeaderLabel.TabIndex = 1;
             this.HeaderLabel.TextTransparency = 1;
             this.HeaderLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -195,7 +194,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // TitleLabel
             //
-            this.TitleLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Strong;
+            this.TitleLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
             this.TitleLabel.BackColor = System.Drawing.Color.Transparent;
             this.TitleLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.TitleLabel.ControlID = "191";
@@ -206,7 +205,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.TitleLabel.Name = "TitleLabel";
             this.TitleLabel.Offset = new System.Drawing.Point(0, 0);
             this.TitleLabel.Size = new System.Drawing.Size(544, 40);
-            this.TitleLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.HeightOnly;
+            this.TitleLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.HeightOnly;
             this.TitleLabel.TabIndex = 1;
             this.TitleLabel.TextTransparency = 1;
             this.TitleLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -214,7 +213,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // DescriptionLabel
             //
-            this.DescriptionLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Strong;
+            this.DescriptionLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
             this.DescriptionLabel.BackColor = System.Drawing.Color.Transparent;
             this.DescriptionLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.DescriptionLabel.ControlID = "180";
@@ -225,7 +224,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.DescriptionLabel.Name = "DescriptionLabel";
             this.DescriptionLabel.Offset = new System.Drawing.Point(0, 0);
             this.DescriptionLabel.Size = new System.Drawing.Size(544, 208);
-            this.DescriptionLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Both;
+            this.DescriptionLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
             this.DescriptionLabel.TabIndex = 1;
             this.DescriptionLabel.TextTransparency = 1;
             this.DescriptionLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -234,7 +233,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // BackButton
             // 
             this.BackButton.BackColor = System.Drawing.Color.Transparent;
-            this.BackButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Both;
+            this.BackButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
             this.BackButton.ClickSound = "";
             this.BackButton.ControlID = "195";
             this.BackButton.DoubleBuffer = false;
@@ -256,7 +255,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // BackLabel
             //
-            this.BackLabel.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.Strong;
+            this.BackLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
             this.BackLabel.BackColor = System.Drawing.Color.Transparent;
             this.BackLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.BackLabel.ControlID = "196";
@@ -267,7 +266,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.BackLabel.Name = "BackLabel";
             this.BackLabel.Offset = new System.Drawing.Point(0, 0);
             this.BackLabel.Size = new System.Drawing.Size(75, 23);
-            this.BackLabel.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Both;
+            this.BackLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
             this.BackLabel.TabIndex = 3;
             this.BackLabel.TextTransparency = 1;
             this.BackLabel.VerticalAlign = System.Drawing.StringAlignment.Center;

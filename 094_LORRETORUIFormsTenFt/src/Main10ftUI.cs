@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Timers;
 using LORRETOR.UI.Forms;
 using LORRETOR.Logging;
-using LORRETOR.UI.Forms.SmallStuff;
 using LORRETOR.Controller.Movie;
 using LORRETOR.Controller.Photo;
 using LORRETOR.Controller.Tv;
@@ -178,7 +177,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
                 // The parent panel is made transparent so the new background picture shows
                 // through.
-                PclePanel parentPanel = this.GetPanel().Parent as PclePanel;
+                GalrozaPanel parentPanel = this.GetPanel().Parent as GalrozaPanel;
                 if (parentPanel != null)
                 {
                     parentPanel.BackColor = Color.Transparent;

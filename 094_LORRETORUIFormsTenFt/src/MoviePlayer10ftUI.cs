@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using LORRETOR.Controller;
 using LORRETOR.UI.Forms;
-using LORRETOR.UI.Forms.Docking;
+using LORRETOR.UI.Docking;
 using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Base;
@@ -11,12 +11,9 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Logging;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms.TenFt;
-using LORRETOR.Controller.Keyboard;
-using LORRETOR.Controller.Mouse;
 using LORRETOR.UI.Palettes;
 using BraviVia.Translation;
 using LORRETOR.Controller.Photo;
-using LORRETOR.UI.TenFt;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

@@ -1,6 +1,6 @@
 using LORRETOR.Controller;
 using LORRETOR.UI.Forms;
-using LORRETOR.UI.Forms.Docking;
+using LORRETOR.UI.Docking;
 using BraviVia.Translation;
 using LORRETOR.Logging;
 using LORRETOR.Controller.Settings;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using GUILayer;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo;
@@ -27,9 +26,9 @@ namespace LORRETOR.UI.Forms.TenFt
         /// The three labels show album, artist and info for the selected item and are refilled on
         /// every selection change.
         /// </summary>
-        private PcleTextControl albumLabel;
-        private PcleTextControl artistLabel;
-        private PcleTextControl infoLabel;
+        private GalrozaTextControl albumLabel;
+        private GalrozaTextControl artistLabel;
+        private GalrozaTextControl infoLabel;
 
         private string audioCDAlbumName;
         private string audioCDArtistName;
@@ -255,9 +254,9 @@ namespace LORRETOR.UI.Forms.TenFt
         //-----------------------------------------------------------------
 		private void InitializeComponent()
 		{
-			this.albumLabel = new Elreno.Spezi.Controls.PcleTextControl();
+			this.albumLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.albumLabel.ControlID = "40";
-			this.albumLabel.AntiAlias = PcleTextAntiAlias.PCLETEXTAA_ON;
+			this.albumLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
 			this.albumLabel.BackColor = System.Drawing.Color.Transparent;
 			this.albumLabel.DoubleBuffer = true;
 			this.albumLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -270,16 +269,16 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.albumLabel.MinWidthShrink = 0.7;
 			this.albumLabel.Name = "albumLabel";
 			this.albumLabel.Size = new System.Drawing.Size(472, 40);
-			this.albumLabel.StretchMode = PcleTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.albumLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
 			this.albumLabel.TabIndex = 30;
 			this.albumLabel.Text = "<album>";
 			this.albumLabel.TextTransparency = 0.3;
 			this.albumLabel.Trimming = StringTrimming.EllipsisPath;
 			this.albumLabel.VerticalAlign = StringAlignment.Center;
 
-            this.artistLabel = new Elreno.Spezi.Controls.PcleTextControl();
+            this.artistLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.artistLabel.ControlID = "41";
-			this.artistLabel.AntiAlias = PcleTextAntiAlias.PCLETEXTAA_ON;
+			this.artistLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
 			this.artistLabel.BackColor = System.Drawing.Color.Transparent;
 			this.artistLabel.DoubleBuffer = true;
 			this.artistLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -292,16 +291,16 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.artistLabel.MinWidthShrink = 0.7;
 			this.artistLabel.Name = "artistLabel";
 			this.artistLabel.Size = new System.Drawing.Size(472, 40);
-			this.artistLabel.StretchMode = PcleTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.artistLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
 			this.artistLabel.TabIndex = 31;
 			this.artistLabel.Text = "<artist>";
             this.artistLabel.TextTransparency = 0.3;
 			this.artistLabel.Trimming = StringTrimming.EllipsisPath;
 			this.artistLabel.VerticalAlign = StringAlignment.Center;
 
-            this.infoLabel = new Elreno.Spezi.Controls.PcleTextControl();
+            this.infoLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.infoLabel.ControlID = "42";
-			this.infoLabel.AntiAlias = PcleTextAntiAlias.PCLETEXTAA_ON;
+			this.infoLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
 			this.infoLabel.BackColor = System.Drawing.Color.Transparent;
 			this.infoLabel.DoubleBuffer = true;
 			this.infoLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -314,7 +313,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.infoLabel.MinWidthShrink = 0.7;
 			this.infoLabel.Name = "infoLabel";
 			this.infoLabel.Size = new System.Drawing.Size(472, 40);
-			this.infoLabel.StretchMode = PcleTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.infoLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
 			this.infoLabel.TabIndex = 32;
 			this.infoLabel.Text = "<info>";
 			this.infoLabel.TextTransparency = 0.3;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using LanguageManager;
+using BraviVia.Translation;
 
 using LORRETOR.Typedefs;
 using LORRETOR.Controller;

@@ -191,8 +191,8 @@ namespace LORRETOR.UI.Forms.TenFt
             }
         }
 
-        [DefaultValue(PcleTextAntiAlias.PCLETEXTAA_OFF)]
-        public PcleTextAntiAlias CaptionAntiAlias
+        [DefaultValue(GalrozaTextAntiAlias.None)]
+        public GalrozaTextAntiAlias CaptionAntiAlias
         {
             get { return this.tm.CaptionAntiAlias; }
             set { this.tm.CaptionAntiAlias = value; }

@@ -1,5 +1,4 @@
 using System;
-using Elreno.Spezi.Library;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

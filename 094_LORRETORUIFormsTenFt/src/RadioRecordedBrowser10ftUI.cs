@@ -11,7 +11,6 @@ namespace LORRETOR.UI.Forms.TenFt
     using LORRETOR.Controller.Tv;
     using LORRETOR.Logging;
     using LORRETOR.Typedefs;
-    using LORRETOR.UI.Forms.Common;
     using LORRETOR.UI.Docking;
     using Elreno.Spezi.Controls;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using LORRETOR.Controller.ChannelPlayer;
-using Elreno.Spezi.Library;
 using BraviVia.Translation;
 using LORRETOR.Typedefs;
 using LORRETOR.Logging;

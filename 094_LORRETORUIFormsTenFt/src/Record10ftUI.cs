@@ -1,7 +1,7 @@
 using System;
+using LORRETOR.PVR.Facade;
 using System.ComponentModel;
 using System.Drawing;
-using Elreno.Spezi.Library;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Radio;
 using LORRETOR.Controller.Tv;
@@ -19,9 +19,9 @@ namespace LORRETOR.UI.Forms.TenFt
     /// </summary>
     public abstract class Record10ftUI : BaseForm
     {
-        protected PcleRadioButton startRecordingButton;
-        private  PcleRadioButton addScheduledTaskButton;
-        private  PcleRadioButton viewScheduledTasksButton;
+        protected GalrozaRadioButton startRecordingButton;
+        private  GalrozaRadioButton addScheduledTaskButton;
+        private  GalrozaRadioButton viewScheduledTasksButton;
         private ChannelPlayerController playerController;
 
         /// <summary>
@@ -120,9 +120,9 @@ namespace LORRETOR.UI.Forms.TenFt
         /// </summary>
         private void InitializeComponent()
         {
-            this.startRecordingButton = new Elreno.Spezi.Controls.PcleRadioButton();
-            this.addScheduledTaskButton = new Elreno.Spezi.Controls.PcleRadioButton();
-            this.viewScheduledTasksButton = new Elreno.Spezi.Controls.PcleRadioButton();
+            this.startRecordingButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+            this.addScheduledTaskButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
+            this.viewScheduledTasksButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
             this.panel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -137,8 +137,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // startRecordingButton
             // 
             this.startRecordingButton.BackColor = System.Drawing.Color.Transparent;
-            this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
-            this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.StretchBestFit;
+            this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
+            this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
             this.startRecordingButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.startRecordingButton.Checked = false;
             this.startRecordingButton.ClickSound = "";
@@ -175,8 +175,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // addScheduledTaskButton
             // 
             this.addScheduledTaskButton.BackColor = System.Drawing.Color.Transparent;
-            this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
-            this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.StretchBestFit;
+            this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
+            this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
             this.addScheduledTaskButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.addScheduledTaskButton.Checked = false;
             this.addScheduledTaskButton.ClickSound = "";
@@ -213,8 +213,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // viewScheduledTasksButton
             // 
             this.viewScheduledTasksButton.BackColor = System.Drawing.Color.Transparent;
-            this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.ClearType;
-            this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.StretchBestFit;
+            this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
+            this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
             this.viewScheduledTasksButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.viewScheduledTasksButton.Checked = false;
             this.viewScheduledTasksButton.ClickSound = "";

@@ -1,4 +1,6 @@
 using System;
+using LORRETOR.PVR.Facade;
+using Elreno.Elrivia.Controls;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections;
@@ -12,7 +14,6 @@ using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Tv;
 using Elreno.Spezi.Controls;
 using LORRETOR.Controller.Settings;
-using LORRETOR.UI.Common;
 
 using LanguageManager = BraviVia.Translation.LanguageManager;
 

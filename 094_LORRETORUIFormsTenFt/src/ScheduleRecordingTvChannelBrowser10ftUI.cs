@@ -12,7 +12,7 @@ using LORRETOR.Controller.ChannelPlayer;
 
 using Elreno.Spezi.Controls;
 using Elreno.Spezi.Controls.ListBox;
-using Elreno.Spezi.Controls.Navigator;
+using Elreno.Elrivia.Controls;
 
 using BraviVia.Translation;
 using BraviVia.PMC.PMCSettingsManager;

@@ -11,10 +11,8 @@ namespace LORRETOR.UI.Forms.TenFt
     using LORRETOR.Controller;
     using LORRETOR.Logging;
     using LORRETOR.Typedefs;
-    using LORRETOR.UI.Forms.Common;
     using Elreno.Spezi.Controls;
     using Elreno.Spezi.Controls.ListBox.TextImage;
-    using Elreno.Spezi.Helpers;
 
     /// <summary>
     /// Base browser for scheduled recordings of one media type. Enter offers edit, stop or delete

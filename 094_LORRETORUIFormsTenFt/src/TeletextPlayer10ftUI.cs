@@ -24,7 +24,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		/// PcleListBox used to hold the table of contents of the current teletext
 		/// page.
 		/// </summary>
-        private	PcleMiniScrollListBox teletextMenuList;
+        private	GalrozaMiniScrollListBox teletextMenuList;
 
 		/// <summary>
 		/// Frame control containing the teletext picture.
@@ -54,7 +54,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		/// <summary>
 		/// Text control containing the current subpage number.
 		/// </summary>
-        private	PcleTextControl labelSubpage;
+        private	GalrozaTextControl labelSubpage;
 
 		/// <summary>
 		/// Required designer variable.
@@ -417,9 +417,9 @@ namespace LORRETOR.UI.Forms.TenFt
 		{
 			components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TeletextPlayer10ftUI));
-			this.teletextMenuList = new Elreno.Spezi.Controls.PcleMiniScrollListBox(this.components);
+			this.teletextMenuList = new Elreno.Spezi.Controls.GalrozaMiniScrollListBox(this.components);
 			this.teletextFrame = new Elreno.Spezi.Controls.Frame.FrameControl();
-			this.labelSubpage = new Elreno.Spezi.Controls.PcleTextControl();
+			this.labelSubpage = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.panel.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -456,10 +456,10 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.teletextMenuList.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageDisabled")));
 			this.teletextMenuList.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageDown")));
 			this.teletextMenuList.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageOver")));
-			this.teletextMenuList.CaptionAntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.AntiAlias;
+			this.teletextMenuList.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
 			this.teletextMenuList.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.teletextMenuList.CaptionScale = new System.Drawing.Size(870, 860);
-			this.teletextMenuList.CaptionStretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+			this.teletextMenuList.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
 			this.teletextMenuList.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
 			this.teletextMenuList.ControlID = "10";
 			this.teletextMenuList.DoubleBuffer = true;
@@ -515,7 +515,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// 
 			// labelSubpage
 			// 
-			this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.PcleTextAntiAlias.AntiAlias;
+			this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
 			this.labelSubpage.BackColor = System.Drawing.Color.Transparent;
 			this.labelSubpage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.labelSubpage.ControlID = "4";
@@ -525,7 +525,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.labelSubpage.Name = "labelSubpage";
 			this.labelSubpage.Offset = new System.Drawing.Point(0, 0);
 			this.labelSubpage.Size = new System.Drawing.Size(112, 32);
-			this.labelSubpage.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Fit;
+			this.labelSubpage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Fit;
 			this.labelSubpage.TabIndex = 11;
 			this.labelSubpage.Text = "0 of 0";
 			this.labelSubpage.TextTransparency = 1;

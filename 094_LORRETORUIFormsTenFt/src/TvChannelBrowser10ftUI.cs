@@ -9,14 +9,13 @@ using Elreno.Spezi;
 using Elreno.Spezi.Controls;
 
 using LORRETOR.Logging;
-using PMC.Settings;
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms.TenFt;
 
-using Language = LanguageManager.LanguageManager;
+using Language = BraviVia.Translation.LanguageManager;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

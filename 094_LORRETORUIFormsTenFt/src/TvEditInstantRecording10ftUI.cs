@@ -3,12 +3,9 @@ using System.Windows.Forms;
 using LORRETOR.Logging;
 using LORRETOR.Typedefs;
 using LORRETOR.Controller.Media;
-using LORRETOR.Controller.Utilities;
-using LORRETOR.Controller.Movie_AudioCD_Utilites;
 
 using LORRETOR.UI.Forms;
-using LORRETOR.UI.Forms.FX;
-using LORRETOR.UI.Forms.FX.TextEffect;
+using LORRETOR.UI.FX;
 
 namespace LORRETOR.UI.Forms.TenFt
 {

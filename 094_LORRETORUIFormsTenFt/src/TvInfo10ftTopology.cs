@@ -14,14 +14,14 @@ namespace LORRETOR.UI.Forms.TenFt
 		#region variables (protected)
 
 		/// <summary>
-		/// PcleTextControl used to display the title of the selected program entry.
+		/// GalrozaTextControl used to display the title of the selected program entry.
 		/// </summary>
-		protected PcleTextControl InfoTitleTextControl;
+		protected GalrozaTextControl InfoTitleTextControl;
 
 		/// <summary>
-		/// PcleTextControl used to display the description of the selected program entry.
+		/// GalrozaTextControl used to display the description of the selected program entry.
 		/// </summary>
-		protected PcleTextControl InfoDescriptionTextControl;
+		protected GalrozaTextControl InfoDescriptionTextControl;
 
 		#endregion
 
@@ -38,8 +38,8 @@ namespace LORRETOR.UI.Forms.TenFt
 			ControlFactory cFact = new ControlFactory("InfoTitle", "86");
 			// The description control below copies its caption scale from this title and divides
 			// its height by this title's height, so the title is created first.
-			InfoTitleTextControl = (PcleTextControl) cFact.CreateTextControl();
-			InfoTitleTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+			InfoTitleTextControl = (GalrozaTextControl) cFact.CreateTextControl();
+			InfoTitleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
 			InfoTitleTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoTitleTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			InfoTitleTextControl.Parent = aBaseForm.GetPanel();
@@ -47,8 +47,8 @@ namespace LORRETOR.UI.Forms.TenFt
 
 			// Both controls start with empty text until a show is set.
 			cFact = new ControlFactory("InfoDescription", "87");
-			InfoDescriptionTextControl = (PcleTextControl) cFact.CreateTextControl();
-			InfoDescriptionTextControl.StretchMode = Elreno.Spezi.Controls.PcleTextStretchModes.Scale;
+			InfoDescriptionTextControl = (GalrozaTextControl) cFact.CreateTextControl();
+			InfoDescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
 			InfoDescriptionTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoDescriptionTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			InfoDescriptionTextControl.VerticalAlign = System.Drawing.StringAlignment.Near;

@@ -12,13 +12,10 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Browser;
-using LORRETOR.Controller.Utilities;
 using LORRETOR.Controller.ChannelPlayer;
-using LORRETOR.Controller.Movie_AudioCD_Utilites;
 
 using BraviVia.Translation;
 using BraviVia.PMC.PMCSettingsManager;
-using LORRETOR.UI.Forms.FX.TextEffect;
 using Elreno.Spezi.Controls;
 
 namespace LORRETOR.UI.Forms.TenFt

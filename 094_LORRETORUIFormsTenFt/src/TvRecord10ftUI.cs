@@ -1,4 +1,5 @@
 using System;
+using LORRETOR.PVR.Facade;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -11,9 +12,7 @@ using LORRETOR.UI.Forms;
 
 using LORRETOR.Controller;
 using LORRETOR.Controller.Tv;
-using LORRETOR.Controller.Utilities;
 using LORRETOR.Controller.ChannelPlayer;
-using LORRETOR.Controller.Movie_AudioCD_Utilites;
 
 using LORRETOR.UI.Palettes;
 

@@ -9,13 +9,10 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Browser;
-using LORRETOR.Controller.Utilities;
-using LORRETOR.Controller.Movie_AudioCD_Utilites;
 using LORRETOR.Controller.ChannelPlayer;
 
 using LORRETOR.UI.Forms;
-using LORRETOR.UI.Forms.FX;
-using LORRETOR.UI.Forms.FX.TextEffect;
+using LORRETOR.UI.FX;
 
 using BraviVia.Translation;
 using BraviVia.PMC.PMCSettingsManager;

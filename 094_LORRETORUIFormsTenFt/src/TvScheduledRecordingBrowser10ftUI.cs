@@ -12,7 +12,6 @@ using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Settings;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.ChannelPlayer;
-using LORRETOR.Controller.Utilities;
 
 using LORRETOR.UI.Forms;
 

@@ -10,7 +10,7 @@ using Elreno.Spezi.Controls;
 
 using LORRETOR.UI.Forms;
 
-using Spezi.PlaneFlipper;
+// using Spezi.PlaneFlipper; (no such namespace)
 
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.QUASL;
@@ -152,7 +152,7 @@ namespace LORRETOR.UI.FormSwitching
 		/// <param name="currentPanel">Current panel (plane 1).</param>
 		/// <param name="nextPanel">Target panel (plane 2).</param>
 		/// <param name="aTransition">Transition effect to perform.</param>
-		public void Perform3DEffects(long aWindowHandle, PclePanel currentPanel, PclePanel nextPanel, TransitionEffect aTransition)
+		public void Perform3DEffects(long aWindowHandle, Elreno.Spezi.Controls.GalrozaPanel currentPanel, Elreno.Spezi.Controls.GalrozaPanel nextPanel, TransitionEffect aTransition)
 		{
 			if (Initialize(aWindowHandle) == false)
 				return;
@@ -205,7 +205,7 @@ namespace LORRETOR.UI.FormSwitching
 		/// <param name="aSourcePanel">The panel to get graphical representation from.</param>
 		/// <param name="aTargetHandle">HBITMAP handle the target panel.</param>
 		/// <param name="aTransition">Transition effect to perform.</param>
-		private void RunScript(long aWindowHandle, PclePanel aSourcePanel, long aTargetHandle, TransitionEffect aTransition)
+		private void RunScript(long aWindowHandle, Elreno.Spezi.Controls.GalrozaPanel aSourcePanel, long aTargetHandle, TransitionEffect aTransition)
 		{
 			// Script path is "<EffectsPath>\<Script>.s3d". A null EffectsPath setting yields a
 			// path starting with a backslash.
@@ -247,7 +247,7 @@ namespace LORRETOR.UI.FormSwitching
 		/// <param name="aSourcePanel">The source (current) panel.</param>
 		/// <param name="aStaticList">List of predefined parameters.</param>
 		/// <returns>An array of parameters.</returns>
-		private double[] PrepareParameters(String anOriginID, PclePanel aSourcePanel, string aStaticList)
+		private double[] PrepareParameters(String anOriginID, Elreno.Spezi.Controls.GalrozaPanel aSourcePanel, string aStaticList)
 		{			
 			ArrayList	lParameterList = new ArrayList();
 			
@@ -263,9 +263,9 @@ namespace LORRETOR.UI.FormSwitching
 		/// <param name="aParameterList">Doubly subscripted array of prepared parameters.</param>
 		/// <param name="anOriginID">ID of the control that triggered the transition. Can also be null.</param>
 		/// <param name="aSourcePanel">Panel the control belongs to.</param>
-		private void PrepareOriginParameters(ArrayList aParameterList, String anOriginID, PclePanel aSourcePanel)
+		private void PrepareOriginParameters(ArrayList aParameterList, String anOriginID, Elreno.Spezi.Controls.GalrozaPanel aSourcePanel)
 		{
-			PcleControlBase lOriginControl = null;
+			GalrozaControlBase lOriginControl = null;
 
 			if (anOriginID != null)
 				lOriginControl = FindControlByID(aSourcePanel, anOriginID);
@@ -333,18 +333,18 @@ namespace LORRETOR.UI.FormSwitching
 		/// <param name="aPanel">Panel to search.</param>
 		/// <param name="aControlID">Identification string of a control.</param>
 		/// <returns>The control with the matching ID or null if not found.</returns>
-		private PcleControlBase FindControlByID(PclePanel aPanel, String aControlID)
+		private GalrozaControlBase FindControlByID(Elreno.Spezi.Controls.GalrozaPanel aPanel, String aControlID)
 		{
 			if (aControlID == null)
 				return null;
 
-			PcleControlBase	lMatch = null;
-			PcleControlBase	lCurrentControl;
+			GalrozaControlBase	lMatch = null;
+			GalrozaControlBase	lCurrentControl;
 
 			// Only the direct children of the panel are searched, and the first match wins.
 			foreach (Control lControl in aPanel.Controls)
 			{
-				lCurrentControl = lControl as PcleControlBase;
+				lCurrentControl = lControl as GalrozaControlBase;
 
 				if ((lCurrentControl != null) && (aControlID == lCurrentControl.ControlID))
 				{

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using LORRETOR.Logging;
 using LORRETOR.UI.Forms;
-using BraviVia.LORRETOR.Licensing;
+using BraviVia.PMC.Licensing;
 
 namespace LORRETOR.UI.FormSwitching
 {

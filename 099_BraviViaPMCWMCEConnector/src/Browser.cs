@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using mshtml;
-using SHDocVw;
+// using SHDocVw; (nothing of SHDocVw is used: the events come with AxSHDocVw)
 using MsHtmHstInterop;
 using BraviVia.QUASL;
 

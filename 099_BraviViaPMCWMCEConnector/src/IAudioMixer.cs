@@ -1,4 +1,5 @@
 using System;
+using BraviVia.PMC.WMCEConnector.MCEScriptingObjects;
 
 
 namespace BraviVia.PMC.WMCEConnector

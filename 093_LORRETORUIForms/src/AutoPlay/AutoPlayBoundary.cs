@@ -1,5 +1,5 @@
 using System;
-using Misc.Windows;
+using BraviVia.Misc.Windows;
 using BraviVia.PMC;
 using System.Windows.Forms;
 using LORRETOR.Controller;

@@ -7,7 +7,7 @@ namespace BraviVia.PMC.WMCEConnector.MCEScriptingObjects
 	/// <summary>
 	/// Defines the methods to control the audio volume.
 	/// </summary>
-	public class AudioMixer : AbstractScriptingObject, IAudioMixer
+	public class AudioMixer : AbstractScriptingObject, IAudioMixer, BraviVia.PMC.WMCEConnector.IAudioMixer
 	{
 		/// <summary>
 		/// Last known values, refreshed from the controller on each read; they stand alone when no

@@ -4,10 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 
-using BraviVia.LORRETOR.Base.IPC;
-using BraviVia.LORRETOR.Base.Remote;
+using BraviVia.PMC.Base.IPC;
+using BraviVia.PMC.Base.Remote;
+using BraviVia.PMC.Base.Player;
 using BraviVia.LORRETOR.Base.Player;
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Tools.SamplePlayer;
+using BraviVia.PMC.Base.MediaItems;
 using System.Diagnostics;
 using BraviVia.QUASL;
 
@@ -71,17 +73,17 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer
 			int buttonHeight = (Settings.Instance.CompactLayout ? 24 : 40);
 			ResourceManager resources = new ResourceManager(typeof(MainMenuWindow));
 
-			this.buttonPlayerControls = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonBrowser = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonEPG = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonScheduledRecordings = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonTeletext = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonSettings = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonFullscreen = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonExit = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonOnlineServices = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonSearch = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
-			this.buttonInfo = new BraviVia.LORRETOR.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonPlayerControls = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonBrowser = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonEPG = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonScheduledRecordings = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonTeletext = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonSettings = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonFullscreen = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonExit = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonOnlineServices = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonSearch = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
+			this.buttonInfo = new BraviVia.PMC.Tools.SamplePlayer.Controls.ActionButton();
 			this.SuspendLayout();
 			// 
 			// buttonPlayerControls
@@ -375,11 +377,11 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer
 		{
 			switch (args.Message)
 			{
-				case IRCMessage.DVD:		buttonBrowser.PerformClick(); break;
-				case IRCMessage.PLAY:		buttonPlayerControls.PerformClick(); break;
-				case IRCMessage.InfoPage:	buttonInfo.PerformClick(); break;
+				case IRCMessage.Menu:		buttonBrowser.PerformClick(); break;
+				case IRCMessage.Play:		buttonPlayerControls.PerformClick(); break;
+				case IRCMessage.Help:	buttonInfo.PerformClick(); break;
 				case IRCMessage.Stop:		break;
-				case IRCMessage.Guide:		buttonEPG.PerformClick(); break;
+				case IRCMessage.EPG:		buttonEPG.PerformClick(); break;
 			}
 		}
 

@@ -4,10 +4,12 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using BraviVia.LORRETOR.Base.IPC;
+using BraviVia.PMC.Base.IPC;
+using BraviVia.PMC.Base.Player;
 using BraviVia.LORRETOR.Base.Player;
-using BraviVia.LORRETOR.Base.MediaItems;
-using BraviVia.LORRETOR.Base.EPG;
+using BraviVia.PMC.Tools.SamplePlayer;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.EPG;
 using BraviVia.LORRETOR.Tools.SamplePlayer.EPGBrowser;
 
 namespace BraviVia.LORRETOR.Tools.SamplePlayer

@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using BraviVia.LORRETOR.Base;
-using BraviVia.LORRETOR.Base.Teletext;
-using BraviVia.LORRETOR.Base.MediaItems;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.Teletext;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
 using BraviVia.LORRETOR.Base.Player;
+using BraviVia.PMC.Tools.SamplePlayer;
 using System.Drawing;
 
 namespace BraviVia.LORRETOR.Tools.SamplePlayer

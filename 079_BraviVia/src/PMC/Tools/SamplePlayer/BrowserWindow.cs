@@ -11,7 +11,8 @@ using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
 using BraviVia.PMC.Base.Player;
-using BraviVia.PMC.Tools.SamplePlayer.Channels;
+using BraviVia.LORRETOR.Base.Player;
+using BraviVia.LORRETOR.Tools.SamplePlayer.Channels;
 
 namespace BraviVia.PMC.Tools.SamplePlayer
 {
@@ -514,7 +515,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			// Create query
 			IQuery q = new Query(typeof(Channel));
 			q.And(new QueryExpressionEqual(
-				"MediaType", MediaItemType.News.ToString()));
+				"MediaType", MediaItemType.Text.ToString()));
 
 			// Execute query
 			IQueryResult r = q.Execute();

@@ -4,9 +4,10 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 
-using BraviVia.PMC.Tools.SamplePlayer.Channels;
+using BraviVia.LORRETOR.Tools.SamplePlayer.Channels;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems.Queries;
 

@@ -5,9 +5,11 @@ using System.Windows.Forms;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Processes;
 using BraviVia.PMC.Tools.SamplePlayer.Controls;
+using BraviVia.LORRETOR.Tools.SamplePlayer;
 
 namespace BraviVia.PMC.Tools.SamplePlayer
 {	
@@ -189,7 +191,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			tabControlChannelFinders.Enabled = false;
 
 			ChannelFinderProcess cfp = ChannelFinderProcess.Instance;
-			cfp.ScanMode = ChannelFinderScanMode.Default;
+			cfp.ScanMode = ChannelFinderScanMode.Smart;
 			cfp.ProcessEnding += new EventHandler(this.process_ProcessEnding);
 			cfp.WorkerDone += new System.EventHandler(this.process_WorkerDone);
 

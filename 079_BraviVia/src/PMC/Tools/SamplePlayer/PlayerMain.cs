@@ -6,9 +6,11 @@ using System.Windows.Forms;
 using BraviVia.OOF;
 using BraviVia.QUASL;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Tools.SamplePlayer.EPGBrowser;
+using Channels = BraviVia.LORRETOR.Tools.SamplePlayer.Channels;
 
 namespace BraviVia.PMC.Tools.SamplePlayer
 {
@@ -253,6 +255,8 @@ namespace BraviVia.PMC.Tools.SamplePlayer
             // 
             this.imageListMuteIcons.ImageSize = new System.Drawing.Size(16, 16);
             this.imageListMuteIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListMuteIcons.ImageStream")));
+            // the ImageListStreamer resource cannot be made under Mono: blank placeholders stand in for the list's images
+            if (this.imageListMuteIcons.Images.Count == 0) this.imageListMuteIcons.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
             this.imageListMuteIcons.TransparentColor = System.Drawing.Color.Transparent;
             // 
             // groupBoxAudio
@@ -462,7 +466,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
           duration = position;
         // The range only changes when there is a duration or the current object allows seeking;
         // otherwise the previous range stays.
-        if(duration > 0 || (player.GetCapabilities(player.CurrentObject) & BraviVia.PMC.Base.Player.PlayerCaps.AllowSeek) != 0)
+        if(duration > 0 || (player.GetCapabilities(player.CurrentObject) & BraviVia.PMC.Base.Player.PlayerCapabilities.Seekable) != 0)
         {
           // special case if duration stays 0
           if(duration == 0)
@@ -524,7 +528,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
       if(player != null) 
       {			
 				int duration = (int)player.Duration.ToDouble();
-				if(duration > 0 || (player.GetCapabilities( player.CurrentObject ) & BraviVia.PMC.Base.Player.PlayerCaps.AllowSeek) != 0)
+				if(duration > 0 || (player.GetCapabilities( player.CurrentObject ) & BraviVia.PMC.Base.Player.PlayerCapabilities.Seekable) != 0)
         {
           // special case if duration stays 0
           if(duration == 0)

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Remote;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.PMC.Base.MediaItems;
 
 using PT = BraviVia.QUASL.PTrace;
@@ -481,7 +482,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
                 {
                 // While scanning, channel changes do not start playback, so a scan does not tune
                 // each channel it passes.
-                if (ChannelFinderProcess.Instance.ScanMode != ChannelFinderScanMode.None) return;
+                if (ChannelFinderProcess.Instance.IsRunning()) return;
                 PlayerProcess.Instance.AddPlaybackObject(ChannelFinderProcess.Instance.CurrentChannelFinder);
                 PlayerProcess.Instance.StartPlayback();
                 }
@@ -505,7 +506,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
                     Close();
                     break;
        
-                case IRCMessage.Live:
+                case IRCMessage.LiveTV:
                     // Switch player to full screen mode
                     FullScreen = !FullScreen;
                     break;

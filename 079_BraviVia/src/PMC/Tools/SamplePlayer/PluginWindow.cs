@@ -6,6 +6,7 @@ using BraviVia.PMC.WMCEConnector;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.Remote;
 using BraviVia.PMC.Base.Player;
+using BraviVia.LORRETOR.Base.Player;
 
 namespace BraviVia.PMC.Tools.SamplePlayer
     {

@@ -101,7 +101,6 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			this.labelTitle.BackColor = System.Drawing.SystemColors.InactiveBorder;
 			this.labelTitle.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.labelTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.labelTitle.ImageGap = 5;
 			this.labelTitle.Location = new System.Drawing.Point(280, 8);
 			this.labelTitle.Name = "labelTitle";
 			this.labelTitle.Size = new System.Drawing.Size(504, 40);
@@ -137,6 +136,8 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			// 
 			this.imageListTitleImages.ImageSize = new System.Drawing.Size(16, 16);
 			this.imageListTitleImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListTitleImages.ImageStream")));
+			// the ImageListStreamer resource cannot be made under Mono: blank placeholders stand in for the list's images
+			if (this.imageListTitleImages.Images.Count == 0) this.imageListTitleImages.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
 			this.imageListTitleImages.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// SettingsWindow

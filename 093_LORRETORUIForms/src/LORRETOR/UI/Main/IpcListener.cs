@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
-using SmartCard.Logging;
+using LORRETOR.Logging;
 using LORRETOR.Controller;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Controller.Radio;

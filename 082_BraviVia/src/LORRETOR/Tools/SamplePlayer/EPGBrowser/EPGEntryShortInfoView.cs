@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BraviVia.LORRETOR.Base.EPG;
-using BraviVia.LORRETOR.Base.MediaItems;
-using BraviVia.LORRETOR.Base.Schedule;
-using BraviVia.LORRETOR.Tools.SamplePlayer.Controls;
+using BraviVia.PMC.Base.EPG;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Tools.SamplePlayer.Controls;
 
 namespace BraviVia.LORRETOR.Tools.SamplePlayer.EPGBrowser
 {
@@ -133,7 +133,7 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer.EPGBrowser
 			if ( EPGEntry == null )
 				return;
 
-			SchedulerRecordTask task = Plugins.Record.RecorderHelper.CreateRecordTask ( this.EPGEntry );
+			SchedulerRecordTask task = BraviVia.PMC.Base.Record.RecorderHelper.CreateRecordTask ( this.EPGEntry );
 			// No recording is scheduled when no task is returned.
 			if ( task != null )
 			{

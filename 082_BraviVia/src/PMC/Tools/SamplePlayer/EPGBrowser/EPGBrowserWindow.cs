@@ -7,10 +7,11 @@ using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
 
 using BraviVia.PMC.Tools.SamplePlayer.Controls;
-using BraviVia.PMC.Tools.SamplePlayer.Channels;
+using BraviVia.LORRETOR.Tools.SamplePlayer.Channels;
 
 using BraviVia.PMC.Base.Player;
-using BraviVia.PMC.Base.Scheduler;
+using BraviVia.LORRETOR.Base.Player;
+using BraviVia.PMC.Base.Schedule;
 
 namespace BraviVia.PMC.Tools.SamplePlayer.EPGBrowser
 {
@@ -68,7 +69,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.EPGBrowser
       this.menuItemDecodeSelected = new System.Windows.Forms.MenuItem();
       this.menuItemDecodeAll = new System.Windows.Forms.MenuItem();
       this.menuItemDeleteAll = new System.Windows.Forms.MenuItem();
-      this.categoryViewEpgEntries = new BraviVia.PMC.Tools.SamplePlayer.EPGBrowser.CategoryView();
+      this.categoryViewEpgEntries = new BraviVia.PMC.Tools.SamplePlayer.CategoryView();
       this.SuspendLayout();
       // 
       // labelChannel
@@ -252,7 +253,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.EPGBrowser
         System.Collections.ArrayList objects = new System.Collections.ArrayList(result.Items);
         // Grouping relies on this start-time order. Unsorted input would open extra categories
         // whenever a later date was followed by an earlier one.
-        objects.Sort(new EPGEntryComparer(EPGEntryCompareMethod.Channel_StartTime));
+        objects.Sort(new EPGEntryComparer(EPGEntryCompareMethod.StartTime));
       
         Category category = null;
         ListView listView = null;
@@ -377,7 +378,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.EPGBrowser
         if (_epgView == null)
         {
           _epgView = new EPGEntryView();
-          _epgView.AttachToWindow (this, DockPosition.Right, DockFlags.Top|DockFlags.Bottom);
+          _epgView.AttachToWindow (this, DockPosition.Right, DockFlags.SameHeight);
         }
 
         _epgView.Show();

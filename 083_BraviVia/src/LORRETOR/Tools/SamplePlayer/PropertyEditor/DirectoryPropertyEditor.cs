@@ -3,7 +3,7 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor
 	using System;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using BraviVia.LORRETOR.Base;
+	using BraviVia.PMC.Base;
 
 	/// <summary>
 	/// Row editor for a folder setting: a label, a text box and a browse button, laid out left to

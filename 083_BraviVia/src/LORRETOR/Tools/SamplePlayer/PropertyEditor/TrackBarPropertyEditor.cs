@@ -4,7 +4,7 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.ComponentModel;
-	using BraviVia.LORRETOR.Base;
+	using BraviVia.PMC.Base;
 
 	public interface IPropertyEditorFactory
 	{

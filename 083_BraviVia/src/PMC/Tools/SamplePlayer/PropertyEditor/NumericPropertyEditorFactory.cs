@@ -1,3 +1,4 @@
+using BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor;
 using System.ComponentModel;
 using System.Windows.Forms;
 

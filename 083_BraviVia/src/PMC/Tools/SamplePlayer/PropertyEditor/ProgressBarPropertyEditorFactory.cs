@@ -1,4 +1,5 @@
 using System;
+using BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor;
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -1,4 +1,5 @@
 using System;
+using BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor;
 using System.Collections;
 using System.Windows.Forms;
 using BraviVia.PMC.Base;

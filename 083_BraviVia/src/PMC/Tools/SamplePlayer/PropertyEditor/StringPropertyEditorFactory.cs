@@ -1,4 +1,5 @@
 using System;
+using BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -24,10 +25,10 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 					Base.PropertyAttributes.StringContentAttribute;
 				if ( attr!=null )
 				{
-					if ( attr.Type == Base.PropertyAttributes.StringContentType.Path )
+					if ( attr.Type == Base.PropertyAttributes.StringContentType.Directory )
 						return new DirectoryPropertyEditor ( obj,propertyName );
 					
-					if ( attr.Type == Base.PropertyAttributes.StringContentType.File )
+					if ( attr.Type == Base.PropertyAttributes.StringContentType.Filename )
 						return new FilePropertyEditor ( obj,propertyName );
 				}
 				return new StringPropertyEditor ( obj,propertyName );

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using BraviVia.PMC.Licensing;
 using BraviVia.PMC.Settings;
-using BraviVia.PMC.Typedefs;
+using LORRETOR.Typedefs;
 using BraviVia.PMC.Base;
-using BraviVia.PMC.UI;
+// using BraviVia.PMC.UI; (no such namespace)
 using BraviVia.PMC.UI.Forms;
 
 namespace BraviVia.PMC.UI.Forms

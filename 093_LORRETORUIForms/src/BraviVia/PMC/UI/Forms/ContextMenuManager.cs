@@ -1,7 +1,7 @@
 using BraviVia.PMC.UI.Forms;
 using BraviVia.PMC.Settings;
-using BraviVia.PMC.Typedefs;
-using BraviVia.PMC.UI;
+using LORRETOR.Typedefs;
+// using BraviVia.PMC.UI; (no such namespace)
 using BraviVia.PMC.UI.Forms;
 
 namespace BraviVia.PMC.UI.Forms

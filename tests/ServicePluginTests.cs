@@ -1,0 +1,283 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using BraviVia.BaseControls.Themes;
+using BraviVia.OOF;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.EPG;
+using BraviVia.PMC.Base.IPC;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Plugins.PVR;
+using BraviVia.PMC.Service.Base;
+using BraviVia.PMC.Service.Notification;
+using BraviVia.PMC.Service.Plugin.EPG.Sync;
+using BraviVia.PMC.Service.Plugin.EPG.TitanTV;
+using BraviVia.PMC.Service.Plugin.Scheduler;
+using BraviVia.PMC.Base.Player;
+using BraviVia.PMC.Base.Record;
+using BraviVia.Translation;
+using Microsoft.Win32;
+using Xunit;
+
+namespace MediaCenter.Tests
+{
+	public class ServicePluginTests
+	{
+		/// <summary>As the service's plug-in manager does: load, make the components, register their object ids, start the stores.</summary>
+		static PluginManager ServicePlugins(params Type[] fromAssemblies)
+		{
+			PluginManager pm = PluginManager.Instance;
+			foreach (Type t in fromAssemblies)
+				pm.LoadPlugin(t.Assembly.Location);
+			pm.InitializeComponents();
+			foreach (IObjectID oid in pm.FindComponents(typeof(IObjectID)))
+				ObjectIDManager.Instance.AddType(oid.GetType());
+			BasePersistenceManager.InitializeAll();
+			return pm;
+		}
+
+		static T Plugin<T>(PluginManager pm) where T : class
+		{
+			foreach (IServicePlugin p in pm.FindComponents(typeof(IServicePlugin)))
+				if (p is T)
+					return (T)(object)p;
+			return null;
+		}
+
+		[Fact]
+		public void EpgSyncAndCleanupJobsAreMadeAtTheConfiguredTimes()
+		{
+			TestFiles.InOwnDomain(EpgSyncAndCleanupJobsAreMadeAtTheConfiguredTimesInItsDomain);
+		}
+
+		static void EpgSyncAndCleanupJobsAreMadeAtTheConfiguredTimesInItsDomain()
+		{
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+			{
+				k.SetValue("PMCS.EPGSync.StartTime", "03:15:00");
+				k.SetValue("PMCS.EPGCleanup.StartTime", "04:45:00");
+			}
+			PluginManager pm = ServicePlugins(typeof(PvrComponent), typeof(TestDVBT), typeof(Channel), typeof(AbstractSchedulerTask), typeof(EPGSyncPlugin));
+			Assert.NotEmpty(pm.FindComponents(typeof(IEPGDecoder))); // the tuner stand-in's decoders, which the sync job runs
+			foreach (IServicePlugin p in pm.FindComponents(typeof(IServicePlugin)))
+				if (p is EPGSyncPlugin || p is EPGCleanupPlugin)
+				{
+					p.Init(new string[0]);
+					p.Start();
+				}
+			SchedulerProcessExecutorTask sync = null, cleanup = null;
+			foreach (SchedulerProcessExecutorTask t in new Query(typeof(SchedulerProcessExecutorTask)).Execute())
+			{
+				if (t.ProcessClassName == typeof(EPGSyncFullProcess).FullName)
+					sync = t;
+				if (t.ProcessClassName == typeof(EPGSyncCleanupProcess).FullName)
+					cleanup = t;
+			}
+			Assert.Equal(new TimeSpan(3, 15, 0), sync.StartTime.TimeOfDay);
+			Assert.Equal(new TimeSpan(4, 45, 0), cleanup.StartTime.TimeOfDay);
+			Assert.Equal(SchedulerTaskType.Daily, sync.Type);
+			Assert.IsType<EPGSyncFullProcess>(sync.Process); // the worker is found among the plug-in components
+		}
+
+		[Fact]
+		public void TitanTvFileBecomesAScheduledRecordingAndIsDeleted()
+		{
+			TestFiles.InOwnDomain(TitanTvFileBecomesAScheduledRecordingAndIsDeletedInItsDomain);
+		}
+
+		static void TitanTvFileBecomesAScheduledRecordingAndIsDeletedInItsDomain()
+		{
+			PluginManager pm = ServicePlugins(typeof(Channel), typeof(AbstractSchedulerTask), typeof(TitanTVPlugin));
+			string station = "WTST" + new Random().Next(1000, 9999);
+			Channel channel = new Channel();
+			channel.Name = station;
+			channel.MediaType = MediaItemType.Video;
+			channel.Create();
+			channel.Commit();
+			string folder = TestFiles.NewFolder();
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("PMCS.TVPIPath", folder);
+			TitanTVPlugin titan = Plugin<TitanTVPlugin>(pm);
+			titan.Init(new string[0]);
+			titan.Start();
+			try
+			{
+				string title = "Evening news " + station, file = Path.Combine(folder, "record.tvpi");
+				File.WriteAllText(file, "<tvpi version=\"1.0\"><program><station>" + station + "</station><tv-mode>digital</tv-mode><program-title>" + title
+					+ "</program-title><program-description>Headlines</program-description><rf-channel>47</rf-channel>"
+					+ "<start-date>20310501</start-date><start-time>23:30</start-time><duration>01:15</duration></program></tvpi>");
+				for (int i = 0; i < 200 && File.Exists(file); i++)
+					Thread.Sleep(100);
+				Assert.False(File.Exists(file));
+				SchedulerRecordTask task = null;
+				foreach (SchedulerRecordTask t in new Query(typeof(SchedulerRecordTask)).Execute())
+					if (t.Title == title)
+						task = t;
+				Assert.Equal(new DateTime(2031, 5, 1, 23, 30, 0), task.StartTime);
+				Assert.Equal(new TimeSpan(1, 15, 0), task.Duration);
+				Assert.Equal(station, task.Channel.Name);
+			}
+			finally
+			{
+				titan.Stop();
+			}
+		}
+
+		[Fact]
+		public void NotificationFromAnotherProcessPopsUp()
+		{
+			TestFiles.InOwnDomain(NotificationFromAnotherProcessPopsUpInItsDomain);
+		}
+
+		static void NotificationFromAnotherProcessPopsUpInItsDomain()
+		{
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("PMCS.Notifications.Enable", "True");
+			StringTranslator.LanguageManager = LanguageManager.GetInstance(); // what the service sets before
+			NotificationManager notifications = new NotificationManager();
+			IPCMessageManager ipc = IPCMessageManager.Instance;
+			notifications.ConnectToIPC(ipc);
+			ipc.BeginReceive();
+			notifications.Enable = true;
+			try
+			{
+				// another process: a one-line program that sends the notification
+				string text = "Hello " + Guid.NewGuid().ToString("N").Substring(0, 6);
+				string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(NotificationManager).Assembly.Location);
+				string exe = Path.Combine(bin, "other" + Guid.NewGuid().ToString("N") + ".exe");
+				File.WriteAllText(Path.Combine(dir, "other.cs"), "class Other { static void Main() { BraviVia.PMC.Service.Notification.NotificationManager.Show(\"Information:" + text + "\"); } }");
+				Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\" \"-r:" + Path.Combine(bin, "pmc.base.ipc.dll") + "\" \"-r:" + Path.Combine(bin, "PMC.Service.Notification.dll") + "\" \"" + Path.Combine(dir, "other.cs") + "\"") { UseShellExecute = false }).WaitForExit();
+				Process other = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+				Assert.True(other.WaitForExit(30000));
+				File.Delete(exe);
+				NotificationMessageWindow shown = null;
+				for (DateTime end = DateTime.Now.AddSeconds(20); shown == null && DateTime.Now < end; Thread.Sleep(50))
+				{
+					Application.DoEvents();
+					foreach (Form f in Application.OpenForms)
+						if (f is NotificationMessageWindow && f.Visible && ((NotificationMessageWindow)f).Message == text)
+							shown = (NotificationMessageWindow)f;
+				}
+				Assert.NotNull(shown);
+				Assert.True(shown.TopMost);
+			}
+			finally
+			{
+				notifications.DisconnectFromIPC(ipc);
+			}
+		}
+
+		[Fact]
+		public void TrayUiIsLoadedByNameAndReadsItsTheme()
+		{
+			TestFiles.InOwnDomain(TrayUiIsLoadedByNameAndReadsItsThemeInItsDomain);
+		}
+
+		static void TrayUiIsLoadedByNameAndReadsItsThemeInItsDomain()
+		{
+			PluginManager pm = PluginManager.Instance;
+			pm.LoadPlugin(Path.Combine(Path.GetDirectoryName(typeof(IServiceUI).Assembly.Location), "PMC.Tools.PMCSIcon.dll"));
+			IServiceUI ui = null;
+			foreach (object o in pm.FindComponents(typeof(IServiceUI)))
+				if (o.GetType().FullName == "BraviVia.PMC.Tools.PMCSIcon.ServiceUI")
+					ui = (IServiceUI)o;
+			Assert.NotNull(ui);
+			string dir = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(dir, "App.xml"), "<Theme><Tables><Table type=\"Color\"><Entry id=\"TrayTest\" value=\"Navy\"/></Table></Tables></Theme>");
+			XmlThemeManager.Load(Theme.GlobalInstance, Path.Combine(dir, "App.xml"), true);
+			Assert.Equal(Color.Navy, Theme.GlobalInstance.GetObject(typeof(Color), "TrayTest"));
+		}
+		[Fact]
+		public void SchedulerRecordsATaskAtItsTimeMarksAMissedOneAndVetoesShutdownMeanwhile()
+		{
+			TestFiles.InOwnDomain(SchedulerRecordsATaskAtItsTimeMarksAMissedOneAndVetoesShutdownMeanwhileInItsDomain);
+		}
+
+		static SchedulerRecordTask Stored(string id)
+		{
+			IQueryResult r = new Query(typeof(SchedulerRecordTask)).Execute();
+			if (r != null)
+				foreach (SchedulerRecordTask t in r)
+					if (t.ObjectID.IDToString() == id)
+						return t;
+			return null;
+		}
+
+		static string NewTask(Channel channel, DateTime startUtc, TimeSpan duration)
+		{
+			SchedulerRecordTask t = new SchedulerRecordTask();
+			t.Channel = channel;
+			t.Type = SchedulerTaskType.RunOnce;
+			t.StartTime = startUtc;
+			t.Duration = duration;
+			t.Title = "Scheduled";
+			t.PreloadTime = TimeSpan.Zero;
+			t.Create();
+			t.Commit();
+			return t.ObjectID.IDToString();
+		}
+
+		static void SchedulerRecordsATaskAtItsTimeMarksAMissedOneAndVetoesShutdownMeanwhileInItsDomain()
+		{
+			string data = TestFiles.NewFolder(), card = "Tests Card " + Guid.NewGuid().ToString("N");
+			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";DVBT\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "dvbt;506000;Das Erste;sid=28106;tsid=1101;onid=8468\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
+			string shared = TestFiles.NewFolder();
+			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
+			File.WriteAllText(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV/index.xml"), "<AnalogTvCountries><Country Name=\"Germany\" CountryCode=\"49\" DefaultVideoStandard=\"PAL_B\" /></AnalogTvCountries>");
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
+				k.SetValue("SharedPath", shared);
+			string capture = TestFiles.NewFolder();
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Capture.Path", capture);
+			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("Capture.Path", capture);
+			PluginManager pm = ServicePlugins(typeof(PvrComponent), typeof(TestDVBT), typeof(Channel), typeof(AbstractSchedulerTask), typeof(SchedulerPlugin));
+			PvrComponent dvbt = null;
+			foreach (PvrComponent c in pm.FindComponents(typeof(PvrComponent)))
+				if (c.FullName == card + ":DVBT")
+					dvbt = c;
+			IChannelFinder finder = dvbt.GetChannelFinder(0);
+			ManualResetEvent done = new ManualResetEvent(false);
+			finder.ChannelFound += delegate { };
+			finder.ChannelFindingDone += delegate { done.Set(); };
+			finder.Start(ChannelFinderScanMode.Full);
+			Assert.True(done.WaitOne(20000));
+			((ITransactionObject)finder).Commit();
+			finder.Cleanup();
+			ChannelFinderProcess.InitializeChannels(); // the smart scan makes the station a channel
+			Channel channel = null;
+			foreach (Channel c in new Query(typeof(Channel)).Execute())
+				foreach (object d in c.ChannelDescriptors)
+					if (d is IPvrChannelDescriptor && ((IPvrChannelDescriptor)d).DeviceName == dvbt.FullName)
+						channel = c;
+
+			string due = NewTask(channel, DateTime.UtcNow.AddSeconds(8), TimeSpan.FromSeconds(6));
+			string missed = NewTask(channel, DateTime.UtcNow.AddHours(-2), TimeSpan.FromMinutes(30));
+			SchedulerPlugin scheduler = Plugin<SchedulerPlugin>(pm);
+			scheduler.Init(new string[0]);
+			scheduler.Start();
+			try
+			{
+				Assert.Equal(SchedulerTaskStatus.missed, Stored(missed).Status);
+				for (int i = 0; i < 300 && !((IRecorder)dvbt.Recorder).IsRecording(); i++)
+					Thread.Sleep(100);
+				Assert.True(((IRecorder)dvbt.Recorder).IsRecording());
+				Assert.False(((IServicePlugin2)scheduler).AllowShutdown()); // vetoed while the task runs
+				for (int i = 0; i < 600 && !((IServicePlugin2)scheduler).AllowShutdown(); i++)
+					Thread.Sleep(100);
+				Assert.True(new FileInfo(Assert.Single(Directory.GetFiles(capture, "*.mpg", SearchOption.AllDirectories))).Length > 0);
+			}
+			finally
+			{
+				scheduler.Stop();
+			}
+		}
+	}
+}
