@@ -49,6 +49,22 @@ namespace MediaCenter.Tests
 			return null;
 		}
 
+		/// <summary>Another process: a one-statement program compiled beside the test's assemblies and run; its exit code.</summary>
+		static int Other(string statement, params string[] references)
+		{
+			string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(IPCMessageManager).Assembly.Location);
+			string exe = Path.Combine(bin, "other" + Guid.NewGuid().ToString("N") + ".exe");
+			File.WriteAllText(Path.Combine(dir, "other.cs"), "class Other { static void Main() { " + statement + " } }");
+			string refs = "";
+			foreach (string r in references)
+				refs += " \"-r:" + Path.Combine(bin, r) + "\"";
+			Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\"" + refs + " \"" + Path.Combine(dir, "other.cs") + "\"") { UseShellExecute = false }).WaitForExit();
+			Process other = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+			Assert.True(other.WaitForExit(30000));
+			File.Delete(exe);
+			return other.ExitCode;
+		}
+
 		[Fact]
 		public void EpgSyncAndCleanupJobsAreMadeAtTheConfiguredTimes()
 		{
@@ -146,15 +162,8 @@ namespace MediaCenter.Tests
 			notifications.Enable = true;
 			try
 			{
-				// another process: a one-line program that sends the notification
 				string text = "Hello " + Guid.NewGuid().ToString("N").Substring(0, 6);
-				string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(NotificationManager).Assembly.Location);
-				string exe = Path.Combine(bin, "other" + Guid.NewGuid().ToString("N") + ".exe");
-				File.WriteAllText(Path.Combine(dir, "other.cs"), "class Other { static void Main() { BraviVia.PMC.Service.Notification.NotificationManager.Show(\"Information:" + text + "\"); } }");
-				Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\" \"-r:" + Path.Combine(bin, "pmc.base.ipc.dll") + "\" \"-r:" + Path.Combine(bin, "PMC.Service.Notification.dll") + "\" \"" + Path.Combine(dir, "other.cs") + "\"") { UseShellExecute = false }).WaitForExit();
-				Process other = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
-				Assert.True(other.WaitForExit(30000));
-				File.Delete(exe);
+				Assert.Equal(0, Other("BraviVia.PMC.Service.Notification.NotificationManager.Show(\"Information:" + text + "\");", "pmc.base.ipc.dll", "PMC.Service.Notification.dll"));
 				NotificationMessageWindow shown = null;
 				for (DateTime end = DateTime.Now.AddSeconds(20); shown == null && DateTime.Now < end; Thread.Sleep(50))
 				{
@@ -277,6 +286,35 @@ namespace MediaCenter.Tests
 			finally
 			{
 				scheduler.Stop();
+			}
+		}
+		[Fact]
+		public void IpcRelayPluginPassesAMessageFromAnotherProcess()
+		{
+			TestFiles.InOwnDomain(IpcRelayPluginPassesAMessageFromAnotherProcessInItsDomain);
+		}
+
+		static void IpcRelayPluginPassesAMessageFromAnotherProcessInItsDomain()
+		{
+			IPCMessageManager.PreferedModuleName = "TCP"; // the relay's transport, chosen before the domain's first message
+			PluginManager pm = ServicePlugins(typeof(BraviVia.PMC.Service.Plugin.IPCRelay.IPCRelayPlugin));
+			IServicePlugin relay = Plugin<BraviVia.PMC.Service.Plugin.IPCRelay.IPCRelayPlugin>(pm);
+			relay.Init(new string[0]);
+			relay.Start();
+			try
+			{
+				string data = Guid.NewGuid().ToString("N"), received = null;
+				ManualResetEvent arrived = new ManualResetEvent(false);
+				IPCMessageManager.Instance.AddFilter(new IPCMessageFilter("Test.Relay", delegate(object s, IPCMessage m) { received = m.Data; arrived.Set(); }));
+				IPCMessageManager.Instance.BeginReceive();
+				Thread.Sleep(1500);
+				Assert.Equal(0, Other("BraviVia.PMC.Base.IPC.IPCMessageManager.PreferedModuleName = \"TCP\"; BraviVia.PMC.Base.IPC.IPCMessageManager.Instance.SendMessage(\"Test.Relay\", \"" + data + "\");", "pmc.base.ipc.dll"));
+				Assert.True(arrived.WaitOne(10000));
+				Assert.Equal(data, received);
+			}
+			finally
+			{
+				relay.Stop();
 			}
 		}
 	}

@@ -17,7 +17,7 @@ namespace MediaCenter.Tests
 {
 	public class ToolsTests
 	{
-		static string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin"));
+		static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin"));
 
 		public static Process Recorder(string taskID)
 		{
@@ -175,6 +175,59 @@ namespace MediaCenter.Tests
 				EventManager.Instance.EndReceive();
 				form.Dispose();
 			}
+		}
+		[Fact]
+		public void RecorderRecordsItsTaskIntoAFile()
+		{
+			TestFiles.InOwnDomain(RecorderRecordsItsTaskIntoAFileInItsDomain);
+		}
+
+		static void RecorderRecordsItsTaskIntoAFileInItsDomain()
+		{
+			// the tuner stand-in: a card with an FM tuner and two stations
+			string data = TestFiles.NewFolder(), card = "Recorder Card " + Guid.NewGuid().ToString("N");
+			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";FMRadio\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "fm;88800;Radio Eins\nfm;101300;Klassik FM\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
+			string capture = TestFiles.NewFolder();
+			using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Capture.Path", capture);
+			// its stations scanned and made channels, as the programs do
+			PluginManager pm = PluginManager.Instance;
+			pm.LoadPlugin(typeof(Channel).Assembly.Location);
+			pm.LoadPlugin(typeof(SchedulerRecordTask).Assembly.Location);
+			pm.LoadPlugin(typeof(BraviVia.PMC.Plugins.PVR.PvrComponent).Assembly.Location);
+			pm.LoadPlugin(Path.Combine(Bin, "PMC.Plugins.PVR.Configuration.Generic.dll"));
+			pm.InitializeComponents();
+			BasePersistenceManager.InitializeAll();
+			BraviVia.PMC.Plugins.PVR.PvrComponent fm = null;
+			foreach (BraviVia.PMC.Plugins.PVR.PvrComponent c in pm.FindComponents(typeof(BraviVia.PMC.Plugins.PVR.PvrComponent)))
+				if (c.FullName == card + ":FMRadio")
+					fm = c;
+			IChannelFinder finder = fm.GetChannelFinder(0);
+			ManualResetEvent done = new ManualResetEvent(false);
+			finder.ChannelFound += delegate { };
+			finder.ChannelFindingDone += delegate { done.Set(); };
+			finder.Start(ChannelFinderScanMode.Full);
+			Assert.True(done.WaitOne(20000));
+			((ITransactionObject)finder).Commit();
+			finder.Cleanup();
+			BraviVia.PMC.Base.Player.ChannelFinderProcess.InitializeChannels();
+
+			SchedulerRecordTask task = new SchedulerRecordTask();
+			task.Channel = fm.GetChannel((BraviVia.PMC.Plugins.PVR.IPvrChannelDescriptor)fm.ChannelDescriptors[0]);
+			task.Title = "Recorder " + card;
+			task.Type = SchedulerTaskType.RunOnce;
+			task.StartTime = DateTime.Now.ToUniversalTime().AddSeconds(5);
+			task.Duration = TimeSpan.FromSeconds(5);
+			task.Create();
+			task.Commit();
+			Thread.Sleep(3500); // Mono writes its registry files, where the task is kept, 3 seconds after a change
+			Process recorder = Recorder(task.ObjectID.IDToString());
+			Assert.True(recorder.WaitForExit(120000));
+			Assert.Equal(0, recorder.ExitCode);
+			Assert.True(new FileInfo(Assert.Single(Directory.GetFiles(capture, "*.mpg", SearchOption.AllDirectories))).Length > 0);
 		}
 	}
 }
