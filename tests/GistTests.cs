@@ -90,6 +90,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void UpdateDownloadsTheGuideAndStoresItsEntries()
 		{
+			TestFiles.InOwnDomain(UpdateDownloadsTheGuideAndStoresItsEntriesInItsDomain);
+		}
+
+		static void UpdateDownloadsTheGuideAndStoresItsEntriesInItsDomain()
+		{
 			string server = GistServer();
 			GistStores();
 			GistEnvironment.Key = "KEY-1";
@@ -109,6 +114,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void WizardWindowWalksItsPages()
+		{
+			TestFiles.InOwnDomain(WizardWindowWalksItsPagesInItsDomain);
+		}
+
+		static void WizardWindowWalksItsPagesInItsDomain()
 		{
 			System.Environment.SetEnvironmentVariable("GIST_SERVER", GistServer());
 			GistStores();
@@ -145,6 +155,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void SettingsPageRefusesABadKeyAndKeepsAGoodOne()
+		{
+			TestFiles.InOwnDomain(SettingsPageRefusesABadKeyAndKeepsAGoodOneInItsDomain);
+		}
+
+		static void SettingsPageRefusesABadKeyAndKeepsAGoodOneInItsDomain()
 		{
 			System.Environment.SetEnvironmentVariable("GIST_SERVER", GistServer());
 			GistEnvironment.Key = "";

@@ -91,6 +91,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void EpgEntriesStoredMergedAndFoundByTime()
 		{
+			TestFiles.InOwnDomain(EpgEntriesStoredMergedAndFoundByTimeInItsDomain);
+		}
+
+		static void EpgEntriesStoredMergedAndFoundByTimeInItsDomain()
+		{
 			MemoryStorage(typeof(Channel));
 			new EPGEntryPersistenceManager().PrepareStorage();
 			new EPGEntryDescriptionPersistenceManager().PrepareStorage();
@@ -121,6 +126,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void RecordingTasksFromEpgAndTimeStoredAndConflictsFound()
+		{
+			TestFiles.InOwnDomain(RecordingTasksFromEpgAndTimeStoredAndConflictsFoundInItsDomain);
+		}
+
+		static void RecordingTasksFromEpgAndTimeStoredAndConflictsFoundInItsDomain()
 		{
 			MemoryStorage(typeof(Channel));
 			new EPGEntryPersistenceManager().PrepareStorage();
@@ -157,6 +167,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void RecorderProcessFollowsItsCommandMessages()
+		{
+			TestFiles.InOwnDomain(RecorderProcessFollowsItsCommandMessagesInItsDomain);
+		}
+
+		static void RecorderProcessFollowsItsCommandMessagesInItsDomain()
 		{
 			MemoryStorage(typeof(Channel), typeof(BaseMediaItem));
 			new SchedulerTaskPersistenceManager().PrepareStorage();

@@ -44,6 +44,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void SettingsWindowListsThePagesOfAPlugin()
 		{
+			TestFiles.InOwnDomain(SettingsWindowListsThePagesOfAPluginInItsDomain);
+		}
+
+		static void SettingsWindowListsThePagesOfAPluginInItsDomain()
+		{
 			SettingsForm form = SettingsForm.CreateInstance("Settings");
 			SettingsControl control = form.SettingsControl;
 			control.LoadFile(Path.GetFileName(typeof(SamplePage).Assembly.Location));
