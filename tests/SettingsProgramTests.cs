@@ -49,6 +49,7 @@ namespace MediaCenter.Tests
 
 		static void SettingsWindowListsThePagesOfAPluginInItsDomain()
 		{
+			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(SamplePage).Assembly.Location); // the Settings program looks for its plug-ins from its folder
 			SettingsForm form = SettingsForm.CreateInstance("Settings");
 			SettingsControl control = form.SettingsControl;
 			control.LoadFile(Path.GetFileName(typeof(SamplePage).Assembly.Location));
