@@ -64,6 +64,11 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void EpgBrowserListsAChannelsProgrammesAndRecordsOne()
 		{
+			TestFiles.InOwnDomain(EpgBrowserListsAChannelsProgrammesAndRecordsOneInItsDomain);
+		}
+
+		static void EpgBrowserListsAChannelsProgrammesAndRecordsOneInItsDomain()
+		{
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new ChannelPersistenceManager();
 			new EPGEntryPersistenceManager();
@@ -127,6 +132,11 @@ namespace MediaCenter.Tests
 
 		[Fact]
 		public void SchedulerManagerCreatesTasksAndShowsMessages()
+		{
+			TestFiles.InOwnDomain(SchedulerManagerCreatesTasksAndShowsMessagesInItsDomain);
+		}
+
+		static void SchedulerManagerCreatesTasksAndShowsMessagesInItsDomain()
 		{
 			// its log files and watched folder are named C:\...: under MONO_IOMAP they are folders "C:" and "C:\" here
 			Directory.CreateDirectory("C:/temp");
