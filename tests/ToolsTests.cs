@@ -42,17 +42,6 @@ namespace MediaCenter.Tests
 			return null;
 		}
 
-		static MenuItem Item(Menu menu, string text)
-		{
-			foreach (MenuItem item in menu.MenuItems)
-			{
-				MenuItem found = item.Text == text ? item : Item(item, text);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		static Channel NewChannel(string name, MediaItemType type)
 		{
 			Channel channel = new Channel();
