@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -62,6 +63,60 @@ namespace MediaCenter.Tests
 			palette.SetGlobalMode(PlayerPalette.GlobalPlayerState.RestoredMode);
 			Assert.False(PlayerPalette.IsTaskbarMode);
 			Assert.Equal(PlayerPaletteMode.Open, palette.GetCurrentMode());
+		}
+
+		class MainWindow : Form
+		{
+			public string Action;
+			protected override void WndProc(ref Message m)
+			{
+				if (m.Msg == (int)WinMappedMessages.PLAYER_BUTTON_ACTION)
+					Action = m.WParam + " " + m.LParam;
+				base.WndProc(ref m);
+			}
+		}
+
+		/// <summary>The taskbar host in another process: a program of these statements compiled beside the assemblies.</summary>
+		static Process TaskbarHost(string statements)
+		{
+			string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(WinMessageReceiver).Assembly.Location);
+			string exe = Path.Combine(bin, "taskbar" + Guid.NewGuid().ToString("N") + ".exe"), refs = "-r:System.Windows.Forms";
+			foreach (string r in new string[] { "LORRETOR.Taskbar.exe", "Misc.IO.dll", "pmc.base.ipc.dll", "LORRETOR.UI.Palettes.dll" })
+				refs += " \"-r:" + Path.Combine(bin, r) + "\"";
+			File.WriteAllText(Path.Combine(dir, "host.cs"), "using System; using System.Windows.Forms; using BraviVia.Misc.Windows; using BraviVia.PMC.Base.IPC; using BraviVia.PMC.Base.IPC.WinMessages; using LORRETOR.UI.Helpers;\nclass Host { static void Main() { " + statements + " } }");
+			Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\" " + refs + " \"" + Path.Combine(dir, "host.cs") + "\"") { UseShellExecute = false }).WaitForExit();
+			return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+		}
+
+		[Fact]
+		public void TaskbarPaletteStartsAndAPressReachesTheMainWindow()
+		{
+			using (MainWindow main = new MainWindow())
+			{
+				main.Show();
+				// As the media program does: the palette id query to the container (wparam = main window), Play enabled and
+				// subscribed at the palette's receiver; then Play pressed (Enter down/up) and the container closed.
+				Process host = TaskbarHost(
+					"var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType);" +
+					"c.Shown += delegate {" +
+					"  Control play = c.Controls.Find(\"playButton\", true)[0];" +
+					"  Environment.ExitCode = c.Visible && play.Visible ? 0 : 1;" +
+					"  Messages.PostMessage(c.Handle, (int)WinMappedMessages.TASKBAR_PALETTE_ID, new IntPtr(" + main.Handle.ToInt64() + "), IntPtr.Zero);" +
+					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);" +
+					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);" +
+					"  Messages.PostMessage(play.Handle, 0x0100, (IntPtr)0x0D, (IntPtr)1);" +
+					"  Messages.PostMessage(play.Handle, 0x0101, (IntPtr)0x0D, (IntPtr)1);" +
+					"  Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero);" +
+					"};" +
+					"Application.Run(c);");
+				DateTime end = DateTime.Now.AddSeconds(60);
+				while (main.Action == null && DateTime.Now < end)
+					Application.DoEvents();
+				Assert.True(host.WaitForExit(30000));
+				File.Delete(host.StartInfo.Arguments.Trim('"'));
+				Assert.Equal(0, host.ExitCode);            // the palette and its Play button were shown
+				Assert.Equal("1 1", main.Action);          // PLAY_BUTTON, checked after the press
+			}
 		}
 	}
 }

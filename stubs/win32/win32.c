@@ -238,3 +238,91 @@ int GetVolumeInformation(const char *root, char *name, int nameSize, int *serial
 		fsName[0] = 0;
 	return 1;
 }
+
+/* user32 posted messages (Messages.PostMessage of Misc.IO) and screen size (075 MonitorTaskbarPosition),
+   on the X display that Mono's Windows Forms use ($DISPLAY). libX11 is opened at the first call,
+   so building needs no X headers. Under Mono a window handle is its X window id, and Mono's X11
+   driver takes a ClientMessage of type "_SWF_PostMessageAtom" carrying hwnd, msg, wParam, lParam as
+   a message posted to that window, from any process. The screen is the default screen; its work
+   area is the window manager's _NET_WORKAREA, the whole screen where no window manager sets one.
+   Other metrics and other SystemParametersInfo actions are unknown here: 0, as Windows answers. */
+#include <dlfcn.h>
+
+#define X(ret, name, args) ((ret (*) args) x11(#name))
+
+typedef struct { int type; unsigned long serial; int send_event; void *display; unsigned long window;
+	unsigned long message_type; int format; long l[5]; } XClientMessageEvent;
+typedef union { XClientMessageEvent xclient; long pad[24]; } XEvent;
+typedef struct { int left, top, right, bottom; } RECT;
+
+static void *x11(const char *name)
+{
+	static void *lib;
+	if (!lib)
+		lib = dlopen("libX11.so.6", RTLD_LAZY);
+	return dlsym(lib, name);
+}
+
+static void *display(void)
+{
+	static void *d;
+	if (!d)
+		d = X(void *, XOpenDisplay, (const char *))(0);
+	return d;
+}
+
+static unsigned long atom(void *d, const char *name)
+{
+	return X(unsigned long, XInternAtom, (void *, const char *, int))(d, name, 0);
+}
+
+int PostMessage(void *hWnd, unsigned msg, long wParam, long lParam)
+{
+	void *d = display();
+	XEvent e = { { 33 } };	/* ClientMessage */
+	if (!d)
+		return 0;
+	e.xclient.display = d;
+	e.xclient.window = (unsigned long)hWnd;
+	e.xclient.message_type = atom(d, "_SWF_PostMessageAtom");
+	e.xclient.format = 32;
+	e.xclient.l[0] = (long)hWnd;
+	e.xclient.l[1] = msg;
+	e.xclient.l[2] = wParam;
+	e.xclient.l[3] = lParam;
+	int sent = X(int, XSendEvent, (void *, unsigned long, int, long, XEvent *))(d, e.xclient.window, 0, 0, &e);
+	X(int, XFlush, (void *))(d);
+	return sent != 0;
+}
+
+/* SM_CXSCREEN 0, SM_CYSCREEN 1 */
+int GetSystemMetrics(int index)
+{
+	void *d = display();
+	if (!d || index > 1)
+		return 0;
+	int screen = X(int, XDefaultScreen, (void *))(d);
+	return index == 0 ? X(int, XDisplayWidth, (void *, int))(d, screen) : X(int, XDisplayHeight, (void *, int))(d, screen);
+}
+
+/* SPI_GETWORKAREA 48: pvParam is a RECT */
+int SystemParametersInfo(unsigned action, unsigned param, void *pvParam, unsigned winIni)
+{
+	void *d = display();
+	RECT *r = pvParam;
+	unsigned long type, count = 0, after;
+	long *area = 0;
+	int format;
+	if (!d || action != 48)
+		return 0;
+	X(int, XGetWindowProperty, (void *, unsigned long, unsigned long, long, long, int, unsigned long, unsigned long *,
+		int *, unsigned long *, unsigned long *, long **))(d, X(unsigned long, XDefaultRootWindow, (void *))(d),
+		atom(d, "_NET_WORKAREA"), 0, 4, 0, 6 /* XA_CARDINAL */, &type, &format, &count, &after, &area);
+	r->left = count == 4 ? area[0] : 0;
+	r->top = count == 4 ? area[1] : 0;
+	r->right = count == 4 ? area[0] + area[2] : GetSystemMetrics(0);
+	r->bottom = count == 4 ? area[1] + area[3] : GetSystemMetrics(1);
+	if (area)
+		X(int, XFree, (void *))(area);
+	return 1;
+}
