@@ -440,6 +440,7 @@ namespace Elreno.Spezi.Controls
 		[DefaultValue (typeof (Size), "1000, 1000")]
 		public Size CaptionScale {
 			get { return captionScale; }
+			set { captionScale = value; }
 		}
 
 		/// <summary>

@@ -209,6 +209,27 @@ namespace Elreno.Spezi.Controls
 			}
 			childBitmaps[osdGroup] = clearedBitmap;
 		}
+
+		/// <summary>
+		/// Clears everything this panel put on the display.
+		/// </summary>
+		public void EraseOsd()
+		{
+			ClearOsdArea(ClientRectangle);
+		}
+
+		/// <summary>
+		/// Clears the area of one child on the display (and the buffer of its group), e.g. when
+		/// it is hidden; its next paint draws it again.
+		/// </summary>
+		public void ClearOsdControl(GalrozaControlBase child)
+		{
+			if (child.OsdGroup != string.Empty)
+			{
+				ClearOsdGroupBuffer(child.OsdGroup);
+			}
+			ClearOsdArea(child.Bounds);
+		}
 		#endregion
 
 		#region Protected properties
@@ -252,6 +273,41 @@ namespace Elreno.Spezi.Controls
             }
         }
         
+		// A fully transparent image of the area goes to the OSD manager.
+		private void ClearOsdArea(Rectangle area)
+		{
+			if (osdManager == null || area.Width <= 0 || area.Height <= 0)
+			{
+				return;
+			}
+			using (Bitmap tempBmp = new Bitmap(area.Width, area.Height, PixelFormat.Format32bppPArgb))
+			{
+				using (Graphics g = Graphics.FromImage(tempBmp))
+				{
+					InitializeBitmap(tempBmp, g);
+				}
+				IntPtr ip = tempBmp.GetHbitmap(Color.Black);
+				tagRECT tr;
+				tr.top = 0;
+				tr.left = 0;
+				tr.right = area.Width;
+				tr.bottom = area.Height;
+				tagPOINT tp;
+				tp.x = area.X;
+				tp.y = area.Y;
+				osdManager.Update((long)ip, tr, tp);
+				try
+				{
+					osdManager.Commit();
+				}
+				catch (Exception)
+				{
+
+				}
+				DeleteObject(ip);
+			}
+		}
+
 		private tagFRect GetNormalRectangle()
 		{
 			tagFRect rect;

@@ -57,7 +57,7 @@ namespace LORRETOR.UI.Main {
 			LORRETOR.UI.Forms.PmcDockingManager manager = new LORRETOR.UI.Forms.PmcDockingManager();
 
 			manager.Initialize(this);
-			PMC.UI.Docking.DockingManager.SetInstance(manager);
+			LORRETOR.UI.Docking.DockingManager.SetInstance(manager);
 
 			paletteContainerManager = new LORRETOR.UI.Forms.PaletteContainerManager(this);
 			floatingContainerManager = new LORRETOR.UI.Forms.FloatingContainerManager();
@@ -278,7 +278,7 @@ namespace LORRETOR.UI.Main {
 			LORRETOR.UI.FX.User32.ReleaseCapture();
 
 			if( !IsMaximized() ) {
-				LORRETOR.UI.FX.User32.SendMessage(this.Handle, (int)LORRETOR.UI.FX.WMessages.WM_NCLBUTTONDOWN, (IntPtr)(int)LORRETOR.UI.FX.WMessages.HTCAPTION, (IntPtr)0);
+				LORRETOR.UI.FX.User32.SendMessage(this.Handle, LORRETOR.UI.FX.User32.WM_NCLBUTTONDOWN, (IntPtr)LORRETOR.UI.FX.User32.HTCAPTION, (IntPtr)0);
 			}
 		}
 
@@ -557,7 +557,7 @@ namespace LORRETOR.UI.Main {
 			if (ActiveForm != this && ! (ActiveForm is LORRETOR.UI.Forms.PipContainerWindow) && ! paletteContainerManager.HasPaletteContainerFocus)
 				return;
 
-			LORRETOR.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().Show(this, PointToClient(Cursor.Position));
+			BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().Show(this, PointToClient(Cursor.Position));
 		}
 
 		
@@ -577,7 +577,7 @@ namespace LORRETOR.UI.Main {
 				if( LORRETOR.UI.Forms.ChannelPlayerUI.IsTvInstantRecording() || LORRETOR.UI.Forms.ChannelPlayerUI.IsRadioInstantRecording() ) {
 					// Answering Yes stops every instant recording before closing. Answering No
 					// cancels the close.
-					if ((Forms.MessageBoxResult.Yes == Forms.SkinedMessageBox.ShowYesNoDialog(null, LanguageManager.GetInstance().GetString("MSG_STOP_RECORD_ON_EXIT"), Forms.MessageBoxIconType.Warning)) ) {
+					if ((Forms.MessageBoxResult.FirstButton == Forms.SkinedMessageBox.ShowYesNoDialog(null, LanguageManager.GetInstance().GetString("MSG_STOP_RECORD_ON_EXIT"), Forms.MessageBoxIconType.Warning)) ) {
 					LORRETOR.UI.Forms.ChannelPlayerUI.StopAllInstantRecordings();
 					} else {
 						e.Cancel = true;

@@ -139,7 +139,7 @@ namespace LORRETOR.UI.Forms
             // 
             // channelNameLabel
             // 
-            this.channelNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.channelNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.channelNameLabel.BackColor = System.Drawing.Color.Transparent;
             this.channelNameLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.channelNameLabel.ControlID = "51";
@@ -154,7 +154,7 @@ namespace LORRETOR.UI.Forms
             this.channelNameLabel.Selectable = false;
             this.channelNameLabel.Size = new System.Drawing.Size(104, 24);
             this.channelNameLabel.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.channelNameLabel.TabIndex = 0;
             this.channelNameLabel.Text = "ChannelName";
             this.channelNameLabel.TextTransparency = 1;
@@ -163,7 +163,7 @@ namespace LORRETOR.UI.Forms
             // 
             // frequencyLabel
             // 
-            this.frequencyLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.frequencyLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.frequencyLabel.BackColor = System.Drawing.Color.Transparent;
             this.frequencyLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.frequencyLabel.ControlID = "52";
@@ -178,7 +178,7 @@ namespace LORRETOR.UI.Forms
             this.frequencyLabel.Selectable = false;
             this.frequencyLabel.Size = new System.Drawing.Size(104, 24);
             this.frequencyLabel.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.frequencyLabel.TabIndex = 1;
             this.frequencyLabel.Text = "Freq";
             this.frequencyLabel.TextTransparency = 1;
@@ -187,7 +187,7 @@ namespace LORRETOR.UI.Forms
             // 
             // channelNameTextControl
             // 
-            this.channelNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.channelNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.channelNameTextControl.BackColor = System.Drawing.Color.Transparent;
             this.channelNameTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.channelNameTextControl.ControlID = "71";
@@ -202,7 +202,7 @@ namespace LORRETOR.UI.Forms
             this.channelNameTextControl.Selectable = false;
             this.channelNameTextControl.Size = new System.Drawing.Size(104, 24);
             this.channelNameTextControl.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.channelNameTextControl.TabIndex = 3;
             this.channelNameTextControl.TextTransparency = 1;
             this.channelNameTextControl.ToolTip = "";
@@ -210,7 +210,7 @@ namespace LORRETOR.UI.Forms
             // 
             // frequencyTextControl
             // 
-            this.frequencyTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.frequencyTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.frequencyTextControl.BackColor = System.Drawing.Color.Transparent;
             this.frequencyTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.frequencyTextControl.ControlID = "72";
@@ -225,7 +225,7 @@ namespace LORRETOR.UI.Forms
             this.frequencyTextControl.Selectable = false;
             this.frequencyTextControl.Size = new System.Drawing.Size(104, 24);
             this.frequencyTextControl.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.frequencyTextControl.TabIndex = 4;
             this.frequencyTextControl.TextTransparency = 1;
             this.frequencyTextControl.ToolTip = "";
@@ -233,7 +233,7 @@ namespace LORRETOR.UI.Forms
             // 
             // audioModeLabel
             // 
-            this.audioModeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.audioModeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.audioModeLabel.BackColor = System.Drawing.Color.Transparent;
             this.audioModeLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.audioModeLabel.ControlID = "54";
@@ -248,7 +248,7 @@ namespace LORRETOR.UI.Forms
             this.audioModeLabel.Selectable = false;
             this.audioModeLabel.Size = new System.Drawing.Size(104, 24);
             this.audioModeLabel.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.audioModeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.audioModeLabel.TabIndex = 6;
             this.audioModeLabel.Text = "AudioMode";
@@ -258,7 +258,7 @@ namespace LORRETOR.UI.Forms
             // 
             // audioModeTextControl
             // 
-            this.audioModeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.audioModeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.audioModeTextControl.BackColor = System.Drawing.Color.Transparent;
             this.audioModeTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.audioModeTextControl.ControlID = "74";
@@ -273,7 +273,7 @@ namespace LORRETOR.UI.Forms
             this.audioModeTextControl.Selectable = false;
             this.audioModeTextControl.Size = new System.Drawing.Size(104, 24);
             this.audioModeTextControl.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.audioModeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.audioModeTextControl.TabIndex = 7;
             this.audioModeTextControl.TextTransparency = 1;

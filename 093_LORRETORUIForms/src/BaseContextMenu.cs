@@ -11,6 +11,7 @@ using LORRETOR.Logging;
 using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Browser;
 using LORRETOR.UI.Palettes;
+using BraviVia.PMC.UI.Forms;
 using LORRETOR.Typedefs;
 
 namespace LORRETOR.UI.Forms
@@ -761,13 +762,13 @@ public abstract class BaseContextMenu : WinContextMenu
       optionsPaletteLargeMenuItem.Checked = false;
       switch (aSize)
       {
-        case PaletteSize.SizeNormal:
+        case PaletteSize.Normal:
           optionsPaletteNormalMenuItem.Checked = true;
           break;
-        case PaletteSize.SizeSmall:
+        case PaletteSize.Small:
           optionsPaletteSmallMenuItem.Checked = true;
           break;
-        case PaletteSize.SizeLarge:
+        case PaletteSize.Large:
           optionsPaletteLargeMenuItem.Checked = true;
           break;
       }
@@ -817,21 +818,21 @@ public abstract class BaseContextMenu : WinContextMenu
     {
       MenuItem optionsMenu = CreateMenuItem("CONTEXT_MENU_OPTIONS");
       optionsAlwaysOnTopMenuItem = CreateMenuItem("CONTEXT_MENU_ALLWAYS_ON_TOP", new System.EventHandler(this.OnAlwaysOnTopMenuItemClick));
-      if (LorretorForm.MainForm != null)
+      if (PmcForm.MainForm != null)
       {
-        optionsAlwaysOnTopMenuItem.Checked = LorretorForm.MainForm.TopMost;
+        optionsAlwaysOnTopMenuItem.Checked = PmcForm.MainForm.TopMost;
       }
       optionsFramelessMenuItem = CreateMenuItem("CONTEXT_MENU_VIEW_MODE_FRAMELESS", new System.EventHandler(this.OnFramelessMenuItemClick));
-      if (LorretorForm.MainForm != null)
+      if (PmcForm.MainForm != null)
       {
-        optionsFramelessMenuItem.Checked = LorretorForm.MainForm.IsFrameless();
+        optionsFramelessMenuItem.Checked = PmcForm.MainForm.IsFrameless();
       }
       optionsRepeatMenuItem = CreateMenuItem("CONTEXT_MENU_REPEAT", new System.EventHandler(this.OnRepeatMenuItemClick));
       optionsShuffleMenuItem = CreateMenuItem("CONTEXT_MENU_SHUFFLE", new System.EventHandler(this.OnShuffleMenuItemClick));
       optionsThumbnailsMenuItem = CreateMenuItem("CONTEXT_MENU_THUMBNAILS", new System.EventHandler(this.OnThumbnailsMenuItemClick));
       // Unlike the null checks above, this reads MainForm directly, so the options menu must not
       // be built before the main form exists.
-      optionsThumbnailsMenuItem.Visible = (LorretorForm.MainForm.Mode == FormMode.TenFt);
+      optionsThumbnailsMenuItem.Visible = (PmcForm.MainForm.Mode == FormMode.TenFt);
       optionsMenu.MenuItems.Add(optionsAlwaysOnTopMenuItem);
       optionsMenu.MenuItems.Add(optionsFramelessMenuItem);
       optionsMenu.MenuItems.Add(AssemblePaletteMenu());
@@ -1072,7 +1073,7 @@ public abstract class BaseContextMenu : WinContextMenu
       
       windowAspectRatioMenuItem = CreateMenuItem("CONTEXT_MENU_VIEW_MODE_ASPECT_RATIO");
       aspectRatioList = new double[] { };
-      string aspectRatioListText = LorretorSettingsManager.GetInstance().GetProperty("Video.Display.SupportedRatios");
+      string aspectRatioListText = PmcSettingsManager.GetInstance().GetProperty("Video.Display.SupportedRatios");
       // With an empty setting the aspect ratio submenu stays empty and aspectRatioAutoIndex keeps
       // its previous value.
       if (aspectRatioListText != string.Empty)
@@ -1256,14 +1257,14 @@ public abstract class BaseContextMenu : WinContextMenu
       // The check is refreshed after the handlers run, so it shows the TopMost value that the
       // handlers left behind.
       EventsTable.Invoke(AlwaysOnTopEvent, sender, e);
-      ((MenuItem)sender).Checked = LorretorForm.MainForm.TopMost;
+      ((MenuItem)sender).Checked = PmcForm.MainForm.TopMost;
     }
 
     private void OnFramelessMenuItemClick(object sender, EventArgs e)
     {
       // The new state is the opposite of the window's current one, rather than of the item's
       // check, so both stay in step even if the frame was changed somewhere else.
-      bool isChecked = !LorretorForm.MainForm.IsFrameless();
+      bool isChecked = !PmcForm.MainForm.IsFrameless();
       MenuItem menuItem = sender as MenuItem;
       menuItem.Checked = isChecked;
       FramelessEventArgs framelessEventArgs = new FramelessEventArgs(isChecked);
@@ -1288,20 +1289,20 @@ public abstract class BaseContextMenu : WinContextMenu
     private void OnPaletteSizeMenuItemClick(object sender, EventArgs e)
     {
       MenuItem menuItem = sender as MenuItem;
-      PaletteSize state = PaletteSize.SizeNormal;
+      PaletteSize state = PaletteSize.Normal;
       // Items are matched by their position in the palette submenu; an unmatched item falls back
       // to normal size.
       if (menuItem.Index == optionsPaletteNormalMenuItem.Index)
       {
-        state = PaletteSize.SizeNormal;
+        state = PaletteSize.Normal;
       }
       else if (menuItem.Index == optionsPaletteSmallMenuItem.Index)
       {
-        state = PaletteSize.SizeSmall;
+        state = PaletteSize.Small;
       }
       else if (menuItem.Index == optionsPaletteLargeMenuItem.Index)
       {
-        state = PaletteSize.SizeLarge;
+        state = PaletteSize.Large;
       }
       PaletteSizeEventArgs paletteSizeEventArgs = new PaletteSizeEventArgs(state);
       EventsTable.Invoke(PaletteSizeEvent, sender, paletteSizeEventArgs);
@@ -1324,8 +1325,8 @@ public abstract class BaseContextMenu : WinContextMenu
         double ratio = aspectRatioList[menuItem.Index];
         // The ratio is stored both as a property and as a key in the settings manager before
         // listeners are told, so handlers read the new value.
-        LorretorSettingsManager.GetInstance().SetPropertyAsDouble("Video.Display.AspectRatio", ratio);
-        LorretorSettingsManager.GetInstance().SetKeyAsDouble("Video.Display.AspectRatio", ratio);
+        PmcSettingsManager.GetInstance().SetPropertyAsDouble("Video.Display.AspectRatio", ratio);
+        PmcSettingsManager.GetInstance().SetKeyAsDouble("Video.Display.AspectRatio", ratio);
         EventsTable.Invoke(AspectRatioEvent, sender, new AspectRatioEventArgs(ratio));
       }
       catch (Exception exception)

@@ -55,9 +55,9 @@ namespace LORRETOR.UI.Forms
 			// Read once at construction, so changing the setting later has no effect on an
 			// existing container; when false, ShowControl and HideControl do nothing.
 			osdEnabled = settings.GetPropertyAsBool( "General.EnableOSD", false );
-			// Selects the skin suffix used by GetSkinName, for example "OsdContainerHigh" when
+			// Selects the skin suffix used by GetSkinName, for example "OsdContainerHiRes" when
 			// hi-resolution mode is on.
-			osdContainerType = ( settings.GetPropertyAsBool( "OSD.HiResolutionMode", false ) ) ? OsdContainerType.High : OsdContainerType.Low;
+			osdContainerType = ( settings.GetPropertyAsBool( "OSD.HiResolutionMode", false ) ) ? OsdContainerType.HiRes : OsdContainerType.LowRes;
 		}
 
 		#endregion

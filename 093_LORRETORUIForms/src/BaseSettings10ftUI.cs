@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 using Elreno.Spezi.Controls;
+using Elreno.Elrivia.Controls;
 
 using BraviVia.Translation;
 // using BraviVia.XmlSkinEngine; (no such namespace)

@@ -135,15 +135,15 @@ namespace LORRETOR.UI.Forms
       currentFolderLabel.Text = string.Empty;
       // The list is always emptied first, so a null folder leaves an empty list and a blank label.
       itemsListView.Model.Clear();
-      if (browserController.CurrentFolder != null)
+      if (BrowserController.CurrentFolder != null)
       {
         // Display the full path.
-        currentFolderLabel.Text = GetPathForDisplay(browserController.CurrentFolder);
+        currentFolderLabel.Text = GetPathForDisplay(BrowserController.CurrentFolder);
 
         // One thumbnail table is shared for all items and kept until Dispose.
         PiconTable picon_table = GetPiconTable();
 
-        foreach (IItem item in browserController.CurrentFolder.Subitems)
+        foreach (IItem item in BrowserController.CurrentFolder.Subitems)
         {
           if (CanDisplayItem(item))
           {
@@ -162,9 +162,9 @@ namespace LORRETOR.UI.Forms
         return;
       }
       // An index beyond the list, e.g. 5 in a 3-item list, is skipped rather than applied.
-      if (itemsListView.Model.Count > browserController.SelectedIndex)
+      if (itemsListView.Model.Count > BrowserController.SelectedIndex)
       {
-        itemsListView.SelectedIndex = browserController.SelectedIndex;
+        itemsListView.SelectedIndex = BrowserController.SelectedIndex;
       }
     }
 
@@ -212,7 +212,7 @@ namespace LORRETOR.UI.Forms
       // Each action first flushes any pending delayed selection so the controller acts on the item
       // shown.
       OnSelectionTimerTick(null, null);
-      browserController.EnterPressed();
+      BrowserController.EnterPressed();
     }
 
     protected virtual void PlayPressed()
@@ -221,21 +221,21 @@ namespace LORRETOR.UI.Forms
 
       // A second Play on the same item within the reset interval is dropped; -1 means nothing was
       // played recently.
-      if ( -1 != oldSelectedIndex && oldSelectedIndex == browserController.SelectedIndex )
+      if ( -1 != oldSelectedIndex && oldSelectedIndex == BrowserController.SelectedIndex )
         return;
 
       Console.WriteLine("Play requested");
-      oldSelectedIndex = browserController.SelectedIndex;
+      oldSelectedIndex = BrowserController.SelectedIndex;
       // Start restarts nothing here; the tick resets the remembered index after one second.
       resetSelectionTimer.Start();
 
-      browserController.PlayPressed() ;
+      BrowserController.PlayPressed() ;
     }
 
     protected virtual void RefreshPressed()
     {
       OnSelectionTimerTick(null, null);
-      browserController.RefreshPressed();
+      BrowserController.RefreshPressed();
     }
 
     protected virtual object CreateListBoxItem(PiconTable piconTable, IItem item)
@@ -252,11 +252,11 @@ namespace LORRETOR.UI.Forms
     protected virtual void OnSelectedIndexChanged()
     {
       // Skipping an unchanged index avoids a redundant set on the controller.
-      if (browserController.SelectedIndex == itemsListView.SelectedIndex)
+      if (BrowserController.SelectedIndex == itemsListView.SelectedIndex)
       {
         return;
       }
-      browserController.SelectedIndex = itemsListView.SelectedIndex;
+      BrowserController.SelectedIndex = itemsListView.SelectedIndex;
     }
 
     protected virtual bool CanDisplayItem(IItem item)
@@ -313,7 +313,7 @@ namespace LORRETOR.UI.Forms
       // 
       // currentFolderLabel
       // 
-      this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Normal;
+      this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
       this.currentFolderLabel.BackColor = System.Drawing.Color.Transparent;
       this.currentFolderLabel.ControlID = "34";
       this.currentFolderLabel.DoubleBuffer = true;
@@ -324,7 +324,7 @@ namespace LORRETOR.UI.Forms
       this.currentFolderLabel.MinWidthShrink = 0.7;
       this.currentFolderLabel.Name = "currentFolderLabel";
       this.currentFolderLabel.Size = new System.Drawing.Size(472, 40);
-      this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
+      this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
       this.currentFolderLabel.TabIndex = 30;
       this.currentFolderLabel.Text = "<current folder>";
       this.currentFolderLabel.TextTransparency = 0.3;
@@ -344,10 +344,10 @@ namespace LORRETOR.UI.Forms
       this.itemsListView.ButtonUpImageDisabled = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDisabled"));
       this.itemsListView.ButtonUpImageDown = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDown"));
       this.itemsListView.ButtonUpImageOver = (System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageOver"));
-      this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Normal;
+      this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
       this.itemsListView.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
       this.itemsListView.CaptionScale = new System.Drawing.Size(870, 860);
-      this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Height;
+      this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.FitHeightToRect;
       this.itemsListView.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
       this.itemsListView.ControlID = "21";
       this.itemsListView.DoubleBuffer = true;

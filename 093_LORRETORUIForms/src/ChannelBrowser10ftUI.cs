@@ -97,9 +97,9 @@ namespace LORRETOR.UI.Forms
     {
       base.OpenItem();
       // Only a ChannelFolder carries the display name used as the active list.
-      if (browserController.CurrentFolder != null && browserController.CurrentFolder is ChannelFolder)
+      if (BrowserController.CurrentFolder != null && BrowserController.CurrentFolder is ChannelFolder)
       {
-        channelPlayerController.ActiveChannelList = ((ChannelFolder)(browserController.CurrentFolder)).DisplayName;
+        channelPlayerController.ActiveChannelList = ((ChannelFolder)(BrowserController.CurrentFolder)).DisplayName;
       }
       // Opening an item closes the browser by acting as Back.
       OnActionEvent(MappedAction.ACTION_BACK);
@@ -202,9 +202,9 @@ namespace LORRETOR.UI.Forms
     protected virtual void SetActiveChannelList()
     {
       // If in any deeper folder but root level -> select whole folder for playback
-      if (browserController.CurrentFolder is ChannelFolder && channelPlayerController != null && !((ChannelFolder)browserController.CurrentFolder).IsRootLevel)
+      if (BrowserController.CurrentFolder is ChannelFolder && channelPlayerController != null && !((ChannelFolder)BrowserController.CurrentFolder).IsRootLevel)
       {
-        channelPlayerController.ActiveChannelList = ((ChannelFolder)browserController.CurrentFolder).ListName;
+        channelPlayerController.ActiveChannelList = ((ChannelFolder)BrowserController.CurrentFolder).ListName;
       }
     }
 
@@ -215,7 +215,7 @@ namespace LORRETOR.UI.Forms
         return;
       }
 
-      ChannelItem channelItem = browserController.SelectedItem as ChannelItem;
+      ChannelItem channelItem = BrowserController.SelectedItem as ChannelItem;
       if (channelItem != null)
       {
         channelPlayerController.SwitchToChannel(channelItem);
@@ -226,7 +226,7 @@ namespace LORRETOR.UI.Forms
     {
       // Keeps the highlight on the channel actually playing, also when the switch came from
       // elsewhere.
-      browserController.SelectedItem = channelPlayerController.CurrentChannelItem;
+      BrowserController.SelectedItem = channelPlayerController.CurrentChannelItem;
     }
   }
 }

@@ -20,6 +20,7 @@ using Elreno.Spezi.Controls.OSD;
 using Elreno.Spezi.Controls.Sound;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.Translation;
+using BraviVia.PMC.UI.Forms;
 using LORRETOR.Controller.Base;
 using LORRETOR.Controller.Browser;
 
@@ -87,7 +88,7 @@ namespace LORRETOR.UI.Forms
                 // The duration passed in is the free disc space measured at normal quality, so an
                 // instant recording runs until the disk would fill unless a conflict shortens it.
                 bool startedRecording = StartRecording(
-                    RecordingController.DEST_FILE_WRITER, recordingDiscSpace.GetFreeHDSpace(PMCRecordingQuality.Normal));
+                    RecordingController.DEST_FILE_WRITER, recordingDiscSpace.GetFreeHDSpace(PMCRecordingQuality.Auto));
                 if (startedRecording == false)
                 {
                     string s = LanguageManager.GetInstance().GetString("ERR_RECORD_FAILED");
@@ -520,7 +521,7 @@ namespace LORRETOR.UI.Forms
         protected override void EpgUpperPaletteButtonClicked()
         {
             ChannelMediaType guideType = GetChannelMediaType();
-            if (guideType == ChannelMediaType.Tv)
+            if (guideType == ChannelMediaType.videoChannel)
                 TvUpperPaletteButtonClicked(false);
             else
                 RadioUpperPaletteButtonClicked();
@@ -996,16 +997,16 @@ namespace LORRETOR.UI.Forms
         {
             channelPlayerController = CreateChannelPlayerController();
 
-            channelPlayerController.ChannelSwitched += new ChannelChangedHandler(OnChannelSwitched);
+            channelPlayerController.ChannelSwitched += new LORRETOR.Controller.ChannelPlayer.ChannelChangedHandler(OnChannelSwitched);
             channelPlayerController.TimeshiftingStatusUpdate += new TimeshiftingStatusUpdateEventHandler(OnPaletteStatusUpdate);
             channelPlayerController.VolumeLevelChanged += new EventHandler(OnVolumeLevelChanged);
             channelPlayerController.VolumeMuteChanged += new EventHandler(OnVolumeMuteChanged);
             channelPlayerController.ActionsChanged += new EventHandler(OnActionsChanged);
-            channelPlayerController.PlayFailed += new PlayFailedEventHandler(OnPlayFailed);
-            channelPlayerController.ChannelPlayerAspectRatioChanged += new DoubleHandler(OnAspectRatioChanged);
-            channelPlayerController.ChannelChangedExternally += new ChannelChangedExternallyHandler(OnChannelChangedExternally);
+            channelPlayerController.PlayFailed += new LORRETOR.Controller.ChannelPlayer.PlayFailedEventHandler(OnPlayFailed);
+            channelPlayerController.ChannelPlayerAspectRatioChanged += new LORRETOR.Typedefs.DoubleHandler(OnAspectRatioChanged);
+            channelPlayerController.ChannelChangedExternally += new LORRETOR.Controller.ChannelPlayer.ChannelChangedExternallyHandler(OnChannelChangedExternally);
             channelPlayerController.LayoutPlayers += new LayoutPlayersUIHandler(OnLayoutPlayers);
-            channelPlayerController.ActivePlayerChanged += new ActivePlayerChangedHandler(OnActivePlayerChanged);
+            channelPlayerController.ActivePlayerChanged += new LORRETOR.Controller.ChannelPlayer.ActivePlayerChangedHandler(OnActivePlayerChanged);
             channelPlayerController.RecordingStarted += new EventHandler(OnRecordingStateChanged);
             channelPlayerController.RecordingStopped += new EventHandler(OnRecordingStateChanged);
             channelPlayerController.PlayerStateChanged += new EventHandler(OnPlayerStateChanged);
@@ -1054,16 +1055,16 @@ namespace LORRETOR.UI.Forms
                     channelPlayerController.Mute = true; //Avoids 'popping' sound when leaving fullscreen overlay mode.
                 }
 
-                channelPlayerController.ChannelSwitched -= new ChannelChangedHandler(OnChannelSwitched);
+                channelPlayerController.ChannelSwitched -= new LORRETOR.Controller.ChannelPlayer.ChannelChangedHandler(OnChannelSwitched);
                 channelPlayerController.TimeshiftingStatusUpdate -= new TimeshiftingStatusUpdateEventHandler(OnPaletteStatusUpdate);
                 channelPlayerController.VolumeLevelChanged -= new EventHandler(OnVolumeLevelChanged);
                 channelPlayerController.VolumeMuteChanged -= new EventHandler(OnVolumeMuteChanged);
                 channelPlayerController.ActionsChanged -= new EventHandler(OnActionsChanged);
-                channelPlayerController.PlayFailed -= new PlayFailedEventHandler(OnPlayFailed);
-                channelPlayerController.ChannelPlayerAspectRatioChanged -= new DoubleHandler(OnAspectRatioChanged);
-                channelPlayerController.ChannelChangedExternally -= new ChannelChangedExternallyHandler(OnChannelChangedExternally);
+                channelPlayerController.PlayFailed -= new LORRETOR.Controller.ChannelPlayer.PlayFailedEventHandler(OnPlayFailed);
+                channelPlayerController.ChannelPlayerAspectRatioChanged -= new LORRETOR.Typedefs.DoubleHandler(OnAspectRatioChanged);
+                channelPlayerController.ChannelChangedExternally -= new LORRETOR.Controller.ChannelPlayer.ChannelChangedExternallyHandler(OnChannelChangedExternally);
                 channelPlayerController.LayoutPlayers -= new LayoutPlayersUIHandler(OnLayoutPlayers);
-                channelPlayerController.ActivePlayerChanged -= new ActivePlayerChangedHandler(OnActivePlayerChanged);
+                channelPlayerController.ActivePlayerChanged -= new LORRETOR.Controller.ChannelPlayer.ActivePlayerChangedHandler(OnActivePlayerChanged);
                 channelPlayerController.RecordingStarted -= new EventHandler(OnRecordingStateChanged);
                 channelPlayerController.RecordingStopped -= new EventHandler(OnRecordingStateChanged);
                 channelPlayerController.PlayerStateChanged -= new EventHandler(OnPlayerStateChanged);
@@ -1603,7 +1604,7 @@ namespace LORRETOR.UI.Forms
         {
             // The guide opens on the start page that shows active recordings.
             EpgMain2ftUI.StartPage = 2;
-            ShowTv2ftAndWindow(new EpgMain2ftUI(ChannelMediaType.Tv));
+            ShowTv2ftAndWindow(new EpgMain2ftUI(ChannelMediaType.videoChannel));
         }
 
         private void OnTimeshiftPositionChanged(DateTime aStartTime, TimeSpan aMaxDuration, TimeSpan aCurrentDuration)
@@ -1644,16 +1645,16 @@ namespace LORRETOR.UI.Forms
             // A signal type not listed here yields null, and no info dialog is shown.
             switch(signalType)
             {
-                case SignalType.FMRadio:
+                case SignalType.FmRadio:
                     channelInfoForm = new RadioFmChannelInfo2ftUI(channelInfo);
                     break;
-                case SignalType.Analog:
+                case SignalType.AnalogTv:
                     channelInfoForm = new TvAnalogChannelInfo2ftUI(channelInfo);
                     break;
-                case SignalType.Dvbt:
+                case SignalType.DVBT:
                     channelInfoForm = new TvDvbtChannelInfo2ftUI(channelInfo);
                     break;
-                case SignalType.Dvbs:
+                case SignalType.DVBS:
                     channelInfoForm = new TvDvbsChannelInfo2ftUI(channelInfo);
                     break;
             }

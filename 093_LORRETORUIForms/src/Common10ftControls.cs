@@ -55,7 +55,7 @@ namespace LORRETOR.UI.Forms
 
             factory = new ControlFactory("NavigationPath", "32");
             navigationPathControl = factory.CreateTextControl() as GalrozaTextControl;
-            navigationPathControl.StretchMode = GalrozaTextStretchModes.Absolute2;
+            navigationPathControl.StretchMode = GalrozaTextStretchModes.Normal;
             navigationPathControl.Trimming = StringTrimming.EllipsisCharacter;
             navigationPathControl.Parent = baseForm.GetPanel();
         }

@@ -298,7 +298,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         protected virtual void RadioUpperPaletteButtonClicked()
         {
-            this.BaseForm.TransitionHelper.OnSwitchTo(LORRETOR.Typedefs.MappedAction.ACTION_RADIO_2FT, false);
+            this.BaseForm.TransitionHelper.OnSwitchTo(MappedAction.ACTION_RADIO_2FT, false);
         }
 		
 		/// <summary>
@@ -306,7 +306,7 @@ namespace LORRETOR.UI.Forms
 		/// </summary>
         protected virtual void TvUpperPaletteButtonClicked(bool onlyTv)
 		{
-			this.BaseForm.TransitionHelper.OnSwitchTo(LORRETOR.Typedefs.MappedAction.ACTION_TV_2FT, false);
+			this.BaseForm.TransitionHelper.OnSwitchTo(MappedAction.ACTION_TV_2FT, false);
 		}
 		
 		/// <summary>
@@ -314,7 +314,7 @@ namespace LORRETOR.UI.Forms
 		/// </summary>
 		protected virtual void EpgUpperPaletteButtonClicked()
 		{
-		    ShowTv2ftAndWindow(new EpgMain2ftUI(ChannelMediaType.TV));
+		    ShowTv2ftAndWindow(new EpgMain2ftUI(ChannelMediaType.videoChannel));
 		}
 
 		/// <summary>
@@ -554,7 +554,7 @@ namespace LORRETOR.UI.Forms
 			PaletteManager.GetInstance().GetDisplayType().CurrentDisplayType = e.DisplayType;
 			// if hide palettes display type is selected, hide palettes. 
 			// whether the global palette mode is taskbar or not doesn't matter
-			PmcForm.MainForm.PaletteContainerManager.ShowPalettes(e.DisplayType != PaletteDisplayTypeEnum.HIDE_PALETTES);
+			PmcForm.MainForm.PaletteContainerManager.ShowPalettes(e.DisplayType != PaletteDisplayTypeEnum.AlwaysOFF);
             // Hiding the palettes also disables "send to taskbar", so the menu state is refreshed.
             UpdatePaletteTaskbarModeState();
 		}
@@ -616,7 +616,7 @@ namespace LORRETOR.UI.Forms
             {
                 IPaletteContainer container = PmcForm.MainForm.PaletteContainerManager.PlayerPaletteContainer;
                 // do not change the order of the two parameters
-                User32.SendMessage(container.GetContainer().Handle, User32.WM_NCLBUTTONDOWN, (IntPtr)User32.HT_CAPTION, (IntPtr)0);
+                User32.SendMessage(container.GetContainer().Handle, User32.WM_NCLBUTTONDOWN, (IntPtr)User32.HTCAPTION, (IntPtr)0);
             }
 		}
 
@@ -769,19 +769,19 @@ namespace LORRETOR.UI.Forms
 
 				// The "\n" fills the first placeholder in the translated message.
 				string msg = string.Format(LanguageManager.GetInstance().GetString("ENABLE_TASKBAR_MESSAGE"), "\n");
-				LORRETOR.UI.Controls.SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), msg, MessageBoxIconType.Exclamation);
+				SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), msg, MessageBoxIconType.Exclamation);
 				return;
 			}
 
 			if (newValue)
 			{
                 // Entering taskbar mode again is skipped, so the container is not hidden twice.
-                if (playerPalette.GetCurrentMode() != PlayerPaletteMode.TASKBAR_MODE)
+                if (playerPalette.GetCurrentMode() != PlayerPaletteMode.TaskbarHorizontal)
                 {
                     // The container is hidden and the panel detached before the global mode
                     // changes to taskbar.
                     HidePlayerPaletteContainer();
-                    playerPalette.SetGlobalMode(PlayerPaletteMode.TASKBAR_MODE);
+                    playerPalette.SetGlobalMode(PlayerPaletteMode.TaskbarHorizontal);
                 }
 			}
 			else
@@ -1224,7 +1224,7 @@ namespace LORRETOR.UI.Forms
 			PaletteDisplayTypeEnum displayType = PaletteManager.GetInstance().GetDisplayType().CurrentDisplayType;
             // "Send to taskbar" is offered only when a player palette exists, is not already in
             // taskbar mode and the palettes are not hidden.
-            ContextMenu.EnablePaletteSendToTaskbar = (PlayerPalette == null || PlayerPalette.IsTaskbarMode || displayType == PaletteDisplayTypeEnum.HIDE_PALETTES) ? false : true;
+            ContextMenu.EnablePaletteSendToTaskbar = (PlayerPalette == null || PlayerPalette.IsTaskbarMode || displayType == PaletteDisplayTypeEnum.AlwaysOFF) ? false : true;
 		}
 
 		/// <summary>

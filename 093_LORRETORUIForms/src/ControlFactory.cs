@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Elreno.Spezi.Controls;
+using Elreno.Elrivia.Controls;
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.UI.Forms
@@ -42,7 +43,7 @@ namespace LORRETOR.UI.Forms
 			// A transparent background lets the parent's background show through behind the
 			// button.
 			newButton.BackColor								= System.Drawing.Color.Transparent;
-			newButton.CaptionAntiAlias						= Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
+			newButton.CaptionAntiAlias						= Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			newButton.CaptionHorizontalAlign				= System.Drawing.StringAlignment.Near;
 			// Offset and CaptionScale are the same pairs the radio button uses, so captions of
 			// both button kinds are placed alike.
@@ -52,7 +53,7 @@ namespace LORRETOR.UI.Forms
 			newButton.CaptionScale							= new System.Drawing.Size(
 																	950,
 																	800);
-			newButton.CaptionStretchMode					= Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			newButton.CaptionStretchMode					= Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			// Size is given in pixels, so this caption font does not follow display DPI, unlike
 			// the point-sized fonts of the navigator and text control.
 			newButton.Font									= new System.Drawing.Font(
@@ -102,7 +103,7 @@ namespace LORRETOR.UI.Forms
 			newNavigator.Location			= new System.Drawing.Point(16, 16);
 			newNavigator.Name				= GetNavigatorFullName(this.name);
 			newNavigator.Navigable			= false;
-			newNavigator.NavigableSwitchMode= NavigableSwitchMode.None;
+			newNavigator.NavigableSwitchMode= NavigableSwitchMode.Never;
 			newNavigator.NextKeys			= new System.Windows.Forms.Keys[] {System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Right};
 			newNavigator.PrevKeys			= new System.Windows.Forms.Keys[] {System.Windows.Forms.Keys.Up, System.Windows.Forms.Keys.Left};
 			// -1 leaves no entry selected when the navigator is created.
@@ -119,7 +120,7 @@ namespace LORRETOR.UI.Forms
 		{
 			Elreno.Spezi.Controls.GalrozaRadioButton newRadioButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
 			newRadioButton.BackColor								= System.Drawing.Color.Transparent;
-			newRadioButton.CaptionAntiAlias						= Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
+			newRadioButton.CaptionAntiAlias						= Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			newRadioButton.CaptionHorizontalAlign					= System.Drawing.StringAlignment.Near;
 			newRadioButton.Offset									= new System.Drawing.Point(
 																			50,
@@ -127,7 +128,7 @@ namespace LORRETOR.UI.Forms
 			newRadioButton.CaptionScale							= new System.Drawing.Size(
 																			950,
 																			800);
-			newRadioButton.CaptionStretchMode						= Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			newRadioButton.CaptionStretchMode						= Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			newRadioButton.Checked									= false;
 			newRadioButton.Font									= new System.Drawing.Font(
 																			"Arial",
@@ -168,7 +169,7 @@ namespace LORRETOR.UI.Forms
 		public  System.Windows.Forms.Control CreateTextControl()
 		{
 			GalrozaTextControl newGalrozaTextControl				= new GalrozaTextControl();
-			newGalrozaTextControl.AntiAlias					= Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
+			newGalrozaTextControl.AntiAlias					= Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			newGalrozaTextControl.BackColor					= System.Drawing.Color.Transparent;
 			newGalrozaTextControl.Font							= new System.Drawing.Font(
 																	"Arial",
@@ -180,7 +181,7 @@ namespace LORRETOR.UI.Forms
 			newGalrozaTextControl.HorizontalAlign				= System.Drawing.StringAlignment.Far;
 			newGalrozaTextControl.Location						= new System.Drawing.Point(88, 80);
 			newGalrozaTextControl.Size							= new System.Drawing.Size(96, 23);
-			newGalrozaTextControl.StretchMode					= Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			newGalrozaTextControl.StretchMode					= Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			newGalrozaTextControl.TabIndex						= 8;
 			// The display name serves both as the initial caption and as the unprefixed Name.
 			newGalrozaTextControl.Text							= this.name;

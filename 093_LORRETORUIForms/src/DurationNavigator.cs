@@ -5,6 +5,7 @@ using System.Text;
 using BraviVia.Translation;
 
 using Elreno.Spezi.Controls;
+using NavigateHandler = Elreno.Elrivia.Controls.NavigateHandler;
 
 using LORRETOR.Logging;
 using LORRETOR.UI.Forms;

@@ -78,7 +78,7 @@ namespace LORRETOR.UI.Forms
 			InitializeControllers();
 			// Without the media manager licence the Recorded tab is removed for the lifetime of
 			// this window.
-			if (!License.GetLicense().IsMediaManagerAvailable())
+			if (!BraviVia.PMC.Licensing.License.GetLicense().IsMediaManagerAvailable())
 				TheTabControl.TabPages.Remove(RecordedPage);
 			SetupPages();
 		}
@@ -111,7 +111,7 @@ namespace LORRETOR.UI.Forms
 		
 		ScheduledRecordingController scheduledRecordingController = null;
 
-		ChannelMediaType currentMediaType = ChannelMediaType.Unknown;
+		ChannelMediaType currentMediaType = ChannelMediaType.unknownChannel;
 
 		#endregion
 
@@ -166,7 +166,7 @@ namespace LORRETOR.UI.Forms
             }
 
 			//Disable guide (note that the first page is currently always the guide
-			if( (!EpgController.HasEpg()) || (currentMediaType == ChannelMediaType.Radio) )
+			if( (!EpgController.HasEpg()) || (currentMediaType == ChannelMediaType.audioChannel) )
 			{
 				TheTabControl.TabPages.Remove(CurrentGuidePage);
 				CurrentGuidePage.Hide();
@@ -382,11 +382,11 @@ namespace LORRETOR.UI.Forms
 			// Only the manual recording form lets the picker show its second child screen.
 			bool bCanShowChild2Screen = currentForm is ScheduleRecording2ftUI;
 
-            if (currentMediaType == ChannelMediaType.Television)
+            if (currentMediaType == ChannelMediaType.videoChannel)
             {
                 TvChannelBrowser2ftUI.PickItem(aDefaultItem, browseForChannelResultHandler, false, currentForm, bCanShowChild2Screen);
             }
-            else if (currentMediaType == ChannelMediaType.Radio)
+            else if (currentMediaType == ChannelMediaType.audioChannel)
 			{
                 RadioChannelBrowser2ftUI.PickItem(aDefaultItem, browseForChannelResultHandler, false, currentForm, bCanShowChild2Screen);
 			}

@@ -34,7 +34,7 @@ namespace LORRETOR.UI.Forms
 		{
 			// Modeless containers always get the menu titlebar here; the pushpin variant uses its
 			// own window class.
-			return ShowContainer(aBaseForm, closeOnDeactivate, DisplayType.Modeless, aClosedEventHandler, new FloatingContainerWindow(), TitlebarType.MenuTitlebar);
+			return ShowContainer(aBaseForm, closeOnDeactivate, DisplayType.Modeless, aClosedEventHandler, new FloatingContainerWindow(), TitlebarType.NormalTitlebar);
 		}
 
 		/// <summary>Display a modeless floating container with the specified form and a titlebar that has a pushpin button.</summary>

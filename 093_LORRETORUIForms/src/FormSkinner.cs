@@ -4,9 +4,11 @@ using System.Reflection;
 using XmlForms;
 using LORRETOR.Logging;
 using Elreno.Spezi.Controls;
+using Elreno.Elrivia.Controls;
 using Elreno.Spezi.Controls.Forms;
 // using Elreno.Spezi.Controls.PaintingTools; (no such namespace)
 using Elreno.Spezi.Controls.Sound;
+using Elreno.Elrivia.Controls;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.UI.Palettes;

@@ -373,7 +373,7 @@ namespace LORRETOR.UI.Forms {
       // MoreInfoButton
       // 
       this.MoreInfoButton.BackColor = System.Drawing.Color.Transparent;
-      this.MoreInfoButton.CaptionStretchMode = GalrozaTextStretchModes.SpecifedRatio;
+      this.MoreInfoButton.CaptionStretchMode = GalrozaTextStretchModes.StretchToFit;
       this.MoreInfoButton.ClickSound = "";
       this.MoreInfoButton.ControlID = "195";
       this.MoreInfoButton.DoubleBuffer = false;
@@ -395,7 +395,7 @@ namespace LORRETOR.UI.Forms {
       // 
       // MoreInfoLabel
       // 
-      this.MoreInfoLabel.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+      this.MoreInfoLabel.AntiAlias = GalrozaTextAntiAlias.Video;
       this.MoreInfoLabel.BackColor = System.Drawing.Color.Transparent;
       this.MoreInfoLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
       this.MoreInfoLabel.ControlID = "196";
@@ -408,7 +408,7 @@ namespace LORRETOR.UI.Forms {
       this.MoreInfoLabel.Offset = new System.Drawing.Point(0, 0);
       this.MoreInfoLabel.Selectable = false;
       this.MoreInfoLabel.Size = new System.Drawing.Size(75, 23);
-      this.MoreInfoLabel.StretchMode = GalrozaTextStretchModes.UniformToFillBothDimensions;
+      this.MoreInfoLabel.StretchMode = GalrozaTextStretchModes.StretchToFit;
       this.MoreInfoLabel.TabIndex = 5;
       this.MoreInfoLabel.TabStop = false;
       this.MoreInfoLabel.TextTransparency = 1F;
@@ -416,7 +416,7 @@ namespace LORRETOR.UI.Forms {
       // 
       // ShowProgress
       // 
-      this.ShowProgress.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+      this.ShowProgress.AntiAlias = GalrozaTextAntiAlias.Video;
       this.ShowProgress.BackColor = System.Drawing.Color.Transparent;
       this.ShowProgress.CaptionScale = new System.Drawing.Size(1000, 1000);
       this.ShowProgress.ControlID = "89";
@@ -429,7 +429,7 @@ namespace LORRETOR.UI.Forms {
       this.ShowProgress.Offset = new System.Drawing.Point(0, 0);
       this.ShowProgress.Selectable = false;
       this.ShowProgress.Size = new System.Drawing.Size(75, 23);
-      this.ShowProgress.StretchMode = GalrozaTextStretchModes.SpecifedRatio;
+      this.ShowProgress.StretchMode = GalrozaTextStretchModes.StretchToFit;
       this.ShowProgress.TabIndex = 9;
       this.ShowProgress.TabStop = false;
       this.ShowProgress.Text = "Progress of selected show";
@@ -467,21 +467,21 @@ namespace LORRETOR.UI.Forms {
 
     protected override void InitializeUIControls() {
       base.InitializeUIControls();
-      this.ObjectNavigator.NavigableSwitchMode = NavigableSwitchMode.FullAutomated;
+      this.ObjectNavigator.NavigableSwitchMode = NavigableSwitchMode.Automatic;
       //This is to make focus stay on ItemsListBox, so user can scroll it 
       this.ObjectNavigator.Navigable = false;
-      this.ObjectNavigator.TextManager.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+      this.ObjectNavigator.TextManager.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
       this.ObjectNavigator.TextManager.CaptionStretchMode =
-          GalrozaTextStretchModes.SpecifedRatio;
+          GalrozaTextStretchModes.StretchToFit;
 
       //Add background images and text settings
-      this.ByTimeRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+      this.ByTimeRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
       this.ByTimeRadioButton.CaptionStretchMode =
-          GalrozaTextStretchModes.SpecifedRatio;
+          GalrozaTextStretchModes.StretchToFit;
 
-      this.ByChannelRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+      this.ByChannelRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
       this.ByChannelRadioButton.CaptionStretchMode =
-          GalrozaTextStretchModes.SpecifedRatio;
+          GalrozaTextStretchModes.StretchToFit;
 
       //Setup the ListBox UI
       this.ItemsListBox.Font = new Font("Arial", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -671,7 +671,7 @@ namespace LORRETOR.UI.Forms {
                 "StartTime",
                 null);
         timeDesc.TextManager.CaptionStretchMode =
-            GalrozaTextStretchModes.UniformToFillBothDimensions;
+            GalrozaTextStretchModes.StretchToFit;
         timeDesc.TextManager.CaptionHorizontalAlign = StringAlignment.Center;
         timeDesc.TextManager.CaptionVerticalAlign = StringAlignment.Center;
       }
@@ -691,7 +691,7 @@ namespace LORRETOR.UI.Forms {
             null);
         this.ItemsListBox.ItemDescriptor.AddSubItem(channelDesc);
         channelDesc.TextManager.CaptionStretchMode =
-            GalrozaTextStretchModes.UniformToFillBothDimensions;
+            GalrozaTextStretchModes.StretchToFit;
         channelDesc.TextManager.CaptionHorizontalAlign = StringAlignment.Near;
         channelDesc.TextManager.CaptionVerticalAlign = StringAlignment.Center;
       }
@@ -708,7 +708,7 @@ namespace LORRETOR.UI.Forms {
                 "Title",
                 null);
         showDesc.TextManager.CaptionStretchMode =
-            GalrozaTextStretchModes.UniformToFillBothDimensions;
+            GalrozaTextStretchModes.StretchToFit;
         showDesc.TextManager.CaptionHorizontalAlign = StringAlignment.Near;
         showDesc.TextManager.CaptionVerticalAlign = StringAlignment.Center;
         showDesc.TextManager.Trimming = StringTrimming.EllipsisCharacter;

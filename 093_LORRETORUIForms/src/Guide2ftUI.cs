@@ -96,12 +96,12 @@ namespace LORRETOR.UI.Forms
 			titleColumn.Width = 260;
 			
 			ObjectNavigator.Font = new System.Drawing.Font ("Arial", 10F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
-			ObjectNavigator.TextManager.CaptionAntiAlias = GalrozaTextAntiAlias.Default;
-			ObjectNavigator.TextManager.CaptionStretchMode = GalrozaTextStretchModes.IncreaseContrast;
-            ByTimeRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.Default;
-            ByTimeRadioButton.CaptionStretchMode = GalrozaTextStretchModes.IncreaseContrast;
-			ByChannelRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.Default;
-			ByChannelRadioButton.CaptionStretchMode = GalrozaTextStretchModes.IncreaseContrast;
+			ObjectNavigator.TextManager.CaptionAntiAlias = GalrozaTextAntiAlias.None;
+			ObjectNavigator.TextManager.CaptionStretchMode = GalrozaTextStretchModes.Normal;
+            ByTimeRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.None;
+            ByTimeRadioButton.CaptionStretchMode = GalrozaTextStretchModes.Normal;
+			ByChannelRadioButton.CaptionAntiAlias = GalrozaTextAntiAlias.None;
+			ByChannelRadioButton.CaptionStretchMode = GalrozaTextStretchModes.Normal;
 
 			// Fonts and text modes are set before the base initialization runs.
 			base.InitializeUIControls();
@@ -211,7 +211,7 @@ namespace LORRETOR.UI.Forms
 			item.Text = showUI.StartTime;
 			// In time mode the list has three columns, so the channel subitem must be added before
 			// the title; in channel mode there is no channel column and it is skipped.
-			if(epgController.Mode == EpgMode.Time)
+			if(epgController.Mode == EpgMode.TimeMode)
 				item.SubItems.Add(showUI.Channel);
 			item.SubItems.Add(showUI.Title);
 
@@ -272,7 +272,7 @@ namespace LORRETOR.UI.Forms
 		protected override void SetTimeStep()
 		{
 			// 2ft needs 1 day [00:00 - 23:59] steps for calendar
-			epgController.TimeStep = TimeIncrementMode.OneDay;
+			epgController.TimeStep = TimeIncrementMode.Large;
 		}
 
 		protected override FormMode GetMode()
@@ -558,7 +558,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// InfoLabel
 			// 
-			this.InfoLabel.AntiAlias	= GalrozaTextAntiAlias.Default;
+			this.InfoLabel.AntiAlias	= GalrozaTextAntiAlias.None;
 			this.InfoLabel.BackColor	= System.Drawing.Color.Transparent;
 			this.InfoLabel.ControlID	= "170";
 			this.InfoLabel.DoubleBuffer	= true;
@@ -566,7 +566,7 @@ namespace LORRETOR.UI.Forms
 			this.InfoLabel.Location		= new System.Drawing.Point(16, 240);
 			this.InfoLabel.Name			= "InfoLabel";
 			this.InfoLabel.Size			= new System.Drawing.Size(88, 16);
-			this.InfoLabel.StretchMode	= GalrozaTextStretchModes.IncreaseContrast;
+			this.InfoLabel.StretchMode	= GalrozaTextStretchModes.Normal;
 			this.InfoLabel.TabIndex		= 9;
 			this.InfoLabel.Text			= "Inf";
 			this.InfoLabel.TextTransparency	= 1F;

@@ -7,6 +7,7 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Elreno.Spezi.Controls;
+using NavigateHandler = Elreno.Elrivia.Controls.NavigateHandler;
 using LORRETOR.UI.Forms.Controls;
 using BraviVia.PMC.Base.IPC;
 using LORRETOR.Controller;
@@ -150,12 +151,12 @@ namespace LORRETOR.UI.Forms
       }
 
       protected virtual void InitializeUIControls() {
-         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ByChannel == this.epgController.Mode) {
+         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ChannelMode == this.epgController.Mode) {
             this.ByChannelRadioButton.Checked = true;
             this.SetupForChannelMode();
          }
 
-         else if (LORRETOR.Controller.ChannelPlayer.EpgMode.ByTime == this.epgController.Mode) {
+         else if (LORRETOR.Controller.ChannelPlayer.EpgMode.TimeMode == this.epgController.Mode) {
             this.ByTimeRadioButton.Checked = true;
             this.SetupForTimeMode();
          }
@@ -250,13 +251,13 @@ namespace LORRETOR.UI.Forms
       protected virtual void OnEpgControllerBeginUpdate(object sender, EventArgs e) {
       }
       /// <summary>
-      /// ClearItems event is only valid while in EpgMode.ByChannel.
+      /// ClearItems event is only valid while in EpgMode.ChannelMode.
       /// </summary>
       protected virtual void OnEpgControllerClearItems() {
          // The navigator events are detached while the channel list is refilled and the selection
          // is restored, then attached again. This keeps the SelectedIndex changes from raising
          // Navigate and so reloading the program list partway through the refill.
-         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ByChannel == this.epgController.Mode) {
+         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ChannelMode == this.epgController.Mode) {
             this.ResetNavigatorEvents();
             this.FillNavigatorWithChannelItems();
             this.ShowSelectedChannel();
@@ -309,7 +310,7 @@ namespace LORRETOR.UI.Forms
       protected IChannelItem GetCurrentChannel() {
          // Valid only in ByChannel mode and only while the selection is inside the list. Otherwise
          // this returns null.
-         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ByChannel == this.epgController.Mode &&
+         if (LORRETOR.Controller.ChannelPlayer.EpgMode.ChannelMode == this.epgController.Mode &&
             this.ObjectNavigator.SelectedIndex >= 0 &&
             this.ObjectNavigator.SelectedIndex < this.ObjectNavigator.Model.Count) {
             return this.ObjectNavigator.Model[this.ObjectNavigator.SelectedIndex] as IChannelItem;
@@ -449,7 +450,7 @@ namespace LORRETOR.UI.Forms
          // The navigator is set up for the new mode before the controller mode changes, and the
          // current show is reselected only after both are in place.
          this.SetupForTimeMode();
-         this.epgController.Mode = LORRETOR.Controller.ChannelPlayer.EpgMode.ByTime;
+         this.epgController.Mode = LORRETOR.Controller.ChannelPlayer.EpgMode.TimeMode;
          this.SelectCurrentShow();
       }
 
@@ -457,7 +458,7 @@ namespace LORRETOR.UI.Forms
          if (false == newValue) return;
 
          this.SetupForChannelMode();
-         this.epgController.Mode = LORRETOR.Controller.ChannelPlayer.EpgMode.ByChannel;
+         this.epgController.Mode = LORRETOR.Controller.ChannelPlayer.EpgMode.ChannelMode;
          this.SelectCurrentShow();
       }
 
@@ -628,7 +629,7 @@ namespace LORRETOR.UI.Forms
          this.ObjectNavigator.ItemArea = ((System.Drawing.RectangleF)(resources.GetObject("ObjectNavigator.ItemArea")));
          this.ObjectNavigator.Location = new System.Drawing.Point(152, 8);
          this.ObjectNavigator.Name = "ObjectNavigator";
-         this.ObjectNavigator.NavigableSwitchMode = Elreno.Spezi.Controls.NavigableSwitchMode.Circular;
+         this.ObjectNavigator.NavigableSwitchMode = Elreno.Spezi.Controls.NavigableSwitchMode.Automatic;
          this.ObjectNavigator.NextArea = ((System.Drawing.RectangleF)(resources.GetObject("ObjectNavigator.NextArea")));
          this.ObjectNavigator.NextKeys = new System.Windows.Forms.Keys[] {
         System.Windows.Forms.Keys.Down,

@@ -4,6 +4,7 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Tv;
 using LORRETOR.UI.Palettes;
 using Elreno.Spezi.Controls;
+using NavigateHandler = Elreno.Elrivia.Controls.NavigateHandler;
 using BraviVia.QUASL;
 using BraviVia.Translation;
 using System;
@@ -231,8 +232,8 @@ namespace LORRETOR.UI.Forms
 			// okButton
 			// 
 			this.okButton.BackColor = System.Drawing.Color.Transparent;
-			this.okButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
-			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.TruncateMiddleend;
+			this.okButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.okButton.Checked = false;
 			this.okButton.ClickSound = "";
 			this.okButton.ControlID = "23";
@@ -269,7 +270,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordStopTime
 			// 
-			this.recordStopTime.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.recordStopTime.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.recordStopTime.BackColor = System.Drawing.Color.Transparent;
 			this.recordStopTime.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordStopTime.ControlID = "5";
@@ -283,7 +284,7 @@ namespace LORRETOR.UI.Forms
 			this.recordStopTime.Offset = new System.Drawing.Point(0, 0);
 			this.recordStopTime.Selectable = false;
 			this.recordStopTime.Size = new System.Drawing.Size(130, 26);
-			this.recordStopTime.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.recordStopTime.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.recordStopTime.TabIndex = 25;
 			this.recordStopTime.Text = "Stop time:";
 			this.recordStopTime.TextTransparency = 0.5;
@@ -292,8 +293,8 @@ namespace LORRETOR.UI.Forms
 			// cancelButton
 			// 
 			this.cancelButton.BackColor = System.Drawing.Color.Transparent;
-			this.cancelButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
-			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.TruncateMiddleend;
+			this.cancelButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.cancelButton.Checked = false;
 			this.cancelButton.ClickSound = "";
 			this.cancelButton.ControlID = "24";
@@ -330,7 +331,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowFormat
 			// 
-			this.recordShowFormat.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.recordShowFormat.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.recordShowFormat.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowFormat.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowFormat.ControlID = "6";
@@ -344,7 +345,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowFormat.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowFormat.Selectable = false;
 			this.recordShowFormat.Size = new System.Drawing.Size(130, 26);
-			this.recordShowFormat.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.recordShowFormat.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.recordShowFormat.TabIndex = 27;
 			this.recordShowFormat.Text = "Format:";
 			this.recordShowFormat.TextTransparency = 0.5;
@@ -352,7 +353,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowDuration
 			// 
-			this.recordShowDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.recordShowDuration.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.recordShowDuration.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowDuration.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowDuration.ControlID = "4";
@@ -366,7 +367,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowDuration.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowDuration.Selectable = false;
 			this.recordShowDuration.Size = new System.Drawing.Size(130, 26);
-			this.recordShowDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.recordShowDuration.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.recordShowDuration.TabIndex = 26;
 			this.recordShowDuration.Text = "Duration:";
 			this.recordShowDuration.TextTransparency = 0.5;
@@ -374,7 +375,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// recordShowChannel
 			// 
-			this.recordShowChannel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.recordShowChannel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.recordShowChannel.BackColor = System.Drawing.Color.Transparent;
 			this.recordShowChannel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.recordShowChannel.ControlID = "3";
@@ -388,7 +389,7 @@ namespace LORRETOR.UI.Forms
 			this.recordShowChannel.Offset = new System.Drawing.Point(0, 0);
 			this.recordShowChannel.Selectable = false;
 			this.recordShowChannel.Size = new System.Drawing.Size(130, 26);
-			this.recordShowChannel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.recordShowChannel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.recordShowChannel.TabIndex = 24;
 			this.recordShowChannel.Text = "Channel:";
 			this.recordShowChannel.TextTransparency = 0.5;
@@ -397,8 +398,8 @@ namespace LORRETOR.UI.Forms
 			// stopButton
 			// 
 			this.stopButton.BackColor = System.Drawing.Color.Transparent;
-			this.stopButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
-			this.stopButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.stopButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.stopButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.stopButton.Checked = false;
 			this.stopButton.ClickSound = "";
 			this.stopButton.ControlID = "22";
@@ -434,7 +435,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// channelText
 			// 
-			this.channelText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.channelText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.channelText.BackColor = System.Drawing.Color.Transparent;
 			this.channelText.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.channelText.ControlID = "13";
@@ -448,14 +449,14 @@ namespace LORRETOR.UI.Forms
 			this.channelText.Offset = new System.Drawing.Point(0, 0);
 			this.channelText.Selectable = false;
 			this.channelText.Size = new System.Drawing.Size(75, 23);
-			this.channelText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.channelText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.channelText.TabIndex = 35;
 			this.channelText.TextTransparency = 0.5;
 			this.channelText.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// formatText
 			// 
-			this.formatText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+			this.formatText.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.formatText.BackColor = System.Drawing.Color.Transparent;
 			this.formatText.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.formatText.ControlID = "17";
@@ -469,14 +470,14 @@ namespace LORRETOR.UI.Forms
 			this.formatText.Offset = new System.Drawing.Point(0, 0);
 			this.formatText.Selectable = false;
 			this.formatText.Size = new System.Drawing.Size(75, 23);
-			this.formatText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.formatText.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.formatText.TabIndex = 36;
 			this.formatText.TextTransparency = 0.5;
 			this.formatText.VerticalAlign = System.Drawing.StringAlignment.Center;
 			// 
 			// colonStatic
 			// 
-			this.colonStatic.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridFit;
+			this.colonStatic.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.colonStatic.BackColor = System.Drawing.Color.Transparent;
 			this.colonStatic.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.colonStatic.ControlID = "10";
@@ -491,7 +492,7 @@ namespace LORRETOR.UI.Forms
 			this.colonStatic.Offset = new System.Drawing.Point(0, 0);
 			this.colonStatic.Selectable = false;
 			this.colonStatic.Size = new System.Drawing.Size(75, 23);
-			this.colonStatic.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Autoscroll;
+			this.colonStatic.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.colonStatic.TabIndex = 37;
 			this.colonStatic.Text = ":";
 			this.colonStatic.TextTransparency = 0.5;

@@ -33,8 +33,8 @@ namespace LORRETOR.UI.Forms
                 // Send mouse-down-on-capion event to move form
                 User32.SendMessage(
                      PmcForm.MainForm.Handle,    // Destination form
-                     (uint)WmMessages.WM_NCLBUTTONDOWN, // Message
-                     (IntPtr)WmHitTest.HTCAPTION,       // wParam
+                     User32.WM_NCLBUTTONDOWN,       // Message
+                     (IntPtr)User32.HTCAPTION,          // wParam
                      (IntPtr)0);                        // lParam
             }
         }

@@ -8,10 +8,11 @@ using System.Windows.Forms;
 using LORRETOR.UI.Palettes;
 using LORRETOR.UI.Controls;
 
-using DragAndDropList;
-using ListControl = DragAndDropList.ListControl2ft;
+// using DragAndDropList; (no such namespace)
+// using ListControl = DragAndDropList.ListControl2ft; (no such namespace)
 
 using LORRETOR.UI.Main;
+using BraviVia.PMC.UI.Forms;
 // using LORRETOR.UI.Controls.ClockControl; (no such namespace)
 using BraviVia.Translation;
 

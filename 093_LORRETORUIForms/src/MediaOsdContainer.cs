@@ -183,7 +183,7 @@ namespace LORRETOR.UI.Forms
 
             // muteControl
             this.muteControl = new GalrozaTextControl();
-            this.muteControl.AntiAlias = GalrozaTextAntiAlias.Enabled;
+            this.muteControl.AntiAlias = GalrozaTextAntiAlias.Video;
             this.muteControl.BackColor = System.Drawing.Color.Transparent;
             this.muteControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.muteControl.ControlID = "201";
@@ -192,7 +192,7 @@ namespace LORRETOR.UI.Forms
             this.muteControl.MaxVisibleLines = 1;
             this.muteControl.Name = "muteControl";
             this.muteControl.Offset = new System.Drawing.Point(0, 0);
-            this.muteControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.muteControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
             this.muteControl.TabIndex = 0;
             this.muteControl.TextTransparency = 1;
             this.muteControl.VerticalAlign = StringAlignment.Center;
@@ -209,37 +209,37 @@ namespace LORRETOR.UI.Forms
             this.previousItemControl = new GalrozaTextControl();
             this.previousItemControl.Name = "previousItemControl";
             this.previousItemControl.ControlID = "212";
-            this.previousItemControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.previousItemControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // datetimeControl
             this.datetimeControl = new GalrozaTextControl();
             this.datetimeControl.Name = "datetimeControl";
             this.datetimeControl.ControlID = "215";
-            this.datetimeControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.datetimeControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // itemIndexControl
             this.itemIndexControl = new GalrozaTextControl();
             this.itemIndexControl.Name = "itemIndexControl";
             this.itemIndexControl.ControlID = "207";
-            this.itemIndexControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.itemIndexControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // currentItemControl
             this.currentItemControl = new GalrozaTextControl();
             this.currentItemControl.Name = "currentItemControl";
             this.currentItemControl.ControlID = "210";
-            this.currentItemControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.currentItemControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // currentItemInfoControl
             this.currentItemInfoControl = new GalrozaTextControl();
             this.currentItemInfoControl.Name = "currentItemInfoControl";
             this.currentItemInfoControl.ControlID = "211";
-            this.currentItemInfoControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.currentItemInfoControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // nextItemControl
             this.nextItemControl = new GalrozaTextControl();
             this.nextItemControl.Name = "nextItemControl";
             this.nextItemControl.ControlID = "213";
-            this.nextItemControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.nextItemControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             // currentItemPositionControl
             this.currentItemPositionControl = new GalrozaTimeShift();
@@ -250,7 +250,7 @@ namespace LORRETOR.UI.Forms
             this.displayCurrentItemControl = new GalrozaTextControl();
             this.displayCurrentItemControl.Name = "displayCurrentItemControl";
             this.displayCurrentItemControl.ControlID = "217";
-            this.displayCurrentItemControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.displayCurrentItemControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             this.Name = "MediaPlayerOsdContainer";
             this.Visible = true;

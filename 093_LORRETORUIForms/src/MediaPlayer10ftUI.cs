@@ -656,7 +656,7 @@ namespace LORRETOR.UI.Forms
             // 
             // shuffleTextControl
             // 
-            this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enabled;
+            this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.shuffleTextControl.BackColor = System.Drawing.Color.Transparent;
             this.shuffleTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.shuffleTextControl.ControlID = "50";
@@ -667,7 +667,7 @@ namespace LORRETOR.UI.Forms
             this.shuffleTextControl.Name = "shuffleTextControl";
             this.shuffleTextControl.Offset = new System.Drawing.Point(0, 0);
             this.shuffleTextControl.Size = new System.Drawing.Size(80, 23);
-            this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Borders;
+            this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.shuffleTextControl.TabIndex = 0;
             this.shuffleTextControl.TabStop = false;
             this.shuffleTextControl.Text = "Shuffle";
@@ -676,7 +676,7 @@ namespace LORRETOR.UI.Forms
             // 
             // repeatTextControl
             // 
-            this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enabled;
+            this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.repeatTextControl.BackColor = System.Drawing.Color.Transparent;
             this.repeatTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.repeatTextControl.ControlID = "51";
@@ -687,7 +687,7 @@ namespace LORRETOR.UI.Forms
             this.repeatTextControl.Name = "repeatTextControl";
             this.repeatTextControl.Offset = new System.Drawing.Point(0, 0);
             this.repeatTextControl.Size = new System.Drawing.Size(80, 23);
-            this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Borders;
+            this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.repeatTextControl.TabIndex = 0;
             this.repeatTextControl.TabStop = false;
             this.repeatTextControl.Text = "Repeat";

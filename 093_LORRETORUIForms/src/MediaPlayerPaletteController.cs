@@ -1,4 +1,5 @@
 using System;
+using BraviVia.PMC.UI.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
@@ -710,7 +711,7 @@ namespace LORRETOR.UI.Forms
                 return;
             }
 
-            LorretorForm.MainForm.FloatingContainerManager.ShowModelessContainer(
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(
                  new PlaylistBrowser2ftUI(PlayerController.Playlist),
                  true, null);
         }
@@ -766,7 +767,7 @@ namespace LORRETOR.UI.Forms
             }
 
             SkinedMessageBox.ShowOkDialog(
-                LorretorForm.MainForm.GetContainer(),
+                PmcForm.MainForm.GetContainer(),
                 LanguageManager.GetInstance().GetString(FailedToPlayItemString),
                 MessageBoxIconType.Exclamation);
         }

@@ -73,8 +73,8 @@ namespace LORRETOR.UI.Forms
 			// cancelButton
 			// 
 			this.cancelButton.BackColor = System.Drawing.Color.Transparent;
-			this.cancelButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchFont | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkFont)
-						| Elreno.Spezi.Controls.GalrozaTextStretchModes.FontAsWidest)));
+			this.cancelButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit)
+						| Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit)));
 			this.cancelButton.Checked = false;
 			this.cancelButton.ClickSound = "";
 			this.cancelButton.ControlID = "9";

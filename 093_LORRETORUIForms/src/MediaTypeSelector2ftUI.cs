@@ -89,7 +89,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// MusicFileTextControl
 			// 
-			this.musicFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridOrAntiAlias;
+			this.musicFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.musicFileTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.musicFileTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.musicFileTextControl.ControlID = "5";
@@ -101,7 +101,7 @@ namespace LORRETOR.UI.Forms {
 			this.musicFileTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.musicFileTextControl.Selectable = false;
 			this.musicFileTextControl.Size = new System.Drawing.Size(320, 23);
-			this.musicFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleFull;
+			this.musicFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.musicFileTextControl.TabIndex = 2;
 			this.musicFileTextControl.Text = "Music file";
 			this.musicFileTextControl.TextTransparency = 1.0;
@@ -110,7 +110,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// MovieFileTextControl
 			// 
-			this.movieFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridOrAntiAlias;
+			this.movieFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.movieFileTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.movieFileTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.movieFileTextControl.ControlID = "6";
@@ -122,7 +122,7 @@ namespace LORRETOR.UI.Forms {
 			this.movieFileTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.movieFileTextControl.Selectable = false;
 			this.movieFileTextControl.Size = new System.Drawing.Size(320, 23);
-			this.movieFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleFull;
+			this.movieFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.movieFileTextControl.TabIndex = 4;
 			this.movieFileTextControl.Text = "Movie file";
 			this.movieFileTextControl.TextTransparency = 1.0;
@@ -131,7 +131,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// PhotoFileTextControl
 			// 
-			this.photoFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearTypeGridOrAntiAlias;
+			this.photoFileTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.photoFileTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.photoFileTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.photoFileTextControl.ControlID = "7";
@@ -143,7 +143,7 @@ namespace LORRETOR.UI.Forms {
 			this.photoFileTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.photoFileTextControl.Selectable = false;
 			this.photoFileTextControl.Size = new System.Drawing.Size(320, 23);
-			this.photoFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleFull;
+			this.photoFileTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.photoFileTextControl.TabIndex = 6;
 			this.photoFileTextControl.Text = "Photo file";
 			this.photoFileTextControl.TextTransparency = 1.0;
@@ -153,7 +153,7 @@ namespace LORRETOR.UI.Forms {
 			// OkButton
 			// 
 			this.okButton.BackColor = System.Drawing.Color.Transparent;
-			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleProportional;
+			this.okButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.okButton.ClickSound = "";
 			this.okButton.ControlID = "8";
 			this.okButton.DoubleBuffer = false;
@@ -175,7 +175,7 @@ namespace LORRETOR.UI.Forms {
 			// CancelButton
 			// 
 			this.cancelButton.BackColor = System.Drawing.Color.Transparent;
-			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleProportional;
+			this.cancelButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.cancelButton.ClickSound = "";
 			this.cancelButton.ControlID = "9";
 			this.cancelButton.DoubleBuffer = false;

@@ -221,8 +221,8 @@ namespace LORRETOR.UI.Forms
 			this.playFileAsTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.playFileAsTextControl.Selectable = false;
 			this.playFileAsTextControl.Size = new System.Drawing.Size(440, 23);
-			this.playFileAsTextControl.StretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchFont | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkFont)
-                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.FontAsWidest)));
+			this.playFileAsTextControl.StretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit)
+                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit)));
 			this.playFileAsTextControl.TabIndex = 0;
 			this.playFileAsTextControl.Text = "Play files as:";
 			this.playFileAsTextControl.TextTransparency = 1;
@@ -232,8 +232,8 @@ namespace LORRETOR.UI.Forms
 			// musicFileRadioButton
 			// 
 			this.musicFileRadioButton.BackColor = System.Drawing.Color.Transparent;
-			this.musicFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchFont | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkFont)
-                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.FontAsWidest)));
+			this.musicFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit)
+                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit)));
 			this.musicFileRadioButton.Checked = false;
 			this.musicFileRadioButton.ClickSound = "";
 			this.musicFileRadioButton.ControlID = "2";
@@ -259,8 +259,8 @@ namespace LORRETOR.UI.Forms
 			// movieFileRadioButton
 			// 
 			this.movieFileRadioButton.BackColor = System.Drawing.Color.Transparent;
-			this.movieFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchFont | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkFont)
-                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.FontAsWidest)));
+			this.movieFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit)
+                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit)));
 			this.movieFileRadioButton.Checked = false;
 			this.movieFileRadioButton.ClickSound = "";
 			this.movieFileRadioButton.ControlID = "3";
@@ -286,8 +286,8 @@ namespace LORRETOR.UI.Forms
 			// photoFileRadioButton
 			// 
 			this.photoFileRadioButton.BackColor = System.Drawing.Color.Transparent;
-			this.photoFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchFont | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkFont)
-                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.FontAsWidest)));
+			this.photoFileRadioButton.CaptionStretchMode = ((Elreno.Spezi.Controls.GalrozaTextStretchModes)(((Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit | Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit)
+                        | Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit)));
 			this.photoFileRadioButton.Checked = false;
 			this.photoFileRadioButton.ClickSound = "";
 			this.photoFileRadioButton.ControlID = "4";

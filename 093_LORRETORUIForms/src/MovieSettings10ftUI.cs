@@ -102,7 +102,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private void OnMovieSettings10ftUIAspectRatioChanged(double aDoubleValue)
         {
-            PmcForm.MainForm.AspectRatio = (float)aDoubleValue;
+            LORRETOR.UI.Docking.DockingManager.GetInstance().SetAspectRatio(PmcForm.MainForm.Handle, aDoubleValue);
         }
 
         #endregion // EventHandler

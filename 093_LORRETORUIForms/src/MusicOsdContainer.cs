@@ -32,7 +32,7 @@ namespace LORRETOR.UI.Forms
             this.albumArtControl = new GalrozaTextControl();
             this.albumArtControl.Name = "albumArtControl";
             this.albumArtControl.ControlID = "216";
-            this.albumArtControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.albumArtControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
 
             this.Name = "MusicPlayerOsdContainer";
             

@@ -8,6 +8,7 @@ namespace LORRETOR.UI.Forms
 	using LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo;
 	using LORRETOR.Controller.Media;
 	using LORRETOR.Controller.Browser;
+	using LORRETOR.Typedefs;
 	using LORRETOR.Controller.Music;
 	using LORRETOR.Controller.Settings;
 	using LORRETOR.Controller;
@@ -345,7 +346,7 @@ namespace LORRETOR.UI.Forms
 		{
 			this.albumLabel = new GalrozaTextControl();
 			this.albumLabel.ControlID = "40";
-			this.albumLabel.AntiAlias = GalrozaTextAntiAlias.IntegratedAA;
+			this.albumLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.albumLabel.BackColor = System.Drawing.Color.Transparent;
 			this.albumLabel.DoubleBuffer = true;
 			this.albumLabel.Font = new 
@@ -359,7 +360,7 @@ namespace LORRETOR.UI.Forms
 			this.albumLabel.MinWidthShrink = 0.7;
 			this.albumLabel.Name = "albumLabel";
 			this.albumLabel.Size = new System.Drawing.Size(472, 40);
-			this.albumLabel.StretchMode = GalrozaTextStretchModes.ShrinkTextToFit;
+			this.albumLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.albumLabel.TabIndex = 30;
 			this.albumLabel.Text = "<album>";
 			this.albumLabel.TextTransparency = 0.3;
@@ -367,7 +368,7 @@ namespace LORRETOR.UI.Forms
 			this.albumLabel.VerticalAlign = StringAlignment.Center;
 			this.artistLabel = new GalrozaTextControl();
 			this.artistLabel.ControlID = "41";
-			this.artistLabel.AntiAlias = GalrozaTextAntiAlias.IntegratedAA;
+			this.artistLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.artistLabel.BackColor = System.Drawing.Color.Transparent;
 			this.artistLabel.DoubleBuffer = true;
 			this.artistLabel.Font = new 
@@ -381,7 +382,7 @@ namespace LORRETOR.UI.Forms
 			this.artistLabel.MinWidthShrink = 0.7;
 			this.artistLabel.Name = "artistLabel";
 			this.artistLabel.Size = new System.Drawing.Size(472, 40);
-			this.artistLabel.StretchMode = GalrozaTextStretchModes.ShrinkTextToFit;
+			this.artistLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.artistLabel.TabIndex = 31;
 			this.artistLabel.Text = "<artist>";
 			this.artistLabel.TextTransparency = 0.3;
@@ -389,7 +390,7 @@ namespace LORRETOR.UI.Forms
 			this.artistLabel.VerticalAlign = StringAlignment.Center;
 			this.infoLabel = new GalrozaTextControl();
 			this.infoLabel.ControlID = "42";
-			this.infoLabel.AntiAlias = GalrozaTextAntiAlias.IntegratedAA;
+			this.infoLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.infoLabel.BackColor = System.Drawing.Color.Transparent;
 			this.infoLabel.DoubleBuffer = true;
 			this.infoLabel.Font = new 
@@ -403,7 +404,7 @@ namespace LORRETOR.UI.Forms
 			this.infoLabel.MinWidthShrink = 0.7;
 			this.infoLabel.Name = "infoLabel";
 			this.infoLabel.Size = new System.Drawing.Size(472, 40);
-			this.infoLabel.StretchMode = GalrozaTextStretchModes.ShrinkTextToFit;
+			this.infoLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.infoLabel.TabIndex = 32;
 			this.infoLabel.Text = "<info>";
 			this.infoLabel.TextTransparency = 0.3;

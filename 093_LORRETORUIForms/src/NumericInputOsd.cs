@@ -16,7 +16,7 @@ namespace LORRETOR.UI.Forms
         public NumericInputOsd()
         {
             SetStyle(System.Windows.Forms.ControlStyles.Selectable, false);
-            AntiAlias = GalrozaTextAntiAlias.Enabled;
+            AntiAlias = GalrozaTextAntiAlias.Video;
             BackColor = System.Drawing.Color.Transparent;
             CaptionScale = new System.Drawing.Size(1000, 1000);
             DoubleBuffer = true;
@@ -25,7 +25,7 @@ namespace LORRETOR.UI.Forms
             MaxVisibleLines = 1;
             Name = "channelNameTextControl";
             Offset = new System.Drawing.Point(0, 0);
-            StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            StretchMode = GalrozaTextStretchModes.FitHeightToRect;
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace LORRETOR.UI.Forms
 					upperContainerWindow = new PaletteContainerWindow();					
 					UpperPalette paletteToAdd = PaletteManager.GetInstance().GetUpperPalette();
 					upperContainerWindow.ClientSize = new System.Drawing.Size(upperContainerWindow.ClientSize.Width, paletteToAdd.GetPanel().Height);
-					InitializePaletteContainerWindow(upperContainerWindow, "UpperPaletteContainerWindow", GetUpperContainerDockingType(), KeepDockedTakingOwnerSizeArrangingRule.ArrangingStyle.DontArrange, BaseKeepDockedBoundingRule.DockingStyle.Top, BaseKeepDockedBoundingRule.DockingStyle.Top); 					
+					InitializePaletteContainerWindow(upperContainerWindow, "UpperPaletteContainerWindow", GetUpperContainerDockingType(), KeepDockedTakingOwnerSizeArrangingRule.ArrangingStyle.Top, BaseKeepDockedBoundingRule.DockingStyle.Top, BaseKeepDockedBoundingRule.DockingStyle.Top); 					
 				}
 		
 				return this.upperContainerWindow;
@@ -64,7 +64,7 @@ namespace LORRETOR.UI.Forms
 					playerContainerWindow = new PaletteContainerWindow();					
 					PlayerPalette paletteToAdd = PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette));
 					playerContainerWindow.ClientSize = new System.Drawing.Size(playerContainerWindow.ClientSize.Width, paletteToAdd.GetPanel().Height);
-					InitializePaletteContainerWindow(playerContainerWindow, "PlayerPaletteContainerWindow", GetPlayerContainerDockingType(), KeepDockedTakingOwnerSizeArrangingRule.ArrangingStyle.AlignToRightSide, BaseKeepDockedBoundingRule.DockingStyle.Bottom, BaseKeepDockedBoundingRule.DockingStyle.TopWhenMaximized); 
+					InitializePaletteContainerWindow(playerContainerWindow, "PlayerPaletteContainerWindow", GetPlayerContainerDockingType(), KeepDockedTakingOwnerSizeArrangingRule.ArrangingStyle.Bottom, BaseKeepDockedBoundingRule.DockingStyle.Bottom, BaseKeepDockedBoundingRule.DockingStyle.Top); 
 					// Seeds the docked flag from the docking manager; later changes arrive through
 					// OnDockedStateChanged.
 					isPlayerContainerDocked = DockingManager.GetInstance().IsDocked(playerContainerWindow.Handle);
@@ -368,9 +368,9 @@ namespace LORRETOR.UI.Forms
 		private static void PreloadPlayerPalette(Type type)
 		{
 			PlayerPalette playerPalette = PaletteManager.GetInstance().GetPlayerPalette(type);
-			playerPalette.SetGlobalMode(PlayerPaletteMode.SMALL);
+			playerPalette.SetGlobalMode(PlayerPaletteMode.Closed);
 			
-			playerPalette.SetGlobalMode(PlayerPaletteMode.LARGE);			
+			playerPalette.SetGlobalMode(PlayerPaletteMode.Open);			
 		}
 		#endregion
 	}	

@@ -452,7 +452,7 @@ namespace LORRETOR.UI.Forms
 	        this.photoListView.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDisabled")));
 	        this.photoListView.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDown")));
 	        this.photoListView.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageOver")));
-            this.photoListView.CaptionAntiAlias = GalrozaTextAntiAlias.CleartypeGridFit;
+            this.photoListView.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
             this.photoListView.ControlID = "25";
 	        this.photoListView.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.photoListView.EffectiveHeight = 100;
@@ -504,7 +504,7 @@ namespace LORRETOR.UI.Forms
             // 
             // thumbnailTextControl
             // 
-            this.thumbnailTextControl.AntiAlias = GalrozaTextAntiAlias.SystemDefault;
+            this.thumbnailTextControl.AntiAlias = GalrozaTextAntiAlias.None;
             this.thumbnailTextControl.BackColor = System.Drawing.Color.Transparent;
             this.thumbnailTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.thumbnailTextControl.ControlID = "52";
@@ -515,7 +515,7 @@ namespace LORRETOR.UI.Forms
             this.thumbnailTextControl.Name = "thumbnailTextControl";
             this.thumbnailTextControl.Offset = new Point(0, 0);
             this.thumbnailTextControl.Size = new System.Drawing.Size(80, 23);
-            this.thumbnailTextControl.StretchMode = GalrozaTextStretchModes.StretchToControlHeight;
+            this.thumbnailTextControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
             this.thumbnailTextControl.TabIndex = 0;
             this.thumbnailTextControl.TabStop = false;
             this.thumbnailTextControl.Text = "Thumbnail";

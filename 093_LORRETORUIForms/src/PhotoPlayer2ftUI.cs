@@ -16,7 +16,7 @@ using LORRETOR.Controller.Tv;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.ImageCaching;
 using LORRETOR.UI.Palettes; 
-using TvTypedefs = LORRETOR.Controller.Tv.Typedefs;
+// using TvTypedefs = LORRETOR.Controller.Tv.Typedefs; (no such namespace)
 using LORRETOR.Controller;
 using BraviVia.PMC.Licensing;
 

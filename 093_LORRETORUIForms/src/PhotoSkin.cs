@@ -120,7 +120,7 @@ namespace LORRETOR.UI.Forms
 		#region CaptionAntiAlias (prop)
 		TextManager tm = new TextManager();
 
-		[System.ComponentModel.DefaultValue(GalrozaTextAntiAlias.StandardAA)]
+		[System.ComponentModel.DefaultValue(GalrozaTextAntiAlias.Video)]
 		public GalrozaTextAntiAlias CaptionAntiAlias
 		{
 			set { tm.CaptionAntiAlias = value; }

@@ -234,7 +234,7 @@ namespace LORRETOR.UI.Forms
                         this.pipStatePictureBox.TabStop = false;
                         this.pipStatePictureBox.Click += new EventHandler(OnPipClick);
                         
-                        this.channelNameTextControl.AntiAlias = GalrozaTextAntiAlias.ctaClearTypeGridFit;
+                        this.channelNameTextControl.AntiAlias = GalrozaTextAntiAlias.Video;
                         this.channelNameTextControl.BackColor = Color.Transparent;
                         this.channelNameTextControl.CaptionScale = new Size(1000, 1000);
                         this.channelNameTextControl.ControlID = "156";
@@ -246,7 +246,7 @@ namespace LORRETOR.UI.Forms
                         this.channelNameTextControl.Offset = new Point(0, 0);
                         this.channelNameTextControl.Selectable = false;
                         this.channelNameTextControl.Size = new Size(112, 23);
-                        this.channelNameTextControl.StretchMode = GalrozaTextStretchModes.ctsmFixedOffsetNOAA;
+                        this.channelNameTextControl.StretchMode = GalrozaTextStretchModes.Normal;
                         this.channelNameTextControl.TabIndex = 7;
                         this.channelNameTextControl.Text = "";
                         this.channelNameTextControl.TextTransparency = 1;
@@ -255,7 +255,7 @@ namespace LORRETOR.UI.Forms
                         this.channelNameTextControl.VerticalAlign = StringAlignment.Center;
                         this.channelNameTextControl.Click += new EventHandler(OnPipClick);
                         
-                        this.deviceNameTextControl.AntiAlias = GalrozaTextAntiAlias.ctaClearTypeGridFit;
+                        this.deviceNameTextControl.AntiAlias = GalrozaTextAntiAlias.Video;
                         this.deviceNameTextControl.BackColor = Color.Transparent;
                         this.deviceNameTextControl.CaptionScale = new Size(1000, 1000);
                         this.deviceNameTextControl.ControlID = "216";
@@ -267,7 +267,7 @@ namespace LORRETOR.UI.Forms
                         this.deviceNameTextControl.Offset = new Point(0, 0);
                         this.deviceNameTextControl.Selectable = false;
                         this.deviceNameTextControl.Size = new Size(112, 23);
-                        this.deviceNameTextControl.StretchMode = GalrozaTextStretchModes.ctsmFixedOffsetNOAA;
+                        this.deviceNameTextControl.StretchMode = GalrozaTextStretchModes.Normal;
                         this.deviceNameTextControl.TabIndex = 7;
                         this.deviceNameTextControl.Text = "";
                         this.deviceNameTextControl.TextTransparency = 1;

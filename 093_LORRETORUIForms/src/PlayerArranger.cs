@@ -497,7 +497,7 @@ namespace LORRETOR.UI.Forms
 
 		public int GetPlayerState(Control aPlayer)
 		{
-			int playerState = (int)PlayerState.None;
+			int playerState = 0;
 
 			bool isActive = ((IsActivePlayer != null) && (IsActivePlayer(aPlayer)));
 			bool isRecording = ((IsPlayerRecording != null) && (IsPlayerRecording(aPlayer)));

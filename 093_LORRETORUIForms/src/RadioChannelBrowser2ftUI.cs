@@ -277,7 +277,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// comboLabel
 			// 
-			this.comboLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.VeryLow;
+			this.comboLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.comboLabel.BackColor = System.Drawing.Color.Transparent;
 			this.comboLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.comboLabel.ControlID = "25";
@@ -290,7 +290,7 @@ namespace LORRETOR.UI.Forms
 			this.comboLabel.Offset = new System.Drawing.Point(0, 0);
 			this.comboLabel.Selectable = false;
 			this.comboLabel.Size = new System.Drawing.Size(144, 23);
-			this.comboLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			this.comboLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.comboLabel.TabIndex = 5;
 			this.comboLabel.TabStop = false;
 			this.comboLabel.Text = "Channel lists";
@@ -301,7 +301,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// channelsLabel
 			// 
-			this.channelsLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.VeryLow;
+			this.channelsLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.channelsLabel.BackColor = System.Drawing.Color.Transparent;
 			this.channelsLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.channelsLabel.ControlID = "26";
@@ -314,7 +314,7 @@ namespace LORRETOR.UI.Forms
 			this.channelsLabel.Offset = new System.Drawing.Point(0, 0);
 			this.channelsLabel.Selectable = false;
 			this.channelsLabel.Size = new System.Drawing.Size(144, 23);
-			this.channelsLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			this.channelsLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.channelsLabel.TabIndex = 6;
 			this.channelsLabel.TabStop = false;
 			this.channelsLabel.Text = "Channels";

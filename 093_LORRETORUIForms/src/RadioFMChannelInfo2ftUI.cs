@@ -63,7 +63,7 @@ namespace LORRETOR.UI.Forms
             // 
             // radioCountryNameLabel
             // 
-            this.radioCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.radioCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.radioCountryNameLabel.BackColor = System.Drawing.Color.Transparent;
             this.radioCountryNameLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.radioCountryNameLabel.ControlID = "53";
@@ -78,7 +78,7 @@ namespace LORRETOR.UI.Forms
             this.radioCountryNameLabel.Selectable = false;
             this.radioCountryNameLabel.Size = new System.Drawing.Size(144, 24);
             this.radioCountryNameLabel.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.radioCountryNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.radioCountryNameLabel.TabIndex = 2;
             this.radioCountryNameLabel.Text = "CountryName";
@@ -88,7 +88,7 @@ namespace LORRETOR.UI.Forms
             // 
             // radioCountryNameTextControl
             // 
-            this.radioCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Default;
+            this.radioCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.radioCountryNameTextControl.BackColor = System.Drawing.Color.Transparent;
             this.radioCountryNameTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.radioCountryNameTextControl.ControlID = "73";
@@ -103,7 +103,7 @@ namespace LORRETOR.UI.Forms
             this.radioCountryNameTextControl.Selectable = false;
             this.radioCountryNameTextControl.Size = new System.Drawing.Size(144, 24);
             this.radioCountryNameTextControl.StretchMode =
-                Elreno.Spezi.Controls.GalrozaTextStretchModes.FitNone;
+                Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.radioCountryNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.radioCountryNameTextControl.TabIndex = 15;
             this.radioCountryNameTextControl.TextTransparency = 1;

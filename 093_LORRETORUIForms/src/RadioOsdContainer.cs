@@ -55,7 +55,7 @@ namespace LORRETOR.UI.Forms
             this.sourceTextControl = new GalrozaTextControl();
             this.SuspendLayout();
             // sourceTextControl
-            this.sourceTextControl.AntiAlias = GalrozaTextAntiAlias.Enabled;
+            this.sourceTextControl.AntiAlias = GalrozaTextAntiAlias.Video;
             this.sourceTextControl.BackColor = System.Drawing.Color.Transparent;
             this.sourceTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.sourceTextControl.ControlID = "214";
@@ -64,7 +64,7 @@ namespace LORRETOR.UI.Forms
             this.sourceTextControl.MaxVisibleLines = 1;
             this.sourceTextControl.Name = "sourceTextControl";
             this.sourceTextControl.Offset = new System.Drawing.Point(0, 0);
-            this.sourceTextControl.StretchMode = GalrozaTextStretchModes.TextFixedToControlHeight;
+            this.sourceTextControl.StretchMode = GalrozaTextStretchModes.FitHeightToRect;
             this.sourceTextControl.TabIndex = 8;
             this.sourceTextControl.TextTransparency = 1D;
             this.sourceTextControl.Trimming = StringTrimming.EllipsisCharacter;

@@ -112,12 +112,12 @@ namespace LORRETOR.UI.Forms
 
 		protected override PMCRecordingTaskFolder GetRecordingTasksFolder ()
 		{
-			return new PMCRecordingTaskFolder(ChannelMediaType.Radio);
+			return new PMCRecordingTaskFolder(ChannelMediaType.audioChannel);
 		}
 
 		protected override ChannelMediaType GetChannelMediaType ()
 		{
-			return ChannelMediaType.Radio;
+			return ChannelMediaType.audioChannel;
 		}
     }
 }

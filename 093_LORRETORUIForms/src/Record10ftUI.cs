@@ -138,8 +138,8 @@ namespace LORRETOR.UI.Forms
 			// startRecordingButton
 			// 
 			this.startRecordingButton.BackColor = System.Drawing.Color.Transparent;
-			this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enable;
-			this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoTextWrap;
+			this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.startRecordingButton.CaptionVerticalAlign = StringAlignment.Near;
 			this.startRecordingButton.Checked = false;
 			this.startRecordingButton.ClickSound = "";
@@ -176,8 +176,8 @@ namespace LORRETOR.UI.Forms
 			// addScheduledTaskButton
 			// 
 			this.addScheduledTaskButton.BackColor = System.Drawing.Color.Transparent;
-			this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enable;
-			this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoTextWrap;
+			this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.addScheduledTaskButton.CaptionVerticalAlign = StringAlignment.Near;
 			this.addScheduledTaskButton.Checked = false;
 			this.addScheduledTaskButton.ClickSound = "";
@@ -214,8 +214,8 @@ namespace LORRETOR.UI.Forms
 			// viewScheduledTasksButton
 			// 
 			this.viewScheduledTasksButton.BackColor = System.Drawing.Color.Transparent;
-			this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enable;
-			this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoTextWrap;
+			this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.viewScheduledTasksButton.CaptionVerticalAlign = StringAlignment.Near;
 			this.viewScheduledTasksButton.Checked = false;
 			this.viewScheduledTasksButton.ClickSound = "";
@@ -252,7 +252,7 @@ namespace LORRETOR.UI.Forms
 			// editRecordingButton
 			// 
 			this.editRecordingButton.BackColor = System.Drawing.Color.Transparent;
-			this.editRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.AutoSize;
+			this.editRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.editRecordingButton.CaptionVerticalAlign = StringAlignment.Far;
 			this.editRecordingButton.Checked = false;
 			this.editRecordingButton.ClickSound = "";
@@ -289,8 +289,8 @@ namespace LORRETOR.UI.Forms
 			// startDVDRecording
 			// 
 			this.startDVDRecording.BackColor = System.Drawing.Color.Transparent;
-			this.startDVDRecording.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Enable;
-			this.startDVDRecording.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoTextWrap;
+			this.startDVDRecording.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+			this.startDVDRecording.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.startDVDRecording.CaptionVerticalAlign = StringAlignment.Near;
 			this.startDVDRecording.Checked = false;
 			this.startDVDRecording.ClickSound = "";

@@ -48,7 +48,7 @@ namespace LORRETOR.UI.Forms
             base.Initialize();
 
             //Data to display
-            browserController.CurrentFolder = new RecordedShowsFolder();            
+            BrowserController.CurrentFolder = new RecordedShowsFolder();            
             recordingController = ControllerManager.GetInstance().CreateRecordingController();
             // The movie player is created here but left deactivated until the viewer picks Play,
             // so it does not start on its own.
@@ -95,7 +95,7 @@ namespace LORRETOR.UI.Forms
         {
             base.EnterPressed();
 
-            RecordedShowItem item = browserController.SelectedItem as RecordedShowItem;
+            RecordedShowItem item = BrowserController.SelectedItem as RecordedShowItem;
             if (item != null)
             {
                 //ask use option
@@ -168,7 +168,7 @@ namespace LORRETOR.UI.Forms
             if (check == MessageBoxResult.FirstButton)
             {
                 recordingController.DeleteRecordedShow(aItem);
-                browserController.RefreshPressed();
+                BrowserController.RefreshPressed();
             }            
         }
 
@@ -207,7 +207,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private RecordedShowFormatter GetRecordedShowFormatter()
         {
-            object item = browserController.SelectedItem;
+            object item = BrowserController.SelectedItem;
             RecordedShowItem showItem = item as RecordedShowItem;
             if (showItem == null)
             {

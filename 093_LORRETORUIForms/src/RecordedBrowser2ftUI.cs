@@ -286,7 +286,7 @@ namespace LORRETOR.UI.Forms
             // 
             // RecordedLabel
             // 
-            this.RecordedLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Disable;
+            this.RecordedLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.RecordedLabel.BackColor = System.Drawing.Color.Transparent;
             this.RecordedLabel.ControlID = "110";
             this.RecordedLabel.DoubleBuffer = true;
@@ -294,7 +294,7 @@ namespace LORRETOR.UI.Forms
             this.RecordedLabel.Location = new System.Drawing.Point(16, 8);
             this.RecordedLabel.Name = "RecordedLabel";
             this.RecordedLabel.Size = new System.Drawing.Size(304, 23);
-            this.RecordedLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.RecordedLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.RecordedLabel.TabIndex = 10;
             this.RecordedLabel.Text = "Recshows";
             this.RecordedLabel.TextTransparency = 1;
@@ -322,7 +322,7 @@ namespace LORRETOR.UI.Forms
             // InfoLabel
             // 
             this.InfoLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.InfoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Disable;
+            this.InfoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.InfoLabel.BackColor = System.Drawing.Color.Transparent;
             this.InfoLabel.ControlID = "170";
             this.InfoLabel.DoubleBuffer = true;
@@ -330,7 +330,7 @@ namespace LORRETOR.UI.Forms
             this.InfoLabel.Location = new System.Drawing.Point(16, 224);
             this.InfoLabel.Name = "InfoLabel";
             this.InfoLabel.Size = new System.Drawing.Size(96, 16);
-            this.InfoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.InfoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.InfoLabel.TabIndex = 13;
             this.InfoLabel.Text = "Inf";
             this.InfoLabel.TextTransparency = 1;

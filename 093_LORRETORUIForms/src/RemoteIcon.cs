@@ -32,7 +32,7 @@ namespace LORRETOR.UI.Forms
 			this.remoteModeTextControl.Size = new System.Drawing.Size(40,40);
 			this.remoteModeTextControl.Location = new System.Drawing.Point(parent.ClientRectangle.Right - this.remoteModeTextControl.Width, 0);
 			this.remoteModeTextControl.Font = new System.Drawing.Font(this.remoteModeTextControl.Font, System.Drawing.FontStyle.Bold);
-			this.remoteModeTextControl.StretchMode = GalrozaTextStretchModes.SizeToText;
+			this.remoteModeTextControl.StretchMode = GalrozaTextStretchModes.StretchToFit;
 			this.remoteModeTextControl.Text = "";
 			this.remoteModeTextControl.Visible = false;
 			this.remoteModeTextControl.Parent = parent;
@@ -162,7 +162,7 @@ namespace LORRETOR.UI.Forms
 
 		private void UpdateRemoteMode()
 		{
-			this.remoteModeTextControl.BackgroundImage = (this.keyFilter.RemoteMode == RemoteMode.Arrows ? this.arrowsModeImage : this.digitsModeImage);
+			this.remoteModeTextControl.BackgroundImage = (this.keyFilter.RemoteMode == RemoteMode.ArrowMode ? this.arrowsModeImage : this.digitsModeImage);
 		}
 
 
@@ -171,7 +171,7 @@ namespace LORRETOR.UI.Forms
 			UpdateRemoteMode();
 
 			//TRC ID 1130 Remote mode indicator on 2FT
-			if(LORRETOR.UI.Forms.LorretorForm.MainForm.Mode == LORRETOR.UI.Main.FormMode.TwoFt)
+			if(LORRETOR.UI.Forms.PmcForm.MainForm.Mode == LORRETOR.UI.Forms.FormMode.TwoFt)
 			{
 				// In the two foot mode the icon is never shown, but the image is still updated so
 				// it is current when another mode is entered.

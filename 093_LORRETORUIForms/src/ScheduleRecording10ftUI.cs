@@ -691,9 +691,9 @@ namespace LORRETOR.UI.Forms {
 			// channelButton
 			// 
 			channelButton.BackColor = Color.Transparent;
-			channelButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			channelButton.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
 			channelButton.CaptionHorizontalAlign = StringAlignment.Center;
-			channelButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
+			channelButton.CaptionStretchMode = GalrozaTextStretchModes.Normal;
 			channelButton.Checked = false;
 			channelButton.ClickSound = "";
 			channelButton.ControlID = "13";
@@ -728,7 +728,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowFormat
 			// 
-			recordShowFormat.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowFormat.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowFormat.BackColor = Color.Transparent;
 			recordShowFormat.CaptionScale = new Size(1000, 1000);
 			recordShowFormat.ControlID = "9";
@@ -741,7 +741,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowFormat.Name = "recordShowFormat";
 			recordShowFormat.Offset = new Point(0, 0);
 			recordShowFormat.Size = new Size(130, 26);
-			recordShowFormat.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowFormat.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowFormat.TabIndex = 0;
 			recordShowFormat.TabStop = false;
 			recordShowFormat.Text = "Format:";
@@ -750,7 +750,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowFrequency
 			// 
-			recordShowFrequency.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowFrequency.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowFrequency.BackColor = Color.Transparent;
 			recordShowFrequency.CaptionScale = new Size(1000, 1000);
 			recordShowFrequency.ControlID = "8";
@@ -763,7 +763,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowFrequency.Name = "recordShowFrequency";
 			recordShowFrequency.Offset = new Point(0, 0);
 			recordShowFrequency.Size = new Size(130, 26);
-			recordShowFrequency.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowFrequency.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowFrequency.TabIndex = 0;
 			recordShowFrequency.TabStop = false;
 			recordShowFrequency.Text = "Frequency:";
@@ -772,7 +772,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDuration
 			// 
-			recordShowDuration.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowDuration.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowDuration.BackColor = Color.Transparent;
 			recordShowDuration.CaptionScale = new Size(1000, 1000);
 			recordShowDuration.ControlID = "7";
@@ -785,7 +785,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDuration.Name = "recordShowDuration";
 			recordShowDuration.Offset = new Point(0, 0);
 			recordShowDuration.Size = new Size(130, 26);
-			recordShowDuration.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowDuration.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowDuration.TabIndex = 0;
 			recordShowDuration.TabStop = false;
 			recordShowDuration.Text = "Duration:";
@@ -794,7 +794,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordStartTime
 			// 
-			recordStartTime.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordStartTime.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordStartTime.BackColor = Color.Transparent;
 			recordStartTime.CaptionScale = new Size(1000, 1000);
 			recordStartTime.ControlID = "5";
@@ -807,7 +807,7 @@ namespace LORRETOR.UI.Forms {
 			recordStartTime.Name = "recordStartTime";
 			recordStartTime.Offset = new Point(0, 0);
 			recordStartTime.Size = new Size(130, 26);
-			recordStartTime.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordStartTime.StretchMode = GalrozaTextStretchModes.Normal;
 			recordStartTime.TabIndex = 0;
 			recordStartTime.TabStop = false;
 			recordStartTime.Text = "Start time:";
@@ -816,7 +816,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDay
 			// 
-			recordShowDay.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowDay.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowDay.BackColor = Color.Transparent;
 			recordShowDay.CaptionScale = new Size(1000, 1000);
 			recordShowDay.ControlID = "4";
@@ -829,7 +829,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDay.Name = "recordShowDay";
 			recordShowDay.Offset = new Point(0, 0);
 			recordShowDay.Size = new Size(130, 26);
-			recordShowDay.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowDay.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowDay.TabIndex = 0;
 			recordShowDay.TabStop = false;
 			recordShowDay.Text = "Day:";
@@ -838,7 +838,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowChannel
 			// 
-			recordShowChannel.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowChannel.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowChannel.BackColor = Color.Transparent;
 			recordShowChannel.CaptionScale = new Size(1000, 1000);
 			recordShowChannel.ControlID = "3";
@@ -851,7 +851,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowChannel.Name = "recordShowChannel";
 			recordShowChannel.Offset = new Point(0, 0);
 			recordShowChannel.Size = new Size(130, 26);
-			recordShowChannel.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowChannel.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowChannel.TabIndex = 0;
 			recordShowChannel.Text = "Channel:";
 			recordShowChannel.TextTransparency = 0.5;
@@ -860,8 +860,8 @@ namespace LORRETOR.UI.Forms {
 			// doneButton
 			// 
 			doneButton.BackColor = Color.Transparent;
-			doneButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
-			doneButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
+			doneButton.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
+			doneButton.CaptionStretchMode = GalrozaTextStretchModes.Normal;
 			doneButton.Checked = false;
 			doneButton.ClickSound = "";
 			doneButton.ControlID = "22";
@@ -897,7 +897,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordStopTime
 			// 
-			recordStopTime.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordStopTime.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordStopTime.BackColor = Color.Transparent;
 			recordStopTime.CaptionScale = new Size(1000, 1000);
 			recordStopTime.ControlID = "6";
@@ -910,7 +910,7 @@ namespace LORRETOR.UI.Forms {
 			recordStopTime.Name = "recordStopTime";
 			recordStopTime.Offset = new Point(0, 0);
 			recordStopTime.Size = new Size(130, 26);
-			recordStopTime.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordStopTime.StretchMode = GalrozaTextStretchModes.Normal;
 			recordStopTime.TabIndex = 0;
 			recordStopTime.TabStop = false;
 			recordStopTime.Text = "Stop time:";
@@ -919,7 +919,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// pcleTextControl1
 			// 
-			pcleTextControl1.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			pcleTextControl1.AntiAlias = GalrozaTextAntiAlias.Video;
 			pcleTextControl1.BackColor = Color.Transparent;
 			pcleTextControl1.CaptionScale = new Size(1000, 1000);
 			pcleTextControl1.ControlID = "10";
@@ -932,7 +932,7 @@ namespace LORRETOR.UI.Forms {
 			pcleTextControl1.Name = "pcleTextControl1";
 			pcleTextControl1.Offset = new Point(0, 0);
 			pcleTextControl1.Size = new Size(20, 26);
-			pcleTextControl1.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			pcleTextControl1.StretchMode = GalrozaTextStretchModes.Normal;
 			pcleTextControl1.TabIndex = 9;
 			pcleTextControl1.Text = ":";
 			pcleTextControl1.TextTransparency = 1D;
@@ -940,7 +940,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// pcleTextControl2
 			// 
-			pcleTextControl2.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			pcleTextControl2.AntiAlias = GalrozaTextAntiAlias.Video;
 			pcleTextControl2.BackColor = Color.Transparent;
 			pcleTextControl2.CaptionScale = new Size(1000, 1000);
 			pcleTextControl2.ControlID = "11";
@@ -953,7 +953,7 @@ namespace LORRETOR.UI.Forms {
 			pcleTextControl2.Name = "pcleTextControl2";
 			pcleTextControl2.Offset = new Point(0, 0);
 			pcleTextControl2.Size = new Size(20, 26);
-			pcleTextControl2.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			pcleTextControl2.StretchMode = GalrozaTextStretchModes.Normal;
 			pcleTextControl2.TabIndex = 10;
 			pcleTextControl2.Text = ":";
 			pcleTextControl2.TextTransparency = 1D;
@@ -1256,7 +1256,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// recordShowDestination
 			// 
-			recordShowDestination.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			recordShowDestination.AntiAlias = GalrozaTextAntiAlias.Video;
 			recordShowDestination.BackColor = Color.Transparent;
 			recordShowDestination.CaptionScale = new Size(1000, 1000);
 			recordShowDestination.ControlID = "12";
@@ -1269,7 +1269,7 @@ namespace LORRETOR.UI.Forms {
 			recordShowDestination.Name = "recordShowDestination";
 			recordShowDestination.Offset = new Point(0, 0);
 			recordShowDestination.Size = new Size(160, 26);
-			recordShowDestination.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			recordShowDestination.StretchMode = GalrozaTextStretchModes.Normal;
 			recordShowDestination.TabIndex = 0;
 			recordShowDestination.TabStop = false;
 			recordShowDestination.Text = "Destination:";
@@ -1314,8 +1314,8 @@ namespace LORRETOR.UI.Forms {
 			// cancelButton
 			// 
 			cancelButton.BackColor = Color.Transparent;
-			cancelButton.CaptionAntiAlias = GalrozaTextAntiAlias.AntiAlias;
-			cancelButton.CaptionStretchMode = GalrozaTextStretchModes.Ellipsis;
+			cancelButton.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
+			cancelButton.CaptionStretchMode = GalrozaTextStretchModes.Normal;
 			cancelButton.Checked = false;
 			cancelButton.ClickSound = "";
 			cancelButton.ControlID = "24";
@@ -1385,7 +1385,7 @@ namespace LORRETOR.UI.Forms {
 			// 
 			// deviceLabel
 			// 
-			deviceLabel.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+			deviceLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			deviceLabel.BackColor = Color.Transparent;
 			deviceLabel.CaptionScale = new Size(1000, 1000);
 			deviceLabel.ControlID = "26";
@@ -1398,7 +1398,7 @@ namespace LORRETOR.UI.Forms {
 			deviceLabel.Name = "deviceLabel";
 			deviceLabel.Offset = new Point(0, 0);
 			deviceLabel.Size = new Size(160, 26);
-			deviceLabel.StretchMode = GalrozaTextStretchModes.Ellipsis;
+			deviceLabel.StretchMode = GalrozaTextStretchModes.Normal;
 			deviceLabel.TabIndex = 0;
 			deviceLabel.TabStop = false;
 			deviceLabel.Text = "Device:";

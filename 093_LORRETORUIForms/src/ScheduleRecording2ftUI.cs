@@ -1171,7 +1171,7 @@ using System.Collections.Generic;
             this.ChannelNavigator.ItemArea = ((System.Drawing.RectangleF)(resources.GetObject("ChannelNavigator.ItemArea")));
             this.ChannelNavigator.Location = new System.Drawing.Point(168, 16);
             this.ChannelNavigator.Name = "ChannelNavigator";
-            this.ChannelNavigator.NavigableSwitchMode = Elreno.Spezi.Controls.NavigableSwitchMode.Transition;
+            this.ChannelNavigator.NavigableSwitchMode = Elreno.Spezi.Controls.NavigableSwitchMode.Automatic;
             this.ChannelNavigator.NextArea = ((System.Drawing.RectangleF)(resources.GetObject("ChannelNavigator.NextArea")));
             this.ChannelNavigator.NextKeys = new System.Windows.Forms.Keys[] {
         System.Windows.Forms.Keys.Down,

@@ -111,7 +111,7 @@ namespace LORRETOR.UI.Forms
 			ChannelFolder channels;
 			// Radio lists also get a radio filter; both kinds show only channels that can be
 			// recorded.
-			if (scheduledRecordingController.CurrentMediaType == ChannelMediaType.TV)
+			if (scheduledRecordingController.CurrentMediaType == ChannelMediaType.videoChannel)
 			{
 				channels = new TvChannelFolder(LanguageManager.GetInstance().GetString("TV_CHANNELS"));
 			} 
@@ -126,7 +126,7 @@ namespace LORRETOR.UI.Forms
 
 		protected ChannelPlayerController GetChannelPlayerController()
 		{
-			if (scheduledRecordingController.CurrentMediaType == ChannelMediaType.TV)
+			if (scheduledRecordingController.CurrentMediaType == ChannelMediaType.videoChannel)
 			{
 				return ControllerManager.GetInstance().CreateTvController();
 			}

@@ -60,7 +60,7 @@ namespace LORRETOR.UI.Forms
             // via CreateTopology, so it runs after the base call.
             CurrentItemChanged();
 
-            if (browserController == null)
+            if (BrowserController == null)
             {   
                 PTrace.WriteLine("null browser controller in ScheduledRecordingBrowser10ftUI.", System.Diagnostics.TraceLevel.Error);
                 return;
@@ -69,9 +69,9 @@ namespace LORRETOR.UI.Forms
              // Subscribing to FolderChanged keeps the list in step when tasks change elsewhere.
              // Uninitialize detaches the same handler, so the folder must not be swapped in
              // between.
-             if( browserController is ScheduledRecordingBrowserController)
+             if( BrowserController is ScheduledRecordingBrowserController)
              {
-                 IFolder folder = (browserController as ScheduledRecordingBrowserController).CurrentFolder;
+                 IFolder folder = (BrowserController as ScheduledRecordingBrowserController).CurrentFolder;
                  if (folder is PMCRecordingTaskFolder)
                  {
                      (folder as PMCRecordingTaskFolder).FolderChanged += new EventHandler(OnScheduledRecordingTasksChanged);
@@ -83,9 +83,9 @@ namespace LORRETOR.UI.Forms
         {
             // A new EventHandler around the same method equals the one added, so -= does remove
             // the subscription.
-            if (browserController is ScheduledRecordingBrowserController)
+            if (BrowserController is ScheduledRecordingBrowserController)
             {
-                IFolder folder = (browserController as ScheduledRecordingBrowserController).CurrentFolder;
+                IFolder folder = (BrowserController as ScheduledRecordingBrowserController).CurrentFolder;
                 if (folder is PMCRecordingTaskFolder)
                 {
                     (folder as PMCRecordingTaskFolder).FolderChanged -= new EventHandler(OnScheduledRecordingTasksChanged);
@@ -171,13 +171,13 @@ namespace LORRETOR.UI.Forms
 
         private void OnScheduledRecordingTasksChanged(object sender, EventArgs e)
         {
-            browserController.RefreshPressed();
+            BrowserController.RefreshPressed();
         }
 
 
         private PMCRecordingTaskItem CurrentTask()
         {
-            return browserController.SelectedItem as PMCRecordingTaskItem;
+            return BrowserController.SelectedItem as PMCRecordingTaskItem;
         }
 
         private void DeleteCurrentTask()
@@ -195,7 +195,7 @@ namespace LORRETOR.UI.Forms
                 }
                 currentTask.CancelRecording();
                 // Clears the selection, since the cancelled task is no longer a valid item.
-                browserController.SelectedIndex = -1;
+                BrowserController.SelectedIndex = -1;
             }
         }
 
@@ -234,7 +234,7 @@ namespace LORRETOR.UI.Forms
         {
             // Despite its name, this builds the time and channel line shown as the info title, for
             // example "20:00 - 21:00 BBC1".
-            PMCRecordingTaskItem taskItem = browserController.SelectedItem as PMCRecordingTaskItem;
+            PMCRecordingTaskItem taskItem = BrowserController.SelectedItem as PMCRecordingTaskItem;
             if (taskItem == null)
             {
                 return "";
@@ -249,7 +249,7 @@ namespace LORRETOR.UI.Forms
 
         private string GetCurrentTaskDescription()
         {
-            PMCRecordingTaskItem taskItem = browserController.SelectedItem as PMCRecordingTaskItem;
+            PMCRecordingTaskItem taskItem = BrowserController.SelectedItem as PMCRecordingTaskItem;
             if (taskItem == null)
             {
                 return "";

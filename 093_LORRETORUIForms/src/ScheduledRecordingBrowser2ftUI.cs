@@ -355,7 +355,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// ScheduledLabel
 			// 
-			this.ScheduledLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+			this.ScheduledLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.ScheduledLabel.BackColor = System.Drawing.Color.Transparent;
 			this.ScheduledLabel.ControlID = "110";
 			this.ScheduledLabel.DoubleBuffer = true;
@@ -363,7 +363,7 @@ namespace LORRETOR.UI.Forms
 			this.ScheduledLabel.Location = new Point(16, 8);
 			this.ScheduledLabel.Name = "ScheduledLabel";
 			this.ScheduledLabel.Size = new System.Drawing.Size(304, 23);
-			this.ScheduledLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+			this.ScheduledLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.ScheduledLabel.TabIndex = 1;
 			this.ScheduledLabel.Text = "Schedrecs";
 			this.ScheduledLabel.TextTransparency = 1;
@@ -408,7 +408,7 @@ namespace LORRETOR.UI.Forms
 			// InfoLabel
 			// 
 			this.InfoLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			this.InfoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+			this.InfoLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
 			this.InfoLabel.BackColor = System.Drawing.Color.Transparent;
 			this.InfoLabel.ControlID = "170";
 			this.InfoLabel.DoubleBuffer = true;
@@ -416,7 +416,7 @@ namespace LORRETOR.UI.Forms
 			this.InfoLabel.Location = new Point(16, 224);
 			this.InfoLabel.Name = "InfoLabel";
 			this.InfoLabel.Size = new System.Drawing.Size(136, 16);
-			this.InfoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+			this.InfoLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
 			this.InfoLabel.TabIndex = 5;
 			this.InfoLabel.Text = "Inf";
 			this.InfoLabel.TextTransparency = 1;

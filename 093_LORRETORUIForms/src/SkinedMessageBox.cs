@@ -78,13 +78,13 @@ namespace LORRETOR.UI.Forms {
 
             // Item types not listed here leave the message empty, but the dialog is still shown.
             switch ( anItemType ) {
-                    case RemovableItemType.Vcd:
+                    case RemovableItemType.itVCD:
                     message = translationManager.GetString("A_VCD_HAS_BEEN_INSERTED");
                     break;
-                    case RemovableItemType.Svcd:
+                    case RemovableItemType.itSVCD:
                     message = translationManager.GetString("A_SVCD_HAS_BEEN_INSERTED");
                     break;
-                    case RemovableItemType.Dvd:
+                    case RemovableItemType.itDVD:
                     message = translationManager.GetString("A_DVD_HAS_BEEN_INSERTED");
                     break;
             }
@@ -101,9 +101,9 @@ namespace LORRETOR.UI.Forms {
             // Matches buttons by index, so the two arrays must have the same order and length. A
             // content flag that is absent disables its button, and Cancel is always enabled.
             bool[] disabled ={
-                ! (( contents & DiskContents.Movies ) != 0),
+                ! (( contents & DiskContents.Movie ) != 0),
                 ! (( contents & DiskContents.Music ) != 0),
-                ! (( contents & DiskContents.Photos ) != 0),
+                ! (( contents & DiskContents.Photo ) != 0),
                 false
             };
 
@@ -120,7 +120,7 @@ namespace LORRETOR.UI.Forms {
             MessageBox popupBox = CreateMessageBox(MessageBoxMode.PleaseWait, aMessage, MessageBoxIconType.Wait);
             popupBox.Skin();
             if (PmcForm.MainForm != null) {
-                popupBox.Owner = PmcForm.MainForm;
+                popupBox.Owner = (System.Windows.Forms.Form)PmcForm.MainForm;
                 popupBox.TopMost = PmcForm.MainForm.TopMost;
             }
 

@@ -247,7 +247,7 @@ namespace LORRETOR.UI.Forms
             // 
             // labelPageNavigation
             // 
-            this.labelPageNavigation.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.labelPageNavigation.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.labelPageNavigation.BackColor = System.Drawing.Color.Transparent;
             this.labelPageNavigation.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.labelPageNavigation.ControlID = "60";
@@ -259,7 +259,7 @@ namespace LORRETOR.UI.Forms
             this.labelPageNavigation.Offset = new System.Drawing.Point(0, 0);
             this.labelPageNavigation.Selectable = false;
             this.labelPageNavigation.Size = new System.Drawing.Size(57, 17);
-            this.labelPageNavigation.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.labelPageNavigation.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.labelPageNavigation.TabIndex = 3;
             this.labelPageNavigation.Text = "";
             this.labelPageNavigation.TextTransparency = 1;
@@ -318,7 +318,7 @@ namespace LORRETOR.UI.Forms
             // 
             // labelSubpage
             // 
-            this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.labelSubpage.BackColor = System.Drawing.Color.Transparent;
             this.labelSubpage.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.labelSubpage.ControlID = "55";
@@ -331,7 +331,7 @@ namespace LORRETOR.UI.Forms
             this.labelSubpage.Offset = new System.Drawing.Point(0, 0);
             this.labelSubpage.Selectable = false;
             this.labelSubpage.Size = new System.Drawing.Size(10, 17);
-            this.labelSubpage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.labelSubpage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.labelSubpage.TabIndex = 14;
             this.labelSubpage.Text = "";
             this.labelSubpage.TextTransparency = 1;
@@ -404,7 +404,7 @@ namespace LORRETOR.UI.Forms
             // 
             // labelPage
             // 
-            this.labelPage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.labelPage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.labelPage.BackColor = System.Drawing.Color.Transparent;
             this.labelPage.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.labelPage.ControlID = "50";
@@ -417,7 +417,7 @@ namespace LORRETOR.UI.Forms
             this.labelPage.Offset = new System.Drawing.Point(0, 0);
             this.labelPage.Selectable = false;
             this.labelPage.Size = new System.Drawing.Size(10, 17);
-            this.labelPage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.labelPage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.labelPage.TabIndex = 13;
             this.labelPage.Text = "";
             this.labelPage.TextTransparency = 1;
@@ -426,7 +426,7 @@ namespace LORRETOR.UI.Forms
             // 
             // labelChannel
             // 
-            this.labelChannel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.labelChannel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.labelChannel.BackColor = System.Drawing.Color.Transparent;
             this.labelChannel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.labelChannel.ControlID = "56";
@@ -439,7 +439,7 @@ namespace LORRETOR.UI.Forms
             this.labelChannel.Offset = new System.Drawing.Point(0, 0);
             this.labelChannel.Selectable = false;
             this.labelChannel.Size = new System.Drawing.Size(10, 17);
-            this.labelChannel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.labelChannel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.labelChannel.TabIndex = 13;
             this.labelChannel.Text = "";
             this.labelChannel.TextTransparency = 1;
@@ -546,7 +546,7 @@ namespace LORRETOR.UI.Forms
             // 
             // languageTextControl
             // 
-            this.languageTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.languageTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.languageTextControl.BackColor = System.Drawing.Color.Transparent;
             this.languageTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.languageTextControl.ControlID = "57";
@@ -559,7 +559,7 @@ namespace LORRETOR.UI.Forms
             this.languageTextControl.Offset = new System.Drawing.Point(0, 0);
             this.languageTextControl.Selectable = false;
             this.languageTextControl.Size = new System.Drawing.Size(10, 17);
-            this.languageTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.languageTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.languageTextControl.TabIndex = 13;
             this.languageTextControl.Text = "";
             this.languageTextControl.TextTransparency = 1;
@@ -642,7 +642,7 @@ namespace LORRETOR.UI.Forms
             // 
             // overlayTvTextControl
             // 
-            this.overlayTvTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            this.overlayTvTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.overlayTvTextControl.BackColor = System.Drawing.Color.Transparent;
             this.overlayTvTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.overlayTvTextControl.ControlID = "58";
@@ -655,7 +655,7 @@ namespace LORRETOR.UI.Forms
             this.overlayTvTextControl.Offset = new System.Drawing.Point(0, 0);
             this.overlayTvTextControl.Selectable = false;
             this.overlayTvTextControl.Size = new System.Drawing.Size(10, 17);
-            this.overlayTvTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.overlayTvTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.overlayTvTextControl.TabIndex = 13;
             this.overlayTvTextControl.Text = "";
             this.overlayTvTextControl.TextTransparency = 1;

@@ -237,7 +237,7 @@ namespace LORRETOR.UI.Forms
       if( OverlayOsdMode.TeletextOpac != theOverlayOsdMode )
       {
         Color colorKey = Color.Black;
-        Region = BitmapRegionFx.Convert( targetBitmap, colorKey, TransparencyMode.SemiFullTransparency );
+        Region = BitmapRegionFx.Convert( targetBitmap, colorKey, TransparencyMode.ColorKeyTransparent );
       }
       else
       {

@@ -23,7 +23,7 @@ namespace LORRETOR.UI.Forms
       base.Initialize();
       // The navigator is opened after base initialisation, so SetInitialLocation can find its
       // container and place both windows.
-      LorretorForm.MainForm.FloatingContainerManager.ShowModelessContainer(new TeletextNavigator2ftUI(), false, null);
+      PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(new TeletextNavigator2ftUI(), false, null);
     }
 
     public override void Uninitialize()
@@ -31,7 +31,7 @@ namespace LORRETOR.UI.Forms
       // The navigator is only closed when the display mode is Window.
       if(TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Window)
       {
-        LorretorForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
+        PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
       }
       base.Uninitialize();
     }
@@ -43,7 +43,7 @@ namespace LORRETOR.UI.Forms
       {
         return;
       }
-      IFloatingContainer navigatorContainer = LorretorForm.MainForm.FloatingContainerManager.GetContainer(typeof(TeletextNavigator2ftUI));
+      IFloatingContainer navigatorContainer = PmcForm.MainForm.FloatingContainerManager.GetContainer(typeof(TeletextNavigator2ftUI));
       // If the navigator is not open, both windows keep their current locations.
       if(navigatorContainer==null)
       {

@@ -11,7 +11,7 @@ using Elreno.Spezi.Controls;
 using LORRETOR.UI.Forms;
 // using LanguageManager.Controls; (no such namespace)
 
-using StatusLevel  = ElrenoExceptionHandler.StatusLevel;
+// using StatusLevel  = ElrenoExceptionHandler.StatusLevel; (no such namespace)
 
 namespace LORRETOR.UI.Forms
 {
@@ -102,7 +102,7 @@ namespace LORRETOR.UI.Forms
           // 
           // DescriptionTextControl
           // 
-          this.DescriptionTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+          this.DescriptionTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
           this.DescriptionTextControl.BackColor = System.Drawing.Color.Transparent;
           this.DescriptionTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
           this.DescriptionTextControl.ControlID = "175";
@@ -114,7 +114,7 @@ namespace LORRETOR.UI.Forms
           this.DescriptionTextControl.Offset = new System.Drawing.Point(0, 0);
           this.DescriptionTextControl.Selectable = false;
           this.DescriptionTextControl.Size = new System.Drawing.Size(440, 96);
-          this.DescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.NoStretch;
+          this.DescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
           this.DescriptionTextControl.TabIndex = 1;
           this.DescriptionTextControl.Text = "DescriptionTextControl";
           this.DescriptionTextControl.TextTransparency = 1;

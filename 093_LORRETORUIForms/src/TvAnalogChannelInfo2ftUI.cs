@@ -116,7 +116,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryNameLabel
             // 
-            tvAnalogCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogCountryNameLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryNameLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryNameLabel.ControlID = "53";
@@ -129,7 +129,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryNameLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryNameLabel.Selectable = false;
             tvAnalogCountryNameLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogCountryNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogCountryNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryNameLabel.TabIndex = 2;
             tvAnalogCountryNameLabel.Text = "CountryName";
@@ -139,7 +139,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogSignalTypeLabel
             // 
-            tvAnalogSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogSignalTypeLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogSignalTypeLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogSignalTypeLabel.ControlID = "55";
@@ -152,7 +152,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogSignalTypeLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogSignalTypeLabel.Selectable = false;
             tvAnalogSignalTypeLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogSignalTypeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogSignalTypeLabel.TabIndex = 3;
             tvAnalogSignalTypeLabel.Text = "SignalType";
@@ -162,7 +162,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogDeviceLabel
             // 
-            tvAnalogDeviceLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogDeviceLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogDeviceLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogDeviceLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogDeviceLabel.ControlID = "56";
@@ -175,7 +175,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogDeviceLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogDeviceLabel.Selectable = false;
             tvAnalogDeviceLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogDeviceLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogDeviceLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogDeviceLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogDeviceLabel.TabIndex = 4;
             tvAnalogDeviceLabel.Text = "DeviceCh";
@@ -185,7 +185,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogBandNameLabel
             // 
-            tvAnalogBandNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogBandNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogBandNameLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogBandNameLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogBandNameLabel.ControlID = "57";
@@ -198,7 +198,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogBandNameLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogBandNameLabel.Selectable = false;
             tvAnalogBandNameLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogBandNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogBandNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogBandNameLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogBandNameLabel.TabIndex = 5;
             tvAnalogBandNameLabel.Text = "BandName";
@@ -208,7 +208,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryCodeLabel
             // 
-            tvAnalogCountryCodeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogCountryCodeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogCountryCodeLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryCodeLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryCodeLabel.ControlID = "58";
@@ -221,7 +221,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryCodeLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryCodeLabel.Selectable = false;
             tvAnalogCountryCodeLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryCodeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogCountryCodeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogCountryCodeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryCodeLabel.TabIndex = 7;
             tvAnalogCountryCodeLabel.Text = "CountryCode";
@@ -231,7 +231,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvStandardLabel
             // 
-            tvAnalogTvStandardLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogTvStandardLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogTvStandardLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvStandardLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvStandardLabel.ControlID = "59";
@@ -244,7 +244,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvStandardLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvStandardLabel.Selectable = false;
             tvAnalogTvStandardLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvStandardLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogTvStandardLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogTvStandardLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvStandardLabel.TabIndex = 8;
             tvAnalogTvStandardLabel.Text = "TvStandard";
@@ -254,7 +254,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCNILabel
             // 
-            tvAnalogCNILabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogCNILabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogCNILabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCNILabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCNILabel.ControlID = "60";
@@ -267,7 +267,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCNILabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCNILabel.Selectable = false;
             tvAnalogCNILabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCNILabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogCNILabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogCNILabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCNILabel.TabIndex = 9;
             tvAnalogCNILabel.Text = "tvCNI";
@@ -277,7 +277,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogVbiDataRateLabel
             // 
-            tvAnalogVbiDataRateLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogVbiDataRateLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogVbiDataRateLabel.BackColor = System.Drawing.Color.Transparent;
             tvAnalogVbiDataRateLabel.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogVbiDataRateLabel.ControlID = "61";
@@ -290,7 +290,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogVbiDataRateLabel.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogVbiDataRateLabel.Selectable = false;
             tvAnalogVbiDataRateLabel.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogVbiDataRateLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogVbiDataRateLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogVbiDataRateLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogVbiDataRateLabel.TabIndex = 10;
             tvAnalogVbiDataRateLabel.Text = "VbiDataRate";
@@ -300,7 +300,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryNameTextControl
             // 
-            tvAnalogCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogCountryNameTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryNameTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryNameTextControl.ControlID = "73";
@@ -313,7 +313,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryNameTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryNameTextControl.Selectable = false;
             tvAnalogCountryNameTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogCountryNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryNameTextControl.TabIndex = 15;
             tvAnalogCountryNameTextControl.TextTransparency = 1;
@@ -322,7 +322,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogSignalTypeTextControl
             // 
-            tvAnalogSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogSignalTypeTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogSignalTypeTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogSignalTypeTextControl.ControlID = "75";
@@ -335,7 +335,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogSignalTypeTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogSignalTypeTextControl.Selectable = false;
             tvAnalogSignalTypeTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogSignalTypeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogSignalTypeTextControl.TabIndex = 14;
             tvAnalogSignalTypeTextControl.TextTransparency = 1;
@@ -344,7 +344,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogDeviceTextControl
             // 
-            tvAnalogDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogDeviceTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogDeviceTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogDeviceTextControl.ControlID = "76";
@@ -357,7 +357,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogDeviceTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogDeviceTextControl.Selectable = false;
             tvAnalogDeviceTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogDeviceTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogDeviceTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogDeviceTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogDeviceTextControl.TabIndex = 15;
             tvAnalogDeviceTextControl.TextTransparency = 1;
@@ -366,7 +366,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogBandNameTextControl
             // 
-            tvAnalogBandNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogBandNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogBandNameTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogBandNameTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogBandNameTextControl.ControlID = "77";
@@ -379,7 +379,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogBandNameTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogBandNameTextControl.Selectable = false;
             tvAnalogBandNameTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogBandNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogBandNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogBandNameTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogBandNameTextControl.TabIndex = 16;
             tvAnalogBandNameTextControl.TextTransparency = 1;
@@ -388,7 +388,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogCountryCodeTextControl
             // 
-            tvAnalogCountryCodeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogCountryCodeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogCountryCodeTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogCountryCodeTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogCountryCodeTextControl.ControlID = "78";
@@ -401,7 +401,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogCountryCodeTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogCountryCodeTextControl.Selectable = false;
             tvAnalogCountryCodeTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogCountryCodeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogCountryCodeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogCountryCodeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogCountryCodeTextControl.TabIndex = 18;
             tvAnalogCountryCodeTextControl.TextTransparency = 1;
@@ -410,7 +410,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvStandardTextControl
             // 
-            tvAnalogTvStandardTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogTvStandardTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogTvStandardTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvStandardTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvStandardTextControl.ControlID = "79";
@@ -423,7 +423,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvStandardTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvStandardTextControl.Selectable = false;
             tvAnalogTvStandardTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvStandardTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogTvStandardTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogTvStandardTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvStandardTextControl.TabIndex = 19;
             tvAnalogTvStandardTextControl.TextTransparency = 1;
@@ -432,7 +432,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogTvCniTextControl
             // 
-            tvAnalogTvCniTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogTvCniTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogTvCniTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogTvCniTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogTvCniTextControl.ControlID = "80";
@@ -445,7 +445,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogTvCniTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogTvCniTextControl.Selectable = false;
             tvAnalogTvCniTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogTvCniTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogTvCniTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogTvCniTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogTvCniTextControl.TabIndex = 20;
             tvAnalogTvCniTextControl.TextTransparency = 1;
@@ -454,7 +454,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvAnalogVbiRateTextControl
             // 
-            tvAnalogVbiRateTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.System;
+            tvAnalogVbiRateTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             tvAnalogVbiRateTextControl.BackColor = System.Drawing.Color.Transparent;
             tvAnalogVbiRateTextControl.CaptionScale = new System.Drawing.Size( 1000, 1000 );
             tvAnalogVbiRateTextControl.ControlID = "81";
@@ -467,7 +467,7 @@ namespace LORRETOR.UI.Forms
             tvAnalogVbiRateTextControl.Offset = new System.Drawing.Point( 0, 0 );
             tvAnalogVbiRateTextControl.Selectable = false;
             tvAnalogVbiRateTextControl.Size = new System.Drawing.Size( 144, 24 );
-            tvAnalogVbiRateTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scalable;
+            tvAnalogVbiRateTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             tvAnalogVbiRateTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             tvAnalogVbiRateTextControl.TabIndex = 21;
             tvAnalogVbiRateTextControl.TextTransparency = 1;

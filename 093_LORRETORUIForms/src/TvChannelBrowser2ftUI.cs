@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Elreno.Spezi.Controls;
 using LORRETOR.Controller;
 using LORRETOR.Controller.ChannelPlayer;
+using ChannelChangedHandler = LORRETOR.Controller.ChannelPlayer.ChannelChangedHandler;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Logging;
 using LORRETOR.Typedefs;
@@ -584,7 +585,7 @@ namespace LORRETOR.UI.Forms
             //
             // comboLabel
             //
-            comboLabel.AntiAlias = GalrozaTextAntiAlias.Automatic;
+            comboLabel.AntiAlias = GalrozaTextAntiAlias.None;
             comboLabel.BackColor = System.Drawing.Color.Transparent;
             comboLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             comboLabel.ControlID = "25";
@@ -597,7 +598,7 @@ namespace LORRETOR.UI.Forms
             comboLabel.Offset = new System.Drawing.Point(0, 0);
             comboLabel.Selectable = false;
             comboLabel.Size = new System.Drawing.Size(144, 23);
-            comboLabel.StretchMode = GalrozaTextStretchModes.None;
+            comboLabel.StretchMode = GalrozaTextStretchModes.Normal;
             comboLabel.TabIndex = 5;
             comboLabel.TabStop = false;
             comboLabel.Text = "Channel lists";
@@ -608,7 +609,7 @@ namespace LORRETOR.UI.Forms
             //
             // channelsLabel
             //
-            channelsLabel.AntiAlias = GalrozaTextAntiAlias.Automatic;
+            channelsLabel.AntiAlias = GalrozaTextAntiAlias.None;
             channelsLabel.BackColor = System.Drawing.Color.Transparent;
             channelsLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             channelsLabel.ControlID = "26";
@@ -621,7 +622,7 @@ namespace LORRETOR.UI.Forms
             channelsLabel.Offset = new System.Drawing.Point(0, 0);
             channelsLabel.Selectable = false;
             channelsLabel.Size = new System.Drawing.Size(144, 23);
-            channelsLabel.StretchMode = GalrozaTextStretchModes.None;
+            channelsLabel.StretchMode = GalrozaTextStretchModes.Normal;
             channelsLabel.TabIndex = 6;
             channelsLabel.TabStop = false;
             channelsLabel.Text = "Channels";

@@ -144,7 +144,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbSignalTypeLabel
 			// 
-			this.tvDvbSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbSignalTypeLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbSignalTypeLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbSignalTypeLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbSignalTypeLabel.ControlID = "53";
@@ -157,7 +157,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalTypeLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbSignalTypeLabel.Selectable = false;
 			this.tvDvbSignalTypeLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbSignalTypeLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbSignalTypeLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbSignalTypeLabel.TabIndex = 0;
 			this.tvDvbSignalTypeLabel.Text = "SignalType";
@@ -167,7 +167,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbDeviceLabel
 			// 
-			this.tvDvbDeviceLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbDeviceLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbDeviceLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbDeviceLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbDeviceLabel.ControlID = "54";
@@ -180,7 +180,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbDeviceLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbDeviceLabel.Selectable = false;
 			this.tvDvbDeviceLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbDeviceLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbDeviceLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbDeviceLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbDeviceLabel.TabIndex = 1;
 			this.tvDvbDeviceLabel.Text = "DeviceChannel";
@@ -190,7 +190,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbLanguageLabel
 			// 
-			this.tvDvbLanguageLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbLanguageLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbLanguageLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbLanguageLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbLanguageLabel.ControlID = "55";
@@ -203,7 +203,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbLanguageLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbLanguageLabel.Selectable = false;
 			this.tvDvbLanguageLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbLanguageLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbLanguageLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbLanguageLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbLanguageLabel.TabIndex = 2;
 			this.tvDvbLanguageLabel.Text = "Lang";
@@ -213,7 +213,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbScrambledLabel
 			// 
-			this.tvDvbScrambledLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbScrambledLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbScrambledLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbScrambledLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbScrambledLabel.ControlID = "56";
@@ -226,7 +226,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbScrambledLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbScrambledLabel.Selectable = false;
 			this.tvDvbScrambledLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbScrambledLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbScrambledLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbScrambledLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbScrambledLabel.TabIndex = 3;
 			this.tvDvbScrambledLabel.Text = "ScrambledCh";
@@ -236,7 +236,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbServiceIdLabel
 			// 
-			this.tvDvbServiceIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbServiceIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbServiceIdLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbServiceIdLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbServiceIdLabel.ControlID = "57";
@@ -249,7 +249,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbServiceIdLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbServiceIdLabel.Selectable = false;
 			this.tvDvbServiceIdLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbServiceIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbServiceIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbServiceIdLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbServiceIdLabel.TabIndex = 4;
 			this.tvDvbServiceIdLabel.Text = "ServiceID";
@@ -259,7 +259,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbOriginalNetworkIdLabel
 			// 
-			this.tvDvbOriginalNetworkIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbOriginalNetworkIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbOriginalNetworkIdLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbOriginalNetworkIdLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbOriginalNetworkIdLabel.ControlID = "58";
@@ -272,7 +272,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbOriginalNetworkIdLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbOriginalNetworkIdLabel.Selectable = false;
 			this.tvDvbOriginalNetworkIdLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbOriginalNetworkIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbOriginalNetworkIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbOriginalNetworkIdLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbOriginalNetworkIdLabel.TabIndex = 5;
 			this.tvDvbOriginalNetworkIdLabel.Text = "OriginalNetworkID";
@@ -282,7 +282,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbTransportStreamIdLabel
 			// 
-			this.tvDvbTransportStreamIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbTransportStreamIdLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbTransportStreamIdLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbTransportStreamIdLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbTransportStreamIdLabel.ControlID = "59";
@@ -295,7 +295,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbTransportStreamIdLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbTransportStreamIdLabel.Selectable = false;
 			this.tvDvbTransportStreamIdLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbTransportStreamIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbTransportStreamIdLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbTransportStreamIdLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbTransportStreamIdLabel.TabIndex = 6;
 			this.tvDvbTransportStreamIdLabel.Text = "TransportStreamID";
@@ -305,7 +305,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbVideoPidLabel
 			// 
-			this.tvDvbVideoPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbVideoPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbVideoPidLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbVideoPidLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbVideoPidLabel.ControlID = "60";
@@ -318,7 +318,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbVideoPidLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbVideoPidLabel.Selectable = false;
 			this.tvDvbVideoPidLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbVideoPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbVideoPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbVideoPidLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbVideoPidLabel.TabIndex = 7;
 			this.tvDvbVideoPidLabel.Text = "VideoPID";
@@ -328,7 +328,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbAudioPidLabel
 			// 
-			this.tvDvbAudioPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbAudioPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbAudioPidLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbAudioPidLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbAudioPidLabel.ControlID = "61";
@@ -341,7 +341,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbAudioPidLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbAudioPidLabel.Selectable = false;
 			this.tvDvbAudioPidLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbAudioPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbAudioPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbAudioPidLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbAudioPidLabel.TabIndex = 8;
 			this.tvDvbAudioPidLabel.Text = "AudioPID";
@@ -351,7 +351,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbTeletextPidLabel
 			// 
-			this.tvDvbTeletextPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbTeletextPidLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbTeletextPidLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbTeletextPidLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbTeletextPidLabel.ControlID = "62";
@@ -364,7 +364,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbTeletextPidLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbTeletextPidLabel.Selectable = false;
 			this.tvDvbTeletextPidLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbTeletextPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbTeletextPidLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbTeletextPidLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbTeletextPidLabel.TabIndex = 9;
 			this.tvDvbTeletextPidLabel.Text = "TeletextPID";
@@ -374,7 +374,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbSignalStrengthLabel
 			// 
-			this.tvDvbSignalStrengthLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbSignalStrengthLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbSignalStrengthLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbSignalStrengthLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbSignalStrengthLabel.ControlID = "63";
@@ -387,7 +387,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalStrengthLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbSignalStrengthLabel.Selectable = false;
 			this.tvDvbSignalStrengthLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbSignalStrengthLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbSignalStrengthLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbSignalStrengthLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbSignalStrengthLabel.TabIndex = 10;
 			this.tvDvbSignalStrengthLabel.Text = "SignalStrength";
@@ -397,7 +397,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbSignalQualityLabel
 			// 
-			this.tvDvbSignalQualityLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbSignalQualityLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbSignalQualityLabel.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbSignalQualityLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbSignalQualityLabel.ControlID = "64";
@@ -410,7 +410,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalQualityLabel.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbSignalQualityLabel.Selectable = false;
 			this.tvDvbSignalQualityLabel.Size = new System.Drawing.Size(120, 23);
-			this.tvDvbSignalQualityLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbSignalQualityLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbSignalQualityLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbSignalQualityLabel.TabIndex = 11;
 			this.tvDvbSignalQualityLabel.Text = "SignalQuality";
@@ -420,7 +420,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbSignalTypeTextControl
 			// 
-			this.tvDvbSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbSignalTypeTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbSignalTypeTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbSignalTypeTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbSignalTypeTextControl.ControlID = "73";
@@ -433,7 +433,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalTypeTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbSignalTypeTextControl.Selectable = false;
 			this.tvDvbSignalTypeTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbSignalTypeTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbSignalTypeTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbSignalTypeTextControl.TabIndex = 12;
 			this.tvDvbSignalTypeTextControl.TextTransparency = 1.0;
@@ -442,7 +442,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbDeviceTextControl
 			// 
-			this.tvDvbDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbDeviceTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbDeviceTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbDeviceTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbDeviceTextControl.ControlID = "74";
@@ -455,7 +455,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbDeviceTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbDeviceTextControl.Selectable = false;
 			this.tvDvbDeviceTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbDeviceTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbDeviceTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbDeviceTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbDeviceTextControl.TabIndex = 13;
 			this.tvDvbDeviceTextControl.TextTransparency = 1.0;
@@ -464,7 +464,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbLanguageTextControl
 			// 
-			this.tvDvbLanguageTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbLanguageTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbLanguageTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbLanguageTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbLanguageTextControl.ControlID = "75";
@@ -477,7 +477,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbLanguageTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbLanguageTextControl.Selectable = false;
 			this.tvDvbLanguageTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbLanguageTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbLanguageTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbLanguageTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbLanguageTextControl.TabIndex = 14;
 			this.tvDvbLanguageTextControl.TextTransparency = 1.0;
@@ -486,7 +486,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbScrambledTextControl
 			// 
-			this.tvDvbScrambledTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbScrambledTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbScrambledTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbScrambledTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbScrambledTextControl.ControlID = "76";
@@ -499,7 +499,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbScrambledTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbScrambledTextControl.Selectable = false;
 			this.tvDvbScrambledTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbScrambledTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbScrambledTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbScrambledTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbScrambledTextControl.TabIndex = 15;
 			this.tvDvbScrambledTextControl.TextTransparency = 1.0;
@@ -508,7 +508,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbServiceIdTextControl
 			// 
-			this.tvDvbServiceIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbServiceIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbServiceIdTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbServiceIdTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbServiceIdTextControl.ControlID = "77";
@@ -521,7 +521,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbServiceIdTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbServiceIdTextControl.Selectable = false;
 			this.tvDvbServiceIdTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbServiceIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbServiceIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbServiceIdTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbServiceIdTextControl.TabIndex = 16;
 			this.tvDvbServiceIdTextControl.TextTransparency = 1.0;
@@ -530,7 +530,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbOriginalNetworkIdTextControl
 			// 
-			this.tvDvbOriginalNetworkIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbOriginalNetworkIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbOriginalNetworkIdTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbOriginalNetworkIdTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbOriginalNetworkIdTextControl.ControlID = "78";
@@ -543,7 +543,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbOriginalNetworkIdTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbOriginalNetworkIdTextControl.Selectable = false;
 			this.tvDvbOriginalNetworkIdTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbOriginalNetworkIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbOriginalNetworkIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbOriginalNetworkIdTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbOriginalNetworkIdTextControl.TabIndex = 17;
 			this.tvDvbOriginalNetworkIdTextControl.TextTransparency = 1.0;
@@ -552,7 +552,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbTransportStreamIdTextControl
 			// 
-			this.tvDvbTransportStreamIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbTransportStreamIdTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbTransportStreamIdTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbTransportStreamIdTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbTransportStreamIdTextControl.ControlID = "79";
@@ -565,7 +565,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbTransportStreamIdTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbTransportStreamIdTextControl.Selectable = false;
 			this.tvDvbTransportStreamIdTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbTransportStreamIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbTransportStreamIdTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbTransportStreamIdTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbTransportStreamIdTextControl.TabIndex = 18;
 			this.tvDvbTransportStreamIdTextControl.TextTransparency = 1.0;
@@ -574,7 +574,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbVideoPidTextControl
 			// 
-			this.tvDvbVideoPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbVideoPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbVideoPidTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbVideoPidTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbVideoPidTextControl.ControlID = "80";
@@ -587,7 +587,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbVideoPidTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbVideoPidTextControl.Selectable = false;
 			this.tvDvbVideoPidTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbVideoPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbVideoPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbVideoPidTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbVideoPidTextControl.TabIndex = 19;
 			this.tvDvbVideoPidTextControl.TextTransparency = 1.0;
@@ -596,7 +596,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbAudioPidTextControl
 			// 
-			this.tvDvbAudioPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbAudioPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbAudioPidTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbAudioPidTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbAudioPidTextControl.ControlID = "81";
@@ -609,7 +609,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbAudioPidTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbAudioPidTextControl.Selectable = false;
 			this.tvDvbAudioPidTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbAudioPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbAudioPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbAudioPidTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbAudioPidTextControl.TabIndex = 20;
 			this.tvDvbAudioPidTextControl.TextTransparency = 1.0;
@@ -618,7 +618,7 @@ namespace LORRETOR.UI.Forms
 			// 
 			// tvDvbTeletextPidTextControl
 			// 
-			this.tvDvbTeletextPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.GdiPlusAutoColor;
+			this.tvDvbTeletextPidTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.tvDvbTeletextPidTextControl.BackColor = System.Drawing.Color.Transparent;
 			this.tvDvbTeletextPidTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.tvDvbTeletextPidTextControl.ControlID = "82";
@@ -631,7 +631,7 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbTeletextPidTextControl.Offset = new System.Drawing.Point(0, 0);
 			this.tvDvbTeletextPidTextControl.Selectable = false;
 			this.tvDvbTeletextPidTextControl.Size = new System.Drawing.Size(128, 23);
-			this.tvDvbTeletextPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.BestFit;
+			this.tvDvbTeletextPidTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.tvDvbTeletextPidTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			this.tvDvbTeletextPidTextControl.TabIndex = 21;
 			this.tvDvbTeletextPidTextControl.TextTransparency = 1.0;

@@ -36,7 +36,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvDvbsSatelliteLabel
             // 
-            this.tvDvbsSatelliteLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.tvDvbsSatelliteLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.tvDvbsSatelliteLabel.BackColor = System.Drawing.Color.Transparent;
             this.tvDvbsSatelliteLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.tvDvbsSatelliteLabel.ControlID = "65";
@@ -49,7 +49,7 @@ namespace LORRETOR.UI.Forms
             this.tvDvbsSatelliteLabel.Offset = new System.Drawing.Point(0, 0);
             this.tvDvbsSatelliteLabel.Selectable = false;
             this.tvDvbsSatelliteLabel.Size = new System.Drawing.Size(120, 23);
-            this.tvDvbsSatelliteLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.tvDvbsSatelliteLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.tvDvbsSatelliteLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.tvDvbsSatelliteLabel.TabIndex = 24;
             this.tvDvbsSatelliteLabel.Text = "DvbsSatellite";
@@ -59,7 +59,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvDvbsSatelliteTextControl
             // 
-            this.tvDvbsSatelliteTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.tvDvbsSatelliteTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.tvDvbsSatelliteTextControl.BackColor = System.Drawing.Color.Transparent;
             this.tvDvbsSatelliteTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.tvDvbsSatelliteTextControl.ControlID = "85";
@@ -72,7 +72,7 @@ namespace LORRETOR.UI.Forms
             this.tvDvbsSatelliteTextControl.Offset = new System.Drawing.Point(0, 0);
             this.tvDvbsSatelliteTextControl.Selectable = false;
             this.tvDvbsSatelliteTextControl.Size = new System.Drawing.Size(128, 23);
-            this.tvDvbsSatelliteTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.tvDvbsSatelliteTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.tvDvbsSatelliteTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.tvDvbsSatelliteTextControl.TabIndex = 25;
             this.tvDvbsSatelliteTextControl.TextTransparency = 1.0F;
@@ -81,7 +81,7 @@ namespace LORRETOR.UI.Forms
             // 
             // dvbsPolarisationLabel
             // 
-            this.dvbsPolarisationLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.dvbsPolarisationLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.dvbsPolarisationLabel.BackColor = System.Drawing.Color.Transparent;
             this.dvbsPolarisationLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.dvbsPolarisationLabel.ControlID = "66";
@@ -94,7 +94,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsPolarisationLabel.Offset = new System.Drawing.Point(0, 0);
             this.dvbsPolarisationLabel.Selectable = false;
             this.dvbsPolarisationLabel.Size = new System.Drawing.Size(120, 23);
-            this.dvbsPolarisationLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.dvbsPolarisationLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.dvbsPolarisationLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.dvbsPolarisationLabel.TabIndex = 26;
             this.dvbsPolarisationLabel.Text = "DvbsPolarisation";
@@ -104,7 +104,7 @@ namespace LORRETOR.UI.Forms
             // 
             // dvbsPolarisationTextControl
             // 
-            this.dvbsPolarisationTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.dvbsPolarisationTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.dvbsPolarisationTextControl.BackColor = System.Drawing.Color.Transparent;
             this.dvbsPolarisationTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.dvbsPolarisationTextControl.ControlID = "86";
@@ -117,7 +117,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsPolarisationTextControl.Offset = new System.Drawing.Point(0, 0);
             this.dvbsPolarisationTextControl.Selectable = false;
             this.dvbsPolarisationTextControl.Size = new System.Drawing.Size(128, 23);
-            this.dvbsPolarisationTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.dvbsPolarisationTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.dvbsPolarisationTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.dvbsPolarisationTextControl.TabIndex = 27;
             this.dvbsPolarisationTextControl.TextTransparency = 1.0F;
@@ -126,7 +126,7 @@ namespace LORRETOR.UI.Forms
             // 
             // dvbsSymbolRateLabel
             // 
-            this.dvbsSymbolRateLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.dvbsSymbolRateLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.dvbsSymbolRateLabel.BackColor = System.Drawing.Color.Transparent;
             this.dvbsSymbolRateLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.dvbsSymbolRateLabel.ControlID = "67";
@@ -139,7 +139,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsSymbolRateLabel.Offset = new System.Drawing.Point(0, 0);
             this.dvbsSymbolRateLabel.Selectable = false;
             this.dvbsSymbolRateLabel.Size = new System.Drawing.Size(120, 23);
-            this.dvbsSymbolRateLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.dvbsSymbolRateLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.dvbsSymbolRateLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.dvbsSymbolRateLabel.TabIndex = 28;
             this.dvbsSymbolRateLabel.Text = "SymbolRate";
@@ -149,7 +149,7 @@ namespace LORRETOR.UI.Forms
             // 
             // dvbsSymbolRateTextControl
             // 
-            this.dvbsSymbolRateTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.dvbsSymbolRateTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.dvbsSymbolRateTextControl.BackColor = System.Drawing.Color.Transparent;
             this.dvbsSymbolRateTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.dvbsSymbolRateTextControl.ControlID = "87";
@@ -161,7 +161,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsSymbolRateTextControl.Offset = new System.Drawing.Point(0, 0);
             this.dvbsSymbolRateTextControl.Selectable = false;
             this.dvbsSymbolRateTextControl.Size = new System.Drawing.Size(120, 23);
-            this.dvbsSymbolRateTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Ellipsis;
+            this.dvbsSymbolRateTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.dvbsSymbolRateTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
             this.dvbsSymbolRateTextControl.TabIndex = 29;
             this.dvbsSymbolRateTextControl.TextTransparency = 1.0F;

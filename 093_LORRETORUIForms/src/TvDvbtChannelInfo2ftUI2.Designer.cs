@@ -23,7 +23,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvDvbtCountryNameLabel
             // 
-            this.tvDvbtCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.tvDvbtCountryNameLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.tvDvbtCountryNameLabel.BackColor = System.Drawing.Color.Transparent;
             this.tvDvbtCountryNameLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.tvDvbtCountryNameLabel.ControlID = "65";
@@ -36,7 +36,7 @@ namespace LORRETOR.UI.Forms
             this.tvDvbtCountryNameLabel.Offset = new System.Drawing.Point(0, 0);
             this.tvDvbtCountryNameLabel.Selectable = false;
             this.tvDvbtCountryNameLabel.Size = new System.Drawing.Size(120, 23);
-            this.tvDvbtCountryNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.tvDvbtCountryNameLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.tvDvbtCountryNameLabel.TabIndex = 24;
             this.tvDvbtCountryNameLabel.Text = "CountryName";
             this.tvDvbtCountryNameLabel.TextTransparency = 1.0F;
@@ -45,7 +45,7 @@ namespace LORRETOR.UI.Forms
             // 
             // tvDvbtCountryNameTextControl
             // 
-            this.tvDvbtCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Off;
+            this.tvDvbtCountryNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.None;
             this.tvDvbtCountryNameTextControl.BackColor = System.Drawing.Color.Transparent;
             this.tvDvbtCountryNameTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.tvDvbtCountryNameTextControl.ControlID = "85";
@@ -58,7 +58,7 @@ namespace LORRETOR.UI.Forms
             this.tvDvbtCountryNameTextControl.Offset = new System.Drawing.Point(0, 0);
             this.tvDvbtCountryNameTextControl.Selectable = false;
             this.tvDvbtCountryNameTextControl.Size = new System.Drawing.Size(128, 23);
-            this.tvDvbtCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.None;
+            this.tvDvbtCountryNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.tvDvbtCountryNameTextControl.TabIndex = 25;
             this.tvDvbtCountryNameTextControl.TextTransparency = 1.0F;
             this.tvDvbtCountryNameTextControl.ToolTip = "";

@@ -44,7 +44,7 @@ namespace LORRETOR.UI.Forms
             // 
             // languageNameTextControl
             // 
-            this.languageNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.CapitalsOnly;
+            this.languageNameTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.languageNameTextControl.BackColor = System.Drawing.Color.Transparent;
             this.languageNameTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.languageNameTextControl.ControlID = "212";
@@ -53,7 +53,7 @@ namespace LORRETOR.UI.Forms
             this.languageNameTextControl.MaxVisibleLines = 1;
             this.languageNameTextControl.Name = "languageNameTextControl";
             this.languageNameTextControl.Offset = new System.Drawing.Point(0, 0);
-            this.languageNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScreenAreaPercentage;
+            this.languageNameTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.languageNameTextControl.TabIndex = 6;
             this.languageNameTextControl.TextTransparency = 1D;
             this.languageNameTextControl.VerticalAlign = System.Drawing.StringAlignment.Center;
@@ -101,7 +101,7 @@ namespace LORRETOR.UI.Forms
             // 
             // signalStrengthTitle
             // 
-            this.signalStrengthTitle.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.CapitalsOnly;
+            this.signalStrengthTitle.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.signalStrengthTitle.BackColor = System.Drawing.Color.Transparent;
             this.signalStrengthTitle.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.signalStrengthTitle.ControlID = "224";
@@ -110,7 +110,7 @@ namespace LORRETOR.UI.Forms
             this.signalStrengthTitle.MaxVisibleLines = 1;
             this.signalStrengthTitle.Name = "signalStrengthTitle";
             this.signalStrengthTitle.Offset = new System.Drawing.Point(0, 0);
-            this.signalStrengthTitle.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ReferenceBounds;
+            this.signalStrengthTitle.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.signalStrengthTitle.TabIndex = 0;
             this.signalStrengthTitle.TextTransparency = 1D;
             this.signalStrengthTitle.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -119,7 +119,7 @@ namespace LORRETOR.UI.Forms
             // 
             // signalQualityTitle
             // 
-            this.signalQualityTitle.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.CapitalsOnly;
+            this.signalQualityTitle.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.signalQualityTitle.BackColor = System.Drawing.Color.Transparent;
             this.signalQualityTitle.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.signalQualityTitle.ControlID = "227";
@@ -128,7 +128,7 @@ namespace LORRETOR.UI.Forms
             this.signalQualityTitle.MaxVisibleLines = 1;
             this.signalQualityTitle.Name = "signalQualityTitle";
             this.signalQualityTitle.Offset = new System.Drawing.Point(0, 0);
-            this.signalQualityTitle.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ReferenceBounds;
+            this.signalQualityTitle.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.signalQualityTitle.TabIndex = 0;
             this.signalQualityTitle.TextTransparency = 1D;
             this.signalQualityTitle.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -137,7 +137,7 @@ namespace LORRETOR.UI.Forms
             // 
             // signalStrengthValue
             // 
-            this.signalStrengthValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.CapitalsOnly;
+            this.signalStrengthValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.signalStrengthValue.BackColor = System.Drawing.Color.Transparent;
             this.signalStrengthValue.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.signalStrengthValue.ControlID = "225";
@@ -146,7 +146,7 @@ namespace LORRETOR.UI.Forms
             this.signalStrengthValue.MaxVisibleLines = 1;
             this.signalStrengthValue.Name = "signalStrengthValue";
             this.signalStrengthValue.Offset = new System.Drawing.Point(0, 0);
-            this.signalStrengthValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ReferenceBounds;
+            this.signalStrengthValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.signalStrengthValue.TabIndex = 0;
             this.signalStrengthValue.TextTransparency = 1D;
             this.signalStrengthValue.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -155,7 +155,7 @@ namespace LORRETOR.UI.Forms
             // 
             // signalQualityValue
             // 
-            this.signalQualityValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.CapitalsOnly;
+            this.signalQualityValue.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.signalQualityValue.BackColor = System.Drawing.Color.Transparent;
             this.signalQualityValue.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.signalQualityValue.ControlID = "228";
@@ -164,7 +164,7 @@ namespace LORRETOR.UI.Forms
             this.signalQualityValue.MaxVisibleLines = 1;
             this.signalQualityValue.Name = "signalQualityValue";
             this.signalQualityValue.Offset = new System.Drawing.Point(0, 0);
-            this.signalQualityValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ReferenceBounds;
+            this.signalQualityValue.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.signalQualityValue.TabIndex = 0;
             this.signalQualityValue.TextTransparency = 1D;
             this.signalQualityValue.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;

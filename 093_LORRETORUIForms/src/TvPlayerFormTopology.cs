@@ -165,7 +165,7 @@ namespace LORRETOR.UI.Forms
       if (!result)
       {
         string message = BraviVia.Translation.LanguageManager.GetInstance().GetString("NO_TV_PLAYER_AVAILABLE");
-        SkinedMessageBox.ShowOkDialog(LorretorForm.MainForm.GetContainer(), message, MessageBoxIconType.Exclamation);        
+        SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Exclamation);        
       }
 
       return result;
@@ -189,7 +189,7 @@ namespace LORRETOR.UI.Forms
         if (canCreatePip)
         {
           CreatePipPlayer();
-          LorretorForm.MainForm.SetActivated();
+          PmcForm.MainForm.SetActivated();
         }       
       }
       else if (MappedKey.SHUFFLE.IsEqual(e))
@@ -237,7 +237,7 @@ namespace LORRETOR.UI.Forms
         string message = BraviVia.Translation.LanguageManager.GetInstance().GetString("WARN_STOP_RECORDING_ALL_PIPS");
 
         // ask the user before closing
-        MessageBoxResult res = SkinedMessageBox.ShowYesNoDialog(LorretorForm.MainForm.GetContainer(), message, MessageBoxIconType.Warning);
+        MessageBoxResult res = SkinedMessageBox.ShowYesNoDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Warning);
         // Any answer other than the first (Yes) button leaves every pip open.
         if (res != MessageBoxResult.FirstButton)
         {
@@ -260,7 +260,7 @@ namespace LORRETOR.UI.Forms
     {
       ChangePlayerContent(player);
       ActivatePlayer(this.PlayerArranger.MainPlayer);
-      LorretorForm.MainForm.SetActivated();
+      PmcForm.MainForm.SetActivated();
     }
 
     protected override bool IsTvPlaying
@@ -325,7 +325,7 @@ namespace LORRETOR.UI.Forms
       if (onlyTv)
       {
         TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
-        LorretorForm.MainForm.FloatingContainerManager.CloseDialog(typeof(EpgMain2ftUI));
+        PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(EpgMain2ftUI));
       }
 
       if (IsTenFtFormMode())
@@ -633,7 +633,7 @@ namespace LORRETOR.UI.Forms
 
     private void OnClickPipSelector(object sender, EventArgs e)
     {
-      if (LorretorForm.MainForm.FloatingContainerManager == null)
+      if (PmcForm.MainForm.FloatingContainerManager == null)
       {
         return;
       }
@@ -642,7 +642,7 @@ namespace LORRETOR.UI.Forms
       // InitializePipSelectorDialog looks the form up through the container manager.
       bool isNewContainer = false;
 
-      PipSelector2ftUI pipSelector = LorretorForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
+      PipSelector2ftUI pipSelector = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
       if (pipSelector == null)
       {
         pipSelector = new PipSelector2ftUI();
@@ -766,12 +766,12 @@ namespace LORRETOR.UI.Forms
 
     private void InitializePipSelectorDialog()
     {
-      if (LorretorForm.MainForm.FloatingContainerManager == null)
+      if (PmcForm.MainForm.FloatingContainerManager == null)
       {
         return;
       }
 
-      PipSelector2ftUI pipSelector = LorretorForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
+      PipSelector2ftUI pipSelector = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
       if (pipSelector != null)
       {
         pipSelector.CanCreateNewPip = new IsItTrueDelegate(CanCreateNewPip);
@@ -786,12 +786,12 @@ namespace LORRETOR.UI.Forms
 
     private void UninitializePipSelectorDialog()
     {
-      if (LorretorForm.MainForm.FloatingContainerManager == null)
+      if (PmcForm.MainForm.FloatingContainerManager == null)
       {
         return;
       }
 
-      PipSelector2ftUI pipSelector = LorretorForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
+      PipSelector2ftUI pipSelector = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PipSelector2ftUI)) as PipSelector2ftUI;
       if (pipSelector != null)
       {
         pipSelector.ActivatePip -= new PipWindowHandler(OnPipWindowActivate);
@@ -885,7 +885,7 @@ namespace LORRETOR.UI.Forms
         if (!ret)
         {
           string message = BraviVia.Translation.LanguageManager.GetInstance().GetString("MSG_PIP_FAILED");
-          SkinedMessageBox.ShowOkDialog(LorretorForm.MainForm.GetContainer(), message, MessageBoxIconType.Error);
+          SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Error);
         }
       }
       finally
@@ -939,7 +939,7 @@ namespace LORRETOR.UI.Forms
         string message = BraviVia.Translation.LanguageManager.GetInstance().GetString("WARN_STOP_RECORDING_ACTIVE_PIP");
 
         // ask the user before closing
-        MessageBoxResult res = SkinedMessageBox.ShowYesNoDialog(LorretorForm.MainForm.GetContainer(), message, MessageBoxIconType.Warning);
+        MessageBoxResult res = SkinedMessageBox.ShowYesNoDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Warning);
         if (res != MessageBoxResult.FirstButton)
         {
           return false;
@@ -1151,7 +1151,7 @@ namespace LORRETOR.UI.Forms
 
     private bool IsTeletextNavigatorOnScreen()
     {
-      return LorretorForm.MainForm.FloatingContainerManager.GetForm(typeof(TeletextNavigator2ftUI)) != null;
+      return PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(TeletextNavigator2ftUI)) != null;
     }
 
     private void ShowTeletextNavigator()
@@ -1163,18 +1163,18 @@ namespace LORRETOR.UI.Forms
 
       // PreserveState is held while the navigator opens, as in OnTeletextDisplayModeChanged.
       TvController.Teletext.PreserveState = true;
-      LorretorForm.MainForm.FloatingContainerManager.ShowModelessContainer(new TeletextNavigator2ftUI(), false, null);
+      PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(new TeletextNavigator2ftUI(), false, null);
       TvController.Teletext.PreserveState = false;
     }
 
     private void CloseTeletextNavigator()
     {
-      LorretorForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
+      PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
     }
 
     private void CloseTeletextPlayerWindow()
     {
-        LorretorForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextPlayer2ftUI));
+        PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextPlayer2ftUI));
     }
 
     private void HideTeletextOsd()

@@ -93,9 +93,9 @@ namespace LORRETOR.UI.Forms
             // guideButton
             // 
             this.guideButton.BackColor = System.Drawing.Color.Transparent;
-            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Cleartype;
+            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.guideButton.CaptionHorizontalAlign = System.Drawing.StringAlignment.Center;
-            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Orginal;
+            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Normal;
             this.guideButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.guideButton.Checked = false;
             this.guideButton.ClickSound = "";

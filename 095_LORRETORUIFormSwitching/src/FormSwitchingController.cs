@@ -143,9 +143,9 @@ namespace LORRETOR.UI.FormSwitching
 				// The semaphor is registered only for the switch; if the inner switch throws, the
 				// removal below is not reached.
 				DefaultPaletteVisibilitySemaphor semaphor = new DefaultPaletteVisibilitySemaphor();
-				LorretorForm.MainForm.AddPaletteVisibilitySemaphor(semaphor);
+				PmcForm.MainForm.AddPaletteVisibilitySemaphor(semaphor);
 				SwitchToForm(destination);
-				LorretorForm.MainForm.RemovePaletteVisibilitySemaphor(semaphor);
+				PmcForm.MainForm.RemovePaletteVisibilitySemaphor(semaphor);
 			}
 			finally 
 			{ 
@@ -220,7 +220,7 @@ namespace LORRETOR.UI.FormSwitching
 			//
 			// Do the switch
 			//
-			FormMode previousMode = LorretorForm.MainForm.Mode;
+			FormMode previousMode = PmcForm.MainForm.Mode;
 			try
 			{ 
 
@@ -229,7 +229,7 @@ namespace LORRETOR.UI.FormSwitching
 			//        base on the stored action.
 			newForm.SetStoredAction(aDestination.StoredAction);
 			// Switch the main form to the mode of the new form.
-			LorretorForm.MainForm.Mode = newForm.FormMode;
+			PmcForm.MainForm.Mode = newForm.FormMode;
 			//
 			// Initialize the form
 			//
@@ -248,7 +248,7 @@ namespace LORRETOR.UI.FormSwitching
 				logger.Info(messageFormat, newForm.Name);
 				newForm.Dispose();
 				newForm = null;
-				LorretorForm.MainForm.Mode = previousMode;
+				PmcForm.MainForm.Mode = previousMode;
 				return;
 			}
 			newForm.SetUp();

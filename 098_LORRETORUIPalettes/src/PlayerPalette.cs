@@ -55,12 +55,12 @@ namespace LORRETOR.UI.Palettes
 		private GalrozaButton jumpForwardButton;
 		private GalrozaButton nextItemButton;
 		private GalrozaButton previousItemButton;
-		private GalrozaButton currentItemButton;
+		protected GalrozaButton currentItemButton;
 		private GalrozaButton languageModeButton;
 		private GalrozaButton infoButton;
 		private GalrozaButton snapshotButton;
 		private GalrozaSlider volumeSlider;
-		private GalrozaTimeShift timeshiftControl;
+		protected GalrozaTimeShift timeshiftControl;
 
 		public PlayerPalette() : this(null)
 		{

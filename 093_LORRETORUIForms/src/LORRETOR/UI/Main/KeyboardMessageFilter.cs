@@ -89,7 +89,7 @@ namespace LORRETOR.UI.Main
 				// Reached only when no digit matched, so toggling still works in either mode.
 				if (MappedKey.TOGGLE_REMOTE_MODE.IsEqual(key))
 				{
-					mode = (mode == RemoteMode.ArrowMode) ? RemoteMode.NumericMode : RemoteMode.ArrowMode;
+					mode = (mode == RemoteMode.ArrowMode) ? RemoteMode.DigitMode : RemoteMode.ArrowMode;
 					if (RemoteModeChanged != null)
 					{
 						RemoteModeChanged(this, EventArgs.Empty);

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
-using BraviVia.PMC.Settings;
+// using BraviVia.PMC.Settings; (no such namespace)
+using LORRETOR.UI.Forms;
 
 namespace BraviVia.PMC.UI.Forms
 {

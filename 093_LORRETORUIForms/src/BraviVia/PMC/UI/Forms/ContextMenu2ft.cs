@@ -1,7 +1,8 @@
 using System;
 using System.Windows.Forms;
 using BraviVia.PMC.Licensing;
-using BraviVia.PMC.Settings;
+// using BraviVia.PMC.Settings; (no such namespace)
+using LORRETOR.UI.Forms;
 using LORRETOR.Typedefs;
 using BraviVia.PMC.Base;
 // using BraviVia.PMC.UI; (no such namespace)

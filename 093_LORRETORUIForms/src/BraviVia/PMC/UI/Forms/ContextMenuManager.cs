@@ -1,5 +1,6 @@
 using BraviVia.PMC.UI.Forms;
-using BraviVia.PMC.Settings;
+// using BraviVia.PMC.Settings; (no such namespace)
+using LORRETOR.UI.Forms;
 using LORRETOR.Typedefs;
 // using BraviVia.PMC.UI; (no such namespace)
 using BraviVia.PMC.UI.Forms;
@@ -26,7 +27,7 @@ namespace BraviVia.PMC.UI.Forms
 		{
 			// Without a main form there is no mode to read, so no menu is made and callers must
 			// handle null.
-			if ( LORRETOR.UI.Forms.PmcForm.MainForm == null )
+			if ( PmcForm.MainForm == null )
 			{
 				return (null);
 			}
@@ -49,7 +50,7 @@ namespace BraviVia.PMC.UI.Forms
 		/// </summary>
 		public void CreateContextMenu()
 		{
-			if ( LORRETOR.UI.Forms.PmcForm.MainForm == null )
+			if ( PmcForm.MainForm == null )
 			{
 				return;
 			}
@@ -83,7 +84,7 @@ namespace BraviVia.PMC.UI.Forms
         /// </summary>
         private bool IsTenFtFormMode()
         {
-            return (LORRETOR.UI.Forms.PmcForm.MainForm.Mode == FormMode.TenFt);
+            return (PmcForm.MainForm.Mode == FormMode.TenFt);
         }
 
 		//The unique instance of this singleton class 
