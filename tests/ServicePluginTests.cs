@@ -29,7 +29,7 @@ namespace MediaCenter.Tests
 	public class ServicePluginTests
 	{
 		/// <summary>As the service's plug-in manager does: load, make the components, register their object ids, start the stores.</summary>
-		static PluginManager ServicePlugins(params Type[] fromAssemblies)
+		internal static PluginManager ServicePlugins(params Type[] fromAssemblies)
 		{
 			PluginManager pm = PluginManager.Instance;
 			foreach (Type t in fromAssemblies)
@@ -50,7 +50,7 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>Another process: a one-statement program compiled beside the test's assemblies and run; its exit code.</summary>
-		static int Other(string statement, params string[] references)
+		internal static int Other(string statement, params string[] references)
 		{
 			string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(IPCMessageManager).Assembly.Location);
 			string exe = Path.Combine(bin, "other" + Guid.NewGuid().ToString("N") + ".exe");
@@ -201,6 +201,79 @@ namespace MediaCenter.Tests
 			XmlThemeManager.Load(Theme.GlobalInstance, Path.Combine(dir, "App.xml"), true);
 			Assert.Equal(Color.Navy, Theme.GlobalInstance.GetObject(typeof(Color), "TrayTest"));
 		}
+		[Fact]
+		public void TrayMenuListsUpcomingAndMissedTasksAndRecordedShows()
+		{
+			// the tray form reads its icons from the folder of the service's command line: run as PMC.Service.Main.exe there
+			string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(IServiceUI).Assembly.Location);
+			foreach (string icon in new[] { "App.ico", "Record.ico", "NoServer.ico" })
+				File.Copy(Path.Combine(bin, icon), Path.Combine(dir, icon));
+			File.WriteAllText(Path.Combine(dir, "main.cs"), "class Service { static void Main() { MediaCenter.Tests.ServicePluginTests.TrayMenuInTheServiceProcess(); System.Environment.Exit(0); } }");
+			Process.Start(new ProcessStartInfo("mcs", "-out:\"" + Path.Combine(dir, "PMC.Service.Main.exe") + "\" \"-r:" + typeof(ServicePluginTests).Assembly.Location + "\" \"" + Path.Combine(dir, "main.cs") + "\"") { UseShellExecute = false }).WaitForExit();
+			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "PMC.Service.Main.exe") + "\"") { UseShellExecute = false, WorkingDirectory = bin };
+			start.EnvironmentVariables["MONO_PATH"] = bin;
+			Process service = Process.Start(start);
+			Assert.True(service.WaitForExit(60000));
+			Assert.Equal(0, service.ExitCode);
+		}
+
+		static MenuItem Entry(Menu menu, string text)
+		{
+			foreach (MenuItem m in menu.MenuItems)
+				if (m.Text.StartsWith(text))
+					return m;
+			return null;
+		}
+
+		public static void TrayMenuInTheServiceProcess()
+		{
+			new ChannelPersistenceManager();
+			new SchedulerTaskPersistenceManager();
+			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
+			ObjectIDManager.Instance.AddType(typeof(ChannelObjectID));
+			ObjectIDManager.Instance.AddType(typeof(SchedulerRecordTaskObjectID));
+			BasePersistenceManager.InitializeAll();
+			string run = Guid.NewGuid().ToString("N").Substring(0, 8);
+			Channel channel = new Channel();
+			channel.Name = "Tray " + run;
+			channel.MediaType = MediaItemType.Video;
+			channel.Create();
+			channel.Commit();
+			foreach (string title in new[] { "Upcoming " + run, "Missed " + run })
+			{
+				SchedulerRecordTask t = new SchedulerRecordTask();
+				t.Channel = channel;
+				t.Type = SchedulerTaskType.RunOnce;
+				t.StartTime = title.StartsWith("Missed") ? DateTime.UtcNow.AddHours(-2) : DateTime.UtcNow.AddDays(1);
+				t.Duration = TimeSpan.FromMinutes(30);
+				t.Title = title;
+				if (title.StartsWith("Missed"))
+					t.Status = SchedulerTaskStatus.missed;
+				t.Create();
+				t.Commit();
+			}
+			BaseMediaItem show = new BaseMediaItem(); // as the recorder enters a recording
+			show.MediaType = MediaItemType.Video;
+			show.StoragePath = Path.Combine(TestFiles.NewFolder(), "Show " + run + ".mpg");
+			File.WriteAllText(show.StoragePath, "mpeg");
+			show.Title = "Show " + run;
+			show.SourceType = "TV";
+			show.CreationDate = DateTime.Now;
+			show.Create();
+			show.Commit();
+
+			PluginManager.Instance.LoadPlugin("PMC.Tools.PMCSIcon.dll"); // as the service loads its tray UI
+			PluginManager.Instance.LoadPlugin("LORRETOR.Service.Plugin.SamplePlayer.dll");
+			PluginManager.Instance.InitializeComponents();
+			BraviVia.PMC.Tools.PMCSIcon.MainForm tray = new BraviVia.PMC.Tools.PMCSIcon.MainForm(false); // as ServiceUI.Loop makes it
+			Menu menu = ((NotifyIcon)typeof(BraviVia.PMC.Tools.PMCSIcon.MainForm).GetField("notifyIcon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tray)).ContextMenu;
+			Assert.NotNull(Entry(menu, "Upcoming " + run));
+			Assert.Null(Entry(menu, "Missed " + run));
+			Assert.NotNull(Entry(Entry(menu, "MissedItems"), "Missed " + run));
+			Assert.NotNull(Entry(Entry(menu, "RecordedShows"), "Show " + run));
+			Assert.NotNull(Entry(menu, "Schedule Browser")); // 069's tray plug-in
+		}
+
 		[Fact]
 		public void SchedulerRecordsATaskAtItsTimeMarksAMissedOneAndVetoesShutdownMeanwhile()
 		{

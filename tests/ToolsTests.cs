@@ -10,7 +10,9 @@ using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Plugins.PVR;
 using BraviVia.PMC.Tools.SchedulerManager;
+using Microsoft.Win32;
 using Xunit;
 
 namespace MediaCenter.Tests
@@ -97,6 +99,134 @@ namespace MediaCenter.Tests
 			SchedulerRecordTask task = (SchedulerRecordTask)Assert.Single(Tasks(channel));
 			Assert.Equal(evening.AddHours(1), task.StartTime);
 			Assert.Equal(TimeSpan.FromMinutes(90), task.Duration);
+		}
+
+		[Fact]
+		public void RecorderRecordsItsTaskThroughTheTunerIntoAFile()
+		{
+			TestFiles.InOwnDomain(RecorderRecordsItsTaskThroughTheTunerIntoAFileInItsDomain);
+		}
+
+		static void RecorderRecordsItsTaskThroughTheTunerIntoAFileInItsDomain()
+		{
+			string capture = TestFiles.NewFolder(), data = TestFiles.NewFolder(), card = "Tests PCTV 110i " + Guid.NewGuid().ToString("N");
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Capture.Path", capture);
+			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";FMRadio\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "fm;88800;Radio Eins\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			string devices = System.Environment.GetEnvironmentVariable("TALDEVEL_DATA");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the recorder's tuner stand-in reads the same devices
+			PluginManager pm = ServicePluginTests.ServicePlugins(typeof(PvrComponent), typeof(TestFM), typeof(Channel), typeof(AbstractSchedulerTask));
+			PvrComponent fm = PvrTests.Scanned(pm.FindComponents(typeof(PvrComponent)), card, "FMRadio");
+			Channel channel = NewChannel("Recorder", MediaItemType.Audio);
+			channel.AddChannelDescriptor((IChannelDescriptor)fm.ChannelDescriptors[0]);
+			channel.Create();
+			channel.Commit();
+			string store = Path.Combine(BraviVia.PMC.Base.Environment.DataPath, typeof(Channel).FullName + ".xml");
+			for (int i = 0; i < 300 && !File.ReadAllText(store).Contains(channel.ObjectID.IDToString()); i++)
+				Thread.Sleep(100); // the store writes its file on a timer, and the recorder reads the file
+			SchedulerRecordTask task = new SchedulerRecordTask();
+			task.Channel = channel;
+			task.Type = SchedulerTaskType.RunOnce;
+			task.StartTime = DateTime.UtcNow;
+			task.Duration = TimeSpan.FromMinutes(5);
+			task.Title = channel.Name;
+			task.Create();
+			task.Commit();
+			Process recorder = Recorder(task.ObjectID.IDToString());
+			Func<long> recorded = delegate
+			{
+				string[] files = Directory.GetFiles(capture, "*", SearchOption.AllDirectories);
+				return files.Length == 1 ? new FileInfo(files[0]).Length : 0;
+			};
+			try
+			{
+				for (int i = 0; i < 1200 && recorded() == 0; i++)
+					Thread.Sleep(100);
+				Assert.True(recorded() > 0);
+				IPCMessageManager.Instance.SendMessage("Command.Recorder.Stop", task.ObjectID.IDToString()); // as the scheduler manager stops it
+				Assert.True(recorder.WaitForExit(60000));
+			}
+			finally
+			{
+				if (!recorder.HasExited)
+					recorder.Kill();
+				System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", devices); // the process's other tests' devices
+			}
+		}
+
+		static MenuItem Item(Menu menu, string text)
+		{
+			foreach (MenuItem m in menu.MenuItems)
+			{
+				MenuItem found = m.Text == text ? m : Item(m, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>Picks a menu entry as the user does and, once its modal dialog shows, fills and confirms it.</summary>
+		static void InDialog(MenuItem menu, Action<Form> fill)
+		{
+			EventHandler idle = null;
+			idle = delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal && f.Visible)
+					{
+						Application.Idle -= idle;
+						fill(f);
+						((Button)f.Controls.Find("buttonCreate", true)[0]).PerformClick();
+						return;
+					}
+			};
+			Application.Idle += idle;
+			menu.PerformClick();
+		}
+
+		[Fact]
+		public void SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessages()
+		{
+			TestFiles.InOwnDomain(SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain);
+		}
+
+		static void SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain()
+		{
+			Directory.CreateDirectory("C:\\"); // it watches C:\ for its logs: here a folder of that name
+			MainForm form = new MainForm(); // it sets up its stores
+			Channel channel = NewChannel("Manager", MediaItemType.Audio);
+			channel.AddChannelDescriptor(new URLChannelDescriptor(channel.Name, "http://127.0.0.1/" + channel.Name, null)); // active, as random tasks want
+			channel.Create();
+			channel.Commit();
+			form.Show();
+			Query ours = new Query(typeof(Channel));
+			ours.And(new QueryExpressionEqual("Name", channel.Name));
+			Assert.True(((Channel)Assert.Single(ours.Execute().Items)).Active); // else the random tasks' draw never ends
+			InDialog(Item(form.Menu, "Add Record Task ..."), delegate(Form f)
+			{
+				ComboBox channels = (ComboBox)f.Controls.Find("comboBoxChannels", true)[0];
+				foreach (ChannelMenuItem c in channels.Items)
+					if (c.Channel.Name == channel.Name)
+						channels.SelectedItem = c;
+			});
+			InDialog(Item(form.Menu, "Add Random Record Tasks ..."), delegate(Form f) { ((NumericUpDown)f.Controls.Find("numericUpDownNumberOfTasks", true)[0]).Value = 2; });
+			Assert.Equal(3, Tasks(channel).Count); // one fixed, two random
+			Assert.NotNull(Row((ListView)form.Controls.Find("ListView1", true)[0], channel.DisplayName));
+
+			string data = Guid.NewGuid().ToString("N");
+			Assert.Equal(0, ServicePluginTests.Other("BraviVia.PMC.Base.IPC.IPCMessageManager.Instance.SendMessage(\"Test.Manager\", \"" + data + "\");", "pmc.base.ipc.dll"));
+			ListView messages = (ListView)form.Controls.Find("ListView2", true)[0];
+			bool shown = false;
+			for (DateTime end = DateTime.Now.AddSeconds(20); !shown && DateTime.Now < end; Thread.Sleep(50))
+			{
+				Application.DoEvents();
+				foreach (ListViewItem row in messages.Items)
+					shown |= row.SubItems[1].Text == "Test.Manager (" + data + ")";
+			}
+			Assert.True(shown);
+			form.Hide();
 		}
 
 		[Fact]

@@ -713,15 +713,15 @@ namespace BraviVia.PMC.Tools.SchedulerManager
         }
 
         private void _pm_ObjectChangeDetected(object sender, ObjectPersistencyEventArgs args) {
-            UpdateTaskList();
+            BeginInvoke(new UpdateTaskListDelegate(UpdateTaskList)); // raised on the watcher's timer thread
         }
 
         private void _pm_ObjectCreateDetected(object sender, ObjectPersistencyEventArgs args) {
-            UpdateTaskList();
+            BeginInvoke(new UpdateTaskListDelegate(UpdateTaskList)); // raised on the watcher's timer thread
         }
 
         private void _pm_ObjectDeleteDetected(object sender, ObjectPersistencyEventArgs args) {
-            UpdateTaskList();
+            BeginInvoke(new UpdateTaskListDelegate(UpdateTaskList)); // raised on the watcher's timer thread
         }
 
         /// <summary>
