@@ -35,6 +35,12 @@ void *GetParent(void *hWnd)
 	return 0;
 }
 
+/* No window manager to reparent under: the window stays where it is and had no parent before. */
+void *SetParent(void *hWndChild, void *hWndNewParent)
+{
+	return 0;
+}
+
 /* Stand-in for the setupapi.dll device list that Misc.IO's DeviceManager reads at the programs' start (mapped by
    <dllmap dll="setupapi.dll"> of Misc.IO.dll.config): the present devices are the entries of
    /sys/bus/<bus>/devices, their instance ids "<bus>\<name>". */
