@@ -1,18 +1,44 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using BraviVia.PMC.PMCSettingsManager;
+using BraviVia.OOF;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Plugins.PVR;
+using BraviVia.PMC.Plugins.PVR.Configuration;
 using BraviVia.PMC.Settings;
+using BraviVia.PMC.Settings.Base.Controls;
+using BraviVia.PMC.Settings.Channel.Scan;
+using BraviVia.PMC.Settings.Controls;
 using BraviVia.RALRONOR;
 using BraviVia.Translation;
 using DiscSpeed;
+using Elreno.Spezi.Controls;
 using Microsoft.Win32;
 using Xunit;
 using Global = BraviVia.PMC.Settings.Global;
 
 namespace MediaCenter.Tests
 {
+	public class TestAnalog : DefaultAnalog, IPvrConfiguration
+	{
+		public PvrConfigurationAcceptType CanAccept(string source, string tuner)
+		{
+			return tuner.ToLower().StartsWith("analogtv") ? PvrConfigurationAcceptType.GenericSupport : PvrConfigurationAcceptType.NotSupported;
+		}
+	}
+
+	public class TestDVBS : DefaultDVBS, IPvrConfiguration
+	{
+		public PvrConfigurationAcceptType CanAccept(string source, string tuner)
+		{
+			return tuner.ToLower().StartsWith("dvbs") ? PvrConfigurationAcceptType.GenericSupport : PvrConfigurationAcceptType.NotSupported;
+		}
+	}
+
 	public class SettingsPagesTests
 	{
 		static string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin"));
@@ -85,6 +111,217 @@ namespace MediaCenter.Tests
 			{
 				settings.EnableCaching = false;
 			}
+		}
+
+		/// <summary>The Settings program's window with the PMC settings pages, as it loads them.</summary>
+		static SettingsForm SettingsWindow()
+		{
+			English(Path.Combine(Bin, "Language"));
+			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(DataServiceSetupImpl).Assembly.Location);
+			SettingsForm form = SettingsForm.CreateInstance("Settings");
+			form.SettingsControl.LoadFile(Path.GetFileName(typeof(DataServiceSetupImpl).Assembly.Location));
+			form.Show();
+			return form;
+		}
+
+		/// <summary>Selects the page of that id in the window, as a click in its tree does.</summary>
+		static ISettings Select(SettingsForm form, string id)
+		{
+			ISettingsManager sm = form.SettingsControl.SettingsManager;
+			for (int i = 0; i < sm.Count; i++)
+				if (((ISettings)sm[i]).Id == id)
+				{
+					sm.SelectedIndex = i;
+					Application.DoEvents();
+					return (ISettings)sm[i];
+				}
+			throw new ArgumentException(id);
+		}
+
+		[Fact]
+		public void ScanWizardConfiguresTheLnbAndScansTheTuners()
+		{
+			TestFiles.InOwnDomain(ScanWizardConfiguresTheLnbAndScansTheTunersInItsDomain);
+		}
+
+		/// <summary>The tuner stand-in with a card of analog, DVB-T and DVB-S tuners and a station each for the first two, and the Settings window.</summary>
+		static SettingsForm TunerAndSettingsWindow(string tag)
+		{
+			string data = TestFiles.NewFolder(), card = "Scan Card " + tag;
+			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";AnalogTV;DVBT;DVBSTuner\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
+			string shared = TestFiles.NewFolder();
+			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
+			File.WriteAllText(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV/index.xml"), "<AnalogTvCountries><Country Name=\"Germany\" CountryCode=\"49\" DefaultVideoStandard=\"PAL_B\" /></AnalogTvCountries>");
+			Directory.CreateDirectory(Path.Combine(shared, "Programs/GalrozaPvr/TuningTables/DVBSTuner"));
+			File.WriteAllText(Path.Combine(shared, "Programs/GalrozaPvr/TuningTables/DVBSTuner/index.xml"), "<DvbsSatellites><Satellite Name=\"Astra 19.2E\" Id=\"192\" /><Satellite Name=\"Hotbird 13.0E\" Id=\"130\" /></DvbsSatellites>");
+			foreach (string vendor in new[] { "Elreno Systems", "Northwind Media" })
+				using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\" + vendor))
+					k.SetValue("SharedPath", shared);
+			PluginManager.Instance.LoadPlugin(typeof(TestDVBS).Assembly.Location); // the tuners' configurations
+			return SettingsWindow();
+		}
+
+		/// <summary>Starts the scan on the scan page and waits until the wizard has gone on to the favourites.</summary>
+		static void Scan(SettingsForm form)
+		{
+			ISettings scan = Select(form, "Scan.");
+			System.Windows.Forms.Timer guard = new System.Windows.Forms.Timer(); // a scan that never ends must not leave its modal window open
+			guard.Interval = 30000;
+			guard.Tick += delegate { guard.Stop(); foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.Close(); };
+			guard.Start();
+			ScanSetupPanel setup = (ScanSetupPanel)scan.Page.Controls.Find("scanSetupPanel1", true)[0];
+			setup.buttonStart_Click(null, EventArgs.Empty);
+			ISettingsManager sm = form.SettingsControl.SettingsManager;
+			for (int i = 0; i < 300 && ((ISettings)sm[sm.SelectedIndex]).Id != "Channels.Favourites"; i++) // the wizard goes on to the favourites
+			{
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+			Assert.True(guard.Enabled);
+			guard.Stop();
+			Assert.Equal("Channels.Favourites", ((ISettings)sm[sm.SelectedIndex]).Id);
+		}
+
+		static System.Collections.Generic.List<string> ChannelNames()
+		{
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			foreach (Channel c in new Query(typeof(Channel)).Execute())
+				names.Add(c.Name);
+			return names;
+		}
+
+		static void ScanWizardConfiguresTheLnbAndScansTheTunersInItsDomain()
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), card = "Scan Card " + tag; // the store keeps earlier runs' channels
+			SettingsForm form = TunerAndSettingsWindow(tag);
+
+			// the DVB-S tuner's LNB configuration: another satellite for the first LNB
+			ISettings lnb = Select(form, "Scan." + card + ":DVBSTuner");
+			ComboBox satellite = (ComboBox)lnb.Page.Controls.Find("comboBoxSatellite", true)[0];
+			PvrComponent dvbs = PvrComponent.GetPvrComponent(card + ":DVBSTuner");
+			string before = (string)new LNBSettings(dvbs, DiSEqCType.PosAOptA).SatelliteCodeProperty.Value;
+			satellite.SelectedIndex = satellite.Items[0].ToString() == before ? 1 : 0;
+			string chosen = satellite.SelectedItem.ToString();
+			Assert.NotEqual(before, chosen);
+			GalrozaCheckBox enable = (GalrozaCheckBox)lnb.Page.Controls.Find("pcleCheckBoxEnable", true)[0];
+			enable.Checked = true;
+			lnb.Apply();
+			Assert.Equal(chosen, (string)new LNBSettings(dvbs, DiSEqCType.PosAOptA).SatelliteCodeProperty.Value);
+
+			// the scan page: the tuners scanned, their channels stored, then on to the favourites
+			Scan(form);
+			Assert.Contains("Drei " + tag, ChannelNames());
+			Assert.Contains("Vier " + tag, ChannelNames());
+			form.Dispose();
+		}
+
+		/// <summary>Answers the modal input box the page opens next with that text, as the user would.</summary>
+		static void Answer(string text)
+		{
+			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+			t.Interval = 100;
+			t.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					if (f is TextInputBox && f.Modal)
+					{
+						t.Stop();
+						((TextInputBox)f).Value = text;
+						f.DialogResult = DialogResult.OK;
+					}
+			};
+			t.Start();
+		}
+
+		static object Field(object o, string n) { return o.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o); }
+
+		static ChannelTreeView.ChannelTreeNode NodeOf(TreeNodeCollection nodes, string name)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				ChannelTreeView.ChannelTreeNode c = n as ChannelTreeView.ChannelTreeNode;
+				if (c == null || c.Channel == null || c.Channel.Name != name)
+					c = NodeOf(n.Nodes, name);
+				if (c != null)
+					return c;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void ChannelEditorRenamesAChannelAndFavouritesMakeAList()
+		{
+			TestFiles.InOwnDomain(ChannelEditorRenamesAChannelAndFavouritesMakeAListInItsDomain);
+		}
+
+		static void ChannelEditorRenamesAChannelAndFavouritesMakeAListInItsDomain()
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+			SettingsForm form = TunerAndSettingsWindow(tag);
+			Scan(form);
+			ISettings editor = Select(form, "Channels.Editor");
+			ChannelTreeView channels = (ChannelTreeView)Field(editor.Page, "listView20051");
+			channels.SelectedItem = NodeOf(channels.Nodes, "Drei " + tag);
+			Answer("Neu " + tag);
+			Click((Control)Field(editor.Page, "pcleButtonChannelName"));
+			Assert.Contains("Neu " + tag, ChannelNames());
+			Assert.DoesNotContain("Drei " + tag, ChannelNames());
+
+			ISettings favourites = Select(form, "Channels.Favourites");
+			Answer("Liste " + tag);
+			Click((Control)Field(favourites.Page, "galrozaButtonNewList"));
+			Query q = new Query(typeof(ChannelList));
+			q.And(new QueryExpressionEqual("Name", "Liste " + tag));
+			Assert.Equal(1, q.Execute().Count);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void SettingsPagesSaveTheirValuesAndReadThemBack()
+		{
+			TestFiles.InOwnDomain(SettingsPagesSaveTheirValuesAndReadThemBackInItsDomain);
+		}
+
+		static void SettingsPagesSaveTheirValuesAndReadThemBackInItsDomain()
+		{
+			English(Path.Combine(Bin, "Language"));
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				{
+				k.SetValue("Timeshift.Path", TestFiles.NewFolder() + "/"); // a disk too full for the timeshift buffer opens a warning box
+				k.SetValue("General.DVDBurner.Menus", "False");
+			}
+			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
+			object[] pages = { // page, what is clicked on it, the setting: display, playback, slideshow, timeshift, capture
+				typeof(DisplaySetupImpl), "checkCropping", "Video.Display.Cropping",
+				typeof(PlaybackSetupImpl), "checkMusicShuffle", "Music.Shuffle",
+				typeof(PlaybackSetupImpl), "checkPhotoRepeat", "Photo.Repeat",
+				typeof(GeneralSetupImpl), "checkEnableTimeshifting", "Timeshift.Enable",
+				typeof(CaptureSetupImpl), "radioMenu", "General.DVDBurner.Menus" };
+			for (int i = 0; i < pages.Length; i += 3)
+			{
+				settings.EnableCaching = true;
+				SettingsImpl impl = (SettingsImpl)Activator.CreateInstance((Type)pages[i]);
+				GalrozaCheckable box = (GalrozaCheckable)impl.Page.Controls.Find((string)pages[i + 1], true)[0];
+				impl.Activate();
+				bool value = !box.Checked;
+				Click(box);
+				impl.Apply();
+				settings.EnableCaching = false;
+				Assert.Equal(value.ToString(), settings.GetProperty((string)pages[i + 2]));
+				impl = (SettingsImpl)Activator.CreateInstance((Type)pages[i]);
+				box = (GalrozaCheckable)impl.Page.Controls.Find((string)pages[i + 1], true)[0];
+				impl.Activate();
+				Assert.True(value == box.Checked, (string)pages[i + 1]);
+			}
+		}
+
+		static void Click(Control c)
+		{
+			typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+			Application.DoEvents();
 		}
 
 		[Fact]

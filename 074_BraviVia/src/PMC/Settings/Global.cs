@@ -48,6 +48,10 @@ namespace BraviVia.PMC.Settings
 			PluginManager.FilePattern = "PMC.Plugins.*.dll";
 			pm.LocatePlugins(GetMainPathKey());
 			pm.InitializeComponents();
+			new ChannelPersistenceManager(); // the channels and lists the scan, editor and favourites pages store
+			new ChannelListPersistenceManager();
+			ObjectIDManager.CreateObjectIDManager().AddType(typeof(ChannelObjectID));
+			ObjectIDManager.CreateObjectIDManager().AddType(typeof(ChannelListObjectID));
 			BasePersistenceManager.InitializeAll();
 		}
 
