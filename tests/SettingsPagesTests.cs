@@ -318,6 +318,27 @@ namespace MediaCenter.Tests
 			}
 		}
 
+		[Fact]
+		public void RemoteControlPageWritesTheRemotesProfile()
+		{
+			TestFiles.InOwnDomain(RemoteControlPageWritesTheRemotesProfileInItsDomain);
+		}
+
+		static void RemoteControlPageWritesTheRemotesProfileInItsDomain()
+		{
+			English(Path.Combine(Bin, "Language"));
+			string shared = TestFiles.NewFolder(), ini = Path.Combine(shared, "Programs", "Remote", "profiles.ini");
+			Directory.CreateDirectory(Path.GetDirectoryName(ini));
+			File.WriteAllText(ini, "[other]\nkeymap=x\n[default]\nprotocol=galroza_rc6\nkeymap=galroza_rc6\n");
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Contoso Labs"))
+				k.SetValue("SharedPath", shared);
+			SettingsImpl remote = new RemoteSetupImpl();
+			remote.Activate();
+			Click(remote.Page.Controls.Find("pictureBox3", true)[0]); // the Deltron remote
+			Assert.Equal("[other]\nkeymap=x\n[default]\nprotocol=galroza_rc5\nkeymap=t003_rc5\n", File.ReadAllText(ini));
+			Assert.Equal("2", PmcSettingsManager.GetInstance().GetProperty("General.RemoteVersion"));
+		}
+
 		static void Click(Control c)
 		{
 			typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });

@@ -332,3 +332,114 @@ int SystemParametersInfo(unsigned action, unsigned param, void *pvParam, unsigne
 		X(int, XFree, (void *))(area);
 	return 1;
 }
+
+/* kernel32's private-profile calls of 073's remote-control page (kernel32.dll mapped here by PMC.Settings.dll.config):
+   an INI file of [section] headers and key=value lines; the file name's backslashes are path separators. */
+#include <strings.h>
+
+static FILE *OpenIni(const char *fileName, const char *mode)
+{
+	char path[4096];
+	int i;
+	strncpy(path, fileName, sizeof(path) - 1);
+	path[sizeof(path) - 1] = 0;
+	for (i = 0; path[i]; i++)
+		if (path[i] == '\\')
+			path[i] = '/';
+	return fopen(path, mode);
+}
+
+/* Whether the line is the header of the section; else, with section = 0, whether it is any header. */
+static int IsSection(const char *line, const char *section)
+{
+	size_t n;
+	while (*line == ' ' || *line == '\t')
+		line++;
+	if (*line != '[')
+		return 0;
+	if (!section)
+		return 1;
+	n = strlen(section);
+	return strncasecmp(line + 1, section, n) == 0 && line[1 + n] == ']';
+}
+
+/* The value of the key's line, or 0 when the line is not that key's. */
+static const char *ValueOf(const char *line, const char *key)
+{
+	size_t n = strlen(key);
+	while (*line == ' ' || *line == '\t')
+		line++;
+	if (strncasecmp(line, key, n) != 0)
+		return 0;
+	line += n;
+	while (*line == ' ' || *line == '\t')
+		line++;
+	return *line == '=' ? line + 1 : 0;
+}
+
+int GetPrivateProfileString(const char *section, const char *key, const char *defaultValue, char *returned, int size, const char *fileName)
+{
+	char line[4096];
+	const char *value = defaultValue ? defaultValue : "";
+	int inSection = 0;
+	FILE *f = OpenIni(fileName, "r");
+	while (f && fgets(line, sizeof(line), f))
+	{
+		line[strcspn(line, "\r\n")] = 0;
+		if (IsSection(line, 0))
+			inSection = IsSection(line, section);
+		else if (inSection && ValueOf(line, key))
+		{
+			value = ValueOf(line, key);
+			while (*value == ' ' || *value == '\t')
+				value++;
+			break;
+		}
+	}
+	if (f)
+		fclose(f);
+	if (size <= 0)
+		return 0;
+	strncpy(returned, value, size - 1);
+	returned[size - 1] = 0;
+	return strlen(returned);
+}
+
+int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *fileName)
+{
+	char line[4096], *text = 0;
+	size_t length = 0;
+	int inSection = 0, written = 0;
+	FILE *out, *f = OpenIni(fileName, "r");
+	FILE *mem = open_memstream(&text, &length);
+	while (f && fgets(line, sizeof(line), f))
+	{
+		if (IsSection(line, 0))
+		{
+			if (inSection && !written)
+				written = fprintf(mem, "%s=%s\n", key, value);
+			inSection = IsSection(line, section);
+		}
+		else if (inSection && !written && ValueOf(line, key))
+		{
+			written = fprintf(mem, "%s=%s\n", key, value);
+			continue;
+		}
+		fputs(line, mem);
+	}
+	if (f)
+		fclose(f);
+	if (!written && inSection)
+		fprintf(mem, "%s=%s\n", key, value);
+	else if (!written)
+		fprintf(mem, "[%s]\n%s=%s\n", section, key, value);
+	fclose(mem);
+	out = OpenIni(fileName, "w");
+	if (out)
+	{
+		fputs(text, out);
+		fclose(out);
+	}
+	free(text);
+	return out != 0;
+}
