@@ -67,7 +67,7 @@ namespace MediaCenter.Tests
 
 	public class PvrTests
 	{
-		static PvrComponent Scanned(ArrayList components, string card, string input)
+		internal static PvrComponent Scanned(ArrayList components, string card, string input)
 		{
 			foreach (PvrComponent c in components)
 			{

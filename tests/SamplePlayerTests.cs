@@ -1,18 +1,30 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
+using BraviVia.LORRETOR.Base.Player;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
+using BraviVia.PMC.Base.PropertyAttributes;
 using BraviVia.PMC.Base.Schedule;
+using BraviVia.PMC.Base.Teletext;
+using BraviVia.PMC.Plugins.PVR;
+using BraviVia.PMC.Plugins.PVR.Teletext;
+using BraviVia.PMC.Tools.SamplePlayer.EPGBrowser;
+using BraviVia.PMC.Tools.SamplePlayer.PropertyEditor;
+using BraviVia.PMC.Tools.SamplePlayer.Recording;
 using BraviVia.PMC.Tools.PMCSIcon;
 using BraviVia.PMC.Tools.SamplePlayer;
 using BraviVia.PMC.WMCEConnector;
 using BraviVia.PMC.WMCEConnector.MCEScriptingObjects;
 using BraviVia.LORRETOR.Tools.SamplePlayer;
 using BraviVia.LORRETOR.Tools.SamplePlayer.Channels;
+using BraviVia.LORRETOR.Tools.SamplePlayer.EPGBrowser;
 using Xunit;
 
 namespace MediaCenter.Tests
@@ -20,6 +32,85 @@ namespace MediaCenter.Tests
 	public class SamplePlayerTests
 	{
 		static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+
+		static bool PumpUntil(Func<bool> done)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < end; System.Threading.Thread.Sleep(20))
+				Application.DoEvents();
+			return done();
+		}
+
+		static T Open<T>() where T : Form
+		{
+			foreach (Form f in Application.OpenForms)
+				if (f is T && f.Visible)
+					return (T)f;
+			return null;
+		}
+
+		/// <summary>Answers the next modal dialog of type T as its user would, from a timer of the dialog's message loop.</summary>
+		static void Answer<T>(Action<T> answer) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				T dialog = Open<T>();
+				if (dialog == null)
+					return;
+				timer.Stop();
+				try { answer(dialog); }
+				finally { if (dialog.Visible) dialog.DialogResult = DialogResult.Cancel; }
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// The tuner stand-in as PvrTests sets it up, one DVB-T card whose station sends teletext page 100, with
+		/// the PVR plug-ins and their player loaded and the card scanned: the station's descriptor is stored.
+		/// </summary>
+		static PvrComponent Tuner(out string station)
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+			station = "Erste " + tag;
+			string card = "Sample Card " + tag;
+			string data = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";DVBT\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "dvbt;506000;" + station + ";sid=28106;tsid=1101;onid=8468\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			byte[] rows = new TestTeletext().NewPage(0x100);
+			TestTeletext.Text(rows, 40, "\x01Hello");
+			Directory.CreateDirectory(Path.Combine(data, "teletext", station));
+			File.WriteAllBytes(Path.Combine(data, "teletext", station, "100.bin"), rows);
+			Directory.CreateDirectory(Path.Combine(data, "epg"));
+			File.WriteAllText(Path.Combine(data, "epg", station + ".txt"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") + ";" + DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm") + ";Sent\n");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
+			string shared = TestFiles.NewFolder();
+			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
+			File.WriteAllText(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV/index.xml"), "<AnalogTvCountries><Country Name=\"Germany\" CountryCode=\"49\" DefaultVideoStandard=\"PAL_B\" /></AnalogTvCountries>");
+			using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
+				k.SetValue("SharedPath", shared);
+			using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+			{
+				k.SetValue("Capture.Path", TestFiles.NewFolder());
+				k.SetValue("Timeshift.Enable", "True");
+			}
+			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True");
+			PluginManager pm = PluginManager.Instance;
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			new ChannelPersistenceManager();
+			new ChannelListPersistenceManager();
+			new BaseMediaItemPersistenceManager();
+			new EPGEntryPersistenceManager();
+			new SchedulerTaskPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(SchedulerRecordTaskObjectID));
+			pm.LoadPlugin(typeof(PvrComponent).Assembly.Location);
+			pm.LoadPlugin(typeof(PlayerFactory).Assembly.Location);
+			pm.LoadPlugin(typeof(TestDVBT).Assembly.Location);
+			pm.InitializeComponents();
+			BasePersistenceManager.InitializeAll();
+			return PvrTests.Scanned(pm.FindComponents(typeof(PvrComponent)), card, "DVBT");
+		}
 
 		[Fact]
 		public void MainMenuOpensTheWindowsAndTheBrowserListsChannelLists()
@@ -112,6 +203,247 @@ namespace MediaCenter.Tests
 				Assert.Equal(2, center.Experience.PlayState);
 				browser.Plugin = null;
 				Assert.Equal("about:blank", browser.LocationURL);
+			}
+		}
+	
+
+		[Fact]
+		public void PlayerWindowPicksTheTunersPlayerWhichPlaysPausesStopsSetsTheVolumeAndSnaps()
+		{
+			TestFiles.InOwnDomain(PlayerWindowPicksTheTunersPlayerInItsDomain);
+		}
+
+		static void PlayerWindowPicksTheTunersPlayerInItsDomain()
+		{
+			string station;
+			PvrComponent dvbt = Tuner(out station);
+			Channel channel = new Channel();
+			channel.Name = station;
+			channel.MediaType = MediaItemType.Video;
+			channel.AddChannelDescriptor((IChannelDescriptor)dvbt.ChannelDescriptors[0]);
+			channel.Create();
+			channel.Commit();
+
+			MainAppEntry.Start();
+			PlayerMain controls = MainAppEntry.PlayerControlWindow;
+			controls.Show();
+			PlayerProcess.Instance.AddPlaybackObject(channel); // as the browser's double click does
+			PlayerProcess.Instance.StartPlayback();
+			IPlayer player = PlayerProcess.Instance.Player;
+			Assert.Same(dvbt.Player, player);
+			Assert.Same(MainAppEntry.PlayerWindow, ((Control)player).Parent);
+			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			((Button)Field(controls, "buttonPause")).PerformClick();
+			Assert.Equal(PlayerState.Paused, player.PlayerState);
+			((Button)Field(controls, "buttonPlay")).PerformClick();
+			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			((Button)Field(controls, "buttonStop")).PerformClick();
+			Assert.Equal(PlayerCapabilities.Stop, player.GetCapabilities(channel)); // back to live: no timeshift to pause
+
+			((TrackBar)Field(controls, "trackBarAudioVolume")).Value = 30;
+			Assert.Equal(30, ((IAudioControl)player).Volume);
+			Assert.Equal("30", ((TextBox)Field(controls, "textBoxVolume")).Text);
+
+			((Button)Field(controls, "buttonSnapshot")).PerformClick();
+			string capture = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter").GetValue("Capture.Path");
+			Assert.Single(Directory.GetFiles(capture, "*.jpg", SearchOption.AllDirectories));
+			MainAppEntry.PlayerWindow.Close();
+		}
+
+		static ArrayList Titles(Control control)
+		{
+			ArrayList titles = new ArrayList();
+			foreach (Control c in control.Controls)
+			{
+				if (c is ListView)
+					foreach (EPGEntryListViewItem item in ((ListView)c).Items)
+						titles.Add(item.EPGEntry.Title);
+				if (c is EPGEntryShortInfoView)
+					titles.Add(((EPGEntryShortInfoView)c).EPGEntry.Title);
+				titles.AddRange(Titles(c));
+			}
+			return titles;
+		}
+
+		static void Entry(Channel channel, string title, int from, int to)
+		{
+			EPGEntry entry = new DefaultEPGEntry();
+			entry.Channel = channel;
+			entry.Title = title;
+			entry.StartTime = DateTime.Now.ToUniversalTime().AddMinutes(from);
+			entry.EndTime = DateTime.Now.ToUniversalTime().AddMinutes(to);
+			entry.Create();
+			entry.Commit();
+		}
+
+		[Fact]
+		public void ScanWindowScansTeletextShowsAPageInfoShowsNowNextAndEpgBrowserListsAndDecodes()
+		{
+			TestFiles.InOwnDomain(ScanTeletextInfoAndEpgInItsDomain);
+		}
+
+		static void ScanTeletextInfoAndEpgInItsDomain()
+		{
+			string station;
+			Tuner(out station);
+			MainAppEntry.Start();
+			MainAppEntry.BrowserWindow.Show();
+			ChannelScanWindow scan = new ChannelScanWindow();
+			scan.Show();
+			((Button)Field(scan, "buttonScan")).PerformClick();
+			ProgressDialog progress = (ProgressDialog)Field(scan, "_progressDialog");
+			Assert.True(progress.Visible);
+			Assert.True(PumpUntil(() => Field(scan, "_progressDialog") == null));
+			Assert.True(progress.Value > 0);
+			Query query = new Query(typeof(Channel));
+			query.And(new QueryExpressionEqual("Name", station));
+			Channel channel = (Channel)Assert.Single(query.Execute().Items);
+
+			Entry(channel, "Now", -10, 20);
+			Entry(channel, "Next", 20, 50);
+			MainMenuWindow menu = MainAppEntry.MainMenuWindow;
+			((Button)Field(menu, "buttonInfo")).PerformClick();
+			PlayerProcess.Instance.AddPlaybackObject(channel);
+			PlayerProcess.Instance.StartPlayback();
+			Assert.True(PumpUntil(() => Titles(MainAppEntry.PlayerInfoWindow).Count == 2));
+			Assert.Equal(new ArrayList { "Now", "Next" }, Titles(MainAppEntry.PlayerInfoWindow));
+
+			((Button)Field(menu, "buttonTeletext")).PerformClick();
+			TeletextWindow teletext = Open<TeletextWindow>();
+			ArrayList characters = ((TeletextPage)((TeletextPageView)Field(teletext, "panelContent")).TeletextPage).Characters;
+			Assert.Equal('H', ((TeletextChar)characters[41]).WideChar);
+
+			EPGBrowserWindow epg = new EPGBrowserWindow(); // lists the channels known when it opens
+			epg.Show();
+			ArrayList listed = Titles(epg);
+			listed.Sort();
+			Assert.Equal(new ArrayList { "Next", "Now" }, listed);
+			// the decode reads the guide through System.Data.OleDb, which Mono lacks: it must end without taking the process down
+			((MenuItem)Field(epg, "menuItemDecodeSelected")).PerformClick();
+			Assert.True(PumpUntil(() => Field(epg, "_process") == null));
+			Assert.Equal(2, Titles(epg).Count);
+			MainAppEntry.PlayerWindow.Close();
+		}
+
+		[Fact]
+		public void ScheduledRecordingsWindowListsCreatesAndEditsATask()
+		{
+			TestFiles.InOwnDomain(ScheduledRecordingsInItsDomain);
+		}
+
+		static void ScheduledRecordingsInItsDomain()
+		{
+			string station;
+			PvrComponent dvbt = Tuner(out station); // its recorder takes the tasks
+			Channel channel = new Channel();
+			channel.Name = station;
+			channel.MediaType = MediaItemType.Video;
+			channel.AddChannelDescriptor((IChannelDescriptor)dvbt.ChannelDescriptors[0]);
+			channel.Create();
+			channel.Commit();
+			ScheduledRecordingsWindow window = new ScheduledRecordingsWindow();
+			window.Show();
+			ListView list = (ListView)Field(window, "listView1");
+			Func<SchedulerRecordTaskListViewItem> mine = delegate
+			{
+				foreach (SchedulerRecordTaskListViewItem item in list.Items)
+					if (item.Task.Channel != null && item.Task.Channel.Name == channel.Name)
+						return item;
+				return null;
+			};
+
+			Answer<ScheduledRecordTaskEditor>(delegate(ScheduledRecordTaskEditor editor)
+			{
+				((ComboBox)Field(editor, "comboBoxChannel")).SelectedItem = channel;
+				((DateTimePicker)Field(editor, "dateTimePickerStart")).Value = DateTime.Today.AddDays(new Random().Next(1000, 100000)); // clear of the tasks of other runs
+				((NumericUpDown)Field(editor, "numericUpDownDuration")).Value = 42;
+				((Button)Field(editor, "buttonOK")).PerformClick();
+			});
+			((MenuItem)Field(window, "menuItemNewTask")).PerformClick();
+			SchedulerRecordTaskListViewItem row = null;
+			Assert.True(PumpUntil(() => (row = mine()) != null)); // the list reloads on each store event
+			Assert.Equal(TimeSpan.FromMinutes(42), row.Task.Duration);
+
+			row.Selected = true;
+			ScheduledRecordTaskView view = (ScheduledRecordTaskView)Field(window, "_taskView");
+			Assert.True(view.Visible);
+			Assert.Same(row.Task, view.CurrentTask);
+			Answer<ScheduledRecordTaskEditor>(delegate(ScheduledRecordTaskEditor editor)
+			{
+				((NumericUpDown)Field(editor, "numericUpDownDuration")).Value = 50;
+				((Button)Field(editor, "buttonOK")).PerformClick();
+			});
+			((Button)Field(view, "buttonEdit")).PerformClick();
+			Assert.True(PumpUntil(() => (row = mine()) != null && row.SubItems[2].Text == TimeSpan.FromMinutes(50).ToString()));
+			window.Close();
+		}
+
+		public class TestProperty : IProperty
+		{
+			object _value;
+			public TestProperty(string name, object value, object[] possible, bool readOnly) { Name = name; _value = value; PossibleValues = possible; ReadOnly = readOnly; }
+			public string Name { get; private set; }
+			public string Category { get { return "Tuner"; } }
+			public string Description { get { return Name; } }
+			public Type ValueType { get { return _value.GetType(); } }
+			public object Value { get { return _value; } set { _value = value; if (ValueChanged != null) ValueChanged(this, EventArgs.Empty); } }
+			public object Default { get { return null; } }
+			public object[] PossibleValues { get; private set; }
+			public object ValueStepping { get { return 1; } }
+			public bool ReadOnly { get; private set; }
+			public bool Available { get { return true; } }
+			public bool Enabled { get { return true; } }
+			public event EventHandler ValueChanged;
+		}
+
+		public class Editable
+		{
+			[Category("Kinds")] public bool Flag { get; set; }
+			[Category("Kinds")] public int Count { get; set; }
+			[Category("Kinds")] public DayOfWeek Day { get; set; }
+			[Category("Kinds")] public string Title { get; set; }
+			[Category("Kinds"), StringContent(StringContentType.Directory)] public string Folder { get; set; }
+			[Category("Kinds"), StringContent(StringContentType.Filename)] public string File { get; set; }
+			ArrayList _settings = new ArrayList {
+				new TestProperty("Quality", "Normal", new object[] { "Normal", "High" }, false),
+				new TestProperty("Level", 2, new object[] { 0, 10 }, false),
+				new TestProperty("Signal", 20, new object[] { 0, 100 }, true) };
+			public ArrayList Settings { get { return _settings; } }
+		}
+
+		[Fact]
+		public void PropertyPageEditsEachPropertyKind()
+		{
+			TestFiles.InOwnDomain(PropertyPageEditsEachPropertyKindInItsDomain);
+		}
+
+		static void PropertyPageEditsEachPropertyKindInItsDomain()
+		{
+			PluginManager.Instance.LoadPlugin(typeof(PropertyPage).Assembly.Location);
+			Editable o = new Editable { Title = "a", Folder = "/a", File = "/a.mpg" };
+			using (Form form = new Form())
+			{
+				PropertyPage page = new PropertyPage();
+				page.CurrentObject = o;
+				form.Controls.Add(page);
+				form.Show();
+				Func<string, Control> editor = delegate(string name) { return page.Controls.Find("property_" + name, true)[0]; };
+				((CheckBox)editor("Flag")).Checked = true;
+				((NumericUpDown)editor("Count")).Value = 7;
+				((ComboBox)editor("Day")).SelectedItem = "Friday";
+				editor("Title").Text = "b";
+				editor("Folder").Text = "/b";
+				editor("File").Text = "/b.mpg";
+				((ComboBox)editor("Quality")).SelectedItem = "High";
+				((TrackBar)editor("Level")).Value = 8;
+				((IProperty)o.Settings[2]).Value = 60;
+				Assert.True(o.Flag);
+				Assert.Equal(7, o.Count);
+				Assert.Equal(DayOfWeek.Friday, o.Day);
+				Assert.Equal(new[] { "b", "/b", "/b.mpg" }, new[] { o.Title, o.Folder, o.File });
+				Assert.Equal("High", ((IProperty)o.Settings[0]).Value);
+				Assert.Equal(8, ((IProperty)o.Settings[1]).Value);
+				Assert.Equal(60, ((ProgressBar)editor("Signal")).Value);
 			}
 		}
 	}

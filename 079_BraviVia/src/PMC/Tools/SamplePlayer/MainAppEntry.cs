@@ -64,6 +64,8 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			EPGBrowserWindow = new EPGBrowserWindow();
 			ScheduledRecordingsWindow = new ScheduledRecordingsWindow();
 			PlayerInfoWindow = new PlayerInfoWindow();
+			// the info window's now/next come with the live-stream EPG process's EPGEntryAvailable
+			BraviVia.PMC.Base.EPG.LiveStreamEPGDecoderProcess.Instance.Start();
 
 			PlayerWindow.Show();
 			if (settings.AlignMainMenuToTopOfScreen)
