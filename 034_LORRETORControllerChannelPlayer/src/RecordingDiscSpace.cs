@@ -21,28 +21,28 @@ namespace LORRETOR.Controller.ChannelPlayer
 		/// DVBT Broadcast Bit Rate - 14 Mb/sec
 		/// ************************************
 		/// </summary>
-		private int GetCurrentBitrate(PMCRecordingQuality quality)
+		private int GetCurrentBitrate(LORRETORRecordingQuality quality)
 		{
-			// Base of 192000 b/s added to the video rate for each quality, e.g. good gives 1342000
+			// Base of 192000 b/s added to the video rate for each quality, e.g. VCD gives 1342000
 			// b/s.
 			int bitrate = 128000 + 64000;
-			RecordingQuality rec_q = RecordingQuality.good;
+			RecordingQuality rec_q = RecordingQuality.VCD;
 
 			// Maps the recording format to a hard-disk quality; unmapped formats use the
 			// configured recording quality.
 			switch(quality)
 			{
-				case PMCRecordingQuality.POOR:
-					rec_q = RecordingQuality.good;
+				case LORRETORRecordingQuality.VCD:
+					rec_q = RecordingQuality.VCD;
 					break;
-				case PMCRecordingQuality.FLAT_BEST_2H:
-					rec_q = RecordingQuality.normal;
+				case LORRETORRecordingQuality.SVCD:
+					rec_q = RecordingQuality.SVCD;
 					break;
-				case PMCRecordingQuality.FLAT_BEST_4H:
-					rec_q = RecordingQuality.extended;
+				case LORRETORRecordingQuality.DVDLong:
+					rec_q = RecordingQuality.DVD_LONG;
 					break;
-				case PMCRecordingQuality.FLAT_BEST_6H:
-					rec_q = RecordingQuality.best;
+				case LORRETORRecordingQuality.DVD:
+					rec_q = RecordingQuality.DVD;
 					break;
 				default:
 					rec_q = PmcSettingsManager.GetRecordingQuality();
@@ -51,17 +51,17 @@ namespace LORRETOR.Controller.ChannelPlayer
 
 			switch (rec_q)
 			{
-				case RecordingQuality.good:
+				case RecordingQuality.VCD:
 					bitrate += 1150000;
 					break;
-				case RecordingQuality.normal:
+				case RecordingQuality.SVCD:
 					bitrate += 2350000;
 					break;
-				case RecordingQuality.best:				
+				case RecordingQuality.DVD:				
 				default:
 					bitrate += 6000000;
 					break;
-				case RecordingQuality.extended:				
+				case RecordingQuality.DVD_LONG:				
 					bitrate += 3500000;
 					break;
 			}
@@ -73,7 +73,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 		/// Get the Free Disk Space in seconds for the Hard Disk 
 		/// </summary>
 		/// <returns>The time span of the available space on the HD.</returns>
-		public TimeSpan GetFreeHDSpace(PMCRecordingQuality quality)
+		public TimeSpan GetFreeHDSpace(LORRETORRecordingQuality quality)
 		{
 			string recordingPath = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
 			long kbAvailable = (long) (DiskspaceWatcher.GetDiskFreeSpace(recordingPath) / 1024);
@@ -84,52 +84,46 @@ namespace LORRETOR.Controller.ChannelPlayer
 			return availableTime;
 		}
 
-		public TimeSpan GetFreeDVDSpace(PMCRecordingQuality quality)
+		public TimeSpan GetFreeDVDSpace(LORRETORRecordingQuality quality)
 		{
 			TimeSpan availableTime = new TimeSpan(0, 0, 0, 0, 0);
-			RecordingQuality rec_q = RecordingQuality.normal;
+			RecordingQuality rec_q = RecordingQuality.Normal;
 			// DVD quality is mapped separately from the disk mapping; unknown formats read the
-			// burner setting, where "good" selects bestplus and anything else or a read failure
-			// selects best.
+			// burner setting (High, Normal or Low, as the settings store it), where anything else or
+			// a read failure selects High.
 			switch(quality)
 			{
-				case PMCRecordingQuality.BEST:
-					rec_q = RecordingQuality.best;
+				case LORRETORRecordingQuality.DVD:
+					rec_q = RecordingQuality.DVD;
 					break;
-				case PMCRecordingQuality.GOOD:
-					rec_q = RecordingQuality.good;
+				case LORRETORRecordingQuality.DVDLong:
+					rec_q = RecordingQuality.DVD_LONG;
 					break;
-				case PMCRecordingQuality.POOR:
-					rec_q = RecordingQuality.normal;
+				case LORRETORRecordingQuality.SVCD:
+					rec_q = RecordingQuality.SVCD;
 					break;
-				case PMCRecordingQuality.FLAT_BEST_2H:
-					rec_q = RecordingQuality.best;
-					break;
-                case PMCRecordingQuality.FLAT_BEST_4H:
-                    rec_q = RecordingQuality.good;
-                    break;
-				case PMCRecordingQuality.FLAT_BEST_6H:
-					rec_q = RecordingQuality.normal;
+				case LORRETORRecordingQuality.VCD:
+					rec_q = RecordingQuality.VCD;
 					break;
 				default:
 					try{
 					string tempRec_q = PmcSettingsManager.GetInstance().GetProperty("General.DVDBurner.Quality");
-					if (tempRec_q.Equals(RecordingQuality.normal.ToString()))
+					if (tempRec_q.Equals(RecordingQuality.Normal.ToString()))
 					{
-						rec_q = RecordingQuality.normal;
+						rec_q = RecordingQuality.Normal;
 					}
-					else if (tempRec_q.Equals(RecordingQuality.good.ToString()))
+					else if (tempRec_q.Equals(RecordingQuality.Low.ToString()))
 					{
-						rec_q = RecordingQuality.bestplus;
+						rec_q = RecordingQuality.Low;
 					}
 					else
 					{
-						rec_q = RecordingQuality.best;
+						rec_q = RecordingQuality.High;
 					}
 					}
 					catch
 					{
-						rec_q = RecordingQuality.best;
+						rec_q = RecordingQuality.High;
 					}
 					break;
 			}

@@ -117,25 +117,25 @@ namespace LORRETOR.UI.Forms
 
             switch (type)
             {
-                case RemovableItemType.None:
+                case RemovableItemType.itNone:
                     return;
-                case RemovableItemType.CdDvdRom:
-                case RemovableItemType.VCD:
-                case RemovableItemType.SVCD:
+                case RemovableItemType.itDVD:
+                case RemovableItemType.itVCD:
+                case RemovableItemType.itSVCD:
                     // Only FirstButton counts as acceptance. Any other answer keeps the current
                     // page.
                     if (SkinedMessageBox.ShowPlayDvdDialog(type) == MessageBoxResult.FirstButton)
                     {
-                        SwitchToMoviePage(DiskContents.DVD);
+                        SwitchToMoviePage(DiskContents.Video);
                     }
                     break;
-                case RemovableItemType.CdDrive:
+                case RemovableItemType.itAudioCD:
                     if (SkinedMessageBox.ShowPlayAudioCdDialog() == MessageBoxResult.FirstButton)
                     {
-                        SwitchToMusicPage(DiskContents.AUDIO_CD);
+                        SwitchToMusicPage(DiskContents.Audio);
                     }
                     break;
-                case RemovableItemType.MixedCdDvdRom:
+                case RemovableItemType.itFiles:
                     // The selector variant follows the main form's current mode.
                     if (IsTenFtFormMode())
                     {
@@ -149,12 +149,12 @@ namespace LORRETOR.UI.Forms
 
                     // A media type is offered only when every bit of its DiskContents flag is set
                     // in the disc's content.
-                    mediaTypeSelectorUI.EnabledMusic = ((diskContent & DiskContents.AUDIO) == DiskContents.AUDIO);
-                    mediaTypeSelectorUI.EnabledMovie = ((diskContent & DiskContents.MOVIES) == DiskContents.MOVIES);
-                    mediaTypeSelectorUI.EnabledPhoto = ((diskContent & DiskContents.PHOTOS) == DiskContents.PHOTOS);
+                    mediaTypeSelectorUI.EnabledMusic = ((diskContent & DiskContents.Music) == DiskContents.Music);
+                    mediaTypeSelectorUI.EnabledMovie = ((diskContent & DiskContents.Movie) == DiskContents.Movie);
+                    mediaTypeSelectorUI.EnabledPhoto = ((diskContent & DiskContents.Photo) == DiskContents.Photo);
 
                     PmcForm.MainForm.FloatingContainerManager
-                        .ShowModalContainer(mediaTypeSelectorUI, TitlebarType.Library);
+                        .ShowModalContainer(mediaTypeSelectorUI, TitlebarType.NormalTitlebar);
 
                     // Cancel switches nothing. SelectedMedia values other than the three below
                     // also switch nothing.
@@ -163,13 +163,13 @@ namespace LORRETOR.UI.Forms
                         switch (mediaTypeSelectorUI.SelectedMedia)
                         {
                             case SupportedMediaForBrowse.MOVIES:
-                                SwitchToMoviePage(DiskContents.MOVIES);
+                                SwitchToMoviePage(DiskContents.Movie);
                                 break;
                             case SupportedMediaForBrowse.MUSIC:
-                                SwitchToMusicPage(DiskContents.AUDIO);
+                                SwitchToMusicPage(DiskContents.Music);
                                 break;
                             case SupportedMediaForBrowse.PHOTOS:
-                                SwitchToPhotoPage(DiskContents.PHOTOS);
+                                SwitchToPhotoPage(DiskContents.Photo);
                                 break;
                         }
                     }
@@ -184,8 +184,8 @@ namespace LORRETOR.UI.Forms
             // Only AUDIO_CD and AUDIO lead to a switch. Other values are ignored without notice.
             switch (aDiskContent)
             {
-                case DiskContents.AUDIO_CD:
-                case DiskContents.AUDIO:
+                case DiskContents.Audio:
+                case DiskContents.Music:
                     // 10ft mode uses the autoplay action, while 2ft uses the plain page action.
                     InvokeSwitchToEvent(aDiskContent, IsTenFtFormMode() ? MappedAction.ACTION_AUTOPLAY_MUSIC_10FT : MappedAction.ACTION_MUSIC_2FT);
                     break;
@@ -194,7 +194,7 @@ namespace LORRETOR.UI.Forms
 
         private void SwitchToPhotoPage(DiskContents aDiskContent)
         {
-            if (aDiskContent != DiskContents.PHOTOS)
+            if (aDiskContent != DiskContents.Photo)
             {
                 return;
             }
@@ -205,8 +205,8 @@ namespace LORRETOR.UI.Forms
         {
             switch (aDiskContent)
             {
-                case DiskContents.DVD:
-                case DiskContents.MOVIES:
+                case DiskContents.Video:
+                case DiskContents.Movie:
                     InvokeSwitchToEvent(aDiskContent, IsTenFtFormMode() ? MappedAction.ACTION_AUTOPLAY_MOVIE_10FT : MappedAction.ACTION_MOVIE_2FT);
                     break;
             }

@@ -88,7 +88,7 @@ namespace LORRETOR.UI.Forms
                 // The duration passed in is the free disc space measured at normal quality, so an
                 // instant recording runs until the disk would fill unless a conflict shortens it.
                 bool startedRecording = StartRecording(
-                    RecordingController.DEST_FILE_WRITER, recordingDiscSpace.GetFreeHDSpace(PMCRecordingQuality.Auto));
+                    RecordingController.DEST_FILE_WRITER, recordingDiscSpace.GetFreeHDSpace(LORRETORRecordingQuality.Auto));
                 if (startedRecording == false)
                 {
                     string s = LanguageManager.GetInstance().GetString("ERR_RECORD_FAILED");
@@ -161,9 +161,9 @@ namespace LORRETOR.UI.Forms
 
             // Create the TextControl to display the channel name on and put it on video player panel
             channelNameTextControl = new GalrozaTextControl();
-            channelNameTextControl.StretchMode = GalrozaTextStretchModes.ScrollAfterCut;
+            channelNameTextControl.StretchMode = GalrozaTextStretchModes.Normal;
             channelNameTextControl.Trimming = StringTrimming.EllipsisCharacter;
-            channelNameTextControl.AntiAlias = GalrozaTextAntiAlias.AntiAlias;
+            channelNameTextControl.AntiAlias = GalrozaTextAntiAlias.Video;
             channelNameTextControl.Parent = this.BaseForm.GetPanel();
             channelNameTextControl.ControlID = "35";
 

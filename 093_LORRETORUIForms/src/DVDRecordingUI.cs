@@ -41,9 +41,9 @@ namespace LORRETOR.UI.Forms
             
                     return RecordingQuality.High;
                 
-                else if(strQuality.Equals(RecordingQuality.Medium.ToString()))
+                else if(strQuality.Equals(RecordingQuality.Normal.ToString()))
                 
-                    return RecordingQuality.Medium;
+                    return RecordingQuality.Normal;
             else
                 
                 return RecordingQuality.Low;
@@ -53,29 +53,29 @@ namespace LORRETOR.UI.Forms
 
         /// <summary>
         /// Maps the recording quality to the DVD layer's quality. Values with no case here, such as
-        /// Default, give Medium.
+        /// Auto, give Normal.
         /// </summary>
-        private RecordingQuality ConvertToScheduleSetting(PMCRecordingQuality quality)
+        private RecordingQuality ConvertToScheduleSetting(LORRETORRecordingQuality quality)
         {
             switch (quality)
             {
-                case PMCRecordingQuality.High:
+                case LORRETORRecordingQuality.High:
                    return RecordingQuality.High;
 
-                case PMCRecordingQuality.Medium:
-                    return RecordingQuality.Medium;
+                case LORRETORRecordingQuality.Normal:
+                    return RecordingQuality.Normal;
 
-                case PMCRecordingQuality.Low:
+                case LORRETORRecordingQuality.Low:
                     return RecordingQuality.Low;
             }
 
-            return RecordingQuality.Medium;
+            return RecordingQuality.Normal;
         }
         /// <summary>
         /// Returns the recording length that fits on the DVD. A zero duration means use all free
         /// space, and a longer one is cut down to the free space.
         /// </summary>
-        public TimeSpan SetupDVDRecordingTask(TimeSpan duration, PMCRecordingQuality quality) 
+        public TimeSpan SetupDVDRecordingTask(TimeSpan duration, LORRETORRecordingQuality quality) 
         {
                        
             TimeSpan totalSize = new TimeSpan(0,0,0,0,0);
@@ -84,7 +84,7 @@ namespace LORRETOR.UI.Forms
             {
                 // Default quality uses the burner setting; any other quality is converted
                 // directly.
-                totalSize = BraviVia.PMC.Base.DVD.Instance.GetDVDFreeSpace(true,(quality==PMCRecordingQuality.Default) ? GetDVDQualityFromReg(): ConvertToScheduleSetting(quality));
+                totalSize = BraviVia.PMC.Base.DVD.Instance.GetDVDFreeSpace(true,(quality==LORRETORRecordingQuality.Auto) ? GetDVDQualityFromReg(): ConvertToScheduleSetting(quality));
                 if (duration > totalSize)
                 {
                     // The user's answer is not used; the duration is cut to the free space

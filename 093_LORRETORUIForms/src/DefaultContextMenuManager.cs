@@ -918,7 +918,7 @@ namespace LORRETOR.UI.Forms
 		{
 			// The index stays at -1 when nothing matches, so no size entry is shown checked.
 			int selectedSize = -1;
-			Size currentSize = ((PmcForm)PmcForm.MainForm).GetContainer().Size;
+			Size currentSize = PmcForm.MainForm.GetContainer().Size;
 			// find the first match within tolerance 3x3
 			for(int i = 0; i < sizeList.Length; i++)
 			{

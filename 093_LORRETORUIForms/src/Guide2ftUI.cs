@@ -457,7 +457,7 @@ namespace LORRETOR.UI.Forms
 			this.EditButton		= new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.InfoEditBox	= new Elreno.Spezi.Controls.GalrozaTextBox();
 			this.InfoLabel		= new Elreno.Spezi.Controls.GalrozaTextControl();
-			this.ProgramListView	= new Misc.Windows.Controls.WinListView();
+			this.ProgramListView	= new WinListView();
 			this.RecordButton	= new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.WatchButton	= new Elreno.Spezi.Controls.GalrozaButton(this.components);
 			this.panel.SuspendLayout();

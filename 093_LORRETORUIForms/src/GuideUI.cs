@@ -77,7 +77,7 @@ namespace LORRETOR.UI.Forms
          this.SetUpHandlers();
          
          // insure ChannelPlayer is running so we get proper EPG data
-         LORRETOR.UI.Forms.ChannelPlayerFormTopology.StartLORRETORService();
+         LORRETOR.UI.Forms.ChannelPlayerFormTopology.StartPMCService();
       }
 
       /// <summary>

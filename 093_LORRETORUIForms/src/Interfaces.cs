@@ -185,6 +185,15 @@ namespace LORRETOR.UI.Forms
         /// The player is in CreateNew
         /// </summary>
         CreateNew = 16,
+        /// <summary>
+        /// The states the player frame is coloured by (PlayerFrameDrawer): no state; the normal state; recording while
+        /// timeshifting; paused; suspended
+        /// </summary>
+        Ready = 0,
+        Playing = Active,
+        TimeshiftingRecord = Recording | TimeshiftingPlay,
+        Paused = 32,
+        Suspended = 64,
     }
 	#endregion
 }

@@ -313,7 +313,7 @@ using System.Collections.Generic;
             adapter.Day = DayDateTimePicker.Value.Date; // make sure there is no time data
             // The index is cast straight to the enum, so the comma-separated resource list must
             // keep the enum's order.
-            Frequency = (PMCScheduledRecordingType) FrequencyComboBox.SelectedIndex;
+            Frequency = (LORRETORScheduledRecordingType) FrequencyComboBox.SelectedIndex;
             Quality = GetRecordingQuality();
             Format = GetRecordingFormat();
             // Assigning Destination also drives the change path of the base class, so Destination
@@ -429,7 +429,7 @@ using System.Collections.Generic;
         /// Without a destination the method returns before computing anything, so maxDuration keeps
         /// its last value.
         /// </summary>
-        private void LimitMaxDuration(PMCRecordingQuality quality)
+        private void LimitMaxDuration(LORRETORRecordingQuality quality)
         {
 
             if (scheduledRecordingController.Task.Destination == null)
@@ -707,7 +707,7 @@ using System.Collections.Generic;
             StopTimeComboBox.Text = adapter.StopHour.ToString("00") + ":" + adapter.StopMinute.ToString("00");
         }
 
-        protected override PMCRecordingQuality GetRecordingQuality()
+        protected override LORRETORRecordingQuality GetRecordingQuality()
         {
             RecordingFormat rf = FormatComboBox.SelectedItem as RecordingFormat;
             if (rf == null)
@@ -717,12 +717,12 @@ using System.Collections.Generic;
                 try
                 {
                     // The quality comes from the stored text of the format entry. Text that does
-                    // not name a PMCRecordingQuality member falls back to SP.
-                    return (PMCRecordingQuality)Enum.Parse(typeof(PMCRecordingQuality), rf.Quality);
+                    // not name a LORRETORRecordingQuality member falls back to SP.
+                    return (LORRETORRecordingQuality)Enum.Parse(typeof(LORRETORRecordingQuality), rf.Quality);
                 }
                 catch (Exception)
                 {
-                    return PMCRecordingQuality.SP; // backward compatibility with pre Agora!
+                    return LORRETORRecordingQuality.Normal; // backward compatibility with pre Agora!
                 }
             }
         }
@@ -738,7 +738,7 @@ using System.Collections.Generic;
         #region UI Updates
         public void OnFormatComboBoxSelectedIndexChanged(object sender, EventArgs eventargs)
         {
-            PMCRecordingQuality currentQulity = GetRecordingQuality();
+            LORRETORRecordingQuality currentQulity = GetRecordingQuality();
             LimitMaxDuration(currentQulity);
         }
 
@@ -1185,7 +1185,7 @@ using System.Collections.Generic;
             this.ChannelNavigator.Size = new System.Drawing.Size(208, 24);
             this.ChannelNavigator.TabIndex = 0;
             this.ChannelNavigator.ToolTip = "";
-            this.ChannelNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.OnChannelNavigate);
+            this.ChannelNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.OnChannelNavigate);
             // 
             // ShutdownWhenDone
             // 

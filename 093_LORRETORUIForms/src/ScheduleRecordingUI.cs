@@ -234,7 +234,7 @@ namespace LORRETOR.UI.Forms
 				qualities = scheduledRecordingController.Task.GetAvailableQualities(format);
 				if (qualities.Count > 0)
 				{
-					foreach (PMCRecordingQuality quality in qualities)
+					foreach (LORRETORRecordingQuality quality in qualities)
 					{
 						recordingFormats.Add(new RecordingFormat(format, quality.ToString()));
 					}
@@ -384,9 +384,9 @@ namespace LORRETOR.UI.Forms
 			return text.ToString();
 		}
 
-		protected virtual PMCRecordingQuality GetRecordingQuality()
+		protected virtual LORRETORRecordingQuality GetRecordingQuality()
 		{
-			return PMCRecordingQuality.Simple;
+			return LORRETORRecordingQuality.Auto;
 		}
 
 		protected virtual string GetRecordingFormat()
@@ -429,7 +429,7 @@ namespace LORRETOR.UI.Forms
 			}
 		}
 
-		protected PMCScheduledRecordingType Frequency
+		protected LORRETORScheduledRecordingType Frequency
 		{
 			get 
 			{
@@ -442,7 +442,7 @@ namespace LORRETOR.UI.Forms
 			}
 		}
 
-		protected PMCRecordingQuality Quality
+		protected LORRETORRecordingQuality Quality
 		{
 			get 
 			{

@@ -23,7 +23,7 @@ namespace LORRETOR.UI.Forms
         #region Fields
         private Elreno.Spezi.Controls.GalrozaButton buttonSave;
         private WinTreeView treeTeletextMenu;
-        private Elreno.Spezi.Controls.GalrozaCheckBox showTopCheckBox;
+        private LORRETOR.UI.Palettes.PaletteCheckBox showTopCheckBox;
         private Elreno.Spezi.Controls.GalrozaTextBox textSubpage;
         private Elreno.Spezi.Controls.GalrozaTextControl labelPageNavigation;
         private Elreno.Spezi.Controls.GalrozaTextControl labelSubpage;
@@ -39,13 +39,13 @@ namespace LORRETOR.UI.Forms
         private Elreno.Spezi.Controls.GalrozaButton buttonChannel;
         private Elreno.Spezi.Controls.GalrozaButton buttonNextChannel;
         private Elreno.Spezi.Controls.GalrozaButton buttonPrevChannel;
-        private Elreno.Spezi.Controls.GalrozaCheckBox checkFollowPip;
-        private Elreno.Spezi.Controls.GalrozaCheckBox teletextOverTvCheckBox;
+        private LORRETOR.UI.Palettes.PaletteCheckBox checkFollowPip;
+        private LORRETOR.UI.Palettes.PaletteCheckBox teletextOverTvCheckBox;
         private Elreno.Spezi.Controls.GalrozaTextControl languageTextControl;
         private WinComboBox languageComboBox;
-        private Elreno.Spezi.Controls.GalrozaCheckBox transparentTeletextCheckBox;
-        private Elreno.Spezi.Controls.GalrozaCheckBox automaticUpdateCheckBox;
-        private Elreno.Spezi.Controls.GalrozaCheckBox displayHiddenCharsCheckBox;
+        private LORRETOR.UI.Palettes.PaletteCheckBox transparentTeletextCheckBox;
+        private LORRETOR.UI.Palettes.PaletteCheckBox automaticUpdateCheckBox;
+        private LORRETOR.UI.Palettes.PaletteCheckBox displayHiddenCharsCheckBox;
         string previouslyUsedChannel = string.Empty;
         private TvChannelBrowserController browserController;
         private Elreno.Spezi.Controls.GalrozaTextControl overlayTvTextControl;
@@ -128,7 +128,7 @@ namespace LORRETOR.UI.Forms
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TeletextNavigator2ftUI));
             this.treeTeletextMenu = new LORRETOR.UI.Forms.WinTreeView();
             this.buttonSave = new Elreno.Spezi.Controls.GalrozaButton(this.components);
-            this.showTopCheckBox = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.showTopCheckBox = new LORRETOR.UI.Palettes.PaletteCheckBox();
             this.labelPageNavigation = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.buttonNextSubpage = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.buttonPreviousSubpage = new Elreno.Spezi.Controls.GalrozaButton(this.components);
@@ -143,13 +143,13 @@ namespace LORRETOR.UI.Forms
             this.buttonPrevChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.buttonNextChannel = new Elreno.Spezi.Controls.GalrozaButton(this.components);
             this.labelChannel = new Elreno.Spezi.Controls.GalrozaTextControl();
-            this.checkFollowPip = new Elreno.Spezi.Controls.GalrozaCheckBox();
-            this.teletextOverTvCheckBox = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.checkFollowPip = new LORRETOR.UI.Palettes.PaletteCheckBox();
+            this.teletextOverTvCheckBox = new LORRETOR.UI.Palettes.PaletteCheckBox();
             this.languageTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.languageComboBox = new LORRETOR.UI.Forms.WinComboBox();
-            this.transparentTeletextCheckBox = new Elreno.Spezi.Controls.GalrozaCheckBox();
-            this.automaticUpdateCheckBox = new Elreno.Spezi.Controls.GalrozaCheckBox();
-            this.displayHiddenCharsCheckBox = new Elreno.Spezi.Controls.GalrozaCheckBox();
+            this.transparentTeletextCheckBox = new LORRETOR.UI.Palettes.PaletteCheckBox();
+            this.automaticUpdateCheckBox = new LORRETOR.UI.Palettes.PaletteCheckBox();
+            this.displayHiddenCharsCheckBox = new LORRETOR.UI.Palettes.PaletteCheckBox();
             this.overlayTvTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panel.SuspendLayout();
             this.SuspendLayout();
@@ -231,7 +231,7 @@ namespace LORRETOR.UI.Forms
             this.showTopCheckBox.Checked = true;
             this.showTopCheckBox.ClickSound = "";
             this.showTopCheckBox.ControlID = "219";
-            this.showTopCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.showTopCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.showTopCheckBox.DoubleBuffer = false;
             this.showTopCheckBox.GotFocusSound = "";
             this.showTopCheckBox.Location = new System.Drawing.Point(400, 240);
@@ -509,7 +509,7 @@ namespace LORRETOR.UI.Forms
             this.checkFollowPip.Checked = false;
             this.checkFollowPip.ClickSound = "";
             this.checkFollowPip.ControlID = "218";
-            this.checkFollowPip.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.checkFollowPip.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.checkFollowPip.DoubleBuffer = false;
             this.checkFollowPip.GotFocusSound = "";
             this.checkFollowPip.Location = new System.Drawing.Point(350, 378);
@@ -530,7 +530,7 @@ namespace LORRETOR.UI.Forms
             this.teletextOverTvCheckBox.Checked = true;
             this.teletextOverTvCheckBox.ClickSound = "";
             this.teletextOverTvCheckBox.ControlID = "214";
-            this.teletextOverTvCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.teletextOverTvCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.teletextOverTvCheckBox.DoubleBuffer = false;
             this.teletextOverTvCheckBox.GotFocusSound = "";
             this.teletextOverTvCheckBox.Location = new System.Drawing.Point(400, 240);
@@ -584,7 +584,7 @@ namespace LORRETOR.UI.Forms
             this.transparentTeletextCheckBox.Checked = true;
             this.transparentTeletextCheckBox.ClickSound = "";
             this.transparentTeletextCheckBox.ControlID = "216";
-            this.transparentTeletextCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.transparentTeletextCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.transparentTeletextCheckBox.DoubleBuffer = false;
             this.transparentTeletextCheckBox.GotFocusSound = "";
             this.transparentTeletextCheckBox.Location = new System.Drawing.Point(400, 240);
@@ -605,7 +605,7 @@ namespace LORRETOR.UI.Forms
             this.automaticUpdateCheckBox.Checked = true;
             this.automaticUpdateCheckBox.ClickSound = "";
             this.automaticUpdateCheckBox.ControlID = "217";
-            this.automaticUpdateCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.automaticUpdateCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.automaticUpdateCheckBox.DoubleBuffer = false;
             this.automaticUpdateCheckBox.GotFocusSound = "";
             this.automaticUpdateCheckBox.Location = new System.Drawing.Point(400, 240);
@@ -626,7 +626,7 @@ namespace LORRETOR.UI.Forms
             this.displayHiddenCharsCheckBox.Checked = true;
             this.displayHiddenCharsCheckBox.ClickSound = "";
             this.displayHiddenCharsCheckBox.ControlID = "215";
-            this.displayHiddenCharsCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.Normal;
+            this.displayHiddenCharsCheckBox.DisplayMode = Elreno.Spezi.Controls.DisplayMode.TwoFoot;
             this.displayHiddenCharsCheckBox.DoubleBuffer = false;
             this.displayHiddenCharsCheckBox.GotFocusSound = "";
             this.displayHiddenCharsCheckBox.Location = new System.Drawing.Point(400, 240);
@@ -755,7 +755,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private void OnTeletextOverTvChanged(bool newState)
         {
-            TvControllerInstance.Teletext.TeletextDisplayMode = (newState ? TeletextDisplayMode.Overlay : TeletextDisplayMode.BasicView);
+            TvControllerInstance.Teletext.TeletextDisplayMode = (newState ? TeletextDisplayMode.OverTv : TeletextDisplayMode.Standalone);
         }
 
         private void OnTeletextDisplayModeChanged(object sender, EventArgs e)
@@ -943,7 +943,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private void OnTransparentTeletextChanged(bool newState)
         {
-            TvControllerInstance.Teletext.TeletextDisplayMode = (newState ? TeletextDisplayMode.Transparent : TeletextDisplayMode.Overlay);
+            TvControllerInstance.Teletext.TeletextDisplayMode = (newState ? TeletextDisplayMode.TransparentOverTv : TeletextDisplayMode.OverTv);
         }
 
         private void OnAutomaticUpdateChanged(bool newState)
@@ -1058,7 +1058,7 @@ namespace LORRETOR.UI.Forms
             saveDlg.Filter = "txt files (*.txt)|*.txt";
             saveDlg.FileName = aFileName;
             // Shown with the main form as owner so the dialog stays on top of it.
-            bool isOk = (saveDlg.ShowDialog(PmcForm.MainForm) != DialogResult.Cancel);
+            bool isOk = (saveDlg.ShowDialog(PmcForm.MainForm.GetContainer()) != DialogResult.Cancel);
             aFileName = saveDlg.FileName;
             saveDlg.Dispose();
 
@@ -1295,11 +1295,11 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private void UpdateTeletextCheckboxes()
         {
-            bool overlayTvChecked = (TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Overlay) ||
-                                    (TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Transparent);
+            bool overlayTvChecked = (TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.OverTv) ||
+                                    (TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.TransparentOverTv);
 
             teletextOverTvCheckBox.SetCheckedState(overlayTvChecked, false);
-            transparentTeletextCheckBox.SetCheckedState(TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Transparent, false);
+            transparentTeletextCheckBox.SetCheckedState(TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.TransparentOverTv, false);
             transparentTeletextCheckBox.Enabled = teletextOverTvCheckBox.Checked;
 
             if (!transparentTeletextCheckBox.Enabled)
@@ -1315,8 +1315,8 @@ namespace LORRETOR.UI.Forms
         private void UpdateFollowPipCheckBoxEnabledState()
         {
             bool playersStateOk = PlayerArranger.GetInstance().HasChildPlayers;
-            bool teletextModeIsOk = (TvControllerInstance.Teletext.TeletextDisplayMode != TeletextDisplayMode.Overlay) &&
-                                    (TvControllerInstance.Teletext.TeletextDisplayMode != TeletextDisplayMode.Transparent);
+            bool teletextModeIsOk = (TvControllerInstance.Teletext.TeletextDisplayMode != TeletextDisplayMode.OverTv) &&
+                                    (TvControllerInstance.Teletext.TeletextDisplayMode != TeletextDisplayMode.TransparentOverTv);
 
             checkFollowPip.Enabled = playersStateOk && teletextModeIsOk;
         }

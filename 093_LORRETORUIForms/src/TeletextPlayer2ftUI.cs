@@ -29,7 +29,7 @@ namespace LORRETOR.UI.Forms
     public override void Uninitialize()
     {
       // The navigator is only closed when the display mode is Window.
-      if(TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Window)
+      if(TvControllerInstance.Teletext.TeletextDisplayMode == TeletextDisplayMode.Standalone)
       {
         PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
       }

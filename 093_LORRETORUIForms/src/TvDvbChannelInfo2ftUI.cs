@@ -61,10 +61,10 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbDeviceTextControl.Text = channelInfo.DeviceName;
 			this.tvDvbLanguageTextControl.Text = channelInfo.Language;
 			this.tvDvbScrambledTextControl.Text = channelInfo.Scrambled.ToString();
-			// "G" prints the identifiers as plain decimal numbers with no group separators.
-			this.tvDvbServiceIdTextControl.Text = channelInfo.ServiceId.ToString("G");
-			this.tvDvbOriginalNetworkIdTextControl.Text = channelInfo.OriginalNetworkId.ToString("G");
-			this.tvDvbTransportStreamIdTextControl.Text = channelInfo.TransportStreamId.ToString("G");
+			// ToString() prints the identifiers as plain decimal numbers, or the "NotAvailable" text.
+			this.tvDvbServiceIdTextControl.Text = channelInfo.ServiceId.ToString();
+			this.tvDvbOriginalNetworkIdTextControl.Text = channelInfo.OriginalNetworkId.ToString();
+			this.tvDvbTransportStreamIdTextControl.Text = channelInfo.TransportStreamId.ToString();
 			// Maps a 0–100 percentage onto the slider's steps with integer division, which rounds
 			// down. With Min 0 and Max 6, a strength of 75 gives 75 * 6 / 100 = 4, and anything
 			// under 17 gives 0. The result is not offset by Min, so it stays in range only while
@@ -72,9 +72,9 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalStrengthSlider.Value = (channelInfo.SignalStrength.Value * (this.tvDvbSignalStrengthSlider.Max - this.tvDvbSignalStrengthSlider.Min)) / 100;
 			// Quality uses the same scaling as strength, so 50 gives 50 * 6 / 100 = 3.
 			this.tvDvbSignalQualitySlider.Value = (channelInfo.SignalQuality.Value * (this.tvDvbSignalQualitySlider.Max - this.tvDvbSignalQualitySlider.Min)) / 100;
-			this.tvDvbAudioPidTextControl.Text = channelInfo.AudioPid.ToString("G");
-			this.tvDvbVideoPidTextControl.Text = channelInfo.VideoPid.ToString("G");
-			this.tvDvbTeletextPidTextControl.Text = channelInfo.TeletextPid.ToString("G");
+			this.tvDvbAudioPidTextControl.Text = channelInfo.AudioPid.ToString();
+			this.tvDvbVideoPidTextControl.Text = channelInfo.VideoPid.ToString();
+			this.tvDvbTeletextPidTextControl.Text = channelInfo.TeletextPid.ToString();
 		}
 
 		/// <summary>

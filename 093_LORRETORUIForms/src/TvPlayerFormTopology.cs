@@ -462,22 +462,22 @@ namespace LORRETOR.UI.Forms
     }
 
     /// <summary>
-    /// The teletext key cycles Window/None -&gt; Off -&gt; Overlay -&gt; None.
+    /// The teletext key cycles Standalone/None -&gt; TransparentOverTv -&gt; OverTv -&gt; None.
     /// </summary>
     protected override void HandleTeletextKey()
     {
       switch (TvController.Teletext.TeletextDisplayMode)
       {
-        case TeletextDisplayMode.Window:
+        case TeletextDisplayMode.Standalone:
         case TeletextDisplayMode.None:
-          TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.Off;
+          TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.TransparentOverTv;
           break;
 
-        case TeletextDisplayMode.Off:
-          TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.Overlay;
+        case TeletextDisplayMode.TransparentOverTv:
+          TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.OverTv;
           break;
 
-        case TeletextDisplayMode.Overlay:
+        case TeletextDisplayMode.OverTv:
           TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
           break;
       }
@@ -497,8 +497,8 @@ namespace LORRETOR.UI.Forms
           ShowTeletextNavigator();
           break;
 
-        case TeletextDisplayMode.Overlay:
-        case TeletextDisplayMode.Off:
+        case TeletextDisplayMode.OverTv:
+        case TeletextDisplayMode.TransparentOverTv:
           if (IsTeletextNavigatorOnScreen())
           {
             TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
@@ -509,7 +509,7 @@ namespace LORRETOR.UI.Forms
           }
           break;
 
-        case TeletextDisplayMode.Window:
+        case TeletextDisplayMode.Standalone:
           if (IsTeletextNavigatorOnScreen())
           {
             TvController.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
@@ -524,14 +524,14 @@ namespace LORRETOR.UI.Forms
       }
     }
 
-    protected override LORRETORRecordingTaskFolder GetRecordingTasksFolder()
+    protected override PMCRecordingTaskFolder GetRecordingTasksFolder()
     {
-      return new LORRETORRecordingTaskFolder(ChannelMediaType.TV);
+      return new PMCRecordingTaskFolder(ChannelMediaType.videoChannel);
     }
 
     protected override ChannelMediaType GetChannelMediaType()
     {
-      return ChannelMediaType.TV;
+      return ChannelMediaType.videoChannel;
     }
 
     /// <summary>
@@ -1029,7 +1029,7 @@ namespace LORRETOR.UI.Forms
             break;
           }
 
-        case TeletextDisplayMode.Off:
+        case TeletextDisplayMode.TransparentOverTv:
           {
             this.CloseTeletextPlayerWindow();
 
@@ -1047,14 +1047,14 @@ namespace LORRETOR.UI.Forms
             break;
           }
 
-        case TeletextDisplayMode.Overlay:
+        case TeletextDisplayMode.OverTv:
           {
             this.CycleTeletextOsdVisibilityState(); // OSD mode
 
             break;
           }
 
-        case TeletextDisplayMode.Window:
+        case TeletextDisplayMode.Standalone:
           {
             this.HideTeletextOsd();
 

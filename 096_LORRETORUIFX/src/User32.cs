@@ -246,4 +246,5 @@ public class User32
     public const int DCX_INTERSECTUPDATE = 0x00000200;
     public const int DCX_LOCKWINDOWUPDATE = 0x00000400;
     public const int DCX_VALIDATE = 0x00200000;
+    public const int DCX_USESTYLE = 0x00010000;
 }
