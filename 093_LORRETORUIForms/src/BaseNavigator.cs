@@ -25,6 +25,12 @@ namespace LORRETOR.UI.Forms
 			OnAdded(aControl);
 		}
 
+		public void AddWorkAreaControl(Control aControl)
+		{
+			workAreaControls.Add(aControl);
+			OnAdded(aControl);
+		}
+
 		public void AddWorkAreaControlCollection(Control aParent)
 		{
 			foreach (Control control in aParent.Controls)

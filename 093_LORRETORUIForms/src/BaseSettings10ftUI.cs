@@ -319,7 +319,7 @@ namespace LORRETOR.UI.Forms
         {
             // Must be cleared before the back action so that the CanClose prompt is skipped.
             askUser = false;
-            OnActionEvent(MappedAction.ACTION_BACK);
+            OnAction(MappedAction.ACTION_BACK);
         }
 
 

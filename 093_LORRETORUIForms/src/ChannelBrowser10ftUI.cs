@@ -102,7 +102,7 @@ namespace LORRETOR.UI.Forms
         channelPlayerController.ActiveChannelList = ((ChannelFolder)(BrowserController.CurrentFolder)).DisplayName;
       }
       // Opening an item closes the browser by acting as Back.
-      OnActionEvent(MappedAction.ACTION_BACK);
+      OnAction(MappedAction.ACTION_BACK);
     }
 
     protected override void Dispose(bool disposing)

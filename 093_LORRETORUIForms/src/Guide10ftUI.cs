@@ -606,12 +606,12 @@ namespace LORRETOR.UI.Forms {
       if (this.epgController.IsRecording(task.TvShow)) {
         this.recordingController.SetCurrentRecording(task);
 
-        this.OnActionEvent(MappedAction.ACTION_GUIDE_RECORD);
+        this.OnAction(MappedAction.ACTION_GUIDE_RECORD);
       }
       else {
         this.scheduledRecordingController.Task = task;
 
-        this.OnActionEvent(MappedAction.ACTION_GUIDE_EDIT_SCHEDULE);
+        this.OnAction(MappedAction.ACTION_GUIDE_EDIT_SCHEDULE);
       }
     }
 
@@ -619,7 +619,7 @@ namespace LORRETOR.UI.Forms {
       // The chosen channel does not come back through this return value, which is always null.
       this.channelFolderController.SelectedItem = defaultSelectedItem;
 
-      this.OnActionEvent(MappedAction.ACTION_CHANNEL_LIST_TV);
+      this.OnAction(MappedAction.ACTION_CHANNEL_LIST_TV);
 
       return null; //if sel channel will be return via selchanneltv/radio
     }
@@ -758,7 +758,7 @@ namespace LORRETOR.UI.Forms {
       }
 
       this.epgController.SelectedShow = show;
-      this.OnActionEvent(MappedAction.ACTION_GUIDE_MORE_INFO);
+      this.OnAction(MappedAction.ACTION_GUIDE_MORE_INFO);
     }
 
     private void ChangeStateImage(TvShowUI aShowUi, StateIndex aStateIndex) {
@@ -781,7 +781,7 @@ namespace LORRETOR.UI.Forms {
         this.WatchShow(show);
         this.tvController.OverlayFillsWindow = true;
         this.alteredTvController = true;
-        this.OnActionEvent(MappedAction.ACTION_TV);
+        this.OnAction(MappedAction.ACTION_TV);
       }
     }//end WatchShow10ft()
 

@@ -49,7 +49,7 @@ namespace LORRETOR.UI.Forms
         // Each call replaces the field without releasing an earlier controller.
         browserController = (BrowserController)ControllerManager.GetInstance().CreateMediaBrowserController();
         browserController.CurrentFolder = aFolder;
-        OnActionEvent(sender, EventArgs.Empty);
+        OnAction(sender, EventArgs.Empty);
 
       }
       catch (Exception e)

@@ -39,6 +39,7 @@ namespace LORRETOR.UI.Forms
 		Warning,
 		Information,
 		Wait,
+		Question,
 	}
 
 	/// <summary>

@@ -91,7 +91,7 @@ namespace LORRETOR.UI.Forms
       this.ContextMenu.EnablePrevious = false;
       this.ContextMenu.EnableNext = false;
       // Only the two-foot context menu has a list entry; other menus skip this step.
-      ContextMenu2ft lContextMenu2ft = this.ContextMenu as ContextMenu2ft;
+      BraviVia.PMC.UI.Forms.ContextMenu2ft lContextMenu2ft = this.ContextMenu as BraviVia.PMC.UI.Forms.ContextMenu2ft;
       if (lContextMenu2ft != null)
       {
         lContextMenu2ft.EnableList = false;
@@ -109,7 +109,7 @@ namespace LORRETOR.UI.Forms
 
       this.ContextMenu.EnablePrevious = true;
       this.ContextMenu.EnableNext = true;
-      ContextMenu2ft lContextMenu2ft = this.ContextMenu as ContextMenu2ft;
+      BraviVia.PMC.UI.Forms.ContextMenu2ft lContextMenu2ft = this.ContextMenu as BraviVia.PMC.UI.Forms.ContextMenu2ft;
       if (lContextMenu2ft != null)
       {
         lContextMenu2ft.EnableList = true;

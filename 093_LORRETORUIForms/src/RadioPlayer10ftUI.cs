@@ -120,7 +120,7 @@ namespace LORRETOR.UI.Forms
         // Other browser controllers get only the channel name to select.
         controller.SetSelectedItem(this.channelPlayerController.CurrentChannelName);
       }
-      OnActionEvent(sender, e);
+      OnAction(sender, e);
     }
 
     private void OnInstantRecording(object sender, EventArgs e)

@@ -380,7 +380,7 @@ namespace LORRETOR.UI.Forms
 			}
 			else
 			{
-				OnActionEvent( MappedAction.ACTION_EDIT_INSTANT_RECORDING );
+				OnAction( MappedAction.ACTION_EDIT_INSTANT_RECORDING );
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace LORRETOR.UI.Forms
 		private void OnClickAddScheduledTask( object sender, EventArgs e )
 		{
 			ControllerManager.GetInstance().CreateScheduledRecordingController();
-			OnActionEvent( MappedAction.ACTION_SCHEDULE_RECORDING );
+			OnAction( MappedAction.ACTION_SCHEDULE_RECORDING );
 		}
 	
 		private void OnClickViewScheduledTasks( object sender, EventArgs e )
@@ -431,7 +431,7 @@ namespace LORRETOR.UI.Forms
 			// listed.
 			browser.CurrentFolder = new PMCRecordingTaskFolder();
 
-			OnActionEvent( MappedAction.ACTION_BROWSE_SCHEDULED_RECORDINGS );
+			OnAction( MappedAction.ACTION_BROWSE_SCHEDULED_RECORDINGS );
 		}
 	}
 

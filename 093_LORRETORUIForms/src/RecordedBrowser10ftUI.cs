@@ -156,7 +156,7 @@ namespace LORRETOR.UI.Forms
             // The folder wraps just the chosen show, so the player receives only that item.
             mediaBrowserController.CurrentFolder = new RecordedShowsFolder(aItem);
             //player will know this map
-            OnActionEvent(MappedAction.ACTION_VIEW_RECORDED_SHOW);
+            OnAction(MappedAction.ACTION_VIEW_RECORDED_SHOW);
         }
         
 

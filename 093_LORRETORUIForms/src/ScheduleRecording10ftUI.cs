@@ -316,14 +316,14 @@ namespace LORRETOR.UI.Forms {
 			// without the save path used by Yes in CanClose.
 			UpdateController(false);
 			ignoreCanClose = true;
-			OnActionEvent(MappedAction.ACTION_SELECT_CHANNEL_FOR_RECORDING);
+			OnAction(MappedAction.ACTION_SELECT_CHANNEL_FOR_RECORDING);
 		}
 
 		private void DoneClick(object sender, System.EventArgs e) {
 			if (!CreateTask()) {
 				return;
 			}
-			OnActionEvent(MappedAction.ACTION_BACK);
+			OnAction(MappedAction.ACTION_BACK);
 		}
 
 		private void cancelButton_Click(object sender, System.EventArgs e) {
@@ -335,7 +335,7 @@ namespace LORRETOR.UI.Forms {
 			} catch (ReloadInternalTaskFailedException) {
 				PTrace.DERR("failed to reread task");
 			}
-			OnActionEvent(MappedAction.ACTION_BACK);
+			OnAction(MappedAction.ACTION_BACK);
 		}
 
 		private void dayNavigator_Navigate(object sender, object currentObject) {

@@ -212,7 +212,7 @@ namespace LORRETOR.UI.Forms
             scheduledRecordingController.Task = currentTask;
             scheduledRecordingController.Snapshot();
             //notify the parent we are editting the task
-			OnActionEvent(MappedAction.ACTION_EDIT_SCHEDULE);
+			OnAction(MappedAction.ACTION_EDIT_SCHEDULE);
         }
 
         private MessageBoxResult AskUserOption()

@@ -112,12 +112,12 @@ namespace LORRETOR.UI.Forms
             // Preselects the playing channel within the active list, with the list name passed
             // through TranslateDeviceName first.
             channelFolderController.PreSelectItem(channelPlayerController.CurrentChannelItem,ChannelPlayerController.TranslateDeviceName(channelPlayerController.ActiveChannelList));
-            OnActionEvent(sender,e);
+            OnAction(sender,e);
         }
 
         private void OnBrowseRecordedShows(object sender, EventArgs e)
         {
-            OnActionEvent(sender, e);
+            OnAction(sender, e);
         }
     }
 }

@@ -142,7 +142,7 @@ namespace LORRETOR.UI.Forms
         {
             // Mode must be set before the action fires so the guide opens for recording.
             epgController.Mode = EpgMode.Recording;
-            OnActionEvent(MappedAction.ACTION_RECORD_GUIDE);
+            OnAction(MappedAction.ACTION_RECORD_GUIDE);
         }
 
     }

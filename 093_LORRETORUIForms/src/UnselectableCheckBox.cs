@@ -12,6 +12,16 @@ namespace LORRETOR.UI.Forms
             SetStyle(ControlStyles.Selectable, false);
         }
 
+        public void SetCheckedState(bool isChecked, bool fireEvent)
+        {
+            Checked = isChecked;
+
+            if (fireEvent)
+            {
+                OnCheckedChanged(isChecked);
+            }
+        }
+
         protected override void OnMouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // Toggles only if the pointer is released over the hit region, so dragging off cancels

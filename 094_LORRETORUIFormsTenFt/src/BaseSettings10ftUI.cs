@@ -85,7 +85,7 @@ namespace LORRETOR.UI.Forms.TenFt
             {
                 string msg = LanguageManager.GetInstance().GetString("MSG_SAVE_SETTINGS");
                 // Answering No discards the changes. The form still always closes.
-                if (MessageBoxResult.OK == SkinedMessageBox.ShowYesNoDialog(GetPanel(), msg, MessageBoxIconType.Question))
+                if (MessageBoxResult.FirstButton == SkinedMessageBox.ShowYesNoDialog(GetPanel(), msg, MessageBoxIconType.Question))
                 {
                     settingsController.SaveSettings();
                 }

@@ -366,7 +366,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		protected virtual PiconType GetPiconType()
 		{
 			// This type is used to display various types of items, so it the default icons.
-			return PiconType.Default;
+			return PiconType.Movie;
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // 
             // currentFolderLabel
             // 
-            this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.High;
+            this.currentFolderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.currentFolderLabel.BackColor = System.Drawing.Color.Transparent;
             this.currentFolderLabel.ControlID = "34";
             this.currentFolderLabel.DoubleBuffer = true;
@@ -501,7 +501,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.currentFolderLabel.MinWidthShrink = 0.7;
             this.currentFolderLabel.Name = "currentFolderLabel";
             this.currentFolderLabel.Size = new System.Drawing.Size(472, 40);
-            this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ScaleToFit;
+            this.currentFolderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.currentFolderLabel.TabIndex = 30;
             this.currentFolderLabel.Text = "<current folder>";
             this.currentFolderLabel.TextTransparency = 0.3D;
@@ -521,10 +521,10 @@ namespace LORRETOR.UI.Forms.TenFt
             this.itemsListView.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDisabled")));
             this.itemsListView.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageDown")));
             this.itemsListView.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("itemsListView.ButtonUpImageOver")));
-            this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.High;
+            this.itemsListView.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.itemsListView.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
             this.itemsListView.CaptionScale = new System.Drawing.Size(870, 860);
-            this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.MinimizeHorz;
+            this.itemsListView.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit;
             this.itemsListView.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.itemsListView.ControlID = "21";
             this.itemsListView.DoubleBuffer = true;

@@ -46,8 +46,8 @@ namespace LORRETOR.UI.Forms.TenFt
             }
             AddOkCancelButtons();
 
-            formatNavigator.Navigate += new NavigateHandler(OnFormatChanged);
-            qualityNavigator.Navigate += new NavigateHandler(OnQualityChanged);
+            formatNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(OnFormatChanged);
+            qualityNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(OnQualityChanged);
         }
 
         public override void Initialize()
@@ -93,8 +93,8 @@ namespace LORRETOR.UI.Forms.TenFt
         
         protected override void Dispose(bool disposing)
         {
-            formatNavigator.Navigate -= new NavigateHandler(OnFormatChanged);
-            qualityNavigator.Navigate -= new NavigateHandler(OnQualityChanged);
+            formatNavigator.Navigate -= new Elreno.Elrivia.Controls.NavigateHandler(OnFormatChanged);
+            qualityNavigator.Navigate -= new Elreno.Elrivia.Controls.NavigateHandler(OnQualityChanged);
             base.Dispose(disposing);
         }
 		

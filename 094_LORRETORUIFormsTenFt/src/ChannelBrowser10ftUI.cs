@@ -247,7 +247,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			if(IsTimeshifting())
 			{
 				string caption = LanguageManager.GetInstance().GetString("MSG_TIMESHIFTING_ACTIVE_SELECT");
-				bool yesClicked = (SkinedMessageBox.ShowYesNoDialog(GetPanel(), caption, MessageBoxIconType.Question) == MessageBoxResult.Yes);
+				bool yesClicked = (SkinedMessageBox.ShowYesNoDialog(GetPanel(), caption, MessageBoxIconType.Question) == MessageBoxResult.FirstButton);
 				// Declining keeps the item change timer inhibited, so the paused live TV is not
 				// dropped by a delayed switch.
 				InhibitItemChangedTimer=!yesClicked;

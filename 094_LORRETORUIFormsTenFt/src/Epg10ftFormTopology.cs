@@ -91,7 +91,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
 			// The current selection is read at once and marked changed, so the first timer tick
 			// fills in the title and description without waiting for a SelectedShowChanged event.
-			currentLORRETOREpgEntry = epgController.SelectedLORRETOREpgEntry;
+			currentLORRETOREpgEntry = epgController.SelectedPMCEpgEntry;
 			isCurrentShowChanged = true;
 
 			epgController.SelectedShowChanged += new EventHandler(OnEpgControllerSelectedShowChanged);
@@ -207,7 +207,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		{
 			// Only the entry and the flag are stored here; the next timer tick does the display
 			// update.
-			currentLORRETOREpgEntry = epgController.SelectedLORRETOREpgEntry;
+			currentLORRETOREpgEntry = epgController.SelectedPMCEpgEntry;
 
 			isCurrentShowChanged = true;
 		}

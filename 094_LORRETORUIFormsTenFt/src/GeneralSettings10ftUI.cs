@@ -115,7 +115,7 @@ namespace LORRETOR.UI.Forms.TenFt
             LORRETOR.UI.Palettes.PaletteManager.GetInstance().ReinitializePalettes();
             
             // Update context menu
-            ContextMenuManager.GetInstance().CreateContextMenu();
+            BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().CreateContextMenu();
         }
 
         private void OnGeneralSettingsSkinChanged(object sender, EventArgs e)

@@ -175,7 +175,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // HeaderLabel
             //
-            this.HeaderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
+            this.HeaderLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.HeaderLabel.BackColor = System.Drawing.Color.Transparent;
             this.HeaderLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.HeaderLabel.ControlID = "190";
@@ -186,7 +186,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.HeaderLabel.Name = "HeaderLabel";
             this.HeaderLabel.Offset = new System.Drawing.Point(0, 0);
             this.HeaderLabel.Size = new System.Drawing.Size(544, 40);
-            this.HeaderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
+            this.HeaderLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.HeaderLabel.TabIndex = 1;
             this.HeaderLabel.TextTransparency = 1;
             this.HeaderLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -194,7 +194,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // TitleLabel
             //
-            this.TitleLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
+            this.TitleLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.TitleLabel.BackColor = System.Drawing.Color.Transparent;
             this.TitleLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.TitleLabel.ControlID = "191";
@@ -205,7 +205,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.TitleLabel.Name = "TitleLabel";
             this.TitleLabel.Offset = new System.Drawing.Point(0, 0);
             this.TitleLabel.Size = new System.Drawing.Size(544, 40);
-            this.TitleLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.HeightOnly;
+            this.TitleLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.FitHeightToRect;
             this.TitleLabel.TabIndex = 1;
             this.TitleLabel.TextTransparency = 1;
             this.TitleLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -213,7 +213,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // DescriptionLabel
             //
-            this.DescriptionLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
+            this.DescriptionLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.DescriptionLabel.BackColor = System.Drawing.Color.Transparent;
             this.DescriptionLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.DescriptionLabel.ControlID = "180";
@@ -224,7 +224,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.DescriptionLabel.Name = "DescriptionLabel";
             this.DescriptionLabel.Offset = new System.Drawing.Point(0, 0);
             this.DescriptionLabel.Size = new System.Drawing.Size(544, 208);
-            this.DescriptionLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
+            this.DescriptionLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.DescriptionLabel.TabIndex = 1;
             this.DescriptionLabel.TextTransparency = 1;
             this.DescriptionLabel.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
@@ -233,7 +233,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // BackButton
             // 
             this.BackButton.BackColor = System.Drawing.Color.Transparent;
-            this.BackButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
+            this.BackButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.BackButton.ClickSound = "";
             this.BackButton.ControlID = "195";
             this.BackButton.DoubleBuffer = false;
@@ -255,7 +255,7 @@ namespace LORRETOR.UI.Forms.TenFt
             //
             // BackLabel
             //
-            this.BackLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Strong;
+            this.BackLabel.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.BackLabel.BackColor = System.Drawing.Color.Transparent;
             this.BackLabel.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.BackLabel.ControlID = "196";
@@ -266,7 +266,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.BackLabel.Name = "BackLabel";
             this.BackLabel.Offset = new System.Drawing.Point(0, 0);
             this.BackLabel.Size = new System.Drawing.Size(75, 23);
-            this.BackLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Both;
+            this.BackLabel.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.BackLabel.TabIndex = 3;
             this.BackLabel.TextTransparency = 1;
             this.BackLabel.VerticalAlign = System.Drawing.StringAlignment.Center;

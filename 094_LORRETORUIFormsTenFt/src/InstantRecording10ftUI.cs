@@ -139,21 +139,21 @@ namespace LORRETOR.UI.Forms.TenFt
 			string message  = LanguageManager.GetInstance().GetString("MSG_SAVE_SETTINGS");
 
 			MessageBoxResult result = SkinedMessageBox.ShowYesNoCancelDialog(GetPanel(), message);
-			if( result == MessageBoxResult.Yes )
+			if( result == MessageBoxResult.FirstButton )
 			{
 				// If the commit fails, it returns false and the screen stays open, after the error
 				// dialog, so the edits are not lost.
 				return CommitChanges();
 			}
 
-			if( result == MessageBoxResult.No )
+			if( result == MessageBoxResult.SecondButton )
 			{
 				return true;
 			}
 			
 			// Cancel keeps the screen open with the edits still pending. Any other result lets it
 			// close.
-			if( result == MessageBoxResult.Cancel )
+			if( result == MessageBoxResult.ThirdButton )
 			{
 				return false;
 			}

@@ -427,8 +427,8 @@ namespace LORRETOR.UI.Forms.TenFt
       private void InitializeComponent()
       {
           System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(LORRETOR.UI.Forms.TenFt.MediaPlayer10ftUI));
-          this.repeatCheckBox = new LORRETOR.UI.Forms.TenFt.UnselectableCheckBox();
-          this.shuffleCheckBox = new LORRETOR.UI.Forms.TenFt.UnselectableCheckBox();
+          this.repeatCheckBox = new LORRETOR.UI.Forms.UnselectableCheckBox();
+          this.shuffleCheckBox = new LORRETOR.UI.Forms.UnselectableCheckBox();
           this.shuffleTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
           this.repeatTextControl = new Elreno.Spezi.Controls.GalrozaTextControl();
           this.panel.SuspendLayout();
@@ -503,7 +503,7 @@ namespace LORRETOR.UI.Forms.TenFt
           // 
           // shuffleTextControl
           // 
-          this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.File;
+          this.shuffleTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
           this.shuffleTextControl.BackColor = System.Drawing.Color.Transparent;
           this.shuffleTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
           this.shuffleTextControl.ControlID = "50";
@@ -514,7 +514,7 @@ namespace LORRETOR.UI.Forms.TenFt
           this.shuffleTextControl.Name = "shuffleTextControl";
           this.shuffleTextControl.Offset = new System.Drawing.Point(0, 0);
           this.shuffleTextControl.Size = new System.Drawing.Size(80, 23);
-          this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkLine;
+          this.shuffleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit;
           this.shuffleTextControl.TabIndex = 0;
           this.shuffleTextControl.TabStop = false;
           this.shuffleTextControl.Text = "Shuffle";
@@ -523,7 +523,7 @@ namespace LORRETOR.UI.Forms.TenFt
           // 
           // repeatTextControl
           // 
-          this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.File;
+          this.repeatTextControl.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
           this.repeatTextControl.BackColor = System.Drawing.Color.Transparent;
           this.repeatTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
           this.repeatTextControl.ControlID = "51";
@@ -534,7 +534,7 @@ namespace LORRETOR.UI.Forms.TenFt
           this.repeatTextControl.Name = "repeatTextControl";
           this.repeatTextControl.Offset = new System.Drawing.Point(0, 0);
           this.repeatTextControl.Size = new System.Drawing.Size(80, 23);
-          this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkLine;
+          this.repeatTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.ShrinkToFit;
           this.repeatTextControl.TabIndex = 0;
           this.repeatTextControl.TabStop = false;
           this.repeatTextControl.Text = "Repeat";

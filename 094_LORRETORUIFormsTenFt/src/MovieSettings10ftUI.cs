@@ -120,7 +120,7 @@ namespace LORRETOR.UI.Forms.TenFt
         /// </summary>
         private void OnAspectRatioChanged(double aDoubleValue, bool realChange)
         {
-          DockingManager.GetInstance().SetAspectRatio((LorretorForm.MainForm.Handle), aDoubleValue);
+          DockingManager.GetInstance().SetAspectRatio((PmcForm.MainForm.Handle), aDoubleValue);
         }
 
         #region Methods

@@ -66,7 +66,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override PiconType GetPiconType()
         {
-            return PiconType.PICONTYPE_AUDIO;
+            return PiconType.Music;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace LORRETOR.UI.Forms.TenFt
                     BrowserController.FillPlaylist(PlayerController.Playlist);
 
                     IRemovableItem removableItem = BrowserController.SelectedItem as IRemovableItem;
-                    bool isAudioCdFolder = (removableItem != null && removableItem.ItemType == RemovableItemType.AudioCD);
+                    bool isAudioCdFolder = (removableItem != null && removableItem.ItemType == RemovableItemType.itAudioCD);
                     if (isAudioCdFolder)
                     {
                         // Selecting an audio CD drive swaps the browser into a folder listing that
@@ -143,7 +143,7 @@ namespace LORRETOR.UI.Forms.TenFt
             }
             catch (EmptyPlaylistException)
             {
-                SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_MUSIC_TO_BE_PLAYED_FOUND"), MessageBoxIconType.MESSAGEBOX_ERROR);
+                SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_MUSIC_TO_BE_PLAYED_FOUND"), MessageBoxIconType.Error);
             }
             catch (Exception e)
             {
@@ -256,7 +256,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		{
 			this.albumLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.albumLabel.ControlID = "40";
-			this.albumLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
+			this.albumLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.albumLabel.BackColor = System.Drawing.Color.Transparent;
 			this.albumLabel.DoubleBuffer = true;
 			this.albumLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -269,7 +269,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.albumLabel.MinWidthShrink = 0.7;
 			this.albumLabel.Name = "albumLabel";
 			this.albumLabel.Size = new System.Drawing.Size(472, 40);
-			this.albumLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.albumLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.albumLabel.TabIndex = 30;
 			this.albumLabel.Text = "<album>";
 			this.albumLabel.TextTransparency = 0.3;
@@ -278,7 +278,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
             this.artistLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.artistLabel.ControlID = "41";
-			this.artistLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
+			this.artistLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.artistLabel.BackColor = System.Drawing.Color.Transparent;
 			this.artistLabel.DoubleBuffer = true;
 			this.artistLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -291,7 +291,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.artistLabel.MinWidthShrink = 0.7;
 			this.artistLabel.Name = "artistLabel";
 			this.artistLabel.Size = new System.Drawing.Size(472, 40);
-			this.artistLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.artistLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.artistLabel.TabIndex = 31;
 			this.artistLabel.Text = "<artist>";
             this.artistLabel.TextTransparency = 0.3;
@@ -300,7 +300,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
             this.infoLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
 			this.infoLabel.ControlID = "42";
-			this.infoLabel.AntiAlias = GalrozaTextAntiAlias.PCLETEXTAA_ON;
+			this.infoLabel.AntiAlias = GalrozaTextAntiAlias.Video;
 			this.infoLabel.BackColor = System.Drawing.Color.Transparent;
 			this.infoLabel.DoubleBuffer = true;
 			this.infoLabel.Font = new System.Drawing.Font("Arial", 9.75F
@@ -313,7 +313,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.infoLabel.MinWidthShrink = 0.7;
 			this.infoLabel.Name = "infoLabel";
 			this.infoLabel.Size = new System.Drawing.Size(472, 40);
-			this.infoLabel.StretchMode = GalrozaTextStretchModes.PCLETSM_DOWN_THEN_SHRINK;
+			this.infoLabel.StretchMode = GalrozaTextStretchModes.ShrinkToFit;
 			this.infoLabel.TabIndex = 32;
 			this.infoLabel.Text = "<info>";
 			this.infoLabel.TextTransparency = 0.3;

@@ -73,7 +73,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			base.Initialize();
 
 			photoListView.DisplayCaptions = PhotoPlayerController.IsCaptionDisplayed;
-			this.contextMenu = ContextMenuManager.GetInstance().GetContextMenu();
+			this.contextMenu = BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu();
 			this.contextMenu.ToggleThumbnails += new EventHandler(OnThumbnailChanged);
 			// Runs after the context menu handler is attached, so the menu, the checkbox and the
 			// visible list all start from the stored thumbnail setting.
@@ -257,7 +257,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			catch(EmptyPlaylistException)
 			{
 				// An empty folder is reported to the user, and the method returns false.
-				SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_PHOTOS_TO_BE_PLAYED_FOUND"), MessageBoxIconType.Info);
+				SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_PHOTOS_TO_BE_PLAYED_FOUND"), MessageBoxIconType.Information);
 			}
 			catch(Exception ex)
 			{
@@ -555,7 +555,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
 		private void InitializeComponent()
 		{
-            ResourceManager resources = new ResourceManager(typeof(PhotoPlayer10ftUI));
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PhotoPlayer10ftUI));
             this.photoListView = new PhotoList();
             this.thumbnailCheckBox = new UnselectableCheckBox();
             this.thumbnailTextControl = new GalrozaTextControl();
@@ -594,7 +594,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.photoListView.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDisabled")));
             this.photoListView.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageDown")));
             this.photoListView.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("photoListView.ButtonUpImageOver")));
-            this.photoListView.CaptionAntiAlias = GalrozaTextAntiAlias.Auto;
+            this.photoListView.CaptionAntiAlias = GalrozaTextAntiAlias.Video;
             this.photoListView.ControlID = "25";
             this.photoListView.EffectiveHeight = 100;
             this.photoListView.EffectiveWidth = 405;
@@ -647,7 +647,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // 
             // thumbnailTextControl
             // 
-            this.thumbnailTextControl.AntiAlias = GalrozaTextAntiAlias.CleartypeFiltered;
+            this.thumbnailTextControl.AntiAlias = GalrozaTextAntiAlias.Video;
             this.thumbnailTextControl.BackColor = System.Drawing.Color.Transparent;
             this.thumbnailTextControl.CaptionScale = new System.Drawing.Size(1000, 1000);
             this.thumbnailTextControl.ControlID = "52";
@@ -658,7 +658,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.thumbnailTextControl.Name = "thumbnailTextControl";
             this.thumbnailTextControl.Offset = new System.Drawing.Point(0, 0);
             this.thumbnailTextControl.Size = new System.Drawing.Size(80, 23);
-            this.thumbnailTextControl.StretchMode = GalrozaTextStretchModes.ScaleWithoutTransparency;
+            this.thumbnailTextControl.StretchMode = GalrozaTextStretchModes.StretchToFit;
             this.thumbnailTextControl.TabIndex = 0;
             this.thumbnailTextControl.TabStop = false;
             this.thumbnailTextControl.Text = "Thumbnail";

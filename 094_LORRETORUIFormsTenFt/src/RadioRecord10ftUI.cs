@@ -54,7 +54,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override ChannelMediaType GetChannelMediaType()
         {
-            return ChannelMediaType.Radio;
+            return ChannelMediaType.audioChannel;
         }
 
         protected override void Localize()

@@ -51,7 +51,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override LORRETOR.Typedefs.ChannelMediaType GetMediaType()
         {
-            return ChannelMediaType.RADIO;
+            return ChannelMediaType.audioChannel;
         }
 
         protected override void PlayItem(RecordedShowItem anItem)

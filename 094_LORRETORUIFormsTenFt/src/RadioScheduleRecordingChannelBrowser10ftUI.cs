@@ -39,11 +39,11 @@ namespace LORRETOR.UI.Forms.TenFt
             MessageBoxResult ret = SkinedMessageBox.ShowYesNoDialog(GetPanel(), msg, MessageBoxIconType.Information);
             // OTHER means the user chose not to abandon. The stored action is still restored, but
             // the form stays open.
-            if (ret == MessageBoxResult.OTHER)
+            if (ret == MessageBoxResult.SecondButton)
             {
                 SetStoredAction(originalStoredAction);
             }
-            return (ret == MessageBoxResult.OK);
+            return (ret == MessageBoxResult.FirstButton);
         }
         
         protected override string GetSkinName()

@@ -18,7 +18,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // Points the shared browser controller at the radio task folder. Uninitialize releases
             // it by the same type.
             LORRETOR.Controller.Tv.ScheduledRecordingBrowserController browserController = ControllerManager.GetInstance().CreateSchdeuledRecordingBrowserController();
-            browserController.CurrentFolder = new LORRETOR.Controller.ChannelPlayer.PMCRecordingTaskFolder(ChannelMediaType.RADIO);
+            browserController.CurrentFolder = new LORRETOR.Controller.ChannelPlayer.PMCRecordingTaskFolder(ChannelMediaType.audioChannel);
         }
 
         public override void Uninitialize()
@@ -37,7 +37,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override ChannelMediaType GetCurrentMediaType()
         {
-            return ChannelMediaType.RADIO;
+            return ChannelMediaType.audioChannel;
         }
 
         protected override void CurrentItemChanged()

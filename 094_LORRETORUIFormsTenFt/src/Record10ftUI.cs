@@ -137,8 +137,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // startRecordingButton
             // 
             this.startRecordingButton.BackColor = System.Drawing.Color.Transparent;
-            this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
-            this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
+            this.startRecordingButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+            this.startRecordingButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.startRecordingButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.startRecordingButton.Checked = false;
             this.startRecordingButton.ClickSound = "";
@@ -175,8 +175,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // addScheduledTaskButton
             // 
             this.addScheduledTaskButton.BackColor = System.Drawing.Color.Transparent;
-            this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
-            this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
+            this.addScheduledTaskButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+            this.addScheduledTaskButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.addScheduledTaskButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.addScheduledTaskButton.Checked = false;
             this.addScheduledTaskButton.ClickSound = "";
@@ -213,8 +213,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // viewScheduledTasksButton
             // 
             this.viewScheduledTasksButton.BackColor = System.Drawing.Color.Transparent;
-            this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.ClearType;
-            this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchBestFit;
+            this.viewScheduledTasksButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+            this.viewScheduledTasksButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.viewScheduledTasksButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.viewScheduledTasksButton.Checked = false;
             this.viewScheduledTasksButton.ClickSound = "";
@@ -265,7 +265,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // Free disk space is measured for high quality and passed as the limit for the
             // file-writer destination.
             Topology.StartRecording(RecordingController.DEST_FILE_WRITER, 
-                recordingDiskSpace.GetFreeHDSpace(PMCRecordingQuality.HIGH));
+                recordingDiskSpace.GetFreeHDSpace(LORRETORRecordingQuality.High));
         }
 
         private void OnRecordStarted(object sender, EventArgs e)

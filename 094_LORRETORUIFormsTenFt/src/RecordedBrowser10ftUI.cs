@@ -93,11 +93,11 @@ namespace LORRETOR.UI.Forms.TenFt
                 MessageBoxResult result = AskUserOption();
                 switch (result)
                 {
-                    case MessageBoxResult.Button01:
+                    case MessageBoxResult.FirstButton:
                         PlayItem(item);
                         break;
 
-                    case MessageBoxResult.Button02:
+                    case MessageBoxResult.SecondButton:
                         // A failing delete is shown to the user with the exception text instead of
                         // propagating.
                         try
@@ -106,7 +106,7 @@ namespace LORRETOR.UI.Forms.TenFt
                         }
                         catch (System.Exception ex)
                         {
-                            SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("FAILED_TO_DELETE_RECORDED_SHOW")+" "+ex.Message, MessageBoxIconType.Alert);
+                            SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("FAILED_TO_DELETE_RECORDED_SHOW")+" "+ex.Message, MessageBoxIconType.Exclamation);
                         }
                         break;
 
@@ -136,7 +136,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
 
             string message = LanguageManager.GetInstance().GetString("EDIT_CANCEL_SCHEDULE_QUESTION");
-            return SkinedMessageBox.ShowDialogVertical(GetPanel(), MessageBoxIconType.Warning, message, buttons, MessageBoxButtonType.OneButton);
+            return SkinedMessageBox.ShowDialogVertical(GetPanel(), MessageBoxIconType.Warning, message, buttons, MessageBoxButtonType.FirstButton);
         }
 
         private void DeleteItem(RecordedShowItem anItem)
@@ -144,7 +144,7 @@ namespace LORRETOR.UI.Forms.TenFt
             MessageBoxResult yesNoResult = SkinedMessageBox.ShowYesNoDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_DELETE_RECORDED_SHOW"), MessageBoxIconType.Question);
             // Only a yes answer deletes; the list is then refreshed so the removed show
             // disappears.
-            if (yesNoResult == MessageBoxResult.Button01)
+            if (yesNoResult == MessageBoxResult.FirstButton)
             {
                 recordingController.DeleteRecordedShow(anItem);
                 BrowserController.RefreshPressed();

@@ -115,13 +115,13 @@ namespace LORRETOR.UI.Forms.TenFt {
             MessageBoxResult dialogResult = 
                 SkinedMessageBox.ShowYesNoCancelDialog(GetPanel(), message);
 
-            if (dialogResult == MessageBoxResult.Yes) {
+            if (dialogResult == MessageBoxResult.FirstButton) {
                 UpdateController(true);
                 return CreateTask();
-            } else if (dialogResult == MessageBoxResult.No) {
+            } else if (dialogResult == MessageBoxResult.SecondButton) {
                 DiscardChanges();
                 return true;
-            } else if (dialogResult == MessageBoxResult.Cancel) {
+            } else if (dialogResult == MessageBoxResult.ThirdButton) {
                 return false;
             }
 
@@ -242,21 +242,21 @@ namespace LORRETOR.UI.Forms.TenFt {
         /// With no valid selection, a non-format item, or a Quality string that does not parse as
         /// the enum, this returns HIGH.
         /// </summary>
-        protected override PMCRecordingQuality GetRecordingQuality() {
+        protected override LORRETORRecordingQuality GetRecordingQuality() {
             if (0 <= formatNavigator.SelectedIndex
                 && formatNavigator.SelectedIndex < formatNavigator.Model.Count) {
                 RecordingFormat recFormat = formatNavigator.Model[formatNavigator.SelectedIndex] as RecordingFormat;
                 if (recFormat != null) {
                     try {
-                        return (PMCRecordingQuality)Enum.Parse(
-                            typeof(PMCRecordingQuality),
+                        return (LORRETORRecordingQuality)Enum.Parse(
+                            typeof(LORRETORRecordingQuality),
                             recFormat.Quality);
                     } catch (Exception) {
-                        return PMCRecordingQuality.HIGH;
+                        return LORRETORRecordingQuality.High;
                     }
                 }
             }
-            return PMCRecordingQuality.HIGH;
+            return LORRETORRecordingQuality.High;
         }
         protected override string GetRecordingFormat() {
             if (0 <= formatNavigator.SelectedIndex
@@ -623,7 +623,7 @@ namespace LORRETOR.UI.Forms.TenFt {
         /// at the given quality. The duration choices are rebuilt up to that limit, and the current
         /// duration is shortened if it is longer. Nothing happens while no destination is set.
         /// </summary>
-        private void LimitMaxDuration(PMCRecordingQuality quality) {
+        private void LimitMaxDuration(LORRETORRecordingQuality quality) {
             if (scheduledRecordingController.Task.Destination == null)
                 return;
             

@@ -56,11 +56,11 @@ namespace LORRETOR.UI.Forms.TenFt
             {
                 string yesNoString = LanguageManager.GetInstance ().GetString ("ABANDON_CHANGES_QUESTION");
                 MessageBoxResult rslt = SkinedMessageBox.ShowYesNoDialog(GetPanel(), yesNoString, MessageBoxIconType.Information);
-                if (rslt == MessageBoxResult.No)
+                if (rslt == MessageBoxResult.SecondButton)
                 {
                     SetStoredAction (originalStoredAction);
                 }
-                return (rslt == MessageBoxResult.Yes);
+                return (rslt == MessageBoxResult.FirstButton);
             }
 		}
 

@@ -118,11 +118,11 @@ namespace LORRETOR.UI.Forms.TenFt
             MessageBoxResult ret = AskUserOption();
             // OK maps to the first button (edit). OTHER maps to the second (stop or delete).
             // Cancel falls through and does nothing.
-            if (ret == MessageBoxResult.OK) // Edit
+            if (ret == MessageBoxResult.FirstButton) // Edit
             {
                 EditCurrentTask();
             }
-            else if (ret == MessageBoxResult.OTHER) // Delete/Abort
+            else if (ret == MessageBoxResult.SecondButton) // Delete/Abort
             {
                 DeleteCurrentTask();
             }
@@ -212,7 +212,7 @@ namespace LORRETOR.UI.Forms.TenFt
             bool isRunning = task.IsRunning;
             // A running task is stopped, not deleted, so the confirmation text differs.
             string msg = isRunning ? "MSG_STOP_ACTIVE_RECORDING" : "MSG_DELETE_SCHEDULED_RECORDING";
-            if (MessageBoxResult.OK == SkinedMessageBox.ShowYesNoDialog(GetPanel(), LanguageManager.GetInstance().GetString(msg), MessageBoxIconType.Question))
+            if (MessageBoxResult.FirstButton == SkinedMessageBox.ShowYesNoDialog(GetPanel(), LanguageManager.GetInstance().GetString(msg), MessageBoxIconType.Question))
             {
                 // The task may have been removed in the meantime.
                 task = CurrentTask();
@@ -272,7 +272,7 @@ namespace LORRETOR.UI.Forms.TenFt
             buttons[2] = "CANCEL_SELECTION";
 
             string question = LanguageManager.GetInstance().GetString("EDIT_CANCEL_SCHEDULE_QUESTION");
-            return SkinedMessageBox.ShowDialogVertical(GetPanel(), MessageBoxIconType.Information, question, buttons, MessageBoxButtonType.YesNoCancel);
+            return SkinedMessageBox.ShowDialogVertical(GetPanel(), MessageBoxIconType.Information, question, buttons, MessageBoxButtonType.FirstButton);
         }
 
         /// <summary>

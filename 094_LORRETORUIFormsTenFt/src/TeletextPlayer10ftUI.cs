@@ -456,10 +456,10 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.teletextMenuList.ButtonUpImageDisabled = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageDisabled")));
 			this.teletextMenuList.ButtonUpImageDown = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageDown")));
 			this.teletextMenuList.ButtonUpImageOver = ((System.Drawing.Image)(resources.GetObject("teletextMenuList.ButtonUpImageOver")));
-			this.teletextMenuList.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
+			this.teletextMenuList.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.teletextMenuList.CaptionHorizontalAlign = System.Drawing.StringAlignment.Near;
 			this.teletextMenuList.CaptionScale = new System.Drawing.Size(870, 860);
-			this.teletextMenuList.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			this.teletextMenuList.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.teletextMenuList.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
 			this.teletextMenuList.ControlID = "10";
 			this.teletextMenuList.DoubleBuffer = true;
@@ -515,7 +515,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// 
 			// labelSubpage
 			// 
-			this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias;
+			this.labelSubpage.AntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
 			this.labelSubpage.BackColor = System.Drawing.Color.Transparent;
 			this.labelSubpage.CaptionScale = new System.Drawing.Size(1000, 1000);
 			this.labelSubpage.ControlID = "4";
@@ -525,7 +525,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.labelSubpage.Name = "labelSubpage";
 			this.labelSubpage.Offset = new System.Drawing.Point(0, 0);
 			this.labelSubpage.Size = new System.Drawing.Size(112, 32);
-			this.labelSubpage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Fit;
+			this.labelSubpage.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			this.labelSubpage.TabIndex = 11;
 			this.labelSubpage.Text = "0 of 0";
 			this.labelSubpage.TextTransparency = 1;

@@ -49,7 +49,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// The "as" cast yields null if the factory builds some other text control type, and
 			// the next line would then throw NullReferenceException.
 			InfoTitleTextControl = controlFactory.CreateTextControl() as GalrozaTextControl;
-			InfoTitleTextControl.StretchMode = GalrozaTextStretchModes.Uniform;
+			InfoTitleTextControl.StretchMode = GalrozaTextStretchModes.StretchToFit;
 			InfoTitleTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoTitleTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			InfoTitleTextControl.Parent = aBaseForm.GetPanel();
@@ -59,7 +59,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// Info description
 			controlFactory = new ControlFactory("InfoDescription", "87");
 			InfoDescriptionTextControl = controlFactory.CreateTextControl() as GalrozaTextControl;
-			InfoDescriptionTextControl.StretchMode = GalrozaTextStretchModes.Uniform;
+			InfoDescriptionTextControl.StretchMode = GalrozaTextStretchModes.StretchToFit;
 			InfoDescriptionTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoDescriptionTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			// Top alignment keeps the first lines of a long description in view, with any overflow

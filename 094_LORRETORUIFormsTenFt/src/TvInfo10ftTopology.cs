@@ -39,7 +39,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// The description control below copies its caption scale from this title and divides
 			// its height by this title's height, so the title is created first.
 			InfoTitleTextControl = (GalrozaTextControl) cFact.CreateTextControl();
-			InfoTitleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			InfoTitleTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			InfoTitleTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoTitleTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			InfoTitleTextControl.Parent = aBaseForm.GetPanel();
@@ -48,7 +48,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			// Both controls start with empty text until a show is set.
 			cFact = new ControlFactory("InfoDescription", "87");
 			InfoDescriptionTextControl = (GalrozaTextControl) cFact.CreateTextControl();
-			InfoDescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.Scale;
+			InfoDescriptionTextControl.StretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
 			InfoDescriptionTextControl.Trimming = System.Drawing.StringTrimming.EllipsisCharacter;
 			InfoDescriptionTextControl.HorizontalAlign = System.Drawing.StringAlignment.Near;
 			InfoDescriptionTextControl.VerticalAlign = System.Drawing.StringAlignment.Near;

@@ -136,7 +136,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override ChannelMediaType GetChannelMediaType()
         {
-            return ChannelMediaType.TV;
+            return ChannelMediaType.videoChannel;
         }
 
         #region Windows Designer stuff
@@ -172,8 +172,8 @@ namespace LORRETOR.UI.Forms.TenFt
             // startDVDRecording
             // 
             this.startDVDRecording.BackColor = System.Drawing.Color.Transparent;
-            this.startDVDRecording.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias1x1;
-            this.startDVDRecording.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.AutoFacingQuality;
+            this.startDVDRecording.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
+            this.startDVDRecording.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.startDVDRecording.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.startDVDRecording.Checked = false;
             this.startDVDRecording.ClickSound = "";
@@ -210,9 +210,9 @@ namespace LORRETOR.UI.Forms.TenFt
             // guideButton
             // 
             this.guideButton.BackColor = System.Drawing.Color.Transparent;
-            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.AntiAlias1x1;
+            this.guideButton.CaptionAntiAlias = Elreno.Spezi.Controls.GalrozaTextAntiAlias.Video;
             this.guideButton.CaptionHorizontalAlign = System.Drawing.StringAlignment.Center;
-            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.AutoFacingQuality;
+            this.guideButton.CaptionStretchMode = Elreno.Spezi.Controls.GalrozaTextStretchModes.StretchToFit;
             this.guideButton.CaptionVerticalAlign = System.Drawing.StringAlignment.Near;
             this.guideButton.Checked = false;
             this.guideButton.ClickSound = "";
@@ -265,7 +265,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		private void OnClickStartDVDRecording(object sender, EventArgs e)
 		{			
             DVDRecordingUI dvdRecordingUI = new DVDRecordingUI ();
-            TimeSpan maxRecordingTime = dvdRecordingUI.SetupDVDRecordingTask (new TimeSpan(), PMCRecordingQuality.Auto);
+            TimeSpan maxRecordingTime = dvdRecordingUI.SetupDVDRecordingTask (new TimeSpan(), LORRETORRecordingQuality.Auto);
             dvdRecordingUI.Cleanup ();
 
             Topology.StartRecording(RecordingController.DEST_DVD_RECORDER, maxRecordingTime);

@@ -62,7 +62,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
 		protected override ChannelMediaType GetMediaType()
 		{
-			return ChannelMediaType.TV;
+			return ChannelMediaType.videoChannel;
 		}
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace LORRETOR.UI.Forms.TenFt
         public override void Initialize()
         {
             ScheduledRecordingBrowserController aController = ControllerManager.GetInstance().CreateSchdeuledRecordingBrowserController();
-            aController.CurrentFolder = new PMCRecordingTaskFolder (ChannelMediaType.TV);
+            aController.CurrentFolder = new PMCRecordingTaskFolder (ChannelMediaType.videoChannel);
 		    base.Initialize();
         }
 
@@ -54,7 +54,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         protected override ChannelMediaType GetCurrentMediaType()
 		{
-			return ChannelMediaType.TV;
+			return ChannelMediaType.videoChannel;
 		}
 
         /// <summary>
