@@ -48,17 +48,17 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 		}
 
-		public override void Apply()
+		public virtual void Apply()
 		{
 			CallItems("Apply");
 		}
 
-		public override void Reset()
+		public virtual void Reset()
 		{
 			CallItems("Reset");
 		}
 
-		public override void Restore()
+		public virtual void Restore()
 		{
 			CallItems("Restore");
 		}
