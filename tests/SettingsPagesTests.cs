@@ -9,6 +9,7 @@ using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Plugins.PVR;
 using BraviVia.PMC.Plugins.PVR.Configuration;
+using BraviVia.PMC.Plugins.PVR.Properties;
 using BraviVia.PMC.Settings;
 using BraviVia.PMC.Settings.Base.Controls;
 using BraviVia.PMC.Settings.Channel.Scan;
@@ -144,12 +145,12 @@ namespace MediaCenter.Tests
 			TestFiles.InOwnDomain(ScanWizardConfiguresTheLnbAndScansTheTunersInItsDomain);
 		}
 
-		/// <summary>The tuner stand-in with a card of analog, DVB-T and DVB-S tuners and a station each for the first two, and the Settings window.</summary>
+		/// <summary>The tuner stand-in with a card of analog, DVB-T and DVB-S tuners and a station each, and the Settings window.</summary>
 		static SettingsForm TunerAndSettingsWindow(string tag)
 		{
 			string data = TestFiles.NewFolder(), card = "Scan Card " + tag;
 			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";AnalogTV;DVBT;DVBSTuner\n");
-			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\ndvbs;11836000;Fuenf " + tag + ";sid=28006;tsid=1079;onid=1;sat=130\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
 			string shared = TestFiles.NewFolder();
@@ -215,6 +216,10 @@ namespace MediaCenter.Tests
 			Scan(form);
 			Assert.Contains("Drei " + tag, ChannelNames());
 			Assert.Contains("Vier " + tag, ChannelNames());
+			Assert.Contains("Fuenf " + tag, ChannelNames());
+			LNB stored = (LNB)Assert.Single(((PvrLNBList)PvrChannelManager.Instance.GetChannelList(dvbs)).GetLNBs()); // the DVB-S channel went into the list of the LNB configured, made once
+			Assert.Equal(chosen, BraviVia.PMC.Plugins.PVR.Properties.Satellite.Get(stored.SatelliteCode).Name);
+			Assert.Equal("Fuenf " + tag, ((IPvrChannelDescriptor)Assert.Single(stored.GetChannelList().GetChannels(null))).Name);
 			form.Dispose();
 		}
 
@@ -276,6 +281,25 @@ namespace MediaCenter.Tests
 			Query q = new Query(typeof(ChannelList));
 			q.And(new QueryExpressionEqual("Name", "Liste " + tag));
 			Assert.Equal(1, q.Execute().Count);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void AudioPageSavesTheTunersAudioSourceAndReadsItBack()
+		{
+			TestFiles.InOwnDomain(AudioPageSavesTheTunersAudioSourceAndReadsItBackInItsDomain);
+		}
+
+		static void AudioPageSavesTheTunersAudioSourceAndReadsItBackInItsDomain()
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), card = "Scan Card " + tag;
+			SettingsForm form = TunerAndSettingsWindow(tag);
+			ISettings audio = Select(form, "Audio." + card + ":AnalogTV"); // the tuner's own audio page
+			ComboBox source = (ComboBox)audio.Page.Controls.Find("Device.Audio.Source", true)[0].Controls.Find("pcleComboBox1", true)[0];
+			source.SelectedIndex = (source.SelectedIndex + 1) % source.Items.Count;
+			string chosen = source.SelectedItem.ToString();
+			audio.Apply();
+			Assert.Equal(chosen, new AudioSourceProperty(PvrComponent.GetPvrComponent(card + ":AnalogTV")).Value); // as the tuner reads it when it starts
 			form.Dispose();
 		}
 

@@ -49,5 +49,28 @@ namespace BraviVia.PMC.Base
 			}
 			return list;
 		}
+
+		/// <summary>
+		/// Apply, Reset and Restore call the item's own public method of that name, where it has
+		/// one, as the settings pages call them on a list of a device's settings; a failing item is
+		/// skipped.
+		/// </summary>
+		public virtual void Apply() { CallItems("Apply"); }
+		public virtual void Reset() { CallItems("Reset"); }
+		public virtual void Restore() { CallItems("Restore"); }
+
+		private void CallItems(string methodName)
+		{
+			foreach (object o in ToArray())
+			{
+				System.Reflection.MethodInfo method = o.GetType().GetMethod(methodName, Type.EmptyTypes);
+				try
+				{
+					if (method != null)
+						method.Invoke(o, null);
+				}
+				catch { } // a failing item leaves the others to be called
+			}
+		}
 	}
 }

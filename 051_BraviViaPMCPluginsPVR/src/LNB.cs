@@ -39,7 +39,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			int listItemId = 0;
 			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelChannelListId, ref listId);
 			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelId, ref listItemId);
-			_id = new PvrChannelManagerListItemObjectID(listItemId, listId);
+			_id = new PvrChannelManagerListItemObjectID(listId, listItemId);
 
 			_satelliteCode = -1;
 			paramDisp.GetLongParam((int) Interop.TaldeVel._ChannelProperty.propChannelSatellite, ref _satelliteCode);

@@ -48,17 +48,17 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 		}
 
-		public virtual void Apply()
+		public override void Apply()
 		{
 			CallItems("Apply");
 		}
 
-		public virtual void Reset()
+		public override void Reset()
 		{
 			CallItems("Reset");
 		}
 
-		public virtual void Restore()
+		public override void Restore()
 		{
 			CallItems("Restore");
 		}

@@ -443,3 +443,16 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
 	free(text);
 	return out != 0;
 }
+
+/* A number of its own (0xC000 up) for each message name, the same one for the same name */
+unsigned RegisterWindowMessage(const char *name)
+{
+	static char names[32][64];
+	static unsigned count;
+	unsigned i;
+	for (i = 0; i < count; i++)
+		if (strcmp(names[i], name) == 0)
+			return 0xC000 + i;
+	strncpy(names[count], name, 63);
+	return 0xC000 + count++;
+}
