@@ -167,28 +167,7 @@ namespace Elreno.Spezi.Controls
 				}
 
 
-				IntPtr ip = tempBmp.GetHbitmap(Color.Black);
-				tagRECT tr;
-				tr.top = 0;
-				tr.left = 0;
-				tr.right = this.Width - tLeft.X;
-				tr.bottom = this.Height - tLeft.Y;
-				tagPOINT tp;
-				tp.x = tLeft.X;
-				tp.y = tLeft.Y;
-
-
-				osdManager.Update((long)ip, tr, tp);
-				try
-				{
-					osdManager.Commit();
-				}
-				catch (Exception)
-				{
-
-				}
-
-				DeleteObject(ip);
+				SendToOsd(tempBmp, this.Width - tLeft.X, this.Height - tLeft.Y, tLeft);
 				childBitmaps.Remove(osdGroup);
 				childBitmap.Dispose();
 			}
@@ -286,26 +265,35 @@ namespace Elreno.Spezi.Controls
 				{
 					InitializeBitmap(tempBmp, g);
 				}
-				IntPtr ip = tempBmp.GetHbitmap(Color.Black);
-				tagRECT tr;
-				tr.top = 0;
-				tr.left = 0;
-				tr.right = area.Width;
-				tr.bottom = area.Height;
-				tagPOINT tp;
-				tp.x = area.X;
-				tp.y = area.Y;
-				osdManager.Update((long)ip, tr, tp);
-				try
-				{
-					osdManager.Commit();
-				}
-				catch (Exception)
-				{
-
-				}
-				DeleteObject(ip);
+				SendToOsd(tempBmp, area.Width, area.Height, area.Location);
 			}
+		}
+
+		// The image goes to the OSD manager at the given point, cut at right/bottom.
+		private void SendToOsd(Bitmap image, int right, int bottom, Point at)
+		{
+			IntPtr ip = image.GetHbitmap(Color.Black);
+			tagRECT tr;
+			tr.top = 0;
+			tr.left = 0;
+			tr.right = right;
+			tr.bottom = bottom;
+			tagPOINT tp;
+			tp.x = at.X;
+			tp.y = at.Y;
+
+
+			osdManager.Update((long)ip, tr, tp);
+			try
+			{
+				osdManager.Commit();
+			}
+			catch (Exception)
+			{
+
+			}
+
+			DeleteObject(ip);
 		}
 
 		private tagFRect GetNormalRectangle()
