@@ -119,7 +119,12 @@ namespace MediaCenter.Tests
 			list.Add(radio);
 			list.Create();
 			list.Commit();
-			Thread.Sleep(3000);
+			foreach (Type stored in new Type[] { typeof(Channel), typeof(ChannelList), typeof(ChannelAlias) })
+			{
+				string file = Path.Combine(BraviVia.PMC.Base.Environment.DataPath, stored.FullName + ".xml");
+				for (int i = 0; i < 300 && !(File.Exists(file) && File.ReadAllText(file).Contains(name)); i++)
+					Thread.Sleep(100); // the stores write their files on a timer
+			}
 
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new ChannelPersistenceManager();
