@@ -956,8 +956,8 @@ namespace BraviVia.PMC.Settings {
             this.Refresh();
 
             GetSystemProperties("Win32_SoundDevice");
-            string Manufacturer = (string)propValues["Manufacturer"];
-            string Device = (string)propValues["Description"];
+            string Manufacturer = Convert.ToString(propValues["Manufacturer"]); // "" when the query found no sound device
+            string Device = Convert.ToString(propValues["Description"]);
             string strManu = "";                            
             // A description that already starts with the manufacturer is not prefixed again. For
             // example, "Realtek High Definition Audio" stays as it is.
@@ -966,7 +966,7 @@ namespace BraviVia.PMC.Settings {
             else
                 strManu = Manufacturer + " " + Device;
             // Any status other than "OK" turns the label red and appends the error text.
-            bool OK = ((string)propValues["Status"]).Equals("OK");
+            bool OK = "OK".Equals(propValues["Status"]);
             this.labelSoundDesc.Text = Global.Translated("Sound.Controller");
 
             if (OK)
@@ -1108,7 +1108,7 @@ namespace BraviVia.PMC.Settings {
                 }
             } else {
                 this.labelCPUDesc.Text = Global.Translated("CPU.Status");
-                string txt1 = (string)propValues["Name"];
+                string txt1 = Convert.ToString(propValues["Name"]); // "" when the query found no processor
                 // Each step cuts everything before the vendor name. For example, "  Intel(R)
                 // Pentium(R) 4" becomes "Intel(R) Pentium(R) 4". Because the plain "Intel" search
                 // runs last, it decides where an Intel name starts.
