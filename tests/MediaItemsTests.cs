@@ -98,7 +98,14 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void ChannelsStoredAliasedAndFoundAgain()
 		{
-			string name = "Radio " + Guid.NewGuid().ToString("N");
+			TestFiles.InOwnDomain(StoreAliasAndFindAgain);
+		}
+
+		static void StoreAliasAndFindAgain()
+		{
+			// stores of their own: another test's stored channels may name descriptor types this domain doesn't load
+			typeof(BraviVia.PMC.Base.Environment).GetField("_dataPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, TestFiles.NewFolder() + "\\");
+			string name = "Radio" + Guid.NewGuid().ToString("N"); // no space: the stores write it as _x0020_
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new ChannelPersistenceManager();
 			new ChannelListPersistenceManager();
