@@ -18,8 +18,12 @@ namespace LORRETOR.UI.Forms
     /// </summary>
     public AudioModes2ftUI() : base()
     {
-      // The base browser supplies the list; only the prompt text changes for this dialog.
-      labelDescription.Text = LanguageManager.GetInstance().GetString("CHOOSE_AUDIO_MODE");
+    }
+
+    // The base browser supplies the list; only the prompt text changes for this dialog (Browser2ftUI shows it as the title).
+    protected override string GetTitle()
+    {
+      return LanguageManager.GetInstance().GetString("CHOOSE_AUDIO_MODE");
     }
 
     #endregion

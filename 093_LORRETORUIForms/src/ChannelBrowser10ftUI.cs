@@ -69,14 +69,14 @@ namespace LORRETOR.UI.Forms
 
       // Created here rather than in the constructor so it pairs with the release in Uninitialize.
       channelPlayerController = CreateChannelPlayerController();
-      channelPlayerController.ChannelSwitched += new EventHandler(OnChannelSwitched);
+      channelPlayerController.ChannelSwitched += new LORRETOR.Controller.ChannelPlayer.ChannelChangedHandler(OnChannelSwitched);
     }
 
     public override void Uninitialize()
     {
       // Unhook before releasing so a later switch cannot reach this form after the controller is
       // gone.
-      channelPlayerController.ChannelSwitched -= new EventHandler(OnChannelSwitched);
+      channelPlayerController.ChannelSwitched -= new LORRETOR.Controller.ChannelPlayer.ChannelChangedHandler(OnChannelSwitched);
       ControllerManager.GetInstance().ReleaseController(channelPlayerController.GetType());
       channelPlayerController = null;
 
@@ -123,7 +123,7 @@ namespace LORRETOR.UI.Forms
       {
         ChannelItem channelItem = item as ChannelItem;
         // The separator and channel index are appended to the name for the list entry text.
-        string itemString = item.DisplayName + ChannelItem.ITEM_SEPARATOR + channelItem.Index;
+        string itemString = item.DisplayName + ChannelFolder.ITEM_SEPARATOR + channelItem.Index;
         if (channelItem.ChannelLogo != null)
           return new Elreno.Spezi.Controls.ListBox.TextImage.DefaultEntry(channelItem.ChannelLogo, itemString);
         else
@@ -222,7 +222,7 @@ namespace LORRETOR.UI.Forms
       }
     }
 
-    private void OnChannelSwitched(object sender, EventArgs e)
+    private void OnChannelSwitched(string aNewChannelName, bool realSwitch)
     {
       // Keeps the highlight on the channel actually playing, also when the switch came from
       // elsewhere.

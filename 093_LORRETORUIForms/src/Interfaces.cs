@@ -262,6 +262,8 @@ namespace LORRETOR.UI.Forms
         PipCreate,
         RemoteArrowsMode,
         RemoteDigitsMode,
+        // no type icon of its own (094's MoviePlayer10ftUI)
+        NONE,
     }
 
     public enum RemoteMode

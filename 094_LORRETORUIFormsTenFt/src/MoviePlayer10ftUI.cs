@@ -96,7 +96,7 @@ namespace LORRETOR.UI.Forms.TenFt
         }
         
         // Focus goes back to the main form so remote keys reach it after playback starts.
-        LorretorForm.MainForm.SetActivated();
+        PmcForm.MainForm.SetActivated();
         return true;
       }
       catch (EmptyPlaylistException)

@@ -81,6 +81,11 @@ namespace LORRETOR.UI.Palettes
 			{
 				AttachBridge();
 			}
+			else
+			{
+				// No PaletteManager skins a stand-alone palette (the taskbar's), so it skins itself.
+				Initialize();
+			}
 		}
 
 		#region Events
