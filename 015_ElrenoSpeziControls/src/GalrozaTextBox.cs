@@ -20,6 +20,7 @@ namespace Elreno.Spezi.Controls
 		#region members
 
 		private RedirectingPicture myPictureBox = null;
+		private bool imageSet;
 		private Timer caretTimer = null;
 		private bool caretState = true;
 		private string controlID;
@@ -267,7 +268,12 @@ namespace Elreno.Spezi.Controls
 					// Marks that native painting has happened; from here on
 					// ToggleUserPaintAfterMessage actually toggles.
 					isPaintedOnce = true;
-					DoPaint();
+					// The picture box invalidates this box on each of its paints: the paint its new image
+					// causes captures nothing new, and capturing again would repaint the two without end.
+					if (imageSet)
+						imageSet = false;
+					else
+						DoPaint();
 					break;
 
 				case 0x100:			//WM_KEYDOWN
@@ -429,6 +435,7 @@ namespace Elreno.Spezi.Controls
 			// A clone is handed to the picture box so the working bitmap can be disposed
 			// immediately.
 			myPictureBox.Image = (Image)tmpBmpWithBg.Clone();
+			imageSet = true;
 			tmpBmpWithBg.Dispose();
 		}
 

@@ -138,7 +138,10 @@ namespace LORRETOR.PVR.Facade
 
 		public bool CanShutdownPip()
 		{
-			return players.Count > 1;
+			foreach (Control player in players)
+				if (player != mainPlayer && RecordingFacade.IsPlayerRecording(player as IPlayer))
+					return false;
+			return true;
 		}
 
 		public bool CanShutdownPlayer(Control aPlayer)

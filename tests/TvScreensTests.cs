@@ -1,0 +1,208 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BraviVia.PMC.PMCSettingsManager;
+using Elreno.Spezi.Controls;
+using LORRETOR.Controller;
+using LORRETOR.UI.Forms;
+using LORRETOR.UI.FormSwitching;
+using LORRETOR.UI.Main;
+using LORRETOR.UI.Palettes;
+using Xunit;
+
+namespace MediaCenter.Tests
+{
+	/// <summary>
+	/// The 2ft screens behind the transition gate, entered as the program enters them: the program's main form, the form
+	/// switching controller on a map made here (the program's own map is a hidden resource), the shipped skins, and the
+	/// tuner stand-in scanned as TvControllerTests does.
+	/// </summary>
+	public class TvScreensTests
+	{
+		static string box; // a box that came up: closed, so that the test fails instead of waiting for an answer
+
+		static void Pump(int ms)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Scans (TvControllerTests' setup, its lists "List u" and "Radio u" made the active ones), turns off timeshift
+		/// (a channel switch would ask about its buffer) and the live guide decoding (its read needs OleDb, which Mono
+		/// lacks), points the skins at the shipped ones and enters the 2ft main menu.
+		/// </summary>
+		static string Home()
+		{
+			string u = (string)typeof(TvControllerTests).GetMethod("Scanned", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
+			settings.SetProperty("Timeshift.Enable", "False");
+			settings.SetProperty("EPG.LiveStreamDecoder.Enable", "False");
+			settings.SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Main2ftUI).Assembly.Location), "Skins"));
+			ControllerManager cm = ControllerManager.GetInstance();
+			cm.CreateTvController().ActiveChannelList = "List " + u; // kept: a release saves every setting, which is slow
+			cm.CreateRadioController().ActiveChannelList = "Radio " + u;
+			TransitionMap map = new TransitionMap();
+			map.AddTransition(null, typeof(Main2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_HOME_2FT, null, null, null);
+			map.AddTransition(typeof(Main2ftUI).FullName, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
+			map.AddTransition(typeof(TvPlayer2ftUI).FullName, typeof(RadioPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_RADIO_2FT, null, null, null);
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
+			boxes.Interval = 100;
+			boxes.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal)
+					{
+						box = f.GetType().Name;
+						f.Close();
+						break;
+					}
+			};
+			boxes.Start();
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
+			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
+			switching.SwitchToForm(MappedAction.ACTION_HOME_2FT);
+			Assert.IsType<Main2ftUI>(switching.CurrentForm);
+			return u;
+		}
+
+		/// <summary>The screen's key pressed, then the new screen given time to start playing.</summary>
+		static BaseForm Press(Keys key)
+		{
+			FormSwitchingController.GetInstance().CurrentForm.HandleExternalKeyDown(new KeyEventArgs(key));
+			Pump(300);
+			return FormSwitchingController.GetInstance().CurrentForm;
+		}
+
+		static Control Find(Control c, string name)
+		{
+			return c.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// The 2ft main menu skinned from the shipped skin lists its sections in the upper palette, each one usable as
+		/// there are TV and radio channels.
+		/// </summary>
+		[Fact]
+		public void MainMenuListsItsSections()
+		{
+			TestFiles.InOwnDomain(MainMenuListsItsSectionsInItsDomain);
+		}
+
+		static void MainMenuListsItsSectionsInItsDomain()
+		{
+			using (MainForm main = new MainForm())
+			{
+				Home();
+				string sections = "";
+				foreach (Control c in Find(PaletteManager.GetInstance().GetUpperPalette().GetPanel(), "centeredPanel").Controls)
+					if (c.Enabled)
+						sections += c.Name + " ";
+				Assert.Equal("tvButton radioButton mediaButton epgButton teletextButton", sections.TrimEnd());
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
+		/// The TV key on the main menu brings the TV player, which tunes the active list's first channel; channel up
+		/// tunes the next one and its on-screen display shows the new channel's name and number.
+		/// </summary>
+		[Fact]
+		public void TvPlayerTunesAChannelAndShowsItOnItsOsd()
+		{
+			TestFiles.InOwnDomain(TvPlayerTunesAChannelAndShowsItOnItsOsdInItsDomain);
+		}
+
+		static void TvPlayerTunesAChannelAndShowsItOnItsOsdInItsDomain()
+		{
+			using (MainForm main = new MainForm())
+			{
+				string u = Home();
+				BaseForm tv = Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				LORRETOR.Controller.Tv.TvController controller = ControllerManager.GetInstance().CreateTvController();
+				Assert.Equal("One " + u, controller.CurrentChannelName);
+				Assert.Same(tv, Press(Keys.PageUp));
+				Assert.True(controller.IsPlaying(null));
+				Assert.Equal("Two " + u, controller.CurrentChannelName);
+				GalrozaControlBase name = (GalrozaControlBase)Find(main, "channelNameControl"), number = (GalrozaControlBase)Find(main, "channelNumberControl");
+				Assert.Equal("Two " + u, name.Text);
+				Assert.Equal("2", number.Text);
+				Assert.True(name.OsdVisible && number.OsdVisible);
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
+		/// The radio key on the TV player (left without a question: it has no picture-in-picture) brings the radio player,
+		/// which tunes the active list's first station; channel up tunes the next one, shown on its on-screen display.
+		/// </summary>
+		[Fact]
+		public void RadioPlayerTunesAStation()
+		{
+			TestFiles.InOwnDomain(RadioPlayerTunesAStationInItsDomain);
+		}
+
+		static void RadioPlayerTunesAStationInItsDomain()
+		{
+			using (MainForm main = new MainForm())
+			{
+				string u = Home();
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				BaseForm radio = Assert.IsType<RadioPlayer2ftUI>(Press(Keys.F7));
+				LORRETOR.Controller.Radio.RadioController controller = ControllerManager.GetInstance().CreateRadioController();
+				Assert.Equal("Wave " + u, controller.CurrentChannelName);
+				Assert.Same(radio, Press(Keys.PageUp));
+				Assert.True(controller.IsPlaying(null));
+				Assert.Equal("Tide " + u, controller.CurrentChannelName);
+				GalrozaControlBase name = (GalrozaControlBase)Find(main, "channelNameControl");
+				Assert.Equal("Tide " + u, name.Text);
+				Assert.True(name.OsdVisible);
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
+		/// The teletext key on the main menu (the window being the last teletext mode used) brings the TV player and
+		/// opens the teletext window with its navigator on page 100, whose first row's yellow "H" the window draws.
+		/// </summary>
+		[Fact]
+		public void TeletextWindowShowsThePage()
+		{
+			TestFiles.InOwnDomain(TeletextWindowShowsThePageInItsDomain);
+		}
+
+		static void TeletextWindowShowsThePageInItsDomain()
+		{
+			using (MainForm main = new MainForm())
+			{
+				Home();
+				PmcSettingsManager.GetInstance().SetProperty("Teletext.Mode", "1");
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F6));
+				FloatingContainerManager windows = PmcForm.MainForm.FloatingContainerManager;
+				Assert.Equal("100", Find(windows.GetForm(typeof(TeletextNavigator2ftUI)).GetPanel(), "textPage").Text);
+				Control page = Find(Assert.IsType<TeletextPlayer2ftUI>(windows.GetForm(typeof(TeletextPlayer2ftUI))).GetPanel(), "teletextControl");
+				int yellow = 0;
+				for (int i = 0; i < 30 && yellow == 0; i++)
+				{
+					Pump(100);
+					using (Bitmap shown = new Bitmap(page.Width, page.Height))
+					{
+						page.DrawToBitmap(shown, new Rectangle(Point.Empty, page.Size));
+						for (int x = 0; x < shown.Width; x++)
+							for (int y = 0; y < shown.Height; y++)
+							{
+								Color c = shown.GetPixel(x, y);
+								if (c.R > 0xE0 && c.G > 0xE0 && c.B < 0x20)
+									yellow++;
+							}
+					}
+				}
+				Assert.True(yellow > 0);
+				Assert.Null(box);
+			}
+		}
+	}
+}
