@@ -56,13 +56,10 @@ namespace MediaCenter.Tests
 			TransitionMap map = new TransitionMap();
 			map.AddTransition(null, typeof(Main2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_HOME_2FT, null, null, null);
 			map.AddTransition(typeof(Main2ftUI).FullName, typeof(Main2ftUI).FullName, DestinationType.TwoFt, "Again", null, null, null);
-			string skins = TestFiles.NewFolder(); // the form's skin is missing: an empty one
-			Directory.CreateDirectory(Path.Combine(skins, "Default", "LORRETOR.UI.Forms", "Main2ftUI"));
-			File.WriteAllText(Path.Combine(skins, "Default", "LORRETOR.UI.Forms", "Main2ftUI", "Main2ftUI.xml"), "<?xml version=\"1.0\"?><Skin><Main2ftUI Name=\"Main2ftUI\"/></Skin>");
-			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", skins);
+			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Main2ftUI).Assembly.Location), "Skins")); // the shipped skins
 			FormSwitchingController switching = FormSwitchingController.GetInstance();
 			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
-			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // the palettes' skins are missing: each says so in a box
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // any box that comes up is closed, so nothing waits for an answer
 			boxes.Interval = 50;
 			boxes.Tick += delegate
 			{

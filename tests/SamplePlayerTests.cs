@@ -94,8 +94,10 @@ namespace MediaCenter.Tests
 			{
 				k.SetValue("Capture.Path", TestFiles.NewFolder());
 				k.SetValue("Timeshift.Enable", "True");
+				k.SetValue("EPG.LiveStreamDecoder.Enable", "True"); // the info window waits for the live guide decoder
 			}
 			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True");
+			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("EPG.LiveStreamDecoder.Enable", "True");
 			PluginManager pm = PluginManager.Instance;
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new ChannelPersistenceManager();

@@ -37,7 +37,7 @@ namespace MediaCenter.Tests
 		/// each TV station sending teletext page 100 ("Hello" in yellow on row 1); a TV list of the
 		/// three TV channels and a radio list of the two stations are made as the channel editor does.
 		/// </summary>
-		static string Scanned()
+		internal static string Scanned()
 		{
 			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
 			string u = Guid.NewGuid().ToString("N").Substring(0, 6), data = TestFiles.NewFolder();
@@ -71,7 +71,8 @@ namespace MediaCenter.Tests
 				font.Save(Path.Combine(language, "TeletextCharSet.jfn"), ImageFormat.Png);
 			}
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance(); // on a first start it writes its defaults out
-			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language };
+			// the live guide decoding is off: its read needs OleDb, which Mono lacks, and the failed connection's finalizer can end the process
+			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language, "EPG.LiveStreamDecoder.Enable", "False" };
 			for (int i = 0; i < values.Length; i += 2)
 			{
 				using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))

@@ -144,9 +144,13 @@ namespace LORRETOR.PVR.Facade
 			return true;
 		}
 
+		/// <summary>
+		/// False while the player (null: the active one) records.
+		/// </summary>
 		public bool CanShutdownPlayer(Control aPlayer)
 		{
-			return players.Contains(aPlayer) && players.Count > 1;
+			IPlayer player = (aPlayer ?? PlayerProcess.Instance.Player as Control) as IPlayer;
+			return player == null || !RecordingFacade.IsPlayerRecording(player);
 		}
 
 		/// <summary>
