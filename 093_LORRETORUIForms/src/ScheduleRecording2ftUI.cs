@@ -83,6 +83,11 @@ using System.Collections.Generic;
          // for PreRoll and PostRoll
 
         #region Initialization
+        public ScheduleRecording2ftUI()
+        {
+            InitializeComponent();
+        }
+
         protected override void InitializeUIControls()
         {
             // Days before today cannot be picked, so only today's time of day can still land in
