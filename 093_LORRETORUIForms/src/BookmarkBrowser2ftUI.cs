@@ -97,11 +97,11 @@ namespace LORRETOR.UI.Forms
 			// last 15%.
 			int line = bookmarkListBox.AddDescriptionLine((int)(itemSize.Height * 0.1), (int)(itemSize.Height * 0.75));
 
-			bookmarkListBox.AddDescriptionColumn(line, 0, itemSize.Width, ColumnType.Image, "Thumbnail", null);
+			bookmarkListBox.AddDescriptionColumn(line, 0, itemSize.Width, ColumnType.ImageColumn, "Thumbnail", null);
 
 			line = bookmarkListBox.AddDescriptionLine((int)(itemSize.Height * 0.85), (int)(itemSize.Height * 0.15));
 		
-			CompoundItem.StringDescriptor floatingCaptionDescriptor = (CompoundItem.StringDescriptor)bookmarkListBox.AddDescriptionColumn(line, 0, itemSize.Width, ColumnType.Text, "Name", null);
+			Elreno.Spezi.Controls.ListBox.CompoundItem.StringDescriptor floatingCaptionDescriptor = (Elreno.Spezi.Controls.ListBox.CompoundItem.StringDescriptor)bookmarkListBox.AddDescriptionColumn(line, 0, itemSize.Width, ColumnType.StringColumn, "Name", null);
 			floatingCaptionDescriptor.TextManager.CaptionHorizontalAlign	= StringAlignment.Center;
 
 			bookmarkListBox.SetupLayout();

@@ -47,6 +47,7 @@ namespace LORRETOR.UI.Forms
 				panel.BringToFront();
 				Text = currentForm.Text;
 				currentForm.CompleteInitialization();
+				currentForm.ClosedForm += delegate { Close(); };
 			}
 		}
 

@@ -183,12 +183,12 @@ namespace LORRETOR.UI.Forms
 
         private void InitializeComponent()
         {
-            this.audiosLabel = new Elreno.Spezi.Controls.WinLabel();
-            this.audiosCombobox = new Elreno.Spezi.Controls.WinComboBox();
-            this.subtitlesLabel = new Elreno.Spezi.Controls.WinLabel();
-            this.subtitlesCombobox = new Elreno.Spezi.Controls.WinComboBox();
-            this.menusLabel = new Elreno.Spezi.Controls.WinLabel();
-            this.menusComboBox = new Elreno.Spezi.Controls.WinComboBox();
+            this.audiosLabel = new WinLabel();
+            this.audiosCombobox = new WinComboBox();
+            this.subtitlesLabel = new WinLabel();
+            this.subtitlesCombobox = new WinComboBox();
+            this.menusLabel = new WinLabel();
+            this.menusComboBox = new WinComboBox();
             this.panel.SuspendLayout();
             // 
             // panel

@@ -8,6 +8,7 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.UI.FX;
 using LORRETOR.UI.Palettes;
 using Elreno.Spezi.Controls;
+using BraviVia.PMC.UI.Forms;
 using BraviVia.PMC.PMCSettingsManager;
 
 namespace LORRETOR.UI.Forms
@@ -488,7 +489,7 @@ namespace LORRETOR.UI.Forms
             BookmarkBrowser2ftUI ui = new BookmarkBrowser2ftUI(this.PlayerController.GetBookmarkFilter());
             ui.SaveBookmark += OnAddBookmark;
             ui.SelectBookmark += OnSelectBookmark;
-            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true);
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
             ui.SaveBookmark -= OnAddBookmark;
             ui.SelectBookmark -= OnSelectBookmark;
             ui.Dispose();
@@ -521,7 +522,7 @@ namespace LORRETOR.UI.Forms
             }
 
             MovieDvdAudioModes2ftUI ui = new MovieDvdAudioModes2ftUI(this.PlayerController);
-            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true);
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
         }
 
         private void OnPaletteAudioLanguage(object sender, EventArgs e)
@@ -532,7 +533,7 @@ namespace LORRETOR.UI.Forms
             }
 
             MovieDvdAudioLanguages2ftUI ui = new MovieDvdAudioLanguages2ftUI(this.PlayerController);
-            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true);
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
         }
 
         private void OnPaletteMainMenu(object sender, EventArgs e)
@@ -553,7 +554,7 @@ namespace LORRETOR.UI.Forms
             }
 
             MovieDvdLanguages2ftUI ui = new MovieDvdLanguages2ftUI(this.PlayerController);
-            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true);
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
         }
 
         private void OnPaletteAngle(object sender, EventArgs e)
@@ -564,7 +565,7 @@ namespace LORRETOR.UI.Forms
             }
 
             MovieDvdAngles2ftUI ui = new MovieDvdAngles2ftUI(this.PlayerController);
-            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true);
+            PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
         }
 
         private void OnPaletteFastBackward(object sender, EventArgs e)

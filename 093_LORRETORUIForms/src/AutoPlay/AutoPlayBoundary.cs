@@ -70,7 +70,7 @@ namespace LORRETOR.UI.Forms.AutoPlay
             return theInstance;
         }
 
-        private void OnDiskInserted()
+        private void OnDiskInserted(object sender, DiskInsertedEventArgs e)
         {
             // A missing setting converts to false, so autoplay stays off.
             if (Convert.ToBoolean(PmcSettingsManager.GetInstance().GetProperty("General.AutoPlay")) == false)
@@ -84,30 +84,30 @@ namespace LORRETOR.UI.Forms.AutoPlay
                 return;
             }
 
-            var aDiskSupport = controller.QueryDisk();
-            if (aDiskSupport == RemovableItemType.NONE)
+            var aDiskSupport = e.RemovableItemType;
+            if (aDiskSupport == RemovableItemType.itNone)
             {
                 return;
             }
 
             switch (aDiskSupport)
             {
-                case RemovableItemType.CD_ROM:
-                case RemovableItemType.CDDA_ROM:
+                case RemovableItemType.itVCD:
+                case RemovableItemType.itSVCD:
                 // CD_ROM and CDDA_ROM also get the DVD prompt and load as DVD content.
-                case RemovableItemType.DVD_ROM:
+                case RemovableItemType.itDVD:
                     if (MessageBoxResult.FirstButton == SkinedMessageBox.ShowPlayDvdDialog(aDiskSupport))
                     {
-                        SwitchToMoviePage(DiskContents.DVD);
+                        SwitchToMoviePage(DiskContents.Video);
                     }
                     break;
-                case RemovableItemType.AUDIO_CD:
+                case RemovableItemType.itAudioCD:
                     if (MessageBoxResult.FirstButton == SkinedMessageBox.ShowPlayAudioCdDialog())
                     {
-                        SwitchToMusicPage(DiskContents.AUDIO_CD);
+                        SwitchToMusicPage(DiskContents.Audio);
                     }
                     break;
-                case RemovableItemType.DATA_CD_DVD:
+                case RemovableItemType.itFiles:
                 {
                     MediaTypeSelectorUI theMediaTypeSelectorUI;
                     // The selector layout follows the window state, but the page action chosen
@@ -121,14 +121,14 @@ namespace LORRETOR.UI.Forms.AutoPlay
                         theMediaTypeSelectorUI = new MediaTypeSelector2ftUI(MediaSourceType.AutoPlay);
                     }
 
-                    var content = controller.ActualContent;
+                    var content = e.DiscContent;
                     // A flag is enabled only when all its bits are present. For example, content
                     // MUSIC|PHOTO enables music and photo and leaves movie disabled.
-                    theMediaTypeSelectorUI.EnabledMusic = (content & DiskContents.MUSIC) == DiskContents.MUSIC;
-                    theMediaTypeSelectorUI.EnabledMovie = (content & DiskContents.MOVIE) == DiskContents.MOVIE;
-                    theMediaTypeSelectorUI.EnabledPhoto = (content & DiskContents.PHOTO) == DiskContents.PHOTO;
+                    theMediaTypeSelectorUI.EnabledMusic = (content & DiskContents.Music) == DiskContents.Music;
+                    theMediaTypeSelectorUI.EnabledMovie = (content & DiskContents.Movie) == DiskContents.Movie;
+                    theMediaTypeSelectorUI.EnabledPhoto = (content & DiskContents.Photo) == DiskContents.Photo;
 
-                    PmcForm.MainForm.FloatingContainerManager.ShowAsPopup(theMediaTypeSelectorUI, false);
+                    PmcForm.MainForm.FloatingContainerManager.ShowModalContainer(theMediaTypeSelectorUI, LORRETOR.UI.Palettes.TitlebarType.NormalTitlebar);
 
                     // Cancel loads nothing. Any other result is routed by SelectedMedia, and a
                     // value outside the three cases does nothing.
@@ -137,13 +137,13 @@ namespace LORRETOR.UI.Forms.AutoPlay
                         switch (theMediaTypeSelectorUI.SelectedMedia)
                         {
                             case SupportedMediaForBrowse.MOVIES:
-                                SwitchToMoviePage(DiskContents.MOVIE);
+                                SwitchToMoviePage(DiskContents.Movie);
                                 break;
                             case SupportedMediaForBrowse.MUSIC:
-                                SwitchToMusicPage(DiskContents.MUSIC);
+                                SwitchToMusicPage(DiskContents.Music);
                                 break;
                             case SupportedMediaForBrowse.PHOTOS:
-                                SwitchToPhotoPage(DiskContents.PHOTO);
+                                SwitchToPhotoPage(DiskContents.Photo);
                                 break;
                         }
                     }
@@ -160,8 +160,8 @@ namespace LORRETOR.UI.Forms.AutoPlay
             var action = string.Empty;
             switch (aDiskContent)
             {
-                case DiskContents.AUDIO_CD:
-                case DiskContents.MUSIC:
+                case DiskContents.Audio:
+                case DiskContents.Music:
                     // If the playlist fails to load, the action stays empty and no page is
                     // requested.
                     if (controller.LoadPlaylist(aDiskContent))
@@ -178,7 +178,7 @@ namespace LORRETOR.UI.Forms.AutoPlay
             var action = string.Empty;
             switch (aDiskContent)
             {
-                case DiskContents.PHOTO:
+                case DiskContents.Photo:
                     if (controller.LoadPlaylist(aDiskContent))
                     {
                         action = Is10FTFormMode() ? MappedAction.ACTION_AUTOPLAY_PHOTO_10FT : MappedAction.ACTION_PHOTO_2FT;
@@ -194,8 +194,8 @@ namespace LORRETOR.UI.Forms.AutoPlay
             var action = string.Empty;
             switch (aDiskContent)
             {
-                case DiskContents.DVD:
-                case DiskContents.MOVIE:
+                case DiskContents.Video:
+                case DiskContents.Movie:
                     if (controller.LoadPlaylist(aDiskContent))
                     {
                         action = Is10FTFormMode() ? MappedAction.ACTION_AUTOPLAY_MOVIE_10FT : MappedAction.ACTION_MOVIE_2FT;

@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BraviVia.MediaServer;
+using BraviVia.OOF;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.PMCSettingsManager;
+using LORRETOR.Controller;
+using LORRETOR.Controller.AutoPlay;
+using LORRETOR.Controller.Browser;
+using LORRETOR.Controller.Media;
+using LORRETOR.Controller.Music;
+using LORRETOR.Typedefs;
+using LORRETOR.UI.Forms;
+using LORRETOR.UI.FormSwitching;
+using LORRETOR.UI.Main;
+using Xunit;
+
+namespace MediaCenter.Tests
+{
+	public class MediaScreensTests
+	{
+		static void Pump(int ms)
+		{
+			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// The program's main form with its shipped skins, and the form switching controller following a map made
+		/// here from each action to its 2ft form (the program's own map is a hidden resource).
+		/// </summary>
+		static FormSwitchingController Switching()
+		{
+			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
+			TransitionMap map = new TransitionMap();
+			string[] actions = { MappedAction.ACTION_MUSIC_2FT, MappedAction.ACTION_PHOTO_2FT, MappedAction.ACTION_MOVIE_2FT };
+			Type[] players = { typeof(MusicPlayer2ftUI), typeof(PhotoPlayer2ftUI), typeof(MoviePlayer2ftUI) };
+			for (int i = 0; i < actions.Length; i++)
+				map.AddTransition(null, players[i].FullName, DestinationType.TwoFt, actions[i], null, null, null);
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
+			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a palette whose skin is missing says so in a box
+			boxes.Interval = 50;
+			boxes.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal && f.GetType().DeclaringType == typeof(System.Windows.Forms.MessageBox))
+					{
+						f.Close();
+						break;
+					}
+			};
+			boxes.Start();
+			return switching;
+		}
+
+		/// <summary>The folder made an import folder of the media server, which indexes it, as its settings page does.</summary>
+		static void Watched(string folder)
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
+			new PlaylistPersistenceManager().AddWrapper(new PlaylistWrapperMS2());
+			new AlbumPersistenceManager().AddWrapper(new AlbumWrapperMS2());
+			BasePersistenceManager.InitializeAll();
+			IPFolderWatchManager watches = (IPFolderWatchManager)BraviVia.RALRONOR.MediaServer.GetMediaContext().GetService(PluginTypes.FolderWatcher);
+			IPFolderWatch watch = watches.CreateFolderWatch();
+			watch.Name = "Tests";
+			watch.Path = folder;
+			watch.IncludeSubdirectories = true;
+			watch.Enabled = true;
+			watches.Add(watch);
+			((IPWorkflow)watch).Run();
+		}
+
+		static IFolder Find(IFolder folder, string name)
+		{
+			foreach (IItem i in folder.Subitems)
+				if (i.DisplayName == name)
+					return (IFolder)i;
+			return null;
+		}
+
+		/// <summary>
+		/// An album the media server indexed, put in the music player's playlist, is played by the 2ft music player;
+		/// its playlist key opens the playlist browser listing the tracks, and the track clicked there is played.
+		/// </summary>
+		[Fact]
+		public void MusicBrowsedAndATrackPlayed()
+		{
+			TestFiles.InOwnDomain(MusicBrowsedAndATrackPlayedInItsDomain);
+		}
+
+		static void MusicBrowsedAndATrackPlayedInItsDomain()
+		{
+			string folder = TestFiles.NewFolder(), album = "Blue " + Guid.NewGuid().ToString("N");
+			foreach (string n in new[] { "a", "b" })
+				MediaItemsTests.Mp3(Path.Combine(folder, n + ".mp3"), "Ann", album, "Jazz", 2001);
+			Watched(folder);
+			FormSwitchingController switching = Switching();
+			using (MainForm main = new MainForm())
+			{
+				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
+				player.Playlist.Add(Find(MusicController.GetAllMusicAlbums(), album), PlayMode.PlayAllDeep, true);
+				player.Playlist.RefreshList(0);
+				switching.SwitchToForm(MappedAction.ACTION_MUSIC_2FT);
+				BaseForm form = Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
+				Pump(500);
+				Assert.False(player.Playback.IsStopped);
+				Assert.Equal("a", player.Playlist.CurrentItem.DisplayName);
+				form.HandleExternalKeyDown(MappedKey.PLAYLIST.GetKeyEventArgs());
+				BaseForm browser = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PlaylistBrowser2ftUI));
+				ListView list = (ListView)browser.GetPanel().Controls.Find("lstPlaylist", true)[0];
+				Assert.Equal(new[] { "a", "b" }, new[] { list.Items[0].Text, list.Items[1].Text });
+				list.Items[1].Selected = true;
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+				Pump(1500); // the player starts a picked track after a second
+				Assert.Null(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PlaylistBrowser2ftUI)));
+				Assert.Equal("b", player.Playlist.CurrentItem.DisplayName);
+				Assert.False(player.Playback.IsStopped);
+				ControllerManager.GetInstance().ReleaseController(player.GetType());
+			}
+		}
+
+		/// <summary>
+		/// The photos of a folder (as the folder browser hands them over) are shown by the 2ft photo player in its
+		/// window docked in the main form, one after the other as a slideshow.
+		/// </summary>
+		[Fact]
+		public void PhotosOfAFolderShownAsASlideshow()
+		{
+			TestFiles.InOwnDomain(PhotosOfAFolderShownAsASlideshowInItsDomain);
+		}
+
+		static void PhotosOfAFolderShownAsASlideshowInItsDomain()
+		{
+			string folder = TestFiles.NewFolder();
+			for (int i = 0; i < 2; i++)
+				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(8 + 4 * i, 6))
+					b.Save(Path.Combine(folder, "p" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+			FormSwitchingController switching = Switching();
+			PmcSettingsManager.GetInstance().SetProperty("Photo.Duration", "1");
+			using (MainForm main = new MainForm())
+			{
+				MediaPlayerController player = ControllerManager.GetInstance().CreatePhotoMusicController();
+				player.Playlist.Add(new FileFolder(null, "p", folder, FileExtensionFilter.GetPhotoFilter()), PlayMode.PlayAllDeep, false);
+				player.Playlist.RefreshList(0);
+				switching.SwitchToForm(MappedAction.ACTION_PHOTO_2FT);
+				Assert.IsType<PhotoPlayer2ftUI>(switching.CurrentForm);
+				PictureBox shown = (PictureBox)player.Control; // the player's window, docked in the main form
+				Assert.Same(main, shown.FindForm());
+				Assert.Equal(8, shown.Image.Width);
+				for (int i = 0; i < 30 && shown.Image.Width == 8; i++)
+					Pump(100);
+				Assert.Equal(12, shown.Image.Width);
+				ControllerManager.GetInstance().ReleaseController(player.GetType());
+			}
+		}
+
+		/// <summary>
+		/// Of a folder's files the movie filter keeps the movie, which the 2ft movie player plays in its window.
+		/// </summary>
+		[Fact]
+		public void MovieOfAFolderPlayed()
+		{
+			TestFiles.InOwnDomain(MovieOfAFolderPlayedInItsDomain);
+		}
+
+		static void MovieOfAFolderPlayedInItsDomain()
+		{
+			string folder = TestFiles.NewFolder(), film = Path.Combine(folder, "film.aiff");
+			using (BinaryWriter w = new BinaryWriter(File.Create(film))) // 2 s of 8 kHz mono sound: .aiff is a movie extension
+			{
+				w.Write("FORM".ToCharArray()); w.Write(new byte[] { 0, 0, 0x3E, 0xA6 }); w.Write("AIFFCOMM".ToCharArray());
+				w.Write(new byte[] { 0, 0, 0, 18, 0, 1, 0, 0, 0x3E, 0x80, 0, 8, 0x40, 0x0B, 0xFA, 0, 0, 0, 0, 0, 0, 0 });
+				w.Write("SSND".ToCharArray()); w.Write(new byte[] { 0, 0, 0x3E, 0x88, 0, 0, 0, 0, 0, 0, 0, 0 }); w.Write(new byte[16000]);
+			}
+			File.WriteAllText(Path.Combine(folder, "notes.txt"), "no movie");
+			FormSwitchingController switching = Switching();
+			using (MainForm main = new MainForm())
+			{
+				MediaPlayerController player = ControllerManager.GetInstance().CreateMoviePlayerController();
+				player.Playlist.Add(new FileFolder(null, "films", folder, FileExtensionFilter.GetMovieFilter()), PlayMode.PlayAllDeep, false);
+				player.Playlist.RefreshList(0);
+				switching.SwitchToForm(MappedAction.ACTION_MOVIE_2FT);
+				Assert.IsType<MoviePlayer2ftUI>(switching.CurrentForm);
+				Assert.Equal(1, player.Playlist.Count);
+				Assert.Equal(2, player.Duration);
+				Assert.Same(main, player.Control.FindForm());
+				Pump(500);
+				Assert.False(player.Playback.IsStopped);
+				Assert.True(player.Position > 0);
+				ControllerManager.GetInstance().ReleaseController(player.GetType());
+			}
+		}
+
+		/// <summary>
+		/// An audio CD put in a drive: auto-play asks whether to play it, and when the user says so the 2ft music player
+		/// plays its track.
+		/// </summary>
+		[Fact]
+		public void InsertedAudioCdPlayedByTheMusicPlayer()
+		{
+			TestFiles.InOwnDomain(InsertedAudioCdPlayedByTheMusicPlayerInItsDomain);
+		}
+
+		static void InsertedAudioCdPlayedByTheMusicPlayerInItsDomain()
+		{
+			string disc = TestFiles.NewFolder();
+			byte[] track = new byte[44]; // RIFF CDDA, 150 sectors (2 s)
+			System.Text.Encoding.ASCII.GetBytes("RIFF\0\0\0\0CDDA").CopyTo(track, 0);
+			track[36] = 150;
+			File.WriteAllBytes(Path.Combine(disc, "Track01.cda"), track);
+			FormSwitchingController switching = Switching();
+			PmcSettingsManager.GetInstance().SetProperty("General.AutoPlay", "True");
+			using (MainForm main = new MainForm())
+			{
+				LORRETOR.UI.Forms.AutoPlay.AutoPlayBoundary autoPlay = LORRETOR.UI.Forms.AutoPlay.AutoPlayBoundary.GetInstance();
+				autoPlay.SetMode(FormMode.TwoFt);
+				autoPlay.SelectionCompleted += switching.SwitchToForm;
+				bool asked = false;
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer(); // the user plays the CD
+				answer.Interval = 100;
+				answer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+						if (f is LORRETOR.UI.Forms.MessageBox && f.Visible)
+						{
+							asked = true;
+							((Button)f.Controls.Find("buttonPlayAudioCD", true)[0]).PerformClick();
+							break;
+						}
+				};
+				answer.Start();
+				// what the drive monitor reports when a disc goes in: (source, drive, inserted); the disc is read 5 s later
+				DiskInsertedController drives = ControllerManager.GetInstance().CreateDiskInsertedController();
+				typeof(DiskInsertedController).GetMethod("OnDiscStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drives, new object[] { null, disc, true });
+				for (int i = 0; i < 100 && !(switching.CurrentForm is MusicPlayer2ftUI); i++)
+					Pump(100);
+				answer.Stop();
+				Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
+				Assert.True(asked);
+				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
+				Assert.Equal(1, player.Playlist.Count);
+				Pump(500);
+				Assert.False(player.Playback.IsStopped);
+				Assert.True(player.Position > 0);
+				ControllerManager.GetInstance().ReleaseController(player.GetType());
+			}
+		}
+	}
+}
