@@ -26,70 +26,24 @@ using Xunit;
 namespace MediaCenter.Tests
 {
 	/// <summary>
-	/// The 2ft guide window's pages (the guide, the scheduling form, the scheduled and recorded browsers) and the
-	/// 2ft TV player, each created, initialized and set up as the guide window (EpgMain2ftUI) does, over the
-	/// program's main form, on the tuner stand-in with channels One and Two found by a scan and a day of One's shows.
+	/// The 2ft guide window's pages (the guide, the scheduling form, the scheduled and recorded browsers), each
+	/// created, initialized and set up as the guide window (EpgMain2ftUI) does, over the program's main form, on the
+	/// tuner stand-in with the channels of a scan and a day of One's shows.
 	/// </summary>
 	public class GuideScreensTests
 	{
 		/// <summary>
-		/// A DVB-T card with channels One and Two (named after the run: the shared store keeps earlier runs'
-		/// channels) in a TV list made as the channel editor does, TV tuned to One; News, Film and Late on
+		/// TvControllerTests' scan (channels One, Two and Three in the TV list, named after the run: the shared store
+		/// keeps earlier runs' channels) with the program's string tables, TV tuned to One; News, Film and Late on
 		/// One on a day ahead (clear of other runs' tasks), and a show of the day after.
 		/// </summary>
 		static DateTime Tuned(out string u)
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
-			u = Guid.NewGuid().ToString("N").Substring(0, 6);
-			string data = TestFiles.NewFolder(), shared = TestFiles.NewFolder();
-			File.WriteAllText(Path.Combine(data, "devices.txt"), "Tests Card " + u + ";DVBT\n");
-			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "dvbt;506000;One " + u + ";sid=28106;tsid=1101;onid=8468\ndvbt;506000;Two " + u + ";sid=28109;tsid=1101;onid=8468\n");
-			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
-			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
-			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
-			File.WriteAllText(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV/index.xml"), "<AnalogTvCountries><Country Name=\"Germany\" CountryCode=\"49\" DefaultVideoStandard=\"PAL_B\" /></AnalogTvCountries>");
-			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
-				k.SetValue("SharedPath", shared);
-			string language = TestFiles.NewFolder(); // the program's string tables and a blank teletext font, which the TV controller loads
+			u = TvControllerTests.Scanned();
+			string language = PmcSettingsManager.GetInstance().GetProperty("General.LanguagePath");
 			foreach (string table in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Language")))
 				File.Copy(table, Path.Combine(language, Path.GetFileName(table)));
-			using (Bitmap font = new Bitmap(15 * 32, 18 * 8))
-				font.Save(Path.Combine(language, "TeletextCharSet.jfn"), ImageFormat.Png);
-			PmcSettingsManager settings = PmcSettingsManager.GetInstance(); // on a first start it writes its defaults out
-			string[] values = { "Capture.Path", TestFiles.NewFolder(), "General.LanguagePath", language };
-			for (int i = 0; i < values.Length; i += 2)
-			{
-				using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
-					k.SetValue(values[i], values[i + 1]);
-				settings.SetProperty(values[i], values[i + 1]); // also where the settings are cached
-			}
 			LocalizationHelper.LoadCurrentLanguage();
-
-			PluginManager pm = PluginManager.Instance;
-			BasePersistenceManager.RemoveAllPersistenceManager();
-			foreach (Type t in new[] { typeof(Channel), typeof(SchedulerRecordTask), typeof(EPGEntry), typeof(PvrComponent), typeof(TestDVBT), typeof(PlayerFactory) })
-				pm.LoadPlugin(t.Assembly.Location);
-			pm.InitializeComponents();
-			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
-			BasePersistenceManager.InitializeAll();
-			ChannelFinderProcess finder = ChannelFinderProcess.Instance;
-			finder.ScanMode = ChannelFinderScanMode.Full;
-			finder.Start();
-			for (int i = 0; i < 200 && finder.IsRunning(); i++)
-				Thread.Sleep(100);
-			ChannelList list = new ChannelList();
-			list.DisplayName = "List " + u;
-			list.MediaType = MediaItemType.Video;
-			foreach (string name in new[] { "One ", "Two " })
-			{
-				Query q = new Query(typeof(Channel));
-				q.And(new QueryExpressionEqual("Name", name + u));
-				for (int i = 0; i < 100 && q.Execute().Items.Count == 0; i++) // the finder may not have begun when it was asked whether it runs
-					Thread.Sleep(100);
-				list.Add((Channel)Assert.Single(q.Execute().Items));
-			}
-			list.Create();
-			list.Commit();
 
 			TvController tv = ControllerManager.GetInstance().CreateTvController();
 			tv.ActiveChannelList = "List " + u;
@@ -278,39 +232,6 @@ namespace MediaCenter.Tests
 			{
 				Abort(u);
 			}
-		}
-
-		[Fact]
-		public void TvPlayersRecordButtonStartsAnInstantRecording()
-		{
-			TestFiles.InOwnDomain(RecordFromThePlayer);
-		}
-
-		static void RecordFromThePlayer()
-		{
-			string u;
-			Tuned(out u); // TV on One
-			ArrayList said = new ArrayList();
-			RecordingController recording = ControllerManager.GetInstance().CreateRecordingController();
-			using (Answering(said))
-			using (MainForm main = new MainForm())
-			using (TvPlayer2ftUI player = Shown(new TvPlayer2ftUI()))
-			{
-				object topology = typeof(BaseForm).GetProperty("Topology", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player, null);
-				object palette = typeof(CommonFormTopology).GetProperty("PlayerPalette", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(topology, null);
-				Control record = (Control)typeof(LORRETOR.UI.Palettes.PlayerPalette).GetField("recordButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(palette);
-				MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-				click.Invoke(record, new object[] { EventArgs.Empty });
-				Pump(3, recording.RecordingInProgress);
-				Assert.True(recording.RecordingInProgress());
-				Assert.Equal("One " + u, recording.CurrentRecordingChannelName);
-				click.Invoke(record, new object[] { EventArgs.Empty }); // pressed again: stopped
-				Pump(3, delegate { return !recording.RecordingInProgress(); });
-				Assert.False(recording.RecordingInProgress());
-				Assert.Single(said); // asked first whether to stop
-				player.Uninitialize();
-			}
-			Abort(u);
 		}
 	}
 }

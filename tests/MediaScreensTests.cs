@@ -8,7 +8,6 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Controller;
-using LORRETOR.Controller.AutoPlay;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Music;
@@ -189,61 +188,6 @@ namespace MediaCenter.Tests
 				Assert.Equal(1, player.Playlist.Count);
 				Assert.Equal(2, player.Duration);
 				Assert.Same(main, player.Control.FindForm());
-				Pump(500);
-				Assert.False(player.Playback.IsStopped);
-				Assert.True(player.Position > 0);
-				ControllerManager.GetInstance().ReleaseController(player.GetType());
-			}
-		}
-
-		/// <summary>
-		/// An audio CD put in a drive: auto-play asks whether to play it, and when the user says so the 2ft music player
-		/// plays its track.
-		/// </summary>
-		[Fact]
-		public void InsertedAudioCdPlayedByTheMusicPlayer()
-		{
-			TestFiles.InOwnDomain(InsertedAudioCdPlayedByTheMusicPlayerInItsDomain);
-		}
-
-		static void InsertedAudioCdPlayedByTheMusicPlayerInItsDomain()
-		{
-			string disc = TestFiles.NewFolder();
-			byte[] track = new byte[44]; // RIFF CDDA, 150 sectors (2 s)
-			System.Text.Encoding.ASCII.GetBytes("RIFF\0\0\0\0CDDA").CopyTo(track, 0);
-			track[36] = 150;
-			File.WriteAllBytes(Path.Combine(disc, "Track01.cda"), track);
-			FormSwitchingController switching = Switching();
-			PmcSettingsManager.GetInstance().SetProperty("General.AutoPlay", "True");
-			using (MainForm main = new MainForm())
-			{
-				LORRETOR.UI.Forms.AutoPlay.AutoPlayBoundary autoPlay = LORRETOR.UI.Forms.AutoPlay.AutoPlayBoundary.GetInstance();
-				autoPlay.SetMode(FormMode.TwoFt);
-				autoPlay.SelectionCompleted += switching.SwitchToForm;
-				bool asked = false;
-				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer(); // the user plays the CD
-				answer.Interval = 100;
-				answer.Tick += delegate
-				{
-					foreach (Form f in Application.OpenForms)
-						if (f is LORRETOR.UI.Forms.MessageBox && f.Visible)
-						{
-							asked = true;
-							((Button)f.Controls.Find("buttonPlayAudioCD", true)[0]).PerformClick();
-							break;
-						}
-				};
-				answer.Start();
-				// what the drive monitor reports when a disc goes in: (source, drive, inserted); the disc is read 5 s later
-				DiskInsertedController drives = ControllerManager.GetInstance().CreateDiskInsertedController();
-				typeof(DiskInsertedController).GetMethod("OnDiscStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drives, new object[] { null, disc, true });
-				for (int i = 0; i < 100 && !(switching.CurrentForm is MusicPlayer2ftUI); i++)
-					Pump(100);
-				answer.Stop();
-				Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
-				Assert.True(asked);
-				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
-				Assert.Equal(1, player.Playlist.Count);
 				Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);

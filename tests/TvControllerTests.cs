@@ -103,6 +103,8 @@ namespace MediaCenter.Tests
 				{
 					Query q = new Query(typeof(Channel));
 					q.And(new QueryExpressionEqual("Name", names[i] + " " + u));
+					for (int w = 0; w < 100 && q.Execute().Items.Count == 0; w++) // the finder may not have begun when it was asked whether it runs
+						Thread.Sleep(100);
 					channels.Add((Channel)Assert.Single(q.Execute().Items));
 				}
 				channels.Create();

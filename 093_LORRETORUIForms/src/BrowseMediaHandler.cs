@@ -211,6 +211,7 @@ namespace LORRETOR.UI.Forms
 			{
 				player.Playlist.Add(anItem);
 			}
+			player.Playlist.RefreshList(0); // from the first item, as the disc controller starts a disc
 
 			if (switchToHandlers != null)
 			{
