@@ -8,6 +8,7 @@ using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Controller;
+using LORRETOR.Controller.AutoPlay;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Media;
 using LORRETOR.Controller.Music;
@@ -34,6 +35,7 @@ namespace MediaCenter.Tests
 		static FormSwitchingController Switching()
 		{
 			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
+			PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Skins"));
 			TransitionMap map = new TransitionMap();
 			string[] actions = { MappedAction.ACTION_MUSIC_2FT, MappedAction.ACTION_PHOTO_2FT, MappedAction.ACTION_MOVIE_2FT };
 			Type[] players = { typeof(MusicPlayer2ftUI), typeof(PhotoPlayer2ftUI), typeof(MoviePlayer2ftUI) };
@@ -41,7 +43,7 @@ namespace MediaCenter.Tests
 				map.AddTransition(null, players[i].FullName, DestinationType.TwoFt, actions[i], null, null, null);
 			FormSwitchingController switching = FormSwitchingController.GetInstance();
 			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
-			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a palette whose skin is missing says so in a box
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a system box that comes up is closed: nothing waits for an answer
 			boxes.Interval = 50;
 			boxes.Tick += delegate
 			{
@@ -188,6 +190,60 @@ namespace MediaCenter.Tests
 				Assert.Equal(1, player.Playlist.Count);
 				Assert.Equal(2, player.Duration);
 				Assert.Same(main, player.Control.FindForm());
+				Pump(500);
+				Assert.False(player.Playback.IsStopped);
+				Assert.True(player.Position > 0);
+				ControllerManager.GetInstance().ReleaseController(player.GetType());
+			}
+		}
+
+		/// <summary>
+		/// An audio CD put in a drive: the program's auto-play (AutoPlayHandler, whose switch requests the form
+		/// topologies follow) asks whether to play it, and when the user says so the 2ft music player plays its track.
+		/// </summary>
+		[Fact]
+		public void InsertedAudioCdPlayedByTheMusicPlayer()
+		{
+			TestFiles.InOwnDomain(InsertedAudioCdPlayedByTheMusicPlayerInItsDomain);
+		}
+
+		static void InsertedAudioCdPlayedByTheMusicPlayerInItsDomain()
+		{
+			string disc = TestFiles.NewFolder();
+			byte[] track = new byte[44]; // RIFF CDDA, 150 sectors (2 s)
+			System.Text.Encoding.ASCII.GetBytes("RIFF\0\0\0\0CDDA").CopyTo(track, 0);
+			track[36] = 150;
+			File.WriteAllBytes(Path.Combine(disc, "Track01.cda"), track);
+			FormSwitchingController switching = Switching();
+			PmcSettingsManager.GetInstance().SetProperty("General.AutoPlay", "True");
+			using (MainForm main = new MainForm())
+			{
+				main.Mode = FormMode.TwoFt; // as the program's 2ft start sets it
+				AutoPlayHandler.GetInstance().SwitchTo += delegate(object sender, MappedActionEventArgs e) { switching.SwitchToForm(e.MappedAction); };
+				bool asked = false;
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer(); // the user plays the CD
+				answer.Interval = 100;
+				answer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+						if (f is LORRETOR.UI.Forms.MessageBox && f.Visible)
+						{
+							asked = true;
+							((Button)f.Controls.Find("buttonPlayAudioCD", true)[0]).PerformClick();
+							break;
+						}
+				};
+				answer.Start();
+				// what the drive monitor reports when a disc goes in: (source, drive, inserted); the disc is read 5 s later
+				DiskInsertedController drives = ControllerManager.GetInstance().CreateDiskInsertedController();
+				typeof(DiskInsertedController).GetMethod("OnDiscStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drives, new object[] { null, disc, true });
+				for (int i = 0; i < 100 && !(switching.CurrentForm is MusicPlayer2ftUI); i++)
+					Pump(100);
+				answer.Stop();
+				Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
+				Assert.True(asked);
+				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
+				Assert.Equal(1, player.Playlist.Count);
 				Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);

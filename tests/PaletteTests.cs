@@ -85,6 +85,8 @@ namespace MediaCenter.Tests
 				refs += " \"-r:" + Path.Combine(bin, r) + "\"";
 			File.WriteAllText(Path.Combine(dir, "host.cs"), "using System; using System.Windows.Forms; using BraviVia.Misc.Windows; using BraviVia.PMC.Base.IPC; using BraviVia.PMC.Base.IPC.WinMessages; using LORRETOR.UI.Helpers;\nclass Host { static void Main() { " + statements + " } }");
 			Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\" " + refs + " \"" + Path.Combine(dir, "host.cs") + "\"") { UseShellExecute = false }).WaitForExit();
+			using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("General.SkinPath", Path.Combine(bin, "Skins")); // the shipped skins, which the palette reads
 			return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
 		}
 
@@ -115,6 +117,35 @@ namespace MediaCenter.Tests
 				Assert.True(host.WaitForExit(30000));
 				File.Delete(host.StartInfo.Arguments.Trim('"'));
 				Assert.Equal(0, host.ExitCode);            // the palette and its Play button were shown
+				Assert.Equal("1 1", main.Action);          // PLAY_BUTTON, checked after the press
+			}
+		}
+
+		/// <summary>
+		/// The taskbar palette in a process of its own, skinned from the shipped skin (program folder\Skins): a mouse press
+		/// on Play (button down and up) reaches the media program's main window. Without the skin Play has no hit area
+		/// and the press throws in the button's hit test.
+		/// </summary>
+		[Fact]
+		public void MousePressOnTheTaskbarPalettesPlayReachesTheMainWindow()
+		{
+			using (MainWindow main = new MainWindow())
+			{
+				main.Show();
+				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); c.Shown += delegate {\n" +
+					"  Control play = c.Controls.Find(\"playButton\", true)[0];\n" +
+					"  Messages.PostMessage(c.Handle, (int)WinMappedMessages.TASKBAR_PALETTE_ID, new IntPtr(" + main.Handle.ToInt64() + "), IntPtr.Zero);\n" +
+					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
+					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
+					"  Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);\n" +
+					"  Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);\n" +
+					"  Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero);\n" +
+					"}; Application.Run(c);");
+				DateTime end = DateTime.Now.AddSeconds(30);
+				while (main.Action == null && DateTime.Now < end)
+					Application.DoEvents();
+				Assert.True(host.WaitForExit(30000));
+				File.Delete(host.StartInfo.Arguments.Trim('"'));
 				Assert.Equal("1 1", main.Action);          // PLAY_BUTTON, checked after the press
 			}
 		}

@@ -72,7 +72,8 @@ namespace MediaCenter.Tests
 			}
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance(); // on a first start it writes its defaults out
 			// the live guide decoding is off: its read needs OleDb, which Mono lacks, and the failed connection's finalizer can end the process
-			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language, "EPG.LiveStreamDecoder.Enable", "False" };
+			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language, "EPG.LiveStreamDecoder.Enable", "False",
+				"General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Channel).Assembly.Location), "Skins") }; // the shipped skins
 			for (int i = 0; i < values.Length; i += 2)
 			{
 				using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))

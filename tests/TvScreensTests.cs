@@ -32,14 +32,13 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// Scans (TvControllerTests' setup, its lists "List u" and "Radio u" made the active ones), turns off timeshift
-		/// (a channel switch would ask about its buffer), points the skins at the shipped ones and enters the 2ft main menu.
+		/// (a channel switch would ask about its buffer) and enters the 2ft main menu.
 		/// </summary>
 		static string Home()
 		{
 			string u = TvControllerTests.Scanned();
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
 			settings.SetProperty("Timeshift.Enable", "False");
-			settings.SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Main2ftUI).Assembly.Location), "Skins"));
 			ControllerManager cm = ControllerManager.GetInstance();
 			cm.CreateTvController().ActiveChannelList = "List " + u; // kept: a release saves every setting, which is slow
 			cm.CreateRadioController().ActiveChannelList = "Radio " + u;
