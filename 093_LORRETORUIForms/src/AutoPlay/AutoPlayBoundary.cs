@@ -94,7 +94,7 @@ namespace LORRETOR.UI.Forms.AutoPlay
             {
                 case RemovableItemType.itVCD:
                 case RemovableItemType.itSVCD:
-                // CD_ROM and CDDA_ROM also get the DVD prompt and load as DVD content.
+                // VCD and SVCD also get the DVD prompt and load as video content.
                 case RemovableItemType.itDVD:
                     if (MessageBoxResult.FirstButton == SkinedMessageBox.ShowPlayDvdDialog(aDiskSupport))
                     {
