@@ -52,8 +52,9 @@ namespace BraviVia.PMC.Base
 
 		/// <summary>
 		/// Apply, Reset and Restore call the item's own public method of that name, where it has
-		/// one, as the settings pages call them on a list of a device's settings; a failing item is
-		/// skipped.
+		/// one, as the settings pages call them on a list of a device's settings (properties keep
+		/// their values in the settings store); an item whose method throws is skipped, the others
+		/// are still called.
 		/// </summary>
 		public virtual void Apply() { CallItems("Apply"); }
 		public virtual void Reset() { CallItems("Reset"); }
@@ -64,12 +65,16 @@ namespace BraviVia.PMC.Base
 			foreach (object o in ToArray())
 			{
 				System.Reflection.MethodInfo method = o.GetType().GetMethod(methodName, Type.EmptyTypes);
+				if (method == null)
+					continue;
 				try
 				{
-					if (method != null)
-						method.Invoke(o, null);
+					method.Invoke(o, null);
 				}
-				catch { } // a failing item leaves the others to be called
+				catch (Exception e)
+				{
+					BraviVia.QUASL.PTrace.DERR(PTraceConfig.DefaultTraceModule, e);
+				}
 			}
 		}
 	}

@@ -1,13 +1,11 @@
 using System;
-using System.Reflection;
 using BraviVia.PMC.Base;
 
 namespace BraviVia.PMC.Plugins.PVR
 {
 	/// <summary>
 	/// A settings list of a PVR device. Connect, Disconnect and ChannelChanged go to every
-	/// IPvrProperty and every nested list; Apply, Reset and Restore call the item's own public
-	/// method of that name, where it has one (properties keep their values in the settings store).
+	/// IPvrProperty and every nested list; Apply, Reset and Restore are PropertyList's.
 	/// </summary>
 	public class PvrPropertyList : PropertyList
 	{
@@ -45,42 +43,6 @@ namespace BraviVia.PMC.Plugins.PVR
 					(o as IPvrProperty).ChannelChanged();
 				else if (o is PvrPropertyList)
 					(o as PvrPropertyList).ChannelChanged();
-			}
-		}
-
-		public override void Apply()
-		{
-			CallItems("Apply");
-		}
-
-		public override void Reset()
-		{
-			CallItems("Reset");
-		}
-
-		public override void Restore()
-		{
-			CallItems("Restore");
-		}
-
-		/// <summary>
-		/// An item whose method throws is skipped; the others are still called.
-		/// </summary>
-		private void CallItems(string methodName)
-		{
-			foreach (object o in ToArray())
-			{
-				MethodInfo method = o.GetType().GetMethod(methodName, Type.EmptyTypes);
-				if (method == null)
-					continue;
-				try
-				{
-					method.Invoke(o, null);
-				}
-				catch (Exception e)
-				{
-					BraviVia.QUASL.PTrace.DERR(PTraceConfig.DefaultTraceModule, e);
-				}
 			}
 		}
 	}
