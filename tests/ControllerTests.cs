@@ -24,13 +24,13 @@ namespace MediaCenter.Tests
 {
 	public class ControllerTests
 	{
-		static void Pump(int ms)
+		internal static void Pump(int ms)
 		{
 			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(20))
 				Application.DoEvents();
 		}
 
-		static IFolder Find(IFolder folder, string name)
+		internal static IFolder Find(IFolder folder, string name)
 		{
 			foreach (IItem i in folder.Subitems)
 				if (i.DisplayName == name)
@@ -39,7 +39,7 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>The folder made an import folder of the media server, which indexes it, as its settings page does.</summary>
-		static IPFolderWatch Watched(string folder)
+		internal static IPFolderWatch Watched(string folder)
 		{
 			BasePersistenceManager.RemoveAllPersistenceManager();
 			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());

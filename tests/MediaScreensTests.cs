@@ -1,11 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using BraviVia.MediaServer;
-using BraviVia.OOF;
-using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.Controller;
 using LORRETOR.Controller.AutoPlay;
@@ -22,12 +18,6 @@ namespace MediaCenter.Tests
 {
 	public class MediaScreensTests
 	{
-		static void Pump(int ms)
-		{
-			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
-				Application.DoEvents();
-		}
-
 		/// <summary>
 		/// The program's main form with its shipped skins, and the form switching controller following a map made
 		/// here from each action to its 2ft form (the program's own map is a hidden resource).
@@ -58,32 +48,6 @@ namespace MediaCenter.Tests
 			return switching;
 		}
 
-		/// <summary>The folder made an import folder of the media server, which indexes it, as its settings page does.</summary>
-		static void Watched(string folder)
-		{
-			BasePersistenceManager.RemoveAllPersistenceManager();
-			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
-			new PlaylistPersistenceManager().AddWrapper(new PlaylistWrapperMS2());
-			new AlbumPersistenceManager().AddWrapper(new AlbumWrapperMS2());
-			BasePersistenceManager.InitializeAll();
-			IPFolderWatchManager watches = (IPFolderWatchManager)BraviVia.RALRONOR.MediaServer.GetMediaContext().GetService(PluginTypes.FolderWatcher);
-			IPFolderWatch watch = watches.CreateFolderWatch();
-			watch.Name = "Tests";
-			watch.Path = folder;
-			watch.IncludeSubdirectories = true;
-			watch.Enabled = true;
-			watches.Add(watch);
-			((IPWorkflow)watch).Run();
-		}
-
-		static IFolder Find(IFolder folder, string name)
-		{
-			foreach (IItem i in folder.Subitems)
-				if (i.DisplayName == name)
-					return (IFolder)i;
-			return null;
-		}
-
 		/// <summary>
 		/// An album the media server indexed, put in the music player's playlist, is played by the 2ft music player;
 		/// its playlist key opens the playlist browser listing the tracks, and the track clicked there is played.
@@ -99,16 +63,16 @@ namespace MediaCenter.Tests
 			string folder = TestFiles.NewFolder(), album = "Blue " + Guid.NewGuid().ToString("N");
 			foreach (string n in new[] { "a", "b" })
 				MediaItemsTests.Mp3(Path.Combine(folder, n + ".mp3"), "Ann", album, "Jazz", 2001);
-			Watched(folder);
+			ControllerTests.Watched(folder);
 			FormSwitchingController switching = Switching();
 			using (MainForm main = new MainForm())
 			{
 				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
-				player.Playlist.Add(Find(MusicController.GetAllMusicAlbums(), album), PlayMode.PlayAllDeep, true);
+				player.Playlist.Add(ControllerTests.Find(MusicController.GetAllMusicAlbums(), album), PlayMode.PlayAllDeep, true);
 				player.Playlist.RefreshList(0);
 				switching.SwitchToForm(MappedAction.ACTION_MUSIC_2FT);
 				BaseForm form = Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
-				Pump(500);
+				ControllerTests.Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.Equal("a", player.Playlist.CurrentItem.DisplayName);
 				form.HandleExternalKeyDown(MappedKey.PLAYLIST.GetKeyEventArgs());
@@ -117,7 +81,7 @@ namespace MediaCenter.Tests
 				Assert.Equal(new[] { "a", "b" }, new[] { list.Items[0].Text, list.Items[1].Text });
 				list.Items[1].Selected = true;
 				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
-				Pump(1500); // the player starts a picked track after a second
+				ControllerTests.Pump(1500); // the player starts a picked track after a second
 				Assert.Null(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PlaylistBrowser2ftUI)));
 				Assert.Equal("b", player.Playlist.CurrentItem.DisplayName);
 				Assert.False(player.Playback.IsStopped);
@@ -154,7 +118,7 @@ namespace MediaCenter.Tests
 				Assert.Same(main, shown.FindForm());
 				Assert.Equal(8, shown.Image.Width);
 				for (int i = 0; i < 30 && shown.Image.Width == 8; i++)
-					Pump(100);
+					ControllerTests.Pump(100);
 				Assert.Equal(12, shown.Image.Width);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
 			}
@@ -190,7 +154,7 @@ namespace MediaCenter.Tests
 				Assert.Equal(1, player.Playlist.Count);
 				Assert.Equal(2, player.Duration);
 				Assert.Same(main, player.Control.FindForm());
-				Pump(500);
+				ControllerTests.Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
@@ -238,13 +202,13 @@ namespace MediaCenter.Tests
 				DiskInsertedController drives = ControllerManager.GetInstance().CreateDiskInsertedController();
 				typeof(DiskInsertedController).GetMethod("OnDiscStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drives, new object[] { null, disc, true });
 				for (int i = 0; i < 100 && !(switching.CurrentForm is MusicPlayer2ftUI); i++)
-					Pump(100);
+					ControllerTests.Pump(100);
 				answer.Stop();
 				Assert.IsType<MusicPlayer2ftUI>(switching.CurrentForm);
 				Assert.True(asked);
 				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
 				Assert.Equal(1, player.Playlist.Count);
-				Pump(500);
+				ControllerTests.Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());

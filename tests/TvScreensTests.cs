@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using BraviVia.PMC.PMCSettingsManager;
 using Elreno.Spezi.Controls;
@@ -23,12 +22,6 @@ namespace MediaCenter.Tests
 	public class TvScreensTests
 	{
 		static string box; // a box that came up: closed, so that the test fails instead of waiting for an answer
-
-		static void Pump(int ms)
-		{
-			for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
-				Application.DoEvents();
-		}
 
 		/// <summary>
 		/// Scans (TvControllerTests' setup, its lists "List u" and "Radio u" made the active ones), turns off timeshift
@@ -70,7 +63,7 @@ namespace MediaCenter.Tests
 		static BaseForm Press(Keys key)
 		{
 			FormSwitchingController.GetInstance().CurrentForm.HandleExternalKeyDown(new KeyEventArgs(key));
-			Pump(300);
+			ControllerTests.Pump(300);
 			return FormSwitchingController.GetInstance().CurrentForm;
 		}
 
@@ -184,7 +177,7 @@ namespace MediaCenter.Tests
 				int yellow = 0;
 				for (int i = 0; i < 30 && yellow == 0; i++)
 				{
-					Pump(100);
+					ControllerTests.Pump(100);
 					using (Bitmap shown = new Bitmap(page.Width, page.Height))
 					{
 						page.DrawToBitmap(shown, new Rectangle(Point.Empty, page.Size));
