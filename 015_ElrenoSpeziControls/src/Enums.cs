@@ -30,7 +30,9 @@ namespace Elreno.Spezi.Controls
     public enum NavigableSwitchMode
     {
         Automatic = 0,
-        Never = 1
+        Never = 1,
+        // the control never switches itself, but Navigable can still be set (094's Guide10ftUI)
+        Disabled = 2
     }
 
     public enum GalrozaTextAntiAlias
@@ -38,7 +40,11 @@ namespace Elreno.Spezi.Controls
         None = 0,
         Video = 1,
         Screen = 2,
-        WinForms = 3
+        WinForms = 3,
+        // named by 094's 10-ft forms; TextManager draws them with the system default, as the others
+        ClearType = 4,
+        AntiAliasGridFit = 5,
+        AntiAliasCleartype = 6
     }
 
     public enum GalrozaTextStretchModes
@@ -46,6 +52,12 @@ namespace Elreno.Spezi.Controls
         Normal = 0,
         StretchToFit = 1,
         ShrinkToFit = 2,
-        FitHeightToRect = 3
+        FitHeightToRect = 3,
+        // named by 094's 10-ft forms; TextManager draws them unscaled, as Normal
+        FitAllButGrow = 4,
+        FitAllButShrink = 5,
+        AspectFill = 6,
+        Scale = 7,
+        FitControl = 8
     }
 }
