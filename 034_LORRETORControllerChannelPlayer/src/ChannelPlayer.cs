@@ -151,11 +151,13 @@ namespace LORRETOR.Controller.ChannelPlayer {
     public delegate void ClearItemsHandler();
     
     /// <summary>
-    /// Selects how the programme guide view is laid out: by time or by channel.
+    /// Selects how the programme guide view is laid out: by time or by channel. Recording is set
+    /// by 094's TvRecord10ftUI before it opens the guide; the guide then waits for a choice of the two.
     /// </summary>
     public enum EpgMode {
         TimeMode,
-        ChannelMode
+        ChannelMode,
+        Recording
     }
 
     /// <summary>
@@ -163,6 +165,7 @@ namespace LORRETOR.Controller.ChannelPlayer {
     /// </summary>
     public enum TimeIncrementMode {
         Small,
-        Large
+        Large,
+        Hour
     }
 }
