@@ -169,7 +169,7 @@ namespace LORRETOR.UI.Forms.TenFt {
                         e.Handled = true;
                         // Once a schedule is cancelled, a show that is on air goes back to the
                         // broadcasting icon, and any other show gets the not-available icon.
-                        var anImageIndex = StateIndex.NotAvailable;
+                        var anImageIndex = StateIndex.None;
                         if (epgController.IsBroadcasting(aCurrentItem.PMCEpgEntry)) {
                             anImageIndex = StateIndex.Broadcasting;
                         }
@@ -366,7 +366,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             // Start Time
             if (aTimeWidth != 0) {
                 var aTimeDescriptor = (StringDescriptor)
-                                      ItemsListBox.AddDescriptionColumn(aDescriptionLine, 0, aTimeWidth, ColumnType.String, "StartTime", null);
+                                      ItemsListBox.AddDescriptionColumn(aDescriptionLine, 0, aTimeWidth, ColumnType.StringColumn, "StartTime", null);
                 aTimeDescriptor.TextManager.CaptionStretchMode = GalrozaTextStretchModes.FitAllButShrink;
                 aTimeDescriptor.TextManager.CaptionHorizontalAlign = StringAlignment.Center;
                 aTimeDescriptor.TextManager.CaptionVerticalAlign = StringAlignment.Center;
@@ -387,7 +387,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             // Show Title
             if (anInfoWidth != 0) {
                 var aTitleDescriptor = (StringDescriptor)
-                                       ItemsListBox.AddDescriptionColumn(aDescriptionLine, aTimeWidth + aChannelWidth, anInfoWidth, ColumnType.String, "Title", null);
+                                       ItemsListBox.AddDescriptionColumn(aDescriptionLine, aTimeWidth + aChannelWidth, anInfoWidth, ColumnType.StringColumn, "Title", null);
                 aTitleDescriptor.TextManager.CaptionStretchMode = GalrozaTextStretchModes.FitAllButShrink;
                 aTitleDescriptor.TextManager.CaptionHorizontalAlign = StringAlignment.Near;
                 aTitleDescriptor.TextManager.CaptionVerticalAlign = StringAlignment.Center;
@@ -397,7 +397,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             // State Image
             if (aStateWidth != 0) {
                 var aStateDescriptor = (ImageDescriptor)
-                                       ItemsListBox.AddDescriptionColumn(aDescriptionLine, aTimeWidth + aChannelWidth + anInfoWidth, aStateWidth, ColumnType.Image, "StateImage", null);
+                                       ItemsListBox.AddDescriptionColumn(aDescriptionLine, aTimeWidth + aChannelWidth + anInfoWidth, aStateWidth, ColumnType.ImageColumn, "StateImage", null);
                 aStateDescriptor.Alignment = ContentAlignment.MiddleRight;
             }
         }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Elreno.Spezi.Controls;
+using NavigateHandler = Elreno.Elrivia.Controls.NavigateHandler;
 
 using BraviVia.Translation;
 using LORRETOR.Typedefs;

@@ -18,7 +18,7 @@ namespace LORRETOR.UI.Forms.TenFt
             // The controller is only set up once base.Initialize has run, so the media type is
             // forced to radio after it; setting it earlier would be overwritten or hit an unready
             // controller.
-            scheduledRecordingController.CurrentMediaType = ChannelMediaType.Radio;
+            scheduledRecordingController.CurrentMediaType = ChannelMediaType.audioChannel;
         }
 
         protected override BaseFormTopology CreateTopology()

@@ -16,6 +16,7 @@ using Elreno.Spezi.Controls;
 using LORRETOR.Controller.Settings;
 
 using LanguageManager = BraviVia.Translation.LanguageManager;
+using NavigateHandler = Elreno.Elrivia.Controls.NavigateHandler;
 
 namespace LORRETOR.UI.Forms.TenFt {
     /// <summary>
@@ -292,9 +293,9 @@ namespace LORRETOR.UI.Forms.TenFt {
             dayNavigator.SelectedIndex = (int)day.DayOfWeek;
         }
         private Control ControlToSelect() {
-            if (FieldToSelect == Field.CHANNEL) {
+            if (FieldToSelect == Field.Channel) {
                 return channelButton;
-            } else if (FieldToSelect == Field.DAY) {
+            } else if (FieldToSelect == Field.Day) {
                 return dayNavigator;
             }
             return null;
@@ -361,7 +362,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             foreach (string frequency in scheduleFrequencies.Split(new char[] { ',' })) {
                 frequencyNavigator.Model.Add(frequency);
             }
-            // The frequency index is cast straight to PMCScheduledRecordingType, so the translated
+            // The frequency index is cast straight to LORRETORScheduledRecordingType, so the translated
             // list order must match the enum order. An out-of-range type leaves the selection
             // untouched.
             if ((int)scheduledRecordingController.Task.Type <
@@ -411,7 +412,7 @@ namespace LORRETOR.UI.Forms.TenFt {
         private void DiscardChanges() {
             try {
                 scheduledRecordingController.Task.ReloadInternalTask();
-            } catch (ReloadInternalTaskFailedException) {
+            } catch (LORRETOR.Typedefs.ReloadInternalTaskFailedException) {
                 Logger.GetLogger().Error("Failed to reread task");
             }
         }
@@ -600,7 +601,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             adapter.Duration = Temp;
         }
         private void frequencyNavigator_Navigate(object sender, object currentObject) {
-            Frequency = (PMCScheduledRecordingType)frequencyNavigator.SelectedIndex;
+            Frequency = (LORRETORScheduledRecordingType)frequencyNavigator.SelectedIndex;
         }
         private void formatNavigator_Navigate(object sender, object currentObject) {
             Quality = GetRecordingQuality();
@@ -788,18 +789,18 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.recordStopTime = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.galrozaTextControl1 = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.galrozaTextControl2 = new Elreno.Spezi.Controls.GalrozaTextControl();
-            this.dayNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.startHourNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.startMinuteNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.stopHourNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.stopMinuteNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.durationNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.frequencyNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
-            this.formatNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
+            this.dayNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.startHourNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.startMinuteNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.stopHourNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.stopMinuteNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.durationNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.frequencyNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
+            this.formatNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
             this.recordShowDestination = new Elreno.Spezi.Controls.GalrozaTextControl();
-            this.destinationNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
+            this.destinationNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
             this.cancelButton = new Elreno.Spezi.Controls.GalrozaRadioButton();
-            this.preferredDeviceNavigator = new Elreno.Spezi.Controls.GalrozaNavigator();
+            this.preferredDeviceNavigator = new Elreno.Elrivia.Controls.GalrozaNavigator();
             this.deviceLabel = new Elreno.Spezi.Controls.GalrozaTextControl();
             this.panel.SuspendLayout();
             this.SuspendLayout();
@@ -1144,7 +1145,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.dayNavigator.TabIndex = 13;
             this.dayNavigator.Text = "dayNavigator";
             this.dayNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.dayNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.dayNavigator_Navigate);
+            this.dayNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.dayNavigator_Navigate);
             // 
             // startHourNavigator
             // 
@@ -1185,7 +1186,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.startHourNavigator.TabIndex = 14;
             this.startHourNavigator.ExitNavigableState += new System.EventHandler(this.startHourNavigator_ExitNavigableState);
             this.startHourNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.startHourNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.startHourNavigator_Navigate);
+            this.startHourNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.startHourNavigator_Navigate);
             // 
             // startMinuteNavigator
             // 
@@ -1227,7 +1228,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.startMinuteNavigator.ClickPrevious += new System.EventHandler(this.minute_ClickPrev);
             this.startMinuteNavigator.ExitNavigableState += new System.EventHandler(this.startMinuteNavigator_ExitNavigableState);
             this.startMinuteNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.startMinuteNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.startMinuteNavigator_Navigate);
+            this.startMinuteNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.startMinuteNavigator_Navigate);
             this.startMinuteNavigator.ClickNext += new System.EventHandler(this.minute_ClickNext);
             // 
             // stopHourNavigator
@@ -1269,7 +1270,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.stopHourNavigator.TabIndex = 16;
             this.stopHourNavigator.ExitNavigableState += new System.EventHandler(this.stopHourNavigator_ExitNavigableState);
             this.stopHourNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.stopHourNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.stopHourNavigator_Navigate);
+            this.stopHourNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.stopHourNavigator_Navigate);
             // 
             // stopMinuteNavigator
             // 
@@ -1311,7 +1312,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.stopMinuteNavigator.ClickPrevious += new System.EventHandler(this.minute_ClickPrev);
             this.stopMinuteNavigator.ExitNavigableState += new System.EventHandler(this.stopMinuteNavigator_ExitNavigableState);
             this.stopMinuteNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.stopMinuteNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.stopMinuteNavigator_Navigate);
+            this.stopMinuteNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.stopMinuteNavigator_Navigate);
             this.stopMinuteNavigator.ClickNext += new System.EventHandler(this.minute_ClickNext);
             // 
             // durationNavigator
@@ -1352,7 +1353,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.durationNavigator.TabIndex = 18;
             this.durationNavigator.ClickPrevious += new System.EventHandler(this.durationNavigator_ClickPrevious);
             this.durationNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.durationNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.durationNavigator_Navigate);
+            this.durationNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.durationNavigator_Navigate);
             this.durationNavigator.ClickNext += new System.EventHandler(this.durationNavigator_ClickNext);
             // 
             // frequencyNavigator
@@ -1392,7 +1393,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.frequencyNavigator.SelectedIndex = -1;
             this.frequencyNavigator.TabIndex = 19;
             this.frequencyNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.frequencyNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.frequencyNavigator_Navigate);
+            this.frequencyNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.frequencyNavigator_Navigate);
             // 
             // formatNavigator
             // 
@@ -1431,7 +1432,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.formatNavigator.SelectedIndex = -1;
             this.formatNavigator.TabIndex = 21;
             this.formatNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.formatNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.formatNavigator_Navigate);
+            this.formatNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.formatNavigator_Navigate);
             // 
             // recordShowDestination
             // 
@@ -1492,7 +1493,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.destinationNavigator.SelectedIndex = -1;
             this.destinationNavigator.TabIndex = 20;
             this.destinationNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.destinationNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.destinationNavigator_Navigate);
+            this.destinationNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.destinationNavigator_Navigate);
             // 
             // cancelButton
             // 
@@ -1569,7 +1570,7 @@ namespace LORRETOR.UI.Forms.TenFt {
             this.preferredDeviceNavigator.SelectedIndex = -1;
             this.preferredDeviceNavigator.TabIndex = 22;
             this.preferredDeviceNavigator.Leave += new System.EventHandler(this.navigator_Leave);
-            this.preferredDeviceNavigator.Navigate += new Elreno.Spezi.Controls.NavigateHandler(this.preferredDeviceNavigator_Navigate);
+            this.preferredDeviceNavigator.Navigate += new Elreno.Elrivia.Controls.NavigateHandler(this.preferredDeviceNavigator_Navigate);
             // 
             // deviceLabel
             // 

@@ -37,7 +37,7 @@ namespace LORRETOR.UI.Forms.TenFt
         {
             base.Initialize ();
 
-            scheduledRecordingController.CurrentMediaType = ChannelMediaType.TV;
+            scheduledRecordingController.CurrentMediaType = ChannelMediaType.videoChannel;
             Topology.IgnoreNumericInput = true;
         }
 
