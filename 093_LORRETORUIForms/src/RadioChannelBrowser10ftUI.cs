@@ -16,6 +16,7 @@ using LORRETOR.UI.FX;
 
 namespace LORRETOR.UI.Forms
 {
+#if RADIO_PIP_TOPOLOGY // 094's RadioChannelBrowser10ftUI is built; this one creates RadioPipFormTopology (held out, older generation)
   public class RadioChannelBrowser10ftUI : ChannelBrowser10ftUI
   {
     #region Windows Forms Designer generated code
@@ -72,6 +73,7 @@ namespace LORRETOR.UI.Forms
     }
     #endregion
   }
+#endif
 
   #region RadioFavoritesBrowser2ftUI
   /// <summary>
@@ -164,7 +166,7 @@ namespace LORRETOR.UI.Forms
       {
         if (item is ChannelItem)
         {
-          ChannelListViewItem viewItem = new ChannelListViewItem(item as ChannelItem);
+          ChannelListViewItem viewItem = new ChannelListViewItem(item as ChannelItem, null);
           // The match is remembered so it can be focused and scrolled into view once all rows are
           // added.
           if (viewItem.ChannelItem.IsEqual(activeItem))

@@ -22,6 +22,7 @@ using System.Diagnostics;
 
 namespace LORRETOR.UI.Forms
 {
+#if TV_FAVORITES_BROWSER // an older version: the built TvChannelBrowser2ftUI holds the favourites-list logic itself and keeps SelectItem, browserController, channelsList and UpdateListView private; ChannelListNode, below, is built
     public class TvFavoritesBrowser2ftUI : TvChannelBrowser2ftUI
     {
 
@@ -238,6 +239,7 @@ namespace LORRETOR.UI.Forms
         }
         
     }
+#endif
 
     /// <summary>
     /// Tree node that carries its channel folder; its text is the folder display name.
