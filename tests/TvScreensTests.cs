@@ -155,6 +155,40 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>
+		/// The radio favourites popup, shown floating over the radio player as its channel picker is (nothing in the
+		/// program opens it: the transition map is hidden), on the radio browser controller as the picker leaves it:
+		/// the radio lists in its tree, the active one chosen as it holds the station playing, its stations listed.
+		/// </summary>
+		[Fact]
+		public void RadioFavouritesBrowserListsTheActiveList()
+		{
+			TestFiles.InOwnDomain(RadioFavouritesBrowserListsTheActiveListInItsDomain);
+		}
+
+		static void RadioFavouritesBrowserListsTheActiveListInItsDomain()
+		{
+			using (MainForm main = new MainForm())
+			{
+				string u = Home();
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				Assert.IsType<RadioPlayer2ftUI>(Press(Keys.F7));
+				ControllerManager cm = ControllerManager.GetInstance();
+				LORRETOR.Controller.Radio.RadioChannelBrowserController browser = cm.CreateRadioChannelBrowserController();
+				browser.CurrentFolder = new LORRETOR.Controller.Radio.RadioChannelFolder("Radio");
+				browser.SelectedItem = cm.CreateRadioController().CurrentChannelItem;
+				RadioFavoritesBrowser2ftUI favourites = new RadioFavoritesBrowser2ftUI();
+				Assert.True(PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(favourites, true, null));
+				ControllerTests.Pump(300);
+				Assert.Equal("Radio " + u, ((TreeView)Find(favourites.GetPanel(), "listsTree")).SelectedNode.Text);
+				string stations = "";
+				foreach (ListViewItem i in ((ListView)Find(favourites.GetPanel(), "channelsList")).Items)
+					stations += i.Text + " ";
+				Assert.Equal("Wave " + u + " Tide " + u, stations.TrimEnd());
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
 		/// The teletext key on the main menu (the window being the last teletext mode used) brings the TV player and
 		/// opens the teletext window with its navigator on page 100, whose first row's yellow "H" the window draws.
 		/// </summary>
