@@ -12,7 +12,7 @@ namespace BraviVia.PMC.Base.MediaItems
     /// Maps BaseMediaItem objects to media server items. Playlist types are never handled here;
     /// lookups and queries for them return null.
     /// </summary>
-    public class BaseMediaItemWrapperMS2 : BaseWrapper
+    public class BaseMediaItemWrapperMS2 : BaseWrapper, System.ComponentModel.IComponent, System.IDisposable
     {
         public BaseMediaItemWrapperMS2()
             : base(typeof(BaseMediaItem), typeof(BaseMediaItemObjectIDMS2))
@@ -970,7 +970,25 @@ namespace BraviVia.PMC.Base.MediaItems
 
         #endregion
 
+        #region System.ComponentModel.IComponent
+        public event EventHandler Disposed;
 
+        public System.ComponentModel.ISite Site
+        {
+            set
+            {
+            }
+            get
+            {
+                return null;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        #endregion
     }
 
     public class GenreObjectIDMS2 : BaseMediaItemPropertyObjectIDMS2
