@@ -669,9 +669,20 @@ namespace BraviVia.PMC.Tools.SchedulerManager
             ObjectIDManager.CreateObjectIDManager().AddType(typeof(ChannelObjectID));
             new BraviVia.PMC.Base.EPG.EPGEntryPersistenceManager();
             ObjectIDManager.CreateObjectIDManager().AddType(typeof(BraviVia.PMC.Base.EPG.EPGEntryObjectID));
+            // The channel descriptors' stores and finders are components of the PMC plug-ins,
+            // loaded as the settings program loads them; without them no stored channel is active.
+            PluginManager.FilePattern = "PMC.Plugins.*.dll";
+            PluginManager.Instance.LocatePlugins(PluginManager.FullTrustPath);
+            PluginManager.Instance.InitializeComponents();
+            foreach (IObjectID id in PluginManager.Instance.FindComponents(typeof(IObjectID))) {
+                ObjectIDManager.Instance.AddType(id.GetType());
+            }
+            BasePersistenceManager.AddWrappers(PluginManager.Instance.FindComponents(typeof(IWrapper)));
             // Every manager and ID type must be registered before InitializeAll. The watcher is
             // enabled only afterwards, so change events start only after initialization.
             BasePersistenceManager.InitializeAll();
+            // The channels get their stored descriptors, as the recorder's start gives them.
+            BraviVia.PMC.Base.Player.ChannelFinderProcess.InitializeChannels();
             ((SchedulerTaskPersistenceManager)pm).EnableWatcher = true;
         }
 
