@@ -28,7 +28,7 @@ namespace MediaCenter.Tests
 {
 	public class ServicePluginTests
 	{
-		/// <summary>As the service's plug-in manager does: load, make the components, register their object ids, start the stores.</summary>
+		/// <summary>As the service's plug-in manager does: load, make the components, register their object ids, hand the stores their wrappers, start the stores.</summary>
 		internal static PluginManager ServicePlugins(params Type[] fromAssemblies)
 		{
 			PluginManager pm = PluginManager.Instance;
@@ -37,6 +37,7 @@ namespace MediaCenter.Tests
 			pm.InitializeComponents();
 			foreach (IObjectID oid in pm.FindComponents(typeof(IObjectID)))
 				ObjectIDManager.Instance.AddType(oid.GetType());
+			BasePersistenceManager.AddWrappers(pm.FindComponents(typeof(IWrapper)));
 			BasePersistenceManager.InitializeAll();
 			return pm;
 		}
@@ -227,12 +228,7 @@ namespace MediaCenter.Tests
 
 		public static void TrayMenuInTheServiceProcess()
 		{
-			new ChannelPersistenceManager();
-			new SchedulerTaskPersistenceManager();
-			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
-			ObjectIDManager.Instance.AddType(typeof(ChannelObjectID));
-			ObjectIDManager.Instance.AddType(typeof(SchedulerRecordTaskObjectID));
-			BasePersistenceManager.InitializeAll();
+			ServicePlugins(typeof(Channel), typeof(AbstractSchedulerTask)); // the media items' store too: 024's wrapper is one of its components
 			string run = Guid.NewGuid().ToString("N").Substring(0, 8);
 			Channel channel = new Channel();
 			channel.Name = "Tray " + run;
@@ -244,7 +240,7 @@ namespace MediaCenter.Tests
 				SchedulerRecordTask t = new SchedulerRecordTask();
 				t.Channel = channel;
 				t.Type = SchedulerTaskType.RunOnce;
-				t.StartTime = title.StartsWith("Missed") ? DateTime.UtcNow.AddHours(-2) : DateTime.UtcNow.AddDays(1);
+				t.StartTime = title.StartsWith("Missed") ? DateTime.UtcNow.AddHours(-2) : DateTime.UtcNow.AddYears(20); // no later run's scheduler reaches it
 				t.Duration = TimeSpan.FromMinutes(30);
 				t.Title = title;
 				if (title.StartsWith("Missed"))

@@ -36,6 +36,16 @@ namespace MediaCenter.Tests
 			return query.Execute().Items;
 		}
 
+		static ArrayList TaskIDs()
+		{
+			ArrayList ids = new ArrayList();
+			IQueryResult r = new Query(typeof(SchedulerRecordTask)).Execute();
+			if (r != null)
+				foreach (SchedulerRecordTask t in r)
+					ids.Add(t.ObjectID.IDToString());
+			return ids;
+		}
+
 		static ListViewItem Row(ListView list, string text)
 		{
 			foreach (ListViewItem item in list.Items)
@@ -152,6 +162,8 @@ namespace MediaCenter.Tests
 			{
 				if (!recorder.HasExited)
 					recorder.Kill();
+				task.Delete(); // its time has begun: a later test's scheduler would record it beside its own task
+				task.Commit();
 				System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", devices); // the process's other tests' devices
 			}
 		}
@@ -189,21 +201,53 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessages()
 		{
-			TestFiles.InOwnDomain(SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain);
+			string data = TestFiles.NewFolder(), devices = System.Environment.GetEnvironmentVariable("TALDEVEL_DATA");
+			File.WriteAllText(Path.Combine(data, "devices.txt"), "Tests Card " + Guid.NewGuid().ToString("N") + ";FMRadio\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "fm;88800;Manager" + Guid.NewGuid().ToString("N").Substring(0, 8) + "\n");
+			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the tuner stand-in of the scan and of the manager
+			try
+			{
+				TestFiles.InOwnDomain(StationScannedAndStored); // as the Settings program's scan stores it, in another process
+				TestFiles.InOwnDomain(SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain);
+			}
+			finally
+			{
+				System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", devices);
+			}
+		}
+
+		static string Station()
+		{
+			return File.ReadAllText(Path.Combine(System.Environment.GetEnvironmentVariable("TALDEVEL_DATA"), "frequencies.txt")).Split(';')[2].Trim(); // one word: the stores write it as it is
+		}
+
+		static void StationScannedAndStored()
+		{
+			PluginManager pm = ServicePluginTests.ServicePlugins(typeof(PvrComponent), typeof(TestFM), typeof(Channel), typeof(AbstractSchedulerTask));
+			string card = File.ReadAllText(Path.Combine(System.Environment.GetEnvironmentVariable("TALDEVEL_DATA"), "devices.txt")).Split(';')[0];
+			Assert.NotNull(PvrTests.Scanned(pm.FindComponents(typeof(PvrComponent)), card, "FMRadio"));
+			BraviVia.PMC.Base.Player.ChannelFinderProcess.InitializeChannels(); // the station becomes a channel
+			Query ours = new Query(typeof(Channel));
+			ours.And(new QueryExpressionEqual("Name", Station()));
+			string id = ((Channel)Assert.Single(ours.Execute().Items)).ObjectID.IDToString();
+			string channels = Path.Combine(BraviVia.PMC.Base.Environment.DataPath, typeof(Channel).FullName + ".xml");
+			string descriptors = Path.Combine(BraviVia.PMC.Base.Environment.DataPath, typeof(FMRadioPvrChannelDescriptor).FullName + ".xml");
+			for (int i = 0; i < 300 && !(File.Exists(descriptors) && File.ReadAllText(descriptors).Contains(Station()) && File.ReadAllText(channels).Contains(id)); i++)
+				Thread.Sleep(100); // the stores write their files on a timer
 		}
 
 		static void SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain()
 		{
 			Directory.CreateDirectory("C:\\"); // it watches C:\ for its logs: here a folder of that name
+			PluginManager.Instance.LoadPlugin(typeof(TestFM).Assembly.Location); // the tuner's configuration
 			MainForm form = new MainForm(); // it sets up its stores
-			Channel channel = NewChannel("Manager", MediaItemType.Audio);
-			channel.AddChannelDescriptor(new URLChannelDescriptor(channel.Name, "http://127.0.0.1/" + channel.Name, null)); // active, as random tasks want
-			channel.Create();
-			channel.Commit();
 			form.Show();
 			Query ours = new Query(typeof(Channel));
-			ours.And(new QueryExpressionEqual("Name", channel.Name));
-			Assert.True(((Channel)Assert.Single(ours.Execute().Items)).Active); // else the random tasks' draw never ends
+			ours.And(new QueryExpressionEqual("Name", Station()));
+			Channel channel = (Channel)Assert.Single(ours.Execute().Items);
+			Assert.True(channel.Active); // its stored descriptor joined: else the random tasks' draw never ends
+			ArrayList before = TaskIDs();
 			InDialog(Item(form.Menu, "Add Record Task ..."), delegate(Form f)
 			{
 				ComboBox channels = (ComboBox)f.Controls.Find("comboBoxChannels", true)[0];
@@ -212,7 +256,11 @@ namespace MediaCenter.Tests
 						channels.SelectedItem = c;
 			});
 			InDialog(Item(form.Menu, "Add Random Record Tasks ..."), delegate(Form f) { ((NumericUpDown)f.Controls.Find("numericUpDownNumberOfTasks", true)[0]).Value = 2; });
-			Assert.Equal(3, Tasks(channel).Count); // one fixed, two random
+			ArrayList made = TaskIDs();
+			foreach (string id in before)
+				made.Remove(id);
+			Assert.Equal(3, made.Count); // one fixed, two random
+			Assert.NotEmpty(Tasks(channel));
 			Assert.NotNull(Row((ListView)form.Controls.Find("ListView1", true)[0], channel.DisplayName));
 
 			string data = Guid.NewGuid().ToString("N");
@@ -226,6 +274,12 @@ namespace MediaCenter.Tests
 					shown |= row.SubItems[1].Text == "Test.Manager (" + data + ")";
 			}
 			Assert.True(shown);
+			foreach (SchedulerRecordTask t in new Query(typeof(SchedulerRecordTask)).Execute())
+				if (made.Contains(t.ObjectID.IDToString()))
+				{
+					t.Delete(); // they start within minutes: a later test's scheduler would record them beside its own task
+					t.Commit();
+				}
 			form.Hide();
 		}
 
