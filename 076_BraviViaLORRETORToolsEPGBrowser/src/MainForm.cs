@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using BraviVia.OOF;
+using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.Schedule;
@@ -416,6 +417,15 @@ namespace BraviVia.LORRETOR.Tools.EPGBrowser
 		private void InitializePersistenceLayer()
 		{
 			IPersistenceManager p;
+			// The program's plug-ins are loaded as the sample player's start loads them, so that
+			// their stores (such as the GIST guide's entries) and object ID types join these.
+			PluginManager.Instance.LocatePlugins(Application.StartupPath);
+			PluginManager.Instance.InitializeComponents();
+			foreach (IObjectID id in PluginManager.Instance.FindComponents(typeof(IObjectID)))
+				ObjectIDManager.Instance.AddType(id.GetType());
+			System.Collections.ArrayList wrappers = PluginManager.Instance.FindComponents(typeof(IWrapper));
+			if (wrappers.Count > 0)
+				BasePersistenceManager.AddWrappers(wrappers);
 			// Each persisted type gets a manager unless one is already registered, plus its object
 			// ID type. InitializeAll runs last, once all four are set up.
 			p = BasePersistenceManager.GetPersistenceManagerForObject(typeof(DbConnection));
