@@ -483,6 +483,23 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
       }
     }
 
+    /// <summary>
+    /// The entry is stored with its gist channel only: its PMC channel is the one the gist
+    /// channel is mapped to (the first, where several are), as Channels hands them on.
+    /// </summary>
+    public override Channel Channel
+    {
+      get
+      {
+        if (GistChannel != null && GistChannel.Channels != null)
+        {
+          foreach (Channel channel in GistChannel.Channels)
+            return channel;
+        }
+        return base.Channel;
+      }
+    }
+
     public string GistGenreId
     {
       get
