@@ -1,7 +1,13 @@
 using System;
 using System.ComponentModel;
 using System.ServiceProcess;
+using System.IO;
 using System.Timers;
+using System.Windows.Forms;
+using BraviVia.OOF;
+using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
 using LORRETOR.Dordalin.Access;
 
 namespace LORRETOR.Dordalin.Spooler
@@ -103,11 +109,38 @@ namespace LORRETOR.Dordalin.Spooler
             // again.
             if (null == theTimer)
             {
+                InitializePersistenceLayer();
                 theTimer = new System.Timers.Timer();
                 theTimer.Interval = checkMiliseconds;
                 theTimer.Elapsed += new ElapsedEventHandler(theTimer_Elapsed);
                 theTimer.Enabled = true;
             }
+        }
+
+        /// <summary>
+        /// Sets up the stores as the wizard does: the plug-ins of the program's folder bring the
+        /// persistence managers and the object ID types that EPGSync reads channels and stores
+        /// recordings with, and the channels are loaded.
+        /// </summary>
+        private static void InitializePersistenceLayer()
+        {
+            PluginManager.Instance.IgnorePatterns.Add("PMC.Controller.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.DSPC.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.PVR.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.UI.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.Taskbar.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.Interprocess.");
+            PluginManager.Instance.IgnorePatterns.Add("PMC.Settings.");
+            PluginManager.Instance.LocatePlugins(Application.StartupPath);
+            PluginManager.Instance.LoadPlugin(Path.Combine(Application.StartupPath, "OOF.dll"));
+            PluginManager.Instance.InitializeComponents();
+            foreach (IObjectID item in PluginManager.Instance.FindComponents(typeof(IObjectID)))
+            {
+                ObjectIDManager.Instance.AddType(item.GetType());
+            }
+            BasePersistenceManager.InitializeAll();
+            new ChannelPersistenceManager();
+            ChannelFinderProcess.InitializeChannels();
         }
 
         private void theTimer_Elapsed(object sender, ElapsedEventArgs e)
