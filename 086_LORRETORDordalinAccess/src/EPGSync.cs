@@ -178,7 +178,7 @@ namespace LORRETOR.Dordalin.Access {
 					String title = theRowset.GetColumn("title");
 					bool isCreated = false;
 					if (-1 == dordalinJobList.IndexOf(uid)) {
-						isCreated = CreateScheduledRecording(chid, startTime, endTime);
+						isCreated = CreateScheduledRecording(chid, startTime, endTime, title);
 						System.Console.WriteLine("A:{0},{1},{2},{3},{4},{5},{6}", action, uid, title, chname, chid, startTime, endTime);
 						theJobList.Add(new dordalinJob(isCreated ? "+" : "e", chname, startTime, title));
 						if (isCreated) {
@@ -195,7 +195,7 @@ namespace LORRETOR.Dordalin.Access {
 			return true;
 		}
 
-		private bool CreateScheduledRecording(String channelid, String starttime, String endtime) {
+		private bool CreateScheduledRecording(String channelid, String starttime, String endtime, String title) {
 			DateTime aStartTime, anEndTime;
 			try {
 				aStartTime = ParseTime(starttime);
@@ -231,6 +231,7 @@ namespace LORRETOR.Dordalin.Access {
 			ICollection theChannelList = theParser.Execute(theQuery).Items;
 
 			theScheduledRecording.Channel = aChannel;
+			theScheduledRecording.Title = title;
 			theScheduledRecording.Type = SchedulerTaskType.RunOnce;
 			theScheduledRecording.StartTime = aStartTime;
 			theScheduledRecording.Duration = anEndTime - aStartTime;
