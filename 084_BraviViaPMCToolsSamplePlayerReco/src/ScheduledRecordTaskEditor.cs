@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
+using BraviVia.LORRETOR.Base.Record;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.MediaItems.Queries;
@@ -79,8 +80,19 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 			Channel channel = comboBoxChannel.SelectedItem as Channel;
 			TimeSpan duration = TimeSpan.FromMinutes((double)numericUpDownDuration.Value);
 			if (_task == null)
+			{
 				// Creates and commits the task; the list refreshes through the persistence events.
-				_task = RecorderHelper.CreateRecordTask(channel, dateTimePickerStart.Value, duration);
+				// A task that clashes with another is refused, and the dialog stays open.
+				try
+				{
+					_task = RecorderHelper.CreateRecordTask(channel, dateTimePickerStart.Value, duration);
+				}
+				catch (TaskConflictException)
+				{
+					MessageBox.Show(this, "conflict detected. task not created", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
+				}
+			}
 			else
 			{
 				_task.Channel = channel;
