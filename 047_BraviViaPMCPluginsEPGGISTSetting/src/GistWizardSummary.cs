@@ -56,12 +56,23 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 
 			textBox1.Text = Translator.Translated("GIST.Summary.Preparing");
 
-			// The key check and the three count queries run on this worker, so OnActivated returns
-			// with only the "Preparing" text shown.
-			this.thread = new System.Threading.Thread(new System.Threading.ThreadStart(UpdateSummaryWorkder));
-			this.thread.Start();
+			// The key check and the three count queries run on a worker, so OnActivated returns
+			// with only the "Preparing" text shown. The worker hands its text over through the
+			// page's handle, which the page first gets when the wizard adds it after this call: the
+			// worker starts once it exists.
+			if (IsHandleCreated)
+				StartSummaryWorker(this, EventArgs.Empty);
+			else
+				HandleCreated += new EventHandler(StartSummaryWorker);
 
 			PerformLayout();
+		}
+
+		private void StartSummaryWorker(object sender, EventArgs e)
+		{
+			HandleCreated -= new EventHandler(StartSummaryWorker);
+			this.thread = new System.Threading.Thread(new System.Threading.ThreadStart(UpdateSummaryWorkder));
+			this.thread.Start();
 		}
 
 		/// <summary>
@@ -71,8 +82,10 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
 		private void UpdateSummaryWorkder()
 		{
 			UpdateSummary();
-			// the box is the UI thread's: the text is handed over to it
-			textBox1.Invoke(new MethodInvoker(delegate { textBox1.Text = Summary.Instance.ToString(); }));
+			// the box is the UI thread's: the text is posted to it through the page, whose handle
+			// exists (Mono runs an Invoke on the calling thread while the control's creating
+			// thread is not yet recorded, which it is only after HandleCreated)
+			BeginInvoke(new MethodInvoker(delegate { textBox1.Text = Summary.Instance.ToString(); }));
 		}
 
 		private void Translate()
