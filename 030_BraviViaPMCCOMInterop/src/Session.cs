@@ -26,13 +26,16 @@ namespace BraviVia.PMC.COMInterop
         public Session()
         {
             // Order matters: persistence managers must be registered before the channel and task
-            // managers read stored data, and the service starts last.
+            // managers read stored data, and the service starts last, if it isn't running.
             InitializeVersion();
             InitializePersistenceLayer();
             InitializeChannels();
             _channelManager = new ChannelManager();
             _taskManager = new TaskManager();
-            StartPMCS();
+            if (!IsPMCSRunning())
+            {
+                StartPMCS();
+            }
         }
 
         private void InitializeVersion()
@@ -186,7 +189,7 @@ namespace BraviVia.PMC.COMInterop
             string cmd = GetPMCSCommand();
         	string args = GetPMCSArguments();
             // Launch failures are logged, not thrown, so creating a Session never fails on this
-            // step; a second copy may start if one already runs.
+            // step; a second copy may start if one already runs (the constructor asks first).
             if (cmd != null)
             {
                 try
@@ -202,7 +205,9 @@ namespace BraviVia.PMC.COMInterop
         }
         private string GetPMCSCommand()
         {
-            return SharedPath + "\\Programs\\MediaCenterService\\PMC.Service.Main.exe";
+            // The path is built with the system's separator: the service started by a path with
+            // backslashes takes its folder from it, and finds none of its assemblies there.
+            return System.IO.Path.Combine(SharedPath, "Programs", "MediaCenterService", "PMC.Service.Main.exe");
         }
 
         private string GetPMCSArguments()
