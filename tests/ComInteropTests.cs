@@ -1,4 +1,9 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using BraviVia.PMC.Base.IPC;
+using Microsoft.Win32;
 using BraviVia.OOF;
 using BraviVia.PMC.COMInterop;
 using Xunit;
@@ -49,6 +54,57 @@ namespace MediaCenter.Tests
 			Assert.False(film.Verify());
 			clash.Delete();
 			film.Delete();
+		}
+
+		[Fact]
+		public void SessionStartsTheServiceWhenNoneRunsAndItKeepsRunning()
+		{
+			TestFiles.InOwnDomain(SessionStartsTheServiceWhenNoneRunsAndItKeepsRunningInItsDomain);
+		}
+
+		/// <summary>The service processes started from the shared path.</summary>
+		static Process[] Services(string shared)
+		{
+			return Array.FindAll(Process.GetProcesses(), delegate(Process p)
+			{
+				try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(shared); }
+				catch { return false; }
+			});
+		}
+
+		static void SessionStartsTheServiceWhenNoneRunsAndItKeepsRunningInItsDomain()
+		{
+			// the shared path holds the service's folder, here a link to the program's folder; the service's
+			// tray takes its icons from the folder it was started from, lowercased
+			string shared = TestFiles.NewFolder(), bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin"));
+			foreach (string folder in new string[] { "Programs/MediaCenterService", "programs/mediacenterservice" })
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(shared, folder)));
+				Process.Start("ln", "-s " + bin + " " + Path.Combine(shared, folder)).WaitForExit();
+			}
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Northwind Media"))
+				k.SetValue("SharedPath", shared);
+			ManualResetEvent started = new ManualResetEvent(false);
+			IPCMessageManager ipc = IPCMessageManager.Instance;
+			ipc.AddFilter(new IPCMessageFilter("PMCS.Started", delegate { started.Set(); }));
+			ipc.BeginReceive();
+			try
+			{
+				Session session = new Session();
+				Assert.True(started.WaitOne(60000)); // it runs: it tells its start
+				Assert.True(session.IsPMCSRunning());
+				new Session();
+				Thread.Sleep(2000);
+				Assert.Single(Services(shared));
+			}
+			finally
+			{
+				ipc.SendMessage("PMCS.Request.Stop");
+				for (int i = 0; i < 300 && Services(shared).Length > 0; i++)
+					Thread.Sleep(100);
+				foreach (Process p in Services(shared))
+					p.Kill();
+			}
 		}
 	}
 }

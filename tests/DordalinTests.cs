@@ -92,13 +92,6 @@ namespace MediaCenter.Tests
 				Assert.Equal(TimeSpan.FromHours(1), task.Duration);
 				Assert.Equal("i", ((dordalinJob)sync.GetJobsByHand()[0]).Status);
 
-				server.AddJob("anna", "J2", "add", "Das Erste", "101", "2030-03-02 18:00:00 +0100", "2030-03-02 18:30:00 +0100", "Sport");
-				EpgSpooler spooler = new EpgSpooler();
-				Spool(spooler, "OnStart", new object[] { new string[0] });
-				Spool(spooler, "theTimer_Elapsed", null, null);
-				Spool(spooler, "OnStop");
-				Assert.Equal(2, new Query(typeof(SchedulerRecordTask)).Execute().Count);
-
 				Config.GetInstance().SetPassword("nope");
 				Assert.False(sync.GetAccountStatus());
 			}
@@ -106,6 +99,75 @@ namespace MediaCenter.Tests
 			{
 				server.Stop();
 			}
+		}
+
+		[Fact]
+		public void SpoolerStoresTheRecordingsOfItsJobs()
+		{
+			TestFiles.InOwnDomain(SpoolerStoresTheRecordingsOfItsJobsInItsDomain);
+		}
+
+		static void SpoolerStoresTheRecordingsOfItsJobsInItsDomain()
+		{
+			int port = 19000 + new Random().Next(1000);
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), id = new Random().Next(1000, 1000000).ToString();
+			DateTime day = new DateTime(2040, 1, 1).AddDays(new Random().Next(3000));
+			DordalinServer server = new DordalinServer(port);
+			server.AddAccount("berta", "secret", "1", "2039-12-31 00:00:00 +0100", "2039-12-01");
+			server.AddTargetSystem("31", "PC");
+			server.AddJob("berta", "S" + tag, "add", "Sport " + tag, id, day.ToString("yyyy-MM-dd") + " 18:00:00 +0100", day.ToString("yyyy-MM-dd") + " 18:30:00 +0100", "Match " + tag);
+			server.Start();
+			try
+			{
+				PmcSettingsManager.GetInstance().SetProperty("DORDALIN.Target", "127.0.0.1");
+				PmcSettingsManager.GetInstance().SetProperty("DORDALIN.Port", port.ToString());
+				Config.GetInstance().SetAccount("berta");
+				Config.GetInstance().SetPassword("secret");
+				ResourceManager.SetDordaLinJobList("");
+				// the plug-ins of the program's folder that hold the stores, which the spooler's start joins
+				foreach (Type t in new Type[] { typeof(BasePersistenceManager), typeof(Channel), typeof(SchedulerRecordTask) })
+					BraviVia.PMC.Base.PluginManager.Instance.LoadPlugin(t.Assembly.Location);
+				EpgSpooler spooler = new EpgSpooler();
+				Spool(spooler, "OnStart", new object[] { new string[0] });
+				Channel sport = NewChannel("Sport " + tag);
+				sport.DordaLinID = id;
+				sport.Commit();
+				Spool(spooler, "theTimer_Elapsed", null, null);
+				Spool(spooler, "OnStop");
+				SchedulerRecordTask task = (SchedulerRecordTask)Assert.Single(ToolsTests.Tasks(sport));
+				Assert.Equal("Match " + tag, task.Title);
+				Assert.Equal(TimeSpan.FromMinutes(30), task.Duration);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void NewAccountHandsTheSignUpAddressToTheBrowser()
+		{
+			TestFiles.InOwnDomain(NewAccountHandsTheSignUpAddressToTheBrowserInItsDomain);
+		}
+
+		static void NewAccountHandsTheSignUpAddressToTheBrowserInItsDomain()
+		{
+			string name = "new" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			string history = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "IExplore/history.txt");
+			System.Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../bin")); // the wizard's folder, where its start finds the browser by name
+			SamplePlayerTests.Answer<UserDataUI>(delegate(UserDataUI page)
+			{
+				page.UserName = name;
+				page.Password = "pw";
+				page.PasswordConfirmation = "pw";
+				GistTests.Click((Control)GistTests.Field(GistTests.Field(page, "page"), "btnNext"));
+			});
+			object next = typeof(dordalinController).GetMethod("DoCreateAccount", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new dordalinController(), null);
+			Assert.Equal("ST_COMPLETED_WITH_INFO", next.ToString()); // the wizard goes on to its closing page
+			for (int i = 0; i < 200 && !(File.Exists(history) && File.ReadAllText(history).Contains("account=" + name)); i++)
+				System.Threading.Thread.Sleep(100);
+			Assert.Contains("/registration.php?language=", File.ReadAllText(history));
+			Assert.Contains("account=" + name, File.ReadAllText(history));
 		}
 	}
 }

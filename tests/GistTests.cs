@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using BraviVia.OOF;
 using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Schedule;
 using BraviVia.PMC.Plugins.EPG.GIST;
 using BraviVia.PMC.Plugins.EPG.GIST.Settings;
 using BraviVia.PMC.Settings;
@@ -27,17 +28,39 @@ namespace MediaCenter.Tests
 		/// <summary>A GIST server folder for the stand-in: one key, a "de" data set of two channels and four programmes.</summary>
 		static string GistServer()
 		{
-			string server = TestFiles.NewFolder(), data = TestFiles.NewFolder();
-			File.WriteAllText(Path.Combine(server, "keys.txt"), "KEY-1 Normal 2099-12-31\n");
-			File.WriteAllText(Path.Combine(data, "channel.xml"), "<channel><data><ch0>Das Erste</ch0><ch4>1</ch4><ch8>1DC1</ch8></data><data><ch0>ZDF</ch0><ch4>2</ch4><ch8>1DC2</ch8></data></channel>");
-			File.WriteAllText(Path.Combine(data, "p0.xml"), "<pack>" +
+			return GistServer("<data><ch0>Das Erste</ch0><ch4>1</ch4><ch8>1DC1</ch8></data><data><ch0>ZDF</ch0><ch4>2</ch4><ch8>1DC2</ch8></data>",
 				"<data><d2>1</d2><d4>2030-03-01 20:00:00</d4><d5>2030-03-01 20:15:00</d5><d19>Tagesschau</d19><d21>Nachrichten</d21></data>" +
 				"<data><d2>1</d2><d4>2030-03-01 20:15:00</d4><d5>2030-03-01 21:45:00</d5><d19>Tatort</d19></data>" +
 				"<data><d2>2</d2><d4>2030-03-01 19:00:00</d4><d5>2030-03-01 19:20:00</d5><d19>heute</d19></data>" +
-				"<data><d2>99</d2><d4>2030-03-01 19:00:00</d4><d5>2030-03-01 19:20:00</d5><d19>no such channel</d19></data></pack>");
+				"<data><d2>99</d2><d4>2030-03-01 19:00:00</d4><d5>2030-03-01 19:20:00</d5><d19>no such channel</d19></data>");
+		}
+
+		/// <summary>A GIST server folder whose "de" data set holds the channel and programme elements given.</summary>
+		static string GistServer(string channels, string programmes)
+		{
+			string server = TestFiles.NewFolder(), data = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(server, "keys.txt"), "KEY-1 Normal 2099-12-31\n");
+			File.WriteAllText(Path.Combine(data, "channel.xml"), "<channel>" + channels + "</channel>");
+			File.WriteAllText(Path.Combine(data, "p0.xml"), "<pack>" + programmes + "</pack>");
 			Directory.CreateDirectory(Path.Combine(server, "de"));
 			new FastZip().CreateZip(Path.Combine(server, "de/guide.zip"), data, false, null);
 			return server;
+		}
+
+		/// <summary>The wizard's update from its start, as the service runs it: the guide of the server is stored.</summary>
+		static void Update(string server)
+		{
+			GistEnvironment.Key = "KEY-1";
+			GistEnvironment.Locale = "de";
+			ProcessStartInfo start = new ProcessStartInfo("mono", "PMC.Tools.EPG.GIST.Wizard.exe -update");
+			start.WorkingDirectory = Bin;
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.EnvironmentVariables["GIST_SERVER"] = server;
+			Process p = Process.Start(start);
+			string output = p.StandardOutput.ReadToEnd();
+			Assert.True(p.WaitForExit(120000));
+			Assert.Contains("@gistepgdecoder.parse", output);
 		}
 
 		/// <summary>The stores the wizard's Main sets up.</summary>
@@ -60,13 +83,13 @@ namespace MediaCenter.Tests
 			return string.Join(",", (string[])titles.ToArray(typeof(string)));
 		}
 
-		static void Click(Control b)
+		internal static void Click(Control b)
 		{
 			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, new object[] { EventArgs.Empty });
 			Application.DoEvents();
 		}
 
-		static object Field(object o, string n) { return o.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+		internal static object Field(object o, string n) { return o.GetType().GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
 
 		static Control Find(Control p, Type t)
 		{
@@ -95,21 +118,52 @@ namespace MediaCenter.Tests
 
 		static void UpdateDownloadsTheGuideAndStoresItsEntriesInItsDomain()
 		{
-			string server = GistServer();
 			GistStores();
-			GistEnvironment.Key = "KEY-1";
-			GistEnvironment.Locale = "de";
-			ProcessStartInfo start = new ProcessStartInfo("mono", "PMC.Tools.EPG.GIST.Wizard.exe -update");
-			start.WorkingDirectory = Bin;
-			start.UseShellExecute = false;
-			start.RedirectStandardOutput = true;
-			start.EnvironmentVariables["GIST_SERVER"] = server;
-			Process p = Process.Start(start);
-			string output = p.StandardOutput.ReadToEnd();
-			Assert.True(p.WaitForExit(120000));
-			Assert.Contains("@gistepgdecoder.parse", output);
+			Update(GistServer());
 			GistStores();
 			Assert.Equal("heute@ZDF,Tagesschau@Das Erste,Tatort@Das Erste", Titles());
+		}
+
+		[Fact]
+		public void EpgBrowserListsAGistProgrammeOnItsMappedChannelAndRecordsItThere()
+		{
+			TestFiles.InOwnDomain(EpgBrowserListsAGistProgrammeOnItsMappedChannelAndRecordsItThereInItsDomain);
+		}
+
+		static void EpgBrowserListsAGistProgrammeOnItsMappedChannelAndRecordsItThereInItsDomain()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			new ChannelObjectID(); new ChannelPersistenceManager();
+			BasePersistenceManager.InitializeAll();
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), id = new Random().Next(1000, 1000000).ToString();
+			Channel channel = new Channel();
+			channel.Name = "Kanal " + tag;
+			channel.MediaType = MediaItemType.Video;
+			channel.GISTID = id; // mapped to the data set's channel
+			channel.Create();
+			channel.Commit();
+			string day = new DateTime(2040, 1, 1).AddDays(new Random().Next(3000)).ToString("yyyy-MM-dd ");
+			Update(GistServer("<data><ch0>Gist " + tag + "</ch0><ch4>" + id + "</ch4></data>",
+				"<data><d2>" + id + "</d2><d4>" + day + "20:00:00</d4><d5>" + day + "20:15:00</d5><d19>News " + tag + "</d19></data>" +
+				"<data><d2>" + id + "</d2><d4>" + day + "20:15:00</d4><d5>" + day + "21:45:00</d5><d19>Film " + tag + "</d19></data>"));
+			// the plug-ins the program's folder holds, which the browser's start joins
+			foreach (Type t in new Type[] { typeof(EPGEntryPersistenceManager), typeof(SchedulerRecordTask), typeof(GistEPGEntry) })
+				BraviVia.PMC.Base.PluginManager.Instance.LoadPlugin(t.Assembly.Location);
+
+			using (BraviVia.LORRETOR.Tools.EPGBrowser.MainForm form = new BraviVia.LORRETOR.Tools.EPGBrowser.MainForm())
+			{
+				form.Show();
+				ListView entries = (ListView)form.Controls["listView2"];
+				ToolsTests.Row((ListView)form.Controls["listView1"], channel.Name).Selected = true;
+				Application.DoEvents();
+				Assert.Equal("News " + tag, entries.Items[0].Text);
+				EPGEntry news = (EPGEntry)entries.Items[0].GetType().GetProperty("EPGEntry").GetValue(entries.Items[0], null);
+				Assert.Equal("Film " + tag, EPGEntryHelper.GetNextEPGEntry(news).Title); // the sample player's info window's "next"
+				entries.Items[0].Selected = true;
+				Application.DoEvents();
+				((Button)form.Controls["buttonRecord"]).PerformClick();
+			}
+			Assert.Equal("News " + tag, ((SchedulerRecordTask)Assert.Single(ToolsTests.Tasks(channel))).Title);
 		}
 
 		[Fact]
@@ -143,12 +197,13 @@ namespace MediaCenter.Tests
 			Assert.IsType<GistWizardMapping>(form.CurrentPage);
 			Click(form.NextButton);
 			Assert.IsType<GistWizardSummary>(form.CurrentPage);
-			for (int i = 0; i < 50 && !Summary.Instance.ToString().Contains("entries"); i++)
+			TextBox summary = (TextBox)Field(form.CurrentPage, "textBox1");
+			for (int i = 0; i < 50 && !summary.Text.Contains("entries"); i++)
 			{
 				Thread.Sleep(100);
 				Application.DoEvents();
 			}
-			Assert.Contains("Program guide entries: 3", Summary.Instance.ToString());
+			Assert.Contains("Program guide entries: 3", summary.Text);
 			Click(form.CloseButton);
 			Assert.True(form.IsDisposed);
 		}

@@ -49,7 +49,7 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>Answers the next modal dialog of type T as its user would, from a timer of the dialog's message loop.</summary>
-		static void Answer<T>(Action<T> answer) where T : Form
+		internal static void Answer<T>(Action<T> answer) where T : Form
 		{
 			Timer timer = new Timer();
 			timer.Interval = 100;
@@ -378,6 +378,49 @@ namespace MediaCenter.Tests
 			((Button)Field(view, "buttonEdit")).PerformClick();
 			Assert.True(PumpUntil(() => (row = mine()) != null && row.SubItems[2].Text == TimeSpan.FromMinutes(50).ToString()));
 			window.Close();
+		}
+
+		[Fact]
+		public void RecordTaskEditorRefusesATaskThatConflicts()
+		{
+			TestFiles.InOwnDomain(RecordTaskEditorRefusesATaskThatConflictsInItsDomain);
+		}
+
+		static void RecordTaskEditorRefusesATaskThatConflictsInItsDomain()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			new BasePersistenceManager(typeof(Channel)).AddWrapper(new MemoryWrapper(typeof(Channel), typeof(ChannelObjectID)));
+			new BasePersistenceManager(typeof(SchedulerRecordTask)).AddWrapper(new MemoryWrapper(typeof(SchedulerRecordTask), typeof(SchedulerRecordTaskObjectID)));
+			Channel channel = new Channel();
+			channel.Name = "News";
+			channel.MediaType = MediaItemType.Video;
+			channel.Create();
+			channel.Commit();
+			DateTime start = DateTime.Today.AddDays(1000);
+			BraviVia.PMC.Base.Record.RecorderHelper.CreateRecordTask(channel, start, TimeSpan.FromHours(1));
+			string said = null;
+			Timer message = new Timer();
+			message.Interval = 100;
+			message.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+					{
+						said = (string)Field(f, "msgbox_text");
+						f.DialogResult = DialogResult.OK;
+					}
+			};
+			message.Start();
+			using (ScheduledRecordTaskEditor editor = new ScheduledRecordTaskEditor())
+			{
+				editor.Show();
+				((DateTimePicker)Field(editor, "dateTimePickerStart")).Value = start.AddMinutes(30);
+				((Button)Field(editor, "buttonOK")).PerformClick();
+				message.Stop();
+				Assert.Equal("conflict detected. task not created", said);
+				Assert.True(editor.Visible); // the editor stays open for another time
+			}
+			Assert.Single(new Query(typeof(SchedulerRecordTask)).Execute().Items);
 		}
 
 		public class TestProperty : IProperty

@@ -29,7 +29,7 @@ namespace MediaCenter.Tests
 			return Process.Start(start);
 		}
 
-		static ArrayList Tasks(Channel channel)
+		internal static ArrayList Tasks(Channel channel)
 		{
 			Query query = new Query(typeof(SchedulerRecordTask));
 			query.And(new QueryExpressionEqual("ChannelID", channel.ObjectID));
@@ -46,7 +46,7 @@ namespace MediaCenter.Tests
 			return ids;
 		}
 
-		static ListViewItem Row(ListView list, string text)
+		internal static ListViewItem Row(ListView list, string text)
 		{
 			foreach (ListViewItem item in list.Items)
 				if (item.Text == text)
