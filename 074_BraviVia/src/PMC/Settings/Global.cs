@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Base.MediaItems;
+using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Licensing;
 using BraviVia.PMC.PMCSettingsManager;
 using BraviVia.RALRONOR;
@@ -37,7 +38,8 @@ namespace BraviVia.PMC.Settings
 		}
 
 		/// <summary>
-		/// Loads the PMC plug-ins from the main path and opens the persistence layer, once.
+		/// Loads the program's plug-ins from the main path, opens the persistence layer and
+		/// initializes the stored channels, once.
 		/// </summary>
 		public static void Initialize()
 		{
@@ -45,7 +47,9 @@ namespace BraviVia.PMC.Settings
 				return;
 			_initialized = true;
 			PluginManager pm = PluginManager.Instance;
-			PluginManager.FilePattern = "PMC.Plugins.*.dll";
+			// every assembly of the main path, as the other programs load theirs (the pages' loader
+			// leaves its own file pattern here)
+			PluginManager.FilePattern = "*.dll";
 			pm.LocatePlugins(GetMainPathKey());
 			pm.InitializeComponents();
 			new ChannelPersistenceManager(); // the channels and lists the scan, editor and favourites pages store
@@ -53,6 +57,8 @@ namespace BraviVia.PMC.Settings
 			ObjectIDManager.CreateObjectIDManager().AddType(typeof(ChannelObjectID));
 			ObjectIDManager.CreateObjectIDManager().AddType(typeof(ChannelListObjectID));
 			BasePersistenceManager.InitializeAll();
+			// the stored channels get their tuners' descriptors, as in the other programs' starts
+			ChannelFinderProcess.InitializeChannels();
 		}
 
 		public static string GetMainPathKey()
