@@ -5,5 +5,12 @@ namespace BraviVia.PMC.Settings.PMCS {
 		/// </summary>
 		public PMCSSettingsImpl() : base("PMCS", typeof(PMCSPanel)) {
 		}
+
+		/// <summary>
+		/// Saves the settings the page staged.
+		/// </summary>
+		public override void Apply() {
+			Global.SM.SetPMCSettings();
+		}
 	}
 }
