@@ -201,7 +201,7 @@ namespace MediaCenter.Tests
 			File.WriteAllText(Path.Combine(data, "devices.txt"), ""); // no tuners
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
 			int boxes = 0;
-			Timer t = new Timer(); // each WMI query fails here (Mono's System.Management has none) and shows its error in a box
+			Timer t = new Timer(); // a WMI query that fails shows its error in a box
 			t.Interval = 50;
 			t.Tick += delegate
 			{
@@ -215,13 +215,56 @@ namespace MediaCenter.Tests
 			t.Start();
 			SettingsForm form = SettingsWindow();
 			Control page = Select(form, "SysInfo").Page;
-			Assert.True(boxes > 0);
 			Click(page.Controls.Find("buttonTestHDD", true)[0]);
 			t.Stop();
+			Assert.Equal(0, boxes);
+			Assert.NotEqual("", page.Controls.Find("labelCPU1", true)[0].Text.Split(',')[0]); // this machine's processor
+			Assert.Matches(@"^\d+(\.\d+)? [GM]B installed, ", page.Controls.Find("labelMem", true)[0].Text);
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
 			double write = settings.GetPropertyAsDouble("System.HDD.WriteSpeed", 0), read = settings.GetPropertyAsDouble("System.HDD.ReadSpeed", 0);
 			Assert.True(write > 0);
-			Assert.Equal(string.Format("Drive / : write {0:0.0} MB/s, read {1:0.0} MB/s", write / 1024 / 1024, read / 1024 / 1024), page.Controls.Find("labelHDDInfo", true)[0].Text);
+			string disk = page.Controls.Find("labelHDDInfo", true)[0].Text;
+			Assert.Equal(string.Format("Drive / {0}: write {1:0.0} MB/s, read {2:0.0} MB/s", disk.Substring(8, disk.IndexOf(':') - 8), write / 1024 / 1024, read / 1024 / 1024), disk);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void ChannelScannedBeforeOpensInTheEditorDialogAfterARestart()
+		{
+			TestFiles.InOwnDomain(ChannelScannedInItsDomain);
+			TestFiles.InOwnDomain(ChannelOpensAfterARestartInItsDomain); // the program started again on the same tuner and stores
+		}
+
+		static void ChannelScannedInItsDomain()
+		{
+			TunerAndSettingsWindow(Guid.NewGuid().ToString("N").Substring(0, 8)).Dispose();
+		}
+
+		static void ChannelOpensAfterARestartInItsDomain()
+		{
+			string name = File.ReadAllText(Path.Combine(System.Environment.GetEnvironmentVariable("TALDEVEL_DATA"), "frequencies.txt")).Split(';')[2].Trim();
+			PluginManager.Instance.LoadPlugin(typeof(TestAnalog).Assembly.Location);
+			PluginManager.Instance.LoadPlugin(Path.Combine(Bin, "PMC.Plugins.PVR.SettingsUI.dll"));
+			SettingsForm form = SettingsWindow();
+			ISettings editor = Select(form, "Channels.Editor");
+			string opened = null;
+			Timer t = new Timer(); // the window that opens: 060's dialog, or an error box of a channel that can't be played
+			t.Interval = 100;
+			t.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					if (f.Modal)
+					{
+						opened = f.GetType().Name;
+						f.Close();
+					}
+			};
+			t.Start();
+			ChannelTreeView channels = (ChannelTreeView)Field(editor.Page.GetType(), editor.Page, "listView20051");
+			channels.SelectedItem = NodeOf(channels.Nodes, name);
+			Click((Control)Field(editor.Page.GetType(), editor.Page, "pcleButtonEditChannel"));
+			t.Stop();
+			Assert.Equal("PvrChannelDescriptorEditorDialog", opened);
 			form.Dispose();
 		}
 	}

@@ -153,14 +153,9 @@ namespace MediaCenter.Tests
 			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\ndvbs;11836000;Fuenf " + tag + ";sid=28006;tsid=1079;onid=1;sat=130\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
-			string shared = TestFiles.NewFolder();
-			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
-			File.WriteAllText(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV/index.xml"), "<AnalogTvCountries><Country Name=\"Germany\" CountryCode=\"49\" DefaultVideoStandard=\"PAL_B\" /></AnalogTvCountries>");
-			Directory.CreateDirectory(Path.Combine(shared, "Programs/GalrozaPvr/TuningTables/DVBSTuner"));
-			File.WriteAllText(Path.Combine(shared, "Programs/GalrozaPvr/TuningTables/DVBSTuner/index.xml"), "<DvbsSatellites><Satellite Name=\"Astra 19.2E\" Id=\"192\" /><Satellite Name=\"Hotbird 13.0E\" Id=\"130\" /></DvbsSatellites>");
-			foreach (string vendor in new[] { "Elreno Systems", "Northwind Media" })
+			foreach (string vendor in new[] { "Elreno Systems", "Northwind Media" }) // the tuning tables shipped beside the programs, as the README's setup points at them
 				using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\" + vendor))
-					k.SetValue("SharedPath", shared);
+					k.SetValue("SharedPath", Bin);
 			PluginManager.Instance.LoadPlugin(typeof(TestDVBS).Assembly.Location); // the tuners' configurations
 			return SettingsWindow();
 		}
@@ -174,6 +169,7 @@ namespace MediaCenter.Tests
 			guard.Tick += delegate { guard.Stop(); foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.Close(); };
 			guard.Start();
 			ScanSetupPanel setup = (ScanSetupPanel)scan.Page.Controls.Find("scanSetupPanel1", true)[0];
+			Assert.Equal("Start", setup.buttonStart.Text); // from the shipped string table
 			setup.buttonStart_Click(null, EventArgs.Empty);
 			ISettingsManager sm = form.SettingsControl.SettingsManager;
 			for (int i = 0; i < 300 && ((ISettings)sm[sm.SelectedIndex]).Id != "Channels.Favourites"; i++) // the wizard goes on to the favourites
@@ -281,6 +277,106 @@ namespace MediaCenter.Tests
 			Query q = new Query(typeof(ChannelList));
 			q.And(new QueryExpressionEqual("Name", "Liste " + tag));
 			Assert.Equal(1, q.Execute().Count);
+			form.Dispose();
+		}
+
+		[Fact]
+		public void WinampBookmarksAndFavouritesBecomeChannelsInAFullScanWithTheirFinderEnabled()
+		{
+			TestFiles.InOwnDomain(WinampBookmarksAndFavouritesBecomeChannelsInItsDomain);
+		}
+
+		static void WinampBookmarksAndFavouritesBecomeChannelsInItsDomain()
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), favourites = TestFiles.NewFolder(), bookmarks = TestFiles.NewFolder();
+			File.WriteAllText(Path.Combine(favourites, "Fav " + tag + ".url"), "[InternetShortcut]\r\nURL=http://127.0.0.1/" + tag + "/fav.pls\r\n");
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders"))
+				k.SetValue("Favorites", favourites);
+			File.WriteAllText(Path.Combine(bookmarks, "Winamp.bm"), "mms://127.0.0.1/" + tag + "/wa\nWA " + tag + "\n");
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Winamp\Bookmark Manager"))
+				k.SetValue(null, bookmarks);
+			try
+			{
+				SettingsForm form = TunerAndSettingsWindow(tag);
+				ISettings scan = Select(form, "Scan.");
+				foreach (ListViewItem finder in ((ListView)scan.Page.Controls.Find("listViewChannelFinders", true)[0]).Items)
+					if (finder.Text == "URLChannelFinderHost") // the finder of the internet channels, enabled on the scan page
+						finder.Checked = true;
+				Scan(form);
+				Assert.Contains("Fav " + tag, ChannelNames());
+				Assert.Contains("WA " + tag, ChannelNames());
+				form.Dispose();
+			}
+			finally
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(@"Software\Winamp");
+			}
+		}
+
+		[Fact]
+		public void ProfilesPageCreatesChoosesAndDeletesAProfile()
+		{
+			TestFiles.InOwnDomain(ProfilesPageCreatesChoosesAndDeletesAProfileInItsDomain);
+		}
+
+		/// <summary>Confirms the message box the page opens next, as the user would.</summary>
+		static void Confirm()
+		{
+			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+			t.Interval = 100;
+			t.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					if (f.Modal)
+					{
+						t.Stop();
+						f.DialogResult = DialogResult.OK;
+					}
+			};
+			t.Start();
+		}
+
+		static void ProfilesPageCreatesChoosesAndDeletesAProfileInItsDomain()
+		{
+			string name = "Profile " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			SettingsForm form = SettingsWindow();
+			Control page = Select(form, "Profiles").Page;
+			ListView profiles = (ListView)page.Controls.Find("listViewProfiles", true)[0];
+			Answer(name);
+			Click(page.Controls.Find("galrozaButtonNewProfile", true)[0]);
+			profiles.Items[profiles.Items.Count - 1].Selected = true;
+			Confirm();
+			Click(page.Controls.Find("galrozaButtonSelectProfile", true)[0]);
+			Assert.Equal(name, BraviVia.PMC.Base.Profiling.ProfileManager.Instance.Profile);
+			Assert.Equal(name, SettingsHelper.ProfileName); // the PVR plug-in's settings are read from the profile's key
+			Assert.Equal("Profile in use: " + name, ((Label)Field(page, "labelSelectedProfile")).Text);
+			profiles.Items[profiles.Items.Count - 1].Selected = true;
+			Confirm();
+			Click(page.Controls.Find("galrozaButtonDeleteProfile", true)[0]);
+			Assert.Null(BraviVia.PMC.Base.Profiling.ProfileManager.Instance.Profile);
+			Assert.Null(SettingsHelper.ProfileName);
+			Assert.DoesNotContain(name, BraviVia.PMC.Base.Profiling.ProfileManager.Instance.GetAvailableProfileNames());
+			form.Dispose();
+		}
+
+		[Fact]
+		public void ServicePageSavesASettingWhereTheServiceReadsIt()
+		{
+			TestFiles.InOwnDomain(ServicePageSavesASettingWhereTheServiceReadsItInItsDomain);
+		}
+
+		static void ServicePageSavesASettingWhereTheServiceReadsItInItsDomain()
+		{
+			SettingsForm form = SettingsWindow();
+			ISettings page = Select(form, "PMCS");
+			CheckBox notifications = (CheckBox)page.Page.Controls.Find("PMCS.Notifications.Enable", true)[0];
+			string chosen = (!notifications.Checked).ToString();
+			notifications.Checked = !notifications.Checked;
+			using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter"))
+				Assert.NotEqual(chosen, (string)k.GetValue("PMCS.Notifications.Enable")); // staged until the page is applied
+			page.Apply();
+			using (RegistryKey k = Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter")) // where the service's notifications read it
+				Assert.Equal(chosen, (string)k.GetValue("PMCS.Notifications.Enable"));
 			form.Dispose();
 		}
 
