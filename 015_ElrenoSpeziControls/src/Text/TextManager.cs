@@ -14,12 +14,13 @@ namespace Elreno.Spezi.Controls.Text
 	{
 		private StringAlignment hAlign;
 		private StringAlignment vAlign;
-		private Rectangle scaleRectangle;
+		// The whole rectangle (thousandths) and one line unless set: DoPaint's stretch modes divide by both.
+		private Rectangle scaleRectangle = new Rectangle(0, 0, 1000, 1000);
 		private GalrozaTextStretchModes stretchMode;
 		private GalrozaTextAntiAlias antialias;
 		private StringTrimming trimming;
 		private double minWidthShrink;
-		private int maxVisibleLines;
+		private int maxVisibleLines = 1;
 
 		public int MaxVisibleLines
 		{
@@ -84,9 +85,9 @@ namespace Elreno.Spezi.Controls.Text
 
 		public void DoPaint(Graphics gfx, Brush brush, string text, Font font, Rectangle rect, Boolean hotkeyunderline)
 		{
-			// A zero-sized rectangle can't show text, and returning here avoids a division by zero
-			// in the scale rates below.
-			if (rect.Width == 0 || rect.Height == 0) return; // no visible rect
+			// A zero-sized rectangle or an empty text shows nothing, and returning here avoids a
+			// division by zero (an empty text measures 0 wide) in the scale rates below.
+			if (rect.Width == 0 || rect.Height == 0 || String.IsNullOrEmpty(text)) return; // no visible rect or text
 
 			GraphicsState originalState = gfx.Save();
 
