@@ -58,11 +58,13 @@ namespace LORRETOR.UI.Forms
         }
 
         /// <summary>
-        /// Draws the incoming bitmap into the current back buffer at the given origin. It needs a
-        /// prior Attach, or osdBuffer is null. It always returns 0.
+        /// Draws the incoming bitmap into the current back buffer at the given origin. Before an
+        /// Attach or after Dispose there is no buffer, and nothing is drawn. It always returns 0.
         /// </summary>
         public int Update(long bitmapPointer, tagRECT rect, tagPOINT origin)
         {
+            if (this.osdBuffer == null)
+                return 0;
             Bitmap bitmap = (Bitmap)Bitmap.FromHbitmap(new System.IntPtr(bitmapPointer));
             using (Graphics graphics = Graphics.FromImage(this.osdBuffer))
             {
