@@ -243,7 +243,20 @@ namespace LORRETOR.PVR.Facade
 			    return null;
             
             EPGEntryMerger merger = new EPGEntryMerger();
-            ArrayList allEntries = merger.RemoveEqualTimedEvents(queryResult.Items);
+            // The merger drops one channel's duplicates: each channel's entries are merged apart,
+            // then all are ordered by start time again.
+            Hashtable channelEntries = new Hashtable();
+            foreach(EPGEntry epgEntry in queryResult.Items)
+            {
+                string channelID = epgEntry.ChannelID == null ? "" : epgEntry.ChannelID.IDToString();
+                if (channelEntries[channelID] == null)
+                    channelEntries[channelID] = new ArrayList();
+                ((ArrayList)channelEntries[channelID]).Add(epgEntry);
+            }
+            ArrayList allEntries = new ArrayList();
+            foreach(ArrayList entries in channelEntries.Values)
+                allEntries.AddRange(merger.RemoveEqualTimedEvents(entries));
+            allEntries.Sort(new EPGEntryComparer(EPGEntryCompareMethod.StartTime));
 
 		    foreach(EPGEntry epgEntry in allEntries)
 			{
