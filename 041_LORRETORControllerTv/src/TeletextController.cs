@@ -66,7 +66,9 @@ namespace LORRETOR.Controller.Tv
         {
             this.teletextFacade = new TeletextFacade();
             string fontFileName = System.IO.Path.Combine(PMCSettingsManager.PmcSettingsManager.GetInstance().GetProperty("General.LanguagePath"), "TeletextCharSet.jfn");
-            this.fontMozaic = new Bitmap(fontFileName);
+            // Read through the file API, which takes the path as the settings write it
+            // (<program folder>\Language); the image decoder would open that name as it is.
+            this.fontMozaic = new Bitmap(new MemoryStream(File.ReadAllBytes(fontFileName)));
             this.pageBitmap = new Bitmap(600, 468, PixelFormat.Format32bppArgb);
             this.automaticUpdate = true;
             this.displayHiddenSimbols = PMCSettingsManager.PmcSettingsManager.GetInstance().GetPropertyAsBool("Teletext.ShowHiddenText", false);
