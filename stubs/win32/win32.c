@@ -1,38 +1,12 @@
 /* Stand-in for the user32.dll entry points that the programs call on their jobs' paths and that
    Mono does not have. There is no Windows window manager here, so each does the plain thing:
-   ReleaseCapture lets go of nothing and succeeds; SendMessage has no window procedure to reach and
-   answers 0; the window searches (FindWindow, FindWindowEx, EnumChildWindows, GetParent) find no
-   window of another program, so they answer 0 / no call. Mapped by <dllmap dll="user32.dll"> in the
+   ReleaseCapture lets go of nothing and succeeds; the window searches and SendMessage work on the
+   X windows of the display (below, after PostMessage). Mapped by <dllmap dll="user32.dll"> in the
    config files beside the assemblies. */
 
 int ReleaseCapture(void)
 {
 	return 1;
-}
-
-long SendMessage(void *hWnd, int msg, long wParam, long lParam)
-{
-	return 0;
-}
-
-void *FindWindow(const char *className, const char *windowName)
-{
-	return 0;
-}
-
-void *FindWindowEx(void *parent, void *childAfter, const char *className, const char *windowName)
-{
-	return 0;
-}
-
-int EnumChildWindows(void *parent, void *callback, long lParam)
-{
-	return 0;
-}
-
-void *GetParent(void *hWnd)
-{
-	return 0;
 }
 
 /* No window manager to reparent under: the window stays where it is and had no parent before. */
@@ -331,6 +305,186 @@ int SystemParametersInfo(unsigned action, unsigned param, void *pvParam, unsigne
 	if (area)
 		X(int, XFree, (void *))(area);
 	return 1;
+}
+
+/* user32 window search and messages, on the same X display. Under Mono a control is two X windows: an
+   outer one that holds its name (WM_NAME, the control's text) and, inside it, its handle, which holds
+   the outer windows of its children. Windows here have no classes (Mono's X windows carry none): a
+   class name the caller gives is looked for as the window's name, the window name where no class is
+   given; the taskbar host stand-in (stubs/LORRETOR.Taskbar) names its windows after the classes the
+   program looks for. */
+#include <unistd.h>
+
+typedef int (*EnumChildProc)(void *hWnd, long lParam);
+
+/* The X children of a window (of the root for 0), freed with XFree. */
+static unsigned Children(void *d, unsigned long w, unsigned long **children)
+{
+	unsigned long root, parent;
+	unsigned count = 0;
+	*children = 0;
+	if (!w)
+		w = X(unsigned long, XDefaultRootWindow, (void *))(d);
+	X(int, XQueryTree, (void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned *))(d, w,
+		&root, &parent, children, &count);
+	return count;
+}
+
+static unsigned long Parent(void *d, unsigned long w)
+{
+	unsigned long root, parent = 0, *children = 0;
+	unsigned count;
+	X(int, XQueryTree, (void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned *))(d, w,
+		&root, &parent, &children, &count);
+	if (children)
+		X(int, XFree, (void *))(children);
+	return parent == root ? 0 : parent;
+}
+
+/* The handle of the control whose outer window this is (0 for an X window of no control). */
+static unsigned long Handle(void *d, unsigned long outer)
+{
+	unsigned long *children, handle;
+	handle = Children(d, outer, &children) > 0 ? children[0] : 0;
+	if (children)
+		X(int, XFree, (void *))(children);
+	return handle;
+}
+
+static int Named(void *d, unsigned long outer, const char *className, const char *windowName)
+{
+	const char *wanted = className ? className : windowName;
+	char *name = 0;
+	int match;
+	if (!wanted)
+		return 1;
+	X(int, XFetchName, (void *, unsigned long, char **))(d, outer, &name);
+	match = strcmp(name ? name : "", wanted) == 0;
+	if (name)
+		X(int, XFree, (void *))(name);
+	return match;
+}
+
+/* The first child of the parent (of the screen for 0) after childAfter with the name. */
+void *FindWindowEx(void *parent, void *childAfter, const char *className, const char *windowName)
+{
+	void *d = display();
+	unsigned long *children, found = 0;
+	unsigned i, count;
+	int after = childAfter == 0;
+	if (!d)
+		return 0;
+	count = Children(d, (unsigned long)parent, &children);
+	for (i = 0; i < count && !found; i++)
+	{
+		unsigned long handle = Handle(d, children[i]);
+		if (handle && after && Named(d, children[i], className, windowName))
+			found = handle;
+		after = after || (handle && handle == (unsigned long)childAfter);
+	}
+	if (children)
+		X(int, XFree, (void *))(children);
+	return (void *)found;
+}
+
+void *FindWindow(const char *className, const char *windowName)
+{
+	return FindWindowEx(0, 0, className, windowName);
+}
+
+/* Each child, then its children, until the callback answers 0. */
+static int Enumerate(void *d, unsigned long w, EnumChildProc callback, long lParam)
+{
+	unsigned long *children;
+	unsigned i, count = Children(d, w, &children);
+	int go = 1;
+	for (i = 0; i < count && go; i++)
+	{
+		unsigned long handle = Handle(d, children[i]);
+		if (handle)
+			go = callback((void *)handle, lParam) && Enumerate(d, handle, callback, lParam);
+	}
+	if (children)
+		X(int, XFree, (void *))(children);
+	return go;
+}
+
+int EnumChildWindows(void *parent, EnumChildProc callback, long lParam)
+{
+	void *d = display();
+	return d && Enumerate(d, (unsigned long)parent, callback, lParam);
+}
+
+/* The handle of the control holding the window's outer window; 0 for a top-level window. */
+void *GetParent(void *hWnd)
+{
+	void *d = display();
+	unsigned long outer = d && hWnd ? Parent(d, (unsigned long)hWnd) : 0;
+	return (void *)(outer ? Parent(d, outer) : 0);
+}
+
+/* The process of the window's X client (the X server knows each client's process: X-Resource, libXRes); 0 for none. */
+static int WindowProcess(void *d, unsigned long w)
+{
+	static void *res;
+	typedef struct { unsigned long client; unsigned mask; } Spec;
+	typedef struct { Spec spec; long length; void *value; } Id;
+	Spec spec = { w, 2 };	/* XRES_CLIENT_ID_PID_MASK */
+	Id *ids = 0;
+	long count = 0;
+	int pid = 0;
+	if (!res)
+		res = dlopen("libXRes.so.1", RTLD_LAZY);
+	if (!res || ((int (*)(void *, long, Spec *, long *, Id **))dlsym(res, "XResQueryClientIds"))(d, 1, &spec, &count, &ids) != 0)
+		return 0;	/* not Success */
+	if (count > 0)
+		pid = ((int (*)(Id *))dlsym(res, "XResGetClientPid"))(ids);
+	((void (*)(long, Id *))dlsym(res, "XResClientIdsDestroy"))(count, ids);
+	return pid > 0 ? pid : 0;
+}
+
+/* Whether the window is in the tree below top (the screen's for 0). */
+static int InTree(void *d, unsigned long top, unsigned long w)
+{
+	unsigned long *children;
+	unsigned i, count = Children(d, top, &children);
+	int found = 0;
+	for (i = 0; i < count && !found; i++)
+		found = children[i] == w || InTree(d, children[i], w);
+	if (children)
+		X(int, XFree, (void *))(children);
+	return found;
+}
+
+/* The window's process; its thread is not known here, so the answer is the process too (0: no window). */
+unsigned GetWindowThreadProcessId(void *hWnd, unsigned *processId)
+{
+	void *d = display();
+	unsigned pid = d && hWnd && InTree(d, 0, (unsigned long)hWnd) ? WindowProcess(d, (unsigned long)hWnd) : 0;
+	if (processId)
+		*processId = pid;
+	return pid;
+}
+
+/* A message for another process's window is handed on as PostMessage does, and so is not waited for;
+   WM_COPYDATA (0x4A), whose data stays in this process, is refused, as PostMessage refuses it. A window
+   of this process has no window procedure to reach from here: nothing is sent. The answer is 0. */
+long SendMessage(void *hWnd, int msg, long wParam, long lParam)
+{
+	unsigned pid = GetWindowThreadProcessId(hWnd, 0);
+	if (pid != 0 && pid != (unsigned)getpid() && msg != 0x4A)
+		PostMessage(hWnd, msg, wParam, lParam);
+	return 0;
+}
+
+/* gdi32's DeleteObject for the bitmap handles Mono's Bitmap.GetHbitmap makes (015's OSD panel; gdi32.dll mapped
+   here by BraviVia.BaseControls.dll.config): there such a handle is a GDI+ image of libgdiplus, released as one. */
+int DeleteObject(void *handle)
+{
+	static void *gdiplus;
+	if (!gdiplus)
+		gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
+	return gdiplus && handle && ((int (*)(void *))dlsym(gdiplus, "GdipDisposeImage"))(handle) == 0;
 }
 
 /* kernel32's private-profile calls of 073's remote-control page (kernel32.dll mapped here by PMC.Settings.dll.config):
