@@ -219,7 +219,7 @@ namespace Interop.TaldeVel
 	/// <summary>
 	/// A file writer: while its PVR runs, it writes the stream it gets to the file named by
 	/// SetFile, in MPEG-2 program stream packs of the station and position, at the compressor's
-	/// bit rate (2000 kbit/s when the compressor sets none).
+	/// bit rate, in bit/s as the recording formats set it (2000 kbit/s when the compressor sets none).
 	/// </summary>
 	internal class FileDestination : Destination, IFileDestination
 	{
@@ -288,8 +288,8 @@ namespace Interop.TaldeVel
 					return;
 				int rate = _pvr.Compressor is Compressor ? ((Compressor)_pvr.Compressor).BitRate : 0;
 				if (rate <= 0)
-					rate = 2000;
-				int bytes = rate * 1000 / 8 * Tick / 1000;
+					rate = 2000000;
+				int bytes = rate / 8 * Tick / 1000;
 				string station = _pvr.TunedStationName;
 				byte[] text = Encoding.ASCII.GetBytes((station == null ? "no signal" : station) + " " + (_written * Tick) + " ms");
 				byte[] pack = new byte[bytes];
