@@ -2,6 +2,7 @@
 // interfaces, a container window at the taskbar's place, and the launcher that makes the control by name.
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BraviVia.PMC.Base.IPC.WinMessages;
 
@@ -32,24 +33,34 @@ namespace LORRETOR.Taskbar
 	}
 
 	/// <summary>
-	/// The deskband window: a borderless window at the lower right of the screen that holds the
-	/// control's panel. The program finds it and sends it the palette id query (TASKBAR_PALETTE_ID,
-	/// wparam its receiver window), which is handed on to the control as a ping.
+	/// The taskbar: a borderless window at the lower right of the screen, named as the program looks
+	/// for it (the window search of stubs/win32 goes by name: "Shell_TrayWnd" holding "ReBarWindow32"),
+	/// whose deskband window, the rebar's child, holds the control's panel. The program finds the
+	/// deskband window and sends it the palette id query (TASKBAR_PALETTE_ID, wparam its receiver
+	/// window), which is handed on to the control as a ping.
 	/// </summary>
 	public class TaskbarContainer : Form, ITaskbarContainer
 	{
 		private ITaskbarControl control;
+		private Control band;
 
 		public TaskbarContainer(ITaskbarControl control)
 		{
 			this.control = control;
+			Text = "Shell_TrayWnd";
 			FormBorderStyle = FormBorderStyle.None;
 			ShowInTaskbar = false;
 			TopMost = true;
 			StartPosition = FormStartPosition.Manual;
+			Control rebar = new Control("ReBarWindow32");
+			rebar.Dock = DockStyle.Fill;
+			band = new Band(control);
+			band.Dock = DockStyle.Fill;
+			rebar.Controls.Add(band);
+			Controls.Add(rebar);
 			control.SetContainer(this);
 			control.Initialize();
-			Controls.Add(control.GetControl());
+			band.Controls.Add(control.GetControl());
 			RefreshContainer();
 		}
 
@@ -83,10 +94,10 @@ namespace LORRETOR.Taskbar
 		public void RefreshContainer()
 		{
 			Control panel = control.GetControl();
-			if (panel.Parent != this)
+			if (panel.Parent != band)
 			{
-				Controls.Clear();
-				Controls.Add(panel);
+				band.Controls.Clear();
+				band.Controls.Add(panel);
 			}
 			panel.Location = Point.Empty;
 			ClientSize = panel.Size;
@@ -94,19 +105,38 @@ namespace LORRETOR.Taskbar
 			Location = new Point(area.Right - Width, area.Bottom - Height);
 		}
 
-		protected override void WndProc(ref Message m)
-		{
-			if (m.Msg == (int)WinMappedMessages.TASKBAR_PALETTE_ID)
-			{
-				control.Ping(m.WParam.ToInt32());
-			}
-			base.WndProc(ref m);
-		}
-
 		protected override void OnClosed(EventArgs e)
 		{
 			control.Uninitialize(true);
 			base.OnClosed(e);
+		}
+
+		/// <summary>
+		/// The deskband window. Mono's own mouse-enter message has the query's number (0x401), with whatever
+		/// wparam the message before had: only a query carries a window, the program's, of another process.
+		/// </summary>
+		private class Band : Control
+		{
+			private ITaskbarControl control;
+
+			public Band(ITaskbarControl control)
+			{
+				this.control = control;
+			}
+
+			[DllImport("user32.dll")]
+			private static extern int GetWindowThreadProcessId(IntPtr hWnd, out int processId);
+
+			protected override void WndProc(ref Message m)
+			{
+				int process;
+				if (m.Msg == (int)WinMappedMessages.TASKBAR_PALETTE_ID && GetWindowThreadProcessId(m.WParam, out process) != 0
+					&& process != System.Diagnostics.Process.GetCurrentProcess().Id)
+				{
+					control.Ping(m.WParam.ToInt32());
+				}
+				base.WndProc(ref m);
+			}
 		}
 	}
 }
