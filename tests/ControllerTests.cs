@@ -70,8 +70,8 @@ namespace MediaCenter.Tests
 
 		static void MusicFolderAndAlbumPlayAsPlaylistsAndTheVolumeIsKeptInItsDomain()
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
 			Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter").Close();
+			MainProgramTests.Language();
 			string folder = TestFiles.NewFolder(), album = "Blue " + Guid.NewGuid().ToString("N");
 			foreach (string n in new[] { "a", "b", "c" })
 				MediaItemsTests.Mp3(Path.Combine(folder, n + ".mp3"), "Ann", n == "b" ? "Other" : album, "Jazz", 2001);
@@ -257,7 +257,7 @@ namespace MediaCenter.Tests
 
 		static void InsertedDiscIsClassifiedForAutoPlayInItsDomain()
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
+			MainProgramTests.Language();
 			string root = TestFiles.NewFolder();
 			string dvd = Path.Combine(root, "MOVIE");
 			Directory.CreateDirectory(Path.Combine(dvd, "VIDEO_TS"));

@@ -19,6 +19,7 @@ using LORRETOR.Controller.ChannelPlayer;
 using LORRETOR.Controller.Tv;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms;
+using LORRETOR.UI.FormSwitching;
 using LORRETOR.UI.Main;
 using Microsoft.Win32;
 using Xunit;
@@ -26,45 +27,61 @@ using Xunit;
 namespace MediaCenter.Tests
 {
 	/// <summary>
-	/// The 2ft guide window's pages (the guide, the scheduling form, the scheduled and recorded browsers), each
-	/// created, initialized and set up as the guide window (EpgMain2ftUI) does, over the program's main form, on the
-	/// tuner stand-in with the channels of a scan and a day of One's shows.
+	/// The 2ft guide window (EpgMain2ftUI) and its pages (the guide by day and by time, the scheduling form, the scheduled
+	/// and recorded browsers), opened as the program opens them, after the program's start (MainProgramTests.Started) on
+	/// the tuner stand-in with the channels of a scan and a day of shows.
 	/// </summary>
 	public class GuideScreensTests
 	{
 		/// <summary>
-		/// TvControllerTests' scan (channels One, Two and Three in the TV list, named after the run: the shared store
-		/// keeps earlier runs' channels) with the program's string tables, TV tuned to One; News, Film and Late on
-		/// One on a day ahead (clear of other runs' tasks), and a show of the day after.
+		/// TvControllerTests' scan (channels One, Two and Three in the TV list "List u", named after the run: the shared
+		/// store keeps earlier runs' channels) made the active list; on a day ahead (clear of other runs' tasks) News, Film
+		/// and Late on One, Sport on Two at News' hour, and a show of the day after; then the program's start, which brings
+		/// the TV player, on One.
 		/// </summary>
-		static DateTime Tuned(out string u)
+		static MainForm Started(out string u, out DateTime day)
 		{
 			u = TvControllerTests.Scanned();
-			string language = PmcSettingsManager.GetInstance().GetProperty("General.LanguagePath");
-			foreach (string table in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Language")))
-				File.Copy(table, Path.Combine(language, Path.GetFileName(table)));
-			LocalizationHelper.LoadCurrentLanguage();
-
-			TvController tv = ControllerManager.GetInstance().CreateTvController();
-			tv.ActiveChannelList = "List " + u;
-			IFolder folder = null;
-			foreach (IItem i in ControllerManager.GetInstance().CreateTvChannelBrowserController().TVChannelsFolder.Subitems)
-				if (i.DisplayName == "List " + u)
-					folder = (IFolder)i;
-			Assert.True(tv.SwitchToChannel((IChannelItem)folder.Subitems[1]));
-			DateTime day = DateTime.Today.AddDays(new Random().Next(100, 3000));
-			foreach (string show in new[] { "0 20 News", "0 21 Film", "0 22 Late", "1 20 Next" })
+			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
+			day = DateTime.Today.AddDays(new Random().Next(100, 3000));
+			foreach (string show in new[] { "One 0 20 News", "One 0 21 Film", "One 0 22 Late", "One 1 20 Next", "Two 0 20 Sport" })
 			{
 				string[] f = show.Split(' ');
+				Query channel = new Query(typeof(Channel));
+				channel.And(new QueryExpressionEqual("Name", f[0] + " " + u));
 				DefaultEPGEntry entry = new DefaultEPGEntry();
-				entry.Channel = ((LORRETOR.PVR.Facade.ChannelItem)folder.Subitems[1]).ItemChannel;
-				entry.StartTime = day.AddDays(int.Parse(f[0])).AddHours(int.Parse(f[1]));
+				entry.Channel = (Channel)channel.Execute().Items[0];
+				entry.StartTime = day.AddDays(int.Parse(f[1])).AddHours(int.Parse(f[2]));
 				entry.Duration = TimeSpan.FromHours(1);
-				entry.Title = f[2];
+				entry.Title = f[3];
 				entry.Create();
 				entry.Commit();
 			}
-			return day;
+			TransitionMap map = new TransitionMap();
+			map.AddTransition(null, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
+			MainForm main = MainProgramTests.Started(map);
+			Assert.IsType<TvPlayer2ftUI>(FormSwitchingController.GetInstance().CurrentForm);
+			return main;
+		}
+
+		/// <summary>The key pressed on the TV player.</summary>
+		static void Press(MappedKey key)
+		{
+			FormSwitchingController.GetInstance().CurrentForm.HandleExternalKeyDown(key.GetKeyEventArgs());
+		}
+
+		/// <summary>The guide key on the TV player opens the guide window (on its first page, the guide).</summary>
+		static EpgMain2ftUI Guide()
+		{
+			Press(MappedKey.EPG);
+			return Assert.IsType<EpgMain2ftUI>(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(EpgMain2ftUI)));
+		}
+
+		/// <summary>The window's tab chosen, as a click on it does: the page it brings.</summary>
+		static void Choose(EpgMain2ftUI window, string tab)
+		{
+			TabControl tabs = (TabControl)Find(window, "TheTabControl");
+			tabs.SelectedTab = tabs.TabPages[tab];
 		}
 
 		/// <summary>A page as the guide window shows it: created, initialized, set up.</summary>
@@ -75,19 +92,20 @@ namespace MediaCenter.Tests
 			return page;
 		}
 
-		/// <summary>The column of the page's list (one a page), of the rows that have the text.</summary>
-		static string Rows(BaseForm page, int column, string text)
+		/// <summary>The rows of the list of a page or window (one a page): their column, where it has the text.</summary>
+		static string Rows(Control c, int column, string text)
 		{
 			string rows = "";
-			foreach (Control c in page.GetPanel().Controls)
-				if (c is ListView)
-					foreach (ListViewItem i in ((ListView)c).Items)
-						if (i.SubItems[column].Text.Contains(text))
-							rows += i.SubItems[column].Text + " ";
+			if (c is ListView)
+				foreach (ListViewItem i in ((ListView)c).Items)
+					if (i.SubItems[column].Text.Contains(text))
+						rows += i.SubItems[column].Text + " ";
+			foreach (Control d in c.Controls)
+				rows += (Rows(d, column, text) + " ").TrimStart();
 			return rows.TrimEnd();
 		}
 
-		/// <summary>Closes each box the pages open (not a No) and keeps what the program's boxes said.</summary>
+		/// <summary>Answers each box (Yes where it asks, else closed) and keeps what the program's boxes said.</summary>
 		static System.Windows.Forms.Timer Answering(ArrayList said)
 		{
 			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
@@ -97,9 +115,13 @@ namespace MediaCenter.Tests
 				foreach (Form f in Application.OpenForms)
 					if (f.Modal && f.Visible)
 					{
+						Control[] yes = f.Controls.Find("buttonYes", true);
 						if (f is LORRETOR.UI.Forms.MessageBox)
 							said.Add(((LORRETOR.UI.Forms.MessageBox)f).Message);
-						f.Close();
+						if (yes.Length > 0 && yes[0].Visible)
+							((Button)yes[0]).PerformClick();
+						else
+							f.Close();
 						break;
 					}
 			};
@@ -127,8 +149,9 @@ namespace MediaCenter.Tests
 			return page.GetPanel().Controls.Find(name, true)[0];
 		}
 
+		/// <summary>The guide key brings the guide window (its skin shipped), whose guide lists the day of the channel.</summary>
 		[Fact]
-		public void GuideShowsADayOfTheChannel()
+		public void GuideWindowShowsADayOfTheChannel()
 		{
 			TestFiles.InOwnDomain(GuideDay);
 		}
@@ -136,15 +159,41 @@ namespace MediaCenter.Tests
 		static void GuideDay()
 		{
 			string u;
-			DateTime day = Tuned(out u);
-			EpgController epg = ControllerManager.GetInstance().CreateEPGController();
-			epg.Mode = EpgMode.ChannelMode;
-			epg.Time = day;
-			using (MainForm main = new MainForm())
-			using (Guide2ftUI guide = Shown(new Guide2ftUI()))
+			DateTime day;
+			using (MainForm main = Started(out u, out day))
 			{
-				Assert.Equal("News Film Late", Rows(guide, 1, ""));
-				guide.Uninitialize();
+				EpgController epg = ControllerManager.GetInstance().CreateEPGController();
+				epg.Mode = EpgMode.ChannelMode;
+				epg.Time = day;
+				Assert.Equal("News Film Late", Rows(Guide().GetPanel(), 1, ""));
+				Assert.Null(MainProgramTests.Unhandled);
+			}
+		}
+
+		/// <summary>The guide by time lists the shows of all channels at the hour, two of them starting together.</summary>
+		[Fact]
+		public void GuideByTimeListsTheShowsOfTwoChannelsAtTheSameHour()
+		{
+			TestFiles.InOwnDomain(GuideByTime);
+		}
+
+		static void GuideByTime()
+		{
+			string u;
+			DateTime day;
+			using (MainForm main = Started(out u, out day))
+			{
+				EpgController epg = ControllerManager.GetInstance().CreateEPGController();
+				epg.Mode = EpgMode.TimeMode;
+				epg.Time = day.AddHours(20);
+				ArrayList atEight = new ArrayList();
+				foreach (Control c in Guide().GetPanel().Controls.Find("ProgramListView", true))
+					foreach (ListViewItem i in ((ListView)c).Items)
+						if (i.SubItems[0].Text == "20:00")
+							atEight.Add(i.SubItems[1].Text + " " + i.SubItems[2].Text);
+				atEight.Sort();
+				Assert.Equal(new object[] { "One " + u + " News", "Two " + u + " Sport" }, atEight.ToArray());
+				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}
 
@@ -157,24 +206,22 @@ namespace MediaCenter.Tests
 		static void ScheduleByForm()
 		{
 			string u;
-			DateTime day = Tuned(out u);
-			ScheduledRecordingController scheduling = ControllerManager.GetInstance().CreateScheduledRecordingController();
-			scheduling.CurrentMediaType = ChannelMediaType.videoChannel;
-			scheduling.CreateNewTask(DateTime.Now); // as the guide window does on opening the page
+			DateTime day;
 			ArrayList said = new ArrayList();
 			using (Answering(said))
-			using (MainForm main = new MainForm())
-			using (ScheduleRecording2ftUI form = Shown(new ScheduleRecording2ftUI()))
+			using (MainForm main = Started(out u, out day))
 			{
-				Elreno.Elrivia.Controls.GalrozaNavigator channels = (Elreno.Elrivia.Controls.GalrozaNavigator)Find(form, "ChannelNavigator");
+				EpgMain2ftUI window = Guide();
+				Choose(window, "ManualRecordPage");
+				Elreno.Elrivia.Controls.GalrozaNavigator channels = (Elreno.Elrivia.Controls.GalrozaNavigator)Find(window, "ChannelNavigator");
 				for (int i = 0; i < channels.Model.Count; i++)
 					if (((IItem)channels.Model[i]).DisplayName == "Two " + u)
 						channels.SelectedIndex = i;
-				((DateTimePicker)Find(form, "DayDateTimePicker")).Value = day;
-				Find(form, "StartTimeComboBox").Text = "21:15";
-				Find(form, "StopTimeComboBox").Text = "22:00";
-				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find(form, "RecordButton"), new object[] { EventArgs.Empty });
-				form.Uninitialize();
+				((DateTimePicker)Find(window, "DayDateTimePicker")).Value = day;
+				Find(window, "StartTimeComboBox").Text = "21:15";
+				Find(window, "StopTimeComboBox").Text = "22:00";
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find(window, "RecordButton"), new object[] { EventArgs.Empty });
+				Assert.Null(MainProgramTests.Unhandled);
 			}
 			ControllerManager.GetInstance().CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
 			string tasks = "";
@@ -186,51 +233,69 @@ namespace MediaCenter.Tests
 			Assert.Equal(1, said.Count); // the task saved
 		}
 
+		/// <summary>
+		/// The record key on the TV player, on the scan's analog station, records it into a file (at the recording
+		/// quality's bit rate) until it is pressed again and the stop confirmed; the guide window's scheduled page lists a
+		/// task scheduled from the guide, and the recorded page the instant recording. (The window's recorded tab is behind
+		/// the media-manager licence, which stays refused: its page is shown as the window shows it.)
+		/// </summary>
 		[Fact]
-		public void BrowsersListTheScheduledTasksAndTheRecordings()
+		public void InstantRecordingIsWrittenAndTheBrowsersListItAndAScheduledTask()
 		{
-			TestFiles.InOwnDomain(BrowseTasksAndRecordings);
+			TestFiles.InOwnDomain(RecordAndBrowse);
 		}
 
-		static void BrowseTasksAndRecordings()
+		static void RecordAndBrowse()
 		{
 			string u;
-			DateTime day = Tuned(out u);
-			ControllerManager cm = ControllerManager.GetInstance();
-			EpgController epg = cm.CreateEPGController();
-			ArrayList shows = new ArrayList();
-			epg.AddItem += delegate(IPMCEpgEntry e) { shows.Add(e); };
-			epg.Mode = EpgMode.ChannelMode;
-			epg.Time = day;
-			epg.GetNextSchedules();
-			RecordingController recording = cm.CreateRecordingController();
-			recording.Initialize(ChannelMediaType.videoChannel);
-			Assert.True(recording.ScheduleForRecording(((IPMCEpgEntry)shows[1]).CreateRecordingTaskItem()));
-			Assert.True(recording.StartRecording(RecordingController.DEST_FILE_WRITER, TimeSpan.FromMinutes(5)));
-			Pump(3, recording.RecordingInProgress);
-			Pump(1, delegate { return false; });
-			recording.StopRecording();
-			Pump(3, delegate { return !recording.RecordingInProgress(); });
-			cm.CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
-			try
+			DateTime day;
+			ArrayList said = new ArrayList();
+			using (Answering(said))
+			using (MainForm main = Started(out u, out day))
 			{
-				using (MainForm main = new MainForm())
+				ControllerManager cm = ControllerManager.GetInstance();
+				EpgController epg = cm.CreateEPGController();
+				ArrayList shows = new ArrayList();
+				epg.AddItem += delegate(IPMCEpgEntry e) { shows.Add(e); };
+				Query one = new Query(typeof(Channel));
+				one.And(new QueryExpressionEqual("Name", "One " + u));
+				epg.ChannelItem = new LORRETOR.PVR.Facade.ChannelItem((Channel)one.Execute().Items[0]);
+				epg.Mode = EpgMode.ChannelMode;
+				epg.Time = day;
+				epg.GetNextSchedules();
+				RecordingController recording = cm.CreateRecordingController();
+				recording.Initialize(ChannelMediaType.videoChannel);
+				try
 				{
-					using (ScheduledRecordingBrowser2ftUI scheduled = Shown(new ScheduledRecordingBrowser2ftUI()))
-					{
-						Assert.Equal("One " + u + " (Auto)", Rows(scheduled, 3, u)); // the Film task by its channel and quality (its show is not looked up: see the report)
-						scheduled.Uninitialize();
-					}
+					Assert.True(recording.ScheduleForRecording(((IPMCEpgEntry)shows[1]).CreateRecordingTaskItem()));
+					Query four = new Query(typeof(Channel));
+					four.And(new QueryExpressionEqual("Name", "Four " + u));
+					Assert.True(cm.CreateTvController().SwitchToChannel(new LORRETOR.PVR.Facade.ChannelItem((Channel)four.Execute().Items[0])));
+					Press(MappedKey.RECORD);
+					Pump(3, LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress);
+					Pump(1, delegate { return false; });
+					Press(MappedKey.RECORD); // again: the stop, asked and confirmed
+					Pump(5, delegate { return !LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress(); });
+					string file = null;
+					foreach (RecordedShowItem i in recording.GetRecordedShows(ChannelMediaType.videoChannel))
+						if (i.Channel == "Four " + u)
+							file = i.FileName;
+					Assert.True(new FileInfo(file).Length > 0);
+					cm.CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
+					EpgMain2ftUI window = Guide();
+					Choose(window, "ScheduledPage");
+					Assert.Equal("One " + u + " (Auto)", Rows(window.GetPanel(), 3, u)); // the Film task by its channel and quality (its show is not looked up: see the report)
 					using (RecordedBrowser2ftUI recorded = Shown(new RecordedBrowser2ftUI(ChannelMediaType.videoChannel)))
 					{
-						Assert.Matches("^One " + u + " [-0-9]+ [-0-9]+h$", Rows(recorded, 3, u)); // the instant recording, named after its channel and start
+						Assert.Matches("^Four " + u + " [-0-9]+ [-0-9]+h$", Rows(recorded.GetPanel(), 3, u)); // the instant recording, named after its channel and start
 						recorded.Uninitialize();
 					}
+					Assert.Null(MainProgramTests.Unhandled);
 				}
-			}
-			finally
-			{
-				Abort(u);
+				finally
+				{
+					Abort(u);
+				}
 			}
 		}
 	}

@@ -2,8 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using BraviVia.PMC.PMCSettingsManager;
 using LORRETOR.UI.Forms;
 using LORRETOR.UI.FormSwitching;
 using LORRETOR.UI.Main;
@@ -13,6 +15,41 @@ namespace MediaCenter.Tests
 {
 	public class MainProgramTests
 	{
+		/// <summary>What the program's thread-exception handler was handed (it shows it in a box and ends the program).</summary>
+		internal static Exception Unhandled;
+
+		static MethodInfo Step(string name)
+		{
+			return typeof(MainApplication).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+		}
+
+		/// <summary>
+		/// The program's language step on the shipped string tables and teletext font, read from the program folder as the
+		/// settings' defaults name it (with a backslash), and the skins from there too.
+		/// </summary>
+		internal static void Language()
+		{
+			string bin = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+			PmcSettingsManager.GetInstance().SetProperty("General.LanguagePath", bin + "\\Language");
+			PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", bin + "\\Skins");
+			Assert.True((bool)Step("LoadLanguageManager").Invoke(null, null));
+		}
+
+		/// <summary>
+		/// The program's start after its transition map, as MainApplication.Main takes it, on a map made here (the program's
+		/// own is a hidden resource): its language step (Language), its thread-exception handler, the skinner, and the main
+		/// form made, shown and initialized (on the TV player where there are channels, else on the main menu).
+		/// </summary>
+		internal static MainForm Started(TransitionMap map)
+		{
+			Language();
+			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(FormSwitchingController.GetInstance(), map);
+			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { Unhandled = e.Exception; };
+			Application.ThreadException += (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler), Step("OnUnhandledThreadException"));
+			Step("LoadSkinner").Invoke(null, null);
+			return (MainForm)Step("InitComponents").Invoke(null, new object[] { new SplashForm() });
+		}
+
 		/// <summary>
 		/// The program started in a process of its own with settings of its own (a new HOME holds the registry): its
 		/// start runs through single instance, splash, settings and language to the transition map, which it cannot
@@ -52,13 +89,10 @@ namespace MediaCenter.Tests
 
 		static void SwitchBetweenForms()
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
 			TransitionMap map = new TransitionMap();
 			map.AddTransition(null, typeof(Main2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_HOME_2FT, null, null, null);
 			map.AddTransition(typeof(Main2ftUI).FullName, typeof(Main2ftUI).FullName, DestinationType.TwoFt, "Again", null, null, null);
-			BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Main2ftUI).Assembly.Location), "Skins")); // the shipped skins
 			FormSwitchingController switching = FormSwitchingController.GetInstance();
-			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
 			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // any box that comes up is closed, so nothing waits for an answer
 			boxes.Interval = 50;
 			boxes.Tick += delegate
@@ -71,9 +105,8 @@ namespace MediaCenter.Tests
 					}
 			};
 			boxes.Start();
-			using (MainForm main = new MainForm())
+			using (MainForm main = Started(map)) // no channels: the start brings the main menu
 			{
-				switching.SwitchToForm(MappedAction.ACTION_HOME_2FT);
 				BaseForm home = Assert.IsType<Main2ftUI>(switching.CurrentForm);
 				switching.SwitchToForm("Again");
 				BaseForm again = Assert.IsType<Main2ftUI>(switching.CurrentForm);
@@ -82,6 +115,7 @@ namespace MediaCenter.Tests
 				Assert.True(home.IsDisposed);
 				switching.SwitchToForm("Nowhere");
 				Assert.Same(again, switching.CurrentForm);
+				Assert.Null(Unhandled);
 			}
 		}
 
@@ -97,8 +131,7 @@ namespace MediaCenter.Tests
 
 		static void AskYesNo()
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
-			using (MainForm main = new MainForm())
+			using (MainForm main = Started(new TransitionMap()))
 			{
 				string asked = null;
 				bool shown = false;

@@ -19,21 +19,17 @@ namespace MediaCenter.Tests
 	public class MediaScreensTests
 	{
 		/// <summary>
-		/// The program's main form with its shipped skins, and the form switching controller following a map made
-		/// here from each action to its 2ft form (the program's own map is a hidden resource).
+		/// The program started after its map (MainProgramTests.Started), on a map made here from each action to its 2ft form
+		/// (the program's own map is a hidden resource); a system box that comes up is closed, so nothing waits for an answer.
 		/// </summary>
-		static FormSwitchingController Switching()
+		static MainForm Started()
 		{
-			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
-			PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Skins"));
 			TransitionMap map = new TransitionMap();
-			string[] actions = { MappedAction.ACTION_MUSIC_2FT, MappedAction.ACTION_PHOTO_2FT, MappedAction.ACTION_MOVIE_2FT };
-			Type[] players = { typeof(MusicPlayer2ftUI), typeof(PhotoPlayer2ftUI), typeof(MoviePlayer2ftUI) };
+			string[] actions = { MappedAction.ACTION_HOME_2FT, MappedAction.ACTION_MUSIC_2FT, MappedAction.ACTION_PHOTO_2FT, MappedAction.ACTION_MOVIE_2FT };
+			Type[] forms = { typeof(Main2ftUI), typeof(MusicPlayer2ftUI), typeof(PhotoPlayer2ftUI), typeof(MoviePlayer2ftUI) };
 			for (int i = 0; i < actions.Length; i++)
-				map.AddTransition(null, players[i].FullName, DestinationType.TwoFt, actions[i], null, null, null);
-			FormSwitchingController switching = FormSwitchingController.GetInstance();
-			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
-			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a system box that comes up is closed: nothing waits for an answer
+				map.AddTransition(null, forms[i].FullName, DestinationType.TwoFt, actions[i], null, null, null);
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
 			boxes.Interval = 50;
 			boxes.Tick += delegate
 			{
@@ -45,7 +41,7 @@ namespace MediaCenter.Tests
 					}
 			};
 			boxes.Start();
-			return switching;
+			return MainProgramTests.Started(map);
 		}
 
 		/// <summary>
@@ -64,8 +60,8 @@ namespace MediaCenter.Tests
 			foreach (string n in new[] { "a", "b" })
 				MediaItemsTests.Mp3(Path.Combine(folder, n + ".mp3"), "Ann", album, "Jazz", 2001);
 			ControllerTests.Watched(folder);
-			FormSwitchingController switching = Switching();
-			using (MainForm main = new MainForm())
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
+			using (MainForm main = Started())
 			{
 				MediaPlayerController player = ControllerManager.GetInstance().CreateMusicMovieController();
 				player.Playlist.Add(ControllerTests.Find(MusicController.GetAllMusicAlbums(), album), PlayMode.PlayAllDeep, true);
@@ -85,6 +81,7 @@ namespace MediaCenter.Tests
 				Assert.Null(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PlaylistBrowser2ftUI)));
 				Assert.Equal("b", player.Playlist.CurrentItem.DisplayName);
 				Assert.False(player.Playback.IsStopped);
+				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
 			}
 		}
@@ -105,9 +102,9 @@ namespace MediaCenter.Tests
 			for (int i = 0; i < 2; i++)
 				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(8 + 4 * i, 6))
 					b.Save(Path.Combine(folder, "p" + i + ".png"), System.Drawing.Imaging.ImageFormat.Png);
-			FormSwitchingController switching = Switching();
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
 			PmcSettingsManager.GetInstance().SetProperty("Photo.Duration", "1");
-			using (MainForm main = new MainForm())
+			using (MainForm main = Started())
 			{
 				MediaPlayerController player = ControllerManager.GetInstance().CreatePhotoMusicController();
 				player.Playlist.Add(new FileFolder(null, "p", folder, FileExtensionFilter.GetPhotoFilter()), PlayMode.PlayAllDeep, false);
@@ -120,6 +117,7 @@ namespace MediaCenter.Tests
 				for (int i = 0; i < 30 && shown.Image.Width == 8; i++)
 					ControllerTests.Pump(100);
 				Assert.Equal(12, shown.Image.Width);
+				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
 			}
 		}
@@ -143,8 +141,8 @@ namespace MediaCenter.Tests
 				w.Write("SSND".ToCharArray()); w.Write(new byte[] { 0, 0, 0x3E, 0x88, 0, 0, 0, 0, 0, 0, 0, 0 }); w.Write(new byte[16000]);
 			}
 			File.WriteAllText(Path.Combine(folder, "notes.txt"), "no movie");
-			FormSwitchingController switching = Switching();
-			using (MainForm main = new MainForm())
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
+			using (MainForm main = Started())
 			{
 				MediaPlayerController player = ControllerManager.GetInstance().CreateMoviePlayerController();
 				player.Playlist.Add(new FileFolder(null, "films", folder, FileExtensionFilter.GetMovieFilter()), PlayMode.PlayAllDeep, false);
@@ -157,6 +155,7 @@ namespace MediaCenter.Tests
 				ControllerTests.Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);
+				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
 			}
 		}
@@ -178,9 +177,9 @@ namespace MediaCenter.Tests
 			System.Text.Encoding.ASCII.GetBytes("RIFF\0\0\0\0CDDA").CopyTo(track, 0);
 			track[36] = 150;
 			File.WriteAllBytes(Path.Combine(disc, "Track01.cda"), track);
-			FormSwitchingController switching = Switching();
+			FormSwitchingController switching = FormSwitchingController.GetInstance();
 			PmcSettingsManager.GetInstance().SetProperty("General.AutoPlay", "True");
-			using (MainForm main = new MainForm())
+			using (MainForm main = Started())
 			{
 				main.Mode = FormMode.TwoFt; // as the program's 2ft start sets it
 				AutoPlayHandler.GetInstance().SwitchTo += delegate(object sender, MappedActionEventArgs e) { switching.SwitchToForm(e.MappedAction); };
@@ -211,6 +210,7 @@ namespace MediaCenter.Tests
 				ControllerTests.Pump(500);
 				Assert.False(player.Playback.IsStopped);
 				Assert.True(player.Position > 0);
+				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
 			}
 		}

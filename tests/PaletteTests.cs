@@ -9,7 +9,10 @@ using System.Windows.Forms;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.IPC.WinMessages;
 using BraviVia.PMC.PMCSettingsManager;
+using LORRETOR.UI.Forms;
+using LORRETOR.UI.FormSwitching;
 using LORRETOR.UI.ImageCaching;
+using LORRETOR.UI.Main;
 using LORRETOR.UI.Palettes;
 using XmlForms.TypeConverters;
 using Xunit;
@@ -65,22 +68,11 @@ namespace MediaCenter.Tests
 			Assert.Equal(PlayerPaletteMode.Open, palette.GetCurrentMode());
 		}
 
-		class MainWindow : Form
-		{
-			public string Action;
-			protected override void WndProc(ref Message m)
-			{
-				if (m.Msg == (int)WinMappedMessages.PLAYER_BUTTON_ACTION)
-					Action = m.WParam + " " + m.LParam;
-				base.WndProc(ref m);
-			}
-		}
-
 		/// <summary>The taskbar host in another process: a program of these statements compiled beside the assemblies.</summary>
 		static Process TaskbarHost(string statements)
 		{
 			string dir = TestFiles.NewFolder(), bin = Path.GetDirectoryName(typeof(WinMessageReceiver).Assembly.Location);
-			string exe = Path.Combine(bin, "taskbar" + Guid.NewGuid().ToString("N") + ".exe"), refs = "-r:System.Windows.Forms";
+			string exe = Path.Combine(bin, "taskbar" + Guid.NewGuid().ToString("N") + ".exe"), refs = "-r:System.Windows.Forms -r:System.Drawing";
 			foreach (string r in new string[] { "LORRETOR.Taskbar.exe", "Misc.IO.dll", "pmc.base.ipc.dll", "LORRETOR.UI.Palettes.dll" })
 				refs += " \"-r:" + Path.Combine(bin, r) + "\"";
 			File.WriteAllText(Path.Combine(dir, "host.cs"), "using System; using System.Windows.Forms; using BraviVia.Misc.Windows; using BraviVia.PMC.Base.IPC; using BraviVia.PMC.Base.IPC.WinMessages; using LORRETOR.UI.Helpers;\nclass Host { static void Main() { " + statements + " } }");
@@ -90,63 +82,67 @@ namespace MediaCenter.Tests
 			return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
 		}
 
+		/// <summary>
+		/// The program started on the TV player (timeshift on): its player palette's bridge looks for the taskbar, and finds
+		/// the taskbar palette of LORRETOR.Taskbar.exe in a process of its own, which learns the main window from it. A mouse
+		/// press on that palette's Play (skinned from the shipped skin: without it Play has no hit area) reaches the main
+		/// window, whose palette pauses the TV (the pointer moved onto Play first: the windows it enters are told so by a
+		/// message of the id query's number, which is no query). The bridge sends the buttons' state only to a taskbar that answers its
+		/// search at once, which one in another process does not here (its answer is a posted message), so the host enables
+		/// and subscribes Play itself.
+		/// </summary>
 		[Fact]
-		public void TaskbarPaletteStartsAndAPressReachesTheMainWindow()
+		public void MainWindowsBridgeFindsTheTaskbarPaletteWhosePlayReachesIt()
 		{
-			using (MainWindow main = new MainWindow())
+			TestFiles.InOwnDomain(BridgeToTheTaskbar);
+		}
+
+		static void BridgeToTheTaskbar()
+		{
+			string u = TvControllerTests.Scanned();
+			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
+			TransitionMap map = new TransitionMap();
+			map.AddTransition(null, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
+			// The taskbar's close tells the main window to leave taskbar mode, which looks for the taskbar again and, not
+			// answered at once, says so in a box: it is closed, so nothing waits for an answer.
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
+			boxes.Interval = 100;
+			boxes.Tick += delegate
 			{
-				main.Show();
-				// As the media program does: the palette id query to the container (wparam = main window), Play enabled and
-				// subscribed at the palette's receiver; then Play pressed (Enter down/up) and the container closed.
-				Process host = TaskbarHost(
-					"var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType);" +
-					"c.Shown += delegate {" +
-					"  Control play = c.Controls.Find(\"playButton\", true)[0];" +
-					"  Environment.ExitCode = c.Visible && play.Visible ? 0 : 1;" +
-					"  Messages.PostMessage(c.Handle, (int)WinMappedMessages.TASKBAR_PALETTE_ID, new IntPtr(" + main.Handle.ToInt64() + "), IntPtr.Zero);" +
-					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);" +
-					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);" +
-					"  Messages.PostMessage(play.Handle, 0x0100, (IntPtr)0x0D, (IntPtr)1);" +
-					"  Messages.PostMessage(play.Handle, 0x0101, (IntPtr)0x0D, (IntPtr)1);" +
-					"  Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero);" +
-					"};" +
-					"Application.Run(c);");
-				DateTime end = DateTime.Now.AddSeconds(60);
-				while (main.Action == null && DateTime.Now < end)
-					Application.DoEvents();
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal && f.Visible)
+					{
+						f.Close();
+						break;
+					}
+			};
+			boxes.Start();
+			using (MainForm main = MainProgramTests.Started(map))
+			{
+				LORRETOR.Controller.Tv.TvController tv = LORRETOR.Controller.ControllerManager.GetInstance().CreateTvController();
+				Assert.True(tv.IsPlaying(null));
+				PlayerPalette palette = PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette));
+				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); c.Shown += delegate {\n" +
+					"  Control play = c.Controls.Find(\"playButton\", true)[0];\n" +
+					"  Environment.ExitCode = c.Visible && play.Visible ? 0 : 1;\n" +
+					"  Timer t = new Timer(); t.Interval = 5000; t.Tick += delegate { t.Stop();\n" + // the bridge has found the taskbar by then
+					"    Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
+					"    Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
+					"    Cursor.Position = play.PointToScreen(new System.Drawing.Point(10, 10));\n" + // Mono tells the windows entered by 0x401, the id query's number
+					"    Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);\n" +
+					"    Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);\n" +
+					"    Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero); }; t.Start();\n" +
+					"}; Application.Run(c);");
+				for (DateTime end = DateTime.Now.AddSeconds(60); tv.IsPlaying(null) && DateTime.Now < end; )
+				{
+					bool answeredAtOnce = palette.InstantiatedTaskbar; // the search, as the taskbar mode button makes it
+					ControllerTests.Pump(500);
+				}
 				Assert.True(host.WaitForExit(30000));
 				File.Delete(host.StartInfo.Arguments.Trim('"'));
 				Assert.Equal(0, host.ExitCode);            // the palette and its Play button were shown
-				Assert.Equal("1 1", main.Action);          // PLAY_BUTTON, checked after the press
-			}
-		}
-
-		/// <summary>
-		/// The taskbar palette in a process of its own, skinned from the shipped skin (program folder\Skins): a mouse press
-		/// on Play (button down and up) reaches the media program's main window. Without the skin Play has no hit area
-		/// and the press throws in the button's hit test.
-		/// </summary>
-		[Fact]
-		public void MousePressOnTheTaskbarPalettesPlayReachesTheMainWindow()
-		{
-			using (MainWindow main = new MainWindow())
-			{
-				main.Show();
-				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); c.Shown += delegate {\n" +
-					"  Control play = c.Controls.Find(\"playButton\", true)[0];\n" +
-					"  Messages.PostMessage(c.Handle, (int)WinMappedMessages.TASKBAR_PALETTE_ID, new IntPtr(" + main.Handle.ToInt64() + "), IntPtr.Zero);\n" +
-					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
-					"  Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
-					"  Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);\n" +
-					"  Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);\n" +
-					"  Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero);\n" +
-					"}; Application.Run(c);");
-				DateTime end = DateTime.Now.AddSeconds(30);
-				while (main.Action == null && DateTime.Now < end)
-					Application.DoEvents();
-				Assert.True(host.WaitForExit(30000));
-				File.Delete(host.StartInfo.Arguments.Trim('"'));
-				Assert.Equal("1 1", main.Action);          // PLAY_BUTTON, checked after the press
+				Assert.False(tv.IsPlaying(null));          // Play on the taskbar paused the TV
+				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}
 	}

@@ -15,9 +15,9 @@ using Xunit;
 namespace MediaCenter.Tests
 {
 	/// <summary>
-	/// The 2ft screens behind the transition gate, entered as the program enters them: the program's main form, the form
-	/// switching controller on a map made here (the program's own map is a hidden resource), the shipped skins, and the
-	/// tuner stand-in scanned as TvControllerTests does.
+	/// The 2ft screens behind the transition gate, entered as the program enters them: the program's start after its map
+	/// (MainProgramTests.Started, on a map made here: the program's own is a hidden resource) and the tuner stand-in
+	/// scanned as TvControllerTests does.
 	/// </summary>
 	public class TvScreensTests
 	{
@@ -25,20 +25,19 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// Scans (TvControllerTests' setup, its lists "List u" and "Radio u" made the active ones), turns off timeshift
-		/// (a channel switch would ask about its buffer) and enters the 2ft main menu.
+		/// (a channel switch would ask about its buffer), starts the program, which brings the TV player, and enters the
+		/// 2ft main menu.
 		/// </summary>
-		static string Home()
+		static MainForm Home(out string u)
 		{
-			string u = TvControllerTests.Scanned();
-			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
-			settings.SetProperty("Timeshift.Enable", "False");
-			ControllerManager cm = ControllerManager.GetInstance();
-			cm.CreateTvController().ActiveChannelList = "List " + u; // kept: a release saves every setting, which is slow
-			cm.CreateRadioController().ActiveChannelList = "Radio " + u;
+			u = TvControllerTests.Scanned();
+			PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "False");
+			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
+			LORRETOR.PVR.Facade.PlayerManager.Instance.RadioFacade.ChannelList.ActiveListName = "Radio " + u;
 			TransitionMap map = new TransitionMap();
 			map.AddTransition(null, typeof(Main2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_HOME_2FT, null, null, null);
-			map.AddTransition(typeof(Main2ftUI).FullName, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
-			map.AddTransition(typeof(TvPlayer2ftUI).FullName, typeof(RadioPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_RADIO_2FT, null, null, null);
+			map.AddTransition(null, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
+			map.AddTransition(null, typeof(RadioPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_RADIO_2FT, null, null, null);
 			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
 			boxes.Interval = 100;
 			boxes.Tick += delegate
@@ -52,11 +51,11 @@ namespace MediaCenter.Tests
 					}
 			};
 			boxes.Start();
-			FormSwitchingController switching = FormSwitchingController.GetInstance();
-			typeof(FormSwitchingController).GetField("transitionMap", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switching, map);
-			switching.SwitchToForm(MappedAction.ACTION_HOME_2FT);
-			Assert.IsType<Main2ftUI>(switching.CurrentForm);
-			return u;
+			MainForm main = MainProgramTests.Started(map);
+			Assert.IsType<TvPlayer2ftUI>(FormSwitchingController.GetInstance().CurrentForm);
+			FormSwitchingController.GetInstance().SwitchToForm(MappedAction.ACTION_HOME_2FT);
+			Assert.IsType<Main2ftUI>(FormSwitchingController.GetInstance().CurrentForm);
+			return main;
 		}
 
 		/// <summary>The screen's key pressed, then the new screen given time to start playing.</summary>
@@ -84,14 +83,15 @@ namespace MediaCenter.Tests
 
 		static void MainMenuListsItsSectionsInItsDomain()
 		{
-			using (MainForm main = new MainForm())
+			string u;
+			using (MainForm main = Home(out u))
 			{
-				Home();
 				string sections = "";
 				foreach (Control c in Find(PaletteManager.GetInstance().GetUpperPalette().GetPanel(), "centeredPanel").Controls)
 					if (c.Enabled)
 						sections += c.Name + " ";
 				Assert.Equal("tvButton radioButton mediaButton epgButton teletextButton", sections.TrimEnd());
+				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
 		}
@@ -108,9 +108,9 @@ namespace MediaCenter.Tests
 
 		static void TvPlayerTunesAChannelAndShowsItOnItsOsdInItsDomain()
 		{
-			using (MainForm main = new MainForm())
+			string u;
+			using (MainForm main = Home(out u))
 			{
-				string u = Home();
 				BaseForm tv = Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
 				LORRETOR.Controller.Tv.TvController controller = ControllerManager.GetInstance().CreateTvController();
 				Assert.Equal("One " + u, controller.CurrentChannelName);
@@ -121,13 +121,15 @@ namespace MediaCenter.Tests
 				Assert.Equal("Two " + u, name.Text);
 				Assert.Equal("2", number.Text);
 				Assert.True(name.OsdVisible && number.OsdVisible);
+				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
 		}
 
 		/// <summary>
 		/// The radio key on the TV player (left without a question: it has no picture-in-picture) brings the radio player,
-		/// which tunes the active list's first station; channel up tunes the next one, shown on its on-screen display.
+		/// which tunes the active list's first station; channel up tunes the next one, shown on its on-screen display,
+		/// which the TV key then leaves.
 		/// </summary>
 		[Fact]
 		public void RadioPlayerTunesAStation()
@@ -137,9 +139,9 @@ namespace MediaCenter.Tests
 
 		static void RadioPlayerTunesAStationInItsDomain()
 		{
-			using (MainForm main = new MainForm())
+			string u;
+			using (MainForm main = Home(out u))
 			{
-				string u = Home();
 				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
 				BaseForm radio = Assert.IsType<RadioPlayer2ftUI>(Press(Keys.F7));
 				LORRETOR.Controller.Radio.RadioController controller = ControllerManager.GetInstance().CreateRadioController();
@@ -150,6 +152,9 @@ namespace MediaCenter.Tests
 				GalrozaControlBase name = (GalrozaControlBase)Find(main, "channelNameControl");
 				Assert.Equal("Tide " + u, name.Text);
 				Assert.True(name.OsdVisible);
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				ControllerTests.Pump(3000); // the radio's display hides after its time
+				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
 		}
@@ -190,7 +195,8 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// The teletext key on the main menu (the window being the last teletext mode used) brings the TV player and
-		/// opens the teletext window with its navigator on page 100, whose first row's yellow "H" the window draws.
+		/// opens the teletext window with its navigator on page 100, whose first row the window draws on the yellow
+		/// background the row sets (the shipped font is a blank placeholder: no glyph is lit).
 		/// </summary>
 		[Fact]
 		public void TeletextWindowShowsThePage()
@@ -200,9 +206,14 @@ namespace MediaCenter.Tests
 
 		static void TeletextWindowShowsThePageInItsDomain()
 		{
-			using (MainForm main = new MainForm())
+			string u;
+			using (MainForm main = Home(out u))
 			{
-				Home();
+				byte[] rows = new byte[26 * 40];
+				for (int i = 0; i < rows.Length; i++)
+					rows[i] = 0x15;
+				TestTeletext.Text(rows, 40, "\x03\x1dHello"); // yellow, new background
+				File.WriteAllBytes(Path.Combine(Environment.GetEnvironmentVariable("TALDEVEL_DATA"), "teletext", "One " + u, "100.bin"), rows);
 				PmcSettingsManager.GetInstance().SetProperty("Teletext.Mode", "1");
 				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F6));
 				FloatingContainerManager windows = PmcForm.MainForm.FloatingContainerManager;
@@ -225,6 +236,7 @@ namespace MediaCenter.Tests
 					}
 				}
 				Assert.True(yellow > 0);
+				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
 		}
