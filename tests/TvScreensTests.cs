@@ -172,9 +172,9 @@ namespace MediaCenter.Tests
 
 		static void RadioFavouritesBrowserListsTheActiveListInItsDomain()
 		{
-			using (MainForm main = new MainForm())
+			string u;
+			using (MainForm main = Home(out u))
 			{
-				string u = Home();
 				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
 				Assert.IsType<RadioPlayer2ftUI>(Press(Keys.F7));
 				ControllerManager cm = ControllerManager.GetInstance();
