@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using BraviVia.OOF;
 using BraviVia.PMC.Base;
+using BraviVia.PMC.Base.EPG;
 using BraviVia.PMC.Base.MediaItems;
 using BraviVia.PMC.Base.Player;
 using BraviVia.PMC.Base.Schedule;
@@ -168,6 +169,41 @@ namespace MediaCenter.Tests
 			string[] files = Directory.GetFiles(capture, "*.mpg", SearchOption.AllDirectories);
 			Assert.Single(files);
 			Assert.True(new FileInfo(files[0]).Length > 0);
+		}
+
+		[Fact]
+		public void TunedStationsGuideDecodedIntoTheEpgStore()
+		{
+			TestFiles.InOwnDomain(TunedStationsGuideDecodedIntoTheEpgStoreInItsDomain);
+		}
+
+		static void TunedStationsGuideDecodedIntoTheEpgStoreInItsDomain()
+		{
+			string station;
+			PvrComponent dvbt = SamplePlayerTests.Tuner(out station);
+			ChannelFinderProcess.InitializeChannels(); // the smart scan makes the station a channel, as the sync and the live guide do first
+			Query channels = new Query(typeof(Channel));
+			channels.And(new QueryExpressionEqual("Name", station));
+			IQueryResult found = null;
+			for (int w = 0; w < 100 && ((found = channels.Execute()) == null || found.Count == 0); w++) // it may not have begun when asked whether it runs
+				Thread.Sleep(100);
+			Channel channel = (Channel)Assert.Single(found.Items);
+			// the full guide holds every station on the air, also one that came on after the scan
+			string data = System.Environment.GetEnvironmentVariable("TALDEVEL_DATA");
+			File.WriteAllText(Path.Combine(data, "epg", station + ".txt"), "2031-05-01 20:00;2031-05-01 21:00;News\n2031-05-01 21:00;2031-05-01 22:45;Film\n");
+			File.AppendAllText(Path.Combine(data, "frequencies.txt"), "dvbt;522000;Later " + station + ";sid=28006;tsid=1079;onid=8468\n");
+			File.WriteAllText(Path.Combine(data, "epg", "Later " + station + ".txt"), "2031-05-01 20:00;2031-05-01 21:00;Elsewhere\n");
+
+			EPGDecoder decoder = (EPGDecoder)dvbt.EPGDecoder;
+			decoder.StartEPGDecodeChannel(channel, EPGDecoderMode.Normal);
+			Query entries = new Query(typeof(DefaultEPGEntry));
+			entries.And(new QueryExpressionEqual("ChannelID", channel.ObjectID));
+			ArrayList titles = new ArrayList();
+			foreach (EPGEntry e in entries.Execute())
+				titles.Add(e.Title + " " + e.StartTime.ToString("HH:mm"));
+			titles.Sort();
+			Assert.Equal(new ArrayList { "Film 21:00", "News 20:00" }, titles);
+			Assert.Equal(1L, typeof(EPGDecoder).GetField("_entriesIgnored", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(decoder));
 		}
 
 		[Fact]

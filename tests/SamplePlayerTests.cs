@@ -66,10 +66,10 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>
-		/// The tuner stand-in as PvrTests sets it up, one DVB-T card whose station sends teletext page 100, with
+		/// The tuner stand-in as PvrTests sets it up, one DVB-T card whose station sends teletext page 100 and its now and next, with
 		/// the PVR plug-ins and their player loaded and the card scanned: the station's descriptor is stored.
 		/// </summary>
-		static PvrComponent Tuner(out string station)
+		internal static PvrComponent Tuner(out string station)
 		{
 			string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
 			station = "Erste " + tag;
@@ -83,7 +83,8 @@ namespace MediaCenter.Tests
 			Directory.CreateDirectory(Path.Combine(data, "teletext", station));
 			File.WriteAllBytes(Path.Combine(data, "teletext", station, "100.bin"), rows);
 			Directory.CreateDirectory(Path.Combine(data, "epg"));
-			File.WriteAllText(Path.Combine(data, "epg", station + ".txt"), DateTime.Now.ToString("yyyy-MM-dd HH:mm") + ";" + DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm") + ";Sent\n");
+			Func<int, string> at = delegate(int minutes) { return DateTime.UtcNow.AddMinutes(minutes).ToString("yyyy-MM-dd HH:mm"); }; // the store's times are UTC
+			File.WriteAllText(Path.Combine(data, "epg", station + ".txt"), at(-10) + ";" + at(20) + ";Now\n" + at(20) + ";" + at(50) + ";Next\n");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
 			string shared = TestFiles.NewFolder();
 			Directory.CreateDirectory(Path.Combine(shared, "Programs/PclePvr/TuningTables/AnalogTV"));
@@ -267,17 +268,6 @@ namespace MediaCenter.Tests
 			return titles;
 		}
 
-		static void Entry(Channel channel, string title, int from, int to)
-		{
-			EPGEntry entry = new DefaultEPGEntry();
-			entry.Channel = channel;
-			entry.Title = title;
-			entry.StartTime = DateTime.Now.ToUniversalTime().AddMinutes(from);
-			entry.EndTime = DateTime.Now.ToUniversalTime().AddMinutes(to);
-			entry.Create();
-			entry.Commit();
-		}
-
 		[Fact]
 		public void ScanWindowScansTeletextShowsAPageInfoShowsNowNextAndEpgBrowserListsAndDecodes()
 		{
@@ -301,13 +291,11 @@ namespace MediaCenter.Tests
 			query.And(new QueryExpressionEqual("Name", station));
 			Channel channel = (Channel)Assert.Single(query.Execute().Items);
 
-			Entry(channel, "Now", -10, 20);
-			Entry(channel, "Next", 20, 50);
 			MainMenuWindow menu = MainAppEntry.MainMenuWindow;
 			((Button)Field(menu, "buttonInfo")).PerformClick();
 			PlayerProcess.Instance.AddPlaybackObject(channel);
 			PlayerProcess.Instance.StartPlayback();
-			Assert.True(PumpUntil(() => Titles(MainAppEntry.PlayerInfoWindow).Count == 2));
+			Assert.True(PumpUntil(() => Titles(MainAppEntry.PlayerInfoWindow).Count == 2)); // decoded from the tuned station's guide
 			Assert.Equal(new ArrayList { "Now", "Next" }, Titles(MainAppEntry.PlayerInfoWindow));
 
 			((Button)Field(menu, "buttonTeletext")).PerformClick();
@@ -320,7 +308,7 @@ namespace MediaCenter.Tests
 			ArrayList listed = Titles(epg);
 			listed.Sort();
 			Assert.Equal(new ArrayList { "Next", "Now" }, listed);
-			// the decode reads the guide through System.Data.OleDb, which Mono lacks: it must end without taking the process down
+			// decoding the channel again finds the same two entries
 			((MenuItem)Field(epg, "menuItemDecodeSelected")).PerformClick();
 			Assert.True(PumpUntil(() => Field(epg, "_process") == null));
 			Assert.Equal(2, Titles(epg).Count);

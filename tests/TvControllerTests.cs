@@ -72,8 +72,7 @@ namespace MediaCenter.Tests
 				font.Save(Path.Combine(language, "TeletextCharSet.jfn"), ImageFormat.Png);
 			}
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance(); // on a first start it writes its defaults out
-			// the live guide decoding is off: its read needs OleDb, which Mono lacks, and the failed connection's finalizer can end the process
-			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language, "EPG.LiveStreamDecoder.Enable", "False",
+			string[] values = { "Capture.Path", TestFiles.NewFolder(), "Timeshift.Enable", "True", "General.LanguagePath", language,
 				"General.SkinPath", Path.Combine(Path.GetDirectoryName(typeof(Channel).Assembly.Location), "Skins") }; // the shipped skins
 			for (int i = 0; i < values.Length; i += 2)
 			{
