@@ -30,6 +30,7 @@ namespace MediaCenter.Tests
 		internal static void Language()
 		{
 			string bin = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+			Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter").Close(); // the installer's settings key
 			PmcSettingsManager.GetInstance().SetProperty("General.LanguagePath", bin + "\\Language");
 			PmcSettingsManager.GetInstance().SetProperty("General.SkinPath", bin + "\\Skins");
 			Assert.True((bool)Step("LoadLanguageManager").Invoke(null, null));
