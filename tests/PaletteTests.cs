@@ -79,17 +79,16 @@ namespace MediaCenter.Tests
 			Process.Start(new ProcessStartInfo("mcs", "-out:\"" + exe + "\" " + refs + " \"" + Path.Combine(dir, "host.cs") + "\"") { UseShellExecute = false }).WaitForExit();
 			using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
 				k.SetValue("General.SkinPath", Path.Combine(bin, "Skins")); // the shipped skins, which the palette reads
-			return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false });
+			return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
 		}
 
 		/// <summary>
-		/// The program started on the TV player (timeshift on): its player palette's bridge looks for the taskbar, and finds
-		/// the taskbar palette of LORRETOR.Taskbar.exe in a process of its own, which learns the main window from it. A mouse
-		/// press on that palette's Play (skinned from the shipped skin: without it Play has no hit area) reaches the main
-		/// window, whose palette pauses the TV (the pointer moved onto Play first: the windows it enters are told so by a
-		/// message of the id query's number, which is no query). The bridge sends the buttons' state only to a taskbar that answers its
-		/// search at once, which one in another process does not here (its answer is a posted message), so the host enables
-		/// and subscribes Play itself.
+		/// The program started on the TV player (timeshift on), with LORRETOR.Taskbar.exe running in a process of its own: a
+		/// click on the player palette's taskbar mode button makes its bridge look for the taskbar, whose palette answers the
+		/// search with its window, and show it there as a channel palette with the buttons' state. A mouse press on that
+		/// palette's Play then (skinned from the shipped skin: without it Play has no hit area) reaches the main
+		/// window, whose palette pauses the TV (the pointer is moved onto each button first, as a user's would be); closing
+		/// the taskbar takes the program out of taskbar mode.
 		/// </summary>
 		[Fact]
 		public void MainWindowsBridgeFindsTheTaskbarPaletteWhosePlayReachesIt()
@@ -103,9 +102,7 @@ namespace MediaCenter.Tests
 			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
 			TransitionMap map = new TransitionMap();
 			map.AddTransition(null, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
-			// The taskbar's close tells the main window to leave taskbar mode, which looks for the taskbar again and, not
-			// answered at once, says so in a box: it is closed, so nothing waits for an answer.
-			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
+			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a taskbar not found is told in a box: closed, so nothing waits
 			boxes.Interval = 100;
 			boxes.Tick += delegate
 			{
@@ -117,31 +114,37 @@ namespace MediaCenter.Tests
 					}
 			};
 			boxes.Start();
+			File.Delete(Path.Combine(Application.LocalUserAppDataPath, "DockingHistory.dat")); // the palette's mode a failed run left
 			using (MainForm main = MainProgramTests.Started(map))
 			{
 				LORRETOR.Controller.Tv.TvController tv = LORRETOR.Controller.ControllerManager.GetInstance().CreateTvController();
 				Assert.True(tv.IsPlaying(null));
 				PlayerPalette palette = PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette));
-				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); c.Shown += delegate {\n" +
-					"  Control play = c.Controls.Find(\"playButton\", true)[0];\n" +
-					"  Environment.ExitCode = c.Visible && play.Visible ? 0 : 1;\n" +
-					"  Timer t = new Timer(); t.Interval = 5000; t.Tick += delegate { t.Stop();\n" + // the bridge has found the taskbar by then
-					"    Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.ENABLE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
-					"    Messages.PostMessage(WinMessageReceiver.Instance.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, (IntPtr)1, (IntPtr)1);\n" +
-					"    Cursor.Position = play.PointToScreen(new System.Drawing.Point(10, 10));\n" + // Mono tells the windows entered by 0x401, the id query's number
-					"    Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);\n" +
-					"    Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);\n" +
-					"    Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero); }; t.Start();\n" +
-					"}; Application.Run(c);");
-				for (DateTime end = DateTime.Now.AddSeconds(60); tv.IsPlaying(null) && DateTime.Now < end; )
-				{
-					bool answeredAtOnce = palette.InstantiatedTaskbar; // the search, as the taskbar mode button makes it
-					ControllerTests.Pump(500);
-				}
+				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); Control first = c.Controls.Find(\"playButton\", true)[0];\n" +
+					"c.Shown += delegate { Console.WriteLine(\"shown\"); new System.Threading.Thread(delegate() { Console.ReadLine(); c.BeginInvoke((MethodInvoker)delegate {\n" +
+					"  Control play = c.Controls.Find(\"playButton\", true)[0]; Console.WriteLine(play != first && play.Enabled && c.Visible);\n" + // the palette the bridge shows
+					"  Cursor.Position = play.PointToScreen(new System.Drawing.Point(10, 10));\n" +
+					"  Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);\n" +
+					"  Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);\n" +
+					"  Messages.PostMessage(c.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero); }); }).Start(); };\n" +
+					"Application.Run(c);");
+				Assert.Equal("shown", host.StandardOutput.ReadLine());
+				Control taskbarMode = palette.GetPanel().Controls.Find("taskbarModeButton", true)[0];
+				Cursor.Position = taskbarMode.PointToScreen(new Point(10, 10));
+				BraviVia.Misc.Windows.Messages.PostMessage(taskbarMode.Handle, 0x0201, (IntPtr)1, (IntPtr)0x000A000A);
+				BraviVia.Misc.Windows.Messages.PostMessage(taskbarMode.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x000A000A);
+				for (DateTime end = DateTime.Now.AddSeconds(30); !PlayerPalette.IsTaskbarMode && DateTime.Now < end; )
+					ControllerTests.Pump(200);
+				Assert.True(PlayerPalette.IsTaskbarMode); // the search found the taskbar, whose palette was shown
+				host.StandardInput.WriteLine();           // the user's click on its Play
+				Assert.Equal("True", host.StandardOutput.ReadLine());
+				for (DateTime end = DateTime.Now.AddSeconds(30); !host.HasExited && DateTime.Now < end; )
+					ControllerTests.Pump(200);
 				Assert.True(host.WaitForExit(30000));
 				File.Delete(host.StartInfo.Arguments.Trim('"'));
-				Assert.Equal(0, host.ExitCode);            // the palette and its Play button were shown
+				Assert.Equal(0, host.ExitCode);
 				Assert.False(tv.IsPlaying(null));          // Play on the taskbar paused the TV
+				Assert.False(PlayerPalette.IsTaskbarMode); // the taskbar's close took the program out of taskbar mode
 				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}

@@ -2,7 +2,6 @@
 // interfaces, a container window at the taskbar's place, and the launcher that makes the control by name.
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using BraviVia.PMC.Base.IPC.WinMessages;
 
@@ -112,8 +111,8 @@ namespace LORRETOR.Taskbar
 		}
 
 		/// <summary>
-		/// The deskband window. Mono's own mouse-enter message has the query's number (0x401), with whatever
-		/// wparam the message before had: only a query carries a window, the program's, of another process.
+		/// The deskband window. The query reaches its DefWndProc, as a message of the number does on Windows (the stand-in of
+		/// user32 hands it there); Mono's own mouse-enter message, which has the query's number (0x401), never does.
 		/// </summary>
 		private class Band : Control
 		{
@@ -124,18 +123,13 @@ namespace LORRETOR.Taskbar
 				this.control = control;
 			}
 
-			[DllImport("user32.dll")]
-			private static extern int GetWindowThreadProcessId(IntPtr hWnd, out int processId);
-
-			protected override void WndProc(ref Message m)
+			protected override void DefWndProc(ref Message m)
 			{
-				int process;
-				if (m.Msg == (int)WinMappedMessages.TASKBAR_PALETTE_ID && GetWindowThreadProcessId(m.WParam, out process) != 0
-					&& process != System.Diagnostics.Process.GetCurrentProcess().Id)
+				if (m.Msg == (int)WinMappedMessages.TASKBAR_PALETTE_ID)
 				{
 					control.Ping(m.WParam.ToInt32());
 				}
-				base.WndProc(ref m);
+				base.DefWndProc(ref m);
 			}
 		}
 	}

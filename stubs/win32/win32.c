@@ -243,11 +243,32 @@ static void *x11(const char *name)
 	return dlsym(lib, name);
 }
 
+/* Mono's embedding API, which the process (mono) exports: the calls into its Windows Forms that SendMessage makes (below) */
+#define Mono(ret, name, args) ((ret (*) args) mono(#name))
+
+static void *mono(const char *name)
+{
+	static void *self;
+	if (!self)
+		self = dlopen(0, RTLD_LAZY);
+	return dlsym(self, name);
+}
+
+static void Listen(void);
+static int domain;
+
+/* Opened at the first call, when this process begins to take what other processes send to its windows (Listen);
+   the application domain of the last call is the one whose windows they are (the tests run the program in one of
+   its own). */
 static void *display(void)
 {
 	static void *d;
 	if (!d)
+	{
 		d = X(void *, XOpenDisplay, (const char *))(0);
+		Listen();
+	}
+	domain = Mono(int, mono_domain_get_id, (void *))(Mono(void *, mono_domain_get, (void))());
 	return d;
 }
 
@@ -466,15 +487,173 @@ unsigned GetWindowThreadProcessId(void *hWnd, unsigned *processId)
 	return pid;
 }
 
-/* A message for another process's window is handed on as PostMessage does, and so is not waited for;
-   WM_COPYDATA (0x4A), whose data stays in this process, is refused, as PostMessage refuses it. A window
-   of this process has no window procedure to reach from here: nothing is sent. The answer is 0. */
+/* SendMessage to another process's window waits, as on Windows, until that window has handled the message, and
+   meanwhile the waiting thread handles what other processes send to its own windows. Each process takes such messages
+   on a socket named by its process id (Listen), one connection each, and hands each to its window's thread, through
+   Control.BeginInvoke, or to that thread while it waits in SendMessage (Serve), which calls the window procedure
+   (Mono's NativeWindow.WndProc) and answers with its result. The wait is bounded, as SendMessageTimeout's: a window
+   that has not answered in 5 s gets 0. A process that takes none (it has not opened the display here) gets the message
+   as PostMessage hands it on. WM_COPYDATA (0x4A), whose data stays in this process, is refused, as PostMessage refuses
+   it. A window of this process has no window procedure to reach from here: nothing is sent. */
+#include <poll.h>
+#include <pthread.h>
+#include <stddef.h>
+#include <sys/socket.h>
+#include <sys/un.h>
+
+typedef struct { long hWnd, msg, wParam, lParam; } Sent;
+typedef struct Received { Sent m; int fd; unsigned control; struct Received *next; } Received;
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static Received *received;
+
+static struct sockaddr_un Address(int pid, socklen_t *length)
+{
+	struct sockaddr_un a = { AF_UNIX };	/* an abstract name: sun_path begins with 0 */
+	*length = offsetof(struct sockaddr_un, sun_path) + 1 + snprintf(a.sun_path + 1, sizeof a.sun_path - 1, "win32-SendMessage-%d", pid);
+	return a;
+}
+
+static void *Class(const char *image, const char *space, const char *name)
+{
+	return Mono(void *, mono_class_from_name, (void *, const char *, const char *))(Mono(void *, mono_image_loaded, (const char *))(image), space, name);
+}
+
+static void *Forms(const char *name)
+{
+	return Class("System.Windows.Forms", "System.Windows.Forms", name);
+}
+
+/* The method's result, boxed; 0 when it threw. On an object the method is the object's override. */
+static void *Invoke(void *klass, const char *name, int count, void *obj, void **args)
+{
+	void *exception = 0, *method = Mono(void *, mono_class_get_method_from_name, (void *, const char *, int))(klass, name, count);
+	if (obj)
+		method = Mono(void *, mono_object_get_virtual_method, (void *, void *))(obj, method);
+	return Mono(void *, mono_runtime_invoke, (void *, void *, void **, void **))(method, obj, args, &exception);
+}
+
+static void *Unbox(void *obj)
+{
+	return Mono(void *, mono_object_unbox, (void *))(obj);
+}
+
+/* Calls the window procedure of each message received for a window of this thread and answers with its result.
+   WM_USER + 1 (0x401) is Mono's mouse-enter, which its controls take for themselves where a control on Windows hands the
+   number on to DefWndProc: sent from another process it is never Mono's, so it goes to the control's DefWndProc. */
+static void Serve(void)
+{
+	Received **p = &received, *r;
+	pthread_mutex_lock(&lock);
+	while ((r = *p))
+	{
+		void *control = Mono(void *, mono_gchandle_get_target, (unsigned))(r->control);
+		void *required = Invoke(Forms("Control"), "get_InvokeRequired", 0, control, 0), *result = 0;
+		int msg = r->m.msg;
+		void *args[] = { &r->m.hWnd, &msg, &r->m.wParam, &r->m.lParam };
+		long answer;
+		if (!required || *(char *)Unbox(required))
+		{
+			p = &r->next;
+			continue;
+		}
+		*p = r->next;
+		pthread_mutex_unlock(&lock);
+		if (msg == 0x401)
+		{
+			args[0] = Unbox(Invoke(Forms("Message"), "Create", 4, 0, args));
+			Invoke(Forms("Control"), "DefWndProc", 1, control, args);
+		}
+		else
+			result = Invoke(Forms("NativeWindow"), "WndProc", 4, 0, args);
+		answer = result ? *(long *)Unbox(result) : 0;
+		send(r->fd, &answer, sizeof answer, MSG_NOSIGNAL);
+		close(r->fd);
+		Mono(void, mono_gchandle_free, (unsigned))(r->control);
+		free(r);
+		pthread_mutex_lock(&lock);
+		p = &received;
+	}
+	pthread_mutex_unlock(&lock);
+}
+
+/* Takes the messages sent to this process: one for a control's window waits in the list for its thread, which is
+   asked to call Serve (a delegate of the function, through Control.BeginInvoke); another is answered 0 at once. */
+static void *Take(void *server)
+{
+	Sent m;
+	for (;;)
+	{
+		int fd = accept((int)(long)server, 0, 0);
+		void *d = Mono(void *, mono_domain_get_by_id, (int))(domain), *serve = (void *)Serve, *control = 0, *thread = 0;
+		void *args[2] = { &m.hWnd };
+		long answer = 0;
+		if (fd < 0)
+			continue;
+		if (d && recv(fd, &m, sizeof m, 0) == sizeof m)
+		{
+			thread = Mono(void *, mono_thread_attach, (void *))(d);
+			control = Invoke(Forms("Control"), "FromHandle", 1, 0, args);
+		}
+		if (control)
+		{
+			Received *r = calloc(1, sizeof *r), **p;
+			r->m = m;
+			r->fd = fd;
+			r->control = Mono(unsigned, mono_gchandle_new, (void *, int))(control, 0);
+			pthread_mutex_lock(&lock);
+			for (p = &received; *p; p = &(*p)->next)
+				;
+			*p = r;
+			pthread_mutex_unlock(&lock);
+			args[0] = &serve;
+			args[1] = Mono(void *, mono_type_get_object, (void *, void *))(d, Mono(void *, mono_class_get_type, (void *))(Forms("MethodInvoker")));
+			args[0] = Invoke(Class("mscorlib", "System.Runtime.InteropServices", "Marshal"), "GetDelegateForFunctionPointer", 2, 0, args);
+			Invoke(Forms("Control"), "BeginInvoke", 1, control, args);
+		}
+		else
+		{
+			send(fd, &answer, sizeof answer, MSG_NOSIGNAL);
+			close(fd);
+		}
+		if (thread)
+			Mono(void, mono_thread_detach, (void *))(thread);
+	}
+	return 0;
+}
+
+static void Listen(void)
+{
+	socklen_t length;
+	struct sockaddr_un a = Address(getpid(), &length);
+	int server = socket(AF_UNIX, SOCK_SEQPACKET, 0);
+	pthread_t thread;
+	if (bind(server, (struct sockaddr *)&a, length) == 0 && listen(server, 16) == 0)
+		pthread_create(&thread, 0, Take, (void *)(long)server);
+}
+
 long SendMessage(void *hWnd, int msg, long wParam, long lParam)
 {
-	unsigned pid = GetWindowThreadProcessId(hWnd, 0);
-	if (pid != 0 && pid != (unsigned)getpid() && msg != 0x4A)
+	unsigned pid = GetWindowThreadProcessId(hWnd, 0), start = GetTickCount();
+	Sent m = { (long)hWnd, msg, wParam, lParam };
+	struct pollfd answer = { -1, POLLIN };
+	socklen_t length;
+	struct sockaddr_un a = Address(pid, &length);
+	long result = 0;
+	if (pid == 0 || pid == (unsigned)getpid() || msg == 0x4A)
+		return 0;
+	answer.fd = socket(AF_UNIX, SOCK_SEQPACKET, 0);
+	if (connect(answer.fd, (struct sockaddr *)&a, length) != 0)
 		PostMessage(hWnd, msg, wParam, lParam);
-	return 0;
+	else if (send(answer.fd, &m, sizeof m, MSG_NOSIGNAL) == sizeof m)
+	{
+		do
+			Serve();
+		while (poll(&answer, 1, 10) <= 0 && GetTickCount() - start < 5000);
+		recv(answer.fd, &result, sizeof result, MSG_DONTWAIT);
+	}
+	close(answer.fd);
+	return result;
 }
 
 /* gdi32's DeleteObject for the bitmap handles Mono's Bitmap.GetHbitmap makes (015's OSD panel; gdi32.dll mapped
