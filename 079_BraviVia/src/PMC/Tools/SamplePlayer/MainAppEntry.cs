@@ -42,6 +42,8 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			if (wrappers.Count > 0)
 				BasePersistenceManager.AddWrappers(wrappers);
 			BasePersistenceManager.InitializeAll();
+			// the stored channels get their tuners' descriptors, as in the other programs' starts
+			ChannelFinderProcess.InitializeChannels();
 
 			Start();
 			SplashForm.HideInstance();
