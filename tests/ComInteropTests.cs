@@ -82,8 +82,12 @@ namespace MediaCenter.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(shared, folder)));
 				Process.Start("ln", "-s " + bin + " " + Path.Combine(shared, folder)).WaitForExit();
 			}
+			object before;
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Northwind Media"))
+			{
+				before = k.GetValue("SharedPath");
 				k.SetValue("SharedPath", shared);
+			}
 			ManualResetEvent started = new ManualResetEvent(false);
 			IPCMessageManager ipc = IPCMessageManager.Instance;
 			ipc.AddFilter(new IPCMessageFilter("PMCS.Started", delegate { started.Set(); }));
@@ -104,6 +108,11 @@ namespace MediaCenter.Tests
 					Thread.Sleep(100);
 				foreach (Process p in Services(shared))
 					p.Kill();
+				using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Northwind Media")) // a later session starts no service from here
+					if (before == null)
+						k.DeleteValue("SharedPath");
+					else
+						k.SetValue("SharedPath", before);
 			}
 		}
 	}
