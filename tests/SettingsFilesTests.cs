@@ -48,6 +48,8 @@ namespace MediaCenter.Tests
 				k.SetValue("General.Language", "en");
 				k.SetValue("General.LanguagePath", Path.Combine(Bin, "Language"));
 			}
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
+				k.SetValue("SharedPath", Bin); // the tuning tables shipped beside the programs, as the README's setup points at them
 			Translator.LM = null;
 			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(DataServiceSetupImpl).Assembly.Location); // the Settings program looks for its plug-ins from its folder
 			SettingsForm form = SettingsForm.CreateInstance("Settings");

@@ -127,6 +127,8 @@ namespace MediaCenter.Tests
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			string devices = System.Environment.GetEnvironmentVariable("TALDEVEL_DATA");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the recorder's tuner stand-in reads the same devices
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
+				k.SetValue("SharedPath", Bin); // the tuning tables shipped beside the programs, without which no tuner registers
 			PluginManager pm = ServicePluginTests.ServicePlugins(typeof(PvrComponent), typeof(TestFM), typeof(Channel), typeof(AbstractSchedulerTask));
 			PvrComponent fm = PvrTests.Scanned(pm.FindComponents(typeof(PvrComponent)), card, "FMRadio");
 			Channel channel = NewChannel("Recorder", MediaItemType.Audio);
@@ -206,6 +208,8 @@ namespace MediaCenter.Tests
 			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "fm;88800;Manager" + Guid.NewGuid().ToString("N").Substring(0, 8) + "\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the tuner stand-in of the scan and of the manager
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
+				k.SetValue("SharedPath", Bin); // the tuning tables shipped beside the programs, without which no tuner registers
 			try
 			{
 				TestFiles.InOwnDomain(StationScannedAndStored); // as the Settings program's scan stores it, in another process
