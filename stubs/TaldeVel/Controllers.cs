@@ -87,7 +87,7 @@ namespace Interop.TaldeVel
 		}
 
 		/// <summary>
-		/// The stream rate the compressor is set to (kbit/s): video and audio rate parameters as
+		/// The stream rate the compressor is set to (bit/s): video and audio rate parameters as
 		/// the recording formats set them, 0 for a compressor that passes the stream on.
 		/// </summary>
 		public int BitRate
