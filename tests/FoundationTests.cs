@@ -84,22 +84,8 @@ namespace MediaCenter.Tests
 			}
 			finally
 			{
-				domain.DoCallBack(SaveRegistry);
 				AppDomain.Unload(domain);
 			}
-		}
-
-		/// <summary>
-		/// Mono saves a changed registry key a few seconds later, from a timer or the key's finalizer: saved now, no save
-		/// runs while the domain unloads (one cut off there kept its file open, and every later read of the key failed).
-		/// </summary>
-		static void SaveRegistry()
-		{
-			Type handler = typeof(Microsoft.Win32.RegistryKey).Assembly.GetType("Microsoft.Win32.KeyHandler");
-			System.Reflection.BindingFlags all = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-			lock (handler)
-				foreach (object key in new System.Collections.ArrayList(((System.Collections.Hashtable)handler.GetField("dir_to_handler", all).GetValue(null)).Values))
-					handler.GetMethod("Flush", all).Invoke(key, null);
 		}
 
 		static void LogThroughConfiguredLogger()
