@@ -436,8 +436,9 @@ namespace BraviVia.PMC.Plugins.PVR
 				if (_pvrHook.TimeshiftController != null) {
 					// With a timeshift controller, Stop and Play are mutually exclusive depending
 					// on whether it is playing. A hook without a controller allows only Stop.
-					// The timeshift buffer gives a position to pause at (snapshots are offered through SnapshotEnabled).
-					PlayerCapabilities capabilities = PlayerCapabilities.Position | PlayerCapabilities.Pause;
+					// The timeshift buffer gives a position to pause at and to seek in (Position hands it to the
+					// controller; snapshots are offered through SnapshotEnabled).
+					PlayerCapabilities capabilities = PlayerCapabilities.Position | PlayerCapabilities.Pause | PlayerCapabilities.Seekable;
 					if (this.PlayerState == PlayerState.Playing) {
 						capabilities |= PlayerCapabilities.Stop;
 					}
