@@ -98,15 +98,17 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// The TV key on the main menu brings the TV player, which tunes the active list's first channel; channel up
-		/// tunes the next one and its on-screen display shows the new channel's name and number.
+		/// tunes the next one and its on-screen display shows the new channel's name and number. With timeshift on, the pause
+		/// key starts the buffer and play resumes behind live; skip back then goes back by the setting's seconds and the end
+		/// key returns to live (the buffer's last second).
 		/// </summary>
 		[Fact]
-		public void TvPlayerTunesAChannelAndShowsItOnItsOsd()
+		public void TvPlayerTunesAChannelShowsItOnItsOsdAndJumpsInItsBuffer()
 		{
-			TestFiles.InOwnDomain(TvPlayerTunesAChannelAndShowsItOnItsOsdInItsDomain);
+			TestFiles.InOwnDomain(TvPlayerTunesAChannelShowsItOnItsOsdAndJumpsInItsBufferInItsDomain);
 		}
 
-		static void TvPlayerTunesAChannelAndShowsItOnItsOsdInItsDomain()
+		static void TvPlayerTunesAChannelShowsItOnItsOsdAndJumpsInItsBufferInItsDomain()
 		{
 			string u;
 			using (MainForm main = Home(out u))
@@ -121,6 +123,17 @@ namespace MediaCenter.Tests
 				Assert.Equal("Two " + u, name.Text);
 				Assert.Equal("2", number.Text);
 				Assert.True(name.OsdVisible && number.OsdVisible);
+				PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True");
+				PmcSettingsManager.GetInstance().SetProperty("Timeshift.SeekOffsetBack", "2");
+				BraviVia.LORRETOR.Base.Player.PlayerProcess player = BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance;
+				Press(Keys.Space);
+				Press(Keys.P);
+				ControllerTests.Pump(1000);
+				double behind = player.Duration.ToDouble() - player.Position.ToDouble();
+				Press(Keys.Alt | Keys.Left);
+				Assert.InRange(player.Duration.ToDouble() - player.Position.ToDouble() - behind, 2, 2.5);
+				Press(Keys.End);
+				Assert.InRange(player.Duration.ToDouble() - player.Position.ToDouble(), 1, 1.5);
 				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
