@@ -89,6 +89,9 @@ namespace MediaCenter.Tests
 				pages.Add(n.Text);
 			Assert.Contains("Capture", pages);
 			Assert.Contains("Channels", pages);
+			GalrozaCheckBox readme = (GalrozaCheckBox)Select(form, "Wizard End page").Page.Controls.Find("checkReadme", true)[0]; // the page the setup wizard ends on
+			Click(readme);
+			Assert.False(readme.Checked);
 			form.Dispose();
 
 			PmcSettingsManager settings = PmcSettingsManager.GetInstance();
