@@ -848,7 +848,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 						object val = root.GetValue("Main path");
 						if (val != null)
 						{
-							string settingsBinary = val.ToString() + "\\PSST.exe";
+							string settingsBinary = Path.Combine(val.ToString(), "PSST.exe");
 							if (File.Exists(settingsBinary))
 							{
 								this._settingsBinary = settingsBinary;
