@@ -261,6 +261,9 @@ namespace MediaCenter.Tests
 			PluginManager.Instance.LoadPlugin("PMC.Tools.PMCSIcon.dll"); // as the service loads its tray UI
 			PluginManager.Instance.LoadPlugin("LORRETOR.Service.Plugin.SamplePlayer.dll");
 			PluginManager.Instance.InitializeComponents();
+			string program = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ServicePluginTests).Assembly.Location), "../../../../bin"));
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Main path", program); // the installer's key: the programs' folder, PSST.exe's
 			BraviVia.PMC.Tools.PMCSIcon.MainForm tray = new BraviVia.PMC.Tools.PMCSIcon.MainForm(false); // as ServiceUI.Loop makes it
 			Menu menu = ((NotifyIcon)typeof(BraviVia.PMC.Tools.PMCSIcon.MainForm).GetField("notifyIcon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tray)).ContextMenu;
 			Assert.NotNull(Entry(menu, "Upcoming " + run));
@@ -268,6 +271,28 @@ namespace MediaCenter.Tests
 			Assert.NotNull(Entry(Entry(menu, "MissedItems"), "Missed " + run));
 			Assert.NotNull(Entry(Entry(menu, "RecordedShows"), "Show " + run));
 			Assert.NotNull(Entry(menu, "Schedule Browser")); // 069's tray plug-in
+			Assert.NotNull(Entry(menu, "Settings"));
+
+			// the settings program as the entry starts it: in its folder, with its arguments; its window (or a message box) is closed once shown
+			System.Environment.CurrentDirectory = program;
+			string[] args = ((string)typeof(BraviVia.PMC.Tools.PMCSIcon.MainForm).GetField("_settingsArguments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tray)).Replace("\"", "").Split(' ');
+			int pages = -1;
+			System.Windows.Forms.Timer look = new System.Windows.Forms.Timer();
+			look.Interval = 500;
+			look.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f != tray && f.Visible)
+					{
+						if (f is BraviVia.RALRONOR.SettingsForm)
+							pages = ((BraviVia.RALRONOR.SettingsForm)f).SettingsControl.TreeView.Nodes.Count;
+						f.Close();
+						break;
+					}
+			};
+			look.Start();
+			typeof(BraviVia.RALRONOR.SettingsApplication).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { args });
+			Assert.True(pages > 0);
 		}
 
 		[Fact]
