@@ -265,6 +265,8 @@ namespace MediaCenter.Tests
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
 				k.SetValue("Main path", program); // the installer's key: the programs' folder, PSST.exe's
 			BraviVia.PMC.Tools.PMCSIcon.MainForm tray = new BraviVia.PMC.Tools.PMCSIcon.MainForm(false); // as ServiceUI.Loop makes it
+			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.DeleteValue("Main path"); // given back once the tray has read it: later tests' data path stays theirs
 			Menu menu = ((NotifyIcon)typeof(BraviVia.PMC.Tools.PMCSIcon.MainForm).GetField("notifyIcon", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tray)).ContextMenu;
 			Assert.NotNull(Entry(menu, "Upcoming " + run));
 			Assert.Null(Entry(menu, "Missed " + run));
