@@ -445,6 +445,9 @@ namespace BraviVia.LORRETOR.Tools.EPGBrowser
 				p = new SchedulerTaskPersistenceManager();
 			ObjectIDManager.Instance.AddType(typeof(SchedulerRecordTaskObjectID));
 			BasePersistenceManager.InitializeAll();
+			// The stored channels get their tuners' descriptors, as in the other programs' starts,
+			// so the plug-ins' conflict check finds their recorders.
+			BraviVia.PMC.Base.Player.ChannelFinderProcess.InitializeChannels();
 		}
 
 		#endregion Persistence Layer Initialization
