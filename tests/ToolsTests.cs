@@ -65,20 +65,18 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void EpgBrowserListsAChannelsProgrammesAndRecordsOne()
 		{
-			TestFiles.InOwnDomain(EpgBrowserListsAChannelsProgrammesAndRecordsOneInItsDomain);
+			OnAScannedStation(EpgBrowserListsAChannelsProgrammesAndRecordsOneInItsDomain);
 		}
 
 		static void EpgBrowserListsAChannelsProgrammesAndRecordsOneInItsDomain()
 		{
-			BasePersistenceManager.RemoveAllPersistenceManager();
-			new ChannelPersistenceManager();
-			new EPGEntryPersistenceManager();
-			new SchedulerTaskPersistenceManager();
-			ObjectIDManager.Instance.AddType(typeof(SchedulerRecordTaskObjectID));
-			BasePersistenceManager.InitializeAll();
-			Channel channel = NewChannel("Browser", MediaItemType.Video);
-			channel.Create();
-			channel.Commit();
+			// the plug-ins the program's folder holds, which the browser's start joins: the tuner's configuration, the tuner, the record plug-in
+			foreach (Type t in new Type[] { typeof(TestFM), typeof(PvrComponent), typeof(BraviVia.PMC.Plugins.Record.RecordConflictValidators) })
+				PluginManager.Instance.LoadPlugin(t.Assembly.Location);
+			BraviVia.LORRETOR.Tools.EPGBrowser.MainForm browser = new BraviVia.LORRETOR.Tools.EPGBrowser.MainForm(); // it sets up its stores
+			Query ours = new Query(typeof(Channel));
+			ours.And(new QueryExpressionEqual("Name", Station()));
+			Channel channel = (Channel)Assert.Single(ours.Execute().Items);
 			DateTime evening = new DateTime(2040, 1, 1, 20, 0, 0, DateTimeKind.Utc).AddDays(new Random().Next(3000));
 			for (int i = 0; i < 2; i++)
 			{
@@ -91,13 +89,26 @@ namespace MediaCenter.Tests
 				entry.Commit();
 			}
 
-			using (BraviVia.LORRETOR.Tools.EPGBrowser.MainForm form = new BraviVia.LORRETOR.Tools.EPGBrowser.MainForm())
+			using (BraviVia.LORRETOR.Tools.EPGBrowser.MainForm form = browser)
 			{
+				string said = null;
+				System.Windows.Forms.Timer message = new System.Windows.Forms.Timer();
+				message.Interval = 100;
+				message.Tick += delegate
+				{
+					foreach (Form f in new ArrayList(Application.OpenForms))
+						if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+						{
+							said = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+							f.DialogResult = DialogResult.OK;
+						}
+				};
+				message.Start();
 				form.Show();
 				ListView entries = (ListView)form.Controls["listView2"];
 				Button record = (Button)form.Controls["buttonRecord"];
 				ListViewItem row = Row((ListView)form.Controls["listView1"], channel.Name);
-				Assert.Equal("Video", row.SubItems[1].Text);
+				Assert.Equal("Audio", row.SubItems[1].Text);
 				row.Selected = true;
 				Application.DoEvents();
 				Assert.Equal(2, entries.Items.Count);
@@ -105,6 +116,10 @@ namespace MediaCenter.Tests
 				entries.Items[1].Selected = true;
 				Application.DoEvents();
 				record.PerformClick();
+				Assert.Null(said);
+				record.PerformClick(); // the same programme again: its recorder is taken
+				message.Stop();
+				Assert.Equal("conflict detected. task not created", said);
 			}
 			SchedulerRecordTask task = (SchedulerRecordTask)Assert.Single(Tasks(channel));
 			Assert.Equal(evening.AddHours(1), task.StartTime);
@@ -203,17 +218,23 @@ namespace MediaCenter.Tests
 		[Fact]
 		public void SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessages()
 		{
+			OnAScannedStation(SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain);
+		}
+
+		/// <summary>A station of the tuner stand-in scanned and stored, then the program in its own domain.</summary>
+		static void OnAScannedStation(CrossAppDomainDelegate program)
+		{
 			string data = TestFiles.NewFolder(), devices = System.Environment.GetEnvironmentVariable("TALDEVEL_DATA");
 			File.WriteAllText(Path.Combine(data, "devices.txt"), "Tests Card " + Guid.NewGuid().ToString("N") + ";FMRadio\n");
 			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "fm;88800;Manager" + Guid.NewGuid().ToString("N").Substring(0, 8) + "\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
-			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the tuner stand-in of the scan and of the manager
+			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data); // the tuner stand-in of the scan and of the program
 			using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems"))
 				k.SetValue("SharedPath", Bin); // the tuning tables shipped beside the programs, without which no tuner registers
 			try
 			{
 				TestFiles.InOwnDomain(StationScannedAndStored); // as the Settings program's scan stores it, in another process
-				TestFiles.InOwnDomain(SchedulerManagerCreatesFixedAndRandomTasksListsThemAndShowsIpcMessagesInItsDomain);
+				TestFiles.InOwnDomain(program);
 			}
 			finally
 			{
