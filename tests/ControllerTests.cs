@@ -38,14 +38,16 @@ namespace MediaCenter.Tests
 			return null;
 		}
 
-		/// <summary>The folder made an import folder of the media server, which indexes it, as its settings page does.</summary>
+		/// <summary>
+		/// The media items' plug-in joined as the program's start joins it (its components made, their wrappers handed to the
+		/// stores by MainApplication.InitializePersistenceLayer), and the folder made an import folder of the media server,
+		/// which indexes it, as its settings page does.
+		/// </summary>
 		internal static IPFolderWatch Watched(string folder)
 		{
-			BasePersistenceManager.RemoveAllPersistenceManager();
-			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
-			new PlaylistPersistenceManager().AddWrapper(new PlaylistWrapperMS2());
-			new AlbumPersistenceManager().AddWrapper(new AlbumWrapperMS2());
-			BasePersistenceManager.InitializeAll();
+			BraviVia.PMC.Base.PluginManager.Instance.LoadPlugin(typeof(Album).Assembly.Location);
+			BraviVia.PMC.Base.PluginManager.Instance.InitializeComponents();
+			typeof(LORRETOR.UI.Main.MainApplication).GetMethod("InitializePersistenceLayer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 			IPFolderWatchManager watches = (IPFolderWatchManager)BraviVia.RALRONOR.MediaServer.GetMediaContext().GetService(PluginTypes.FolderWatcher);
 			IPFolderWatch watch = watches.CreateFolderWatch();
 			watch.Name = "Tests";

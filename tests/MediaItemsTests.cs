@@ -65,10 +65,7 @@ namespace MediaCenter.Tests
 			}
 			try
 			{
-				BasePersistenceManager.RemoveAllPersistenceManager();
-				new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
-				new PlaylistPersistenceManager().AddWrapper(new PlaylistWrapperMS2());
-				BasePersistenceManager.InitializeAll();
+				ServicePluginTests.ServicePlugins(typeof(BaseMediaItem));
 
 				BaseMediaItemQuery query = new BaseMediaItemQuery("blue", MediaItemType.Audio);
 				query.And(new QueryExpressionEqual("Album", "Blue" + run));

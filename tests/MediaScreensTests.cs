@@ -45,8 +45,9 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>
-		/// An album the media server indexed, put in the music player's playlist, is played by the 2ft music player;
-		/// its playlist key opens the playlist browser listing the tracks, and the track clicked there is played.
+		/// An album the media server indexed, listed by the music controller on the stores joined as the program's start joins
+		/// them (ControllerTests.Watched; the test registers no wrapper) and put in the music player's playlist, is played by the
+		/// 2ft music player; its playlist key opens the playlist browser listing the tracks, and the track clicked there is played.
 		/// </summary>
 		[Fact]
 		public void MusicBrowsedAndATrackPlayed()

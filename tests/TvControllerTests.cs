@@ -86,7 +86,7 @@ namespace MediaCenter.Tests
 			foreach (Type t in new[] { typeof(Channel), typeof(SchedulerRecordTask), typeof(EPGEntry), typeof(PvrComponent), typeof(TestDVBT), typeof(PlayerFactory) })
 				pm.LoadPlugin(t.Assembly.Location);
 			pm.InitializeComponents();
-			new BaseMediaItemPersistenceManager().AddWrapper(new BaseMediaItemWrapperMS2());
+			BasePersistenceManager.AddWrappers(pm.FindComponents(typeof(IWrapper))); // as the service's plug-in manager joins them
 			BasePersistenceManager.InitializeAll();
 			ChannelFinderProcess finder = ChannelFinderProcess.Instance;
 			finder.ScanMode = ChannelFinderScanMode.Full;

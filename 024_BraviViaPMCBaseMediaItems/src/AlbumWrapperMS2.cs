@@ -10,7 +10,7 @@ namespace BraviVia.PMC.Base.MediaItems
 	/// <summary>
 	/// Albums are read from media server tag values rather than from the database.
 	/// </summary>
-	public class AlbumWrapperMS2:BaseWrapper
+	public class AlbumWrapperMS2:BaseWrapper, System.ComponentModel.IComponent, System.IDisposable
 	{
 		public AlbumWrapperMS2():base(typeof(Album))
 		{
@@ -190,5 +190,11 @@ namespace BraviVia.PMC.Base.MediaItems
 
 			return obj;
 		}
+
+		#region System.ComponentModel.IComponent
+		public event EventHandler Disposed;
+		public System.ComponentModel.ISite Site { get { return null; } set { } }
+		public void Dispose() { }
+		#endregion
 	}
 }

@@ -11,7 +11,7 @@ namespace BraviVia.PMC.Base.MediaItems
 	/// Artists are read from media server tag values. This mirrors the album wrapper, except that
 	/// QueryAll here catches failures.
 	/// </summary>
-	public class ArtistWrapperMS2:BaseWrapper
+	public class ArtistWrapperMS2:BaseWrapper, System.ComponentModel.IComponent, System.IDisposable
 	{
 		public ArtistWrapperMS2():base(typeof(Artist))
 		{
@@ -198,5 +198,11 @@ namespace BraviVia.PMC.Base.MediaItems
 
 			return obj;
 		}
+
+		#region System.ComponentModel.IComponent
+		public event EventHandler Disposed;
+		public System.ComponentModel.ISite Site { get { return null; } set { } }
+		public void Dispose() { }
+		#endregion
 	}
 }

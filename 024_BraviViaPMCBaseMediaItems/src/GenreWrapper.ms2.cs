@@ -10,7 +10,7 @@ namespace BraviVia.PMC.Base.MediaItems
 	/// Read-only view of genres held by the media server; genres are built from query results only,
 	/// never inserted.
 	/// </summary>
-	public class GenreWrapperMS2 : BaseWrapper
+	public class GenreWrapperMS2 : BaseWrapper, System.ComponentModel.IComponent, System.IDisposable
   {
 		public GenreWrapperMS2() : base(typeof(Genre)) { }
 
@@ -147,5 +147,11 @@ namespace BraviVia.PMC.Base.MediaItems
 
 			return c;
 		}
+
+		#region System.ComponentModel.IComponent
+		public event EventHandler Disposed;
+		public System.ComponentModel.ISite Site { get { return null; } set { } }
+		public void Dispose() { }
+		#endregion
   }
 }

@@ -13,7 +13,7 @@ namespace BraviVia.PMC.Base.MediaItems
 	/// Persistence wrapper that maps media-server playlists to Playlist objects, keyed by
 	/// BaseMediaItemObjectIDMS2 ids.
 	/// </summary>
-	public class PlaylistWrapperMS2 : BaseWrapper
+	public class PlaylistWrapperMS2 : BaseWrapper, System.ComponentModel.IComponent, System.IDisposable
 	{
 		private IPersistenceManager _baseMediaItemPM = null;
 
@@ -532,5 +532,11 @@ namespace BraviVia.PMC.Base.MediaItems
 		private void ObjectToMediaPlaylist(Playlist obj, MediaPlaylist item)
 		{
 		}
+
+		#region System.ComponentModel.IComponent
+		public event EventHandler Disposed;
+		public System.ComponentModel.ISite Site { get { return null; } set { } }
+		public void Dispose() { }
+		#endregion
 	}
 }
