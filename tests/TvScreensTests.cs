@@ -98,7 +98,8 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// The TV key on the main menu brings the TV player, which tunes the active list's first channel; channel up
-		/// tunes the next one and its on-screen display shows the new channel's name and number.
+		/// tunes the next one and its on-screen display shows the new channel's name and number; its context menu's channel
+		/// list lists the active list's channels, and the one clicked there is tuned.
 		/// </summary>
 		[Fact]
 		public void TvPlayerTunesAChannelAndShowsItOnItsOsd()
@@ -121,6 +122,20 @@ namespace MediaCenter.Tests
 				Assert.Equal("Two " + u, name.Text);
 				Assert.Equal("2", number.Text);
 				Assert.True(name.OsdVisible && number.OsdVisible);
+				foreach (MenuItem m in BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().MenuItems)
+					if (m.Text == BraviVia.Translation.LanguageManager.GetInstance().GetString("CONTEXT_MENU_CHANNEL_LIST"))
+						m.PerformClick();
+				ControllerTests.Pump(300);
+				BaseForm picker = Assert.IsType<TvChannelBrowser2ftUI>(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(TvChannelBrowser2ftUI)));
+				ListView channels = (ListView)Find(picker.GetPanel(), "channelsList");
+				string listed = "";
+				foreach (ListViewItem i in channels.Items)
+					listed += i.Text + " ";
+				Assert.Equal("One " + u + " Two " + u + " Three " + u, listed.TrimEnd());
+				channels.Items[2].Selected = true;
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channels, new object[] { EventArgs.Empty });
+				ControllerTests.Pump(300);
+				Assert.Equal("Three " + u, controller.CurrentChannelName);
 				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
