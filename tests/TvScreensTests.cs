@@ -98,9 +98,10 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// The TV key on the main menu brings the TV player, which tunes the active list's first channel; channel up
-		/// tunes the next one and its on-screen display shows the new channel's name and number. With timeshift on, the pause
-		/// key starts the buffer and play resumes behind live; skip back then goes back by the setting's seconds and the end
-		/// key returns to live (the buffer's last second).
+		/// tunes the next one and its on-screen display shows the new channel's name and number; its context menu's channel
+		/// list lists the active list's channels, and the one clicked there is tuned. With timeshift on, the pause key starts
+		/// the buffer and play resumes behind live; skip back then goes back by the setting's seconds and the end key returns
+		/// to live (the buffer's last second).
 		/// </summary>
 		[Fact]
 		public void TvPlayerTunesAChannelShowsItOnItsOsdAndJumpsInItsBuffer()
@@ -123,6 +124,20 @@ namespace MediaCenter.Tests
 				Assert.Equal("Two " + u, name.Text);
 				Assert.Equal("2", number.Text);
 				Assert.True(name.OsdVisible && number.OsdVisible);
+				foreach (MenuItem m in BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().MenuItems)
+					if (m.Text == BraviVia.Translation.LanguageManager.GetInstance().GetString("CONTEXT_MENU_CHANNEL_LIST"))
+						m.PerformClick();
+				ControllerTests.Pump(300);
+				BaseForm picker = Assert.IsType<TvChannelBrowser2ftUI>(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(TvChannelBrowser2ftUI)));
+				ListView channels = (ListView)Find(picker.GetPanel(), "channelsList");
+				string listed = "";
+				foreach (ListViewItem i in channels.Items)
+					listed += i.Text + " ";
+				Assert.Equal("One " + u + " Two " + u + " Three " + u, listed.TrimEnd());
+				channels.Items[2].Selected = true;
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channels, new object[] { EventArgs.Empty });
+				ControllerTests.Pump(300);
+				Assert.Equal("Three " + u, controller.CurrentChannelName);
 				PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True");
 				PmcSettingsManager.GetInstance().SetProperty("Timeshift.SeekOffsetBack", "2");
 				BraviVia.LORRETOR.Base.Player.PlayerProcess player = BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance;
