@@ -88,7 +88,8 @@ namespace MediaCenter.Tests
 		/// search with its window, and show it there as a channel palette with the buttons' state. A mouse press on that
 		/// palette's Play then (skinned from the shipped skin: without it Play has no hit area) reaches the main
 		/// window, whose palette pauses the TV (the pointer is moved onto each button first, as a user's would be); closing
-		/// the taskbar takes the program out of taskbar mode.
+		/// the taskbar takes the program out of taskbar mode. The program's palette, skinned from the shipped skin, holds
+		/// each of its buttons inside its panel.
 		/// </summary>
 		[Fact]
 		public void MainWindowsBridgeFindsTheTaskbarPaletteWhosePlayReachesIt()
@@ -120,6 +121,9 @@ namespace MediaCenter.Tests
 				LORRETOR.Controller.Tv.TvController tv = LORRETOR.Controller.ControllerManager.GetInstance().CreateTvController();
 				Assert.True(tv.IsPlaying(null));
 				PlayerPalette palette = PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette));
+				foreach (string name in new string[] { "leftPanel", "centeredPanel", "rightPanel" }) // the skin's widths hold the button row
+					foreach (Control button in palette.GetPanel().Controls.Find(name, false)[0].Controls)
+						Assert.True(button.Parent.ClientRectangle.Contains(button.Bounds), button.Name + " in " + name);
 				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); Control first = c.Controls.Find(\"playButton\", true)[0];\n" +
 					"c.Shown += delegate { Console.WriteLine(\"shown\"); new System.Threading.Thread(delegate() { Console.ReadLine(); c.BeginInvoke((MethodInvoker)delegate {\n" +
 					"  Control play = c.Controls.Find(\"playButton\", true)[0]; Console.WriteLine(play != first && play.Enabled && c.Visible);\n" + // the palette the bridge shows
