@@ -119,12 +119,36 @@ namespace MediaCenter.Tests
 			AppDomain domain = AppDomain.CreateDomain("test", null, setup);
 			try
 			{
-				domain.DoCallBack(body);
+				domain.DoCallBack(new Told(body).Run);
 			}
 			finally
 			{
 				domain.DoCallBack(SaveRegistry);
 				AppDomain.Unload(domain);
+			}
+		}
+
+		/// <summary>What the body threw, told as text: most exceptions (xunit's among them) can't cross the domain's border.</summary>
+		[Serializable]
+		class Told
+		{
+			CrossAppDomainDelegate body;
+
+			public Told(CrossAppDomainDelegate body)
+			{
+				this.body = body;
+			}
+
+			public void Run()
+			{
+				try
+				{
+					body();
+				}
+				catch (Exception e)
+				{
+					throw new Exception(e.ToString());
+				}
 			}
 		}
 
