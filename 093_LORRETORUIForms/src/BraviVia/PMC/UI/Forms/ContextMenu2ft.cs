@@ -234,6 +234,7 @@ namespace BraviVia.PMC.UI.Forms
 			// Items from the play context menu are merged in at this position, between the tuner
 			// menu and the list entry.
 			MergeMenu(GetPlayContextMenu());
+			mergedPlayMenuItem = this.MenuItems[this.MenuItems.Count - 1];
 			this.MenuItems.Add(AssembleSeparatorMenu());
 			this.MenuItems.Add(listMenuItem);
 			this.MenuItems.Add(bookmarksMenuItem);
@@ -247,6 +248,20 @@ namespace BraviVia.PMC.UI.Forms
 			this.MenuItems.Add(AssembleWindowMenu());
 			this.MenuItems.Add(AssembleSeparatorMenu());
 			this.MenuItems.Add(AssembleExitMenu());		
+		}
+
+		/// <summary>
+		/// Mono's MergeMenu adds copies of the play items as they were then (disabled until a form subscribes), where
+		/// .NET's merged items share their state with the play menu's; so the copies take the play items' enabling here.
+		/// </summary>
+		protected override void OnPopup(EventArgs e)
+		{
+			MenuItem playMenuItem = GetPlayContextMenu().MenuItems[0];
+			for (int i = 0; i < playMenuItem.MenuItems.Count; i++)
+			{
+				mergedPlayMenuItem.MenuItems[i].Enabled = playMenuItem.MenuItems[i].Enabled;
+			}
+			base.OnPopup(e);
 		}
 		#endregion
 
@@ -320,6 +335,7 @@ namespace BraviVia.PMC.UI.Forms
 		private MenuItem languageMenuItem;
 		private MenuItem listMenuItem;
 		private MenuItem bookmarksMenuItem;
+		private MenuItem mergedPlayMenuItem;
         #endregion 
 
         #region Private Events and Delegates
