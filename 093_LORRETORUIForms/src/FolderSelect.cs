@@ -24,6 +24,7 @@ namespace LORRETOR.UI.Forms
 
 		private bool surpressBeforeExpandEvent = false;
 		private string currentFilter = String.Empty;
+		private TreeNode pickedNode;
         #endregion Variables
 
         #region Construction
@@ -42,11 +43,14 @@ namespace LORRETOR.UI.Forms
 		{
 			get
 			{
-				if (foldersTreeView.SelectedNode != null)
+				// Once the closed dialog's handle is gone, Mono's tree answers SelectedNode with the node selected
+				// before the handle was made, so the node picked with Ok is kept.
+				TreeNode selectedNode = foldersTreeView.IsHandleCreated ? foldersTreeView.SelectedNode : pickedNode;
+				if (selectedNode != null)
 				{
                     // Drive nodes are named like "C:\", so FullPath joins "C:\" and "Windows" as
                     // "C:\\Windows"; collapsing the doubled separator gives "C:\Windows".
-                    return foldersTreeView.SelectedNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar));
+                    return selectedNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar));
 				}
 				else
 				{
@@ -272,6 +276,9 @@ namespace LORRETOR.UI.Forms
 		private void InitializeTree()
 		{
 			foldersTreeView.Nodes.Clear();
+			// The nodes' paths are joined with the system's separator (the tree's own is the Windows one), so that
+			// SelectedPath and AddSubfolders collapse the one doubled after a drive's root.
+			foldersTreeView.PathSeparator = Path.DirectorySeparatorChar.ToString();
 			
 			string[] drives = Directory.GetLogicalDrives();
 			TreeNode driveNode;
@@ -315,7 +322,8 @@ namespace LORRETOR.UI.Forms
 			
 			try
 			{
-				DirectoryInfo dirInfo = new DirectoryInfo(aNode.FullPath);
+				// "C:\\Windows" is "C:\Windows" to Windows, but a path starting with two separators is a UNC path to Mono.
+				DirectoryInfo dirInfo = new DirectoryInfo(aNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar)));
 				if (!dirInfo.Exists)
 				{
 					aNode.Remove();
@@ -373,6 +381,7 @@ namespace LORRETOR.UI.Forms
 		private void okBtn_Click(object sender, EventArgs e)
 		{
 			this.DialogResult = DialogResult.OK;
+			pickedNode = foldersTreeView.SelectedNode;
 			this.Close();
 		}
 
