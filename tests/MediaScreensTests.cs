@@ -124,7 +124,8 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>
-		/// Of a folder's files the movie filter keeps the movie, which the 2ft movie player plays in its window.
+		/// The folder picked in the dialog of the context menu's Open -> Folder... entry, whose first filter is the movies': of
+		/// its files the movie filter keeps the movie, which the 2ft movie player plays in its window.
 		/// </summary>
 		[Fact]
 		public void MovieOfAFolderPlayed()
@@ -145,12 +146,33 @@ namespace MediaCenter.Tests
 			FormSwitchingController switching = FormSwitchingController.GetInstance();
 			using (MainForm main = Started())
 			{
-				MediaPlayerController player = ControllerManager.GetInstance().CreateMoviePlayerController();
-				player.Playlist.Add(new FileFolder(null, "films", folder, FileExtensionFilter.GetMovieFilter()), PlayMode.PlayAllDeep, false);
-				player.Playlist.RefreshList(0);
-				switching.SwitchToForm(MappedAction.ACTION_MOVIE_2FT);
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer(); // the user picks the folder and says Ok
+				answer.Interval = 100;
+				answer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+						if (f is FolderSelect && f.Visible)
+						{
+							answer.Stop();
+							((FolderSelect)f).SelectedPath = folder;
+							((Button)f.Controls.Find("okBtn", true)[0]).PerformClick();
+							break;
+						}
+				};
+				answer.Start();
+				ContextMenu menu = BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu();
+				typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { EventArgs.Empty }); // as it opens
+				MenuItem entry = null; // Open -> Folder...
+				foreach (MenuItem item in menu.MenuItems)
+					foreach (MenuItem sub in item.MenuItems)
+						if (sub.Text == "Folder...")
+							entry = sub;
+				Assert.True(entry.Enabled);
+				entry.PerformClick();
 				Assert.IsType<MoviePlayer2ftUI>(switching.CurrentForm);
+				MediaPlayerController player = ControllerManager.GetInstance().CreateMoviePlayerController();
 				Assert.Equal(1, player.Playlist.Count);
+				Assert.Equal(film, player.Playlist.CurrentItem.FullPath);
 				Assert.Equal(2, player.Duration);
 				Assert.Same(main, player.Control.FindForm());
 				ControllerTests.Pump(500);
