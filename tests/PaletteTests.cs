@@ -89,7 +89,7 @@ namespace MediaCenter.Tests
 		/// palette's Play then (skinned from the shipped skin: without it Play has no hit area) reaches the main
 		/// window, whose palette pauses the TV (the pointer is moved onto each button first, as a user's would be); closing
 		/// the taskbar takes the program out of taskbar mode. The program's palette, skinned from the shipped skin, holds
-		/// each of its buttons inside its panel.
+		/// each of its buttons inside its panel, and at the width Alt+Enter gives (the palettes' MinWidth) on screen.
 		/// </summary>
 		[Fact]
 		public void MainWindowsBridgeFindsTheTaskbarPaletteWhosePlayReachesIt()
@@ -121,9 +121,13 @@ namespace MediaCenter.Tests
 				LORRETOR.Controller.Tv.TvController tv = LORRETOR.Controller.ControllerManager.GetInstance().CreateTvController();
 				Assert.True(tv.IsPlaying(null));
 				PlayerPalette palette = PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette));
+				main.Maximize(false); // Alt+Enter: the window grows to the palettes' MinWidth, where each button is on screen
+				Rectangle shown = palette.GetPanel().RectangleToScreen(palette.GetPanel().ClientRectangle);
+				ArrayList buttons = new ArrayList(palette.GetPanel().Controls);
 				foreach (string name in new string[] { "leftPanel", "centeredPanel", "rightPanel" }) // the skin's widths hold the button row
-					foreach (Control button in palette.GetPanel().Controls.Find(name, false)[0].Controls)
-						Assert.True(button.Parent.ClientRectangle.Contains(button.Bounds), button.Name + " in " + name);
+					buttons.AddRange(palette.GetPanel().Controls.Find(name, false)[0].Controls);
+				foreach (Control button in buttons)
+					Assert.True(button.Parent.ClientRectangle.Contains(button.Bounds) && shown.Contains(button.RectangleToScreen(button.ClientRectangle)), button.Name);
 				Process host = TaskbarHost("var c = STAThreadLauncher.Launch(STAThreadLauncher.TaskbarControlType); Control first = c.Controls.Find(\"playButton\", true)[0];\n" +
 					"c.Shown += delegate { Console.WriteLine(\"shown\"); new System.Threading.Thread(delegate() { Console.ReadLine(); c.BeginInvoke((MethodInvoker)delegate {\n" +
 					"  Control play = c.Controls.Find(\"playButton\", true)[0]; Console.WriteLine(play != first && play.Enabled && c.Visible);\n" + // the palette the bridge shows
