@@ -48,9 +48,7 @@ namespace LORRETOR.UI.Forms
 				TreeNode selectedNode = foldersTreeView.IsHandleCreated ? foldersTreeView.SelectedNode : pickedNode;
 				if (selectedNode != null)
 				{
-                    // Drive nodes are named like "C:\", so FullPath joins "C:\" and "Windows" as
-                    // "C:\\Windows"; collapsing the doubled separator gives "C:\Windows".
-                    return selectedNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar));
+                    return PathOf(selectedNode);
 				}
 				else
 				{
@@ -313,6 +311,14 @@ namespace LORRETOR.UI.Forms
 		#endregion recursive AddSubfolders(aNode, aNodeName)
 		}
 
+		/// <summary>The node's folder, also for the tree's folder scan: "//tmp" would be a UNC path to Mono.</summary>
+		private static string PathOf(TreeNode aNode)
+		{
+			// Drive nodes are named like "C:\", so FullPath joins "C:\" and "Windows" as
+			// "C:\\Windows"; collapsing the doubled separator gives "C:\Windows".
+			return aNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar));
+		}
+
 		private void AddSubfolders(TreeNode aNode, bool scanChildSubfolders)
 		{
 			// Cleared first so repeated expansions rebuild the children instead of adding
@@ -322,8 +328,7 @@ namespace LORRETOR.UI.Forms
 			
 			try
 			{
-				// "C:\\Windows" is "C:\Windows" to Windows, but a path starting with two separators is a UNC path to Mono.
-				DirectoryInfo dirInfo = new DirectoryInfo(aNode.FullPath.Replace(String.Format("{0}{0}", Path.DirectorySeparatorChar), String.Format("{0}", Path.DirectorySeparatorChar)));
+				DirectoryInfo dirInfo = new DirectoryInfo(PathOf(aNode));
 				if (!dirInfo.Exists)
 				{
 					aNode.Remove();
