@@ -577,24 +577,30 @@ static void Serve(void)
 	pthread_mutex_unlock(&lock);
 }
 
+static void *root;
+
 /* Takes the messages sent to this process: one for a control's window waits in the list for its thread, which is
-   asked to call Serve (a delegate of the function, through Control.BeginInvoke); another is answered 0 at once. */
+   asked to call Serve (a delegate of the function, through Control.BeginInvoke); another is answered 0 at once. The
+   thread calls the runtime only while attached to it, one message long (to the root domain, then in the windows'
+   one), and waits for the next wholly detached: an attached thread blocked here would stall each collection. */
 static void *Take(void *server)
 {
 	Sent m;
 	for (;;)
 	{
 		int fd = accept((int)(long)server, 0, 0);
-		void *d = Mono(void *, mono_domain_get_by_id, (int))(domain), *serve = (void *)Serve, *control = 0, *thread = 0;
+		void *d = 0, *serve = (void *)Serve, *control = 0, *thread = 0;
 		void *args[2] = { &m.hWnd };
 		long answer = 0;
 		if (fd < 0)
 			continue;
-		if (d && recv(fd, &m, sizeof m, 0) == sizeof m)
+		if (recv(fd, &m, sizeof m, 0) == sizeof m)
 		{
-			thread = Mono(void *, mono_thread_attach, (void *))(d);
-			control = Invoke(Forms("Control"), "FromHandle", 1, 0, args);
+			thread = Mono(void *, mono_thread_attach, (void *))(root);
+			d = Mono(void *, mono_domain_get_by_id, (int))(domain);
 		}
+		if (d && Mono(int, mono_domain_set, (void *, int))(d, 0))
+			control = Invoke(Forms("Control"), "FromHandle", 1, 0, args);
 		if (control)
 		{
 			Received *r = calloc(1, sizeof *r), **p;
@@ -617,7 +623,10 @@ static void *Take(void *server)
 			close(fd);
 		}
 		if (thread)
+		{
 			Mono(void, mono_thread_detach, (void *))(thread);
+			Mono(void, mono_thread_info_detach, (void))();
+		}
 	}
 	return 0;
 }
@@ -628,6 +637,7 @@ static void Listen(void)
 	struct sockaddr_un a = Address(getpid(), &length);
 	int server = socket(AF_UNIX, SOCK_SEQPACKET, 0);
 	pthread_t thread;
+	root = Mono(void *, mono_get_root_domain, (void))();
 	if (bind(server, (struct sockaddr *)&a, length) == 0 && listen(server, 16) == 0)
 		pthread_create(&thread, 0, Take, (void *)(long)server);
 }
