@@ -284,6 +284,63 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void ChannelMatchingJoinsTwoChannelsAndSplitsThemAgain()
+		{
+			TestFiles.InOwnDomain(ChannelMatchingJoinsTwoChannelsAndSplitsThemAgainInItsDomain);
+		}
+
+		/// <summary>Opens the node's group and clicks the node, as the user does.</summary>
+		static void Pick(TreeView tree, TreeNode node)
+		{
+			if (node.Parent != null)
+				node.Parent.Expand();
+			tree.SelectedNode = node;
+		}
+
+		/// <summary>The stored channel's descriptors' names, after the channel scan each program start runs.</summary>
+		static System.Collections.Generic.List<string> DescriptorsAfterAStart(string name)
+		{
+			BraviVia.PMC.Base.Player.ChannelFinderProcess.InitializeChannels(true, false);
+			Query q = new Query(typeof(Channel));
+			q.And(new QueryExpressionEqual("Name", name));
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			foreach (IChannelDescriptor cd in ((Channel)Assert.Single(q.Execute().Items)).ChannelDescriptors)
+				names.Add(cd.Name);
+			names.Sort();
+			return names;
+		}
+
+		static void ChannelMatchingJoinsTwoChannelsAndSplitsThemAgainInItsDomain()
+		{
+			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), drei = "Drei " + tag, vier = "Vier " + tag;
+			SettingsForm form = TunerAndSettingsWindow(tag);
+			Scan(form);
+			ISettings matching = Select(form, "Channels.Matching");
+			ChannelTreeView source = (ChannelTreeView)Field(matching.Page, "sourceList"), dest = (ChannelTreeView)Field(matching.Page, "destList");
+			Control join = (Control)Field(matching.Page, "pcleButtonJoin"), split = (Control)Field(matching.Page, "pcleButtonSplit");
+			source.SelectedNode = source.Nodes[0]; // the tree takes no notice of its first selection
+			Pick(source, NodeOf(source.Nodes, drei));
+			Pick(dest, NodeOf(dest.Nodes, vier));
+			Assert.True(join.Enabled);
+			Click(join);
+			Assert.DoesNotContain(drei, ChannelNames());
+			int shown = 0;
+			foreach (TreeNode n in dest.Nodes)
+				shown += n.Text.EndsWith(tag) ? 1 : 0;
+			Assert.Equal(1, shown); // the page's channels, the joined one once
+			Assert.Equal(new[] { drei, vier }, DescriptorsAfterAStart(vier));
+
+			foreach (ChannelTreeView.ChannelTreeNode n in NodeOf(dest.Nodes, vier).Nodes)
+				if (n.ChannelDescriptor.Name == drei)
+					Pick(dest, n);
+			Assert.True(split.Enabled);
+			Click(split);
+			Assert.Equal(new[] { drei }, DescriptorsAfterAStart(drei));
+			Assert.Equal(new[] { vier }, DescriptorsAfterAStart(vier));
+			form.Dispose();
+		}
+
+		[Fact]
 		public void WinampBookmarksAndFavouritesBecomeChannelsInAFullScanWithTheirFinderEnabled()
 		{
 			TestFiles.InOwnDomain(WinampBookmarksAndFavouritesBecomeChannelsInItsDomain);

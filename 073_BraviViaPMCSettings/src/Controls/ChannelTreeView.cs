@@ -362,10 +362,13 @@ namespace BraviVia.PMC.Settings.Controls
 			this.BeginUpdate();
 			try
 			{
-				// Only the children of top-level nodes are cleared. The group nodes themselves
-				// stay and are found again by text.
-				foreach (TreeNode view in Nodes)
-					view.Nodes.Clear();
+				// The children of top-level nodes are cleared. The group nodes themselves stay and
+				// are found again by text; top-level channel nodes ("AllDetails") are added anew.
+				foreach (TreeNode view in new ArrayList(Nodes))
+					if (view is ChannelTreeNode)
+						view.Remove();
+					else
+						view.Nodes.Clear();
 			}
 			finally
 			{

@@ -701,7 +701,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 
 		#endregion REMOVE crapdriver
 
-		private void RemoveChannelFromAllLists(Channel channel)
+		internal static void RemoveChannelFromAllLists(Channel channel)
 		{
 			IQueryResult result = Global.GetChannelLists();
 			if (result == null) return;

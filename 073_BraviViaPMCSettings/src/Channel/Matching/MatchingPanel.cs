@@ -9,6 +9,7 @@ using BraviVia.PMC.Settings.Base.Controls;
 
 namespace BraviVia.PMC.Settings.Channel.Matching
 {
+	using Channel = BraviVia.PMC.Base.MediaItems.Channel;
 	/// <summary>
 	/// Settings panel for channel matching
 	/// </summary>
@@ -278,10 +279,38 @@ namespace BraviVia.PMC.Settings.Channel.Matching
 		#region Event Handler
 		private void pcleButtonJoin_Click(object sender, EventArgs e)
 		{
+			// The left channel's descriptors and their aliases move to the channel picked on the
+			// right; a channel left without any goes as the channel editor removes one.
+			Channel channel = sourceList.SelectedItem.Channel;
+			(destList.SelectedNode as ChannelTreeView.ChannelTreeNode).Channel.Merge(channel);
+			if (channel.ChannelDescriptors.Count == 0)
+			{
+				Editor.EditorPanel.RemoveChannelFromAllLists(channel);
+				channel.Delete();
+				channel.Commit();
+			}
+			UpdateChannels();
+			UpdateButtonStates();
 		}
 
 		private void pcleButtonSplit_Click(object sender, EventArgs e)
 		{
+			// The picked descriptor leaves its channel for a new one of the same media type, named
+			// after the descriptor, so that the channel scan at the next start finds it there too.
+			ChannelTreeView.ChannelTreeNode node = destList.SelectedItem;
+			IChannelDescriptor channelDescriptor = node.ChannelDescriptor;
+			Channel channel = new Channel();
+			channel.Name = channelDescriptor.Name;
+			channel.MediaType = node.Channel.MediaType;
+			channel.Create();
+			ChannelAliasManager.Instance.Remove(channelDescriptor);
+			node.Channel.RemoveChannelDescriptor(channelDescriptor);
+			channel.AddChannelDescriptor(channelDescriptor);
+			ChannelAliasManager.Instance.Add(channel, channelDescriptor);
+			channel.Commit();
+			node.Channel.Commit();
+			UpdateChannels();
+			UpdateButtonStates();
 		}
 
 		private void destList_AfterSelect(object sender, TreeViewEventArgs e)
