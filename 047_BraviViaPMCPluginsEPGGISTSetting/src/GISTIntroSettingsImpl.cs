@@ -18,6 +18,10 @@ namespace BraviVia.PMC.Plugins.EPG.GIST.Settings
         /// </summary>
         public GISTIntroSettingsImpl() : base("GIST", typeof(GISTIntroSettingsPanel))
 		{
+			// The GIST pages' texts are in the GIST string table, which the settings window loads
+			// with its pages, once, as the GIST wizard's window does.
+			Translator.LM.AddResource(BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().GetProperty("General.LanguagePath"),
+				"GistStringTable", new System.Globalization.CultureInfo(BraviVia.PMC.PMCSettingsManager.PmcSettingsManager.GetInstance().GetProperty("General.Language")));
 		}
     }
 }
