@@ -9,6 +9,9 @@ using System.Windows.Forms;
 using BraviVia.PMC.Base.IPC;
 using BraviVia.PMC.Base.IPC.WinMessages;
 using BraviVia.PMC.PMCSettingsManager;
+using LORRETOR.Controller;
+using LORRETOR.Controller.Media;
+using LORRETOR.Controller.Music;
 using LORRETOR.UI.Forms;
 using LORRETOR.UI.FormSwitching;
 using LORRETOR.UI.ImageCaching;
@@ -89,7 +92,10 @@ namespace MediaCenter.Tests
 		/// palette's Play then (skinned from the shipped skin: without it Play has no hit area) reaches the main
 		/// window, whose palette pauses the TV (the pointer is moved onto each button first, as a user's would be); closing
 		/// the taskbar takes the program out of taskbar mode. The program's palette, skinned from the shipped skin, holds
-		/// each of its buttons inside its panel, and at the width Alt+Enter gives (the palettes' MinWidth) on screen.
+		/// each of its buttons inside its panel, and at the width Alt+Enter gives (the palettes' MinWidth) on screen. Switched
+		/// then to the music player, whose track has played, the music palette's panel is the only one in the player palette
+		/// container (the TV palette's, left there above it, took the mouse's clicks at its buttons), and a click on its Play
+		/// plays the music again.
 		/// </summary>
 		[Fact]
 		public void MainWindowsBridgeFindsTheTaskbarPaletteWhosePlayReachesIt()
@@ -99,10 +105,13 @@ namespace MediaCenter.Tests
 
 		static void BridgeToTheTaskbar()
 		{
-			string u = TvControllerTests.Scanned();
+			string u = TvControllerTests.Scanned(), folder = TestFiles.NewFolder();
 			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
+			MediaItemsTests.Mp3(Path.Combine(folder, "a.mp3"), "Ann", "Blue " + u, "Jazz", 2001);
+			ControllerTests.Watched(folder);
 			TransitionMap map = new TransitionMap();
 			map.AddTransition(null, typeof(TvPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_TV_2FT, null, null, null);
+			map.AddTransition(null, typeof(MusicPlayer2ftUI).FullName, DestinationType.TwoFt, MappedAction.ACTION_MUSIC_2FT, null, null, null);
 			System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer(); // a taskbar not found is told in a box: closed, so nothing waits
 			boxes.Interval = 100;
 			boxes.Tick += delegate
@@ -153,6 +162,23 @@ namespace MediaCenter.Tests
 				Assert.Equal(0, host.ExitCode);
 				Assert.False(tv.IsPlaying(null));          // Play on the taskbar paused the TV
 				Assert.False(PlayerPalette.IsTaskbarMode); // the taskbar's close took the program out of taskbar mode
+				MediaPlayerController music = ControllerManager.GetInstance().CreateMusicMovieController();
+				music.Playlist.Add(ControllerTests.Find(MusicController.GetAllMusicAlbums(), "Blue " + u), PlayMode.PlayAllDeep, true);
+				music.Playlist.RefreshList(0);
+				FormSwitchingController.GetInstance().SwitchToForm(MappedAction.ACTION_MUSIC_2FT);
+				for (DateTime end = DateTime.Now.AddSeconds(30); !music.Playback.IsStopped && DateTime.Now < end; )
+					ControllerTests.Pump(200);
+				Assert.True(music.Playback.IsStopped); // the half-second track played to its end
+				bool played = false;
+				music.Playback.Playing += delegate { played = true; };
+				Control media = PaletteManager.GetInstance().GetPlayerPalette(typeof(MediaPlayerPalette)).GetPanel(), play = media.Controls.Find("playButton", true)[0];
+				Assert.Equal(new object[] { media }, new ArrayList(media.Parent.Controls).ToArray());
+				BraviVia.Misc.Windows.Messages.PostMessage(play.Handle, 0x0201, (IntPtr)1, (IntPtr)0x00140014);
+				BraviVia.Misc.Windows.Messages.PostMessage(play.Handle, 0x0202, IntPtr.Zero, (IntPtr)0x00140014);
+				for (DateTime end = DateTime.Now.AddSeconds(30); !played && DateTime.Now < end; )
+					ControllerTests.Pump(200);
+				Assert.True(played);
+				ControllerManager.GetInstance().ReleaseController(music.GetType());
 				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}

@@ -1163,8 +1163,9 @@ namespace LORRETOR.UI.Forms
 		}
 
 		/// <summary>
-		/// Initializes the given paletteContainer with the given palette if the given palette is not null, otherwise,
-		/// removes all the palettes from the given paletteContainer.
+		/// Initializes the given paletteContainer with the given palette if the given palette is not null (the panel of
+		/// the palette held before, the previous form's, leaves it first), otherwise, removes all the palettes from the
+		/// given paletteContainer.
 		/// </summary>
 		private void SetUpPalette(IPaletteContainer aPaletteContainer, BasePalette aPalette)
 		{
@@ -1172,6 +1173,10 @@ namespace LORRETOR.UI.Forms
 			{
                 Control paletteControl = aPalette.GetPanel();
                 Control paletteContainerControl = aPaletteContainer.GetContainer();
+                if (paletteControl.Parent != paletteContainerControl)
+                {
+                    aPaletteContainer.RemovePalette();
+                }
                 // The container is sized to the palette height before the palette is docked with
                 // Fill, so docking does not shrink the palette.
                 paletteContainerControl.ClientSize = new Size(paletteContainerControl.ClientSize.Width, aPalette.GetPanel().Height);
