@@ -36,13 +36,13 @@ namespace MediaCenter.Tests
 		/// earlier runs' channels) are found by the channel finder as the scan of the settings runs it,
 		/// each DVB-T station sending teletext page 100 ("Hello" in yellow on row 1); a TV list of the
 		/// three DVB-T channels and a radio list of the two stations are made as the channel editor does
-		/// (the analog station Four is in no list).
+		/// (the analog station Four is in no list). A second card, with a DVB-T tuner only, finds the DVB-T stations too.
 		/// </summary>
-		internal static string Scanned()
+		internal static string Scanned(bool secondCard = false)
 		{
 			BraviVia.Translation.LanguageManager.GetInstance().ForceEmptyString = true;
 			string u = Guid.NewGuid().ToString("N").Substring(0, 6), data = TestFiles.NewFolder();
-			File.WriteAllText(Path.Combine(data, "devices.txt"), "Tests Card " + u + ";DVBT;FMRadio;AnalogTV\n");
+			File.WriteAllText(Path.Combine(data, "devices.txt"), "Tests Card " + u + ";DVBT;FMRadio;AnalogTV\n" + (secondCard ? "Tests Card B " + u + ";DVBT\n" : ""));
 			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "dvbt;506000;One " + u + ";sid=28106;tsid=1101;onid=8468\ndvbt;506000;Two " + u + ";sid=28109;tsid=1101;onid=8468\ndvbt;522000;Three " + u + ";sid=28006;tsid=1079;onid=8468\nfm;88800;Wave " + u + "\nfm;101300;Tide " + u + "\nanalog;175250;Four " + u + "\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			byte[] rows = new byte[26 * 40];

@@ -28,9 +28,9 @@ namespace MediaCenter.Tests
 		/// (a channel switch would ask about its buffer), starts the program, which brings the TV player, and enters the
 		/// 2ft main menu.
 		/// </summary>
-		static MainForm Home(out string u)
+		static MainForm Home(out string u, bool secondCard = false)
 		{
-			u = TvControllerTests.Scanned();
+			u = TvControllerTests.Scanned(secondCard);
 			PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "False");
 			LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade.ChannelList.ActiveListName = "List " + u;
 			LORRETOR.PVR.Facade.PlayerManager.Instance.RadioFacade.ChannelList.ActiveListName = "Radio " + u;
@@ -150,6 +150,33 @@ namespace MediaCenter.Tests
 				Assert.InRange(player.Duration.ToDouble() - player.Position.ToDouble() - behind, 2, 3.5);
 				Press(Keys.End);
 				Assert.InRange(player.Duration.ToDouble() - player.Position.ToDouble(), 1, Math.Min(2.5, behind + 1.5));
+				Assert.Null(MainProgramTests.Unhandled);
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
+		/// With a second card free, the TV player's picture-in-picture key (REPEAT) opens a picture playing a channel on
+		/// that card, while the main picture stays on the first card.
+		/// </summary>
+		[Fact]
+		public void RepeatKeyStartsAPictureOnTheSecondCard()
+		{
+			TestFiles.InOwnDomain(RepeatKeyStartsAPictureOnTheSecondCardInItsDomain);
+		}
+
+		static void RepeatKeyStartsAPictureOnTheSecondCardInItsDomain()
+		{
+			string u;
+			using (MainForm main = Home(out u, true))
+			{
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				Press(Keys.Alt | Keys.B);
+				PlayerArranger arranger = PlayerArranger.GetInstance();
+				BraviVia.PMC.Base.Player.IPlayer pip = (BraviVia.PMC.Base.Player.IPlayer)Assert.Single(arranger.GetChildPlayers());
+				Assert.Equal("Tests Card B " + u + ":DVBT", pip.Name);
+				Assert.Equal(BraviVia.PMC.Base.Player.PlayerState.Playing, pip.PlayerState);
+				Assert.Equal("Tests Card " + u + ":DVBT", ((BraviVia.PMC.Base.Player.IPlayer)arranger.MainPlayer).Name);
 				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}

@@ -1181,8 +1181,9 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 				_pvrHook = null;
 			}
-			// Setting Stopped last means StateChanged listeners see the fully released player.
-			this.PlayerState = PlayerState.Stopped;
+			// Setting Idle last means StateChanged listeners see the fully released player, free
+			// for another channel or a picture-in-picture.
+			this.PlayerState = PlayerState.Idle;
 		}
 		
 		/// <summary>
@@ -1263,7 +1264,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 		}
 		
-		private PlayerState _playerState = PlayerState.Stopped;
+		private PlayerState _playerState = PlayerState.Idle;
 		/// <summary>
 		/// Returns the current player state.
 		/// </summary>

@@ -46,7 +46,9 @@ namespace LORRETOR.UI.Forms
 		protected override void WndProc(ref Message m)
 		{
 			base.WndProc(ref m);
-			frameDrawer.ProcessMessage(ref m);
+			// Mono hands the window messages while the base constructor runs, before the drawer is made.
+			if (frameDrawer != null)
+				frameDrawer.ProcessMessage(ref m);
 		}
 
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)

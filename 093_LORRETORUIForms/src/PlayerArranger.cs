@@ -238,6 +238,9 @@ namespace LORRETOR.UI.Forms
 					player.Parent = null;
 				}
 
+				// Unhooked first, as ClosePipContainer does: the window's close would otherwise ask
+				// to close its player, which takes it out of the table enumerated here.
+				pipContainerWindow.ClickClose -= new EventHandler(OnPipClickClose);
 				pipContainerWindow.Close();
 				UnlinkChildPlayerEvents(player);
 			}

@@ -666,6 +666,60 @@ int DeleteObject(void *handle)
 	return gdiplus && handle && ((int (*)(void *))dlsym(gdiplus, "GdipDisposeImage"))(handle) == 0;
 }
 
+/* user32's window rectangle and window device context of 093's player frame drawer, which paints the frame of a
+   picture-in-picture window on WM_NCPAINT: the rectangle on the screen of the control's outer X window (the one that
+   holds its frame), and as that window's device context a libgdiplus graphics on it (under Mono an HDC is a GDI+
+   graphics, what Graphics.FromHdc takes), which ReleaseDC deletes. */
+int GetWindowRect(void *hWnd, RECT *rect)
+{
+	void *d = display();
+	unsigned long outer, root, child;
+	int x, y;
+	unsigned width, height, border, depth;
+	if (!d)
+		return 0;
+	outer = Parent(d, (unsigned long)hWnd);
+	if (!outer)
+		outer = (unsigned long)hWnd;
+	if (!X(int, XGetGeometry, (void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *,
+		unsigned *))(d, outer, &root, &x, &y, &width, &height, &border, &depth))
+		return 0;
+	X(int, XTranslateCoordinates, (void *, unsigned long, unsigned long, int, int, int *, int *, unsigned long *))(d, outer,
+		root, 0, 0, &x, &y, &child);
+	rect->left = x;
+	rect->top = y;
+	rect->right = x + width;
+	rect->bottom = y + height;
+	return 1;
+}
+
+static void *gdiplusCall(const char *name)
+{
+	static void *gdiplus;
+	if (!gdiplus)
+		gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
+	return gdiplus ? dlsym(gdiplus, name) : 0;
+}
+
+void *GetDCEx(void *hWnd, void *clip, unsigned flags)
+{
+	void *d = display(), *graphics = 0;
+	unsigned long outer;
+	if (!d)
+		return 0;
+	outer = Parent(d, (unsigned long)hWnd);
+	((int (*)(unsigned long, void *, void **))gdiplusCall("GdipCreateFromXDrawable_linux"))(outer ? outer : (unsigned long)hWnd,
+		d, &graphics);
+	return graphics;
+}
+
+int ReleaseDC(void *hWnd, void *hdc)
+{
+	int deleted = hdc && ((int (*)(void *))gdiplusCall("GdipDeleteGraphics"))(hdc) == 0;
+	X(int, XFlush, (void *))(display());
+	return deleted;
+}
+
 /* kernel32's private-profile calls of 073's remote-control page (kernel32.dll mapped here by PMC.Settings.dll.config):
    an INI file of [section] headers and key=value lines; the file name's backslashes are path separators. */
 #include <strings.h>
