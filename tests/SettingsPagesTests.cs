@@ -153,7 +153,7 @@ namespace MediaCenter.Tests
 		{
 			string data = TestFiles.NewFolder(), card = "Scan Card " + tag;
 			File.WriteAllText(Path.Combine(data, "devices.txt"), card + ";AnalogTV;DVBT;DVBSTuner\n");
-			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\ndvbs;11836000;Fuenf " + tag + ";sid=28006;tsid=1079;onid=1;sat=130\n");
+			File.WriteAllText(Path.Combine(data, "frequencies.txt"), "analog;175250;Drei " + tag + "\ndvbt;506000;Vier " + tag + ";sid=28106;tsid=1101;onid=8468\ndvbs;11836000;Fuenf " + tag + ";sid=28006;tsid=1079;onid=1;sat=130;pol=1;sr=27500\n");
 			File.WriteAllText(Path.Combine(data, "channellists.xml"), "<channellists><list><p id=\"4097\" t=\"i\">2</p><p id=\"4096\" t=\"i\">" + new Random().Next(100, 1000000) + "</p></list></channellists>");
 			System.Environment.SetEnvironmentVariable("TALDEVEL_DATA", data);
 			foreach (string vendor in new[] { "Elreno Systems", "Northwind Media" }) // the tuning tables shipped beside the programs, as the README's setup points at them
@@ -219,6 +219,17 @@ namespace MediaCenter.Tests
 			LNB stored = (LNB)Assert.Single(((PvrLNBList)PvrChannelManager.Instance.GetChannelList(dvbs)).GetLNBs()); // the DVB-S channel went into the list of the LNB configured, made once
 			Assert.Equal(chosen, BraviVia.PMC.Plugins.PVR.Properties.Satellite.Get(stored.SatelliteCode).Name);
 			Assert.Equal("Fuenf " + tag, ((IPvrChannelDescriptor)Assert.Single(stored.GetChannelList().GetChannels(null))).Name);
+
+			// the TV player on the DVB-S channel: its channel info (the info window's) holds the channel's satellite, symbol rate and polarisation
+			PluginManager.Instance.LoadPlugin(typeof(PlayerFactory).Assembly.Location);
+			Query fuenf = new Query(typeof(Channel));
+			fuenf.And(new QueryExpressionEqual("Name", "Fuenf " + tag));
+			LORRETOR.PVR.Facade.TvFacade tv = LORRETOR.PVR.Facade.PlayerManager.Instance.TvFacade;
+			Assert.True(tv.SwitchToChannel((Channel)Assert.Single(fuenf.Execute().Items)));
+			LORRETOR.Typedefs.IChannelInfo info = tv.GetChannelInfo(null);
+			Assert.Equal(chosen, info.SatelliteName);
+			Assert.Equal(27500, info.SymbolRate.Value);
+			Assert.Equal((int)Polarisation.BDA_POLARISATION_LINEAR_H, info.Polarisation.Value);
 			form.Dispose();
 		}
 

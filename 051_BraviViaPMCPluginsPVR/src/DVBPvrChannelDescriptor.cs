@@ -468,6 +468,14 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 		}
 
+		public override void UpdatePlaybackInformation(System.Collections.Hashtable information)
+		{
+			base.UpdatePlaybackInformation(information);
+
+			this.AddPlaybackInformation(information, "ChannelDescriptor.SymbolRate", this.SymbolRate);
+			this.AddPlaybackInformation(information, "ChannelDescriptor.Satellite.Polarisation", (int)this.Polarisation);
+		}
+
 		#endregion PvrChannelDescriptor
 
 		#region Properties

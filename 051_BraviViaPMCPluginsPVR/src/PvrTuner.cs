@@ -63,6 +63,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		private TunerConnection3 _connection = null;
 		private PvrChannelList _scanList = null;
 		private PvrTunerScanMode _scanMode = PvrTunerScanMode.Normal;
+		private string _scanSatelliteName = null;
 		private Channel _currentChannel = null;
 		private IPvrChannelDescriptor _currentChannelDescriptor = null;
 
@@ -245,7 +246,10 @@ namespace BraviVia.PMC.Plugins.PVR
 				return false;
 
 			_scanMode = scanMode;
-			_scanList = PvrChannelManager.Instance.GetChannelList(_pvrHook.PvrComponent, GetLNB(lnbSettings), antennaIndex) as PvrChannelList;
+			LNB lnb = GetLNB(lnbSettings);
+			_scanList = PvrChannelManager.Instance.GetChannelList(_pvrHook.PvrComponent, lnb, antennaIndex) as PvrChannelList;
+			// The satellite of the LNB scanned names the DVB-S channels found, as a file import names them.
+			_scanSatelliteName = lnb != null ? Properties.Satellite.Get(lnb.SatelliteCode).Name : null;
 			if (_scanList == null)
 				return false;
 			(tuner as IGetSetParamDisp).SetLongParam((int)_TunerProperty.propTunerChannelListId, _scanList.Id);
@@ -347,6 +351,8 @@ namespace BraviVia.PMC.Plugins.PVR
 			if (paramDisp == null || ChannelFound == null)
 				return;
 			IPvrChannelDescriptor channelDescriptor = _pvrHook.Configuration.CreateChannelDescriptor(_pvrHook.PvrComponent, paramDisp, _scanMode);
+			if (channelDescriptor is DVBSPvrChannelDescriptor)
+				(channelDescriptor as DVBSPvrChannelDescriptor).SatelliteName = _scanSatelliteName;
 			ChannelFound(this, new PvrTunerChannelFoundEventArgs(channelDescriptor));
 		}
 

@@ -24,12 +24,13 @@ namespace LORRETOR.UI.Forms
             tvDvbsSatelliteTextControl.Text = channelInfo.SatelliteName;
             dvbsSymbolRateTextControl.Text = channelInfo.SymbolRate.ToString();
             IChannelInfoValue polarisation = channelInfo.Polarisation;
-            // Polarisation value 1 shows the vertical string and any other value shows horizontal;
-            // an unavailable value is shown through its own ToString.
+            // Polarisation value 2 (the descriptor's BDA_POLARISATION_LINEAR_V; 1 is LINEAR_H) shows the
+            // vertical string and any other value shows horizontal; an unavailable value is shown
+            // through its own ToString.
             if(polarisation.IsAvailable)
             {
                 string s = LanguageManager.GetInstance().GetString("Polarisation.Horizontal");
-                if (polarisation.Value == 1)
+                if (polarisation.Value == 2)
                     s = LanguageManager.GetInstance().GetString("Polarisation.Vertical");
                 dvbsPolarisationTextControl.Text = s;
             }
