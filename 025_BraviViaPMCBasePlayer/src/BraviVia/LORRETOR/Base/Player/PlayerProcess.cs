@@ -396,10 +396,17 @@ namespace BraviVia.LORRETOR.Base.Player
 
 		public void Activate(IPlayer player)
 		{
-			S.D2(PTraceConfig.DefaultTraceModule, " -> next player");
-			if (_playbackObjects.Count > 1)
+			S.D2(PTraceConfig.DefaultTraceModule, " -> player " + player);
+			// The item of the player given, not the last one: activating the current player (a
+			// picture-in-picture clicked) again would activate the other one, whose activation
+			// activates this one again, without end.
+			foreach (PlaybackItem item in _playbackObjects)
 			{
-				ChangeCurrentPlaybackItem(_playbackObjects[_playbackObjects.Count - 1] as PlaybackItem);
+				if (item.Player == player)
+				{
+					ChangeCurrentPlaybackItem(item);
+					return;
+				}
 			}
 		}
 
