@@ -27,6 +27,7 @@ namespace LORRETOR.UI.Forms
             this.panel.Controls.Add(this.tvDvbsSatelliteTextControl);
             this.panel.Controls.Add(this.tvDvbsSatelliteLabel);
             this.panel.Name = "panel";
+            this.panel.Size = new System.Drawing.Size(528, 368);
             this.panel.Controls.SetChildIndex(this.tvDvbsSatelliteLabel, 0);
             this.panel.Controls.SetChildIndex(this.tvDvbsSatelliteTextControl, 0);
             this.panel.Controls.SetChildIndex(this.dvbsPolarisationLabel, 0);
@@ -133,7 +134,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsSymbolRateLabel.DoubleBuffer = true;
             this.dvbsSymbolRateLabel.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dvbsSymbolRateLabel.HorizontalAlign = System.Drawing.StringAlignment.Near;
-            this.dvbsSymbolRateLabel.Location = new System.Drawing.Point(80, 304);
+            this.dvbsSymbolRateLabel.Location = new System.Drawing.Point(24, 344);
             this.dvbsSymbolRateLabel.MaxVisibleLines = 1;
             this.dvbsSymbolRateLabel.Name = "dvbsSymbolRateLabel";
             this.dvbsSymbolRateLabel.Offset = new System.Drawing.Point(0, 0);
@@ -155,7 +156,7 @@ namespace LORRETOR.UI.Forms
             this.dvbsSymbolRateTextControl.ControlID = "87";
             this.dvbsSymbolRateTextControl.DoubleBuffer = true;
             this.dvbsSymbolRateTextControl.HorizontalAlign = System.Drawing.StringAlignment.Far;
-            this.dvbsSymbolRateTextControl.Location = new System.Drawing.Point(248, 304);
+            this.dvbsSymbolRateTextControl.Location = new System.Drawing.Point(216, 344);
             this.dvbsSymbolRateTextControl.MaxVisibleLines = 1;
             this.dvbsSymbolRateTextControl.Name = "dvbsSymbolRateTextControl";
             this.dvbsSymbolRateTextControl.Offset = new System.Drawing.Point(0, 0);
