@@ -99,9 +99,10 @@ namespace MediaCenter.Tests
 		/// <summary>
 		/// The TV key on the main menu brings the TV player, which tunes the active list's first channel; channel up
 		/// tunes the next one and its on-screen display shows the new channel's name and number; its context menu's channel
-		/// list lists the active list's channels, and the one clicked there is tuned. With timeshift on, the pause key starts
-		/// the buffer and play resumes behind live; skip back then goes back by the setting's seconds and the end key returns
-		/// to live (the buffer's last second).
+		/// list lists the active list's channels, and the one clicked there is tuned; its Snapshot saves the picture as a JPEG
+		/// under the channel's name in the capture folder's Snapshot, listed in the media library. With timeshift on, the
+		/// pause key starts the buffer and play resumes behind live; skip back then goes back by the setting's seconds and the
+		/// end key returns to live (the buffer's last second).
 		/// </summary>
 		[Fact]
 		public void TvPlayerTunesAChannelShowsItOnItsOsdAndJumpsInItsBuffer()
@@ -138,6 +139,16 @@ namespace MediaCenter.Tests
 				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channels, new object[] { EventArgs.Empty });
 				ControllerTests.Pump(300);
 				Assert.Equal("Three " + u, controller.CurrentChannelName);
+				foreach (MenuItem m in BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().MenuItems)
+					foreach (MenuItem s in m.MenuItems)
+						if (s.Text == BraviVia.Translation.LanguageManager.GetInstance().GetString("CONTEXT_MENU_SNAPSHOT"))
+							s.PerformClick();
+				string shot = Assert.Single(Directory.GetFiles(Path.Combine(PmcSettingsManager.GetInstance().GetProperty("Capture.Path"), "Snapshot"), "Three " + u + " *.jpg"));
+				int found = 0;
+				foreach (BraviVia.PMC.Base.MediaItems.BaseMediaItem item in new BraviVia.PMC.Base.MediaItems.BaseMediaItemQuery("", BraviVia.PMC.Base.MediaItems.MediaItemType.Image).Execute())
+					if (item.StoragePath.Replace('\\', '/') == shot)
+						found++;
+				Assert.Equal(1, found);
 				PmcSettingsManager.GetInstance().SetProperty("Timeshift.Enable", "True");
 				PmcSettingsManager.GetInstance().SetProperty("Timeshift.SeekOffsetBack", "2");
 				BraviVia.LORRETOR.Base.Player.PlayerProcess player = BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance;

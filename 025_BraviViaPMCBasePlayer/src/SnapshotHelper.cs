@@ -31,7 +31,9 @@ namespace BraviVia.PMC.Base.Player
 		
 		public void Save()
 		{
-			_image.Save(SnapshotFileName,ImageFormat.Jpeg);
+			// Through a stream, as libgdiplus would write the backslash-joined path as one name.
+			using (FileStream file = File.Create(SnapshotFileName))
+				_image.Save(file,ImageFormat.Jpeg);
 			// The media item passed in is ignored; ImportResult always creates a new one.
 			ImportResult(null, SnapshotFileName);
 			}
