@@ -237,7 +237,13 @@ namespace BraviVia.OOF
         IPersistenceManager pm = GetPersistenceManagerByWrapper(wrapper);
         if (pm==null)
         {
-          pm = GetPersistenceManagerForObject(wrapper.ObjectType);
+          // A manager made for the wrapper's type (with its own settings, e.g. no object store) takes it, though it
+          // has no wrapper yet to be found by.
+          foreach (IPersistenceManager made in _persistenceManager)
+            if (pm==null && made.ObjectType==wrapper.ObjectType)
+              pm = made;
+          if (pm==null)
+            pm = GetPersistenceManagerForObject(wrapper.ObjectType);
           if (pm==null)
           {
             // The new manager registers itself in its constructor, so no explicit registration is
