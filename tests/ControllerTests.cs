@@ -186,7 +186,6 @@ namespace MediaCenter.Tests
 			string clip = Path.Combine(folder, "clip.mp3");
 			MediaItemsTests.Mp3(clip, "Ann", "Clips", "Film", 2001);
 			string capture = Path.Combine(folder, "capture");
-			Directory.CreateDirectory(Path.Combine(capture, "Bookmark"));
 			PmcSettingsManager.GetInstance().SetProperty("Capture.Path", capture);
 			MoviePlayerController movie = ControllerManager.GetInstance().CreateMoviePlayerController();
 			movie.Activated = true;

@@ -175,7 +175,8 @@ unsigned WaitForSingleObject(void *handle, unsigned ms)
 
 /* kernel32 (033 LogicalDrive): a drive is a folder. GetDriveType: 5 (CD/DVD) for a mount point of
    an iso9660/udf file system, 3 (fixed) for another folder, 1 (no root) when there is no folder.
-   GetVolumeInformation: the label is the folder's name, the serial number its device and inode. */
+   GetVolumeInformation: the label is the folder's name (a link's, the folder it leads to), the serial number its device
+   and inode. */
 #include <sys/stat.h>
 
 int GetDriveType(const char *root)
@@ -198,8 +199,11 @@ int GetDriveType(const char *root)
 int GetVolumeInformation(const char *root, char *name, int nameSize, int *serial, int *maxComponent, int *flags, char *fsName, int fsNameSize)
 {
 	struct stat st;
+	char real[4096];
 	if (root == NULL || stat(root, &st) != 0 || !S_ISDIR(st.st_mode))
 		return 0;
+	if (realpath(root, real) != NULL) /* a link (such as a drive root "f:\") is named after the folder it leads to */
+		root = real;
 	size_t len = strlen(root);
 	while (len > 1 && root[len - 1] == '/')
 		len--;

@@ -837,6 +837,8 @@ namespace LORRETOR.DSPC.Facade.Players
         private string GetBookmarkFileName(string id)
         {
             string cp = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
+            // Its Bookmark folder is made here, as the capture folders are where their file names are joined.
+            PmcSettingsManager.GetInstance().EnsureFilePath(cp + @"\Bookmark");
             // Example: Capture.Path "C:\Cap", label "MOVIE" and serial 1234 give
             // "C:\Cap\Bookmark\MOVIE1234_AUTO.bmk".
             return string.Format(@"{0}\Bookmark\{1}_{2}.bmk", cp, GetDiscToken(), id);
