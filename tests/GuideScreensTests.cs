@@ -149,7 +149,7 @@ namespace MediaCenter.Tests
 			return page.GetPanel().Controls.Find(name, true)[0];
 		}
 
-		/// <summary>The guide key brings the guide window (its skin shipped), whose guide lists the day of the channel.</summary>
+		/// <summary>The guide key brings the guide window (its skin shipped), whose guide lists the day of the channel; its date browser offers the days of the guide, and the day after picked lists that day.</summary>
 		[Fact]
 		public void GuideWindowShowsADayOfTheChannel()
 		{
@@ -165,7 +165,15 @@ namespace MediaCenter.Tests
 				EpgController epg = ControllerManager.GetInstance().CreateEPGController();
 				epg.Mode = EpgMode.ChannelMode;
 				epg.Time = day;
-				Assert.Equal("News Film Late", Rows(Guide().GetPanel(), 1, ""));
+				EpgMain2ftUI window = Guide();
+				Assert.Equal("News Film Late", Rows(window.GetPanel(), 1, ""));
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find(window, "CalendarButton"), new object[] { EventArgs.Empty });
+				MonthCalendar days = (MonthCalendar)Find(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(DateBrowser2ftUI)), "Calendar");
+				DateTime last = days.MaxDate;
+				days.SelectionStart = last; // the last day offered picked: the browser closes
+				PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(DateBrowser2ftUI)); // (where it offered only today, which was selected)
+				Assert.Equal(day.AddDays(1), last); // the day after, the channel's last in the guide
+				Assert.Equal("Next", Rows(window.GetPanel(), 1, ""));
 				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}

@@ -317,7 +317,7 @@ namespace BraviVia.OOF
         if ( min == null ) 
           return;
 
-        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo" );
+        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo", new Type[] { typeof ( object ) } );
         if ( compareTo == null ) 
           throw new Exception ( "objects of type " + min.GetType().FullName + " are not compareable" );
 
@@ -343,7 +343,7 @@ namespace BraviVia.OOF
         if ( min == null ) 
           return;
 
-        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo" );
+        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo", new Type[] { typeof ( object ) } );
         if ( compareTo == null ) 
           throw new Exception ( "objects of type " + min.GetType().FullName + " are not compareable" );
 
@@ -369,7 +369,7 @@ namespace BraviVia.OOF
           return;
 
         object max = min;
-        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo" );
+        System.Reflection.MethodInfo compareTo = min.GetType().GetMethod ( "CompareTo", new Type[] { typeof ( object ) } );
         if ( compareTo == null ) 
           throw new Exception ( "objects of type " + min.GetType().FullName + " are not compareable" );
 
