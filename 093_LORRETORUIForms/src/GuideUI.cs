@@ -457,8 +457,9 @@ namespace LORRETOR.UI.Forms
       private void OnByChannelRadioButtonCheckedChanged(bool newValue) {
          if (false == newValue) return;
 
-         this.SetupForChannelMode();
+         // The mode changes first: the navigator's setup reloads the list for the channel it shows.
          this.epgController.Mode = LORRETOR.Controller.ChannelPlayer.EpgMode.ChannelMode;
+         this.SetupForChannelMode();
          this.SelectCurrentShow();
       }
 
