@@ -140,7 +140,7 @@ namespace MediaCenter.Tests
 		{
 			ControllerManager.GetInstance().CreateTvController().RefreshRecordingTasks();
 			foreach (LORRETOR.PVR.Facade.PMCRecordingTaskItem i in new PMCRecordingTaskFolder(ChannelMediaType.videoChannel).Subitems)
-				if (i.DisplayName.EndsWith(u))
+				if (i.DisplayName.Contains(u))
 					i.Abort(true);
 		}
 
@@ -292,7 +292,7 @@ namespace MediaCenter.Tests
 					cm.CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
 					EpgMain2ftUI window = Guide();
 					Choose(window, "ScheduledPage");
-					Assert.Equal("One " + u + " (Auto)", Rows(window.GetPanel(), 3, u)); // the Film task by its channel and quality (its show is not looked up: see the report)
+					Assert.Equal("Film", Rows(window.GetPanel(), 3, "Film")); // the Film task by its show's title
 					using (RecordedBrowser2ftUI recorded = Shown(new RecordedBrowser2ftUI(ChannelMediaType.videoChannel)))
 					{
 						Assert.Matches("^Four " + u + " [-0-9]+ [-0-9]+h$", Rows(recorded.GetPanel(), 3, u)); // the instant recording, named after its channel and start

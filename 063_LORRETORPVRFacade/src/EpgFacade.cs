@@ -54,8 +54,9 @@ namespace LORRETOR.PVR.Facade
 		public static PMCEpgEntry GetEntryByID(IObjectID anID, Channel aChannel)
 		{
 			// A found entry counts only if the channel is its main Channel or appears in its
-			// Channels list; otherwise null, the same as not found.
-			EPGEntry entry = Query.GetSingleInstance(anID) as EPGEntry;
+			// Channels list; otherwise null, the same as not found. Asked of the entries' manager: the
+			// descriptions' manager keys its objects by the same ID type, so the ID alone finds a description.
+			EPGEntry entry = BasePersistenceManager.GetPersistenceManagerForObject(typeof(EPGEntry)).SelectWithObjectID(anID) as EPGEntry;
 			if (entry != null)
 			{
 				// Reference equality on Channel unless Channel overloads ==, so the caller must

@@ -173,6 +173,7 @@ namespace LORRETOR.PVR.Facade
             pmcRecordingTaskItem.ChannelItem = this.channelItem;
             pmcRecordingTaskItem.StartTime = this.StartTime;
             pmcRecordingTaskItem.Duration = this.Duration;
+            pmcRecordingTaskItem.Title = this.Title;
             // Uses whatever Quality was last assigned, or the enum's default value if it was never
             // set.
             pmcRecordingTaskItem.Quality = this.quality;
