@@ -238,7 +238,7 @@ namespace MediaCenter.Tests
 				scheduled.CurrentFolder = new PMCRecordingTaskFolder(ChannelMediaType.videoChannel);
 				string tasks = "";
 				foreach (IPMCRecordingTaskItem i in scheduled.CurrentFolder.Subitems)
-					if (i.DisplayName.EndsWith(u))
+					if (i.DisplayName.Contains(u))
 						tasks += i.ChannelItem.DisplayName + " " + i.StartTime.Hour + " ";
 				Assert.Equal("One " + u + " 21 Two " + u + " 23", tasks.TrimEnd());
 
@@ -256,7 +256,7 @@ namespace MediaCenter.Tests
 			finally
 			{
 				foreach (LORRETOR.PVR.Facade.PMCRecordingTaskItem i in new PMCRecordingTaskFolder(ChannelMediaType.videoChannel).Subitems)
-					if (i.DisplayName.EndsWith(u) && !i.IsInstantRecording) // the recorder may still write the instant one's result
+					if (i.DisplayName.Contains(u) && !i.IsInstantRecording) // the recorder may still write the instant one's result
 						i.Abort(true);
 			}
 			cm.ReleaseController(typeof(TvController));
