@@ -375,9 +375,9 @@ namespace LORRETOR.Controller.ChannelPlayer
                 return false;
             }
 
-            // Any status other than NotRecorded or Recorded counts, so entries that are recording
-            // or pending recording also return true.
-            return !(anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.None) &&
+            // An entry with a task counts unless the task was missed, so entries that are recording
+            // or pending recording also return true, and so does a task the scheduler has not taken up yet.
+            return anIPMCEpgEntry.IsScheduledForRecording &&
                    !(anIPMCEpgEntry.RecordingStatus == LORRETORRecordingTaskStatus.Missed);
         }
 
