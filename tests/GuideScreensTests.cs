@@ -140,7 +140,7 @@ namespace MediaCenter.Tests
 		{
 			ControllerManager.GetInstance().CreateTvController().RefreshRecordingTasks();
 			foreach (LORRETOR.PVR.Facade.PMCRecordingTaskItem i in new PMCRecordingTaskFolder(ChannelMediaType.videoChannel).Subitems)
-				if (i.DisplayName.EndsWith(u))
+				if (i.DisplayName.Contains(u))
 					i.Abort(true);
 		}
 
@@ -149,7 +149,7 @@ namespace MediaCenter.Tests
 			return page.GetPanel().Controls.Find(name, true)[0];
 		}
 
-		/// <summary>The guide key brings the guide window (its skin shipped), whose guide lists the day of the channel.</summary>
+		/// <summary>The guide key brings the guide window (its skin shipped), whose guide lists the day of the channel; its date browser offers the days of the guide, and the day after picked lists that day.</summary>
 		[Fact]
 		public void GuideWindowShowsADayOfTheChannel()
 		{
@@ -165,7 +165,15 @@ namespace MediaCenter.Tests
 				EpgController epg = ControllerManager.GetInstance().CreateEPGController();
 				epg.Mode = EpgMode.ChannelMode;
 				epg.Time = day;
-				Assert.Equal("News Film Late", Rows(Guide().GetPanel(), 1, ""));
+				EpgMain2ftUI window = Guide();
+				Assert.Equal("News Film Late", Rows(window.GetPanel(), 1, ""));
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find(window, "CalendarButton"), new object[] { EventArgs.Empty });
+				MonthCalendar days = (MonthCalendar)Find(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(DateBrowser2ftUI)), "Calendar");
+				DateTime last = days.MaxDate;
+				days.SelectionStart = last; // the last day offered picked: the browser closes
+				PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(DateBrowser2ftUI)); // (where it offered only today, which was selected)
+				Assert.Equal(day.AddDays(1), last); // the day after, the channel's last in the guide
+				Assert.Equal("Next", Rows(window.GetPanel(), 1, ""));
 				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}
@@ -284,7 +292,7 @@ namespace MediaCenter.Tests
 					cm.CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
 					EpgMain2ftUI window = Guide();
 					Choose(window, "ScheduledPage");
-					Assert.Equal("One " + u + " (Auto)", Rows(window.GetPanel(), 3, u)); // the Film task by its channel and quality (its show is not looked up: see the report)
+					Assert.Equal("Film", Rows(window.GetPanel(), 3, "Film")); // the Film task by its show's title
 					using (RecordedBrowser2ftUI recorded = Shown(new RecordedBrowser2ftUI(ChannelMediaType.videoChannel)))
 					{
 						Assert.Matches("^Four " + u + " [-0-9]+ [-0-9]+h$", Rows(recorded.GetPanel(), 3, u)); // the instant recording, named after its channel and start
