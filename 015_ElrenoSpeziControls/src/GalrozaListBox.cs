@@ -58,6 +58,8 @@ namespace Elreno.Spezi.Controls
 			textManager.CaptionVerticalAlign = StringAlignment.Center;
 			textManager.CaptionScale = new Size(1000, 1000);
 			textManager.MinWidthShrink = 0.3;
+			// an empty model until another is set: forms fill Model without setting one
+			Model = new DefaultListModel();
 		}
 
 		protected override void Dispose(bool disposing)
