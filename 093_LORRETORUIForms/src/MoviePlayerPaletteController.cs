@@ -484,15 +484,12 @@ namespace LORRETOR.UI.Forms
                 return;
             }
 
-            // The browser is shown via ShowModelessContainer; the handlers are then removed and
-            // the dialog disposed as soon as that call returns.
+            // The browser is shown via ShowModelessContainer, which returns at once; its
+            // container disposes it, and its handlers with it, when it closes.
             BookmarkBrowser2ftUI ui = new BookmarkBrowser2ftUI(this.PlayerController.GetBookmarkFilter());
             ui.SaveBookmark += OnAddBookmark;
             ui.SelectBookmark += OnSelectBookmark;
             PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(ui, true, null);
-            ui.SaveBookmark -= OnAddBookmark;
-            ui.SelectBookmark -= OnSelectBookmark;
-            ui.Dispose();
         }
       
         private void OnAddBookmark()
