@@ -15,7 +15,9 @@ namespace LORRETOR.UI.Forms
 
 		public GdipImage(string aFilePath)
 		{
-			image = Image.FromFile(aFilePath);
+			// read through the file API, which takes the path as the callers build it (Capture.Path
+			// with a backslash); the image decoder would open that name as it is
+			image = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(aFilePath)));
 		}
 
 		public Image GetThumbnail(Size aSize)

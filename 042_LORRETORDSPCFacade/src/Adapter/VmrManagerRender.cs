@@ -295,7 +295,12 @@ namespace LORRETOR.DSPC.Facade.Adapter
 
 			try
 			{
-				bm.Save(filename, ImageFormat.Jpeg);
+				// Written through the file API, which takes the name as the callers build it
+				// (Capture.Path with a backslash); the image encoder would create that name as it is.
+				using (FileStream file = File.Create(filename))
+				{
+					bm.Save(file, ImageFormat.Jpeg);
+				}
 			}
 			catch( Exception e )
 			{
