@@ -56,7 +56,8 @@ namespace LORRETOR.UI.Forms
 		
 		/// <summary>
 		/// Each thumbnail comes from GetThumbnail and is disposed only here, so the items must
-		/// still be in the model when this runs.
+		/// still be in the model when this runs; they leave it then, as the list (its panel
+		/// outlives the form) could still paint them.
 		/// </summary>
 		public override void Uninitialize()
 		{
@@ -72,6 +73,7 @@ namespace LORRETOR.UI.Forms
 					}
 				}
 			}
+			bookmarkListBox.Model.Clear();
 
 			base.Uninitialize();
 		}
