@@ -157,7 +157,7 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>A title set IFO: one title of 20 s in two chapters of 10 s.</summary>
-		static byte[] Ifo()
+		internal static byte[] Ifo()
 		{
 			byte[] b = new byte[8192];
 			Action<int, int> u16 = (o, v) => { b[o] = (byte)(v >> 8); b[o + 1] = (byte)v; };

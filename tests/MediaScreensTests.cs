@@ -7,6 +7,7 @@ using LORRETOR.Controller;
 using LORRETOR.Controller.AutoPlay;
 using LORRETOR.Controller.Browser;
 using LORRETOR.Controller.Media;
+using LORRETOR.Controller.Movie;
 using LORRETOR.Controller.Music;
 using LORRETOR.Typedefs;
 using LORRETOR.UI.Forms;
@@ -186,14 +187,16 @@ namespace MediaCenter.Tests
 		/// <summary>
 		/// An audio CD put in a drive: the program's auto-play (AutoPlayHandler, whose switch requests the form
 		/// topologies follow) asks whether to play it, and when the user says so the 2ft music player plays its track.
+		/// Then a DVD: played by the 2ft movie player, whose context menu's Bookmarks entry opens the bookmark window,
+		/// where the place saved with Add is listed.
 		/// </summary>
 		[Fact]
-		public void InsertedAudioCdPlayedByTheMusicPlayer()
+		public void InsertedAudioCdAndDvdPlayed()
 		{
-			TestFiles.InOwnDomain(InsertedAudioCdPlayedByTheMusicPlayerInItsDomain);
+			TestFiles.InOwnDomain(InsertedAudioCdAndDvdPlayedInItsDomain);
 		}
 
-		static void InsertedAudioCdPlayedByTheMusicPlayerInItsDomain()
+		static void InsertedAudioCdAndDvdPlayedInItsDomain()
 		{
 			string disc = TestFiles.NewFolder();
 			byte[] track = new byte[44]; // RIFF CDDA, 150 sectors (2 s)
@@ -205,8 +208,10 @@ namespace MediaCenter.Tests
 			using (MainForm main = Started())
 			{
 				main.Mode = FormMode.TwoFt; // as the program's 2ft start sets it
-				AutoPlayHandler.GetInstance().SwitchTo += delegate(object sender, MappedActionEventArgs e) { switching.SwitchToForm(e.MappedAction); };
+				MappedActionEventHandler follow = delegate(object sender, MappedActionEventArgs e) { switching.SwitchToForm(e.MappedAction); };
+				AutoPlayHandler.GetInstance().SwitchTo += follow;
 				bool asked = false;
+				string play = "buttonPlayAudioCD";
 				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer(); // the user plays the CD
 				answer.Interval = 100;
 				answer.Tick += delegate
@@ -215,7 +220,7 @@ namespace MediaCenter.Tests
 						if (f is LORRETOR.UI.Forms.MessageBox && f.Visible)
 						{
 							asked = true;
-							((Button)f.Controls.Find("buttonPlayAudioCD", true)[0]).PerformClick();
+							((Button)f.Controls.Find(play, true)[0]).PerformClick();
 							break;
 						}
 				};
@@ -235,6 +240,36 @@ namespace MediaCenter.Tests
 				Assert.True(player.Position > 0);
 				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
+
+				string dvd = TestFiles.NewFolder(), capture = TestFiles.NewFolder(); // one title of 20 s in two chapters
+				Directory.CreateDirectory(Path.Combine(dvd, "VIDEO_TS"));
+				File.WriteAllBytes(Path.Combine(dvd, "VIDEO_TS", "VIDEO_TS.IFO"), new byte[4096]);
+				File.WriteAllBytes(Path.Combine(dvd, "VIDEO_TS", "VTS_01_0.IFO"), ControllerTests.Ifo());
+				File.WriteAllBytes(Path.Combine(dvd, "VIDEO_TS", "VTS_01_1.VOB"), new byte[4096]);
+				using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+					k.SetValue("Capture.Path", capture); // the user's setting: the movie player's settings read them anew
+				PmcSettingsManager.GetInstance().SetProperty("Capture.Path", capture);
+				AutoPlayHandler.GetInstance().SwitchTo -= follow; // the music player's topology switches (a second switch reached the form left)
+				play = "buttonPlayDVD";
+				answer.Start();
+				typeof(DiskInsertedController).GetMethod("OnDiscStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drives, new object[] { null, dvd, true });
+				for (int i = 0; i < 100 && !(switching.CurrentForm is MoviePlayer2ftUI); i++)
+					ControllerTests.Pump(100);
+				answer.Stop();
+				Assert.IsType<MoviePlayer2ftUI>(switching.CurrentForm);
+				MoviePlayerController movie = ControllerManager.GetInstance().CreateMoviePlayerController();
+				for (int i = 0; i < 100 && !(movie.IsDvd && movie.Position > 0); i++)
+					ControllerTests.Pump(100);
+				foreach (MenuItem item in BraviVia.PMC.UI.Forms.ContextMenuManager.GetInstance().GetContextMenu().MenuItems)
+					if (item.Text == "Bookmarks")
+						item.PerformClick();
+				Control window = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(BookmarkBrowser2ftUI)).GetPanel();
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Controls.Find("addButton", true)[0], new object[] { EventArgs.Empty });
+				Elreno.Spezi.Controls.GalrozaCompoundItemListBox bookmarks = (Elreno.Spezi.Controls.GalrozaCompoundItemListBox)window.Controls.Find("bookmarkListBox", true)[0];
+				Assert.Equal(1, bookmarks.Model.Count);
+				Assert.Equal("Ch:01 00:00:0", ((BookmarkItem)bookmarks.Model[0]).Name.Substring(0, 13));
+				Assert.Null(MainProgramTests.Unhandled);
+				ControllerManager.GetInstance().ReleaseController(movie.GetType());
 			}
 		}
 	}
