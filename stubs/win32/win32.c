@@ -670,20 +670,32 @@ long SendMessage(void *hWnd, int msg, long wParam, long lParam)
 	return result;
 }
 
-/* gdi32's DeleteObject for the bitmap handles Mono's Bitmap.GetHbitmap makes (015's OSD panel; gdi32.dll mapped
-   here by BraviVia.BaseControls.dll.config): there such a handle is a GDI+ image of libgdiplus, released as one. */
-int DeleteObject(void *handle)
+static void *gdiplusCall(const char *name)
 {
 	static void *gdiplus;
 	if (!gdiplus)
 		gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
-	return gdiplus && handle && ((int (*)(void *))dlsym(gdiplus, "GdipDisposeImage"))(handle) == 0;
+	return gdiplus ? dlsym(gdiplus, name) : 0;
+}
+
+/* gdi32's DeleteObject for the bitmap handles Mono's Bitmap.GetHbitmap makes (015's OSD panel; gdi32.dll mapped
+   here by BraviVia.BaseControls.dll.config): there such a handle is a GDI+ image of libgdiplus, released as one. */
+int DeleteObject(void *handle)
+{
+	void *dispose = gdiplusCall("GdipDisposeImage");
+	return dispose && handle && ((int (*)(void *))dispose)(handle) == 0;
 }
 
 /* user32's window rectangle and window device context of 093's player frame drawer, which paints the frame of a
    picture-in-picture window on WM_NCPAINT: the rectangle on the screen of the control's outer X window (the one that
    holds its frame), and as that window's device context a libgdiplus graphics on it (under Mono an HDC is a GDI+
    graphics, what Graphics.FromHdc takes), which ReleaseDC deletes. */
+static unsigned long Outer(void *d, void *hWnd)
+{
+	unsigned long outer = Parent(d, (unsigned long)hWnd);
+	return outer ? outer : (unsigned long)hWnd;
+}
+
 int GetWindowRect(void *hWnd, RECT *rect)
 {
 	void *d = display();
@@ -692,9 +704,7 @@ int GetWindowRect(void *hWnd, RECT *rect)
 	unsigned width, height, border, depth;
 	if (!d)
 		return 0;
-	outer = Parent(d, (unsigned long)hWnd);
-	if (!outer)
-		outer = (unsigned long)hWnd;
+	outer = Outer(d, hWnd);
 	if (!X(int, XGetGeometry, (void *, unsigned long, unsigned long *, int *, int *, unsigned *, unsigned *, unsigned *,
 		unsigned *))(d, outer, &root, &x, &y, &width, &height, &border, &depth))
 		return 0;
@@ -707,23 +717,12 @@ int GetWindowRect(void *hWnd, RECT *rect)
 	return 1;
 }
 
-static void *gdiplusCall(const char *name)
-{
-	static void *gdiplus;
-	if (!gdiplus)
-		gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY);
-	return gdiplus ? dlsym(gdiplus, name) : 0;
-}
-
 void *GetDCEx(void *hWnd, void *clip, unsigned flags)
 {
 	void *d = display(), *graphics = 0;
-	unsigned long outer;
 	if (!d)
 		return 0;
-	outer = Parent(d, (unsigned long)hWnd);
-	((int (*)(unsigned long, void *, void **))gdiplusCall("GdipCreateFromXDrawable_linux"))(outer ? outer : (unsigned long)hWnd,
-		d, &graphics);
+	((int (*)(unsigned long, void *, void **))gdiplusCall("GdipCreateFromXDrawable_linux"))(Outer(d, hWnd), d, &graphics);
 	return graphics;
 }
 
