@@ -33,6 +33,12 @@ namespace BraviVia.BaseControls.GCellView
         }
         public GHeaderCell(GHeaderCell ACell) : base(ACell)
         {
+            this.m_CanCollapse = ACell.m_CanCollapse;
+            this.m_MarkerColor = ACell.m_MarkerColor;
+            this.m_MarkerCollapsed = ACell.m_MarkerCollapsed;
+            this.m_MarkerExpanded = ACell.m_MarkerExpanded;
+            this.m_ShowMarker = ACell.m_ShowMarker;
+            this.m_MarkerOffset = ACell.m_MarkerOffset;
         }
         public override Object Clone()
         {
