@@ -132,7 +132,9 @@ namespace BraviVia.BaseControls
           str = "X";
         // Measures with the label's own format, so wrapping, trimming and mnemonics change the
         // size.
-        Size size = CreateGraphics().MeasureString(str, this.Font, PointF.Empty, m_Format).ToSize();
+        Size size;
+        using (Graphics g = CreateGraphics())
+          size = g.MeasureString(str, this.Font, PointF.Empty, m_Format).ToSize();
         if (!DrawingHelper.IsEmpty(LabelRenderer.MarginsBorder))
         {
           // Grows one pixel each way before adding the border and margins, and only when those are
