@@ -70,6 +70,7 @@ namespace BraviVia.BaseControls
 		{
 			// Each press builds a fresh timer, so with an interval set every Tick raises another
 			// Click until the mouse is released.
+			StopTimer();
 			if( m_ClickInterval > 0 )
 			{
 
