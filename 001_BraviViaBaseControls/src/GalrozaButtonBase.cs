@@ -305,7 +305,8 @@ namespace BraviVia.BaseControls
         {          
           // Cleared before OnClick so the click handler sees the button as already released.
           m_bMouseDown = false;
-          OnClick( e );
+          if(e.KeyData != System.Windows.Forms.Keys.Space)
+            OnClick( e );
           Invalidate();
         }
       }
