@@ -64,9 +64,26 @@ namespace BraviVia.BaseControls
 			get { return m_Month; }
 			set
 			{
+				DateTime OldMonth = m_Month;
+				int nOldDummies = GetNumOfDummies();
+
 				// Kept at the first of the month; the time of day and day are dropped, so date
 				// arithmetic below counts whole days from day 1.
 				m_Month = new DateTime(value.Year, value.Month, 1);
+
+				// Marks are kept as cell indices, so move them to where their dates fall now.
+				int nShift = (OldMonth - m_Month).Days + GetNumOfDummies() - nOldDummies;
+				ISelection MarkSel = Marks as ISelection;
+				if (MarkSel != null && nShift != 0) {
+					ArrayList Starts = new ArrayList();
+					ArrayList Ends = new ArrayList();
+					foreach (IRange r in MarkSel.Ranges) {
+						if (!r.IsEmpty) { Starts.Add(r.Start); Ends.Add(r.End); }
+					}
+					MarkSel.Clear();
+					for (int i = 0; i < Starts.Count; i++) {
+						MarkSel.Add(new Range((int) Starts[i] + nShift, (int) Ends[i] + nShift)); }
+				}
 
 				CalendarMonthHeaderCell MonthHeader = HeaderCell as CalendarMonthHeaderCell;
 				if (MonthHeader != null) {
@@ -450,6 +467,14 @@ namespace BraviVia.BaseControls
 			if (e.Type != null && e.Type != RendererType){ return; }
 
 			ResetRenderer();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing) {
+				Theme.GlobalInstance.ThemeChanged -= new ThemeChangedHandler(OnThemeChanged); }
+
+			base.Dispose(disposing);
 		}
 
 		//we want our day 1 to begin with the correct weekday
