@@ -339,8 +339,8 @@ namespace BraviVia.BaseControls {
         Misc.Windows.Messages.SendMessage ( calendar.Handle, WM_LBUTTONUP, IntPtr.Zero, (IntPtr)( e.X | ( e.Y << 16 ) ) );
 
         // The change events raised by clearing and re-anchoring are held back while the count is
-        // above zero. SelectedDates' setter still raises one SelectionChanged when the count
-        // drops, so a click reports a single change.
+        // above zero. One SelectionChanged is raised after the count drops, so a click reports a
+        // single change.
         m_nSuspendCount++;
         // Ctrl keeps the existing ranges so a drag can add to them. A null value is passed to
         // every calendar's SelectedDates setter to clear it.
@@ -361,6 +361,8 @@ namespace BraviVia.BaseControls {
             SetSelectedDates ( m_DragStartTime, calendar.GetDateFromIndex ( index ) );
         }
         m_nSuspendCount--;
+        if ( ModifierKeys != Keys.Control )
+          OnSelectionChanged ( this, EventArgs.Empty );
       }
     }
 
