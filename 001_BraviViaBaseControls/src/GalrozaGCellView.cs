@@ -480,7 +480,7 @@ namespace BraviVia.BaseControls
 			}
 
 			Rectangle clientRect = this.ClientRectangle;
-			clientRect.Offset(ScrollPosition);
+			clientRect.Offset(-ScrollPosition.X, -ScrollPosition.Y);
 			return clientRect.IntersectsWith(cellRect);
 		}
 
@@ -579,8 +579,10 @@ namespace BraviVia.BaseControls
 			// 100 gives 50/100 = 0.5. The local names are crossed: VPercent holds the horizontal
 			// fraction and HPercent the vertical one, but each is written back to the bar it was
 			// read from.
-			double VPercent = (double)(this.HScrollBar.Value - this.HScrollBar.Minimum) / (this.HScrollBar.Maximum - this.HScrollBar.Minimum - this.HScrollBar.LargeChange + 1);
-			double HPercent = (double)(this.VScrollBar.Value - this.VScrollBar.Minimum) / (this.VScrollBar.Maximum - this.VScrollBar.Minimum - this.VScrollBar.LargeChange + 1);
+			int hRange = this.HScrollBar.Maximum - this.HScrollBar.Minimum - this.HScrollBar.LargeChange + 1;
+			int vRange = this.VScrollBar.Maximum - this.VScrollBar.Minimum - this.VScrollBar.LargeChange + 1;
+			double VPercent = hRange > 0 ? (double)(this.HScrollBar.Value - this.HScrollBar.Minimum) / hRange : 0;
+			double HPercent = vRange > 0 ? (double)(this.VScrollBar.Value - this.VScrollBar.Minimum) / vRange : 0;
 
 			base.OnLayout (levent);
 
@@ -1217,11 +1219,10 @@ namespace BraviVia.BaseControls
 			// unless the cell cancels, items from CellContextMenu handlers; the menu is rebuilt on
 			// every popup.
 			HitTestInfo hti = HitTest(new Point(m_MouseDownEventArgs.X, m_MouseDownEventArgs.Y));
+			Menu.MenuItemCollection mics = this.ContextMenu.MenuItems;
+			mics.Clear();
 			if (hti.IsHit)
 			{
-				Menu.MenuItemCollection mics = this.ContextMenu.MenuItems;
-				mics.Clear();
-
 				IndexContextMenuItemsCancelEventArgs args =
 					new IndexContextMenuItemsCancelEventArgs(
 					hti.Index,
