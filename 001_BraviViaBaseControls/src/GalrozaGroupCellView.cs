@@ -654,9 +654,8 @@ namespace BraviVia.BaseControls
 				case Movement.First:
 					pos = 0; break;
 				case Movement.Last:
-					// This uses the view-wide CellCount rather than the group's count; the clamp
-					// below limits it to the group.
-					pos = CellCount-1; break;
+					// This uses the group's own count, so the last cell of the current group is reached.
+					pos = group.CellCount-1; break;
 			}
 			
 			if (pos >= group.CellCount)
@@ -1000,8 +999,8 @@ namespace BraviVia.BaseControls
 			
 			// Any failure while reading group values leaves whatever groups were built so far.
 			// This includes an unknown property name, where GetProperty returns null, and a null
-			// group value, which fails as a Hashtable key or in ToString. After a failure on the
-			// first item there are no groups at all.
+			// group value, which fails as a Hashtable key or in ToString. If no group was built,
+			// one ungrouped group is added instead.
 			try
 			{
 				// The property is looked up on the type of the first item only, so every item is
@@ -1049,6 +1048,9 @@ namespace BraviVia.BaseControls
 				g.UpdateMapping();
 				m_GroupInfos.Add(g);
 				}
+			
+			if (m_GroupInfos.Count == 0)
+				m_GroupInfos.Add(new GroupInfo(List, null, null, false));
 			
 			// Hashtable order is arbitrary, so the groups are sorted to give a stable display
 			// order.
