@@ -1118,6 +1118,8 @@ namespace BraviVia.BaseControls
 
 		protected override void OnSelectedIndexChanged( EventArgs e )
 		{
+			base.OnSelectedIndexChanged( e );
+
 			if ( SelectedIndexChanged != null )
 			{
 				SelectedIndexChanged( this, e );
