@@ -34,22 +34,26 @@ namespace BraviVia.BaseControls
 			m_VisualStyle.CellFont = SystemInformation.MenuFont;
 
 			// add handler for theme changed event
+			m_ThemeHandler = new WeakThemeHandler(this);
 			Theme.GlobalInstance.ThemeChanged += 
-				new ThemeChangedHandler(OnThemeChanged);
+				new ThemeChangedHandler(m_ThemeHandler.OnThemeChanged);
 
 			// retrieve theme
 			ResetRenderer();
 		}
 
 		/// <summary>
-		/// The global theme keeps a reference to this helper through the handler, so the finalizer
-		/// does not run while the subscription is alive.
+		/// The global theme holds this helper only through a weak reference, so the finalizer
+		/// can run and remove the subscription.
 		/// </summary>
 		~GalrozaMenuHelper()
 		{
 			// remove handler for theme changed event
-			Theme.GlobalInstance.ThemeChanged -= 
-				new ThemeChangedHandler(OnThemeChanged);
+			if (m_ThemeHandler != null)
+			{
+				Theme.GlobalInstance.ThemeChanged -= 
+					new ThemeChangedHandler(m_ThemeHandler.OnThemeChanged);
+			}
 		}
 
 		//*********************************************************************
@@ -58,6 +62,7 @@ namespace BraviVia.BaseControls
 		private const int c_ImageTextGap = 5;
 		// -------------------------------------------------------------
 		private VisualStyle m_VisualStyle;
+		private WeakThemeHandler m_ThemeHandler = null;
 		private Menu		m_Menu			= null;
 		private double		m_Opacity		= 1.0;
 
@@ -122,6 +127,32 @@ namespace BraviVia.BaseControls
 			}
 
 			ResetRenderer();
+		}
+
+		// -------------------------------------------------------------
+		/// <summary>
+		/// Forwards theme changes to the helper without keeping it alive
+		/// </summary>
+		private sealed class WeakThemeHandler
+		{
+			private readonly WeakReference m_Target;
+
+			public WeakThemeHandler(GalrozaMenuHelper target)
+			{
+				m_Target = new WeakReference(target);
+			}
+
+			public void OnThemeChanged(object sender, ThemeChangedEventArgs e)
+			{
+				GalrozaMenuHelper target = m_Target.Target as GalrozaMenuHelper;
+				if (target == null)
+				{
+					Theme.GlobalInstance.ThemeChanged -= 
+						new ThemeChangedHandler(OnThemeChanged);
+					return;
+				}
+				target.OnThemeChanged(sender, e);
+			}
 		}
 		#endregion
 
