@@ -17,10 +17,14 @@ namespace BraviVia.BaseControls {
     public class GalrozaScrollContainer : GalrozaScrollContainerBase {
 
         protected Color m_BorderColor = SystemColors.Control;
-        protected Color m_BorderColorDark;
-        protected Color m_BorderColorDarkest;
-        protected Color m_BorderColorLight;
-        protected Color m_BorderColorLightest;
+        protected Color m_BorderColorDark = ControlPaint.Dark(
+         SystemColors.Control,-.35f);
+        protected Color m_BorderColorDarkest = ControlPaint.Dark(
+         SystemColors.Control,-.2f);
+        protected Color m_BorderColorLight = ControlPaint.Light(
+         SystemColors.Control,.35f);
+        protected Color m_BorderColorLightest = ControlPaint.Light(
+         SystemColors.Control,.5f);
         protected BorderStyle m_BorderStyle = BorderStyle.None;
 
         [
@@ -34,8 +38,8 @@ namespace BraviVia.BaseControls {
             }
             set {
                 m_BorderColor = value;
-                // The four shades are cached here for the 3D frame, so they stay at their default
-                // (empty) values until BorderColor has been assigned at least once.
+                // The four shades are cached here for the 3D frame; their initial values match the
+                // default BorderColor.
                 m_BorderColorDark = ControlPaint.Dark(
                  m_BorderColor,-.35f);
                 m_BorderColorDarkest = ControlPaint.Dark(
