@@ -96,6 +96,8 @@ namespace BraviVia.BaseControls {
 				// Clearing the data source removes the currency-manager and ListChanged handlers,
 				// so the list no longer refers to this control.
 				DataSource = null;
+
+				Theme.GlobalInstance.ThemeChanged -= new ThemeChangedHandler(OnThemeChanged);
 			}
 			base.Dispose( disposing );
 		}
@@ -821,6 +823,10 @@ namespace BraviVia.BaseControls {
 			if ((sender!=null)&&(sender == List)) {
 				switch(e.ListChangedType) {
 					case ListChangedType.Reset:
+					RowCount = List.Count;
+					InvalidateDataRows();
+					break;
+
 					case ListChangedType.ItemChanged:
 					InvalidateDataRows();
 					break;
