@@ -58,8 +58,11 @@ namespace BraviVia.BaseControls
 						break;
 					case (int)WM.PAINT:
 						// Painting the overlay makes the text box repaint, and that repaint builds
-						// the overlay image again.
-						this.Parent.Invalidate();
+						// the overlay image again, unless this paint shows a newly built image.
+						if (m_TextBox.m_bOverlayImageSet)
+							m_TextBox.m_bOverlayImageSet = false;
+						else
+							this.Parent.Invalidate();
 						break;
 				}
 				base.WndProc (ref m);
@@ -74,6 +77,7 @@ namespace BraviVia.BaseControls
 		private RedirectingPicture myPictureBox;
 		private System.Windows.Forms.Timer caretTimer;
 		private bool m_bInWndProc = false;
+		private bool m_bOverlayImageSet = false;
 		private bool caretState  = true;
 		private bool isPaintedOnce = false;
 		private bool keyDown  = false;
@@ -575,8 +579,14 @@ namespace BraviVia.BaseControls
 				}
 			}
 
+			bmpNewRegularBmp.Dispose();
+
 			// Show the result in the overlay picture
+			Image oldImage = myPictureBox.Image;
+			m_bOverlayImageSet = true;
 			myPictureBox.Image = bmp;
+			if (oldImage != null)
+				oldImage.Dispose();
 		}
 
 		#endregion Paint
