@@ -145,6 +145,8 @@ namespace BraviVia.BaseControls
 			// A width of -1 is passed so the text is measured at its full width, without a fixed
 			// layout width.
 			SizeF size = g.MeasureString(client.TT_Text, client.TT_Font, -1, sfmt);
+			g.Dispose();
+			sfmt.Dispose();
 
 			return size.Width > client.TT_Rect.Width || bWrap && size.Height > client.TT_Rect.Height;
 		}
