@@ -293,12 +293,14 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 
 	protected override void OnAfterExpand(TreeViewEventArgs e)
 	{
+		base.OnAfterExpand(e);
 		if (AutoSize)
 			TreeViewHelper.AutoSize(this);
 	}
 
 	protected override void OnAfterCollapse(TreeViewEventArgs e)
 	{
+		base.OnAfterCollapse(e);
 		if (AutoSize)
 			TreeViewHelper.AutoSize(this);
 	}
@@ -469,7 +471,7 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 		TreeNode[] dragging = e.Data.GetData(typeof(TreeNode[])) as TreeNode[];
 
 		// Determine drag over if we are still on the same inital node as when we started the drag
-		if (dragging == null || Array.IndexOf(dragging, node) >= 0)
+		if (dragging == null || Array.IndexOf(dragging, node) >= 0 || IsDescendantOfAny(dragging, node))
 		{
 			e.Effect = DragDropEffects.None;
 			return;
@@ -477,6 +479,14 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 
 		e.Effect = DragDropEffects.Move;
 		DrawFeedback(node, GalrozaTreeView.DropModes.All);
+	}
+
+	private static bool IsDescendantOfAny(TreeNode[] nodes, TreeNode node)
+	{
+		for (TreeNode p = node.Parent; p != null; p = p.Parent)
+			if (Array.IndexOf(nodes, p) >= 0)
+				return true;
+		return false;
 	}
 
 	// Handle known outgoing drag events
