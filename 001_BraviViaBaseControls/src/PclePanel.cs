@@ -24,8 +24,8 @@ namespace BraviVia.BaseControls
 	{
 		public PclePanel()
 		{
-			// The static theme keeps a reference to this panel through the handler, and the
-			// handler is never removed.
+			// The static theme keeps a reference to this panel through the handler until the
+			// handler is removed in Dispose.
 			Theme.GlobalInstance.ThemeChanged += new ThemeChangedHandler(OnThemeChanged);
 
 			SetStyle(ControlStyles.UserPaint |
@@ -143,6 +143,13 @@ namespace BraviVia.BaseControls
 		}
 
 		// Overrides
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+				Theme.GlobalInstance.ThemeChanged -= new ThemeChangedHandler(OnThemeChanged);
+			base.Dispose(disposing);
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			if(m_Renderer != null)
