@@ -229,9 +229,9 @@ namespace BraviVia.BaseControls
 			set
 			{
 				m_Pattern=value;
-				// Only the text pattern is rebuilt; the key pattern is rebuilt only when
-				// KeyPattern or PatternMode is set.
+				// The key pattern may derive from Pattern, so both are rebuilt.
 				UpdatePattern();
+				UpdateKeyPattern();
 			}
 		}
 
@@ -503,8 +503,8 @@ namespace BraviVia.BaseControls
 		{
 			string str = "";
 
-			// Combined flag values other than All, such as AlphaNumeric, hit no case and yield an
-			// empty expression, which matches any text.
+			// Combined character flag values other than All, such as AlphaNumeric, are handled by
+			// the default case.
 			switch(PatternMode)
 			{
 				case PatternModes.None :
@@ -529,15 +529,14 @@ namespace BraviVia.BaseControls
 					str = FinishRegExString(str);
 					break;
 				case PatternModes.CharacterPattern :
-					// A null Pattern in this mode makes EscapeRegEx throw NullReferenceException,
-					// which UpdatePattern does not catch.
-					str = Pattern;
+					// A null Pattern is treated as an empty one.
+					str = (Pattern == null) ? "" : Pattern;
 					str = EscapeRegEx(str);
 					str = AddCharacterCollectionMetacharacters(str);
 					str = FinishRegExString(str);
 					break;
 				case PatternModes.WildcardDOSPattern :
-					str = Pattern;
+					str = (Pattern == null) ? "" : Pattern;
 					str = EscapeRegEx(str);
 					str = ReplaceWildcardCharacters(str);
 					str = FinishRegExString(str);
@@ -550,6 +549,18 @@ namespace BraviVia.BaseControls
 					// All combines the four character flags, so any one or more characters match.
 					str = ".+";
 					str = FinishRegExString(str);
+					break;
+				default :
+					// Combinations of the character flags accept any of the selected classes.
+					if((PatternMode & ~PatternModes.All) == 0)
+					{
+						string cls = "";
+						if((PatternMode & PatternModes.LowerCaseLetters) != 0) cls += "|[a-z]";
+						if((PatternMode & PatternModes.UpperCaseLetters) != 0) cls += "|[A-Z]";
+						if((PatternMode & PatternModes.Digits) != 0) cls += "|[0-9]";
+						if((PatternMode & PatternModes.NonAlphaNumeric) != 0) cls += "|[^a-zA-Z0-9]";
+						str = FinishRegExString("(" + cls.Substring(1) + ")+");
+					}
 					break;
 			}	
 			return str;
