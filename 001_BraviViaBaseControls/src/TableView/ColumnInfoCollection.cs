@@ -162,9 +162,8 @@ namespace BraviVia.BaseControls.TableView
 		
 		public int Add(ColumnInfo obj)
 		{
-			// New columns go to the end of the display order; DisplayCount counts only visible
-			// columns.
-			obj.DisplayIndex = DisplayCount;
+			// New columns go to the end of the display order; Count includes hidden columns.
+			obj.DisplayIndex = Count;
 			int index = List.Add(obj);
 			OnColumnsAdded(index, 1);
 			return index;
@@ -179,7 +178,7 @@ namespace BraviVia.BaseControls.TableView
 		{
 			// The display index is appended at the end regardless of the collection index the
 			// column is inserted at.
-			obj.DisplayIndex = DisplayCount;
+			obj.DisplayIndex = Count;
 			List.Insert(index, obj);
 			OnColumnsAdded(index, 1);
 		}
