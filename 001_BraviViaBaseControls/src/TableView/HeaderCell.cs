@@ -32,6 +32,8 @@ namespace BraviVia.BaseControls.TableView
 
 		public HeaderCell (HeaderCell Source) : base ((CellBase)Source)
 		{
+			m_DisplayText = Source.m_DisplayText;
+			m_bSortable = Source.m_bSortable;
 		}
 		string m_DisplayText;
 
