@@ -56,8 +56,8 @@ namespace BraviVia.BaseControls.TableView
 		/// </summary>
 		public VisualBase(VisualBase Source)
 		{
-			// Only the colours listed below are carried over; every other field keeps its
-			// initializer value, including the default StringFormat when Source has none.
+			// Every setting is carried over; Font, StringFormat and Margins are cloned so the
+			// copy does not share them with Source.
 			m_Font = null;
 			if (Source.m_Font != null)
 			{
@@ -76,6 +76,15 @@ namespace BraviVia.BaseControls.TableView
 			this.m_SelectionForeColor = Source.m_SelectionForeColor;
 			this.m_FocusBackColor = Source.m_FocusBackColor;
 			this.m_FocusForeColor = Source.m_FocusForeColor;
+			this.m_InactiveSelectionBackColor = Source.m_InactiveSelectionBackColor;
+			this.m_InactiveSelectionForeColor = Source.m_InactiveSelectionForeColor;
+			this.m_Style = Source.m_Style;
+			this.m_ImageAlignment = Source.m_ImageAlignment;
+			this.m_ImageDrawMode = Source.m_ImageDrawMode;
+			this.m_TextAntialias = Source.m_TextAntialias;
+			this.m_Margins = Source.m_Margins == null ? null : (Margins)Source.m_Margins.Clone();
+			this.m_AlignTextToImage = Source.m_AlignTextToImage;
+			this.m_TextImageDistance = Source.m_TextImageDistance;
 		}
 
 		public Font Font
@@ -468,7 +477,7 @@ namespace BraviVia.BaseControls.TableView
 				ClientRectangle,
 				Cell.GetDisplayImage(CellPosition),
 				this.m_ImageAlignment,
-				ImageDrawMode.Normal,
+				this.m_ImageDrawMode,
 				Cell.GetDisplayText(CellPosition),
 				this.m_StringFormat,
 				TextColor,
