@@ -158,13 +158,23 @@ namespace BraviVia.BaseControls.Themes
 
             ArrayList list = new ArrayList();
 
-            // A root's parent comes back as null from GetDirectoryName, so this compares to empty
-            // and then fails on ToLower.
+            if(Path.GetDirectoryName(dir) == null)
+            {
+                if(Directory.Exists(dir))
+                {
+                    di = CreateDirectoryInfo(dir);
+                    m_tab[dir.ToLower()] = di;
+                }
+                return di;
+            }
+
+            // A root's parent comes back as null from GetDirectoryName, so the walk stops there.
             while(dir != string.Empty)
             {
                 // Collected in outer-to-inner order for the descent below.
                 list.Insert(0, Path.GetFileName(dir));
                 dir = Path.GetDirectoryName(dir);
+                if(dir == null) break;
 
                 di = m_tab[dir.ToLower()] as IDirectoryInfo;
                 if(di == null && Directory.Exists(dir))
