@@ -111,8 +111,10 @@ namespace BraviVia.BaseControls.Themes
 
 			// Clipping excludes the inner area, so only the border band outside the deflated
 			// rectangle is painted over the control.
+			Region oldClip = e.Graphics.Clip;
 			e.Graphics.SetClip(DrawingHelper.Deflate(rcDest, Margins), CombineMode.Exclude);
             base.Draw(e, rcDest, state, opacity);
+			e.Graphics.Clip = oldClip;
         }
 		#endregion
 
