@@ -142,6 +142,7 @@ namespace BraviVia.BaseControls.Themes
 		private void DrawTiledBar(PaintEventArgs e, Rectangle rc, ControlState state, double opacity)
 		{
 			Image img = GetAdjustedFgdImage(state, rc.Height);
+			if (img == null) return;
 			int w = img.Width;
 			// Rounds up to whole tiles, so the last tile may reach past the filled width. For
 			// example, a width of 45 with 10 px tiles gives 5 tiles, or 50 px.
@@ -162,9 +163,12 @@ namespace BraviVia.BaseControls.Themes
 			Image img = new Bitmap(imgAdj.Width * val, imgAdj.Height);
 			Graphics gr = Graphics.FromImage(img);
 			gr.FillRectangle(brush, 0, 0, img.Width, img.Height);
+			gr.Dispose();
+			brush.Dispose();
 			m_irTile.SetImage(state, img);
 			m_irTile.Style = AreaRendererStyle.StretchedImage;
 			m_irTile.Draw(e, rc, state, opacity);
+			img.Dispose();
 		}
 		#endregion
 	}
