@@ -79,8 +79,8 @@ namespace BraviVia.BaseControls.Themes
 
 			if (!IsMode(ScrollLabelDisplayMode.Concatenate) && !IsMode(ScrollLabelDisplayMode.MultiLine))
 			{
-				// A single-text list produces an empty string here, so nothing is shown.
-				text = (texts.Count > 1) ? texts[nIndex] as string : string.Empty;
+				// An empty list produces an empty string here, so nothing is shown.
+				text = (texts.Count > 0) ? texts[nIndex] as string : string.Empty;
 			}
 			else
 			{
