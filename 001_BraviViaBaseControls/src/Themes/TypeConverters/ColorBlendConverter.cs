@@ -45,7 +45,8 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 			for(int i = 0, count = cb.Colors.Length; i < count; i++)
 			{
 				if (i > 0) s += " ";
-				s += conv.ToString(cb.Colors[i]) + " " + cb.Positions[i].ToString();
+				Color c = cb.Colors[i];
+				s += (c.IsNamedColor ? conv.ToString(c) : "#" + c.ToArgb().ToString("X8")) + " " + cb.Positions[i].ToString();
 			}
 			return s;
 		}
