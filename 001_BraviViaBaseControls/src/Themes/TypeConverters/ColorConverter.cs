@@ -44,7 +44,7 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 		public string ToString(object obj)
 		{
 			System.Drawing.ColorConverter conv = new System.Drawing.ColorConverter();
-			return conv.ConvertToInvariantString(obj);
+			return conv.ConvertToInvariantString(obj).Replace(",", "");
 		}
 
         #endregion
