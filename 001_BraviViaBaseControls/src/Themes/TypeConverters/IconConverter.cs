@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Resources;
+using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Design;
@@ -55,8 +56,14 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 		Icon _GetIconFromResource(string name)
 		{
 			// namespace must be included
-			ResourceManager rm = new ResourceManager(typeof(Icon));
-			return rm.GetObject(name) as Icon;
+			Assembly asm = Assembly.GetEntryAssembly() ?? typeof(IconConverter).Assembly;
+			using(Stream stream = asm.GetManifestResourceStream(name))
+			{
+				if (stream == null)
+					return null;
+
+				return new Icon(stream);
+			}
 		}
 
 		/// <summary>
