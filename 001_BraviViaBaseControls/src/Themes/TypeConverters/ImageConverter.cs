@@ -47,8 +47,9 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 				}
 
 				// Image.FromStream needs its stream alive for the image's lifetime; this one is
-				// disposed on return.
-				return Image.FromStream(stream, false, false);
+				// disposed on return, so a copy that owns its own pixel data is returned.
+				using (Image image = Image.FromStream(stream, false, false))
+					return new Bitmap(image);
 			}
 		}
 
