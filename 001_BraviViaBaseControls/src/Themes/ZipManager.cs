@@ -49,7 +49,11 @@ namespace BraviVia.BaseControls.Themes
                 {
                     // Opening the archive is used as a probe: any exception means the file is not
                     // a readable zip and it is skipped.
-                    new ZipFile(this.OpenRead(fname));
+                    using (Stream probe = this.OpenRead(fname))
+                    {
+                        ZipFile probeZip = new ZipFile(probe);
+                        probeZip.Close();
+                    }
                     //Ok, this was a zip-file.
                     dirsZip.Add(fname);
                 }
@@ -127,14 +131,15 @@ namespace BraviVia.BaseControls.Themes
 
                 this.m_Buf = new byte[this.m_Size];
 
-                Stream s = zipfile.GetInputStream(e);
-
-                int remaining = this.m_Size;
-                // Stream.Read may return fewer bytes than asked for, so the loop keeps reading
-                // until the whole entry is in the buffer.
-                while (remaining > 0)
-                    remaining -= s.Read(this.m_Buf,
-                            this.m_Size - remaining, remaining);
+                using (Stream s = zipfile.GetInputStream(e))
+                {
+                    int remaining = this.m_Size;
+                    // Stream.Read may return fewer bytes than asked for, so the loop keeps reading
+                    // until the whole entry is in the buffer.
+                    while (remaining > 0)
+                        remaining -= s.Read(this.m_Buf,
+                                this.m_Size - remaining, remaining);
+                }
             }//ctor
 
             public string Name { get { return m_Name; } }
@@ -172,8 +177,15 @@ namespace BraviVia.BaseControls.Themes
                 // An empty subdirectory means the view is rooted at the top of the archive.
                 m_SubDirectory = string.Empty;
 
-                foreach (ZipEntry e in zipfile)
-                    m_ZipEntries[e.Name.ToLower()] = new __ZipEntry(zipfile, e);
+                try
+                {
+                    foreach (ZipEntry e in zipfile)
+                        m_ZipEntries[e.Name.ToLower()] = new __ZipEntry(zipfile, e);
+                }
+                finally
+                {
+                    zipfile.Close();
+                }
             }//ctor
 
             //------------------------------------------------------------------
@@ -238,11 +250,11 @@ namespace BraviVia.BaseControls.Themes
 
                 string subdir = this.m_SubDirectory.ToLower();
                 if (subdir != string.Empty)
-                    subdir += Path.DirectorySeparatorChar;
+                    subdir += '/';
 
-                // The subdirectory here has already had one separator appended, and one more is
-                // added to the offset.
-                int offset = subdir.Length;
+                // The offset counts the subdirectory itself, and one more is added for its
+                // separator.
+                int offset = this.m_SubDirectory.Length;
                 if (offset > 0)
                     offset += 1; //one after the found /.
 
@@ -260,7 +272,7 @@ namespace BraviVia.BaseControls.Themes
                         int slashOffs = fname.IndexOf('/', offset);
                         if (slashOffs >= 0)
                         {
-                            fname = fname.Substring(offset, slashOffs);
+                            fname = fname.Substring(offset, slashOffs - offset);
 
                             if (regex.IsMatch(fname))
                             {
@@ -285,14 +297,17 @@ namespace BraviVia.BaseControls.Themes
             public ArchiveManager.IDirectoryInfo CreateSubDirectoryInfo(string subdir)
             {
                 subdir = subdir.ToLower();
+                if (this.m_SubDirectory != string.Empty)
+                    subdir = this.m_SubDirectory.ToLower() + '/' + subdir;
 
                 foreach (DictionaryEntry de in m_ZipEntries)
                 {
                     // The keys use '/', while GetDirectoryName returns the platform separator, so
-                    // on Windows only a single-level subdir compares equal here.
+                    // the result is turned back into '/' before comparing.
                     string fname = Path.GetDirectoryName((string)(de.Key));
 
                     if (fname == null) continue;
+                    fname = fname.Replace(Path.DirectorySeparatorChar, '/');
                     // Top-level entries have no directory part and can never match.
                     if (fname == string.Empty) continue;
 
