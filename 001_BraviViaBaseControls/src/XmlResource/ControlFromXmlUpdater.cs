@@ -25,6 +25,10 @@ namespace BraviVia.BaseControls.XmlResource
                 ctrl.GetType().Name, Keywords.Name, ctrl.Name);
 
             if (m_CtrlRoot == null)
+                this.m_CtrlRoot = XmlHelper.FindNode(doc,
+                    ctrl.GetType().FullName, Keywords.Name, ctrl.Name);
+
+            if (m_CtrlRoot == null)
                 return false;
 
             m_PropertyHelper = prophlp;
