@@ -47,10 +47,10 @@ namespace BraviVia.BaseControls.XmlResource
             // when a child appends itself.
             cw.Run(ctrl);
 
-            XmlElement docRoot = m_doc.DocumentElement;
-
             if (m_ControlRoot != null)
-                docRoot.RemoveChild(m_ControlRoot);
+                m_ControlRoot.ParentNode.RemoveChild(m_ControlRoot);
+
+            XmlNode docRoot = (m_doc.DocumentElement != null) ? (XmlNode)m_doc.DocumentElement : m_doc;
 
             // The rebuilt tree is always appended as the last child of the root.
             docRoot.AppendChild((XmlElement)m_ControlToNodeMap[ctrl]);
@@ -102,7 +102,7 @@ namespace BraviVia.BaseControls.XmlResource
 
 
             Control parent = ctrl.Parent;
-            if (parent != null) //ensures that parent and child creation can be mixed
+            if (parent != null && m_ControlToNodeMap.Contains(parent)) //ensures that parent and child creation can be mixed
                 ((XmlElement)m_ControlToNodeMap[parent]).AppendChild(node);
         }//OnUpdateXml
 
