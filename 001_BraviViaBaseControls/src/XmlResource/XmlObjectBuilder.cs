@@ -108,6 +108,10 @@ namespace BraviVia.BaseControls.XmlResource
         // Called once all sub-nodes of a node have been worked through
         private void OnNodeFinished(XmlNode n)
         {
+            // Only element nodes pushed an object in OnNode
+            if (!(n is XmlElement))
+                return;
+
             // Pop the object; the last one popped is the root
             m_RootObject = m_ObjectStack.Pop();
 
