@@ -38,9 +38,9 @@ namespace BraviVia.BaseControls.XmlResource
             string srcControlId = src.GetAttribute(Keywords.ControlId);
 
 
-            // Each source element is matched anywhere under dst by element name, Name and
-            // ControlID, not by its position.
-            XmlElement dstElem = (XmlNode)XmlHelper.FindNode(dst, srctype, srcName, srcControlId)
+            // Each source element is matched anywhere under dst by element name and Name,
+            // not by its position.
+            XmlElement dstElem = (XmlNode)XmlHelper.FindNode(dst, srctype, Keywords.Name, srcName)
                     as XmlElement;
 
             if (dstElem != null)
