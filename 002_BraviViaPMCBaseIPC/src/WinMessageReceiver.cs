@@ -66,7 +66,7 @@ namespace BraviVia.PMC.Base.IPC
 			if (m.Msg >= 0x400 || m.Msg == WM_COPYDATA)
 			{
 				if (MessageReceived != null)
-					MessageReceived(m.HWnd.ToInt32(),m.Msg,m.WParam.ToInt32(), m.LParam.ToInt32());
+					MessageReceived(unchecked((int)m.HWnd.ToInt64()),m.Msg,unchecked((int)m.WParam.ToInt64()), unchecked((int)m.LParam.ToInt64()));
 			}
 
 			// Runs for every message, after any subscribers return.
