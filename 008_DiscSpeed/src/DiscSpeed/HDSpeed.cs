@@ -33,7 +33,7 @@ public struct HDSpeed
 		}
 		else
 		{
-			Module.VirtualFree(buf, 0, 0xC000);
+			Module.VirtualFree(buf, 0, 0x8000);
 		}
 	}
 
