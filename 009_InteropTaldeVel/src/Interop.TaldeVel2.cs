@@ -18,7 +18,7 @@ namespace Interop.TaldeVel
         [MethodImpl(MethodImplOptions.InternalCall)]
         void EnableFileBuffer([In] uint cookie, [In] int Enable);
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void IsFileBufferEnabled();
+        void IsFileBufferEnabled([In] uint cookie, out int pEnable);
     }
 
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeLibType(TypeLibTypeFlags.FNonExtensible), Guid("CE84F15C-40DF-4B8C-8EF9-D1C1057C210B"), ComImport]
