@@ -58,6 +58,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnPostRender( _IPvrEvents_OnPostRenderEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 // LoopTo is the list size before removal. Every path that changes the list breaks
                 // straight away, so the shrunk list is never indexed.
                 int Li = m_aEventSinkHelpers.Count;
@@ -104,6 +105,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnPreRender( _IPvrEvents_OnPreRenderEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -141,6 +143,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnPostConnect( _IPvrEvents_OnPostConnectEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -177,6 +180,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnPreConnect( _IPvrEvents_OnPreConnectEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -213,6 +217,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnFilterAdded( _IPvrEvents_OnFilterAddedEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -249,6 +254,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnDestroy( _IPvrEvents_OnDestroyEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -285,6 +291,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnStop( _IPvrEvents_OnStopEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -321,6 +328,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnPause( _IPvrEvents_OnPauseEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
@@ -357,6 +365,7 @@ namespace Interop.TaldeVel {
         /// </summary>
         public void remove_OnRun( _IPvrEvents_OnRunEventHandler A_1 ) {
             lock( this ) {
+                if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
                 int LoopTo = Li;
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
