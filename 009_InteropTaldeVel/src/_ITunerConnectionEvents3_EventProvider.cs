@@ -85,7 +85,7 @@ namespace Interop.TaldeVel
       {
         // The count is read before the loop. The loop breaks straight after RemoveAt, so the
         // shrinking list is never indexed past its end.
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
@@ -151,7 +151,7 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
@@ -209,7 +209,7 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
@@ -267,7 +267,7 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
@@ -325,7 +325,7 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
@@ -383,7 +383,7 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
-        int size = m_aEventSinkHelpers.Count;
+        int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
