@@ -76,6 +76,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         // The count is taken before the loop. The loop stops right after RemoveAt, so shifted
         // indices are never read.
         int size = m_aEventSinkHelpers.Count;
