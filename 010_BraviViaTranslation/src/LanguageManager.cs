@@ -79,7 +79,7 @@ namespace BraviVia.Translation
 		/// </remarks>
 		public string LanguageName
 		{
-            get { return m_resource.Culture.DisplayName; }
+            get { return m_resource.Culture == null ? null : m_resource.Culture.DisplayName; }
 		}
 
 		/// <remarks>
