@@ -88,7 +88,14 @@ namespace BraviVia.Translation
 			string newStringValue = (string)e.NewValue;
 			// The file is read again each time so the update is written on top of what is
 			// currently on disk.
-			ReadResourceFile();
+			try
+			{
+				ReadResourceFile();
+			}
+			catch (Exception)
+			{
+				return;
+			}
             // SetString overwrites an existing id; AddString would throw on it.
             stringTable.SetString(stringName, newStringValue);
             WriteResourceFile();
@@ -132,9 +139,9 @@ namespace BraviVia.Translation
             {
                 string aMessage = string.Format("Error reading resource file! {0}", e.Message);
                 System.Windows.Forms.MessageBox.Show(aMessage, System.Windows.Forms.Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                throw;
             }
-            // The table is used even after a failed read; it may be empty or only partly filled,
-            // and the next write saves it.
+            // The table is only taken after a successful read, so a partial table is never saved.
             this.stringTable = xmlStringTableReader.StringTable; 
 		}
 
