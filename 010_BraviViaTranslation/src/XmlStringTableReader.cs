@@ -67,6 +67,11 @@ namespace BraviVia.Translation
 						// On an element node Value is empty, so an empty string element ends with
 						// an empty value and not null.
 						this.currentValue = aReader.Value;
+						if (aReader.IsEmptyElement && this.currentId != null) {
+							AddString();
+							this.currentId = null;
+							this.currentValue = null;
+						}
                     }
                     else if (xvalue == Consts.STRINGTABLE_ELEMENT) {
 						string aBuff;
