@@ -136,18 +136,19 @@ namespace BraviVia.MediaTag {
                 PTrace.D1(Module.Atom2String(pAtom));
                 // A size that does not fit in 32 bits is written as the value 1 followed by a
                 // 64-bit size after the type.
+                byte[] nAtomType = Module.Int32ToByteArray((int)pAtom.Type, null, 0);
                 if (pAtom.Size > 0xFFFFFFFF) {
                     byte[] nAtomSizeLarge = Module.Int32ToByteArray(1, null, 0);
                     streamW.Write(nAtomSizeLarge, 0, nAtomSizeLarge.Length);
+                    streamW.Write(nAtomType, 0, nAtomType.Length);
                     byte[] nAtomSize64 = Module.Int64ToByteArray(pAtom.Size, null, 0);
                     streamW.Write(nAtomSize64, 0, nAtomSize64.Length);
                 }
                 else {
                     byte[] nAtomSize32 = Module.Int32ToByteArray((int)pAtom.Size, null, 0);
                     streamW.Write(nAtomSize32, 0, nAtomSize32.Length);
+                    streamW.Write(nAtomType, 0, nAtomType.Length);
                 }
-                byte[] nAtomType = Module.Int32ToByteArray((int)pAtom.Type, null, 0);
-                streamW.Write(nAtomType, 0, nAtomType.Length);
                 // A 'meta' box carries 4 extra bytes (version and flags) before its children, so a
                 // zero word is written there.
                 if (pAtom.Type == 0x6D657461) { // 'meta'
