@@ -247,6 +247,7 @@ namespace BraviVia.Misc.Drawing
             __DrawImageUnscaled(gr, BottomLeft, 0, rcCenter.Bottom);
             __DrawImage(gr, Bottom, rcCenter.Left, rcCenter.Bottom, rcCenter.Width, sizeBottom.Height, BorderResizeMode);
             __DrawImageUnscaled(gr, BottomRight, rcCenter.Right, rcCenter.Bottom);
+            gr.Dispose();
 
             return m_LastImage;
         }
