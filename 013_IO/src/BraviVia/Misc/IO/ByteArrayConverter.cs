@@ -9,11 +9,19 @@ namespace BraviVia.Misc.IO
     /// </summary>
     public abstract class ByteArrayConverter
     {
-        /// <summary>
-        /// Shared scratch array used by every Read method, so concurrent reads on different threads
-        /// can overwrite each other's bytes before they are decoded.
-        /// </summary>
-        static byte[] buffer = new byte[16];
+        private static byte[] ReadFully(Stream stream, int count)
+        {
+            byte[] data = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(data, read, count - read);
+                if (n <= 0)
+                    throw new EndOfStreamException();
+                read += n;
+            }
+            return data;
+        }
 
         public static byte[] FromInt16(short val)
         {
@@ -46,8 +54,7 @@ namespace BraviVia.Misc.IO
         }
 
         /// <summary>
-        /// The array is freshly allocated on each call, so writes do not touch the shared scratch
-        /// buffer.
+        /// The array is freshly allocated on each call.
         /// </summary>
         public static void WriteInt16(Stream stream, short val)
         {
@@ -195,43 +202,37 @@ namespace BraviVia.Misc.IO
         }
 
         /// <summary>
-        /// The return value of Stream.Read is not checked, so a short read or end of stream decodes
-        /// whatever bytes the scratch buffer held before.
+        /// Stream.Read is repeated until all bytes arrive; if the stream ends first an
+        /// EndOfStreamException is thrown.
         /// </summary>
         public static short ReadInt16(Stream stream)
         {
-            stream.Read(buffer, 0, 2);
-            return ToInt16(buffer, 0);
+            return ToInt16(ReadFully(stream, 2), 0);
         }
 
         public static ushort ReadUInt16(Stream stream)
         {
-            stream.Read(buffer, 0, 2);
-            return ToUInt16(buffer, 0);
+            return ToUInt16(ReadFully(stream, 2), 0);
         }
 
         public static int ReadInt32(Stream stream)
         {
-            stream.Read(buffer, 0, 4);
-            return ToInt32(buffer, 0);
+            return ToInt32(ReadFully(stream, 4), 0);
         }
 
         public static uint ReadUInt32(Stream stream)
         {
-            stream.Read(buffer, 0, 4);
-            return ToUInt32(buffer, 0);
+            return ToUInt32(ReadFully(stream, 4), 0);
         }
 
         public static long ReadInt64(Stream stream)
         {
-            stream.Read(buffer, 0, 8);
-            return ToInt64(buffer, 0);
+            return ToInt64(ReadFully(stream, 8), 0);
         }
 
         public static ulong ReadUInt64(Stream stream)
         {
-            stream.Read(buffer, 0, 8);
-            return ToUInt64(buffer, 0);
+            return ToUInt64(ReadFully(stream, 8), 0);
         }
 
         public static short ToInt16(byte[] buffer, int offset)
