@@ -295,7 +295,16 @@ namespace BraviVia.OOF
                     PTrace.DERR(PTraceConfig.DefaultTraceModule, ex);
                 }
                 // call object state
-                ObjectState newState = State.Commit(this);
+                ObjectState newState;
+                try
+                {
+                    newState = State.Commit(this);
+                }
+                catch
+                {
+                    _handleCATOperation = false;
+                    throw;
+                }
                 // check for state change
                 if (newState != State)
                 {
@@ -337,7 +346,16 @@ namespace BraviVia.OOF
                 // The update time is reset to zero before the manager runs, so a later
                 // SyncFromObject accepts any source. The new state is applied only if State still
                 // equals oldState, so a state set during the manager's rollback is kept.
-                ObjectState newState = State.Rollback(this);
+                ObjectState newState;
+                try
+                {
+                    newState = State.Rollback(this);
+                }
+                catch
+                {
+                    _handleCATOperation = false;
+                    throw;
+                }
                 // check for state change
                 if (newState != State)
                 {
@@ -437,6 +455,7 @@ namespace BraviVia.OOF
             catch (Exception ex)
             {
                 // Errors are only traced, not rethrown. The elapsed time is still recorded.
+                EnablePropertyChangeVerification = true;
                 PTrace.DERR(
                     PTraceConfig.DefaultTraceModule,
                     ex);
