@@ -12,6 +12,7 @@ namespace BraviVia.OOF
 		/// </summary>
 		private static System.Data.IDbConnection _defaultConnection = null;
 		private System.Data.IDbConnection _connection = null;
+		private System.Data.IDbTransaction _transaction = null;
 
 		public static IDbConnection DefaultConnection
 		{
@@ -45,20 +46,34 @@ namespace BraviVia.OOF
 			// Delete all objects that are already in the database
 			// We will then write a complete new list into the database
 			string query = "DELETE FROM " + GetTableName() + " WHERE PID=" + list.Parent.ObjectID;
-			// The delete must come first: the inserts write the whole list again, so an empty list
-			// leaves no rows for this parent.
-			Execute(query);
-
-			// Entries that are not BaseComplexAttribute are skipped and therefore lost on the next
-			// reload.
-			foreach (object obj in list)
+			_transaction = Connection.BeginTransaction();
+			try
 			{
-				BaseComplexAttribute comp = obj as BaseComplexAttribute;
-				if (comp != null)
+				// The delete must come first: the inserts write the whole list again, so an empty list
+				// leaves no rows for this parent.
+				Execute(query);
+
+				// Entries that are not BaseComplexAttribute are skipped and therefore lost on the next
+				// reload.
+				foreach (object obj in list)
 				{
-					query = "INSERT INTO " + GetTableName() + " (PID,CID) VALUE (" + list.Parent.ObjectID + "," + comp.ChildObjectID + ")";
-					Execute(query);
+					BaseComplexAttribute comp = obj as BaseComplexAttribute;
+					if (comp != null)
+					{
+						query = "INSERT INTO " + GetTableName() + " (PID,CID) VALUES (" + list.Parent.ObjectID + "," + comp.ChildObjectID + ")";
+						Execute(query);
+					}
 				}
+				_transaction.Commit();
+			}
+			catch
+			{
+				_transaction.Rollback();
+				throw;
+			}
+			finally
+			{
+				_transaction = null;
 			}
 		}
 
@@ -93,6 +108,7 @@ namespace BraviVia.OOF
 			{
 				IDbCommand cmd = Connection.CreateCommand();
 				cmd.CommandText = statement;
+				cmd.Transaction = _transaction;
 				cmd.ExecuteNonQuery();
 			}
 			catch (Exception x)
@@ -103,7 +119,7 @@ namespace BraviVia.OOF
 
 		/// <summary>
 		/// Runs a select and returns the collected objects; on any exception the reader is disposed
-		/// and null is returned.
+		/// and the exception is passed on.
 		/// </summary>
 		protected ArrayList ExecuteSelect(IPersistentObject parent, string statement)
 		{
@@ -127,6 +143,7 @@ namespace BraviVia.OOF
 			{
 				if (reader != null)
 					reader.Dispose();
+				throw;
 			}
 			return persistentObjects;
 		}
