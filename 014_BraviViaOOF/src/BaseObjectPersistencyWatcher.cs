@@ -206,6 +206,9 @@ namespace BraviVia.OOF
 				{
 					BraviVia.QUASL.PTrace.DERR(PTraceConfig.DefaultTraceModule, e);
 					BraviVia.QUASL.PTrace.D2(PTraceConfig.DefaultTraceModule, e.StackTrace);
+					_createdObjects.Clear();
+					_changedObjects.Clear();
+					_unchangedObjects.Clear();
 				}
 				// Reached also after an exception, since the catch swallows it; events already
 				// raised for this poll are not undone.
