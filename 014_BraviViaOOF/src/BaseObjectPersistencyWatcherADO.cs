@@ -210,11 +210,15 @@ namespace BraviVia.OOF
 						if (tmp > timestamp)
 							timestamp = tmp;
 					}
-					reader.Dispose();
 				}
 			}
 			catch
 			{
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Dispose();
 			}
 
 			if (timestamp > _lastUpdateTimeKnown)
