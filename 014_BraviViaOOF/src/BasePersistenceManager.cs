@@ -266,12 +266,9 @@ namespace BraviVia.OOF
     {
       if (_wrappers.Contains(wrapper))
       {
-        // Only the entry for the wrapper's own type is dropped; cache entries for subclass types
-        // that resolved to this wrapper remain.
-        if (_wrappersHash.ContainsKey(wrapper.ObjectType.FullName))
-        {
-          _wrappersHash.Remove(wrapper.ObjectType.FullName);
-        }
+        // The whole cache is dropped, including entries for subclass types that resolved to
+        // this wrapper; lookups rebuild it.
+        _wrappersHash.Clear();
         IObjectPersistencyWatcher watcher = wrapper.GetWatcher();
         if (watcher!=null)
         {
@@ -284,8 +281,7 @@ namespace BraviVia.OOF
     }
     public void RemoveAllWrapper()
     {
-      // Clearing the cache first also removes the subclass entries that RemoveWrapper leaves
-      // behind.
+      // The cache is cleared first; RemoveWrapper clears it as well.
       _wrappersHash.Clear();
       while (_wrappers.Count>0)
       {
@@ -782,7 +778,7 @@ namespace BraviVia.OOF
       if (wrapper is IWrapper3)
       {
         IWrapperCapabilities caps = (wrapper as IWrapper3).Capabilities;
-        if (!caps.SupportRollback)
+        if (caps!=null && !caps.SupportRollback)
           throw new NotSupportedException("rollback is not supported");
       }
       obj.State.ExecuteRollback(obj, wrapper);
