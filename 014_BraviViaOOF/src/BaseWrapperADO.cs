@@ -383,10 +383,10 @@ namespace BraviVia.OOF
 				return e.CompareLong.ToString();
 
 			if ( type == typeof(float) )
-				return e.CompareFloat.ToString();
+				return e.CompareFloat.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			if ( type == typeof(double) )
-				return e.CompareDouble.ToString();
+				return e.CompareDouble.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			if ( type == typeof(bool) )
 				return e.CompareBool.ToString();
@@ -918,6 +918,8 @@ namespace BraviVia.OOF
 				catch (Exception exc)
 				{
 					PTrace.DERR(PTraceConfig.DefaultTraceModule, exc);
+					reader.Dispose();
+					throw;
 				}
 
 				reader.Dispose();
