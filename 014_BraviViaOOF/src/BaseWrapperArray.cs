@@ -127,6 +127,7 @@ namespace BraviVia.OOF
 			    }
 			    catch (Exception)
 			    {
+				    throw;
 			    }
 		    }
 	    }
@@ -141,6 +142,7 @@ namespace BraviVia.OOF
 			    }
 			    catch (Exception)
 			    {
+				    throw;
 			    }
 		    }
 	    }
