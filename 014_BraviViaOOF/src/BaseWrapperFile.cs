@@ -258,7 +258,7 @@ namespace BraviVia.OOF
                 itemNode = itemNode.NextSibling)
             {
                 // Each item can either be empty, or can have an object ID string
-                if (itemNode.Name == "Item")
+                if (itemNode.Name == "Item" && itemNode.FirstChild != null)
                 {
                     // Create the new BaseComplexAttribute and add it to the list
                     BaseComplexAttribute newElement = new BaseComplexAttribute();
@@ -459,7 +459,7 @@ namespace BraviVia.OOF
                 sw.WriteLine("</ObjectID>");
             }
             // Items that are neither persistent objects nor complex attributes are written as an
-            // empty Item, which the reader skips or fails on.
+            // empty Item, which the reader skips.
             sw.WriteLine("      </Item>");
         }
 
