@@ -261,7 +261,7 @@ namespace BraviVia.OOF
 			// ignore. It must hold the target name before the file is touched, and it must be
 			// cleared afterwards even on error. Otherwise later writes and deletes would wait
 			// forever.
-			while (_fileInProgress != null)
+			while (Interlocked.CompareExchange(ref _fileInProgress, String.Empty, null) != null)
 			{
 				Thread.Sleep(100);
 			}
@@ -307,7 +307,7 @@ namespace BraviVia.OOF
 			long timeOut	= DateTime.Now.Ticks;
 			long time		= timeOut;
 
-			while (_fileInProgress != null)
+			while (Interlocked.CompareExchange(ref _fileInProgress, String.Empty, null) != null)
 			{
 				Thread.Sleep(100);
 			}
@@ -381,7 +381,7 @@ namespace BraviVia.OOF
 			_countDeleteFile++;
 			long time = DateTime.Now.Ticks;
 
-			while (_fileInProgress != null)
+			while (Interlocked.CompareExchange(ref _fileInProgress, String.Empty, null) != null)
 			{
 				Thread.Sleep(100);
 			}
