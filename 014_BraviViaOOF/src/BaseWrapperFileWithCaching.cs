@@ -231,6 +231,7 @@ namespace BraviVia.OOF
       _syncFromFilePending++;
       while (_syncInProgress)
         System.Threading.Thread.Sleep(100);
+      _lock.Lock(true);
       // Another read may have finished while this one waited, so the flag is checked again.
       if (!_needSelect)
       {
@@ -510,7 +511,7 @@ namespace BraviVia.OOF
     
     /// <summary>
     /// Reloads the file into a scratch cache and copies back only this object: replaced if found,
-    /// else dropped and set to StateNone. Other cached entries stay.
+    /// else, if the file was read, dropped and set to StateNone. Other cached entries stay.
     /// </summary>
     public void Reset(IPersistentObject obj)
     {
@@ -519,11 +520,12 @@ namespace BraviVia.OOF
         Hashtable objects = _objects;
         _objects = new Hashtable();
         _needSelect = true;
-        SyncFromFile();
+        _lastUpdateTime = -1;
+        SyncFromFile(true);
         string idstr = obj.ObjectID.IDToString();
         if (_objects.Contains(idstr))
           objects[idstr] = _objects[idstr];
-        else
+        else if (!_needSelect)
         {
           obj.State = BraviVia.OOF.ObjectState.StateNone;
           objects.Remove(idstr);
