@@ -206,9 +206,9 @@ namespace BraviVia.OOF
                 }		
             }
             sqlQuery += ")";
-            // A statement of 2048 characters or more is split: a bare CREATE TABLE runs first.
-            // AlterTable then gets an empty field list, so every column is added with its own
-            // ALTER TABLE.
+            // A statement of 2048 characters or more is split: a CREATE TABLE with the first
+            // column runs first. AlterTable then gets that column as its field list, so every
+            // other column is added with its own ALTER TABLE.
             if (sqlQuery.Length < 2048)
                 connection.ExecuteCommand(sqlQuery , true , true);
             else
@@ -216,8 +216,20 @@ namespace BraviVia.OOF
                 // statement is too long. Retry with extracting additional fields with addtional
                 // alter table commands
                 sqlQuery = "CREATE TABLE "+tableName ;
-                connection.ExecuteCommand(sqlQuery);
                 FieldDescriptor[] fields = new FieldDescriptor[0];
+                foreach (IPersistentAttribute pa in attributes)
+                {
+                    attribute = (PersistentAttributeADO)pa;
+                    if (attribute.Type != PersistentAttributeType.Array)
+                    {
+                        sqlQuery += " (" + GetField(tableName , attribute , objectIDType) +
+                            (attribute.Type == PersistentAttributeType.ObjectID ? " UNIQUE" : "") + ")";
+                        fields = new FieldDescriptor[1];
+                        fields[0].Name = attribute.NameInDatabase;
+                        break;
+                    }
+                }
+                connection.ExecuteCommand(sqlQuery);
                 AlterTable(connection , attributes , tableName , fields , objectIDType);
             }
         }
@@ -317,11 +329,11 @@ namespace BraviVia.OOF
             string attributeName , 
             Type objectIDType)
         {
-            tableName = tableName+"_"+attributeName;
-            if (!HasTable(connection, tableName))
+            string arrayTableName = tableName+"_"+attributeName;
+            if (!HasTable(connection, arrayTableName))
             {
                 string sqlQuery = "";
-                sqlQuery += "CREATE TABLE "+tableName+ "_"+attributeName+"("+
+                sqlQuery += "CREATE TABLE "+arrayTableName+"("+
                     tableName + "ID "+ GetFieldType( 
                     PersistentAttributeType.ObjectID ,objectIDType) + ", ItemID "+
                     GetFieldType( 
