@@ -18,9 +18,9 @@ namespace BraviVia.OOF
     {
       if (id != null && id is DefaultObjectID)
       {
-        // Built from another ID, the new ID is one greater; e.g. from 41 it becomes 42. A null or
+        // Built from another ID, the new ID has the same value; e.g. from 41 it becomes 41. A null or
         // other kind of ID gives 0.
-        _objectID = (id as DefaultObjectID)._objectID + 1;
+        _objectID = (id as DefaultObjectID)._objectID;
       }
     }
     
