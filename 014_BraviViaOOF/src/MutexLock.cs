@@ -53,8 +53,7 @@ namespace BraviVia.OOF
 
 		public bool Lock()
 		{
-			// Only the first Lock on this instance waits for the mutex; later ones just count up.
-			if(_lockCount == 0)
+			// Every Lock waits for the mutex; the owning thread may lock again, as the mutex counts recursion.
 			{
 				bool ret = _mutex.WaitOne(200, false);
 				if(ret == false)
@@ -68,13 +67,13 @@ namespace BraviVia.OOF
 		{
 			if(_lockCount > 0)
 			{
-				// Unlock never releases the mutex, so after the count reaches 0 the next Lock's
-				// wait depends on Mutex semantics for the already owning thread.
+				// Each Unlock releases the mutex once, matching the wait done by each Lock.
 				_lockCount--;
 				if(_lockCount == 0)
 				{
 					ClearLog();
 				}
+				_mutex.ReleaseMutex();
 			}
 			return true;
 		}
