@@ -89,9 +89,8 @@ namespace BraviVia.OOF
 			public bool Enable
 			{
 				get { return _enable; }
-				// The setter ignores its value and always disables the cache; it cannot be turned
-				// back on.
-				set { _enable = false; }
+				// The setter turns the cache on or off.
+				set { _enable = value; }
 			}
 
 			private IPersistentObject GetObject(IPersistentObject obj)
