@@ -31,7 +31,14 @@ namespace BraviVia.OOF
         public bool Enable
         {
             get { return _enable; }
-            set { _enable = value; }
+            set
+            {
+                _enable = value;
+                if (_enable && _counter.Count == 0)
+                {
+                    this.Reset();
+                }
+            }
         }
 
         private static PerformanceCounter _instance = null;
@@ -44,8 +51,7 @@ namespace BraviVia.OOF
         {
             _counter = new Hashtable();
             // At construction _enable is still false, so Reset returns at once and the table stays
-            // empty. Reset must be called after setting Enable to true, or Add and Get will fail
-            // on missing keys.
+            // empty until Enable is first set to true, which fills it.
             this.Reset();
         }
 
