@@ -78,7 +78,7 @@ namespace BraviVia.OOF
       // be mapped as an object reference.
       if (propInfo.Name=="ObjectID")
       {
-        if (propInfo.PropertyType==typeof(IObjectID) || propInfo.PropertyType.IsSubclassOf(typeof(IObjectID)))
+        if (propInfo.PropertyType==typeof(IObjectID) || typeof(IObjectID).IsAssignableFrom(propInfo.PropertyType))
         {
           return PersistentAttributeType.ObjectID;
         }
@@ -86,7 +86,7 @@ namespace BraviVia.OOF
       foreach (AttributeTypeMapEntry be in _typeMap)
       {
         if (propInfo.PropertyType==be.propertyType
-          || propInfo.PropertyType.IsSubclassOf(be.propertyType))
+          || be.propertyType.IsAssignableFrom(propInfo.PropertyType))
         {
           return be.attributeType;
         }
