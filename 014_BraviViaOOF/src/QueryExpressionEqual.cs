@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BraviVia.QUASL;
 
 namespace BraviVia.OOF {
@@ -10,19 +11,19 @@ namespace BraviVia.OOF {
 		
     public QueryExpressionEqual(string property, IObjectID compareTo) : base(property, compareTo) {
       // Object IDs are compared through their IDToString text, not by reference.
-      _sourceCode = "obj." + property + ".IDToString() == " + compareTo.IDToString();
+      _sourceCode = "obj." + property + ".IDToString() == @\"" + compareTo.IDToString().Replace("\"", "\"\"") + "\"";
       _method = new CompareMethod(ExecuteOID);
     }
 
     public QueryExpressionEqual(string property, string compareTo) : base(property, compareTo) {
-      // The value is placed in a verbatim string literal; a double quote inside compareTo is not
+      // The value is placed in a verbatim string literal; a double quote inside compareTo is
       // doubled here.
-      _sourceCode = "obj." + property + " == @\"" + compareTo + "\"";
+      _sourceCode = "obj." + property + " == @\"" + (compareTo == null ? null : compareTo.Replace("\"", "\"\"")) + "\"";
       _method = new CompareMethod(ExecuteString);
     }
 
     public QueryExpressionEqual(string property, bool compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + " == " + compareTo.ToString();
+      _sourceCode = "obj." + property + " == " + (compareTo ? "true" : "false");
       _method = new CompareMethod(ExecuteBool);
     }
 
@@ -37,12 +38,12 @@ namespace BraviVia.OOF {
     }
 
     public QueryExpressionEqual(string property, float compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + " == " + compareTo.ToString();
+      _sourceCode = "obj." + property + " == " + compareTo.ToString("R", CultureInfo.InvariantCulture) + "F";
       _method = new CompareMethod(ExecuteFloat);
     }
 
     public QueryExpressionEqual(string property, double compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + " == " + compareTo.ToString();
+      _sourceCode = "obj." + property + " == " + compareTo.ToString("R", CultureInfo.InvariantCulture);
       _method = new CompareMethod(ExecuteDouble);
     }
 
