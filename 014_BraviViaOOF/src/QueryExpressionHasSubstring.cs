@@ -8,7 +8,7 @@ namespace BraviVia.OOF {
   public class QueryExpressionHasSubstring : AbstractQueryExpressionCompare, IQueryExpression {
 		
     public QueryExpressionHasSubstring(string property, string compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + ".IndexOf(@\"" + compareTo + "\") >= 0";
+      _sourceCode = "obj." + property + ".IndexOf(@\"" + (compareTo == null ? null : compareTo.Replace("\"", "\"\"")) + "\") >= 0";
       _method = new CompareMethod(ExecuteString);
     }
 		
