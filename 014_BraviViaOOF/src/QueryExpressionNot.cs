@@ -31,6 +31,7 @@ namespace BraviVia.OOF
 
 		public void EndExecute()
 		{
+			_expression.EndExecute();
 			
 		}
 
