@@ -79,10 +79,18 @@ namespace BraviVia.OOF
       writer.WriteLine ( "  }" );
       writer.WriteLine ( "}" );
 
-      StreamWriter debugFileWriter = new StreamWriter ( "D:\\temp\\CompilerQuery.cs",  false );
-      if ( debugFileWriter != null ) {
-        debugFileWriter.WriteLine ( writer.ToString () );
-        debugFileWriter.Close ();
+      StreamWriter debugFileWriter = null;
+      try {
+        debugFileWriter = new StreamWriter ( "D:\\temp\\CompilerQuery.cs",  false );
+        if ( debugFileWriter != null ) {
+          debugFileWriter.WriteLine ( writer.ToString () );
+        }
+      }
+      catch {
+      }
+      finally {
+        if ( debugFileWriter != null )
+          debugFileWriter.Close ();
       }
 
       return writer.ToString ();
@@ -96,7 +104,7 @@ namespace BraviVia.OOF
       references.Add ( "OOF.dll" );
       // The assembly defining the query type must be referenced so the generated cast to it
       // compiles.
-      references.Add ( customObjectType.Assembly.CodeBase );
+      references.Add ( customObjectType.Assembly.Location );
 
       DynCompiler compiler = new DynCompiler ();
       return compiler.Compile ( null, codebase, (String[]) references.ToArray ( typeof(String) ) ); 
