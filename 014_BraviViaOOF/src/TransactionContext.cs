@@ -290,16 +290,18 @@ namespace BraviVia.OOF
 		}
 
 		/// <summary>
-		/// The first element decides the wrapper for the whole list. It must be an
-		/// IPersistentObject with a PersistenceManager, otherwise a NullReferenceException ends the
-		/// commit or rollback. A wrapper that is not IWrapper2 yields null, so there are no begin
-		/// or end calls.
+		/// The first element decides the wrapper for the whole list. An element that is not an
+		/// IPersistentObject yields null; otherwise it must have a PersistenceManager, or a
+		/// NullReferenceException ends the commit or rollback. A wrapper that is not IWrapper2
+		/// yields null, so there are no begin or end calls.
 		/// </summary>
 		private IWrapper2 GetWrapper2(ArrayList objectList)
 		{
 			if (objectList != null && objectList.Count > 0)
 			{
 				IPersistentObject obj = objectList[0] as IPersistentObject;
+				if (obj == null)
+					return null;
 				IWrapper wrapper = obj.PersistenceManager.GetWrapper(obj);
 				return wrapper as IWrapper2;
 			}
