@@ -185,7 +185,7 @@ namespace Elreno.Spezi.Controls
         }
 
         /// <summary>
-        /// Restarts playback from frame 0 when the frame set changes while hovering, so the index
+        /// Restarts playback from frame 0 when the frame set changes while hovering or always on, so the index
         /// never points past the end of a shorter set.
         /// </summary>
         protected void UpdateAnimation()
@@ -196,7 +196,7 @@ namespace Elreno.Spezi.Controls
 
             ChangeCurrentAnimationFrames();
 
-            if (isMouseOver)
+            if (isMouseOver || alwaysOn)
             { StartAnimation(); }
         }
 
