@@ -62,6 +62,10 @@ namespace Elreno.Spezi.Controls.Frame
 			closeRect.X = w 
 				- SystemInformation.FrameBorderSize.Width 
 				- 1 * SystemInformation.CaptionButtonSize.Width;
+
+			minimizeRect.Size = SystemInformation.CaptionButtonSize;
+			maximizeRect.Size = SystemInformation.CaptionButtonSize;
+			closeRect.Size = SystemInformation.CaptionButtonSize;
 		}
 
 		/// <summary>
@@ -100,7 +104,7 @@ namespace Elreno.Spezi.Controls.Frame
 			ref bool closeMe)
 		{
 			// The action fires only when the release lands on the same box that was pressed; a
-			// release elsewhere keeps the pressed flag and still reports the event as handled.
+			// release elsewhere clears the pressed flag and still reports the event as handled.
 			if(minimizeDown || maximizeDown || closeDown)
 			{
 				if(minimizeDown && minimizeRect.Contains(clientPoint))
@@ -125,6 +129,9 @@ namespace Elreno.Spezi.Controls.Frame
 					closeMe = true;
 				}
 
+				minimizeDown = false;
+				maximizeDown = false;
+				closeDown = false;
 				return true;
 			}
 
