@@ -946,16 +946,16 @@ namespace Elreno.Spezi.Controls
 
 				gfx.DrawImage (state.Image, drawRect, scanX, scanY, edge, height, GraphicsUnit.Pixel, attr);
 
-				// Only this horizontal branch paints the caption; vertical tiling draws images
-				// alone.
-				UpdateCaptionSizeAndLocation ();
-				// Caption alpha comes from ButtonTransparency: 0.5 gives floor(127.5) = 127.
-				int alpha = (int)Math.Floor (buttonTransparency * 255);
-				Brush brush = new SolidBrush (Color.FromArgb (alpha, state.TextColor));
-
-				textManager.DoPaint (gfx, brush, Text, Font, textRect, HotkeyUnderline);
-				brush.Dispose ();
 			}
+
+			// The caption is painted after either tiling branch.
+			UpdateCaptionSizeAndLocation ();
+			// Caption alpha comes from ButtonTransparency: 0.5 gives floor(127.5) = 127.
+			int alpha = (int)Math.Floor (buttonTransparency * 255);
+			Brush brush = new SolidBrush (Color.FromArgb (alpha, state.TextColor));
+
+			textManager.DoPaint (gfx, brush, Text, Font, textRect, HotkeyUnderline);
+			brush.Dispose ();
 
 			attr.Dispose ();
 		}
