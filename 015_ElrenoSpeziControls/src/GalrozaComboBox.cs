@@ -55,7 +55,7 @@ namespace Elreno.Spezi.Controls
 			// The font is copied here once. Later changes reach the list box and style through
 			// OnFontChanged.
 			listBox.Font = this.Font;
-			listBox.Offset = new Point(74, 74);
+			listBox.Offset = new Point(0, 0);
 			listBox.OffsetChecked = new Point(0, 0);
 			listBox.OffsetDisabled = new Point(0, 0);
 			listBox.OffsetDisabledChecked = new Point(0, 0);
@@ -213,7 +213,7 @@ namespace Elreno.Spezi.Controls
 		/// <summary>
 		/// Gets or sets the caption text horizontal alignment.
 		/// </summary>
-		[Category("Brightline"), DefaultValue(StringAlignment.Center)]
+		[Category("Brightline"), DefaultValue(StringAlignment.Near)]
 		public StringAlignment CaptionHorizontalAlign
 		{
 			get { return this.textManager.CaptionHorizontalAlign; }
@@ -223,7 +223,7 @@ namespace Elreno.Spezi.Controls
 		/// <summary>
 		/// Gets or sets the caption text vertical alignment.
 		/// </summary>
-		[DefaultValue(StringAlignment.Center), Category("Brightline")]
+		[DefaultValue(StringAlignment.Near), Category("Brightline")]
 		public StringAlignment CaptionVerticalAlign
 		{
 			get { return this.textManager.CaptionVerticalAlign; }
