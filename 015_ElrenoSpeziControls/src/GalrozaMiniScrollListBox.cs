@@ -64,6 +64,7 @@ namespace Elreno.Spezi.Controls
 			set
 			{
 				this.scrollUpSound = value;
+				this.upButton.ClickSound = value;
 			}
 		}
 		[System.ComponentModel.Category("Elreno")]
@@ -76,6 +77,7 @@ namespace Elreno.Spezi.Controls
 			set
 			{
 				this.scrollDownSound = value;
+				this.downButton.ClickSound = value;
 			}
 		}
 		[System.ComponentModel.Category("Elreno")]
