@@ -220,6 +220,7 @@ namespace Elreno.Spezi.Controls
 
                     if (this.ProgressImage != null)
                     {
+                        ImageAttributes progressIa = ControlsHelper.GetAttrForAlpha(this.ProgressTransparency);
                         // Bar length is the fill ratio Value/Range times the frame width, e.g.
                         // width 200, Value 30, Range 120 gives 50 pixels; a Range of zero makes
                         // the ratio infinite or NaN.
@@ -235,8 +236,9 @@ namespace Elreno.Spezi.Controls
                             // outside the frame when the width is not a multiple of brickWidth.
                             rect.Intersect(this.progressRect);
                             g.DrawImage(this.ProgressImage, rect,
-                                0, 0, this.ProgressImage.Width, this.ProgressImage.Height, GraphicsUnit.Pixel, ia);
+                                0, 0, this.ProgressImage.Width, this.ProgressImage.Height, GraphicsUnit.Pixel, progressIa);
                         }
+                        progressIa.Dispose();
                     }
 
                     #endregion
