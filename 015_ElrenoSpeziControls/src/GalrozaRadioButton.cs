@@ -47,6 +47,7 @@ namespace Elreno.Spezi.Controls
             get { return base.Checked; }
             set
             {
+                bool changed = base.Checked != value;
                 base.Checked = value;
                 // A checked button always becomes a tab stop; clearing TabStop on uncheck is left
                 // to UncheckPreviouslyCheckedButton.
@@ -54,7 +55,10 @@ namespace Elreno.Spezi.Controls
                 {
                     this.TabStop = true;
                 }
-                this.OnCheckedChanged(value);
+                if (changed)
+                {
+                    this.OnCheckedChanged(value);
+                }
                 this.Invalidate();
             }
         }
