@@ -331,10 +331,11 @@ namespace Elreno.Spezi.Controls
         if(oneDiffUnitRatio <= Math.Abs(yDiff))
         {
           int scrollDiff	= (int)(Math.Floor(yDiff/oneDiffUnitRatio));
+          int oldValue	= Value;
           Value += scrollDiff;
-          // The anchor is moved to the pixel of the new value, not to the cursor. The leftover
+          // The anchor is moved by the pixels of the applied value change, not to the cursor. The leftover
           // part of a unit then carries into the next move.
-          originalMousePos.Y = (int)((Value-Min)*oneDiffUnitRatio) + imageArrowUp.Height;
+          originalMousePos.Y += (int)((Value-oldValue)*oneDiffUnitRatio);
         }
       }
     }
@@ -369,7 +370,7 @@ namespace Elreno.Spezi.Controls
     {
       // Multiplying before dividing keeps integer precision. Example: Height 200, arrows 20, knob
       // 40, Value 50, Range 100 gives 120*50/100+20 = 80.
-      get{return (Height-2 * imageArrowUp.Height - KnobHeight)*(Value)/Range + imageArrowUp.Height;}
+      get{return (Height-2 * imageArrowUp.Height - KnobHeight)*(Value-Min)/Range + imageArrowUp.Height;}
     }
 
     /// <summary>
