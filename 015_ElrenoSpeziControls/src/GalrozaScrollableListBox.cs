@@ -58,9 +58,11 @@ namespace Elreno.Spezi.Controls {
       if (disposing) {
         theList.Click -= new EventHandler(OnInnerListClick);
         theList.KeyDown -= new KeyEventHandler(OnInnerListKeyDown);
-        Events.Dispose();
       }
       base.Dispose(disposing);
+      if (disposing) {
+        Events.Dispose();
+      }
     }
 
     #region IGalrozaListBox Members
