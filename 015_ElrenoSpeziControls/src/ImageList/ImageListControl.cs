@@ -258,7 +258,7 @@ namespace Elreno.Spezi.Controls.ImageList
 
 			//see If the directory actually exist
 			if(!dirInfo.Exists)
-				throw(new Exception("Source directory doesn't exist: "));
+				throw(new Exception("Source directory doesn't exist: " + dirInfo.FullName));
 
 			//Get all the files in the directories 
 			FileInfo[] file= dirInfo.GetFiles();
@@ -300,7 +300,14 @@ namespace Elreno.Spezi.Controls.ImageList
 
 		private void galrozaButton1_Click(object sender, System.EventArgs e)
 		{
-			addImages();
+			try
+			{
+				addImages();
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(this, ex.Message);
+			}
 		}
 
 		private void galrozaButton2_Click(object sender, System.EventArgs e)
