@@ -28,8 +28,8 @@ namespace Elreno.Spezi.Controls.ImageList
             if (this.ListView.GridLines)
                 Draw3DRect(grfx, TileRect);
 
-			// TopText must not be null here, because a null value throws when its length is read.
-			if (TopText.Length > 0) 
+			// TopText may be null here, as it is after construction; then no top text is drawn.
+			if (!string.IsNullOrEmpty(TopText)) 
 			{
                 DrawCenteredText(grfx, TopText, TopTextRect);
 			}
