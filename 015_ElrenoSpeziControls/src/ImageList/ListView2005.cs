@@ -34,7 +34,7 @@ namespace Elreno.Spezi.Controls.ImageList
 		private bool updatingData;
 
 		[CategoryAttribute( "Behavior" )]
-		[DefaultValue( true )]
+		[DefaultValue( false )]
 		[System.ComponentModel.BrowsableAttribute(true)]
 		public bool DoubleBuffered
 		{
@@ -58,7 +58,7 @@ namespace Elreno.Spezi.Controls.ImageList
 		}
 
 		[CategoryAttribute( "Appearance" )]
-		[DefaultValue( true )]
+		[DefaultValue( false )]
 		[System.ComponentModel.BrowsableAttribute(true)]
 		public bool TileView
 		{
@@ -93,7 +93,7 @@ namespace Elreno.Spezi.Controls.ImageList
 			// The style and view messages need a window handle, so settings made before creation
 			// are applied again here.
 			SetDoubleBuffered(m_bDoubleBuffered);
-			SetTileView(m_bTileView);
+			if(m_bTileView) SetTileView(m_bTileView);
 			SetTileSize(m_tileSize);
 		}
 
@@ -106,8 +106,8 @@ namespace Elreno.Spezi.Controls.ImageList
 						base.WndProc(ref m);
 						return;
 					}
-				// The parent reflects WM_NOTIFY back to the control; it is handled here and not
-				// passed to the base, so the custom draw result is not overwritten.
+				// The parent reflects WM_NOTIFY back to the control; custom draw is handled here and not
+				// passed to the base, so its result is not overwritten. Other notifications go to the base.
 				case (int)WinConstants.WindowMessages.WM_REFLECT+(int)WinConstants.WindowMessages.WM_NOTIFY:
 					{
 						OnNotify(ref m);
@@ -224,6 +224,7 @@ namespace Elreno.Spezi.Controls.ImageList
 					return;
 				}
 			}
+			base.WndProc(ref m);
 		}
 
 		private void OnCustomDraw(ref Message m)
