@@ -157,11 +157,9 @@ namespace Elreno.Spezi.Controls.ListBox
             if (m_listModel == null)
                 throw new InvalidOperationException("Model not initialized");
 
-            IEnumerator wholeCollection = m_listModel.GetEnumerator();
             for (int i = 0; i < Count; ++i)
             {
-                array.SetValue(wholeCollection.Current, i + index);
-                wholeCollection.MoveNext();
+                array.SetValue(this[i], i + index);
             }
         }
 
