@@ -81,7 +81,7 @@ namespace Elreno.Spezi.Controls.ListBox
 			int index = IndexOf(value);
 			if (index >= 0)
 			{
-				base.Remove(value);
+				base.RemoveAt(index);
 				ModelChangedArgs args = new ModelChangedArgs(index, index, ModelOperation.Remove);
 				this.OnModelChanged(args);
 			}
