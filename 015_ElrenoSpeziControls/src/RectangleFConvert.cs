@@ -51,9 +51,9 @@ namespace Elreno.Spezi.Controls
             {
                 RectangleF rect = (RectangleF)value;
                 NumberFormatInfo numFormat = new CultureInfo("en-US", false).NumberFormat;
-                // "N" format adds group separators and rounds to two decimals. 1234.567 becomes
-                // "1,234.57", so precision beyond two places is lost on a round trip.
-                return "X=" + rect.X.ToString("N", numFormat) + ", Y=" + rect.Y.ToString("N", numFormat) + ", Width=" + rect.Width.ToString("N", numFormat) + ", Height=" + rect.Height.ToString("N", numFormat);
+                // "F" format rounds to two decimals. 1234.567 becomes
+                // "1234.57", so precision beyond two places is lost on a round trip.
+                return "X=" + rect.X.ToString("F", numFormat) + ", Y=" + rect.Y.ToString("F", numFormat) + ", Width=" + rect.Width.ToString("F", numFormat) + ", Height=" + rect.Height.ToString("F", numFormat);
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
