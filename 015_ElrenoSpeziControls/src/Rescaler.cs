@@ -259,10 +259,11 @@ namespace Elreno.Spezi.Controls
                 {
                     if (rescale_panel.Region != null)
                         rescale_panel.Region.Dispose();
-                    rescale_panel.Region = new Region(theControl.ClientRectangle);
+                    Region panelRegion = new Region(theControl.ClientRectangle);
                     // The excluded area is cut out of the panel, so the live control shows through
                     // there during the resize.
-                    rescale_panel.Region.Exclude(excludeRect);
+                    panelRegion.Exclude(excludeRect);
+                    rescale_panel.Region = panelRegion;
                 }
                 Image imgTemp = rescale_panel.BackgroundImage;
                 rescale_panel.BackgroundImage = (Image)img;
