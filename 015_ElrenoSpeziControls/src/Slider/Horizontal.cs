@@ -117,7 +117,7 @@ namespace Elreno.Spezi.Controls.Slider
 			int		tickNumber = slider.Range / slider.TickFrequency;
 			float	step = (float)intervalRect.Width / tickNumber;
 
-			RectangleF tickSizeRect = new RectangleF(intervalRect.X - halfImgWidth, intervalRect.Bottom - img.Height * heightRatio, img.Width * widthRatio, slider.Height);
+			RectangleF tickSizeRect = new RectangleF(intervalRect.X - halfImgWidth, intervalRect.Bottom - img.Height * heightRatio, img.Width * widthRatio, img.Height * heightRatio);
 
 			for(int i = 0; i < tickNumber; i++)
 			{
@@ -153,9 +153,9 @@ namespace Elreno.Spezi.Controls.Slider
 
 			mpos = slider.PointToClient(Control.MousePosition);
 
-			// The hit area runs from half a cursor width left of the cursor to past the interval's
-			// right end.
-			if (mpos.X < cpos.X - hCursorWidth || mpos.X > intervalRect.Right + hCursorWidth) return false;
+			// The hit area runs from half a cursor width left of the cursor to half a cursor width
+			// right of it.
+			if (mpos.X < cpos.X - hCursorWidth || mpos.X > cpos.X + hCursorWidth) return false;
 			if (mpos.Y < cpos.Y || mpos.Y > intervalRect.Bottom) return false;
 
 			return true;
