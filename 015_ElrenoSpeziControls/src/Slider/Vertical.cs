@@ -86,8 +86,8 @@ namespace Elreno.Spezi.Controls.Slider
 
 			if (slider.RotateImages) 
 			{
-				tempImage.RotateFlip(RotateFlipType.Rotate180FlipY);
-				tempImage2.RotateFlip(RotateFlipType.Rotate180FlipY);
+				tempImage.RotateFlip(RotateFlipType.Rotate90FlipX);
+				tempImage2.RotateFlip(RotateFlipType.Rotate90FlipX);
 			}
 			e.Graphics.DrawImage(tempImage, ImageRect, 
 				0, 
