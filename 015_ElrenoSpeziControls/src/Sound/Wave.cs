@@ -68,14 +68,10 @@ namespace Elreno.Spezi.Controls.Sound
 			if (isPlaying) return MMSYSERR.NOERROR;
 			if (!File.Exists(fileName)) return MMSYSERR.ERROR;
 
-			FileInfo fileInfo = new FileInfo(fileName);	
-			// Clears read-only so the file can be opened: FileMode.Open without a FileAccess
-			// argument requests read/write.
-			if ((fileInfo.Attributes & FileAttributes.ReadOnly) != 0)
-				fileInfo.Attributes = (FileAttributes)(fileInfo.Attributes - FileAttributes.ReadOnly);
+			// The file is opened for reading only, so read-only files and folders work as they are.
 
 			FileStream file;
-			try { file = new FileStream(fileName, FileMode.Open); }
+			try { file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read); }
 			catch (Exception)
 			{
 				return  MMSYSERR.ERROR;
