@@ -195,6 +195,12 @@ namespace Elreno.Spezi.Controls
                 model = value;
                 // A null value throws here, after the previous model has already been detached.
                 model.ModelChanged += new ModelChangedHandler(OnModelChanged);
+                if (columns != null)
+                {
+                    for (int i = 0; i < columns.Length; ++i)
+                        columns[i].Model = new ColumnModelAdapter(this.model, maxColumns, i);
+                    this.Invalidate(true);
+                }
             }
         }
 
