@@ -133,7 +133,9 @@ namespace LORRETOR.UI.Main {
 
 			mouseMessageFilter.AddPaletteVisibilitySemaphor(LORRETOR.UI.FormSwitching.FormSwitchingController.GetInstance());
 			mouseMessageFilter.AddPaletteVisibilitySemaphor(floatingContainerManager);
-			mouseMessageFilter.AddCursorVisibilitySemaphor(cursorVisibilitySemaphor);
+			if( !IsMaximized() ) {
+				mouseMessageFilter.AddCursorVisibilitySemaphor(cursorVisibilitySemaphor);
+			}
 			mouseMessageFilter.Start();
 		}
 		protected override void WndProc(ref System.Windows.Forms.Message m) {
