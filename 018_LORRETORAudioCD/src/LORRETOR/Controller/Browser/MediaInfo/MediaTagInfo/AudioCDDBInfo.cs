@@ -60,7 +60,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
             // Only an online result is saved. The numbered fallback below is never persisted, so a
             // later call tries the lookup again.
             trackInfos = GetFreeDBInfo(drive);
-            if (trackInfos != null)
+            if (trackInfos != null && trackInfos.Length > 0)
             {
                 PersistTracks(id, trackInfos);
                 return trackInfos;
@@ -92,6 +92,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
                 return false;
             }
 
+            Close();
             cdDrive = new CDDrive();
             if (!cdDrive.Open(cdDriveLetters[0]))
             {
