@@ -95,7 +95,11 @@ namespace BraviVia.PMC.Base
 			// pointing at removed items.
 			if (this.Count > 0)
 			{
-				ClearSelection();
+				if (_selectedItems != null && _selectedItems.Count > 0)
+				{
+					_selectedItems.Clear();
+					FireSelectEvent();
+				}
 				base.Clear();
 				FireChangeEvent();
 			}
