@@ -86,9 +86,9 @@ namespace BraviVia.PMC.Base.EPG
 				}
 
 				// An entry that overlaps both neighbours while they do not overlap each other is
-				// taken as a spanning duplicate and removed. item1 and item2 may already be stale
-				// after a removal above.
-				if(i < collection.Count - 2)
+				// taken as a spanning duplicate and removed. The check is skipped in a pass that
+				// already removed an entry above.
+				if(increaseCounterBy != 0 && i < collection.Count - 2)
 				{
 					EPGEntry item3 = collection[i + 2] as EPGEntry;
 					bool coll12 = CheckCollision(item1, item2);
