@@ -289,6 +289,9 @@ namespace BraviVia.PMC.Base.EPG {
         public override void StartImplementation() {
             Process.CurrentObjectChanged += new EventHandler( _process_CurrentObjectChanged );
             Process.PlayerActivated += new EventHandler( Process_PlayerActivated );
+            if( _currentPlayer != null ) {
+                _currentPlayer.PlayerStateChanged += new EventHandler( Player_PlayerStateChanged );
+            }
             base.StartImplementation();
         }
 
@@ -297,6 +300,9 @@ namespace BraviVia.PMC.Base.EPG {
             StopSyncStartTimer();
             Process.CurrentObjectChanged -= new EventHandler( _process_CurrentObjectChanged );
             Process.PlayerActivated -= new EventHandler( Process_PlayerActivated );
+            if( _currentPlayer != null ) {
+                _currentPlayer.PlayerStateChanged -= new EventHandler( Player_PlayerStateChanged );
+            }
             StopEPGDecode();
             base.StopImplementation();
         }
