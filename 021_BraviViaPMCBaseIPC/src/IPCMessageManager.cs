@@ -91,8 +91,11 @@ namespace BraviVia.PMC.Base.IPC
       {
         PTrace.D1(PTraceConfig.DefaultTraceModule, "Connector: " + (Module.Connector != null ? "available" : "not supported"));
         PTrace.D1(PTraceConfig.DefaultTraceModule, "Relay    : " + (Module.Relay != null ? "available" : "not supported"));
-        Module.Connector.MessageReceived += _ipcmessagereceivedhandler;
-        _ipcconnectors.Add(Module.Connector);
+        if (Module.Connector != null)
+        {
+          Module.Connector.MessageReceived += _ipcmessagereceivedhandler;
+          _ipcconnectors.Add(Module.Connector);
+        }
       }
 
       _instance = this;
