@@ -151,13 +151,21 @@ namespace BraviVia.PMC.Base.IPC
       {
         return;
       }
-      if(_processes.ContainsKey(args.Sender))
+      bool added = false;
+      lock(_processes)
       {
-        _processes[args.Sender] = DateTime.Now.Ticks;
+        if(_processes.ContainsKey(args.Sender))
+        {
+          _processes[args.Sender] = DateTime.Now.Ticks;
+        }
+        else
+        { 
+          AddProcess(args.Sender);
+          added = true;
+        }
       }
-      else
-      { 
-        AddProcess(args.Sender);
+      if(added)
+      {
         RaiseRunningEvent(args.Sender);
       }
     }
@@ -224,13 +232,21 @@ namespace BraviVia.PMC.Base.IPC
     private void CheckResponses()
     {
       long limit = DateTime.Now.Ticks - _timeout;
-      foreach(string key in new System.Collections.ArrayList(_processes.Keys))
+      System.Collections.ArrayList lost = new System.Collections.ArrayList();
+      lock(_processes)
       {
-        if((long)_processes[key] < limit)
+        foreach(string key in new System.Collections.ArrayList(_processes.Keys))
         {
-          RemoveProcess(key);
-          RaiseConnectionLostEvent(key);
+          if((long)_processes[key] < limit)
+          {
+            RemoveProcess(key);
+            lost.Add(key);
+          }
         }
+      }
+      foreach(string key in lost)
+      {
+        RaiseConnectionLostEvent(key);
       }
     }
 
