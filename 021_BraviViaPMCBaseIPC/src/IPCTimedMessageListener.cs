@@ -15,6 +15,7 @@ namespace BraviVia.PMC.Base.IPC
     private string _messageHeader;
     private string _messageSender;
     private IPCMessage _messageReturn;
+    private volatile bool _completed;
     private TimeSpan _timeout;
 
     private System.Timers.Timer _timer;
@@ -47,7 +48,7 @@ namespace BraviVia.PMC.Base.IPC
       _manager.SendMessage(_messageToSend);
 
       _timer.Start();
-      while(_messageReturn == null)
+      while(!_completed)
       {        
         Thread.Sleep(20);
       }
@@ -60,12 +61,14 @@ namespace BraviVia.PMC.Base.IPC
     {
       _timer.Stop();
       _messageReturn = _messageDefault;
+      _completed = true;
     }
 
     private void OnMessageReceived(object sender, IPCMessage message)
     {
       _timer.Stop();
       _messageReturn = message;
+      _completed = true;
     }
   }
 }
