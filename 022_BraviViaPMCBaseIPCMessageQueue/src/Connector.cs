@@ -119,7 +119,7 @@ namespace BraviVia.PMC.Base.IPC.MessageQueue
 						// _removeTime while purging is on.
 						if (sentToMe || (RemoveOldMessages && message.TimeStamp < _removeTime))
 						{
-							_receiverQueue.Receive(); // Removes current message from queue (and advances receiver enumerator)
+							_receiverQueue.ReceiveById(queuedMessage.Id); // Removes current message from queue
 						}
 						// A null or empty Receiver means a broadcast. It is handed on but only
 						// dequeued when old.
