@@ -79,6 +79,7 @@ namespace BraviVia.PMC.Base.IPC.TCP
 			{
 				try 
 				{
+					_terminating = false;
 					_receiverThread = new Thread(new ThreadStart(ReceiveMessage));
 					_receiverThread.Name = "IPCMessageQueueTCP.Receiver";
 					_receiverThread.Start();
@@ -121,6 +122,7 @@ namespace BraviVia.PMC.Base.IPC.TCP
 		private void ReceiveMessage() 
 		{
 			string incoming = "";
+			Decoder decoder = Encoding.UTF8.GetDecoder();
 			while (!_terminating)
 			{
 				if (Client != null)
@@ -133,13 +135,15 @@ namespace BraviVia.PMC.Base.IPC.TCP
                             int bytesRead = Client.GetStream().Read(stringbyte, 0, 1024);
 							if (bytesRead > 0)
 							{
-								// Bytes are decoded as ASCII, so any non-ASCII character in a
-								// message arrives altered.
-								incoming += Encoding.ASCII.GetString(stringbyte, 0, bytesRead); 
-								// Only one message is taken per read; if two complete messages
-								// arrive in one read, the second waits until more bytes come in.
+								// Bytes are decoded as UTF-8; a character split across reads is
+								// completed by the next read.
+								char[] chars = new char[Encoding.UTF8.GetMaxCharCount(bytesRead)];
+								int charCount = decoder.GetChars(stringbyte, 0, bytesRead, chars, 0);
+								incoming += new string(chars, 0, charCount);
+								// Every complete message in the buffer is taken before the
+								// next read.
 								int endPos = incoming.IndexOf("</IPCMessageData>");
-								if (endPos > 0)
+								while (endPos > 0)
 								{
 									// For example, with the tag at index 200, endPos becomes 217,
 									// so the message is characters 0 through 216.
@@ -159,6 +163,7 @@ namespace BraviVia.PMC.Base.IPC.TCP
 									catch
 									{
 									}
+									endPos = incoming.IndexOf("</IPCMessageData>");
 								}
 							}
 						}
