@@ -76,9 +76,9 @@ namespace BraviVia.PMC.Base.IPC.TCP
                 _listener = new TcpListener(ipa, IPCMessageConnectorTCPConstants.Port);
                 // The constructor never returns null, so this check has no effect.
                 if (_listener == null) return;
-                _listener.Start();
                 try
                 {
+                    _listener.Start();
                     PTrace.D2(PTraceConfig.DefaultTraceModule, "listening for clients to connect");
                     while (!_stopping)
                     {
@@ -89,7 +89,10 @@ namespace BraviVia.PMC.Base.IPC.TCP
                         {
                             Client client = new Client(new SendToAllClientsMethod(SendToAllClients), tcpClient);
                             client.ConnectionClosed += _handleConnectionClosed;
-                            _clients.Add(client);
+                            lock (_clients)
+                            {
+                                _clients.Add(client);
+                            }
                             client.Start();
                         }
                     }
@@ -114,21 +117,28 @@ namespace BraviVia.PMC.Base.IPC.TCP
         {
             // Keeps RemoveDisconnectedClients from changing _clients while this loop is
             // enumerating it.
-            _delayCloseConnectionProcessing = true;
-            foreach(Client client in _clients)
+            lock (_clients)
             {
-                try 
+                _delayCloseConnectionProcessing = true;
+                foreach(Client client in _clients)
                 {
-                    client.Send(data, length);
+                    try 
+                    {
+                        client.Send(data, length);
+                    }
+                    catch {}
                 }
-                catch {}
+                _delayCloseConnectionProcessing = false;
+                RemoveDisconnectedClients();
             }
-            _delayCloseConnectionProcessing = false;
-            RemoveDisconnectedClients();
         }
 
         private void OnConnectionClosed(object sender, EventArgs args)
         {
+            lock (_clients)
+            {
+                _disconnectedClients.Add(sender);
+            }
         }
 
         private void RemoveDisconnectedClients()
@@ -188,13 +198,21 @@ namespace BraviVia.PMC.Base.IPC.TCP
                 {
                     try
                     {
-                        if (_tcpClient.GetStream().DataAvailable)
+                        if (_tcpClient.GetStream().DataAvailable || _tcpClient.Client.Poll(0, SelectMode.SelectRead))
                         {
                             int numBytesRead = _tcpClient.GetStream().Read(stringbytes, 0, 1024);
                             if (numBytesRead > 0) 
                             {
                                 // The broadcast runs on this client's own receive thread.
                                 _sendAllMethod(stringbytes, numBytesRead);
+                            }
+                            else
+                            {
+                                if (ConnectionClosed != null)
+                                {
+                                    ConnectionClosed(this, EventArgs.Empty);
+                                }
+                                break;
                             }
                         }
                         else
