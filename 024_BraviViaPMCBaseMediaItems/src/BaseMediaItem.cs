@@ -340,9 +340,9 @@ namespace BraviVia.PMC.Base.MediaItems
                 {
                     if(Album != null)
                     {
-                        // Directory and album name are joined with no separator, e.g. "C:\Music" +
-                        // "Blue" gives "C:\MusicBlue.jpg".
-                        string basePath = Path.GetDirectoryName(StoragePath) + Album.Name;
+                        // Directory and album name are joined with a separator, e.g. "C:\Music" +
+                        // "Blue" gives "C:\Music\Blue.jpg".
+                        string basePath = Path.GetDirectoryName(StoragePath) + Path.DirectorySeparatorChar + Album.Name;
                         foreach(string extension in _extensions)
                         {
                             string path = basePath + extension;
