@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Resources;
 
 using BraviVia.QUASL;
@@ -287,9 +288,9 @@ namespace BraviVia.PMC.Base.MediaItems
                 DateTime date = new DateTime(DateTime.Now.ToUniversalTime().Ticks);
                 date = date.AddDays(-7);
 
-                // The custom format uses "/" as a date separator, which some cultures render as
-                // "."; the Replace turns such output back into MM/dd/yyyy.
-                string s = date.ToString("MM/dd/yyyy").Replace(".", "/");
+                // The custom format is rendered with the invariant culture, so the output is
+                // always MM/dd/yyyy.
+                string s = date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture).Replace(".", "/");
 
                 return String.Format("($IPPropertiesPrivate.DBCreationDate >= '{0}')", s);
             }
@@ -478,17 +479,16 @@ namespace BraviVia.PMC.Base.MediaItems
                 string sign = GetCompareSign(e);
                 if (e.Property == "CreationDate.Day")
                 {
-                    // Here the whole CompareDate is concatenated using the current culture's
-                    // DateTime string form, not a day, month or year number.
-                    return "(Day($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate + ")";
+                    // Only the matching day, month or year number of CompareDate is used.
+                    return "(Day($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate.Day + ")";
                 }
                 else if (e.Property == "CreationDate.Month")
                 {
-                    return "(Month($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate + ")";
+                    return "(Month($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate.Month + ")";
                 }
                 else if (e.Property == "CreationDate.Year")
                 {
-                    return "(Year($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate + ")";
+                    return "(Year($IPPropertiesTags.CreationDate) " + sign + " " + e.CompareDate.Year + ")";
                 }
             }
             // Int comparision
@@ -543,7 +543,7 @@ namespace BraviVia.PMC.Base.MediaItems
         private DateTime GetCompareDate(AbstractQueryExpressionCompare e)
         {
             DateTime date = e.CompareDate;
-            if (e.CompareString != null)
+            if (e.CompareString != null && e.CompareString != "")
             {
                 // When CompareString is present it overrides CompareDate and is parsed with the
                 // current culture; a string that is not a date throws FormatException.
