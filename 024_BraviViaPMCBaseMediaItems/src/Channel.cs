@@ -335,7 +335,7 @@ namespace BraviVia.PMC.Base.MediaItems
                     // An empty or unparsable prefix yields -1. NumericName never contains '-', so
                     // -1 cannot come from a real channel number and ChannelComparer uses it as "no
                     // number". "3." parses to 3.
-                    return float.Parse(this.NumericName);
+                    return float.Parse(this.NumericName, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
