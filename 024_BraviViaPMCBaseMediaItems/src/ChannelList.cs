@@ -240,7 +240,8 @@ namespace BraviVia.PMC.Base.MediaItems
 			ArrayList keysToRemove = new ArrayList();
 			foreach (int index in Channels.Keys)
 			{
-				if (Channels[index] == null || (Channels[index] as Channel).Name == null)
+				Channel channel = GetChannel(index);
+				if (Channels[index] == null || (channel != null && channel.Name == null))
 				{
 					keysToRemove.Add(index);
 				}
