@@ -59,9 +59,11 @@ namespace BraviVia.PMC.Base.MediaItems
 							foreach (ChannelList cl in qr)
 							{
 								// Lists are keyed by name, so a second stored list with the same
-								// name throws and is swallowed, which leaves the cache only partly
-								// filled.
-								_channelLists.Add(cl.Name, cl);
+								// name is skipped and the first one is kept.
+								if (!_channelLists.ContainsKey(cl.Name))
+								{
+									_channelLists.Add(cl.Name, cl);
+								}
 							}
 						}
 					}
