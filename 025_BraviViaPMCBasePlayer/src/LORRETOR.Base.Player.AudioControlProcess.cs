@@ -73,23 +73,23 @@ namespace BraviVia.PMC.Base.Player
             {
                 if (this._currentAudioControl != value)
                 {
-                    // Only a registered control can take focus; any other value is ignored and
-                    // focus stays where it was.
-                    if (!this.AudioControls.Contains(value))
+                    // Only a registered control can take focus; any other non-null value is ignored
+                    // and focus stays where it was. Null clears focus.
+                    if (value != null && !this.AudioControls.Contains(value))
                         return;
                     // The previous control is muted first, so only the focused control is ever
                     // heard.
                     if (this._currentAudioControl != null)
                         this._currentAudioControl.Mute = true;
                     this._currentAudioControl = value;
-                    if (!this._mute)
+                    if (value != null && !this._mute)
                     {
                         // The shared volume is applied before unmuting, so the new control never
                         // sounds at its own old volume.
                         this._currentAudioControl.Volume = this._volume;
                         this._currentAudioControl.Mute = false;
                     }
-                    else
+                    else if (value != null)
                         this._currentAudioControl.Mute = true;
                     if (this.AudioFocusChanged != null)
                     {
