@@ -49,9 +49,9 @@ namespace BraviVia.LORRETOR.Base.Record
 			get
 			{
 				// Result is the file name only while the helper holds no result of its own; once
-				// the helper has one, null is returned.
+				// the helper has one, that result is returned.
 				if ( _recorderHelper.Result != null )
-					return null;
+					return _recorderHelper.Result;
 
 				return _recorderHelper.RecordingFileName;
 			}
