@@ -48,6 +48,7 @@ namespace BraviVia.PMC.Base.Record
         static bool         _initializeRecording = false;
         bool                _initializeRecordingFinished = true;
         bool _channelsInitialized = false;
+        bool _executionAnnounced = false;
 
 
         private void StartInit()
@@ -304,7 +305,7 @@ namespace BraviVia.PMC.Base.Record
 			
 			try {
                 // Takes the static init flag before channel setup; it is released on the first
-                // recording tick or in the catch block.
+                // recording tick, after Record returns, or in the catch block.
                 StartInit();
                 _phase = "startup";
                 InitializeAll();
@@ -314,6 +315,7 @@ namespace BraviVia.PMC.Base.Record
                 Task.Commit();
 
 				Record();
+                EndInit();
 				
                 // Detaches the result and interrupt handlers before ImportResult, so the result is
                 // imported here and not also by RecordingResultReady.
@@ -339,11 +341,12 @@ namespace BraviVia.PMC.Base.Record
 			}
 			
 			// Runs after success and after failure, so the execution claim from
-			// AnnounceExecutionBegin is always released once the task exists.
-			if (Task != null)
+			// AnnounceExecutionBegin is always released once this process has taken it.
+			if (Task != null && _executionAnnounced)
             {
 				Task.AnnounceExecutionEnd();
                 Task.Commit();
+                _executionAnnounced = false;
 			}
 
 			_recording = false;
@@ -402,6 +405,7 @@ namespace BraviVia.PMC.Base.Record
 				PTrace.D2( PTraceConfig.DefaultTraceModule, "Task is already executed by another process" );
 				throw new System.Exception( "Task is already executed by another process" );
 			}
+			_executionAnnounced = true;
 			
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "RecorderProcess." + processID.ToString() + ": Task Channel ID: " + Task.ChannelID.IDToString() );
 			
@@ -504,8 +508,9 @@ namespace BraviVia.PMC.Base.Record
 			           
 			StartTime = GetStartTime( Task );			
 			// EndTime = StartTime + Duration; e.g. start 20:00 UTC with 90 min gives 21:30 UTC.
+			// A negative (unlimited) duration gives no end time.
 			// Kept in a field because the task may be rescheduled and its own EndTime changed.
-			EndTime = new DateTime( StartTime.Ticks + Task.Duration.Ticks );
+			EndTime = Task.Duration.Ticks < 0 ? DateTime.MaxValue : new DateTime( StartTime.Ticks + Task.Duration.Ticks );
 		
 			PTrace.D2( PTraceConfig.DefaultTraceModule,
 				"RecorderProcess.Task.StartTime  : " + (Task.StartTime != DateTime.MinValue ? Task.StartTime + " (" + Task.StartTime.ToLocalTime() + " localtime)" : "now" ) );
@@ -631,9 +636,9 @@ namespace BraviVia.PMC.Base.Record
 					   
 				PTrace.D2( PTraceConfig.DefaultTraceModule, "RecorderProcess." + processID.ToString() + ": Wait until recording thread is running");
 				_phase = "start thread";
-				// Waits until the thread is running or sleeping; _terminating ends the wait early
-				// if a stop arrives first.
-				while( ! _terminating && _recordingThread.ThreadState != ThreadState.Running && _recordingThread.ThreadState != ThreadState.WaitSleepJoin ) {
+				// Waits until the thread is running, sleeping or already ended; _terminating ends
+				// the wait early if a stop arrives first.
+				while( ! _terminating && _recordingThread.ThreadState != ThreadState.Running && _recordingThread.ThreadState != ThreadState.WaitSleepJoin && _recordingThread.ThreadState != ThreadState.Stopped ) {
 					Thread.Sleep( 40 );
 				}
 			
@@ -931,7 +936,7 @@ namespace BraviVia.PMC.Base.Record
 			PTrace.D2( "PMC.Base.Record", "Task.PropertyChange: " + args.PropertyName);
 			// Keeps the recording start and takes the new duration; start 20:00 with the duration
 			// changed to 120 min gives an end of 22:00.
-			long e = StartTime.Ticks + Task.Duration.Ticks;
+			long e = Task.Duration.Ticks < 0 ? DateTime.MaxValue.Ticks : StartTime.Ticks + Task.Duration.Ticks;
             if (e != EndTime.Ticks)
             {
                 EndTime = new DateTime(e);
