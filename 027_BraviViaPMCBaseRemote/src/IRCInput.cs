@@ -138,7 +138,7 @@ namespace BraviVia.PMC.Base.Remote
 				// value is already Count long, in which case the last character is overwritten
 				// instead of the value growing. For example, pressing 2 three times gives "2",
 				// then "A", then "B".
-				int nextIndex			=	GetNextCharIndex( mapping, _lastCharIndex );
+				int nextIndex			=	GetNextCharIndex( mapping, mapping == _lastMapping ? _lastCharIndex : -1 );
 				ReplaceLastChar( mapping.characters.Substring( nextIndex, 1 ) );
 				UpdateLastMapping( mapping, nextIndex );
 				return;
