@@ -336,11 +336,11 @@ namespace BraviVia.PMC.Base.Schedule
 			}
 
 			// weekdays
-			DayOfWeek weekDays = DayOfWeek.Sunday | DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday | DayOfWeek.Saturday;
+			int weekDays = ( 1 << (int)DayOfWeek.Monday ) | ( 1 << (int)DayOfWeek.Tuesday ) | ( 1 << (int)DayOfWeek.Wednesday ) | ( 1 << (int)DayOfWeek.Thursday ) | ( 1 << (int)DayOfWeek.Friday );
 			if( task1.Type == SchedulerTaskType.WeekDays )
 			{
 				// now check whether it starts on the same weekday as task2 or ends on the same weekday as task2
-				if( (task2.StartTime.DayOfWeek & weekDays) != 0 || (endDate2.DayOfWeek & weekDays) != 0 ) 
+				if( ( ( 1 << (int)task2.StartTime.DayOfWeek ) & weekDays) != 0 || ( ( 1 << (int)endDate2.DayOfWeek ) & weekDays) != 0 ) 
 				{
 					// now check for end time 
 					if( CheckForFrequentTaskDateOverlap( task1, task2 ) )
@@ -352,7 +352,7 @@ namespace BraviVia.PMC.Base.Schedule
 			if( task2.Type == SchedulerTaskType.WeekDays )
 			{
 				// now check whether it starts on the same weekday as task2 or ends on the same weekday as task2
-				if( ( task1.StartTime.DayOfWeek & weekDays) != 0 || (endDate1.DayOfWeek & weekDays) != 0 )
+				if( ( ( 1 << (int)task1.StartTime.DayOfWeek ) & weekDays) != 0 || ( ( 1 << (int)endDate1.DayOfWeek ) & weekDays) != 0 )
 				{
 					// now check for end time validation ( end date must be either past the other one or same day with an earlier start time )
 					if( CheckForFrequentTaskDateOverlap( task2, task1 ) )
