@@ -28,7 +28,7 @@ namespace BraviVia.PMC.Base.Schedule
 		#region "Public methods"
 		public override void PrepareStorage()
 		{
-		    BaseWrapperWinReg wrapper = GetWrapper(typeof(Scheduler.SchedulerRecordTask)) as BaseWrapperWinReg;
+		    BaseWrapperWinReg wrapper = GetWrapper(typeof(SchedulerRecordTaskInformation)) as BaseWrapperWinReg;
 			if (wrapper != null)
 			{
                 // Registry subkeys that are not valid GUIDs are re-keyed to new GUIDs before
