@@ -85,15 +85,15 @@ namespace BraviVia.PMC.Base.Settings
         }
 
         /// <summary>
-        /// Descends into the first child whose full name is a prefix of the descriptor's name. The
-        /// test is on plain text, so "ab.x" also goes under the child "a".
+        /// Descends into the first child whose full name followed by a dot is a prefix of the
+        /// descriptor's name, so "ab.x" does not go under the child "a".
         /// </summary>
         public void AddDescriptor(SettingsDescriptor descriptor)
         {
             foreach (SettingsTreeEntry treeEntry in this.Children)
             {
                 string treeFullName = treeEntry.FullName;
-                if (descriptor.Name.IndexOf(treeFullName) == 0)
+                if (descriptor.Name.IndexOf(treeFullName + ".") == 0)
                 {
                     treeEntry.AddDescriptor(descriptor);
                     return;
