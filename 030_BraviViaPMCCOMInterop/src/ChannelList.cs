@@ -190,9 +190,11 @@ namespace BraviVia.PMC.COMInterop
                 return;
             }
             queryExecuted = true;
-            // Replaces any channels added by hand before the first read; for an editable list with
-            // no source this clears them.
-            _channels = new ArrayList();
+            // Keeps any channels added by hand before the first read.
+            if (_channels == null)
+            {
+                _channels = new ArrayList();
+            }
             if (_channelList != null)
             {
                 // Wrappers built here all get Index 0, since only the one-argument Channel
