@@ -69,13 +69,15 @@ namespace BraviVia.PMC.COMInterop
 			{
 				// Runs the full query each time; GetTask does the same, so an index read from
 				// Count can refer to a different set if tasks change in between.
-				return GetTasks().Length;
+				ITask[] tasks = GetTasks();
+				return tasks == null ? 0 : tasks.Length;
 			}
 		}
 
 		public ITask GetTask(int ci)
 		{
-			return GetTasks()[ci];
+			ITask[] tasks = GetTasks();
+			return (tasks == null ? new ITask[0] : tasks)[ci];
 		}
 	}
 }
