@@ -36,8 +36,8 @@ namespace LORRETOR.Controller.Base
 			for (int i = 0; i < this.aspectRatioCollection.Count; i++)
 			{
 				// Exact comparison here, while SetCurrentAspectRatio uses a 0.001 tolerance;
-				// current always refers to a list entry, so the same value matches.
-				if ((this.aspectRatioCollection[i] as AspectRatio).Value == this.currentAspectRatio.Value)
+				// current, once set, always refers to a list entry, so the same value matches.
+				if (this.currentAspectRatio != null && (this.aspectRatioCollection[i] as AspectRatio).Value == this.currentAspectRatio.Value)
 				{
 					if (i == this.aspectRatioCollection.Count - 1)
 					{
