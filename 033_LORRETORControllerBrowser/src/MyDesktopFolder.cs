@@ -121,6 +121,14 @@ namespace LORRETOR.Controller.Browser
 			if (!Directory.Exists(folderPath))
 				return myDocuments;
 
+			// Folders outside My Documents are located through My Computer instead.
+			string documentsPath = myDocuments.FullPath;
+			if (!folderPath.StartsWith(documentsPath, StringComparison.OrdinalIgnoreCase) ||
+				(folderPath.Length > documentsPath.Length &&
+				 documentsPath[documentsPath.Length - 1] != Path.DirectorySeparatorChar &&
+				 folderPath[documentsPath.Length] != Path.DirectorySeparatorChar))
+				return FindSubFolderInMyComputer(folderPath);
+
 			return CreateSubFolders(folderPath, myDocuments);
 		}
 
