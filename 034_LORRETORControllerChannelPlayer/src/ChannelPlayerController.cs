@@ -925,18 +925,19 @@ namespace LORRETOR.Controller.ChannelPlayer {
 
 		public bool OverlayFillsWindow {
 			get {
-				// The registry value is read again on every get. If the last known value was true,
+				// The registry value is read again on every get. If the value last set was true,
 				// this read returns false once, whatever the registry now says, and the next read
 				// returns the fresh registry value.
 				bool oldValue = overlayFillsWindow;
 
-				overlayFillsWindow = GetRegistryOverlayFillsWindowValue();
+				overlayFillsWindow = false;
+				bool registryValue = GetRegistryOverlayFillsWindowValue();
 
 				if (oldValue) {
 					return false;
 				}
 
-				return overlayFillsWindow;
+				return registryValue;
 			}
 			set {
 				overlayFillsWindow = value;
