@@ -177,9 +177,8 @@ namespace LORRETOR.Controller.ChannelPlayer
 			// Listeners should be notified when everything has stopped.
 			if (res && RecordStopped != null) RecordStopped(this, false);
 
-			// Returns true even when neither the recorder nor a task was stopped; only
-			// RecordStopped depends on res.
-			return true;
+			// Returns true only when the recorder or a task was stopped.
+			return res;
 		}
 
 		/// <summary>
@@ -299,12 +298,12 @@ namespace LORRETOR.Controller.ChannelPlayer
 		{
 			get
 			{
-				if (!RecordingInProgress())
+				if (!RecordingInProgress() || currentRecordingTaskItem == null)
 				{
 					return new TimeSpan(0);
 				}
-				// RecordingInProgress asks the facade, not the local field, so this assumes the
-				// field was set whenever the facade reports a recording.
+				// RecordingInProgress asks the facade, not the local field, so the field is
+				// checked as well.
 				return currentRecordingTaskItem.Duration;
 			}
 			set
@@ -333,7 +332,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 		{
 			get
 			{
-				if (!RecordingInProgress())
+				if (!RecordingInProgress() || currentRecordingTaskItem == null)
 				{
 					return DateTime.MinValue;
 				}
