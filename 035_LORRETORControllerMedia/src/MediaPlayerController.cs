@@ -404,9 +404,10 @@ namespace LORRETOR.Controller.Media
                 return;
             }
 
-			// Only a positive speed is negated for backward play, so a rewind speed keeps its sign
-			// as it doubles: -2, -4, -8, -16.
-			SetCurrentState(playbackState, currentSpeed * ((currentSpeed > 0) && (playbackState == PlaybackState.Fastbackward) ? -1 : 1));
+			// The sign is flipped only when it disagrees with the direction, so a rewind speed keeps
+			// its sign as it doubles: -2, -4, -8, -16.
+			playerController.Player.Paused = false;
+			SetCurrentState(playbackState, currentSpeed * (((currentSpeed > 0) == (playbackState == PlaybackState.Fastbackward)) ? -1 : 1));
 			CheckCurrentState();
         }
         
