@@ -325,7 +325,7 @@ namespace LORRETOR.Controller.Media
 				// This compares with Equals, whereas FindItemIndex compares references.
 				if (this[i].Equals(anItem))
 				{
-					SetCurrentIndex(i);
+					SetCurrentIndex(indexesPermutation.IndexOf(i));
 					return;
 				}
 			}
@@ -353,6 +353,7 @@ namespace LORRETOR.Controller.Media
 			}
 			if (Count < itemsNumber) itemsNumber = Count;
 
+			int oldCurrentIndex = CurrentIndex;
 			// If the current item falls within the removed range, the selection is cleared and no
 			// event is raised.
 			if (CurrentIndex >= 0 && CurrentIndex <= itemsNumber)
@@ -363,6 +364,8 @@ namespace LORRETOR.Controller.Media
 			indexesPermutation = new ArrayList(Count);
 			indexesPermutation.AddRange(itemsList);
 			DoShuffle();
+			if (currentIndexPermutation != INVALID_INDEX)
+				currentIndexPermutation = indexesPermutation.IndexOf(oldCurrentIndex - itemsNumber);
 		}
 
 		internal int FindItemIndex(IItem anItem)
