@@ -168,6 +168,7 @@ namespace LORRETOR.Controller.Tv
 
         currentMediaType = value;
         // Changing the media type starts a fresh task, dropping edits to the current one.
+        workingTask = null;
         CreateNewTask(DateTime.Now);
       }
     }
