@@ -45,6 +45,9 @@ namespace LORRETOR.DSPC.Facade.Adapter
 		private const int VR_VMR9 = 2;
 		private const int VR_COUNT = 2;
 
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		public event EventHandler OsdObjectChanged
 		{
 			add
@@ -291,7 +294,9 @@ namespace LORRETOR.DSPC.Facade.Adapter
 			Bitmap bm = new Bitmap(videoSize.Width, videoSize.Height);
 			IntPtr hBitmap = bm.GetHbitmap();
 			vrm.Take(this.managerId, (long)hBitmap, 0L);
+			bm.Dispose();
 			bm = Bitmap.FromHbitmap(hBitmap);
+			DeleteObject(hBitmap);
 
 			try
 			{
