@@ -36,6 +36,10 @@ namespace LORRETOR.DSPC.Facade.Players
 				dspcObject.DiscEjected -= new VoidEventHandler (this.OnDiscEjected);
 				dspcObject.FileCompleted -= new EventHandler (this.OnFileCompleted);
 
+				jumpTimer.Enabled = false;
+				jumpTimer.Tick -= new EventHandler( this.OnJumpTimer );
+				jumpTimer.Dispose();
+
 				dspcObject.Dispose();
 				dspcObject = null;
 			}
@@ -342,9 +346,8 @@ namespace LORRETOR.DSPC.Facade.Players
 					throw new InvalidAudioCDDspcException( drivePath );
 				}
 
-				// Only the field is set here; the engine's Title is not changed, unlike the
-				// CurrentTrack setter.
-				currentTrack = startTrack;
+				// The CurrentTrack setter stores the track and sets the engine's Title.
+				CurrentTrack = startTrack;
 				Dspc.Play();
 				playbackState = PlaybackState2.Playing;
 				if (null != this.AspectRatioChanged)
@@ -368,8 +371,7 @@ namespace LORRETOR.DSPC.Facade.Players
 		{
 			if ( !this.IsAudioCD )
 				  return;
-			// The flag consumes one notification, and the handler sets it again after firing.
-			// Because of this, only every other title change is reported.
+			// The flag consumes one notification.
 			if (this.dontFireCurrentTrackChangedEvent)
 			{
 				this.dontFireCurrentTrackChangedEvent = false;
@@ -379,8 +381,6 @@ namespace LORRETOR.DSPC.Facade.Players
 
 			if (null != this.CurrentTrackChanged)
 			    this.CurrentTrackChanged(this, EventArgs.Empty);
-
-		    this.dontFireCurrentTrackChangedEvent = true;
 		}
 
 		private void OnFileCompleted( object sender, EventArgs e )
