@@ -424,7 +424,7 @@ namespace LORRETOR.DSPC.Facade.Players
                         MovieDspc.DirectShow.Controls.EnableSubpicture(true);
                         MovieDspc.DirectShow.Controls.SelectSubpicture((uint)value.streamNumber);
                         // Choosing a subtitle stream turns default subtitles on for later domain
-                        // changes. Choosing null does not turn them off.
+                        // changes. Choosing null turns them off.
                         defaultSubtitlesEnabled = true;
                         defaultSubtitleLCID = value.languageCode;
                         currentSubtitleStreamNumber = value.streamNumber;
@@ -435,6 +435,7 @@ namespace LORRETOR.DSPC.Facade.Players
                         // 63 is passed as the stream number together with disabling the
                         // subpicture.
                         MovieDspc.DirectShow.Controls.SelectSubpicture(63 /*NO SUBPICTURE*/);
+                        defaultSubtitlesEnabled = false;
                         currentSubtitleStreamNumber = -1;
                     }
                 }
