@@ -409,6 +409,10 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
 		/// <param name="locale">e.g. "de"</param>
 		public static bool DownloadDataSet(string path, string key, string locale)
 		{
+			if (path == null || path == "")
+				path = System.IO.Path.GetTempPath()+"PMC.GIST\\";
+			if (key == null)
+				key = "";
 			// Initialization must succeed before downloading into the same path with the same key.
 			if (!Initialize(path, key))
 				return false;
