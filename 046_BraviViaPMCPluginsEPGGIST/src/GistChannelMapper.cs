@@ -306,7 +306,7 @@ namespace BraviVia.PMC.Plugins.EPG.GIST
             {
                 // Both the old and the new Gist id are evicted, so GetChannels queries again and
                 // sees the new link.
-                if ( channel.GISTID != null && _channelMappingHashtable != null )
+                if ( _channelMappingHashtable != null )
                 // remove the old gistChannel to channel link from the cache
                 {
                     if ( ( channel.GISTID != null ) && (_channelMappingHashtable.ContainsKey( channel.GISTID ) ) )
