@@ -83,17 +83,17 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 		{
 			// The player reports coordinates as ints, so they map straight into the click count 1
 			// and delta 0 arguments.
-			this.OnMouseMove(new MouseEventArgs( (MouseButtons)e.nButton, 1, e.fX, e.fY, 0 ));
+			this.OnMouseMove(new MouseEventArgs( (MouseButtons)(e.nButton << 20), 1, e.fX, e.fY, 0 ));
 		}
 
 		void _mediaPlayer_MouseDownEvent(object sender, AxWMPLib._WMPOCXEvents_MouseDownEvent e)
 		{
-			this.OnMouseDown(new MouseEventArgs((MouseButtons)e.nButton, 1, e.fX, e.fY, 0));
+			this.OnMouseDown(new MouseEventArgs((MouseButtons)(e.nButton << 20), 1, e.fX, e.fY, 0));
 		}
 
 		void _mediaPlayer_MouseUpEvent(object sender, AxWMPLib._WMPOCXEvents_MouseUpEvent e)
 		{
-			this.OnMouseUp(new MouseEventArgs((MouseButtons)e.nButton, 1, e.fX, e.fY, 0));
+			this.OnMouseUp(new MouseEventArgs((MouseButtons)(e.nButton << 20), 1, e.fX, e.fY, 0));
 		}
 
 		void _mediaPlayer_KeyDownEvent(object sender, AxWMPLib._WMPOCXEvents_KeyDownEvent e)
@@ -498,7 +498,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 		{
 			get
 			{
-				if (this.MediaPlayer != null)
+				if (this.MediaPlayer != null && this.MediaPlayer.currentMedia != null)
 					return new BraviVia.PMC.Base.TimeCode(this.MediaPlayer.currentMedia.duration);
 
 				return new BraviVia.PMC.Base.TimeCode();
@@ -530,7 +530,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 		{
 			get
 			{
-				if (this.MediaPlayer != null)
+				if (this.MediaPlayer != null && this.MediaPlayer.currentMedia != null)
 					return new BraviVia.PMC.Base.TimeCode(this.MediaPlayer.currentMedia.duration);
 
 				return new BraviVia.PMC.Base.TimeCode();
