@@ -288,6 +288,7 @@ namespace BraviVia.PMC.Plugins.Net
       // Counts every channel forwarded from any hosted finder, which drives the per-channel
       // timing.
       _countFound++;
+      _channelsFound.Add(args.ChannelDescriptor);
 
 			if (ChannelFound != null)
       {
