@@ -113,9 +113,8 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 					}
 					node = node.NextSibling;
 				}
-				// Items holds only entries whose titles were absent in the previous list, so a
-				// count difference marks a change. Example: 5 old items and a feed repeating all 5
-				// titles leave Items empty, and since 0 differs from 5, Changed fires.
+				// Titles absent from the previous list already set _changed in ParseItem, so a
+				// count difference here marks entries that were dropped from the feed.
 				if (_oldItems.Count != Items.Count)
 				{
 					_changed = true;
@@ -233,8 +232,8 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 			if (item != null)
 			{
 				bool found = false;
-				// Items are matched by Title alone. An entry present in the previous list is not
-				// added again, even if its other fields changed.
+				// Items are matched by Title alone. An entry present in the previous list does not
+				// mark a change, even if its other fields changed.
 				foreach(RSSItem exItem in _oldItems)
 				{
 					if (exItem.Title == item.Title)
@@ -245,8 +244,9 @@ namespace BraviVia.PMC.Plugins.Net.RSS
 				}
 				if (!found)
 				{
-					_items.Add(item);
+					_changed = true;
 				}
+				_items.Add(item);
 			}
 		}
 
