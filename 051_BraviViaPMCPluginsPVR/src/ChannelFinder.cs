@@ -360,6 +360,8 @@ namespace BraviVia.PMC.Plugins.PVR
 						// ExecuteChannelScan_Full.
 						foreach (LNBSettings lnb in lnbSettings.LNBSettings)
 						{
+							if (bStopping)
+								break;
 							QUASL.PTrace.D2(PTraceConfig.ChannelFinderTraceModule, "Scan LNB " + lnb.DiSEqC.ToString());
 							ExecuteChannelScan_Full(lnb);
 						}
@@ -571,10 +573,11 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
 				// The preview graph is built and torn down only when the hook is not already
 				// running, so an existing graph is left untouched.
-				_buildGraph = !_pvrHook.IsRunning;
+				bool buildGraph = !_pvrHook.IsRunning;
+				_buildGraph = _buildGraph || buildGraph;
 				bool success = true;
 				
-				if (_buildGraph)
+				if (buildGraph)
 				{
 					_pvrHook.StateManager.Set(new PvrStatePreview(null), _pvrHook.Pvr);
 					success = _pvrHook.Run();
