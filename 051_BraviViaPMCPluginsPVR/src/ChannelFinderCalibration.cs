@@ -233,9 +233,14 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			_pvrHook.Lock();
 			PvrTuner pvrtuner = _pvrHook.Tuner;
-			// Returning here leaves the hook locked and Cleanup is not called.
+			// Without a tuner the hook is released again before returning.
 			if (pvrtuner == null)
+			{
+				_pvrHook.Unlock();
+				_pvrHook.Reset();
+				_pvrHook = null;
 				return;
+			}
 
 			_pvrComponent.ActivateInGroup();
 
@@ -243,20 +248,26 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			_buildGraph = !_pvrHook.IsRunning;
 			bool success = true;
-			if (_buildGraph)
+			try
 			{
-				_pvrHook.StateManager.Set(new PvrStatePreview(null), _pvrHook.Pvr);
-				success = _pvrHook.Run();
-			}
+				if (_buildGraph)
+				{
+					_pvrHook.StateManager.Set(new PvrStatePreview(null), _pvrHook.Pvr);
+					success = _pvrHook.Run();
+				}
 
-			if (success)
-			{
-				_channelsFound = new ArrayList();
-				// Cleanup follows right after StartScan. Any waiting for the scan to finish is
-				// left to StartScan itself.
-				pvrtuner.StartScan(null, PvrTunerScanMode.Calibration, _antennaIndex);
+				if (success)
+				{
+					_channelsFound = new ArrayList();
+					// Cleanup follows right after StartScan. Any waiting for the scan to finish is
+					// left to StartScan itself.
+					pvrtuner.StartScan(null, PvrTunerScanMode.Calibration, _antennaIndex);
+				}
 			}
-			Cleanup();
+			finally
+			{
+				Cleanup();
+			}
 		}
 
 		private void Cleanup()
