@@ -116,9 +116,8 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration
 
 			try
 			{
-				// The power flag comes from the hook's active scan settings, not from the entry at
-				// antennaIndex, so the two can belong to different antennas.
-				bool power			= (pvrHook.Configuration.ScanSettings as ScanSettingsDVBT).SelfPoweredAntenna;
+				// The power flag comes from the scan-settings entry at antennaIndex.
+				bool power			= _scanSettings[antennaIndex].SelfPoweredAntenna;
 				QUASL.PTrace.D2(PTraceConfig.DefaultTraceModule, "Settings SelfPoweredAntenna to " + power);
 				// Antenna power is set only on tuners that expose IAntennaConfig3, and always on
 				// whichever antenna is current. Any failure is logged and the scan goes on.
