@@ -207,6 +207,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 
 				_currentMode = mode;
+				Stopping = false;
 				queryChannel = new BraviVia.OOF.Query(typeof(BraviVia.PMC.Base.MediaItems.Channel));
 				queryChannel.And(new QueryExpressionEqual("MediaType", "Video"));
 				queryResult = queryChannel.Execute();
@@ -222,8 +223,8 @@ namespace BraviVia.PMC.Plugins.PVR
                     DecodeChannel(channel);
                     FinishDecodeChannel();
 
-					// Stopping is only ever set to true, so once StopEPGDecode is called the whole
-					// scan ends. Each later start returns after at most one DecodeChannel call.
+					// Once StopEPGDecode is called the whole scan ends. Stopping is reset when a
+					// later scan starts.
 					if (Stopping)
 					{
                         _timeTotal += DateTime.Now.Ticks - start;
@@ -254,6 +255,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 
 			_currentMode = mode;
+			Stopping = false;
 			long start = DateTime.Now.Ticks;
 			InitializeChannelHashing(_pvrComponent);
 			DecodeChannel(c);
@@ -758,9 +760,16 @@ namespace BraviVia.PMC.Plugins.PVR
 
             PTrace.D2(PTraceConfig.EPGTraceModule, "Connection to " + DatabasePath + " opened");
 
-            bool success = ReadEvents(pvrHook, connection);
-            start = DateTime.Now.Ticks;
-            connection.Close();
+            bool success;
+            try
+            {
+                success = ReadEvents(pvrHook, connection);
+            }
+            finally
+            {
+                start = DateTime.Now.Ticks;
+                connection.Close();
+            }
             _timeReadSQL += DateTime.Now.Ticks - start;
 
             PTrace.D2(PTraceConfig.EPGTraceModule, "connection closed");
@@ -813,6 +822,8 @@ namespace BraviVia.PMC.Plugins.PVR
 
             // Stopping is checked after Read, so one row may be read before a stop takes effect.
             // Rows read up to that point are still written to the library below.
+            try
+            {
             while (reader.Read() && Stopping == false)
             {
                 int column = 0;
@@ -861,7 +872,11 @@ namespace BraviVia.PMC.Plugins.PVR
 
                 start = DateTime.Now.Ticks;
             }
-            reader.Close();
+            }
+            finally
+            {
+                reader.Close();
+            }
             _timeReadSQL += DateTime.Now.Ticks - start;
 
             PTrace.D2(PTraceConfig.DefaultTraceModule, "Update PMC Database (" + events.Count.ToString() + " Entries)");
@@ -874,9 +889,9 @@ namespace BraviVia.PMC.Plugins.PVR
         }
         private bool CanUpdate(BraviVia.PMC.Base.EPG.EPGEntry oldEntry, BraviVia.PMC.Base.EPG.EPGEntry newEntry)
         {
-            // An existing entry already in the preferred language is never overwritten, so an
-            // event in another language cannot replace it.
-            if (oldEntry.Language == PreferredLanguage)
+            // An existing entry already in the preferred language is never overwritten by an
+            // event in another language.
+            if (oldEntry.Language == PreferredLanguage && newEntry.Language != PreferredLanguage)
             {
                 return false;
             }
@@ -911,6 +926,7 @@ namespace BraviVia.PMC.Plugins.PVR
                         {
                             //Update
                             existingEventEntry.Title = eventEntry.Title;
+                            existingEventEntry.Language = eventEntry.Language;
                             existingEventEntry.ShortDescription = eventEntry.ShortDescription;
                             existingEventEntry.ExtendedDescription = eventEntry.ExtendedDescription;
                             existingEventEntry.EndTime = eventEntry.EndTime;
