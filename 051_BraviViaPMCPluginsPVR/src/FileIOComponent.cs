@@ -109,9 +109,9 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public string GetSubSetDescription(string subset)
 		{
-			if (_pvrComponent.Configuration.ScanSettings is BraviVia.PMC.Plugins.PVR.Configuration.ScanSettingsDVBS)
+			if (_pvrComponent.Configuration.ScanSettings is System.Array && (_pvrComponent.Configuration.ScanSettings as System.Array).Length > 0 && (_pvrComponent.Configuration.ScanSettings as System.Array).GetValue(0) is BraviVia.PMC.Plugins.PVR.Configuration.ScanSettingsDVBS)
 			{
-				ArrayList lnbSettings = (_pvrComponent.Configuration.ScanSettings as BraviVia.PMC.Plugins.PVR.Configuration.ScanSettingsDVBS).LNBSettings;
+				ArrayList lnbSettings = ((_pvrComponent.Configuration.ScanSettings as System.Array).GetValue(0) as BraviVia.PMC.Plugins.PVR.Configuration.ScanSettingsDVBS).LNBSettings;
 
 				foreach (LNBSettings settings in lnbSettings)
 				{
