@@ -147,7 +147,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public void CopyTo(Array array, int index)
 		{
-			foreach (IMediaStreams3 stream in this)
+			foreach (object stream in this)
 			{
 				array.SetValue(stream, index);
 				index++;
