@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
+using System.Runtime.InteropServices;
 
 using BraviVia.QUASL;
 using BraviVia.PMC;
@@ -1373,6 +1374,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			Snapshot(SnapshotType.SaveIfPossible, position, size);
 		}
 
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		public void Snapshot(SnapshotType type, Point position, Size size)
 		{
 			// Null when there is no hook or the renderer does not expose IVMRControlMain; the call
@@ -1388,12 +1392,19 @@ namespace BraviVia.PMC.Plugins.PVR
 				// The snapshot client writes the frame into this GDI bitmap handle. A new Bitmap
 				// is then created from the handle to read the result.
 				System.IntPtr bitmapHandle = b.GetHbitmap();
+				b.Dispose();
 
+				try
+				{
+					CODEC.VRBox.SnapshotClientClass snapShot = new CODEC.VRBox.SnapshotClientClass();
+					snapShot.Take(snapshot.ManagerID, (long)bitmapHandle, 0);
 
-				CODEC.VRBox.SnapshotClientClass snapShot = new CODEC.VRBox.SnapshotClientClass();
-				snapShot.Take(snapshot.ManagerID, (long)bitmapHandle, 0);
-
-				b = Bitmap.FromHbitmap(bitmapHandle);
+					b = Bitmap.FromHbitmap(bitmapHandle);
+				}
+				finally
+				{
+					DeleteObject(bitmapHandle);
+				}
 
 				//--- save taken snapshot
 				if(type == SnapshotType.SaveIfPossible)
@@ -1470,7 +1481,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				}
 
 			//--- allow request if this was set in topplayer
-			if ((CurrentObject is IChannelDescriptor) && channelChangeRequest.Channel.ChannelDescriptors.Contains(CurrentObject))
+			if ((CurrentObject is IChannelDescriptor) && channelChangeRequest.Channel != null && channelChangeRequest.Channel.ChannelDescriptors.Contains(CurrentObject))
 				if ((channelChangeRequest.ChannelDescriptor == null) || _pvrComponent.ChannelDescriptors.Contains(channelChangeRequest.ChannelDescriptor))
 				{
 					PTrace.D2("Channel Descriptor value");
