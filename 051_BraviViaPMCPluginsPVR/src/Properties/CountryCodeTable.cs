@@ -28,8 +28,9 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
         public void Initialize()
         {
             // Registry lookups sit outside the try, so their exceptions reach the caller.
-            RegistryKey settingsKey = Registry.LocalMachine.OpenSubKey(@"Software\Elreno Systems", true);
+            RegistryKey settingsKey = Registry.LocalMachine.OpenSubKey(@"Software\Elreno Systems", false);
             string sharedPath = (string)settingsKey.GetValue("SharedPath");
+            settingsKey.Close();
             Initialize(string.Format(@"{0}\Programs\PclePvr\TuningTables\AnalogTV\index.xml", sharedPath));
         }
 
