@@ -213,13 +213,18 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			string currentValueName = GetStreamName(value);
 			if (currentValueName == null)
 				return;
-			// Only names containing a dot are split into a format and a trailing number; "default"
-			// and names without a dot never change the device.
-			int index = currentValueName.IndexOf(".");
-			if (index < 0)
+			// "default" never changes the device. Names containing a dot are split into a format and
+			// a trailing number; other names are used whole as the format.
+			if (pvrHook == null || currentValueName == "default")
 				return;
-			string format = currentValueName.Substring(0, index);
-			int audioType = int.Parse(currentValueName.Substring(index+1));
+			int index = currentValueName.IndexOf(".");
+			string format = currentValueName;
+			int audioType = 0;
+			if (index >= 0)
+			{
+				format = currentValueName.Substring(0, index);
+				audioType = int.Parse(currentValueName.Substring(index+1));
+			}
 			SetCurrentValue(pvrHook, format, audioType);
 		}
 
