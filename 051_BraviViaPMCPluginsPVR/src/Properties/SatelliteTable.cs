@@ -34,7 +34,8 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		public void Initialize()
 		{
 			RegistryKey pmcLocalMachine = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-				@"Software\Northwind Media",true);
+				@"Software\Northwind Media",false);
+			if (pmcLocalMachine == null) return;
 			string sharedPath = (string)pmcLocalMachine.GetValue("SharedPath");
 			Initialize(sharedPath + @"\Programs\GalrozaPvr\TuningTables\DVBSTuner\index.xml");
 		}
