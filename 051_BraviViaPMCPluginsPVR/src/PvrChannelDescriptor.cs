@@ -709,6 +709,10 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			if (channelList == null)
 			{
+				if (createNew == false)
+				{
+					return null;
+				}
 				throw new Exception("no channel list to store channel");
 			}
 
@@ -915,7 +919,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
         public AnalogTVPvrChannelDescriptor(PvrComponent pvrComponent) : base(pvrComponent)
 		{
-			if ((this.Name.ToLower().IndexOf("composite") >= 0) || (this.Name.ToLower().IndexOf("svideo") >= 0))
+			if ((this.Name != null) && ((this.Name.ToLower().IndexOf("composite") >= 0) || (this.Name.ToLower().IndexOf("svideo") >= 0)))
 			{
 				try 
 				{
