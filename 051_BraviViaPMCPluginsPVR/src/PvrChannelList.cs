@@ -72,8 +72,8 @@ namespace BraviVia.PMC.Plugins.PVR
 		}
 
 		/// <summary>
-		/// Fills the shared cache from this list only when it is empty, then returns just the
-		/// entries whose list id matches this list.
+		/// Fills the shared cache from this list when it holds no entry for this list, then returns
+		/// just the entries whose list id matches this list.
 		/// </summary>
 		public ArrayList GetChannels()
 		{
@@ -81,17 +81,18 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
                 return null;
 			}
-			if(_pvrComponent.ChannelDescriptors.Count == 0)
-			{
-                PPTT.DefaultTraceModule.D2("Use ChannelListr (Thread=" + Thread.CurrentThread.Name + ")");
-
-                GetChannels(_pvrComponent.ChannelDescriptors);
-            }
             ArrayList ret = new ArrayList();
             foreach (IPvrChannelDescriptor icd in _pvrComponent.ChannelDescriptors)
             {
                 if(icd.PvrId.ListId == Id)
                     ret.Add(icd);
+            }
+			if(ret.Count == 0)
+			{
+                PPTT.DefaultTraceModule.D2("Use ChannelListr (Thread=" + Thread.CurrentThread.Name + ")");
+
+                GetChannels(ret);
+                _pvrComponent.ChannelDescriptors.AddRange(ret);
             }
             return ret;
 		}
