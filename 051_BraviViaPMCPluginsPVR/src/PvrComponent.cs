@@ -901,6 +901,10 @@ namespace BraviVia.PMC.Plugins.PVR
                 // True only when every channel finder is a component proxy. An empty array also
                 // gives true.
                 Array proxies = this.ChannelFinder as Array;
+                if (proxies == null)
+                {
+                    return true;
+                }
                 foreach (Object proxy in proxies)
                 {
                     if (!(proxy is PMC.Base.IComponentProxy))
