@@ -117,8 +117,8 @@ namespace BraviVia.PMC.Plugins.PVR
 		}
 
         /// <summary>
-        /// Always commits; an update failure falls back to creating a new item and giving the
-        /// receiver a new id.
+        /// Commits the receiver; an update failure falls back to creating a new item and giving the
+        /// receiver a new id, and the error is passed on if that also fails.
         /// </summary>
         public void AddOrUpdate(LNB lnb)
         {
@@ -146,6 +146,8 @@ namespace BraviVia.PMC.Plugins.PVR
                 }
                 catch
                 {
+                    Unlock();
+                    throw;
                 }
             }
 
