@@ -278,7 +278,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				return pvrHook.Pvr.Source;
 
 			case ControllerType.Renderer:
-				return pvrHook.Pvr.Source;
+				return pvrHook.GetRenderer();
 
 			default:
 				return null;
@@ -390,8 +390,8 @@ namespace BraviVia.PMC.Plugins.PVR
 					}
 					else
 					{
-						// This stops the shared PropertyUpdateTimer instance, not just this
-						// property's subscription.
+						// PropertyUpdateTimer counts Start and Stop, so this releases only this
+						// property's Start; the timer runs on while other properties poll.
 						PropertyUpdateTimer.Instance.Stop();
 						if ( _timerEventAdded )
 						{
