@@ -134,8 +134,8 @@ namespace BraviVia.PMC.Plugins.PVR
 		}
 
 		/// <summary>
-		/// This stops the device and strips every component. If Destroy fails, it throws while the
-		/// hook is still locked.
+		/// This stops the device and strips every component. If Destroy fails, it releases its
+		/// lock on the hook and throws.
 		/// </summary>
 		public static void Clear( PvrHook pvrHook )
 		{
@@ -151,6 +151,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if ( !pvrHook.Destroy() )
 			{
 				PTrace.DERR( PTraceConfig.DefaultTraceModule, "pvr.Destroy failed" );
+				pvrHook.Unlock();
 				throw new Exception( "PVR Destroy failed" );
 			}
 
@@ -195,6 +196,8 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			pvrHook.Lock();
 
+			try
+			{
 			Clear( pvrHook );
 
 			DumpValues( pvr, "Restore (before) (" + pvrHook.PvrComponent.FullName + ")" );
@@ -236,8 +239,11 @@ namespace BraviVia.PMC.Plugins.PVR
 
 				PTrace.D2( PTraceConfig.DefaultTraceModule, "PVR:Running=" + v );
 			}
-
-			pvrHook.Unlock();
+			}
+			finally
+			{
+				pvrHook.Unlock();
+			}
 
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "PVR: done" );
 		}
@@ -379,6 +385,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if ( previousState != null )
 				previousState.Disconnect();
 
+			currentState = null;
 			_pvrHook = null;
 		}
 
