@@ -1025,10 +1025,18 @@ namespace BraviVia.BaseControls
 			Text = "GalrozaScrollContainer";
 
 			// The handler is attached before the renderer is set up, so a theme change that comes
-			// in between is still handled. The static event keeps a reference to this instance.
+			// in between is still handled. The static event keeps a reference to this instance
+			// until Dispose removes the handler.
 			Theme.GlobalInstance.ThemeChanged += OnThemeChanged;
 			// Initialize the renderer
 			InitializeDefaultRenderer();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				Theme.GlobalInstance.ThemeChanged -= OnThemeChanged;
+			base.Dispose(disposing);
 		}
 		#endregion ctor()
 		#endregion Methods
