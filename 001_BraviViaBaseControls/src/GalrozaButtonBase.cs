@@ -56,13 +56,20 @@ namespace BraviVia.BaseControls
 
       m_ControlsHelper = new ControlsHelper(this);
 
-      // Subscribes to a global event, so every button stays referenced by the theme for as long as
-      // it exists.
+      // Subscribes to a global event, so every button stays referenced by the theme until Dispose
+      // removes the handler.
       Theme.GlobalInstance.ThemeChanged += new ThemeChangedHandler(this.OnThemeChanged);      
             
       // Runs last because it reads the virtual RendererType, which a derived class must be able to
       // answer before its own constructor body runs.
       InitializeDefaultRenderer();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if(disposing)
+        Theme.GlobalInstance.ThemeChanged -= new ThemeChangedHandler(this.OnThemeChanged);
+      base.Dispose(disposing);
     }
 
     #endregion
