@@ -532,6 +532,16 @@ namespace BraviVia.BaseControls
 				new ThemeChangedHandler( this.OnThemeChanged );
 		}
 
+		protected override void Dispose( bool disposing )
+		{
+			if ( disposing )
+			{
+				Theme.GlobalInstance.ThemeChanged -=
+					new ThemeChangedHandler( this.OnThemeChanged );
+			}
+			base.Dispose( disposing );
+		}
+
 		///////////////////////////////////////////////////////////////////////
 
 		[
