@@ -27,6 +27,13 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 		ResetRenderer();
 	}
 
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing)
+			Themes.Theme.GlobalInstance.ThemeChanged -= new Themes.ThemeChangedHandler(OnThemeChanged);
+		base.Dispose(disposing);
+	}
+
 	void ResetRenderer()
 	{
 		Object obj = Themes.Theme.GlobalInstance.GetObject(typeof(Color), "TreeBackground");
