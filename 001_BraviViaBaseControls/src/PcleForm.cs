@@ -23,6 +23,13 @@ namespace BraviVia.BaseControls
 			InitializeDefaultRenderer();
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+				Theme.GlobalInstance.ThemeChanged -= new ThemeChangedHandler(OnThemeChanged);
+			base.Dispose(disposing);
+		}
+
 		[Category("Appearance"), Description("The form's theme item."), DefaultValue("Default")]
 		[Editor(typeof(ThemeItemIDEditor), typeof(UITypeEditor))]
 		public virtual string ThemeItemID
