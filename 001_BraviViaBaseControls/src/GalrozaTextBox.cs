@@ -528,8 +528,8 @@ namespace BraviVia.BaseControls
 				if (Focused && caretState)
 				{
 					Point pt   = FindCaret();
-					Pen   struPen   = new Pen( ForeColor, CaretWidth );
-					graphics.DrawLine(struPen, pt.X, pt.Y + 1, pt.X, pt.Y + Font.Height);
+					using (Pen struPen = new Pen( ForeColor, CaretWidth ))
+						graphics.DrawLine(struPen, pt.X, pt.Y + 1, pt.X, pt.Y + Font.Height);
 				}
 			}
 
@@ -568,8 +568,9 @@ namespace BraviVia.BaseControls
 					else if (strText.EndsWith("\n"))
 						strText += 'Y';				// No empty lines at end of text in GDI+
 
-					StringFormat fmt = new StringFormat(Multiline ? 0 : StringFormatFlags.NoWrap);
-					SizeF sz = g.MeasureString(strText, Font, rc.Size, fmt);
+					SizeF sz;
+					using (StringFormat fmt = new StringFormat(Multiline ? 0 : StringFormatFlags.NoWrap))
+						sz = g.MeasureString(strText, Font, rc.Size, fmt);
 					Size TextSize = Size.Ceiling(sz);
 					int yDiff = rc.Height - TextSize.Height;
 					// Centre rounds the shift up by half. For example, a spare height of 7 gives a
@@ -580,6 +581,7 @@ namespace BraviVia.BaseControls
 			}
 
 			bmpNewRegularBmp.Dispose();
+			imgAttr.Dispose();
 
 			// Show the result in the overlay picture
 			Image oldImage = myPictureBox.Image;
