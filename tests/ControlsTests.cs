@@ -31,6 +31,18 @@ namespace MediaCenter.Tests
 			public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
 		}
 
+		class PaintCountBox : BraviVia.BaseControls.GalrozaTextBox
+		{
+			public int Paints;
+			protected override void WndProc(ref Message m)
+			{
+				// Hiding after 50 paints ends a repaint loop, so the test fails rather than hangs.
+				if (m.Msg == 0x000F && ++Paints == 50)
+					Visible = false;
+				base.WndProc(ref m);
+			}
+		}
+
 		static Bitmap Solid(Color color, int width, int height)
 		{
 			Bitmap b = new Bitmap(width, height);
@@ -67,6 +79,10 @@ namespace MediaCenter.Tests
 			Assert.Equal(Color.Lime.ToArgb(), Pixel(button, 50, 2));
 			button.Up(Keys.Enter);
 			Assert.Equal(1, clicks);
+			button.IgnoreSpaceKey = false;
+			button.Down(Keys.Space);
+			button.Up(Keys.Space);
+			Assert.Equal(2, clicks);
 			button.Enabled = false;
 			Assert.Equal(Color.Gray.ToArgb(), Pixel(button, 50, 2));
 			form.Close();
@@ -120,11 +136,34 @@ namespace MediaCenter.Tests
 			for (int i = 0; i < 20; i++)
 				root.Nodes.Add("Child " + i);
 			tree.AddToScrollContainer(container);
+			int expanded = 0, collapsed = 0;
+			tree.AfterExpand += delegate { expanded++; };
+			tree.AfterCollapse += delegate { collapsed++; };
 			root.Expand();
 			Assert.Equal(21 * tree.ItemHeight, tree.Height);
 			Assert.True(container.HasVScrollBar);
 			root.Collapse();
 			Assert.Equal(tree.ItemHeight, tree.Height);
+			Assert.Equal(1, expanded);
+			Assert.Equal(1, collapsed);
+			form.Close();
+		}
+
+		[Fact]
+		public void TextBoxPaintSettlesWhenShown()
+		{
+			Form form = new Form();
+			form.Show();
+			PaintCountBox box = new PaintCountBox();
+			box.Size = new Size(100, 20);
+			box.Text = "Hello";
+			form.Controls.Add(box);
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.True(box.Paints < 50);
 			form.Close();
 		}
 
