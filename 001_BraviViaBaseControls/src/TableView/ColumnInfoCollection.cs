@@ -190,7 +190,7 @@ namespace BraviVia.BaseControls.TableView
 			{
 				ColumnInfo info = objs[nCounter];
 				// Consecutive display indexes at the end, in array order.
-				info.DisplayIndex = DisplayCount + nCounter;
+				info.DisplayIndex = Count;
 				List.Insert(insertIndex++, info);
 			}
 			// Handlers are wired in one pass after all columns are in place, so the range
