@@ -159,6 +159,7 @@ namespace BraviVia.BaseControls.Themes
 			if (val <= 0) return;
 
 			Image imgAdj = GetAdjustedFgdImage(state, rc.Height);
+			if (imgAdj == null) return;
 			Brush brush = new TextureBrush(imgAdj);
 			Image img = new Bitmap(imgAdj.Width * val, imgAdj.Height);
 			Graphics gr = Graphics.FromImage(img);
