@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Resources;
+using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Design;
@@ -56,8 +57,15 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 		Image _GetImageFromResource(string name)
 		{
 			// namespace must be included
-			ResourceManager rm = new ResourceManager(typeof(Image));
-			return rm.GetObject(name) as Image;
+			Assembly asm = Assembly.GetEntryAssembly() ?? typeof(ImageConverter).Assembly;
+			using(Stream stream = asm.GetManifestResourceStream(name))
+			{
+				if (stream == null)
+					return null;
+
+				using (Image image = Image.FromStream(stream, false, false))
+					return new Bitmap(image);
+			}
 		}
 
 		/// <summary>
