@@ -206,5 +206,66 @@ namespace MediaCenter.Tests
 			}
 			form.Close();
 		}
+
+		[Fact]
+		public void ThemeFromAZipTakesImagesFromNestedFoldersAndSkipsComments()
+		{
+			string zip = Path.Combine(TestFiles.NewFolder(), "nested.zip");
+			using (ZipOutputStream z = new ZipOutputStream(File.Create(zip)))
+			{
+				z.PutNextEntry(new ZipEntry("theme.xml"));
+				byte[] xml = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.BaseControls.Themes\"?><ButtonRenderer Name=\"NestedTheme\" Style=\"StretchedImage\" Image=\"img/red/button.png\"><!-- red button --></ButtonRenderer>");
+				z.Write(xml, 0, xml.Length);
+				z.PutNextEntry(new ZipEntry("img/"));
+				z.PutNextEntry(new ZipEntry("img/red/button.png"));
+				MemoryStream png = new MemoryStream();
+				Solid(Color.Red, 20, 20).Save(png, System.Drawing.Imaging.ImageFormat.Png);
+				z.Write(png.ToArray(), 0, (int)png.Length);
+			}
+			PropertyHelper helper = new PropertyHelper();
+			helper.ImageLocations.Add(zip);
+			XmlDocument doc = new XmlDocument();
+			using (Stream s = ArchiveManager.GlobalInstance.OpenRead(Path.Combine(zip, "theme.xml")))
+				doc.Load(s);
+			XmlObjectBuilder builder = new XmlObjectBuilder();
+			builder.PropertyHelper = helper;
+			builder.XmlNamespaceMapping = new XmlNamespaceMapping(doc);
+			ButtonRenderer renderer = (ButtonRenderer)builder.CreateObjectTree(doc.DocumentElement);
+			Assert.Equal("NestedTheme", renderer.Name);
+			Theme.GlobalInstance.SetObject(typeof(IButtonRenderer), renderer.Name, renderer);
+			Form form = new Form();
+			form.Show();
+			BraviVia.BaseControls.GalrozaButton button = new BraviVia.BaseControls.GalrozaButton();
+			button.Size = new Size(80, 30);
+			form.Controls.Add(button);
+			button.ThemeItemID = renderer.Name;
+			Assert.Equal(Color.Red.ToArgb(), Pixel(button, 40, 2));
+			form.Close();
+		}
+
+		[Fact]
+		public void ControlOnAFormSavedToANewXmlDocumentUpdatedAndReadBack()
+		{
+			Form form = new Form();
+			Panel panel = new Panel();
+			panel.Name = "panel1";
+			form.Controls.Add(panel);
+			Button button = new Button();
+			button.Name = "button1";
+			button.Text = "OK";
+			panel.Controls.Add(button);
+
+			XmlDocument doc = new XmlDocument();
+			Assert.True(new XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new PropertyHelper()));
+			button.Text = "Go";
+			Assert.True(new XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new PropertyHelper()));
+			Assert.NotNull(doc.DocumentElement);
+			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+
+			button.Text = "Changed";
+			Assert.True(new ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new PropertyHelper()));
+			Assert.Equal("Go", button.Text);
+			form.Dispose();
+		}
 	}
 }
