@@ -140,6 +140,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -198,6 +200,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -256,6 +260,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -314,6 +320,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -372,6 +380,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
