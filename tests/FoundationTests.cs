@@ -23,7 +23,7 @@ namespace MediaCenter.Tests
 		public void LanguageSwitchRetranslatesControls()
 		{
 			string dir = TestFiles.NewFolder();
-			File.WriteAllText(Path.Combine(dir, "app_en.xml"), "<stringtable language=\"en\"><string id=\"ok.Text\">OK</string></stringtable>");
+			File.WriteAllText(Path.Combine(dir, "app_en.xml"), "<stringtable language=\"en\"><string id=\"ok.Text\">OK</string><string id=\"blank.Text\" /></stringtable>");
 			File.WriteAllText(Path.Combine(dir, "app_de.xml"), "<stringtable language=\"de\"><string id=\"ok.Text\">Weiter</string></stringtable>");
 			LanguageManager lm = LanguageManager.GetInstance();
 			lm.Clear(); // the one instance: tables and settings other tests gave it go
@@ -36,6 +36,7 @@ namespace MediaCenter.Tests
 			panel.Controls.Add(ok);
 			lm.SetControlText(panel);
 			Assert.Equal("OK", ok.Text);
+			Assert.Equal("", lm.GetString("blank.Text")); // an empty string, as the writer writes it
 
 			Assert.True(lm.ChangeLanguage(new CultureInfo("de")));
 			lm.SetControlText(panel);
@@ -54,6 +55,7 @@ namespace MediaCenter.Tests
 			ms.Position = 0;
 			Assert.Equal(0x01020304, ByteArrayConverter.ReadInt32(ms));
 			Assert.Equal(-2L, ByteArrayConverter.ReadInt64(ms));
+			Assert.Throws<EndOfStreamException>(() => ByteArrayConverter.ReadInt32(ms)); // at the end: no value, not the last one again
 		}
 
 		[Fact]
