@@ -236,10 +236,11 @@ namespace Elreno.Spezi.Controls
           topology.Dispose();
           topology = null;
         }
-        // Disposes the control's EventHandlerList after the handlers above are removed.
-        Events.Dispose();
       }
       base.Dispose (disposing);
+      // Disposes the control's EventHandlerList after base disposal has raised Disposed.
+      if(disposing)
+        Events.Dispose();
     }
 
     /// <summary>
