@@ -167,11 +167,13 @@ namespace Elreno.Spezi.Controls
                     rescaler.Dispose();
                     this.rescaler = null;
                 }
-
-                this.Events.Dispose();
             }
 
             base.Dispose(disposing);
+            if (disposing)
+            {
+                this.Events.Dispose();
+            }
         }
 
         protected override bool IsInputKey(Keys keyData)
