@@ -42,9 +42,10 @@ namespace Elreno.Spezi.Controls.ScrollBar
 					control.SynchronizeScroll -= new SynchronizeScrollHandler(OnSynchronizeScroll);
 					control = null;
 				}
-				base.Events.Dispose();
 			}
 			base.Dispose (disposing);
+			if (disposing)
+				base.Events.Dispose();
 		}
 
 		public int ScrollBarWidth
