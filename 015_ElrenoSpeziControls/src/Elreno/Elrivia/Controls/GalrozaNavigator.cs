@@ -805,9 +805,10 @@ namespace Elreno.Elrivia.Controls
 					}
 					this.model = null;
 				}
-				this.Events.Dispose();
 			}
 			base.Dispose(disposing);
+			if (disposing)
+				this.Events.Dispose();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
