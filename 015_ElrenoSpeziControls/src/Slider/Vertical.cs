@@ -113,7 +113,7 @@ namespace Elreno.Spezi.Controls.Slider
 			if (slider.TickFrequency == 0 || slider.Range == 0 || slider.ImageTick == null) return;
 
 			Bitmap tempImg = new Bitmap(slider.ImageTick);
-			if (slider.RotateImages) tempImg.RotateFlip(RotateFlipType.Rotate180FlipY);
+			if (slider.RotateImages) tempImg.RotateFlip(RotateFlipType.Rotate90FlipX);
 
 			int imgHeight = tempImg.Height;
 			int imgWidth = tempImg.Width;
@@ -149,7 +149,7 @@ namespace Elreno.Spezi.Controls.Slider
 			// Always returns a new bitmap even without rotation, so the caller owns and must
 			// dispose the result.
 			Image tmpImg = new Bitmap(anImage);
-			if (slider.RotateImages) tmpImg.RotateFlip(RotateFlipType.Rotate180FlipY);
+			if (slider.RotateImages) tmpImg.RotateFlip(RotateFlipType.Rotate90FlipX);
 			return tmpImg;
 		}
 
