@@ -121,6 +121,8 @@ namespace MediaCenter.Tests
 			Assert.Equal("item12", rows.SelectedItem);
 			model.RemoveAt(0);
 			Assert.Equal("item12", rows.SelectedItem);
+			model.Remove("item1");
+			Assert.Equal("item12", rows.SelectedItem);
 		}
 
 		[Fact]
