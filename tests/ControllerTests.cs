@@ -90,6 +90,13 @@ namespace MediaCenter.Tests
 			Assert.NotEqual(first, music.Playlist.CurrentItem.DisplayName);
 			music.Playlist.PreviousItem();
 			Assert.Equal(first, music.Playlist.CurrentItem.DisplayName);
+			music.Playlist.Shuffle = true; // three songs: the shuffled order always moves two of them
+			for (int i = 0; i < 3; i++)
+			{
+				music.Playlist.SetCurrentItem(music.Playlist[i]);
+				Assert.Same(music.Playlist[i], music.Playlist.CurrentItem);
+			}
+			music.Playlist.Shuffle = false;
 
 			IPFolderWatch watch = Watched(folder);
 			try

@@ -147,6 +147,10 @@ namespace MediaCenter.Tests
 				host.Start(ChannelFinderScanMode.Full);
 				Assert.Contains("Host Radio", names.ToArray());
 				Assert.Contains("WA Two", names.ToArray());
+				ArrayList listed = new ArrayList(); // the host lists what it forwarded
+				foreach (URLChannelDescriptor d in host.ChannelDescriptors)
+					listed.Add(d.Name);
+				Assert.Equal(names, listed);
 				plugins.RemoveComponent(host);
 			}
 			finally
@@ -169,6 +173,8 @@ namespace MediaCenter.Tests
 				finder.Start(ChannelFinderScanMode.Full);
 				RSSChannelDescriptor ticker = (RSSChannelDescriptor)Assert.Single(found);
 				Assert.Equal("Ticker", ticker.Title);
+				Assert.Equal(2, ticker.Items.Count);
+				ticker.Update(); // the feed still lists the same two entries
 				Assert.Equal(2, ticker.Items.Count);
 				finder.Start(ChannelFinderScanMode.Full);
 				Thread.Sleep(500);

@@ -144,6 +144,10 @@ namespace MediaCenter.Tests
 			TvController tv = cm.CreateTvController();
 			IFolder list = Sub(cm.CreateTvChannelBrowserController().TVChannelsFolder, "List " + u);
 			Assert.Equal("One Two Three", Names(list));
+			PmcSettingsManager.GetInstance().SetPropertyAsBool("Video.Display.StartFullSize", true);
+			Assert.True(tv.OverlayFillsWindow);
+			Assert.True(tv.OverlayFillsWindow); // read again, the setting still says so
+			PmcSettingsManager.GetInstance().SetPropertyAsBool("Video.Display.StartFullSize", false);
 			tv.ActiveChannelList = "List " + u;
 			Assert.True(tv.SwitchToChannel((IChannelItem)list.Subitems[1]));
 			Assert.True(tv.IsPlaying(null));
