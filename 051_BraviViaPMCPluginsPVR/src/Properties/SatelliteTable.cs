@@ -37,6 +37,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 				@"Software\Northwind Media",false);
 			if (pmcLocalMachine == null) return;
 			string sharedPath = (string)pmcLocalMachine.GetValue("SharedPath");
+			pmcLocalMachine.Close();
 			Initialize(sharedPath + @"\Programs\GalrozaPvr\TuningTables\DVBSTuner\index.xml");
 		}
 
