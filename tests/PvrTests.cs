@@ -204,6 +204,22 @@ namespace MediaCenter.Tests
 			titles.Sort();
 			Assert.Equal(new ArrayList { "Film 21:00", "News 20:00" }, titles);
 			Assert.Equal(1L, typeof(EPGDecoder).GetField("_entriesIgnored", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(decoder));
+
+			// a stopped decode leaves later ones running; a newer guide in the preferred language updates the entry, its language too,
+			// and a still newer one in that language updates it again
+			decoder.StopEPGDecode();
+			string language = decoder.PreferredLanguage;
+			foreach (string title in new string[] { "Tagesschau", "Nachrichten" })
+			{
+				File.WriteAllText(Path.Combine(data, "epg", station + ".txt"), "2031-05-01 20:00;2031-05-01 21:00;" + title + ";;;" + language + "\n");
+				decoder.StartEPGDecodeChannel(channel, EPGDecoderMode.Normal);
+				EPGEntry news = null;
+				foreach (EPGEntry e in entries.Execute())
+					if (e.StartTime.ToString("HH:mm") == "20:00")
+						news = e;
+				Assert.Equal(title, news.Title);
+				Assert.Equal(language, news.Language);
+			}
 		}
 
 		[Fact]
