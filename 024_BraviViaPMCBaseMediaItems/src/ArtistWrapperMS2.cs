@@ -100,8 +100,8 @@ namespace BraviVia.PMC.Base.MediaItems
 		}
 
 		/// <summary>
-		/// Builds the condition recursively. AND and OR join their operands without adding
-		/// parentheses, and only the Equal leaves are wrapped.
+		/// Builds the condition recursively. AND and OR results and the Equal leaves are each
+		/// wrapped in parentheses.
 		/// </summary>
 		private string ParseQueryExpression(IQueryExpression expression)
 		{
@@ -109,14 +109,14 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				QueryExpressionAnd exp = expression as QueryExpressionAnd;
 
-				return ParseQueryExpression(exp.Expression1) + " AND " + ParseQueryExpression(exp.Expression2);
+				return "(" + ParseQueryExpression(exp.Expression1) + " AND " + ParseQueryExpression(exp.Expression2) + ")";
 			}
 			
 			if (expression is QueryExpressionOr)
 			{
 				QueryExpressionOr exp = expression as QueryExpressionOr;
 
-				return ParseQueryExpression(exp.Expression1) + " OR " + ParseQueryExpression(exp.Expression2);
+				return "(" + ParseQueryExpression(exp.Expression1) + " OR " + ParseQueryExpression(exp.Expression2) + ")";
 			}
 
 			if (expression is QueryExpressionEqual)
