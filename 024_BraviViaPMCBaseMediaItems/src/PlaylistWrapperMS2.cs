@@ -302,7 +302,7 @@ namespace BraviVia.PMC.Base.MediaItems
 
 			if (str1 != "" && str2 != "")
 			{
-				return str1 + " OR " + str2;
+				return "(" + str1 + " OR " + str2 + ")";
 			}
 
 			return str1 + str2;
