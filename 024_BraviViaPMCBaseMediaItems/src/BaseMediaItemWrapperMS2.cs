@@ -182,7 +182,7 @@ namespace BraviVia.PMC.Base.MediaItems
                 string condition = ParsePropertyExpression(or.Expression1);
                 condition += " OR ";
                 condition += ParsePropertyExpression(or.Expression2);
-                return condition;
+                return "(" + condition + ")";
             }
             else if (e is AbstractQueryExpressionCompare)
             {
@@ -370,7 +370,7 @@ namespace BraviVia.PMC.Base.MediaItems
                 return condition1;
             }
 
-            return condition1 + " OR " + condition2;
+            return "(" + condition1 + " OR " + condition2 + ")";
         }
 
         private string ParseExpressionEqual(IPMediaQuery msquery, IQueryExpression expression)
