@@ -122,6 +122,13 @@ namespace MediaCenter.Tests
 			ArrayList merged = merger.RemoveEqualTimedEvents(query.Execute().Items);
 			Assert.Equal(2, merged.Count);
 			Assert.Equal("Headlines and weather", ((EPGEntry)merged[0]).ExtendedDescription);
+
+			// A second source gives the same show 5 s later and 30 min longer; the shows after it stay.
+			DefaultEPGEntry headlines = NewEntry(news, Evening, 30, "Headlines");
+			headlines.ExtendedDescription = "Headlines";
+			ArrayList guide = merger.RemoveEqualTimedEvents(new object[] { headlines, NewEntry(news, Evening.AddSeconds(5), 60, "Headlines"), NewEntry(news, Evening.AddMinutes(30), 30, "Sport"), NewEntry(news, Evening.AddHours(1), 90, "Film") });
+			Assert.Equal(3, guide.Count);
+			Assert.Equal("Sport", ((EPGEntry)guide[1]).Title);
 		}
 
 		[Fact]
@@ -158,6 +165,12 @@ namespace MediaCenter.Tests
 					Assert.True(conflict.ObjectID.IsEqual(overlap.ObjectID));
 				Assert.Throws<TaskConflictException>(() => RecorderHelper.CreateRecordTask(news, Evening.AddMinutes(45), TimeSpan.FromMinutes(30)));
 				Assert.Equal(3, new Query(typeof(SchedulerRecordTask)).Execute().Count);
+
+				// A weekdays task meets a one-off task on Monday, not on Saturday.
+				DateTime monday = new DateTime(2030, 3, 4, 12, 0, 0);
+				RecorderHelper.CreateRecordTask(news, monday, TimeSpan.FromHours(1), SchedulerTaskType.WeekDays, RecordingQuality.Normal, false, true);
+				Assert.Null(ConflictDetector.CreateConflictDetector().GetConflicts(RecorderHelper.CreateRecordTask(film, monday.AddDays(5), TimeSpan.FromHours(1), SchedulerTaskType.RunOnce, RecordingQuality.Normal, false, true)));
+				Assert.Single(ConflictDetector.CreateConflictDetector().GetConflicts(RecorderHelper.CreateRecordTask(film, monday.AddDays(7), TimeSpan.FromHours(1), SchedulerTaskType.RunOnce, RecordingQuality.Normal, false, true)));
 			}
 			finally
 			{
@@ -186,6 +199,7 @@ namespace MediaCenter.Tests
 			ipc.AddFilter(new IPCMessageFilter("SchedulerTask.", delegate(object s, IPCMessage m) { seen.Add(m.Header + "|" + m.Data); }));
 			ipc.BeginReceive();
 			RecorderProcess process = new RecorderProcess();
+			RecorderProcess second = new RecorderProcess();
 			try
 			{
 				SchedulerRecordTask task = RecorderHelper.CreateRecordTask(news, DateTime.Now.ToUniversalTime(), TimeSpan.FromMinutes(10), SchedulerTaskType.RunOnceImmediate, RecordingQuality.Normal, false, true);
@@ -203,9 +217,19 @@ namespace MediaCenter.Tests
 				Assert.True(Wait(delegate { return seen.Contains("SchedulerTask.Finished|" + id); }));
 				Assert.True(new FileInfo(Path.Combine(recorder.Folder, "News.mpg")).Length > 0);
 				Assert.Single(new Query(typeof(BaseMediaItem)).Execute().Items);
+
+				// The next recording starts although the first one raised no recording tick.
+				SchedulerRecordTask next = RecorderHelper.CreateRecordTask(news, DateTime.Now.ToUniversalTime(), TimeSpan.FromMinutes(10), SchedulerTaskType.RunOnceImmediate, RecordingQuality.Normal, false, true);
+				second.Task = next;
+				second.IPCConnect();
+				second.Start();
+				Assert.True(Wait(delegate { return recorder.IsRecording(); }));
+				ipc.SendMessage("Command.Recorder.Stop", next.ObjectID.IDToString());
+				Assert.True(Wait(delegate { return !second.IsRunning(); }));
 			}
 			finally
 			{
+				second.IPCDisconnect();
 				process.IPCDisconnect();
 				PluginManager.Instance.RemoveComponent(recorder);
 				new Query(typeof(SchedulerRecordTask)).DeleteAndCommit();

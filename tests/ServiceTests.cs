@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -19,13 +20,27 @@ namespace MediaCenter.Tests
 			{
 				ManualResetEvent arrived = new ManualResetEvent(false);
 				IPCMessage received = null;
-				receiving.Connector.MessageReceived += delegate(object sender, IPCMessage message) { received = message; arrived.Set(); };
+				ArrayList data = ArrayList.Synchronized(new ArrayList());
+				receiving.Connector.MessageReceived += delegate(object sender, IPCMessage message) { received = message; data.Add(message.Data); arrived.Set(); };
 				receiving.Connector.BeginReceive();
 				Thread.Sleep(1500);
 				sending.Connector.SendMessage(new IPCMessage("Test.Hello", "tcp"));
 				Assert.True(arrived.WaitOne(10000));
 				Assert.Equal("Test.Hello", received.Header);
 				Assert.Equal("tcp", received.Data);
+
+				// Two messages sent at once arrive whole, also one sent after the receiver restarted.
+				sending.Connector.SendMessage(new IPCMessage("Test.Hello", "Grüße"));
+				sending.Connector.SendMessage(new IPCMessage("Test.Hello", "again"));
+				for (int i = 0; i < 100 && data.Count < 3; i++)
+					Thread.Sleep(100);
+				receiving.Connector.EndReceive();
+				receiving.Connector.BeginReceive();
+				Thread.Sleep(1500);
+				sending.Connector.SendMessage(new IPCMessage("Test.Hello", "restarted"));
+				for (int i = 0; i < 100 && data.Count < 4; i++)
+					Thread.Sleep(100);
+				Assert.Equal(new object[] { "tcp", "Grüße", "again", "restarted" }, data.ToArray());
 			}
 			finally
 			{
