@@ -396,9 +396,8 @@ namespace BraviVia.PMC.Plugins.Record
 			Log.WriteLine("C:\\tasktimes.txt", "RecorderProcess.Task.Preload    : " + this.Task.PreloadTime.ToString());
 			
 			this.StartTime = this.GetStartTime( this.Task );
-			// With Duration at TimeSpan.MinValue the tick sum goes negative and the DateTime
-			// constructor throws, so this method relies on the task having a real duration.
-			this.EndTime = new DateTime(this.StartTime.Ticks + this.Task.Duration.Ticks);
+			// A negative (unlimited) duration, such as TimeSpan.MinValue, gives no end time.
+			this.EndTime = this.Task.Duration.Ticks < 0 ? DateTime.MaxValue : new DateTime(this.StartTime.Ticks + this.Task.Duration.Ticks);
 			
 			Log.WriteLine("C:\\tasktimes.txt", "RecorderProcess.StartTime      : " + this.StartTime.ToString());
 			Log.WriteLine("C:\\tasktimes.txt", "RecorderProcess.EndTime      : " + this.EndTime.ToString());
@@ -553,11 +552,11 @@ namespace BraviVia.PMC.Plugins.Record
                 Log.WriteLine("C:\\recorder.txt", "RecorderProcess." + processID.ToString() + ": Wait until recording thread is running");
 
                 this._phase = "start thread";
-                // Waits until the worker has actually begun before moving on, so the main wait
+                // Waits until the worker has begun, or already ended, before moving on, so the main wait
                 // loop below does not mistake a thread that has not started yet for a finished
                 // one. _terminating is checked as well so a stop request during startup is not
                 // blocked here.
-                while (!this._terminating && (this._recordingThread.ThreadState != ThreadState.Running && this._recordingThread.ThreadState != ThreadState.WaitSleepJoin))
+                while (!this._terminating && (this._recordingThread.ThreadState != ThreadState.Running && this._recordingThread.ThreadState != ThreadState.WaitSleepJoin && this._recordingThread.ThreadState != ThreadState.Stopped))
                 {
                     Thread.Sleep(40);
                 }
