@@ -1467,6 +1467,9 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// If the snapshot succedes the snapshot taken event is raised.
 		/// If the snapshot fails the snapshot failed event is raised.
 		/// </summary>
+		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		public void Snapshot(SnapshotType type, Point position, Size size)
 		{
 			IVMRControlMain snapshotSource = SnapShot;
@@ -1480,9 +1483,15 @@ namespace BraviVia.PMC.Plugins.PVR
 				// and then wrapped again with FromHbitmap. The bitmap's size sets the capture
 				// size.
 				IntPtr handle = image.GetHbitmap();
-				SnapshotClientClass doKak = new SnapshotClientClass();
-				doKak.Take( snapshotSource.ManagerID, (long)handle, 0);
-				image = Image.FromHbitmap(handle);
+				image.Dispose();
+				try {
+					SnapshotClientClass doKak = new SnapshotClientClass();
+					doKak.Take( snapshotSource.ManagerID, (long)handle, 0);
+					image = Image.FromHbitmap(handle);
+				}
+				finally {
+					DeleteObject(handle);
+				}
 				// Save as selected channel's snapshot when it's the default version
 				if (type == SnapshotType.Normal) {
 					if (CurrentObject is Channel) {
@@ -1586,7 +1595,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// Prevent changing from channel to descriptor during channel descriptor editing:
 			//
 
-			if (this.CurrentObject is IChannelDescriptor && channelChangeRequest.Channel.ChannelDescriptors.Contains(this.CurrentObject)) {
+			if (this.CurrentObject is IChannelDescriptor && channelChangeRequest.Channel != null && channelChangeRequest.Channel.ChannelDescriptors.Contains(this.CurrentObject)) {
 				// A request for the channel that owns the descriptor being played is allowed in
 				// the same way, so switching between channel and descriptor form does not count as
 				// a conflict.
