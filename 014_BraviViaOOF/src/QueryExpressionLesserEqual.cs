@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BraviVia.QUASL;
 
 
@@ -20,12 +21,12 @@ namespace BraviVia.OOF {
     }
 		
     public QueryExpressionLesserEqual(string property, float compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString("R", CultureInfo.InvariantCulture) + "F";
       _method = new CompareMethod(ExecuteFloat);
     }
 		
     public QueryExpressionLesserEqual(string property, double compareTo) : base(property, compareTo) {
-      _sourceCode = "obj." + property + " <= " + compareTo.ToString();
+      _sourceCode = "obj." + property + " <= " + compareTo.ToString("R", CultureInfo.InvariantCulture);
       _method = new CompareMethod(ExecuteDouble);
     }
 		
