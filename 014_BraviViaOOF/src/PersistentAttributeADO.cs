@@ -139,11 +139,11 @@ namespace BraviVia.OOF
 				case PersistentAttributeType.DateTime:
                     return DateTimeToSQL((DateTime)val);
 				case PersistentAttributeType.Double:
-                    return val.ToString();
+                    return Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture);
 				case PersistentAttributeType.Enum:
                     return ((int)val).ToString();
 				case PersistentAttributeType.Float:
-                    return val.ToString();
+                    return Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture);
 				case PersistentAttributeType.Integer:
                     return val.ToString();
 				case PersistentAttributeType.LongInteger:
