@@ -36,6 +36,20 @@ namespace MediaCenter.Tests
 		}
 	}
 
+	public class KennelObjectID : GuidObjectID { }
+
+	public class Kennel : AbstractPersistentObject
+	{
+		ArrayList dogs;
+
+		[PersistentAttributeFile]
+		public ArrayList Dogs
+		{
+			get { return dogs; }
+			set { ArrayList old = dogs; dogs = value; FirePropertyChange("Dogs", old, value); }
+		}
+	}
+
 	public class PersistenceTests
 	{
 		static IWrapper Wrapper(string kind)
@@ -95,6 +109,61 @@ namespace MediaCenter.Tests
 			query = new Query(typeof(Pet));
 			query.And(new QueryExpressionEqual("Age", 5));
 			Assert.Equal(0, query.Execute().Count);
+		}
+
+		[Fact]
+		public void ArrayWithEmptyItemSavedAndLoadedAgain()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			ObjectIDManager.Instance.AddType(typeof(KennelObjectID));
+			IWrapper wrapper = new BaseWrapperFileDirect(typeof(Kennel), typeof(KennelObjectID), TestFiles.NewFolder() + "/");
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Kennel));
+			pm.AddWrapper(wrapper);
+			pm.PrepareStorage();
+			Kennel kennel = (Kennel)pm.CreateObject();
+			BaseComplexAttribute rex = new BaseComplexAttribute();
+			rex.ChildObjectID = GuidObjectID.CreateNewObjectID(typeof(PetObjectID));
+			// The second entry is no persistent object and is stored as an empty item.
+			kennel.Dogs = new ArrayList(new object[] { rex, "stray" });
+			kennel.Create();
+			kennel.Commit();
+			IObjectID id = kennel.ObjectID;
+
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			pm = new BasePersistenceManager(typeof(Kennel));
+			pm.AddWrapper(wrapper);
+			Kennel loaded = (Kennel)pm.SelectWithObjectID(id);
+			Assert.NotNull(loaded);
+			Assert.Equal(1, loaded.Dogs.Count);
+		}
+
+		[Fact]
+		public void NegatedInQueryRunAgainSeesNewObjects()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(Wrapper("file"));
+			pm.PrepareStorage();
+			foreach (int age in new int[] { 4, 5 })
+			{
+				Pet pet = (Pet)pm.CreateObject();
+				pet.Age = age;
+				pet.Create();
+				pet.Commit();
+			}
+			Query four = new Query(typeof(Pet));
+			four.And(new QueryExpressionEqual("Age", 4));
+			Query query = new Query(typeof(Pet));
+			query.And(new QueryExpressionNot(new QueryExpressionIn(null, four)));
+			Assert.Equal(1, query.Execute().Count);
+
+			Pet puppy = (Pet)pm.CreateObject();
+			puppy.Age = 4;
+			puppy.Create();
+			puppy.Commit();
+			Assert.Equal(1, query.Execute().Count);
 		}
 	}
 }
