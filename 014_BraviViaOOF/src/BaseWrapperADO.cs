@@ -389,7 +389,7 @@ namespace BraviVia.OOF
 				return e.CompareDouble.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			if ( type == typeof(bool) )
-				return e.CompareBool.ToString();
+				return PersistentAttributeADO.GetSQLValue( PersistentAttributeType.Boolean, e.CompareBool );
 
 			if ( type == typeof(IObjectID) )
 				return PersistentAttributeADO.GetSQLValue( PersistentAttributeType.ObjectReference, e.CompareOID );
