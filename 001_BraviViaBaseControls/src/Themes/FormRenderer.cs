@@ -96,11 +96,13 @@ namespace BraviVia.BaseControls.Themes
 
             // The body is clipped to the inner rounded area first; then the clip becomes the outer
             // path minus the inner path, so the border paints only the ring.
+            Region oldClip = e.Graphics.Clip;
             e.Graphics.SetClip(grPath2);
             base.Draw(e, rcDest, state, opacity);
             e.Graphics.SetClip(grPath);
             e.Graphics.SetClip(grPath2, CombineMode.Exclude);
             Border.Draw(e, rcDest, state, opacity);
+            e.Graphics.Clip = oldClip;
         }
 	}
 }
