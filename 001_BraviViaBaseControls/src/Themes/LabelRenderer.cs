@@ -66,10 +66,12 @@ namespace BraviVia.BaseControls.Themes
 			if (m_BorderRenderer.Margins != null)
 			{
 				Rectangle rc = DrawingHelper.Deflate(rcDest, m_BorderRenderer.Margins);
+				Region oldClip = e.Graphics.Clip;
 				e.Graphics.SetClip(rcDest);
 				e.Graphics.SetClip(rc, CombineMode.Exclude);
 
 				m_BorderRenderer.Draw(e, rcDest, state, opacity);
+				e.Graphics.Clip = oldClip;
 			}
 		}
 		
