@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Resources;
 
 namespace BraviVia.Spezi.Themes.TypeConverters
@@ -52,8 +53,13 @@ namespace BraviVia.Spezi.Themes.TypeConverters
 		}
 		private Image _GetImageFromResource(string name)
 		{
-            ResourceManager rm = new ResourceManager(typeof(Image));
-            return rm.GetObject(name) as Image;
+            Assembly asm = Assembly.GetEntryAssembly() ?? typeof(ImageConverter).Assembly;
+            using(Stream stream = asm.GetManifestResourceStream(name))
+            {
+                if(stream==null) return null;
+                using(Image image = Image.FromStream(stream, false, false))
+                    return new Bitmap(image);
+            }
 		}
 	}
 }
