@@ -37,14 +37,14 @@ namespace BraviVia.Spezi.XmlResource
 			walker.ControlBeforeChildren += new ControlHandler(OnUpdateXml);
 			walker.Run(ctrl);
 			
-			XmlElement root = m_doc.DocumentElement;
-			
 			if (m_ControlRoot != null)
 			{
 				// The old element is removed only after the walk, because the walk clones its
 				// nodes while it runs.
-				root.RemoveChild(m_ControlRoot);
+				m_ControlRoot.ParentNode.RemoveChild(m_ControlRoot);
 			}
+			
+			XmlNode root = (m_doc.DocumentElement != null) ? (XmlNode)m_doc.DocumentElement : m_doc;
 			
 			// The walk visits the root first, so the map always holds an entry for ctrl.
 			root.AppendChild(m_ControlToNodeMap[ctrl] as XmlElement);
@@ -110,8 +110,8 @@ namespace BraviVia.Spezi.XmlResource
 			Control parent = ctrl.Parent;
 			
 			// Parents are visited before their children, so the parent's node is already in the
-			// map.
-			if (parent != null)
+			// map; the root control's parent is outside the walk and has none.
+			if (parent != null && m_ControlToNodeMap.Contains(parent))
 			{
 				((XmlNode)m_ControlToNodeMap[parent]).AppendChild(node);
 			}
