@@ -24,6 +24,10 @@ namespace BraviVia.Spezi.XmlResource
 			// get the root node for the document that should be informational updated with
 			// the controls properties
 			m_CtrlRoot = XmlHelper.FindNode(doc, ctrl.GetType().Name, "Name", ctrl.Name);
+			if (m_CtrlRoot == null)
+			{
+				m_CtrlRoot = XmlHelper.FindNode(doc, ctrl.GetType().FullName, "Name", ctrl.Name);
+			}
 			// Only the control whose element matches both its type name and its Name is updated;
 			// otherwise nothing in the tree is touched and false is returned.
 			if (m_CtrlRoot == null)
