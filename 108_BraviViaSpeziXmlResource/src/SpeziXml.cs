@@ -11,17 +11,16 @@ namespace BraviVia.Spezi.XmlResource
 	public class SpeziXml
 	{
 		/// <summary>
-		/// Every element of src, at any depth, is matched by tag, Name and ControlID anywhere under
-		/// dst, not only under a matching dst parent.
+		/// Every element of src, at any depth, is matched by tag and Name anywhere under dst, not
+		/// only under a matching dst parent.
 		/// </summary>
 		public static void TransferAttributesRecursive(XmlElement src, XmlElement dst)
 		{
 			// copy all attributes
 			string name = src.Name;
 			string guiname = src.GetAttribute(Keywords.Name);
-			string ctrlid = src.GetAttribute(Keywords.ControlId);
 
-			XmlElement node = XmlHelper.FindNode(dst, name, guiname, ctrlid) as XmlElement;
+			XmlElement node = XmlHelper.FindNode(dst, name, Keywords.Name, guiname) as XmlElement;
 			
 			if (node != null)
 			{
