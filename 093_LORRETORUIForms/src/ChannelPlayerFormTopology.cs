@@ -548,7 +548,9 @@ namespace LORRETOR.UI.Forms
                 channelPlayerController.SetCurrentAspectRatio();
 
             AspectRatioCollection ratios = new AspectRatioCollection();
-            OsdContainer.UpdateAspectRatio(ratios.GetCurrentAspectRatio().AsString);
+            AspectRatio ratio = ratios.GetCurrentAspectRatio();
+            if (ratio != null)
+                OsdContainer.UpdateAspectRatio(ratio.AsString);
 
             ChannelSwitched(null, true);   // To update the aspect ratio in OSD
             playerArranger.ApplyAspectRatio(aRatio);
