@@ -314,8 +314,9 @@ namespace LORRETOR.Controller.Media
 			// always counts as a change and raises CurrentItemChanged, even when it equals the old
 			// one.
 			SetCurrentIndex(INVALID_INDEX);
-			// The CurrentIndex setter stores a play-order position, not an itemsList index.
-			CurrentIndex = aCurrentIndex;
+			// The CurrentIndex setter stores a play-order position, so the itemsList index is
+			// turned into its position first.
+			CurrentIndex = indexesPermutation.IndexOf(aCurrentIndex);
 		}
 
 		public void SetCurrentItem(IItem anItem)
