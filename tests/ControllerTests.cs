@@ -95,6 +95,8 @@ namespace MediaCenter.Tests
 			{
 				music.Playlist.SetCurrentItem(music.Playlist[i]);
 				Assert.Same(music.Playlist[i], music.Playlist.CurrentItem);
+				music.Playlist.ResetCurrentIndex(i);
+				Assert.Same(music.Playlist[i], music.Playlist.CurrentItem);
 			}
 			music.Playlist.Shuffle = false;
 
