@@ -267,6 +267,16 @@ namespace MediaCenter.Tests
 			button.Text = "Changed";
 			Assert.True(new ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new PropertyHelper()));
 			Assert.Equal("Go", button.Text);
+
+			// the skin library's own updaters, on the same input
+			doc = new XmlDocument();
+			Assert.True(new BraviVia.Spezi.XmlResource.XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new BraviVia.Spezi.Themes.PropertyHelper()));
+			button.Text = "Go";
+			Assert.True(new BraviVia.Spezi.XmlResource.XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new BraviVia.Spezi.Themes.PropertyHelper()));
+			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+			button.Text = "Changed";
+			Assert.True(new BraviVia.Spezi.XmlResource.ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new BraviVia.Spezi.Themes.PropertyHelper()));
+			Assert.Equal("Go", button.Text);
 			form.Dispose();
 		}
 	}
