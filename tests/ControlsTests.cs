@@ -31,6 +31,18 @@ namespace MediaCenter.Tests
 			public void Key(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
 		}
 
+		class PaintCountBox : BraviVia.BaseControls.GalrozaTextBox
+		{
+			public int Paints;
+			protected override void WndProc(ref Message m)
+			{
+				// Hiding after 50 paints ends a repaint loop, so the test fails rather than hangs.
+				if (m.Msg == 0x000F && ++Paints == 50)
+					Visible = false;
+				base.WndProc(ref m);
+			}
+		}
+
 		static Bitmap Solid(Color color, int width, int height)
 		{
 			Bitmap b = new Bitmap(width, height);
@@ -67,6 +79,10 @@ namespace MediaCenter.Tests
 			Assert.Equal(Color.Lime.ToArgb(), Pixel(button, 50, 2));
 			button.Up(Keys.Enter);
 			Assert.Equal(1, clicks);
+			button.IgnoreSpaceKey = false;
+			button.Down(Keys.Space);
+			button.Up(Keys.Space);
+			Assert.Equal(2, clicks);
 			button.Enabled = false;
 			Assert.Equal(Color.Gray.ToArgb(), Pixel(button, 50, 2));
 			form.Close();
@@ -105,6 +121,8 @@ namespace MediaCenter.Tests
 			Assert.Equal("item12", rows.SelectedItem);
 			model.RemoveAt(0);
 			Assert.Equal("item12", rows.SelectedItem);
+			model.Remove("item1");
+			Assert.Equal("item12", rows.SelectedItem);
 		}
 
 		[Fact]
@@ -120,11 +138,34 @@ namespace MediaCenter.Tests
 			for (int i = 0; i < 20; i++)
 				root.Nodes.Add("Child " + i);
 			tree.AddToScrollContainer(container);
+			int expanded = 0, collapsed = 0;
+			tree.AfterExpand += delegate { expanded++; };
+			tree.AfterCollapse += delegate { collapsed++; };
 			root.Expand();
 			Assert.Equal(21 * tree.ItemHeight, tree.Height);
 			Assert.True(container.HasVScrollBar);
 			root.Collapse();
 			Assert.Equal(tree.ItemHeight, tree.Height);
+			Assert.Equal(1, expanded);
+			Assert.Equal(1, collapsed);
+			form.Close();
+		}
+
+		[Fact]
+		public void TextBoxPaintSettlesWhenShown()
+		{
+			Form form = new Form();
+			form.Show();
+			PaintCountBox box = new PaintCountBox();
+			box.Size = new Size(100, 20);
+			box.Text = "Hello";
+			form.Controls.Add(box);
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.True(box.Paints < 50);
 			form.Close();
 		}
 
@@ -166,6 +207,77 @@ namespace MediaCenter.Tests
 				Assert.Equal((theme == zip ? Color.Green : Color.Blue).ToArgb(), Pixel(button, 40, 2));
 			}
 			form.Close();
+		}
+
+		[Fact]
+		public void ThemeFromAZipTakesImagesFromNestedFoldersAndSkipsComments()
+		{
+			string zip = Path.Combine(TestFiles.NewFolder(), "nested.zip");
+			using (ZipOutputStream z = new ZipOutputStream(File.Create(zip)))
+			{
+				z.PutNextEntry(new ZipEntry("theme.xml"));
+				byte[] xml = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.BaseControls.Themes\"?><ButtonRenderer Name=\"NestedTheme\" Style=\"StretchedImage\" Image=\"img/red/button.png\"><!-- red button --></ButtonRenderer>");
+				z.Write(xml, 0, xml.Length);
+				z.PutNextEntry(new ZipEntry("img/"));
+				z.PutNextEntry(new ZipEntry("img/red/button.png"));
+				MemoryStream png = new MemoryStream();
+				Solid(Color.Red, 20, 20).Save(png, System.Drawing.Imaging.ImageFormat.Png);
+				z.Write(png.ToArray(), 0, (int)png.Length);
+			}
+			PropertyHelper helper = new PropertyHelper();
+			helper.ImageLocations.Add(zip);
+			XmlDocument doc = new XmlDocument();
+			using (Stream s = ArchiveManager.GlobalInstance.OpenRead(Path.Combine(zip, "theme.xml")))
+				doc.Load(s);
+			XmlObjectBuilder builder = new XmlObjectBuilder();
+			builder.PropertyHelper = helper;
+			builder.XmlNamespaceMapping = new XmlNamespaceMapping(doc);
+			ButtonRenderer renderer = (ButtonRenderer)builder.CreateObjectTree(doc.DocumentElement);
+			Assert.Equal("NestedTheme", renderer.Name);
+			Theme.GlobalInstance.SetObject(typeof(IButtonRenderer), renderer.Name, renderer);
+			Form form = new Form();
+			form.Show();
+			BraviVia.BaseControls.GalrozaButton button = new BraviVia.BaseControls.GalrozaButton();
+			button.Size = new Size(80, 30);
+			form.Controls.Add(button);
+			button.ThemeItemID = renderer.Name;
+			Assert.Equal(Color.Red.ToArgb(), Pixel(button, 40, 2));
+			form.Close();
+		}
+
+		[Fact]
+		public void ControlOnAFormSavedToANewXmlDocumentUpdatedAndReadBack()
+		{
+			Form form = new Form();
+			Panel panel = new Panel();
+			panel.Name = "panel1";
+			form.Controls.Add(panel);
+			Button button = new Button();
+			button.Name = "button1";
+			button.Text = "OK";
+			panel.Controls.Add(button);
+
+			XmlDocument doc = new XmlDocument();
+			Assert.True(new XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new PropertyHelper()));
+			button.Text = "Go";
+			Assert.True(new XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new PropertyHelper()));
+			Assert.NotNull(doc.DocumentElement);
+			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+
+			button.Text = "Changed";
+			Assert.True(new ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new PropertyHelper()));
+			Assert.Equal("Go", button.Text);
+
+			// the skin library's own updaters, on the same input
+			doc = new XmlDocument();
+			Assert.True(new BraviVia.Spezi.XmlResource.XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new BraviVia.Spezi.Themes.PropertyHelper()));
+			button.Text = "Go";
+			Assert.True(new BraviVia.Spezi.XmlResource.XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new BraviVia.Spezi.Themes.PropertyHelper()));
+			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+			button.Text = "Changed";
+			Assert.True(new BraviVia.Spezi.XmlResource.ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new BraviVia.Spezi.Themes.PropertyHelper()));
+			Assert.Equal("Go", button.Text);
+			form.Dispose();
 		}
 	}
 }

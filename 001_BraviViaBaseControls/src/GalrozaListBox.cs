@@ -532,6 +532,16 @@ namespace BraviVia.BaseControls
 				new ThemeChangedHandler( this.OnThemeChanged );
 		}
 
+		protected override void Dispose( bool disposing )
+		{
+			if ( disposing )
+			{
+				Theme.GlobalInstance.ThemeChanged -=
+					new ThemeChangedHandler( this.OnThemeChanged );
+			}
+			base.Dispose( disposing );
+		}
+
 		///////////////////////////////////////////////////////////////////////
 
 		[
@@ -1118,6 +1128,8 @@ namespace BraviVia.BaseControls
 
 		protected override void OnSelectedIndexChanged( EventArgs e )
 		{
+			base.OnSelectedIndexChanged( e );
+
 			if ( SelectedIndexChanged != null )
 			{
 				SelectedIndexChanged( this, e );

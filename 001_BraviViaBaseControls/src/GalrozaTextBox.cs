@@ -58,8 +58,11 @@ namespace BraviVia.BaseControls
 						break;
 					case (int)WM.PAINT:
 						// Painting the overlay makes the text box repaint, and that repaint builds
-						// the overlay image again.
-						this.Parent.Invalidate();
+						// the overlay image again, unless this paint shows a newly built image.
+						if (m_TextBox.m_bOverlayImageSet)
+							m_TextBox.m_bOverlayImageSet = false;
+						else
+							this.Parent.Invalidate();
 						break;
 				}
 				base.WndProc (ref m);
@@ -74,6 +77,7 @@ namespace BraviVia.BaseControls
 		private RedirectingPicture myPictureBox;
 		private System.Windows.Forms.Timer caretTimer;
 		private bool m_bInWndProc = false;
+		private bool m_bOverlayImageSet = false;
 		private bool caretState  = true;
 		private bool isPaintedOnce = false;
 		private bool keyDown  = false;
@@ -524,8 +528,8 @@ namespace BraviVia.BaseControls
 				if (Focused && caretState)
 				{
 					Point pt   = FindCaret();
-					Pen   struPen   = new Pen( ForeColor, CaretWidth );
-					graphics.DrawLine(struPen, pt.X, pt.Y + 1, pt.X, pt.Y + Font.Height);
+					using (Pen struPen = new Pen( ForeColor, CaretWidth ))
+						graphics.DrawLine(struPen, pt.X, pt.Y + 1, pt.X, pt.Y + Font.Height);
 				}
 			}
 
@@ -564,8 +568,9 @@ namespace BraviVia.BaseControls
 					else if (strText.EndsWith("\n"))
 						strText += 'Y';				// No empty lines at end of text in GDI+
 
-					StringFormat fmt = new StringFormat(Multiline ? 0 : StringFormatFlags.NoWrap);
-					SizeF sz = g.MeasureString(strText, Font, rc.Size, fmt);
+					SizeF sz;
+					using (StringFormat fmt = new StringFormat(Multiline ? 0 : StringFormatFlags.NoWrap))
+						sz = g.MeasureString(strText, Font, rc.Size, fmt);
 					Size TextSize = Size.Ceiling(sz);
 					int yDiff = rc.Height - TextSize.Height;
 					// Centre rounds the shift up by half. For example, a spare height of 7 gives a
@@ -575,8 +580,15 @@ namespace BraviVia.BaseControls
 				}
 			}
 
+			bmpNewRegularBmp.Dispose();
+			imgAttr.Dispose();
+
 			// Show the result in the overlay picture
+			Image oldImage = myPictureBox.Image;
+			m_bOverlayImageSet = true;
 			myPictureBox.Image = bmp;
+			if (oldImage != null)
+				oldImage.Dispose();
 		}
 
 		#endregion Paint

@@ -76,6 +76,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         // The count is taken before the loop. The loop stops right after RemoveAt, so shifted
         // indices are never read.
         int size = m_aEventSinkHelpers.Count;
@@ -138,6 +140,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -196,6 +200,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -254,6 +260,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -312,6 +320,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
@@ -370,6 +380,8 @@ namespace Interop.TaldeVel
       System.Threading.Monitor.Enter(this);
       try
       {
+        if (m_aEventSinkHelpers == null)
+          return;
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {

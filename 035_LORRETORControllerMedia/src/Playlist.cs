@@ -314,8 +314,9 @@ namespace LORRETOR.Controller.Media
 			// always counts as a change and raises CurrentItemChanged, even when it equals the old
 			// one.
 			SetCurrentIndex(INVALID_INDEX);
-			// The CurrentIndex setter stores a play-order position, not an itemsList index.
-			CurrentIndex = aCurrentIndex;
+			// The CurrentIndex setter stores a play-order position, so the itemsList index is
+			// turned into its position first.
+			CurrentIndex = indexesPermutation.IndexOf(aCurrentIndex);
 		}
 
 		public void SetCurrentItem(IItem anItem)
@@ -325,7 +326,7 @@ namespace LORRETOR.Controller.Media
 				// This compares with Equals, whereas FindItemIndex compares references.
 				if (this[i].Equals(anItem))
 				{
-					SetCurrentIndex(i);
+					SetCurrentIndex(indexesPermutation.IndexOf(i));
 					return;
 				}
 			}
@@ -353,6 +354,7 @@ namespace LORRETOR.Controller.Media
 			}
 			if (Count < itemsNumber) itemsNumber = Count;
 
+			int oldCurrentIndex = CurrentIndex;
 			// If the current item falls within the removed range, the selection is cleared and no
 			// event is raised.
 			if (CurrentIndex >= 0 && CurrentIndex <= itemsNumber)
@@ -363,6 +365,8 @@ namespace LORRETOR.Controller.Media
 			indexesPermutation = new ArrayList(Count);
 			indexesPermutation.AddRange(itemsList);
 			DoShuffle();
+			if (currentIndexPermutation != INVALID_INDEX)
+				currentIndexPermutation = indexesPermutation.IndexOf(oldCurrentIndex - itemsNumber);
 		}
 
 		internal int FindItemIndex(IItem anItem)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Resources;
+using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Design;
@@ -47,16 +48,24 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 				}
 
 				// Image.FromStream needs its stream alive for the image's lifetime; this one is
-				// disposed on return.
-				return Image.FromStream(stream, false, false);
+				// disposed on return, so a copy that owns its own pixel data is returned.
+				using (Image image = Image.FromStream(stream, false, false))
+					return new Bitmap(image);
 			}
 		}
 
 		Image _GetImageFromResource(string name)
 		{
 			// namespace must be included
-			ResourceManager rm = new ResourceManager(typeof(Image));
-			return rm.GetObject(name) as Image;
+			Assembly asm = Assembly.GetEntryAssembly() ?? typeof(ImageConverter).Assembly;
+			using(Stream stream = asm.GetManifestResourceStream(name))
+			{
+				if (stream == null)
+					return null;
+
+				using (Image image = Image.FromStream(stream, false, false))
+					return new Bitmap(image);
+			}
 		}
 
 		/// <summary>
