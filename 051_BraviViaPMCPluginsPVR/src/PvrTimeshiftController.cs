@@ -19,6 +19,7 @@ namespace BraviVia.PMC.Plugins.PVR
     public void Dispose()
     {
       _buffer = null;
+      _timeshiftControl = null;
       _pvrHook = null;
     }
 
