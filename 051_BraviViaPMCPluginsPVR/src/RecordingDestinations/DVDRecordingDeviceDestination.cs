@@ -205,6 +205,8 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingDestinations
 				PTrace.D1(PTraceConfig.RecorderTraceModule, "D2D recording prepared");
 			}
 
+			if (dvdDest == null) return;
+
 			PTrace.D1(PTraceConfig.RecorderTraceModule, "D2D recording starting");
 			_discMaker.StartStreaming();
 			// The timer only polls the streaming status every UpdateTimerDelay ms. StopRecording
