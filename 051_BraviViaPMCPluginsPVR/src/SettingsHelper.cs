@@ -153,8 +153,10 @@ namespace BraviVia.PMC.Plugins.PVR
 			try
 			{
 				object obj = GetValue(name, subkeyname);
-				// A missing value is null, and Convert.ToInt32(null) gives 0, not def. Only a
-				// value that cannot be converted returns def.
+				// A missing value is null and returns def, as does a value that cannot be
+				// converted.
+				if(obj == null)
+					return def;
 				return Convert.ToInt32(obj);
 			}
 			catch
