@@ -78,10 +78,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			if(decoder == null)
 				return null;
 
-			// _pvrHook is not read through the PvrHook property here. This relies on TeletextHook
-			// having created it when _teletextHook was first built. After Disconnect, _pvrHook is
-			// null while _teletextHook is not, and this line throws.
-			decoder.Pvr = _pvrHook.Pvr;
+			// The hook is read through the PvrHook property, so it is built again when
+			// Disconnect has dropped it while _teletextHook is still cached.
+			decoder.Pvr = this.PvrHook.Pvr;
 			decoder.Channel = PvrChannelManager.Instance.GetChannel( _pvrComponent, channel );
 			// Pvr, channel and level are set again on every call, because the single cached
 			// decoder is shared by all channels.
@@ -100,7 +99,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if(decoder == null)
 				return null;
 
-			decoder.Pvr = _pvrHook.Pvr;
+			decoder.Pvr = this.PvrHook.Pvr;
 			decoder.Channel = PvrChannelManager.Instance.GetChannel( _pvrComponent, channel );
 			decoder.Level = Level;
 
@@ -117,7 +116,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if(decoder == null)
 				return null;
 
-			decoder.Pvr = _pvrHook.Pvr;
+			decoder.Pvr = this.PvrHook.Pvr;
 			decoder.Channel = PvrChannelManager.Instance.GetChannel( _pvrComponent, channel );
 			decoder.Level = Level;
 
@@ -135,7 +134,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if(decoder == null)
 				return 0;
 
-			decoder.Pvr = _pvrHook.Pvr;
+			decoder.Pvr = this.PvrHook.Pvr;
 			decoder.Channel = PvrChannelManager.Instance.GetChannel( _pvrComponent, channel );
 			decoder.Level = Level;
 
@@ -154,7 +153,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			if(decoder == null)
 				return 0;
 
-			decoder.Pvr = _pvrHook.Pvr;
+			decoder.Pvr = this.PvrHook.Pvr;
 			decoder.Channel = PvrChannelManager.Instance.GetChannel( _pvrComponent, channel );
 			decoder.Level = Level;
 
