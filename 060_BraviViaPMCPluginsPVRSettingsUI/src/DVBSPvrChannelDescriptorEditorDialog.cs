@@ -78,7 +78,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			InitializeComponent();
 
 			numericUpDownFrequency.Increment = 160;
-			numericUpDownFrequency.Maximum = 1000000;
+			numericUpDownFrequency.Maximum = 12750000;
 			numericUpDownFrequency.Minimum = 30000;
 
             // These PID boxes are read-only here but are still parsed back in UpdateValues, so
@@ -141,6 +141,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			InitializeMediaType();
 			InitializePolarisation();
 			InitializeOther();
+			UpdateFrequency();
 
 			_skipUpdateTuner = false;
 			_handleFrequencyEvents = false;
@@ -802,7 +803,14 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 				var selectedMediaItemTypeItem = comboBoxMediaType.SelectedItem as TranslatedListViewItem;
 				if ( selectedMediaItemTypeItem != null )
 					_editor.MediaType = (MediaItemType)Enum.Parse( typeof( MediaItemType ), selectedMediaItemTypeItem.Value );
+				var selectedPolarisationItem = comboBoxPolarisation.SelectedItem as TranslatedListViewItem;
+				if ( selectedPolarisationItem != null )
+					_editor.Polarisation = (Polarisation)Enum.Parse( typeof( Polarisation ), selectedPolarisationItem.Value );
+				var selectedLNBItem = comboBoxLNB.SelectedItem as TranslatedListViewItem;
+				if ( selectedLNBItem != null )
+					_editor.DiSEqCType = (DiSEqCType)Enum.Parse( typeof( DiSEqCType ), selectedLNBItem.Value );
 				_editor.Frequency = (int)numericUpDownFrequency.Value;
+				_editor.SymbolRate = Int32.Parse( textBoxSymbolRate.Text );
 				_editor.ServiceId = Int32.Parse( textBoxServiceID.Text );
 				_editor.TransportStreamId = Int32.Parse( textBoxTSID.Text );
 				_editor.OriginalNetworkId = Int32.Parse(textBoxONID.Text);
@@ -814,6 +822,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			catch
 			{
 				numericUpDownFrequency.Value = (int)_editor.Frequency;
+				textBoxSymbolRate.Text = _editor.SymbolRate.ToString();
 				textBoxServiceID.Text = _editor.ServiceId.ToString();
 				textBoxTSID.Text = _editor.TransportStreamId.ToString();
 				textBoxONID.Text = _editor.OriginalNetworkId.ToString();
