@@ -137,7 +137,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
         private void PvrChannelDescriptorEditorDialog_Closing(object sender, CancelEventArgs e)
         {
-            this.Player.ShutdownPlayer();
+            DisconnectSignalProperties();
+            if (this.Player != null)
+                this.Player.ShutdownPlayer();
             // Removing the player from the panel keeps the form's disposal from disposing the
             // shared player, since Controls.Clear does not dispose the removed controls.
             this.panelPreviewFrame.Controls.Clear();
@@ -885,7 +887,10 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 				UpdateCountryCode();
 				// The band list is rebuilt and the band is re-selected from the current frequency
 				// before the tuner is re-tuned with the new country.
+				bool handleFrequencyEvents = _handleFrequencyEvents;
+				_handleFrequencyEvents = true;
 				InitializeBands();
+				_handleFrequencyEvents = handleFrequencyEvents;
 				UpdateTuner();
 			}			
 		}
