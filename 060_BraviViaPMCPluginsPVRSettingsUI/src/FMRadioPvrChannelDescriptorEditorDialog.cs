@@ -567,7 +567,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
 				this.UpdateCountryCode();
 				this.UpdateTuner();
 				// Rebuilds the band list, because the band set depends on the country code.
+				_handleFrequencyEvents = true;
 				this.InitializeBands();
+				_handleFrequencyEvents = false;
 
 				this.UpdateTuner();
 			}
