@@ -683,7 +683,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI {
           // tuner, is rebuilt. The second call tunes to whatever frequency the rebuilt controls
           // leave.
           UpdateTuner();
+          _handleFrequencyEvents = true;
           InitializeBands();
+          _handleFrequencyEvents = false;
           UpdateTuner();
         }
       }
