@@ -101,9 +101,9 @@ namespace BraviVia.PMC.Plugins.Record
 			get
 			{
 				// Returns the file name only while the helper's Result is still null; once a
-				// result exists this yields null.
+				// result exists this yields that result.
 				if (_recorderHelper.Result != null)
-					return null;
+					return _recorderHelper.Result;
 				
 				return _recorderHelper.RecordingFileName;
 			}
