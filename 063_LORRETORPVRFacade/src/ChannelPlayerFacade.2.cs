@@ -89,6 +89,7 @@ namespace LORRETOR.PVR.Facade
 
             // Save changes
             internalTask.Commit();
+            newTask = false;
 
             return true;
         }
@@ -679,7 +680,15 @@ namespace LORRETOR.PVR.Facade
                 // handler is removed from the old object before the swap and added to whatever
                 // object is current afterwards.
                 internalTask.PropertyChange -= new PropertyChangeEventHandler(OnPropertyChanged);
-                ReloadInternalTask();
+                Unlock();
+                try
+                {
+                    ReloadInternalTask();
+                }
+                finally
+                {
+                    Lock();
+                }
                 internalTask.PropertyChange += new PropertyChangeEventHandler(OnPropertyChanged);
             }
             catch (Exception ex)
@@ -715,7 +724,15 @@ namespace LORRETOR.PVR.Facade
                 // This swaps internalTask for the stored instance. Afterwards, == and GetHashCode
                 // no longer match other wrappers that still hold the old object.
                 internalTask = Query.GetSingleInstance(internalTask.ObjectID) as SchedulerRecordTask;
-                ReadInternalTask();
+                Unlock();
+                try
+                {
+                    ReadInternalTask();
+                }
+                finally
+                {
+                    Lock();
+                }
             }
             catch (Exception ex)
             {
