@@ -200,10 +200,13 @@ namespace LORRETOR.PVR.Facade
                             {
                                 Logger.GetLogger().Error("Failed to iterate through the ids list: " + e.Message);
                             }
-                            this.idsList.Clear();
-                            // Not in a finally: a throw from the null notification in the catch
-                            // would leave the monitor held.
-                            Monitor.Exit(this);
+                            finally
+                            {
+                                this.idsList.Clear();
+                                // In a finally: a throw from the null notification in the catch
+                                // cannot leave the monitor held.
+                                Monitor.Exit(this);
+                            }
                         }
                     }
                     break;
