@@ -427,6 +427,7 @@ namespace LORRETOR.PVR.Facade
 			if (newTask)
 			{
 				internalTask.Create();
+				newTask = false;
 			}
 			WriteInternalTask();
 			internalTask.Commit();
