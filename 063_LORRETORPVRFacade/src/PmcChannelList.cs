@@ -279,6 +279,8 @@ namespace LORRETOR.PVR.Facade
 			}
 
 			int index = GetIndexOf( aChannel );
+			if( index < 0 )
+				index = 0;
 			if( index < channelList.Count )
 			{
 				++index;
