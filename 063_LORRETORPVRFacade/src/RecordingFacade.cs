@@ -64,7 +64,7 @@ namespace LORRETOR.PVR.Facade
 				logger.Error( "Failed to acquire the persistence manager for recording tasks." );
 			}
 			// Loads the initial task list. The events sink is not created yet, so change
-			// notifications before InitializeEventsSink would fail on a null sink.
+			// notifications before InitializeEventsSink are skipped.
 			OnRecordingTasksChanged( null );
 		}
 
@@ -615,11 +615,14 @@ namespace LORRETOR.PVR.Facade
 		}
 
 		/// <summary>
-		/// Called from the persistence watcher; the ID is queued on the sink and a window message
-		/// is posted so the reload runs on the sink's thread rather than the watcher's.
+		/// Called from the persistence watcher; once the sink exists, the ID is queued on it and a
+		/// window message is posted so the reload runs on the sink's thread rather than the watcher's.
 		/// </summary>
 		private void OnOOFRecordingTasksChanged( object sender, ObjectPersistencyEventArgs e )
 		{
+			if (m_EventsSinkControl == null)
+				return;
+
 			if (e != null)
 				m_EventsSinkControl.AddId(e.ObjectID);
 
