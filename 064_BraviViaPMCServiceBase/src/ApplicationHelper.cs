@@ -37,9 +37,15 @@ namespace BraviVia.PMC.Service.Base
 				string rootKeyName = SettingsManager.RegistryAccess.PcleRootKeyName;
 				SettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
 				
-				string devInitExe = SettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
-
-				SettingsManager.RegistryAccess.PcleRootKeyName = rootKeyName;
+				string devInitExe;
+				try
+				{
+					devInitExe = SettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
+				}
+				finally
+				{
+					SettingsManager.RegistryAccess.PcleRootKeyName = rootKeyName;
+				}
 
 				devInitExe += @"\Programs\PclePvr\DeviceInstall.exe";
 
