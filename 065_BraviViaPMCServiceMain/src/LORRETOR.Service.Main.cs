@@ -617,11 +617,18 @@ namespace BraviVia.PMC.Service.Main
 				if ( val == null )
 				{
 					// create priority key entry
-					rkey = Registry.LocalMachine.CreateSubKey( "Software\\Elreno Systems\\MediaCenter" );
-					if ( rkey != null )
+					try
 					{
-						rkey.SetValue( "PMCS.ProcessPriority", ProcessPriorityClass.AboveNormal.ToString() );
-						rkey.Close();
+						rkey = Registry.LocalMachine.CreateSubKey( "Software\\Elreno Systems\\MediaCenter" );
+						if ( rkey != null )
+						{
+							rkey.SetValue( "PMCS.ProcessPriority", ProcessPriorityClass.AboveNormal.ToString() );
+							rkey.Close();
+						}
+					}
+					catch ( Exception ex )
+					{
+						PTrace.DERR( PTraceConfig.DefaultTraceModule, ex );
 					}
 					return;
 				}
