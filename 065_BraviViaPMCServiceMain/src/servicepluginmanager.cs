@@ -249,6 +249,7 @@ namespace BraviVia.PMC.Service.Main
 
 			// The hardware timer is set as well as the scheduled task, but only the task's result
 			// is returned.
+			RemoveWakeupTask();
 			AddWakeupTaskHardware(wakeupTime);
 			return AddWakeupTaskWithMSTask(wakeupTime);
 		}
