@@ -114,7 +114,13 @@ namespace BraviVia.PMC.Service.Notification
                 Show();
             }
 
-            // Any timer already held here is overwritten without being stopped.
+            // Any timer already held here is stopped and released first.
+            if (_fadeTimer != null)
+            {
+                _fadeTimer.Stop();
+                _fadeTimer.Dispose();
+                _fadeTimer = null;
+            }
             _fadeTimer = new Timer();
             _fadeTimer.Interval = 5;
             _fadeTimer.Tick += new EventHandler(FadeIn_Tick);
