@@ -55,9 +55,8 @@ namespace BraviVia.PMC.Service.Plugin.EPG.TitanTV
         private string _path = null;
         /// <summary>
         /// Resolved once and cached. A registry value is used only if it names an existing
-        /// directory, else it falls back to the temp folder plus "PMC". That fallback is not
-        /// created here, so Directory.GetFiles and the watcher's Path setter will throw if it does
-        /// not exist.
+        /// directory, else it falls back to the temp folder plus "PMC". That fallback is created
+        /// here if it does not exist yet.
         /// </summary>
         private string Path
         {
@@ -84,6 +83,7 @@ namespace BraviVia.PMC.Service.Plugin.EPG.TitanTV
                     if (_path == null)
                     {
                         _path = System.IO.Path.GetTempPath() + "PMC";
+                        Directory.CreateDirectory(_path);
                     }
                 }
                 return _path;
@@ -291,10 +291,9 @@ namespace BraviVia.PMC.Service.Plugin.EPG.TitanTV
                     doc.Load(reader);
 
                     Log.WriteLine("C:\\PMCS_TitanTV.txt", "get root node for program");
-                    // Assumes the first node is the root element. A leading XML declaration or
-                    // comment makes root null, and the resulting exception is reported as a
-                    // generic error.
-                    XmlElement root = doc.FirstChild as XmlElement;
+                    // Uses the document element as the root, skipping any leading XML
+                    // declaration or comment.
+                    XmlElement root = doc.DocumentElement;
                     foreach (XmlElement node in root.ChildNodes)
                     {
                         if (node.Name == "program")
