@@ -440,7 +440,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 					obj.Task.SuspendedNextRun = false;
 					obj.Task.Commit();
 
-					if (raskAsRecordTask != null)
+					if (raskAsRecordTask != null && raskAsRecordTask.Channel != null)
 					{
 						// announce
 						EventManager.Instance.SendMessage("Command.Notification", "Warning:@taskmissed.recording;" + raskAsRecordTask.Channel.Name + ";" + raskAsRecordTask.StartTime.ToLocalTime().ToString());
