@@ -93,6 +93,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		{
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void Start()
 		{
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "Start Scheduler");
@@ -124,6 +125,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			StartTimer();
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void Stop()
 		{
 			StopTimer();
@@ -167,6 +169,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		/// Returns true during an ongoing shutdown. Otherwise returns false while any executor is
 		/// running or a due record task is pending.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public bool AllowShutdown()
 		{
 			if (ApplicationHelper.ShutdownRunning)
@@ -269,6 +272,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			_schedulerObjects.Add(new ScheduleExecutor(task));
 		}
 		
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void OnObjectCreateDetected(object sender, ObjectPersistencyEventArgs args)
 		{
 			// A create event for an ID that is already known is only logged and ignored, so no
@@ -290,6 +294,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			StartTimerSetup(true);
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void OnObjectChangeDetected(object sender, ObjectPersistencyEventArgs args)
 		{
 			ScheduleExecutor executor = _schedulerObjects.GetScheduleExecutor(args.ObjectID);
@@ -310,6 +315,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			StartTimer();
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void OnObjectDeleteDetected(object sender, ObjectPersistencyEventArgs args)
 		{
 			ScheduleExecutor executor = _schedulerObjects.GetScheduleExecutor(args.ObjectID);
@@ -351,9 +357,9 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		}
 
 		/// <summary>
-		/// Runs on a timer thread, so RunImmediateTasks and StartTimer can run in parallel with
-		/// other event handlers.
+		/// Runs on a timer thread and is synchronized with the other event handlers.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void _startTimerDelayTimer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			_startTimerDelayTimer.Stop();
@@ -375,6 +381,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		/// After a clock change the due times are recomputed from scratch, and RunImmediate tasks
 		/// get a chance to start.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void SystemEvents_TimeChanged(object sender, EventArgs e)
 		{
 			PTrace.D1(PTraceConfig.DefaultTraceModule, "SystemEvent.TimeChanged catched");
@@ -565,6 +572,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			return nextRunTime;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void _timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			StopTimer();
@@ -659,6 +667,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			MemoryHelper.CollectMemory();
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void OnIPCMessage_Run(object sender, IPCMessage message)
 		{
 			SchedulerRecordTaskObjectID schedulerId = new SchedulerRecordTaskObjectID();
@@ -681,6 +690,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 			}
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private void OnIPCMessage_Stop(object sender, IPCMessage message)
 		{
 			SchedulerRecordTaskObjectID schedulerId = new SchedulerRecordTaskObjectID();
@@ -760,6 +770,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 		/// <summary>
 		/// Reinitialization is refused while any executor is running.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private bool CanRunInitialize()
 		{
 			foreach (ScheduleExecutor executor in _schedulerObjects)
