@@ -124,26 +124,25 @@ namespace BraviVia.PMC.Service.Settings
 
 				// Hidden parts add nothing, so in Minute mode the result holds only minutes.
 				// Example: 3 h 15 min gives 3*36,000,000,000 + 15*600,000,000 ticks.
-				if(comboBoxWeekDay.Visible)
+				if(_mode == TimeEditMode.Weekday)
 				{
 					// With no day selected, SelectedItem is null and the day part stays 0.
 					try
 					{
 						DayOfWeek dow = (comboBoxWeekDay.SelectedItem as DayItem).Day;
-						// A tick is 100 ns, so one day is 864,000,000,000 ticks and the day part
-						// adds (int)dow of these.
-						ticks += (int)dow * 864000000000; //1000000*60*60*24;
+						// A tick is 100 ns, so one day is 864,000,000,000 ticks; tick 0 is a Monday,
+						// so the day part adds the days from Monday to dow.
+						ticks += (((int)dow + 6) % 7) * 864000000000; //1000000*60*60*24;
 					}
 					catch
 					{
 					}
 				}
 
-				if(numericUpDownHour.Visible)
+				if(_mode != TimeEditMode.Minute)
 					ticks += ((long)numericUpDownHour.Value) * 36000000000;// 1000000*60*60
 
-				if(numericUpDownMinute.Visible)
-					ticks += ((long)numericUpDownMinute.Value) * 600000000; //1000000*60
+				ticks += ((long)numericUpDownMinute.Value) * 600000000; //1000000*60
 
 				return new DateTime(ticks);
 			}
