@@ -112,7 +112,7 @@ namespace BraviVia.PMC.Services.Config
         /// </summary>
         private void UpdatePMCS()
         {
-            if (scheduledRecordingEnabled)
+            if (scheduledRecordingEnabled || epgEnabled || dordalinEnabled)
             {
                 ServicesConfigHelper.AddPMCSToRunKey();
                 ServicesConfigHelper.StartPMCS();
