@@ -16,6 +16,7 @@ namespace BraviVia.LORRETOR.Settings.Channel.Scan {
 			// the old pages.
 			_children=new System.Collections.ArrayList();
 			AddChannelFinderConfigurations();
+			AddChannelFinderCalibration();
 		}
 
 		private void AddChannelFinderConfigurations() {
