@@ -121,6 +121,13 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 				Translate();
 
 			}
+			else if(_playerControl == null)
+			{
+				// Recreate the player disposed on deactivation.
+				_playerControl = new PlayerControl();
+				_playerControl.Dock = DockStyle.Fill;
+				this.frameControlPreview.Controls.Add( _playerControl );
+			}
 		}
 
 		private void Translate()
@@ -502,6 +509,8 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 					}
 					channel.Commit();
 					UpdateChannelView(node.Channel, node.ChannelDescriptor);
+					this.pcleButtonChannelName.Text	= channel.Name;
+					UpdateStationLogo(GetStationLogo(channel));
 				}
 			}
 		}
