@@ -53,7 +53,11 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			URLChannelDescriptorEditor	urlEditor = _editor as URLChannelDescriptorEditor;
 
 			if (urlEditor != null)
+			{
 				textBoxURL.Text = urlEditor.URL;
+				pcleRadioButtonVideo.Checked = urlEditor.MediaType == MediaItemType.Video;
+				pcleRadioButtonAudio.Checked = !pcleRadioButtonVideo.Checked;
+			}
 			// Assigning Text raises TextChanged only when the value differs, so this explicit call
 			// covers an unchanged or untouched text.
 			UpdateButtonStates();
