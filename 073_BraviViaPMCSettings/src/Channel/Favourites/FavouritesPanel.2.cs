@@ -803,6 +803,8 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 		{
 			bool allVideoFound		= false;
 			bool allAudioFound		= false;
+			bool myVideoFavouritesFound	= false;
+			bool myAudioFavouritesFound	= false;
 
 			IQueryResult list = Global.GetChannelLists();
 			if (list != null && list.Count > 0)
@@ -836,6 +838,14 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 
 							allAudioFound = true;
 						}
+						else if (aList.Name == "MyVideoFavourites")
+						{
+							myVideoFavouritesFound = true;
+						}
+						else if (aList.Name == "MyAudioFavourites")
+						{
+							myAudioFavouritesFound = true;
+						}
 					}
 					catch (Exception ex)
 					{
@@ -853,6 +863,21 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 			if (allAudioFound == false)
 			{
 				CreateChannelList("AllAudio", new ChannelQuery_AllAudio(), true, ChannelListEditMode.Editable_Ordering);
+			}
+
+			if (createMyFavourites)
+			{
+				ChannelListEditMode favouritesEditMode = ChannelListEditMode.ChannelSelectionEditable | ChannelListEditMode.OrderEditable;
+
+				if (myVideoFavouritesFound == false)
+				{
+					CreateVideoFavouritesChannelList(favouritesEditMode, true);
+				}
+
+				if (myAudioFavouritesFound == false)
+				{
+					CreateAudioChannelList(favouritesEditMode, true);
+				}
 			}
 		}
 
