@@ -1185,10 +1185,12 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 				else
 				{
 					TreeNode node = null;
-					// The data object keys entries by their exact type, so a SortedTreeNode has to
-					// be asked for under its own type.
+					// The data object keys entries by their exact type, so a SortedTreeNode or a
+					// ChannelListTreeNode has to be asked for under its own type.
 					if(e.Data.GetDataPresent(typeof(ChannelTreeView.SortedTreeNode)))
 						node = (TreeNode)e.Data.GetData(typeof(ChannelTreeView.SortedTreeNode));
+					else if(e.Data.GetDataPresent(typeof(ChannelTreeView.ChannelListTreeNode)))
+						node = (TreeNode)e.Data.GetData(typeof(ChannelTreeView.ChannelListTreeNode));
 					else if(e.Data.GetDataPresent(typeof(TreeNode)))
 						node = (TreeNode)e.Data.GetData(typeof(TreeNode));
 					if(node!=null)
@@ -1242,7 +1244,7 @@ namespace BraviVia.PMC.Settings.Channel.Favourites
 			if(e.AllowedEffect == DragDropEffects.Copy)
 			{
 				// If Effect is not set here, the drop is refused and DragDrop never fires.
-				if(e.Data.GetDataPresent(typeof(ChannelTreeView.ChannelNodeList)) || e.Data.GetDataPresent(typeof(TreeNode)))
+				if(e.Data.GetDataPresent(typeof(ChannelTreeView.ChannelNodeList)) || e.Data.GetDataPresent(typeof(TreeNode)) || e.Data.GetDataPresent(typeof(ChannelTreeView.SortedTreeNode)) || e.Data.GetDataPresent(typeof(ChannelTreeView.ChannelListTreeNode)))
 					e.Effect = DragDropEffects.Copy;
 			}
 		}
