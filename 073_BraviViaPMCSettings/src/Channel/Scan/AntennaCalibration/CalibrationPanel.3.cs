@@ -119,7 +119,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
                 // running at the moment
                 _channelFinderCalibration.StopCalibrationScan();
                 // wait for the termination of the worker thread
-                while ((_workerThread != null) && (_workerThread.ThreadState == ThreadState.Running)) Thread.Sleep( 100 );
+                while ((_workerThread != null) && _workerThread.IsAlive) Thread.Sleep( 100 );
                 _workerThread = null;
             }
 
