@@ -317,6 +317,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			{
 				pcleCheckBoxImport.Enabled = false;
 				pcleCheckBoxImport.Checked = false;
+				pcleButtonImport.Enabled = false;
 				textBoxFilename.Enabled = false;
 				textBoxFilename.Text = "";
 			}
@@ -411,8 +412,8 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			pcleCheckBoxEnable.Checked = (bool)PropertyHelper.GetValue(_lnbSettings, "Enabled");
 			pcleCheckBoxIgnoreScrambled.Checked = (bool)PropertyHelper.GetValue(_lnbSettings, "IgnoreScrambled");
 			comboBoxSatellite.Items.Clear();
-			string currentCode = (string)_satelliteCode.Value;
-			string[] codes = (string[])_satelliteCode.PossibleValues;
+			string currentCode = _satelliteCode != null ? (string)_satelliteCode.Value : null;
+			string[] codes = _satelliteCode != null ? (string[])_satelliteCode.PossibleValues : new string[0];
 			foreach (string code in codes)
 			{
 				SatelliteListViewItem lvi = new SatelliteListViewItem(code);
@@ -428,9 +429,11 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 		{
 			PropertyHelper.SetValue(_lnbSettings, "Enabled", pcleCheckBoxEnable.Checked);
 			PropertyHelper.SetValue(_lnbSettings, "IgnoreScrambled", pcleCheckBoxIgnoreScrambled.Checked);
-			// Needs a selected item. The list is filled by Restore, and it selects an entry only
+			// Written only when an item is selected. The list is filled by Restore, and it selects an entry only
 			// if its code equals the stored value.
-			_satelliteCode.Value = (comboBoxSatellite.SelectedItem as SatelliteListViewItem).Value;
+			SatelliteListViewItem selected = comboBoxSatellite.SelectedItem as SatelliteListViewItem;
+			if (selected != null)
+				_satelliteCode.Value = selected.Value;
 		}
 	}
 }
