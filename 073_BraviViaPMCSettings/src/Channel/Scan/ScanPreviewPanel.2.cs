@@ -353,6 +353,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
             this.galrozaPanel2.Controls.Add(this.galrozaProgressBarScanProgress);
             this.galrozaPanel2.Controls.Add(this.galrozaTextControlScanInfo);
             this.galrozaPanel2.Controls.Add(this.buttonStop);
+            this.galrozaPanel2.Controls.Add(this.buttonSkip);
             this.galrozaPanel2.GroupBoxCaption = "Scan.Progress";
             this.galrozaPanel2.HasOutline = true;
             this.galrozaPanel2.Location = new System.Drawing.Point(8, 248);
