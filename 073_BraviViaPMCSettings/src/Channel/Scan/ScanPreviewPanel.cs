@@ -265,6 +265,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 			this.pclePanel2.Controls.Add(this.pcleProgressBarScanProgress);
 			this.pclePanel2.Controls.Add(this.pcleTextControlScanInfo);
 			this.pclePanel2.Controls.Add(this.buttonStop);
+			this.pclePanel2.Controls.Add(this.buttonSkip);
 			this.pclePanel2.GroupBoxCaption = "Scan.Progress";
 			this.pclePanel2.HasOutline = true;
 			this.pclePanel2.Location = new System.Drawing.Point(8, 248);
