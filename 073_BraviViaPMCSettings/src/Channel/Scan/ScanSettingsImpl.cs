@@ -23,6 +23,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
       _children = new ArrayList();
 
       this.AddChannelFinderConfigurations();
+      this.AddChannelFinderCalibration();
     }
 
     #endregion
