@@ -59,6 +59,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		{
 			// The header takes the key prefix "Scan." and resolves its own texts from it.
 			panelScanWizard.Translate("Scan.");
+			this.galrozaTextInstruction.Text = Global.Translated("galrozaTextInstruction.Text");
 			// Each step's key is the control name followed by ".Text", so renaming a control means
 			// renaming its key as well.
 			this.galrozaTextStep1.Text = Global.Translated("galrozaTextStep1.Text");
