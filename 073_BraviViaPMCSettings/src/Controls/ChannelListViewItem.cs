@@ -64,10 +64,13 @@ namespace BraviVia.PMC.Settings.Controls
 
 		private void _channel_PropertyChange( object sender, PropertyChangeEventArgs args )
 		{
-			// Only name changes affect what is shown, and the name sits in column 1.
+			// Only name changes affect what is shown; the name sits in column 1, or in the item text when there is no column 1.
 			if ( args.PropertyName == "Name" )
 			{
-				SubItems[ 1 ].Text = _channel.Name;
+				if ( SubItems.Count > 1 )
+					SubItems[ 1 ].Text = _channel.Name;
+				else
+					Text = _channel.Name;
 			}
 		}
 	}
