@@ -429,12 +429,11 @@ namespace BraviVia.PMC.Settings.Controls
 				if(obj is ChannelReference)
 					channel = (obj as ChannelReference).Channel;					
 				
-				// Any entry not shown is removed from the stored list and committed. That includes
-				// null references, StateNone channels, and auxiliary channels while
-				// SkipAuxilaryChannels is true.
+				// Null references and StateNone channels are removed from the stored list and
+				// committed. Auxiliary channels hidden by SkipAuxilaryChannels are kept but not shown.
 				if( AcceptChannel(channel) == true && channel.State != ObjectState.StateNone )
 					listViewChannelList.Items.Add(new ChannelListViewItem(channel, channelIndex));
-				else			
+				else if( channel == null || channel.State == ObjectState.StateNone )
 					removeList.Add(channelIndex);
 			}
 
@@ -609,7 +608,7 @@ namespace BraviVia.PMC.Settings.Controls
 	{		
 		/// <summary>
 		/// The index goes in Text (column 0) and the name in SubItems[1]. The name-only constructor
-		/// creates no SubItems[1], and the rename handler writes to SubItems[1].
+		/// creates no SubItems[1], so the rename handler writes to Text in that case.
 		/// </summary>
 		public ChannelListViewItem(Channel channel, int index) : base()
 		{
@@ -660,7 +659,12 @@ namespace BraviVia.PMC.Settings.Controls
 		private void _channel_PropertyChange(object sender, BraviVia.OOF.PropertyChangeEventArgs args)
 		{
 			if( args.PropertyName == "Name" )
-				base.SubItems[1].Text = _channel.Name;
+			{
+				if( base.SubItems.Count > 1 )
+					base.SubItems[1].Text = _channel.Name;
+				else
+					base.Text = _channel.Name;
+			}
 		}
 
 		#endregion event handlers
