@@ -370,6 +370,10 @@ namespace BraviVia.PMC.Settings.Controls
 		/// </summary>
 		private void UpdateChannelsAllDetails()
 		{
+			for (int i = Nodes.Count - 1; i >= 0; i--)
+			{
+				if (Nodes[i] is ChannelTreeNode) Nodes.RemoveAt(i);
+			}
 			IQueryResult result = AllChannels;
 			if (result != null && result.Count > 0)
 			{
