@@ -341,6 +341,8 @@ namespace BraviVia.PMC.Settings.Controls
 				foreach (TreeNode node in this.Nodes)
 				{
 					ChannelListTreeNode channelListTreeNode = node as ChannelListTreeNode;
+					if (channelListTreeNode == null)
+						channelListTreeNode = GetExistingTreeNode(node, channelList) as ChannelListTreeNode;
 					if (channelListTreeNode != null)
 					{
 						if (channelListTreeNode.ChannelList == channelList)
