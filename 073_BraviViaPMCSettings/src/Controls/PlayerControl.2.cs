@@ -114,7 +114,7 @@ namespace BraviVia.PMC.Settings.Controls
 			// Important: timeshifting is disabled here cause we dont need two players both using the same
 			// receiver card to be open. The player control(s) have already done their job when this method is called
 			_timeshiftEnableSafe = Global.SM.GetPropertyAsBool("Timeshift.Enable", false);
-			// Restored from _timeshiftEnableSafe only in Instance_PlayerActivated.
+			// Restored from _timeshiftEnableSafe in Instance_PlayerActivated, or below when no player accepts the object.
 			Global.SM.SetPropertyAsBool("Timeshift.Enable", false);
 			
 			ArrayList alPlayer = new ArrayList();
@@ -139,6 +139,7 @@ namespace BraviVia.PMC.Settings.Controls
 				return (BraviVia.PMC.Base.Player.IPlayer[])alPlayer.ToArray(typeof(BraviVia.PMC.Base.Player.IPlayer));
 			}
 			BraviVia.QUASL.PTrace.D2("no players");
+			Global.SM.SetPropertyAsBool("Timeshift.Enable", _timeshiftEnableSafe);
 			// Callers get null, not an empty array, when no player accepts the object.
 			return null;
 		}
@@ -203,11 +204,13 @@ namespace BraviVia.PMC.Settings.Controls
 			{
 				BraviVia.QUASL.PTrace.D2("Skipped cause previously deactivated");
 				deactivatedControl = null;
+				Global.SM.SetPropertyAsBool("Timeshift.Enable", _timeshiftEnableSafe);
 				return;
 			}
 			if (IsCurrentPlayer(ctrl as BraviVia.PMC.Base.Player.IPlayer))
 			{
 				BraviVia.QUASL.PTrace.D2("skipped cause already activated");
+				Global.SM.SetPropertyAsBool("Timeshift.Enable", _timeshiftEnableSafe);
 				return;
 			}
 			
