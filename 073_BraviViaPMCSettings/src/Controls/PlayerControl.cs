@@ -77,8 +77,8 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		PTrace.D2( PTraceConfig.DefaultTraceModule, "Check for available players" ); 
 
         // Saves the user's timeshift setting and turns timeshift off while choosing.
-        // Instance_PlayerActivated writes the saved value back once a new player has been swapped
-        // in.
+        // The saved value is written back when no player accepts the object, or by
+        // Instance_PlayerActivated once a player has been activated.
         _timeshiftEnableSafe = Global.SM.GetPropertyAsBool( "Timeshift.Enable", false );
         Global.SM.SetPropertyAsBool( "Timeshift.Enable", false );
 
@@ -105,6 +105,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		else
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "no players" );
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
 			// Callers get null rather than an empty array when no player accepts the object.
 			return null;
 		}
@@ -154,11 +155,13 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "Skipped cause previously deactivated" );
 			deactivatedControl = null;
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
 			return;
 		}
 		else if( IsCurrentPlayer( newControl as IPlayer ) )
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "skipped cause already activated" );
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
 			return;
 		}
 
@@ -176,6 +179,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 			// if it is deactivated but kept open, then make sure not to close it again
 			if ( prevPlayer == newControl )
 				prevPlayer = null;
+			deactivatedControl = null;
 		}
 
 		// add new player
