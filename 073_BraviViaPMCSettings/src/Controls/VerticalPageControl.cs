@@ -111,7 +111,7 @@ namespace BraviVia.PMC.Settings.Controls
                             if (prevCtrl == null)
                             {
                                 foreach (Control control in this.Controls)
-                                    if (control is PageControl && control != page)
+                                    if (control is PageControl && control != ctrl)
                                     {
                                         prevCtrl = control;
                                         break;
@@ -169,7 +169,7 @@ namespace BraviVia.PMC.Settings.Controls
                 }
                 else i++;
             }
-            this.ResumeLayout(false);
+            this.ResumeLayout(true);
         }
 
         private void InitializeComponent()
@@ -192,7 +192,7 @@ namespace BraviVia.PMC.Settings.Controls
         private void ArrangeControls()
         {
             int count = this.Controls.Count;
-            if (count == 0)
+            if (count == 0 || this._expandedControl == null)
                 return;
 
             // The expanded page's header height is used for every collapsed page. For example, a
