@@ -1091,6 +1091,8 @@ namespace BraviVia.PMC.Settings
                 Global.SM.SetProperty("Timeshift.Path", textboxTimeshiftFilePath.Text);
 
                 UpdateTSFreeDiscSpace(textboxTimeshiftFilePath.Text);
+
+                numericMaxDuration_ValueChanged(this, EventArgs.Empty);
             }
         }
 
