@@ -1340,7 +1340,7 @@ namespace BraviVia.PMC.Settings
 			// The localized "none" label is stored as an empty string, mirroring the slide
 			// playlist.
 			string text = this.comboVisualization.Text;
-			if (this.comboVisualization.SelectedIndex != -1 && comboSlidePlaylist.Items.Count > 1)
+			if (this.comboVisualization.SelectedIndex != -1 && comboVisualization.Items.Count > 1)
 				Global.SM.SetProperty ("Music.Visualization", (text == none ? "" : text));
 		}
 
