@@ -94,7 +94,7 @@ namespace BraviVia.PMC.Settings
 			}
 			catch
 			{
-				numericSkipBack.Value = 1024;
+				numericSkipBack.Value = 10;
 			}
 			try
 			{
@@ -102,7 +102,7 @@ namespace BraviVia.PMC.Settings
 			}
 			catch
 			{
-				numericSkipForward.Value = 1024;
+				numericSkipForward.Value = 30;
 			}
 			textboxTimeshiftFilePath.Text = Global.SM.GetProperty("Timeshift.Path");
 
@@ -645,6 +645,7 @@ namespace BraviVia.PMC.Settings
 					numericMaxDuration.Value = DurationFromFileSize();
 				}
 				numericMaxFileSize.Value = fileSize;
+				Global.SM.SetProperty("Timeshift.MaxFilesize",numericMaxFileSize.Value.ToString());
 			}
 			catch
 			{
