@@ -99,11 +99,11 @@ namespace BraviVia.PMC.Settings
 					break;
 			}
 
-			// This matches against "Video.TVStandard", whereas the constructor and the change
-			// handler use "Video.Standard".
+			// This matches against "Video.Standard", the same key the constructor and the change
+			// handler use.
 			for (int i = 0; i < this.comboVideoStandard.Items.Count; ++i)
 			{
-				if ( comboVideoStandard.Items[i].ToString() == Global.SM.GetProperty("Video.TVStandard") )
+				if ( comboVideoStandard.Items[i].ToString() == Global.SM.GetProperty("Video.Standard") )
 				{
 					comboVideoStandard.SelectedIndex = i;
 					break;
