@@ -154,14 +154,18 @@ namespace BraviVia.PMC.Settings
         bool IsMinimalVersion()
         {
             string strType = "Complete";
+            string keyname = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
             try
             {
-                string keyname = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
                 BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems\MediaCenter\Install";
                 strType = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("Setup Type");
             }
             catch
             { }
+            finally
+            {
+                BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = keyname;
+            }
             if (strType.Equals("Minimal"))
                 return true;
             else
@@ -524,7 +528,7 @@ namespace BraviVia.PMC.Settings
                     string fileName = Path.Combine(Global.GetMainPathKey(), "PMC.EXE");
 
                     ProcessStartInfo procStartInfo = new ProcessStartInfo("Launcher.exe");
-                    procStartInfo.Arguments = "-f=" + fileName + " -d=4000";
+                    procStartInfo.Arguments = "-f=\"" + fileName + "\" -d=4000";
                     procStartInfo.WindowStyle = ProcessWindowStyle.Minimized;
                     procStartInfo.UseShellExecute = true;
                     System.Diagnostics.Process.Start(procStartInfo);
