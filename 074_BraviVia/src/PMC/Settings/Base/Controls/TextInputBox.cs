@@ -211,7 +211,9 @@ namespace BraviVia.PMC.Settings.Base.Controls { 	public class TextInputBox : Sys
 			_closeTimer.Stop();
 			_closeTimer = null;
 
-			this.pcleButtonOK_Click(this.pcleButtonOK, EventArgs.Empty);
+			if ( pcleButtonOK.Enabled ) {
+				this.pcleButtonOK_Click(this.pcleButtonOK, EventArgs.Empty);
+			}
 		}
 
 		private void textBoxInput_TextChanged(object sender, EventArgs e) {
