@@ -22,8 +22,8 @@ namespace BraviVia.PMC.Settings
 				// Lazy initialization
 				if(m_LanguageManager == null)
 				{
-					// When initialization fails this leaves the manager null, so the caller
-					// dereferences null.
+					// When initialization fails the manager is still created, without string
+					// resources.
 					InitializeLanguageManager();
 				}
 				return m_LanguageManager; 
@@ -55,6 +55,8 @@ namespace BraviVia.PMC.Settings
 			{
 				string s = "The language code is invalid!";
 				System.Windows.Forms.MessageBox.Show(s);
+				m_LanguageManager = LanguageManager.GetInstance();
+				m_LanguageManager.ForceEmptyString = true;
 				return false;
 			}
 
