@@ -310,12 +310,18 @@ namespace LORRETOR.Taskbar.Palette
 				if (onSetToolTip != null)
 				{
 					// WM_COPYDATA is read here as a tooltip only: lparam points to a
-					// COPYDATASTRUCT whose data is read as a null-terminated UTF-16 string, and
+					// COPYDATASTRUCT whose data is read as a UTF-16 string of at most cbData bytes,
+					// cut at the first null, and
 					// wparam is the control id. The pointer is only valid while the sender waits
 					// in its SendMessage, so the string must be copied out here and not kept as a
 					// pointer.
 					COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure((IntPtr)lparam, typeof(COPYDATASTRUCT));
-					string s = Marshal.PtrToStringUni(cds.lpData);
+					string s = Marshal.PtrToStringUni(cds.lpData, (int)cds.cbData / 2);
+					int end = s.IndexOf('\0');
+					if (end >= 0)
+					{
+						s = s.Substring(0, end);
+					}
 
 					onSetToolTip(wparam, s);
 				}
