@@ -232,7 +232,11 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer
 
 			while (i < this.Controls.Count)
 				if (this.Controls[i] != labelTitle)
+				{
+					Control control = this.Controls[i];
 					this.Controls.RemoveAt(i);
+					control.Dispose();
+				}
 				else
 					i++;
 		}
