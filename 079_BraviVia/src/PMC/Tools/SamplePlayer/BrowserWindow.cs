@@ -348,9 +348,9 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 
 			// Only the outermost call (count 1) lifts the suspension. If commits made during this
 			// rebuild raised events, ResumeUpdate runs exactly one more rebuild through Invoke.
-			if (_updateCount < 2)
-				ResumeUpdate();
 			_updateCount--;
+			if (_updateCount < 1)
+				ResumeUpdate();
 
 		}
 
