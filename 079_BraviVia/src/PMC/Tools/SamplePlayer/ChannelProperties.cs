@@ -236,6 +236,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 		private void UpdateView() 
 		{
 			textBoxName.Text = Channel.Name;
+			_stationLogoFile = Channel.StationLogoFilename;
 
 			if (Channel.StationLogoCache == null && Channel.StationLogoFilename != null) 
 			{
