@@ -593,12 +593,14 @@ namespace BraviVia.PMC.Tools.SamplePlayer
     private delegate void UpdateChannelListsDelegate();
 
     /// <summary>
-    /// Rebuilds the list from every stored ChannelList that has at least one channel. If nothing is
-    /// selected yet, the first such list becomes current. An empty or null query result leaves the
-    /// combo box empty.
+    /// Rebuilds the list from every stored ChannelList that has at least one channel. The current
+    /// list stays selected if it is still present; otherwise the first such list becomes current.
+    /// An empty or null query result leaves the combo box empty and no list current.
     /// </summary>
     public void UpdateChannelLists()
     {
+      ChannelList previous = _currentChannelList;
+      _currentChannelList = null;
       comboBoxChannelListSelect.Items.Clear();
       IQuery q = new BraviVia.OOF.Query( typeof (ChannelList));
       IQueryResult qr = q.Execute();
@@ -610,11 +612,19 @@ namespace BraviVia.PMC.Tools.SamplePlayer
       {
         if(cln.Channels.Count > 0)
         {
-          comboBoxChannelListSelect.Items.Add( new Channels.ChannelListListViewItem(cln ) );
-          if(CurrentChannelList == null)
-            CurrentChannelList = cln;
+          Channels.ChannelListListViewItem newItem = new Channels.ChannelListListViewItem(cln );
+          comboBoxChannelListSelect.Items.Add( newItem );
+          if(cln == previous)
+          {
+            _currentChannelList = cln;
+            comboBoxChannelListSelect.SelectedIndexChanged -= new System.EventHandler(this.comboBoxChannelListSelect_SelectedIndexChanged);
+            comboBoxChannelListSelect.SelectedItem = newItem;
+            comboBoxChannelListSelect.SelectedIndexChanged += new System.EventHandler(this.comboBoxChannelListSelect_SelectedIndexChanged);
+          }
         }
       }
+      if(CurrentChannelList == null && comboBoxChannelListSelect.Items.Count > 0)
+        CurrentChannelList = ((Channels.ChannelListListViewItem)comboBoxChannelListSelect.Items[0]).ChannelList;
     }
     private void comboBoxChannelListSelect_SelectedIndexChanged(object sender, System.EventArgs e)
     {
