@@ -25,7 +25,7 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor
 
 			InitializeComponent();
 
-			this.tb.Text = PropertyHelper.GetValue(obj,propertyName).ToString();
+			this.tb.Text = Convert.ToString(PropertyHelper.GetValue(obj,propertyName));
 		}
 
 		private void InitializeComponent() 
