@@ -67,8 +67,11 @@ namespace BraviVia.LORRETOR.Tools.SamplePlayer.PropertyEditor
 
 			InitializeComponent();
 
-			// This path never sets Minimum or Maximum, so the TrackBar defaults apply.
-			this.tb.Value = (int)PropertyHelper.GetValue(obj,propertyName);
+			// This path starts from the TrackBar default range, widened to hold the stored value.
+			int value = (int)PropertyHelper.GetValue(obj,propertyName);
+			this.tb.Minimum = Math.Min(this.tb.Minimum, value);
+			this.tb.Maximum = Math.Max(this.tb.Maximum, value);
+			this.tb.Value = value;
 			this.v.Text = this.tb.Value.ToString();
 		}
 
