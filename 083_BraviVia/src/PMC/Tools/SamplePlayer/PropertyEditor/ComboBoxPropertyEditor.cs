@@ -28,7 +28,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 			// With no current value the first item is selected, which raises SelectedValueChanged
 			// and writes that first choice into the property.
 			if ( _property.Value!=null )
-				cb.SelectedText = _property.Value.ToString ();
+				cb.SelectedItem = _property.Value.ToString ();
 			else
 				cb.SelectedIndex=0;
 		}
