@@ -65,10 +65,10 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 				if ( _factories==null )
 				{
 					ArrayList comp = PluginManager.Instance.FindComponents ( typeof ( IPropertyEditorFactory ) );
-					if ( comp!=null || comp.Count > 0 )
+					if ( comp!=null && comp.Count > 0 )
 						_factories = comp.ToArray ( typeof ( IPropertyEditorFactory ) ) as IPropertyEditorFactory[];
 				}
-				return _factories;		
+				return _factories!=null ? _factories : new IPropertyEditorFactory [0];		
 			}
 		}
 	}
