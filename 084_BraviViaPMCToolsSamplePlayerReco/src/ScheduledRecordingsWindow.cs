@@ -79,7 +79,17 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 		protected override void Dispose( bool disposing )
 		{
 			if (disposing)
+			{
 				if (components != null) components.Dispose();
+
+				IPersistenceManager pm = BasePersistenceManager.GetPersistenceManagerForObject(typeof(SchedulerRecordTask));
+				if (pm != null)
+				{
+					pm.ObjectCreateDetected -= new ObjectPersistencyEventHandler(this.pm_ObjectCreateDetected);
+					pm.ObjectChangeDetected -= new ObjectPersistencyEventHandler(this.pm_ObjectCreateDetected);
+					pm.ObjectDeleteDetected -= new ObjectPersistencyEventHandler(this.pm_ObjectCreateDetected);
+				}
+			}
 
 			base.Dispose (disposing);
 		}
@@ -235,7 +245,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 
 			// Did we put this one back?
 			if ( selected != -1 )
-				listView1.Items[selected].Selected = true;
+				listView1.Items[Math.Min(selected, listView1.Items.Count - 1)].Selected = true;
 
 			// The sender must be listView1, or the handler returns without updating the task view.
 			listView1_SelectedIndexChanged(listView1, null);
