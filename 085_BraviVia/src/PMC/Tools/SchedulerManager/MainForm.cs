@@ -586,9 +586,12 @@ namespace BraviVia.PMC.Tools.SchedulerManager
             // carry a channel.
             if (!(sender is ChannelMenuItem))
                 return;
-            StreamWriter sw = new StreamWriter("C:\\temp\\testchannelrecord_init.log");
-            sw.WriteLine("Button Clicked at: " + (DateTime.Now).ToString());
-            sw.Close();
+            try {
+                StreamWriter sw = new StreamWriter("C:\\temp\\testchannelrecord_init.log");
+                sw.WriteLine("Button Clicked at: " + (DateTime.Now).ToString());
+                sw.Close();
+            } catch {
+            }
 
             Channel channel = (sender as ChannelMenuItem).Channel;
             try
@@ -830,7 +833,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
         }
 
         private void tasktimesWatcher_Changed(object sender, FileSystemEventArgs e) {
-            UpdateTaskTimes();
+            this.BeginInvoke(new MethodInvoker(UpdateTaskTimes));
         }
 
         private void menuItemRemoveTasktimes_Click(object sender, EventArgs e) {
@@ -863,7 +866,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
         }
 
         private void recorderLogWatcher_Changed(object sender, FileSystemEventArgs e) {
-            UpdateRecorderLog();
+            this.BeginInvoke(new MethodInvoker(UpdateRecorderLog));
         }
 
         private void menuItemRemoveRecorderLog_Click(object sender, EventArgs e) {
