@@ -271,7 +271,7 @@ namespace MediaCenter.Tests
 			Query ours = new Query(typeof(Channel));
 			ours.And(new QueryExpressionEqual("Name", Station()));
 			Channel channel = (Channel)Assert.Single(ours.Execute().Items);
-			Assert.True(channel.Active); // its stored descriptor joined: else the random tasks' draw never ends
+			Assert.True(channel.Active); // its stored descriptor joined: else the random tasks find no channel
 			ArrayList before = TaskIDs();
 			InDialog(Item(form.Menu, "Add Record Task ..."), delegate(Form f)
 			{

@@ -322,7 +322,8 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 			ArrayList channels = new ArrayList();
 			foreach(Channel c in res)
 			{
-				channels.Add(c);
+				if(c.Active)
+					channels.Add(c);
 			}
 
 			if(channels.Count == 0)
@@ -484,7 +485,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 				// Example: a 60 s picker gives rand.Next(40), so 20 to 59 s; exactly 20 s gives
 				// Next(0), which is 0, so 20 s.
 				int i = (int)dateTimePickerDuration.Value.TimeOfDay.TotalSeconds - 20;
-				i = rand.Next(i);
+				i = rand.Next(Math.Max(i, 0));
 				return new TimeSpan(0, 0, 0, i + 20, 0);
 			}
 			return dateTimePickerDuration.Value.TimeOfDay;
@@ -495,7 +496,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 			if(checkBoxRandomOffset.Checked)
 			{
 				int i = (int)dateTimePickerOffset.Value.TimeOfDay.TotalSeconds - 20;
-				i = rand.Next(i);
+				i = rand.Next(Math.Max(i, 0));
 				return new TimeSpan(0, 0, 0, i + 20, 0);
 			}
 			return dateTimePickerOffset.Value.TimeOfDay;
