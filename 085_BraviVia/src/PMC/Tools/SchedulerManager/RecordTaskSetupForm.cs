@@ -323,7 +323,7 @@ namespace BraviVia.PMC.Tools.SchedulerManager
 				task.PreloadTime = new TimeSpan( dateTimePickerPreload.Value.TimeOfDay.Ticks );
 				task.Type = (BraviVia.PMC.Base.Schedule.SchedulerTaskType) System.Enum.Parse( typeof( BraviVia.PMC.Base.Schedule.SchedulerTaskType ), comboBoxRunMode.SelectedItem.ToString(), true );
 
-				task.Quality = (BraviVia.PMC.Base.Schedule.RecordingQuality)System.Enum.Parse( typeof( BraviVia.PMC.Base.Schedule.RecordingQuality ), comboBoxQuality.SelectedItem.ToString(), true );
+				task.Quality = (BraviVia.PMC.Base.Schedule.RecordingQuality)System.Enum.Parse( typeof( BraviVia.PMC.Base.Schedule.RecordingQuality ), comboBoxQuality.Text, true );
 				task.SyncFromEPG = checkBoxSyncFromEPG.Checked;
 				// Stays false whenever SyncFromEPG is off, even if the disabled box is still
 				// checked.
