@@ -114,7 +114,7 @@ namespace LORRETOR.Dordalin.Access {
 
 			if (ProcessRequest(command, query, QueryType.ChannelList) == false) return false;
 
-			if (theRowset == null) return false;
+			if (theRowset == null) return true;	// none changed
 
 			if (theRowset.Open() == false) return false;
 
@@ -160,7 +160,7 @@ namespace LORRETOR.Dordalin.Access {
 
 			if (ProcessRequest(command, query, QueryType.JobList) == false) return false;
 
-			if (theRowset == null) return false;
+			if (theRowset == null) return true;	// none changed
 
 			if (theRowset.Open() == true) {
 				if (verbose) {
@@ -177,7 +177,7 @@ namespace LORRETOR.Dordalin.Access {
 					String endTime = theRowset.GetColumn("endtime");
 					String title = theRowset.GetColumn("title");
 					bool isCreated = false;
-					if (-1 == dordalinJobList.IndexOf(uid)) {
+					if (-1 == (":" + dordalinJobList).IndexOf(":" + uid + ":")) {
 						isCreated = CreateScheduledRecording(chid, startTime, endTime, title);
 						System.Console.WriteLine("A:{0},{1},{2},{3},{4},{5},{6}", action, uid, title, chname, chid, startTime, endTime);
 						theJobList.Add(new dordalinJob(isCreated ? "+" : "e", chname, startTime, title));
@@ -303,6 +303,7 @@ namespace LORRETOR.Dordalin.Access {
 
 				case 1:		// none changed
 					StoreSerial(result, aQueryType);
+					theRowset = null;
 					return true;
 
 				case 2:		// too many jobs
