@@ -44,6 +44,7 @@ namespace LORRETOR.Dordalin.Access {
 			} catch (ProtocolViolationException) {
 				return false;
 			}
+			if (aReceived == null) return false;
 			ParseData(aReceived);
 			return true;
 		}
