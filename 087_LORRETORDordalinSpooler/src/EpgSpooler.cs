@@ -153,12 +153,18 @@ namespace LORRETOR.Dordalin.Spooler
                 // Elapsed fires on a thread-pool thread, so the timer is switched off while the
                 // jobs run to keep a slow run from overlapping the next tick.
                 theTimer.Enabled = false;
-                Console.Write("R:");
+                try
+                {
+                    Console.Write("R:");
 
-                EPGSync.GetInstance().GetJobsBySchedule();
+                    EPGSync.GetInstance().GetJobsBySchedule();
 
-                SetNextTime();
-                theTimer.Enabled = true;
+                    SetNextTime();
+                }
+                finally
+                {
+                    theTimer.Enabled = true;
+                }
             }
         }
 
