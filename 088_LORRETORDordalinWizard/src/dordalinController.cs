@@ -39,21 +39,36 @@ namespace LORRETOR.Dordalin.Wizard
 			// beats -a.
 			this.state_ = this.GetState();
 
-			// IndexOf searches the whole command line, including the executable path. Any
-			// occurrence of "-a" anywhere triggers this, and so does an argument that merely
-			// contains it.
-			if(-1 != System.Environment.CommandLine.IndexOf("-a"))
+			// Each switch must be passed as a whole argument of its own. The executable path is
+			// not searched.
+			if(HasSwitch("-a"))
 			{
 				this.state_ = dordalinState.ST_CREATE_ACCOUNT;
 			}
-			if(-1 != System.Environment.CommandLine.IndexOf("-c"))
+			if(HasSwitch("-c"))
 			{
 				this.state_ = dordalinState.ST_MAP_CHANNELS;
 			}
-			if(-1 != System.Environment.CommandLine.IndexOf("-j"))
+			if(HasSwitch("-j"))
 			{
 				this.state_ = dordalinState.ST_GET_JOBS;
 			}
+		}
+
+		//
+		// true if the given switch is one of the arguments, ignoring the executable path
+		//
+		private static bool HasSwitch(string name)
+		{
+			string[] args = System.Environment.GetCommandLineArgs();
+			for(int i = 1; i < args.Length; i++)
+			{
+				if(args[i] == name)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		//
