@@ -46,7 +46,7 @@ namespace LORRETOR.UI.Crypt.IO
 
         private byte[] Read()
         {
-            FileStream fs = File.Open(this.filename, FileMode.Open);
+            FileStream fs = File.Open(this.filename, FileMode.Open, FileAccess.Read, FileShare.Read);
             BinaryReader br = new BinaryReader(fs);
             try
             {
