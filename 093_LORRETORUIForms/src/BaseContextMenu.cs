@@ -660,7 +660,13 @@ public abstract class BaseContextMenu : WinContextMenu
 
     public bool EnablePlayCdDvd
     {
-      set { playCdDvdMenuItem.Enabled = value; }
+      set
+      {
+        if (playCdDvdMenuItem != null)
+        {
+          playCdDvdMenuItem.Enabled = value;
+        }
+      }
     }
 
     public bool EnablePaletteSendToTaskbar
