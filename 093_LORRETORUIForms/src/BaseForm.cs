@@ -598,9 +598,9 @@ namespace LORRETOR.UI.Forms
 
                 Control currentControl = (Control)entry.Value;
 
-                // Only controls lower on screen than the hidden one move. Controls that are
-                // already hidden are included too.
-                if (currentControl.Location.Y > deletedControlLocation.Y)
+                // Only visible controls lower on screen than the hidden one move. Controls that
+                // are already hidden stay where they are.
+                if (currentControl.Visible && currentControl.Location.Y > deletedControlLocation.Y)
                 {
                     // SortedList orders by Y and throws on a duplicate key, so two action controls
                     // on the same row below the hidden one make this throw.
