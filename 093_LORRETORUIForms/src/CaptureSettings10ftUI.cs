@@ -30,13 +30,13 @@ namespace LORRETOR.UI.Forms
 
             AddNavigatorControl(CaptureSettingsController.TVTUNER1, "TVTuner1", "12");
             AddNavigatorControl(CaptureSettingsController.COMPOSITE1, "Composite1", "13");
-            // The SVIDEO1 and SVIDEO2 navigators reuse the TVTuner1 and TVTuner2 control names
-            // with their own IDs, so they are built from those control names.
-            AddNavigatorControl(CaptureSettingsController.SVIDEO1, "TVTuner1", "14");
+            // The SVIDEO1 and SVIDEO2 navigators use their own SVideo1 and SVideo2 control names
+            // with their own IDs.
+            AddNavigatorControl(CaptureSettingsController.SVIDEO1, "SVideo1", "14");
 
             AddNavigatorControl(CaptureSettingsController.TVTUNER2, "TVTuner2", "15");
             AddNavigatorControl(CaptureSettingsController.COMPOSITE2, "Composite2", "16");
-            AddNavigatorControl(CaptureSettingsController.SVIDEO2, "TVTuner2", "17");
+            AddNavigatorControl(CaptureSettingsController.SVIDEO2, "SVideo2", "17");
 
             AddOkCancelButtons();
         }
