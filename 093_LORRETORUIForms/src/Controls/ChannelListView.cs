@@ -14,6 +14,7 @@ namespace LORRETOR.UI.Forms.Controls
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
+            base.OnSelectedIndexChanged(e);
             if (SelectedIndices.Count > 0)
             {
                 int selectedIndex = SelectedIndices[0];
@@ -22,12 +23,16 @@ namespace LORRETOR.UI.Forms.Controls
                 if ((Items[selectedIndex] is IActiveItem) && (selectedIndex != previousSelectedIndex))
                 {
                     // A mouse click is never redirected to a neighbour: an inactive item is simply
-                    // deselected and the previous selection is not updated.
+                    // deselected, an active one becomes the previous selection.
                     if (mouseDown)
                     {
                         if (!((Items[selectedIndex] as IActiveItem).IsActive()))
                         {
                             Items[selectedIndex].Selected = false;
+                        }
+                        else
+                        {
+                            previousSelectedIndex = selectedIndex;
                         }
                         return;
                     }
