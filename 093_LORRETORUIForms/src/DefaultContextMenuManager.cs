@@ -513,6 +513,22 @@ namespace LORRETOR.UI.Forms
 				contextMenu.MenuItems.Clear();
 			}
 			PopulateMenuItems();
+			SetEnabled(contextMenu, togglePlayIndex, (playSelected != null));
+			SetEnabled(contextMenu, toggleMuteIndex, (muteSelected != null));
+			SetEnabled(contextMenu, languageIndex, (language != null));
+			SetEnabled(tunerMenuItem, epgIndex, (epgSelected != null));
+			SetVisible(tunerMenuItem, teletextIndex, (teletextSelected != null));
+			SetVisible(contextMenu, showBookmarksIndex, (showBookmarks != null));
+			SetEnabled(contextMenu, showListIndex, (showPlaylist != null || showChannelList != null));
+			SetEnabled(moreActionsMenuItem, previousIndex, (previousSelected != null));
+			SetEnabled(moreActionsMenuItem, stopIndex, (stopSelected != null));
+			SetEnabled(moreActionsMenuItem, nextIndex, (nextSelected != null));
+			SetEnabled(moreActionsMenuItem, fastBackwardIndex, (fastBackwardSelected != null));
+			SetEnabled(moreActionsMenuItem, fastForwardIndex, (fastForwardSelected != null));
+			SetEnabled(moreActionsMenuItem, snapshotIndex, (snapshotSelected != null));
+			SetEnabled(moreActionsMenuItem, startRecordingIndex, (recordSelected != null));
+			SetEnabled(optionsMenuItem, repeatIndex, (repeatSelected != null));
+			SetEnabled(optionsMenuItem, shuffleIndex, (shuffleSelected != null));
 		}
 
 
