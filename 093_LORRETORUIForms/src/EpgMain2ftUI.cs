@@ -119,9 +119,13 @@ namespace LORRETOR.UI.Forms
 
 		private void SetupPages()
 		{
-			// Taken before any page is removed. The drop in page count is then added to startPage
-			// so the switch below still finds the right form.
+			// Taken before any page is removed, counting both guide pages as present. The drop in
+			// page count is then added to startPage so the switch below still finds the right form.
 			int startIndex = TheTabControl.TabPages.Count - 1;
+			if (TheTabControl.TabPages.IndexOf(GuidePage) == -1)
+				startIndex++;
+			if (TheTabControl.TabPages.IndexOf(TitanTVGuidePage) == -1)
+				startIndex++;
 
             bool isTitanTV = false;
 
@@ -175,7 +179,7 @@ namespace LORRETOR.UI.Forms
 			{
 				if (TheTabControl.TabPages.IndexOf(CurrentGuidePage) == -1)
 				{
-					TheTabControl.TabPages.Add(CurrentGuidePage);
+					TheTabControl.TabPages.Insert(0, CurrentGuidePage);
 					CurrentGuidePage.TabIndex = 0;
 					CurrentGuidePage.Show();
 				}
