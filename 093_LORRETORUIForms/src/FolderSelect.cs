@@ -439,9 +439,10 @@ namespace LORRETOR.UI.Forms
 			}
 			// Set before selecting so that any BeforeExpand raised while the node is brought into
 			// view does not clear and rebuild an ancestor's children, which would drop the node
-			// being selected. AfterSelect clears the flag again.
+			// being selected. The flag is cleared again once the selection has been made.
 			surpressBeforeExpandEvent = true;
 			foldersTreeView.SelectedNode = foundNode;
+			surpressBeforeExpandEvent = false;
 		}
 
         private void UpdateFilterData()
