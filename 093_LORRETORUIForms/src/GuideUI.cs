@@ -559,14 +559,11 @@ namespace LORRETOR.UI.Forms
             lorretorRecordingTaskItem = lorretorEpgEntry.CreateRecordingTaskItem();
          }
 
-         this.recordingController.ScheduleForRecording(lorretorRecordingTaskItem);
+         bool isOk = this.recordingController.ScheduleForRecording(lorretorRecordingTaskItem);
          this.recordingController.ConflictResolution -= new ConflictResolutionEventHandler(this.OnConflictResolution);
          this.recordingController.FailedDeletion -= new FailedDeletionEventHandler(this.OnFailedDeletion);
          this.recordingController.FailedScheduling -= new FailedSchedulingEventHandler(this.OnFailedScheduling);
-         // This always returns true, whatever the scheduling outcome. Failures reach the user only
-         // through the OnFailedScheduling and OnConflictResolution dialogs, so callers cannot rely
-         // on the result.
-         return true;
+         return isOk;
       }
 
       private void SelectItemInFolderController() {
