@@ -265,7 +265,7 @@ namespace LORRETOR.UI.Forms
 			this.okButton.Selectable = true;
 			this.okButton.Size = new System.Drawing.Size(100, 30);
 			this.okButton.TabIndex = 6;
-			this.okButton.Text = "Cancel";
+			this.okButton.Text = "OK";
 			this.okButton.Click += new System.EventHandler(this.okButton_Click);
 			// 
 			// recordStopTime
@@ -326,7 +326,7 @@ namespace LORRETOR.UI.Forms
 			this.cancelButton.Selectable = true;
 			this.cancelButton.Size = new System.Drawing.Size(100, 30);
 			this.cancelButton.TabIndex = 5;
-			this.cancelButton.Text = "OK";
+			this.cancelButton.Text = "Cancel";
 			this.cancelButton.Click += new System.EventHandler(this.cancelButton_Click);
 			// 
 			// recordShowFormat
