@@ -138,8 +138,7 @@ namespace LORRETOR.UI.Forms
       foreach (IItem file in selectedItems.Subitems)
       {
         string extension = Path.GetExtension(file.FullPath);
-        // The lookup is case-sensitive, so ".JPG" matches only if the extension arrays hold that
-        // exact case.
+        // The lookup ignores case, so ".JPG" matches ".jpg" in the extension arrays.
         object mediaFound = extensions[extension];
         if (mediaFound != null)
         {
@@ -428,7 +427,7 @@ namespace LORRETOR.UI.Forms
     // Returns the media supported extensions (using a hashtable that holds the extension and media type).
     private static Hashtable GetSupportedExtensions()
     {
-      Hashtable extensions = new Hashtable();
+      Hashtable extensions = new Hashtable(StringComparer.OrdinalIgnoreCase);
 
       foreach (string ext in FileExtensionFilter.MusicExtensions)
       {
