@@ -275,11 +275,9 @@ namespace LORRETOR.UI.Main
       string sPath = PmcSettingsManager.GetInstance().GetProperty("General.DVDBurner.Path");
       String sMsg = System.String.Format(BraviVia.Translation.LanguageManager.GetInstance().GetString("NO_BLANK_DVD"), sPath);
       LORRETOR.UI.Forms.MessageBox aPopUp = LORRETOR.UI.Forms.SkinedMessageBox.ShowPopup(sMsg);
-      // The sleep blocks the UI thread for 8 seconds while the popup stays visible, and it also
-      // holds back the rest of the queue for that time.
-      Thread.Sleep(8000);
-      LORRETOR.UI.Forms.SkinedMessageBox.HidePopup(aPopUp);
-      aPopUp.Dispose();
+      // The popup stays visible for 8 seconds and is then hidden by a one-shot timer, so the
+      // rest of the queue keeps being processed meanwhile.
+      HidePopupLater(aPopUp, 8000);
     }
 
     /// <summary>
@@ -292,9 +290,7 @@ namespace LORRETOR.UI.Main
       string sPath = PmcSettingsManager.GetInstance().GetProperty("General.DVDBurner.Path");
       String sMsg = System.String.Format(BraviVia.Translation.LanguageManager.GetInstance().GetString("NO_BURNER"), sPath);
       LORRETOR.UI.Forms.MessageBox aPopUp = LORRETOR.UI.Forms.SkinedMessageBox.ShowPopup(sMsg);
-      Thread.Sleep(8000);
-      LORRETOR.UI.Forms.SkinedMessageBox.HidePopup(aPopUp);
-      aPopUp.Dispose();
+      HidePopupLater(aPopUp, 8000);
     }
 
     /// <summary>
@@ -307,9 +303,29 @@ namespace LORRETOR.UI.Main
       string sPath = PmcSettingsManager.GetInstance().GetProperty("General.DVDBurner.Path");
       String sMsg = System.String.Format(BraviVia.Translation.LanguageManager.GetInstance().GetString("NO_DVD_INSERTED"), sPath);
       LORRETOR.UI.Forms.MessageBox aPopUp = LORRETOR.UI.Forms.SkinedMessageBox.ShowPopup(sMsg);
-      Thread.Sleep(8000);
+      HidePopupLater(aPopUp, 8000);
+    }
+
+    /// <summary>
+    /// Hides and disposes the popup after the given delay without blocking the UI thread.
+    /// </summary>
+    private void HidePopupLater(LORRETOR.UI.Forms.MessageBox aPopUp, int aDelay)
+    {
+      System.Windows.Forms.Timer aTimer = new System.Windows.Forms.Timer();
+      aTimer.Interval = aDelay;
+      aTimer.Tag = aPopUp;
+      aTimer.Tick += new EventHandler(this.OnTickHidePopup);
+      aTimer.Start();
+    }
+
+    private void OnTickHidePopup(object sender, EventArgs e)
+    {
+      System.Windows.Forms.Timer aTimer = (System.Windows.Forms.Timer) sender;
+      aTimer.Stop();
+      LORRETOR.UI.Forms.MessageBox aPopUp = (LORRETOR.UI.Forms.MessageBox) aTimer.Tag;
       LORRETOR.UI.Forms.SkinedMessageBox.HidePopup(aPopUp);
       aPopUp.Dispose();
+      aTimer.Dispose();
     }
     
     /// <summary>
