@@ -66,6 +66,7 @@ namespace LORRETOR.UI.Forms
             if (backgroundTimer == null)
             {
                 backgroundTimer = new Timer(200);
+                backgroundTimer.SynchronizingObject = GetPanel();
                 backgroundTimer.Elapsed += OnTimeElapsed;
                 backgroundTimer.Enabled = true;
                 // AutoReset false makes each Start fire Elapsed exactly once; enabling one line
@@ -145,7 +146,7 @@ namespace LORRETOR.UI.Forms
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread of System.Timers.Timer, not the UI thread, and reads
+        /// Runs on the UI thread through the timer's SynchronizingObject, and reads
         /// whatever control name was stored last.
         /// </summary>
         private void OnTimeElapsed(object source, ElapsedEventArgs e)
