@@ -218,7 +218,7 @@ namespace LORRETOR.UI.Forms
     {
       try
       {
-        if (!this.NewItem(aImage))
+        if (!this.NewItem(aImage) && this.photoController.IsPlaying)
         {
           return;
         }
