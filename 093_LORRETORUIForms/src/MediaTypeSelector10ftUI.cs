@@ -113,16 +113,19 @@ namespace LORRETOR.UI.Forms
 
 		private void OnClickMusic(object sender, System.EventArgs e)
 		{
+			this.DialogResult = DialogResult.OK;
 			this.OnClosedForm(sender, e);
 		}
 
 		private void OnClickMovie(object sender, System.EventArgs e)
 		{
+			this.DialogResult = DialogResult.OK;
 			this.OnClosedForm(sender, e);
 		}
 
 		private void OnClickPhoto(object sender, System.EventArgs e)
 		{
+			this.DialogResult = DialogResult.OK;
 			this.OnClosedForm(sender, e);
 		}
 	
