@@ -193,9 +193,9 @@ namespace LORRETOR.UI.Forms
             }
             else
             {
-                // Here Playlist is read without a null check, unlike IsValidPlaylist, so a non-DVD
-                // backward jump expects a playlist to exist.
-                if (this.PlayerController.Playlist.Count == 1)
+                // With no playlist or a single item, a non-DVD backward jump seeks within the
+                // movie.
+                if (this.PlayerController.Playlist == null || this.PlayerController.Playlist.Count == 1)
                 {
                     this.PlayerController.Position -= this.Displacement("Timeshift.SeekOffsetBack");
                 }
