@@ -202,8 +202,12 @@ namespace LORRETOR.UI.Forms
 			if(number != -1)
 			{
 				// Drops the last digit, e.g. 123 becomes 12; one digit becomes 0, not -1, and
-				// intcount is not lowered.
+				// intcount is lowered by one.
 				number /=10;
+				if (intcount > 0)
+				{
+					intcount--;
+				}
 			}
 		} //end DelNumber()
 
