@@ -33,7 +33,7 @@ namespace LORRETOR.UI.Forms
             using (Graphics graphics = Graphics.FromImage(this.osdBuffer))
             {
                 graphics.FillRectangle(Brushes.Black, 0, 0, this.osdBuffer.Width, this.osdBuffer.Height);
-                graphics.DrawImage(this.osdBuffer, this.osdBuffer.Size.Width, this.osdBuffer.Size.Height);
+                graphics.DrawImage(bitmap, 0, 0);
             }
             bitmap.Dispose();
         }
