@@ -96,7 +96,7 @@ namespace LORRETOR.UI.Forms
 		/// <summary>
 		/// Caption colour for folders; files use TextColor.
 		/// </summary>
-		Color folderAndUplinkTextColor;
+		Color folderAndUplinkTextColor = Color.Aquamarine;
 
 		[System.ComponentModel.DefaultValue(typeof(Color), "Aquamarine")]
 		public Color FolderAndUplinkTextColor
@@ -107,7 +107,7 @@ namespace LORRETOR.UI.Forms
 
 		#endregion // FolderAndUplinkTextColor (prop)
 		#region TextColor (prop)
-		Color textColor;
+		Color textColor = Color.AliceBlue;
 
 		[System.ComponentModel.DefaultValue(typeof(Color), "AliceBlue")]
 		public Color TextColor
