@@ -285,8 +285,10 @@ namespace LORRETOR.UI.Forms
 
 			childPlayerTable.Remove(aPlayer);
 			UnlinkChildPlayerEvents(aPlayer);
+			UnlinkMainPlayerEvents();
 
 			mainPlayer = aPlayer;
+			LinkMainPlayerEvents();
 			UpdatePlayerAttributes(mainPlayer, mainPlayerAttributes);
 
 			childPlayerTable.Add(oldMainPlayer, attribs);
