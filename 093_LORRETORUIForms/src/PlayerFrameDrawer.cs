@@ -65,11 +65,11 @@ namespace LORRETOR.UI.Forms
 				return;
 			}
 
-			// The check uses the previous state, not the new one, before dropping the pause bits
+			// The check uses the new state before dropping the pause bits
 			// from the new state.
-			bool recording = IsInState(playerState, PlayerState.Recording);
-			bool isTimeshiftingPlay = IsInState(playerState, PlayerState.TimeshiftingPlay);
-			bool isTimeshiftingPause = IsInState(playerState, PlayerState.TimeshiftingPause);
+			bool recording = IsInState(aPlayerState, PlayerState.Recording);
+			bool isTimeshiftingPlay = IsInState(aPlayerState, PlayerState.TimeshiftingPlay);
+			bool isTimeshiftingPause = IsInState(aPlayerState, PlayerState.TimeshiftingPause);
 			if (recording)
 			{
 				if (isTimeshiftingPlay || isTimeshiftingPause)
