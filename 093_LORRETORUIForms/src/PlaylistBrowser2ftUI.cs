@@ -132,10 +132,10 @@ namespace LORRETOR.UI.Forms
 
 		private void SelectItem(object sender, EventArgs e)
 		{			
-			// An empty list has no selected index, so reading index 0 would throw.
-			if (lstPlaylist.Items.Count <= 0)
+			// An empty list, or one with no selection, has no selected index, so reading index 0 would throw.
+			if (lstPlaylist.SelectedIndices.Count <= 0)
 			{
-				Logger.GetLogger().Debug("An item was selected in the PlayListBrowser2ftUI.SelectItem but the list is empty.");
+				Logger.GetLogger().Debug("An item was selected in the PlayListBrowser2ftUI.SelectItem but no item is selected.");
 				return;
 			}
 			indexToSelect = lstPlaylist.SelectedIndices[0];
