@@ -311,7 +311,7 @@ namespace LORRETOR.UI.Forms
 
     private void OnChannelsListKeyDown(object sender, KeyEventArgs e)
     {
-      if (MappedKey.SELECT.IsEqual(e))
+      if (MappedKey.SELECT.IsEqual(e) && this.channelsList.SelectedItems.Count > 0)
       {
         // SELECT acts like a click, so the remote and the mouse take the same path.
         this.OnChannelsListClick(sender, System.EventArgs.Empty);
@@ -326,13 +326,13 @@ namespace LORRETOR.UI.Forms
     {
       // Reads the first selected row; it assumes a row is selected.
       this.browserController.SelectedItem = (this.channelsList.SelectedItems[0] as ChannelListViewItem).ChannelItem;
-      System.Windows.Forms.TreeNode node = this.listsTree.SelectedNode;
+      ChannelListNode node = this.listsTree.SelectedNode as ChannelListNode;
       if (node != null)
       {
         RadioController controller = ControllerManager.GetInstance().CreateRadioController();
         // The active list is set through a temporary radio controller that is released right
         // after.
-        controller.ActiveChannelList = (node as ChannelListNode).ListName;
+        controller.ActiveChannelList = node.ListName;
         ControllerManager.GetInstance().ReleaseController(typeof(RadioController));
       }
       // The popup closes even when no list node is selected.
