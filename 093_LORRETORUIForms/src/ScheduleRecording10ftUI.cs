@@ -486,13 +486,18 @@ namespace LORRETOR.UI.Forms {
 				formatCount++;
 				((IList)formatNavigator.Model).Add(format);
 			}
-			// When the new list is exactly one entry shorter than the current quality value, that
-			// quality has no entry, so it falls back to the default value before the selection is
-			// set.
-			if (formatCount == (int)scheduledRecordingController.Task.Quality) {
-				scheduledRecordingController.Task.Quality = default(RecordingQuality);
+			// The index is mapped as at startup: for the DVD recorder a nonzero quality is shifted
+			// down by one. When that index lies just past the end of the new list, that quality has
+			// no entry, so it falls back to the default value before the selection is set.
+			int qualityIndex = (int)scheduledRecordingController.Task.Quality;
+			if (scheduledRecordingController.Task.Destination == "DVDRecorder" && qualityIndex > 0) {
+				qualityIndex--;
 			}
-			formatNavigator.SelectedIndex = (int)scheduledRecordingController.Task.Quality;
+			if (formatCount == qualityIndex) {
+				scheduledRecordingController.Task.Quality = default(RecordingQuality);
+				qualityIndex = (int)scheduledRecordingController.Task.Quality;
+			}
+			formatNavigator.SelectedIndex = qualityIndex;
 			LimitMaxDuration(Quality);
 		}
 
