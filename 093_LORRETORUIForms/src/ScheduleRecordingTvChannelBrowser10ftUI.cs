@@ -38,9 +38,9 @@ namespace LORRETOR.UI.Forms
 
             MessageBoxResult result = SkinedMessageBox.ShowYesNoDialog(GetPanel(), text, MessageBoxIconType.None);
 
-            // Only the second button restores; the form closes only on the first button, so a
-            // restore also keeps the form open.
-            if (result == MessageBoxResult.SecondButton)
+            // Only the first button restores; the form closes only on the first button, so a
+            // restore also closes the form.
+            if (result == MessageBoxResult.FirstButton)
             //Restore channel settings
             {
                 SetStoredAction(originalStoredAction);
