@@ -45,9 +45,9 @@ namespace LORRETOR.UI.Forms {
                     return task.ShowTitle;
                 } else {
                     if (Format != string.Empty) {
-                        return task.ChannelItem.DisplayName + " (" + Format + " - " + Quality + ")";
+                        return Channel + " (" + Format + " - " + Quality + ")";
                     }
-                    return task.ChannelItem.DisplayName + " (" + Quality + ")";
+                    return Channel + " (" + Quality + ")";
                 }
             }
         }
