@@ -81,6 +81,8 @@ namespace LORRETOR.UI.Forms
 			{
 				this.ctrlBounds.Height = this.ctrlBounds.Width;
 			}
+
+			base.OnSizeChanged(e);
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
