@@ -117,8 +117,8 @@ namespace LORRETOR.UI.Forms
 		}
 
 		/// <summary>
-		/// When the frame is not selected, these keys are still marked handled but do nothing, so
-		/// the base class never sees them.
+		/// When the frame is not selected, the subpage and channel keys are still marked handled but
+		/// do nothing, so the base class never sees them; move up and down go to the base class.
 		/// </summary>
 		protected override void HandleKeyDown(object sender, KeyEventArgs e)
 		{
@@ -146,6 +146,11 @@ namespace LORRETOR.UI.Forms
 				{
 					TeletextControllerInstance.GoNextPage();
 				}
+				else if (MappedKey.MOVE_UP.IsEqual(e))
+				{
+					base.HandleKeyDown(sender, e);
+					return;
+				}
 
 				e.Handled = true;
 			}
@@ -154,6 +159,11 @@ namespace LORRETOR.UI.Forms
 				if (isTeletextFrameSelected)
 				{
 					TeletextControllerInstance.GoPreviousPage();
+				}
+				else if (MappedKey.MOVE_DOWN.IsEqual(e))
+				{
+					base.HandleKeyDown(sender, e);
+					return;
 				}
 
 				e.Handled = true;
