@@ -45,7 +45,7 @@ namespace LORRETOR.UI.Forms.TenFt
 		{
             // Index into the controller's folder, not the list shown; non-channel items keep their
             // default colour.
-            if (this.browserController != null && this.browserController.CurrentFolder.Subitems[args.Index] is IChannelItem)
+            if (this.browserController != null && this.channelPlayerController != null && this.browserController.CurrentFolder.Subitems[args.Index] is IChannelItem)
             {
                 bool isChannelActive = this.channelPlayerController.IsChannelActive (this.browserController.CurrentFolder.Subitems[args.Index] as IChannelItem);
                 // Inactive channels are drawn grey and active ones white, before the base renders
