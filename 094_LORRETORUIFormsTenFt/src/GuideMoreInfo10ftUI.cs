@@ -201,7 +201,7 @@ namespace LORRETOR.UI.Forms.TenFt
             this.TitleLabel.DoubleBuffer = true;
             this.TitleLabel.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.TitleLabel.HorizontalAlign = System.Drawing.StringAlignment.Near;
-            this.TitleLabel.Location = new System.Drawing.Point(296, 16);
+            this.TitleLabel.Location = new System.Drawing.Point(296, 264);
             this.TitleLabel.Name = "TitleLabel";
             this.TitleLabel.Offset = new System.Drawing.Point(0, 0);
             this.TitleLabel.Size = new System.Drawing.Size(544, 40);
