@@ -478,7 +478,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.okButton.Selectable = true;
 			this.okButton.Size = new System.Drawing.Size(100, 30);
 			this.okButton.TabIndex = 6;
-			this.okButton.Text = "Cancel";
+			this.okButton.Text = "OK";
 			this.okButton.Click += new System.EventHandler(this.OnClickOkButton);
 			// 
 			// recordStopTime
@@ -539,7 +539,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			this.cancelButton.Selectable = true;
 			this.cancelButton.Size = new System.Drawing.Size(100, 30);
 			this.cancelButton.TabIndex = 5;
-			this.cancelButton.Text = "OK";
+			this.cancelButton.Text = "Cancel";
 			this.cancelButton.Click += new System.EventHandler(this.OnClickCancelButton);
 			// 
 			// recordShowFormat
