@@ -80,6 +80,7 @@ namespace LORRETOR.UI.Forms.TenFt
                 // selection has rested for 200 ms.
                 this.backgroundTimer = new System.Timers.Timer(200);
                 backgroundTimer.Elapsed += new ElapsedEventHandler(OnTimeElapsed);
+                this.backgroundTimer.SynchronizingObject = this.GetPanel();
                 this.backgroundTimer.Enabled = true;
                 // AutoReset is false, so each Start raises Elapsed once; quick moves across
                 // several buttons load only the last one's background.
@@ -155,7 +156,7 @@ namespace LORRETOR.UI.Forms.TenFt
         #region event handlers
 
         /// <summary>
-        /// Runs on a thread-pool thread of System.Timers.Timer, not the UI thread; any exception is
+        /// Runs on the UI thread through the timer's SynchronizingObject; any exception is
         /// logged here so it cannot escape the timer callback.
         /// </summary>
         private void OnTimeElapsed(object source, ElapsedEventArgs e)
