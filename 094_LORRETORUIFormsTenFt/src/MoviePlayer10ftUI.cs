@@ -74,7 +74,7 @@ namespace LORRETOR.UI.Forms.TenFt
         // Any running playback is stopped before the playlist is refilled from the browser.
         if (!PlayerController.Playback.IsStopped)
         {
-          StopPressed();
+          base.StopPressed();
         }
 
         Topology.ReadFullscreenState();
