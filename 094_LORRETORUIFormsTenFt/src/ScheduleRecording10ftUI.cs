@@ -766,7 +766,15 @@ namespace LORRETOR.UI.Forms.TenFt {
         #region Generated Methods
         protected override void OnPreferredDeviceChanged() {
             string deviceString = ChannelPlayerController.TranslateFull2Small(PreferredDevice);
-            preferredDeviceNavigator.SelectedIndex = preferredDeviceNavigator.Model.IndexOf(deviceString);
+            int deviceIndex = -1;
+            for (int i = 0; i < preferredDeviceNavigator.Model.Count; i++) {
+                IDeviceId deviceId = preferredDeviceNavigator.Model[i] as IDeviceId;
+                if (deviceId != null && string.Equals(deviceId.FriendlyDeviceName, deviceString)) {
+                    deviceIndex = i;
+                    break;
+                }
+            }
+            preferredDeviceNavigator.SelectedIndex = deviceIndex;
         }
         #endregion Generated Methods
 
