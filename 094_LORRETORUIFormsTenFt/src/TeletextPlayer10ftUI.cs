@@ -340,7 +340,9 @@ namespace LORRETOR.UI.Forms.TenFt
 
 				// Restore the selected teletext page in the list so that subsequent page
 				// changes with TeletextMenu work better & handles scrolling properly.
+				populating = true;
 				RestoreListPositions();
+				populating = false;
 			}
 			
 			// Subpage figures
