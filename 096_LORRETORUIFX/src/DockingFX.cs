@@ -434,7 +434,7 @@ namespace LORRETOR.UI.FX
 			// tried only when the window overlaps horizontally, and horizontal snaps only when it
 			// overlaps vertically.
 			bool topIsTooFar    = theWindow.Top > theTarget.Top + theTarget.Height - MAX_SNAP_PROXIMITY;
-			bool bottomIsTooFar = theWindow.Top + theWindow.Height > theTarget.Top + MAX_SNAP_PROXIMITY;
+			bool bottomIsTooFar = theWindow.Top + theWindow.Height < theTarget.Top + MAX_SNAP_PROXIMITY;
 			bool leftIsTooFar   = theWindow.Left > theTarget.Left + theTarget.Width - MAX_SNAP_PROXIMITY;
 			bool rightIsTooFar  = theWindow.Left + theWindow.Width < theTarget.Left + MAX_SNAP_PROXIMITY;
 
