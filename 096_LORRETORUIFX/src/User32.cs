@@ -158,12 +158,12 @@ public class User32
     public const int EN_UPDATE = 0x0400;
     public const int EN_VSCROLL = 0x0602;
 
-    public const int PRF_CHECKVISIBLE = 0x00000000;  // Draw only if the window is visible.
-    public const int PRF_CHILDREN = 0x0000001;   // Draw all visible children.
-    public const int PRF_CLIENT = 0x00000000;   // Draw the window's client area.
-    public const int PRF_ERASEBKGND = 0x00000000;  // Erase the background before drawing.
-    public const int PRF_NONCLIENT = 0x00000000;  // Draw the nonclient area.
-    public const int PRF_OWNED = 0x00000002;  // Draw all owned windows.
+    public const int PRF_CHECKVISIBLE = 0x00000001;  // Draw only if the window is visible.
+    public const int PRF_CHILDREN = 0x00000010;   // Draw all visible children.
+    public const int PRF_CLIENT = 0x00000004;   // Draw the window's client area.
+    public const int PRF_ERASEBKGND = 0x00000008;  // Erase the background before drawing.
+    public const int PRF_NONCLIENT = 0x00000002;  // Draw the nonclient area.
+    public const int PRF_OWNED = 0x00000020;  // Draw all owned windows.
 
     public const int SB_LINEDOWN = 1;
     public const int SB_LINEUP = 0;
