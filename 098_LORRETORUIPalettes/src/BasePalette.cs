@@ -133,7 +133,7 @@ namespace LORRETOR.UI.Palettes
       }
 
       Rectangle barBounds = new Rectangle();
-      barBounds.Location = mainPanel.PointToScreen(mainPanel.Location);
+      barBounds.Location = mainPanel.PointToScreen(Point.Empty);
       barBounds.Size = mainPanel.Size;
       Point point = Cursor.Position;
       // Contains includes the left and top edges but excludes the right and bottom ones. With x at
