@@ -734,7 +734,7 @@ namespace LORRETOR.UI.Palettes
 		}
 
 		/// <summary>
-		/// Every tooltip must be non-null before Show, or SendToolTip throws when it reads Length.
+		/// Tooltips that were never set are null, and SendToolTip skips them.
 		/// </summary>
 		private void SendToolTips()
 		{
@@ -783,6 +783,11 @@ namespace LORRETOR.UI.Palettes
 		/// </summary>
 		private void SendToolTip(int button, string tooltip)
 		{
+			if (tooltip == null)
+			{
+				return;
+			}
+
 			COPYDATASTRUCT dataStruct = new COPYDATASTRUCT();
 
 			dataStruct.dwData = button;
