@@ -11,7 +11,7 @@ public struct COPYDATASTRUCT
     /// <summary>
     /// Data Member.
     /// </summary>
-    public int dwData;
+    public nint dwData;
 
     /// <summary>
     /// Byte count of the block at lpData; with sequential layout the fields must stay in this order
