@@ -95,7 +95,9 @@ namespace BraviVia.PMC.WMCEConnector
 				{
 					// Names such as "navy" resolve through Color.FromName; an unknown name yields
 					// a color with zero alpha rather than an exception.
-					return Color.FromName(_plugin.BGColor);
+					Color color = Color.FromName(_plugin.BGColor);
+					if (color.A == 255)
+						return color;
 				}
 				catch
 				{
@@ -502,9 +504,9 @@ namespace BraviVia.PMC.WMCEConnector
 
 			// The first real page address after a plugin is set becomes the start URL; PageBack
 			// closes the browser instead of going back from it.
-			if (_startURL == null && _browser.LocationURL != "about:blank")
+			if (_startURL == null && e.uRL.ToString() != "about:blank")
 			{
-				_startURL = _browser.LocationURL;
+				_startURL = e.uRL.ToString();
 				PTrace.D2(PTraceConfig.DefaultTraceModule, "Set StartURL to " + _startURL);
 			}
 
@@ -1084,10 +1086,9 @@ namespace BraviVia.PMC.WMCEConnector
 
 			try
 			{
-				// SharedViewPort is read from the wrapper root, not from the application element,
-				// so an attribute on the application element is not seen here; a missing or
+				// SharedViewPort is read from the application element; a missing or
 				// unparseable value falls back to ignore.
-				_sharedViewPort = (SharedViewPortTypes)System.Enum.Parse(typeof(SharedViewPortTypes), this.GetAttribute(root, "SharedViewPort", "ignore"), true);
+				_sharedViewPort = (SharedViewPortTypes)System.Enum.Parse(typeof(SharedViewPortTypes), this.GetAttribute(element, "SharedViewPort", "ignore"), true);
 			}
 			catch
 			{
@@ -1110,7 +1111,7 @@ namespace BraviVia.PMC.WMCEConnector
 			if (str == null)
 				return null;
 
-			if (str.StartsWith("http://"))
+			if (str.StartsWith("http://") || str.StartsWith("https://"))
 				return str;
 
 			if (System.IO.Path.IsPathRooted(str))
