@@ -94,6 +94,7 @@ namespace BraviVia.PMC.PMCSettingsManager
         public void SetCsvListProperty(string aPropertyName, ArrayList aValuesList)
         {
               settingsCache[aPropertyName] = SerializeArrayListToCsvString(aValuesList);
+              _needToSave = true;
         }
 
         public ArrayList GetListProperty(string aPropertyName)
@@ -127,6 +128,7 @@ namespace BraviVia.PMC.PMCSettingsManager
         public void SetListProperty(string aPropertyName, ArrayList aValuesList)
         {
             settingsCache[aPropertyName] = SerializeArrayList(aValuesList);
+            _needToSave = true;
         }
 
 		public string GetTempProperty(string aPropertyName)
