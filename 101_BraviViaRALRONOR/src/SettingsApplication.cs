@@ -88,7 +88,9 @@ namespace BraviVia.RALRONOR {
 				// Execute
 
 				try {
-					c.Initialize();
+					if ( c != null ) {
+						c.Initialize();
+					}
 
 					if ( splashForm != null ) {
 						// The main form is shown before the splash is hidden so that no
@@ -103,7 +105,9 @@ namespace BraviVia.RALRONOR {
 					MessageBox.Show(ex.Message, lm.GetString("Cannot initialize Plugin"));
 				}
 				// Runs after the message loop ends or initialization fails.
-				c.Shutdown();
+				if ( c != null ) {
+					c.Shutdown();
+				}
 			} catch ( Exception ex ) {
 				MessageBox.Show(ex.Message, "Fatal Error");
 			}
