@@ -148,11 +148,21 @@ namespace BraviVia.RALRONOR
 
 			foreach (object o in objects) {
 				ISettings s = o as ISettings;
-				if (s == null || !PageNames.Contains(s.Id))
+				if (s == null || !ContainsPageId(PageNames, s.Id))
 					result.Add(o);
 			}
 
 			return result;
+		}
+
+		static bool ContainsPageId(IList pages, string id)
+		{
+			foreach (object p in pages) {
+				Page page = p as Page;
+				if (page != null ? page.Id == id : Equals(p, id))
+					return true;
+			}
+			return false;
 		}
 	}
 }
