@@ -90,6 +90,8 @@ namespace BraviVia.RALRONOR
             // when the click lands outside every row.
             Point position = m_List.PointToClient(Control.MousePosition);
             ListViewItem item = m_List.GetItemAt(position.X, position.Y);
+            if (item == null)
+                return;
             __Browse(item);
         }
 
