@@ -20,8 +20,8 @@ namespace BraviVia.RALRONOR
 
         public static IPMediaContext GetMediaContext()
         {
-            // Connection is tried once. If it fails, m_Proxy may already be set, and later calls
-            // then return m_Context without retrying.
+            // If connecting fails, m_Proxy is cleared again so that a later call retries the
+            // connection.
             if (m_Proxy == null)
             {
                 try
@@ -32,6 +32,7 @@ namespace BraviVia.RALRONOR
                 }
                 catch (Exception)
                 {
+                    m_Proxy = null;
                     return null;
                 }
             }
