@@ -79,10 +79,10 @@ namespace BraviVia.Spezi.Themes
                 // The image is stored under the current state only; other states fall back to
                 // Normal, which may still hold an earlier image.
                 m_ForegroundRenderer.SetImage(state, imgForeground);
-                // The image's top-left corner, not its centre, sits at the rectangle's midpoint,
-                // e.g. a 100x40 button puts a 16x16 image at (50,20). The offset ignores rcDest's
+                // The image's centre sits at the rectangle's midpoint,
+                // e.g. a 100x40 button puts a 16x16 image at (42,12). The offset includes rcDest's
                 // own X and Y.
-                Rectangle rcFore = new Rectangle(rcDest.Width / 2, rcDest.Height / 2, imgForeground.Width, imgForeground.Height);
+                Rectangle rcFore = new Rectangle(rcDest.X + (rcDest.Width - imgForeground.Width) / 2, rcDest.Y + (rcDest.Height - imgForeground.Height) / 2, imgForeground.Width, imgForeground.Height);
                 m_ForegroundRenderer.Draw(e, rcFore, state, opacity);
             }
         }
