@@ -54,7 +54,7 @@ namespace BraviVia.Spezi.Themes
         public Margins Margins
         {
             get { return m_Margins; }
-            set { m_Margins = value; }
+            set { m_Margins = value; m_CompositeCache.Clear(); }
         }
 
         public ModeType Mode
@@ -134,8 +134,8 @@ namespace BraviVia.Spezi.Themes
                     {
                         // The brush is not disposed after the fill.
                         TextureBrush brush = opacity != 1
-                            ? new TextureBrush(image, rcDest, GetAlphaAttributes(opacity))
-                            : new TextureBrush(image, rcDest);
+                            ? new TextureBrush(image, new Rectangle(0, 0, image.Width, image.Height), GetAlphaAttributes(opacity))
+                            : new TextureBrush(image, new Rectangle(0, 0, image.Width, image.Height));
                         e.Graphics.FillRectangle(brush, rcDest);
                     }
                     break;
@@ -156,10 +156,13 @@ namespace BraviVia.Spezi.Themes
         private Image GetCompositeImage(Image image, Rectangle rc)
         {
             if (m_Margins == null) return image;
-            // The cache is read by image but never written, so a new composite and bitmap are
-            // built on every draw.
+            // The composite and its bitmap copy are cached by image and reused on later draws.
             BraviVia.Misc.Drawing.CompositeImage com = m_CompositeCache[image] as BraviVia.Misc.Drawing.CompositeImage;
-            if (com == null) com = new BraviVia.Misc.Drawing.CompositeImage(new Bitmap(image), m_Margins.Left, m_Margins.Top, m_Margins.Right, m_Margins.Bottom);
+            if (com == null)
+            {
+                com = new BraviVia.Misc.Drawing.CompositeImage(new Bitmap(image), m_Margins.Left, m_Margins.Top, m_Margins.Right, m_Margins.Bottom);
+                m_CompositeCache[image] = com;
+            }
             com.BorderResizeMode = m_BorderResizeMode;
             com.CenterResizeMode = m_CenterResizeMode;
             return com.GetImage(rc.Size);
