@@ -17,9 +17,8 @@ namespace BraviVia.Spezi.Themes.TypeConverters
 			{
 				Uri path = new Uri(s);
 				scheme = path.Scheme;
-				// AbsolutePath is URI-escaped, so a path with spaces becomes "%20" and File.Exists
-				// will not find it.
-				s = path.AbsolutePath;
+				// A file URI gives its unescaped local path, so File.Exists sees the real name.
+				s = path.IsFile ? path.LocalPath : path.AbsolutePath;
 			}
 			catch(UriFormatException)
 			{
