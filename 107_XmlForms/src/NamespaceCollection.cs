@@ -62,7 +62,7 @@ namespace XmlForms
 				return null;
 
 			XmlDocument dummy = new XmlDocument();
-			return dummy.CreateProcessingInstruction( "mapping", s );
+			return dummy.CreateProcessingInstruction( "mapping", "namespace=\"" + s + "\"" );
 		}
 	}
 }
