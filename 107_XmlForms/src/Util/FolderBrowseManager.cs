@@ -26,7 +26,7 @@ namespace XmlForms.Util
 			m_TextBox = tb;
 			m_Button = btn;
 			m_title = title;
-			m_path = path;
+			Path = path;
 		}
 
 		public void Enable( bool bEnable )
@@ -50,8 +50,7 @@ namespace XmlForms.Util
 			{
 				m_path = value;
 
-				if ( m_TextBox.IsHandleCreated )
-					m_TextBox.Text = m_path;
+				m_TextBox.Text = m_path;
 			}
 		}
 	}
