@@ -172,7 +172,7 @@ namespace BraviVia.Spezi.XmlResource
 				return null;
 			}
 			
-			return doc.CreateProcessingInstruction(Keywords.Mapping, str);
+			return doc.CreateProcessingInstruction(Keywords.Mapping, "namespace=\"" + str + "\"");
 		}		
 	}
 }
