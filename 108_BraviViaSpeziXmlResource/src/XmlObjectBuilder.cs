@@ -246,7 +246,7 @@ namespace BraviVia.Spezi.XmlResource
 
 
 			XmlAttribute useridattr = node.Attributes[Keywords.UsingId];
-			string searchstr = (useridattr != null) ? string.Format("descendant::{0}[@UsingId=\"{1}\"]", classname, useridattr.Value) : 
+			string searchstr = (useridattr != null) ? string.Format("descendant::{0}[@UsingId=\"{1}\"][name()!=\"{2}\"]", classname, useridattr.Value, Keywords.Using) : 
 				string.Format("descendant::{0}", classname);
 
 			// The search starts at the document, so the referenced element can sit anywhere in the
