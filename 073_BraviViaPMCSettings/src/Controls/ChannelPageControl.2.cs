@@ -405,9 +405,9 @@ namespace BraviVia.PMC.Settings.Controls
 		{
 			// fills new view
 			ListView			view			= GetListView( channelList );
-			// Lists with a query are re-run and committed before display. Channels rejected by
-			// AcceptChannel or in StateNone are then deleted from the list itself and committed,
-			// so hidden auxiliary channels drop out of the stored list.
+			// Lists with a query are re-run and committed before display. Null or StateNone
+			// channels are then deleted from the list itself and committed; hidden auxiliary
+			// channels stay in the stored list.
 			if( channelList.Query != null )
 			{	// if there is a query, execute; otherwise use existing channel list
 				channelList.Update();
@@ -423,7 +423,7 @@ namespace BraviVia.PMC.Settings.Controls
 				{
 					view.Items.Add( new ChannelListViewItem( c, n ) );
 				}
-				else
+				else if( c == null || c.State == ObjectState.StateNone )
 					toRemove.Add( n );
 			}
 			view.EndUpdate();
