@@ -730,11 +730,11 @@ namespace BraviVia.PMC.Settings.Controls
 					channelDescriptor = (obj as ChannelReference).ChannelDescriptor;
 				}
 		
-				// Entries that are rejected or are in StateNone are removed from the list itself
-				// and committed, not just hidden.
+				// Rejected entries and those in StateNone are removed from the list itself and
+				// committed; hidden auxiliary channels stay in it.
 				if (AcceptChannel(channel) && channel.State != ObjectState.StateNone)
 					view.Nodes.Add(new ChannelTreeNode(channel, channelDescriptor));
-				else removeChannels.Add(idx);
+				else if (channel == null || !channel.IsAuxilary || channel.State == ObjectState.StateNone) removeChannels.Add(idx);
 			}
 			if (removeChannels.Count > 0)
 			{
