@@ -552,9 +552,8 @@ namespace BraviVia.PMC.Settings.Controls
 			}
 
 			// Rejected or StateNone entries are collected first and removed afterwards, since
-			// removing while enumerating Keys would break the enumeration. With
-			// SkipAuxilaryChannels set, auxiliary channels are removed from the stored list as
-			// well, not just hidden.
+			// removing while enumerating Keys would break the enumeration. Auxiliary channels
+			// hidden by SkipAuxilaryChannels stay in the stored list.
 			ArrayList staleChannels = new ArrayList();
 			Channel channel;
 			foreach (int key in channelList.Channels.Keys)
@@ -564,7 +563,7 @@ namespace BraviVia.PMC.Settings.Controls
 				{
 					view.Nodes.Add(new ChannelTreeNode(channel));
 				}
-				else
+				else if (channel == null || !channel.IsAuxilary || channel.State == ObjectState.StateNone)
 				{
 					staleChannels.Add(key);
 				}
