@@ -226,6 +226,7 @@ namespace BraviVia.PMC.Settings.Controls
 				{
 					playerToRemove = null;
 				}
+				deactivatedControl = null;
 			}
 			if (ctrl != null && !this.Controls.Contains(ctrl))
 			{
