@@ -366,6 +366,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
                     this.deactivatedControl != null &&
                     !_secondaryPanel.Contains(deactivatedControl)) 
                     _secondaryPanel.Controls.Add(deactivatedControl);
+                deactivatedControl = null;
 
                 // call Shutdown on deactivated control
                 if (deactivatedPlayer != null) 
