@@ -108,7 +108,7 @@ namespace BraviVia.PMC.Settings.Controls
 							{
 								foreach( Control cc	in this.Controls )
 								{
-									if( cc is PageControl && cc != page )
+									if( cc is PageControl && cc != c )
 									{
 										prevPage = cc;
 										break;
@@ -179,7 +179,7 @@ namespace BraviVia.PMC.Settings.Controls
 					i = -1 ;
 				}
 			}
-			this.ResumeLayout(false);
+			this.ResumeLayout(true);
 		}
 		#endregion
 
@@ -203,12 +203,11 @@ namespace BraviVia.PMC.Settings.Controls
 
 		private void ArrangeControls()
 		{
-			if( Controls.Count == 0 )
+			if( Controls.Count == 0 || _expandedControl == null )
 				return;
 			// The expanded page gets the client height minus one header per other page, e.g. 500 -
-			// (4-1)*25 = 425. It never goes below 230; beyond that the panel scrolls. This needs
-			// an expanded page whenever there are children, and it assumes every header has the
-			// expanded page's height.
+			// (4-1)*25 = 425. It never goes below 230; beyond that the panel scrolls. This
+			// assumes every header has the expanded page's height.
 			int		expandedHeight = ClientSize.Height - (Controls.Count-1)*_expandedControl.HeaderHeight;
 			if( expandedHeight < minExpandedHeight )
 				expandedHeight = minExpandedHeight;
