@@ -183,6 +183,12 @@ namespace MediaCenter.Tests
 			Query q = new Query(typeof(Channel));
 			q.And(new QueryExpressionEqual("Name", "Drei " + tag));
 			Assert.Equal(183250, ((IPvrChannelDescriptor)((Channel)Assert.Single(q.Execute())).ChannelDescriptors[0]).Frequency);
+			URLChannelDescriptorEditor url = new URLChannelDescriptorEditor(); // an internet video channel's dialog, confirmed unchanged
+			url.ChannelDescriptor = new URLChannelDescriptor("V", "V", "mms://v", MediaItemType.Video);
+			Form dialog = new BraviVia.PMC.Settings.Channel.Editor.URLChannelDescriptorEditorDialog(url);
+			dialog.Show();
+			Click((Control)Field(dialog.GetType(), dialog, "pcleButtonOk"));
+			Assert.Equal(MediaItemType.Video, url.MediaType);
 			form.Dispose();
 		}
 

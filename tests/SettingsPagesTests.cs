@@ -291,6 +291,12 @@ namespace MediaCenter.Tests
 			Query q = new Query(typeof(ChannelList));
 			q.And(new QueryExpressionEqual("Name", "Liste " + tag));
 			Assert.Equal(1, q.Execute().Count);
+			ChannelList list = (ChannelList)q.Execute().Items[0]; // an auxiliary input in it stays there while the page hides it
+			Channel vier = NodeOf(channels.Nodes, "Vier " + tag).Channel;
+			vier.Name = "Composite " + tag;
+			list.Add(vier);
+			((ChannelPageControl)Field(favourites.Page, "destinationList")).UpdateChannelListContent(list);
+			Assert.Single(list.Channels);
 			form.Dispose();
 		}
 
