@@ -133,6 +133,7 @@ namespace MediaCenter.Tests
 			BasePersistenceManager.InitializeAll();
 			PluginManager pm = PluginManager.Instance;
 			pm.LoadPlugin(typeof(BraviVia.LORRETOR.Service.Plugin.SamplePlayer.EPGBrowserPlugin).Assembly.Location);
+			MainAppEntry.Start(); // the channel and the list come while it runs
 			string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
 			Channel channel = new Channel();
 			channel.Name = "Chan " + tag;
@@ -145,7 +146,6 @@ namespace MediaCenter.Tests
 			list.Create();
 			list.Commit();
 
-			MainAppEntry.Start();
 			Application.DoEvents();
 			MainMenuWindow menu = MainAppEntry.MainMenuWindow;
 			((Button)Field(menu, "buttonPlayerControls")).PerformClick();
