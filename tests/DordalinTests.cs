@@ -63,7 +63,7 @@ namespace MediaCenter.Tests
 				}
 				Channel zdf = NewChannel("ZDF");
 				Channel ard = NewChannel("Das Erste");
-				ResourceManager.SetDordaLinJobList("");
+				ResourceManager.SetDordaLinJobList("J10:"); // an earlier job whose uid holds J1
 
 				EPGSync sync = EPGSync.GetInstance();
 				Assert.True(sync.RegisterAccount());
