@@ -78,6 +78,8 @@ namespace MediaCenter.Tests
 				sync.GetTargetSystems();
 				Console.SetOut(console);
 				Assert.Contains("\nPC", targets.ToString());
+				settings.GetKey("DORDALIN.ChannelsSerial"); // the stored serial, as the wizard's next start reads it
+				Assert.True(sync.GetChannelList(false)); // none changed since: the file stays as it is
 				ChannellMappingUI mapping = new ChannellMappingUI();
 				mapping.Show();
 				Application.DoEvents();
