@@ -549,7 +549,7 @@ namespace LORRETOR.UI.Forms
 
             AspectRatioCollection ratios = new AspectRatioCollection();
             AspectRatio ratio = ratios.GetCurrentAspectRatio();
-            if (ratio != null)
+            if (ratio != null && OsdContainer != null)
                 OsdContainer.UpdateAspectRatio(ratio.AsString);
 
             ChannelSwitched(null, true);   // To update the aspect ratio in OSD
@@ -1796,8 +1796,8 @@ namespace LORRETOR.UI.Forms
                 SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), s, MessageBoxIconType.Error);
             }
 
-            // PlayerPalette is used here without a null check, unlike elsewhere in this class.
-            PlayerPalette.PlayButtonChecked = channelPlayerController.IsPlaying(null);
+            if (PlayerPalette != null)
+                PlayerPalette.PlayButtonChecked = channelPlayerController.IsPlaying(null);
             DisplayTimeshiftOSD();
         }
 
