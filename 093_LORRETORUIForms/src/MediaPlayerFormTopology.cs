@@ -237,9 +237,9 @@ namespace LORRETOR.UI.Forms
         {
             try
             {
-                // The same image is not reloaded. A new one replaces the playlist with a single
-                // item at index 0.
-                if (!NewItem(aImage))
+                // The same image is not reloaded while it plays. A new one replaces the playlist
+                // with a single item at index 0.
+                if (!NewItem(aImage) && photoController.IsPlaying)
                 {
                     return;
                 }
