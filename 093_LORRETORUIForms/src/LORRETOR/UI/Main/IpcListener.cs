@@ -422,13 +422,11 @@ namespace LORRETOR.UI.Main
       }
 
       // Reached only when neither a playing TV nor a playing radio channel matches the recorded
-      // one; the popup then shows for 6 seconds on the UI thread.
+      // one; the popup then shows for 6 seconds.
       LORRETOR.UI.Forms.SkinedMessageBox.HidePopup(mFinalizeBox);
       String message = String.Format(LanguageManager.GetInstance().GetString("RECORDING_ACTIVED"), sChannelId);
       LORRETOR.UI.Forms.MessageBox m_Popup = LORRETOR.UI.Forms.SkinedMessageBox.ShowPopup(message);
-      Thread.Sleep(6000);
-      LORRETOR.UI.Forms.SkinedMessageBox.HidePopup(m_Popup);
-      m_Popup.Dispose();
+      HidePopupLater(m_Popup, 6000);
 
 
     }
