@@ -174,6 +174,10 @@ namespace MediaCenter.Tests
 				PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(DateBrowser2ftUI)); // (where it offered only today, which was selected)
 				Assert.Equal(day.AddDays(1), last); // the day after, the channel's last in the guide
 				Assert.Equal("Next", Rows(window.GetPanel(), 1, ""));
+				window.CurrentMediaType = ChannelMediaType.audioChannel; // the radio's guide key, the window open: no guide, the manual page
+				Find(window, "StartTimeComboBox");
+				window.CurrentMediaType = ChannelMediaType.videoChannel; // back: the guide on its own tab
+				Assert.Equal("GuidePage", ((TabControl)Find(window, "TheTabControl")).SelectedTab.Name);
 				Assert.Null(MainProgramTests.Unhandled);
 			}
 		}
