@@ -143,6 +143,7 @@ namespace LORRETOR.UI.Forms
       }
 
       DrawBitmap();
+      base.OnSizeChanged( e );
     }
 
     private void OnMouseDown( object sender, MouseEventArgs e )
