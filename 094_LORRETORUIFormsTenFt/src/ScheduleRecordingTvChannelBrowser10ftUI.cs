@@ -43,7 +43,7 @@ namespace LORRETOR.UI.Forms.TenFt
 
         /// <summary>
         /// Back closes without asking and restores the stored action; any other exit asks first,
-        /// and answering No restores it.
+        /// and answering Yes restores it.
         /// </summary>
         public override bool CanClose()
         {
@@ -56,7 +56,7 @@ namespace LORRETOR.UI.Forms.TenFt
             {
                 string yesNoString = LanguageManager.GetInstance ().GetString ("ABANDON_CHANGES_QUESTION");
                 MessageBoxResult rslt = SkinedMessageBox.ShowYesNoDialog(GetPanel(), yesNoString, MessageBoxIconType.Information);
-                if (rslt == MessageBoxResult.SecondButton)
+                if (rslt == MessageBoxResult.FirstButton)
                 {
                     SetStoredAction (originalStoredAction);
                 }
