@@ -37,9 +37,9 @@ namespace LORRETOR.UI.Forms.TenFt
 
             string msg = LanguageManager.GetInstance().GetString("ABANDON_CHANGES_QUESTION");
             MessageBoxResult ret = SkinedMessageBox.ShowYesNoDialog(GetPanel(), msg, MessageBoxIconType.Information);
-            // OTHER means the user chose not to abandon. The stored action is still restored, but
-            // the form stays open.
-            if (ret == MessageBoxResult.SecondButton)
+            // The first button means the user abandons the changes: the stored action is restored
+            // and the form closes.
+            if (ret == MessageBoxResult.FirstButton)
             {
                 SetStoredAction(originalStoredAction);
             }
