@@ -48,7 +48,8 @@ namespace MediaCenter.Tests
 		/// <summary>
 		/// An album the media server indexed, listed by the music controller on the stores joined as the program's start joins
 		/// them (ControllerTests.Watched; the test registers no wrapper) and put in the music player's playlist, is played by the
-		/// 2ft music player; its playlist key opens the playlist browser listing the tracks, and the track clicked there is played.
+		/// 2ft music player; its playlist key opens the playlist browser listing the tracks (its select key with no
+		/// track selected does nothing), and the track clicked there is played.
 		/// </summary>
 		[Fact]
 		public void MusicBrowsedAndATrackPlayed()
@@ -77,6 +78,8 @@ namespace MediaCenter.Tests
 				BaseForm browser = PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(PlaylistBrowser2ftUI));
 				ListView list = (ListView)browser.GetPanel().Controls.Find("lstPlaylist", true)[0];
 				Assert.Equal(new[] { "a", "b" }, new[] { list.Items[0].Text, list.Items[1].Text });
+				list.SelectedItems.Clear(); // the select key with no row selected leaves the list open
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { MappedKey.SELECT.GetKeyEventArgs() });
 				list.Items[1].Selected = true;
 				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
 				ControllerTests.Pump(1500); // the player starts a picked track after a second
