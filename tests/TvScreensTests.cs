@@ -168,7 +168,8 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// With a second card free, the TV player's picture-in-picture key (REPEAT) opens a picture playing a channel on
-		/// that card, while the main picture stays on the first card.
+		/// that card, while the main picture stays on the first card; a double click on the picture swaps the two, after
+		/// which a click on either is one click on it.
 		/// </summary>
 		[Fact]
 		public void RepeatKeyStartsAPictureOnTheSecondCard()
@@ -188,6 +189,14 @@ namespace MediaCenter.Tests
 				Assert.Equal("Tests Card B " + u + ":DVBT", pip.Name);
 				Assert.Equal(BraviVia.PMC.Base.Player.PlayerState.Playing, pip.PlayerState);
 				Assert.Equal("Tests Card " + u + ":DVBT", ((BraviVia.PMC.Base.Player.IPlayer)arranger.MainPlayer).Name);
+				Control picture = (Control)pip, first = arranger.MainPlayer;
+				typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(picture, new object[] { EventArgs.Empty });
+				Assert.Same(picture, arranger.MainPlayer); // swapped: a click on either picture is one click on it
+				string clicks = "";
+				arranger.ClickPlayer += delegate(object s, MouseEventArgs e) { clicks += s == picture ? "p" : "m"; };
+				foreach (Control c in new[] { picture, first })
+					typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+				Assert.Equal("pm", clicks);
 				Assert.Null(MainProgramTests.Unhandled);
 				Assert.Null(box);
 			}
