@@ -19,8 +19,8 @@ namespace LORRETOR.UI.Forms.TenFt
 	/// </summary>
 	public class PhotoList : ThumbnailList, IListItemRenderer
 	{
-        private Color folderAndUplinkTextColor;
-        private Color textColor;
+        private Color folderAndUplinkTextColor = Color.Aquamarine;
+        private Color textColor = Color.AliceBlue;
         private TextManager tm;
         private bool useTwoLinesForText;
         private float referenceRows;
