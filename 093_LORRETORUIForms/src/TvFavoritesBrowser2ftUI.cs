@@ -65,17 +65,15 @@ namespace LORRETOR.UI.Forms
 
         protected override void SelectItem(object sender, EventArgs e)
         {
-            // SelectedNode can be null when nothing is selected; the active list is then left
+            // sel is null when nothing or the root node is selected; the active list is then left
             // unchanged.
-            TreeNode sel = favoritesTree.SelectedNode;
+            ChannelListNode sel = favoritesTree.SelectedNode as ChannelListNode;
             if (sel != null)
             {
                 try
                 {
                     LORRETOR.Controller.Tv.TvController tc = LORRETOR.Controller.ControllerManager.GetInstance().CreateTvController();
-                    // The cast yields null for the root node, so ListName then throws and the
-                    // catch only logs it.
-                    tc.ActiveChannelList = (sel as ChannelListNode).ListName;
+                    tc.ActiveChannelList = sel.ListName;
                     // Released right after use so the controller is not held across the base
                     // selection.
                     LORRETOR.Controller.ControllerManager.GetInstance().ReleaseController(typeof(LORRETOR.Controller.Tv.TvController));
