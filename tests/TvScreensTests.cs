@@ -238,7 +238,8 @@ namespace MediaCenter.Tests
 		/// <summary>
 		/// The radio favourites popup, shown floating over the radio player as its channel picker is (nothing in the
 		/// program opens it: the transition map is hidden), on the radio browser controller as the picker leaves it:
-		/// the radio lists in its tree, the active one chosen as it holds the station playing, its stations listed.
+		/// the radio lists in its tree, the active one chosen as it holds the station playing, its stations listed; with the
+		/// tree's root chosen, a station clicked is picked and the popup closes.
 		/// </summary>
 		[Fact]
 		public void RadioFavouritesBrowserListsTheActiveList()
@@ -265,6 +266,13 @@ namespace MediaCenter.Tests
 				foreach (ListViewItem i in ((ListView)Find(favourites.GetPanel(), "channelsList")).Items)
 					stations += i.Text + " ";
 				Assert.Equal("Wave " + u + " Tide " + u, stations.TrimEnd());
+				TreeView tree = (TreeView)Find(favourites.GetPanel(), "listsTree");
+				tree.SelectedNode = tree.Nodes[0]; // the root: the list's stations stay listed
+				ListView list = (ListView)Find(favourites.GetPanel(), "channelsList");
+				list.Items[1].Selected = true;
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+				Assert.Equal("Tide " + u, browser.SelectedItem.DisplayName);
+				Assert.Null(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(RadioFavoritesBrowser2ftUI)));
 				Assert.Null(box);
 			}
 		}
