@@ -86,7 +86,7 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
-		public void WindowDocksUnderItsTarget()
+		public void WindowDocksUnderItsTargetAndSnapsOnItsTopEdge()
 		{
 			Form target = new Form();
 			target.StartPosition = FormStartPosition.Manual;
@@ -102,6 +102,16 @@ namespace MediaCenter.Tests
 			fx.Run();
 			Assert.True(fx.IsDocked);
 			Assert.Equal(new Rectangle(100, 400, 400, 80), window.Bounds);
+
+			Form above = new Form();
+			above.StartPosition = FormStartPosition.Manual;
+			above.FormBorderStyle = FormBorderStyle.None;
+			above.Bounds = new Rectangle(120, 30, 200, 60);
+			DockingFX snap = new DockingFX(above);
+			snap.DockingTarget = target;
+			snap.SupportedStyle = DockingStyle.Bottom;
+			snap.PerformEffect(false);
+			Assert.Equal(new Rectangle(100, 40, 400, 60), above.Bounds);
 		}
 	}
 }
