@@ -135,10 +135,11 @@ namespace BraviVia.RALRONOR
 
         private void OnListDoubleClick(object sender, EventArgs e)
         {
-            // The row under the cursor is used. Clicking outside every row gives null, and
-            // item.Tag then throws.
+            // The row under the cursor is used; a click outside every row does nothing.
             Point position = m_List.PointToClient(Control.MousePosition);
             ListViewItem item = m_List.GetItemAt(position.X, position.Y);
+            if (item == null)
+                return;
 
             IPMediaContext context = MediaServer.GetMediaContext();
             if (context == null)
