@@ -219,7 +219,7 @@ namespace BraviVia.BaseControls.XmlResource
             XmlAttribute xId = node.Attributes[Keywords.UsingId];
             string idstr = (xId == null ? 
                 string.Format("descendant::{0}", classstr) :
-                string.Format("descendant::{0}[@UsingId=\"{1}\"]", classstr, xId.Value));
+                string.Format("descendant::{0}[@UsingId=\"{1}\"][name()!=\"{2}\"]", classstr, xId.Value, Keywords.Using));
 
             // The search starts at the document node, so the first match in document order
             // anywhere in the document is used.
