@@ -146,7 +146,7 @@ namespace BraviVia.BaseControls.XmlResource
             if (content == string.Empty) //No namespaces, so no mapping tag
                 return null;
 
-            return doc.CreateProcessingInstruction(Keywords.Mapping, content);
+            return doc.CreateProcessingInstruction(Keywords.Mapping, "namespace=\"" + content + "\"");
         }//ToXmlProcessingInstruction
     }//XmlNamespaceMapping
 }//namespace
