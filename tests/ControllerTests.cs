@@ -241,6 +241,9 @@ namespace MediaCenter.Tests
 			settings.SetProperty("General.LanguagePath", TestFiles.NewFolder());
 			settings.SetProperty("Photo.Duration", "5");
 			settings.SetPMCSettings();
+			settings.SetCsvListProperty("Test.History", new System.Collections.ArrayList { "7", "9" });
+			settings.SetPMCSettings();
+			Assert.Equal("7,9", Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter").GetValue("Test.History"));
 			PhotoSettingsController photo = ControllerManager.GetInstance().CreatePhotoSettingsController();
 			photo.Initialize();
 			Assert.False(photo.HasChanged());

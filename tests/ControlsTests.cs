@@ -89,6 +89,18 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void SkinImageTilesARectangleAwayFromTheOrigin()
+		{
+			BraviVia.Spezi.Themes.ImageRenderer renderer = new BraviVia.Spezi.Themes.ImageRenderer();
+			renderer.Mode = BraviVia.Spezi.Themes.ImageRenderer.ModeType.Tile;
+			renderer.SetImage(BraviVia.Spezi.Themes.ControlState.Normal, Solid(Color.Red, 4, 4));
+			Bitmap bmp = new Bitmap(20, 20);
+			using (Graphics g = Graphics.FromImage(bmp))
+				renderer.Draw(new PaintEventArgs(g, Rectangle.Empty), new Rectangle(2, 2, 16, 16), BraviVia.Spezi.Themes.ControlState.Normal, 1);
+			Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(17, 17).ToArgb());
+		}
+
+		[Fact]
 		public void ListBoxesPageAndSelect()
 		{
 			Form form = new Form();
@@ -263,6 +275,7 @@ namespace MediaCenter.Tests
 			Assert.True(new XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new PropertyHelper()));
 			Assert.NotNull(doc.DocumentElement);
 			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+			Assert.Equal(1, doc.SelectNodes("//processing-instruction('mapping')").Count);
 
 			button.Text = "Changed";
 			Assert.True(new ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new PropertyHelper()));
@@ -274,6 +287,7 @@ namespace MediaCenter.Tests
 			button.Text = "Go";
 			Assert.True(new BraviVia.Spezi.XmlResource.XmlFromControlUpdater().UpdateXmlFromControl(doc, panel, new BraviVia.Spezi.Themes.PropertyHelper()));
 			Assert.Equal("panel1", doc.DocumentElement.GetAttribute("Name"));
+			Assert.Equal(1, doc.SelectNodes("//processing-instruction('mapping')").Count);
 			button.Text = "Changed";
 			Assert.True(new BraviVia.Spezi.XmlResource.ControlFromXmlUpdater().UpdateControlFromXml(panel, doc, new BraviVia.Spezi.Themes.PropertyHelper()));
 			Assert.Equal("Go", button.Text);
