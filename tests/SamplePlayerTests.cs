@@ -206,6 +206,9 @@ namespace MediaCenter.Tests
 				Assert.Equal(2, center.Experience.PlayState);
 				browser.Plugin = null;
 				Assert.Equal("about:blank", browser.LocationURL);
+				File.WriteAllText(Path.Combine(dir, "hex.mcl"), "<application URL=\"page.htm\" BGColor=\"#102030\"/>");
+				browser.Plugin = new Plugin(Path.Combine(dir, "hex.mcl"));
+				Assert.Equal(plugin.URL, browser.LocationURL);
 			}
 		}
 	
