@@ -52,6 +52,11 @@ namespace MediaCenter.Tests
 			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(SamplePage).Assembly.Location); // the Settings program looks for its plug-ins from its folder
 			SettingsForm form = SettingsForm.CreateInstance("Settings");
 			SettingsControl control = form.SettingsControl;
+			string psst = Path.Combine(TestFiles.NewFolder(), "x.psst");
+			File.WriteAllText(psst, "<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.RALRONOR\"?><PSSTConfig><Config><Plugins><Plugin File=\"" +
+				Path.GetFileName(typeof(SamplePage).Assembly.Location) + "\"><Pages><Page Id=\"Samples.Tuner\"/></Pages></Plugin></Plugins></Config></PSSTConfig>");
+			control.LoadFile(psst);
+			Assert.Equal(0, control.TreeView.Nodes.Count);
 			control.LoadFile(Path.GetFileName(typeof(SamplePage).Assembly.Location));
 			TreeNode group = control.TreeView.Nodes[0];
 			Assert.Equal("Samples", group.Text);
