@@ -173,8 +173,15 @@ namespace BraviVia.PMC.Settings
 			{
 				string oldKey = RegistryAccess.PcleRootKeyName;
 				RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
-				string country = RegistryAccess.GetLocalMachineKey("TVCountry");
-				RegistryAccess.PcleRootKeyName = oldKey;
+				string country;
+				try
+				{
+					country = RegistryAccess.GetLocalMachineKey("TVCountry");
+				}
+				finally
+				{
+					RegistryAccess.PcleRootKeyName = oldKey;
+				}
 				try
 				{
 					return Convert.ToInt32(country) == 1;
