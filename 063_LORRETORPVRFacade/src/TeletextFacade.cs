@@ -103,17 +103,17 @@ namespace LORRETOR.PVR.Facade {
 		{
 			ArrayList list = BraviVia.PMC.Base.PluginManager.Instance.FindComponents(typeof(ITeletextDecoder));
 			bool tvCountry = false;
+			string pcleKey     = RegistryAccess.PcleRootKeyName;
 			try
 			{
 				// The shared registry root is swapped for this one read and then put back. A
 				// missing or non-numeric TVCountry value is caught and leaves tvCountry false.
-				string pcleKey     = RegistryAccess.PcleRootKeyName;
 				RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
 				string countryCode = RegistryAccess.GetLocalMachineKey("TVCountry");
 				RegistryAccess.PcleRootKeyName = pcleKey;
 				tvCountry = (Convert.ToInt32(countryCode) == 1);
 			}
-			catch{}
+			catch{ RegistryAccess.PcleRootKeyName = pcleKey; }
 
 			// Teletext is reported only when at least one decoder component is registered and
 			// TVCountry is not 1.
