@@ -28,11 +28,11 @@ namespace LORRETOR.PVR.Facade
 
             // READ COUNTRYCODE FROM REGISTRY.
             bool isInsideSweden = false;
+            string oldkey = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
             try
             {
                 // The shared root key name is switched only for this one read and then put back,
                 // so other settings reads keep their usual root.
-                string oldkey = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
                 BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
                 string strCountry = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("TVCountry");
                 BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = oldkey;
@@ -42,6 +42,7 @@ namespace LORRETOR.PVR.Facade
             }
             catch
             {
+                BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = oldkey;
             }
             if (!isInsideSweden)
             {
