@@ -94,16 +94,21 @@ namespace LORRETOR.UI.Forms
             // This is a dirty-dirty hack.
             string oldRootpath = RegistryAccess.PcleRootKeyName;
             // The registry root key name is static state; it is switched only long enough to read
-            // "SharedPath" and then restored. An exception in GetLocalMachineKey would leave it
-            // switched.
+            // "SharedPath" and then restored.
             RegistryAccess.PcleRootKeyName =
                 @"Software\Elreno Systems";
 
             // Obtaining the local install path
-            string localPath = RegistryAccess.GetLocalMachineKey("SharedPath");
-
-            // Revert to the original path.
-            RegistryAccess.PcleRootKeyName = oldRootpath;
+            string localPath;
+            try
+            {
+                localPath = RegistryAccess.GetLocalMachineKey("SharedPath");
+            }
+            finally
+            {
+                // Revert to the original path.
+                RegistryAccess.PcleRootKeyName = oldRootpath;
+            }
 
 			// If "SharedPath" is missing, localPath may be null; concatenation then yields a path
 			// of just the relative suffix and Process.Start fails, which the empty catch below
