@@ -159,14 +159,18 @@ namespace BraviVia.PMC.Service.Plugin.EPG.Sync
 
                 // Fall-back; nothing configured yet in the registry, setting default and return it.
                 TimeSpan start = new TimeSpan(0, 2, 0, 0, 0);
-                key = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter");
-                if (key != null)
+                try
                 {
-                    // Stored as "HH:mm:00", e.g. 2 hours gives "02:00:00". Seconds are always
-                    // written as zero.
-                    key.SetValue("PMCS.EPGCleanup.StartTime", start.Hours.ToString("00") + ":" + start.Minutes.ToString("00") + ":00");
-                    key.Close();
+                    key = Registry.LocalMachine.CreateSubKey(@"Software\Elreno Systems\MediaCenter");
+                    if (key != null)
+                    {
+                        // Stored as "HH:mm:00", e.g. 2 hours gives "02:00:00". Seconds are always
+                        // written as zero.
+                        key.SetValue("PMCS.EPGCleanup.StartTime", start.Hours.ToString("00") + ":" + start.Minutes.ToString("00") + ":00");
+                        key.Close();
+                    }
                 }
+                catch { }
 
                 return start;
             }
