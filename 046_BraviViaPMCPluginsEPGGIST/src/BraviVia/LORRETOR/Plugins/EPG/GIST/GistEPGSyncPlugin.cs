@@ -116,14 +116,18 @@ namespace BraviVia.LORRETOR.Plugins.EPG.GIST
                 }
                 // Ten minutes past midnight, used when the value is missing or not parseable.
                 TimeSpan result = new TimeSpan(0, 0, 10, 0, 0);
-                key = Registry.LocalMachine.CreateSubKey("Software\\Example Vendor\\MediaCenter");
-                if (key != null)
+                try
                 {
-                    // Writes the default back as "00:10:00", the same form TimeSpan.Parse reads,
-                    // so later starts find it.
-                    key.SetValue("PMCS.GistEPGSync.StartTime", result.Hours.ToString("00") + ":" + result.Minutes.ToString("00") + ":00");
-                    key.Close();
+                    key = Registry.LocalMachine.CreateSubKey("Software\\Example Vendor\\MediaCenter");
+                    if (key != null)
+                    {
+                        // Writes the default back as "00:10:00", the same form TimeSpan.Parse reads,
+                        // so later starts find it.
+                        key.SetValue("PMCS.GistEPGSync.StartTime", result.Hours.ToString("00") + ":" + result.Minutes.ToString("00") + ":00");
+                        key.Close();
+                    }
                 }
+                catch { }
                 return result;
             }
         }
