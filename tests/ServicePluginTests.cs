@@ -125,7 +125,7 @@ namespace MediaCenter.Tests
 			try
 			{
 				string title = "Evening news " + station, file = Path.Combine(folder, "record.tvpi");
-				File.WriteAllText(file, "<tvpi version=\"1.0\"><program><station>" + station + "</station><tv-mode>digital</tv-mode><program-title>" + title
+				File.WriteAllText(file, "<?xml version=\"1.0\"?><tvpi version=\"1.0\"><program><station>" + station + "</station><tv-mode>digital</tv-mode><program-title>" + title
 					+ "</program-title><program-description>Headlines</program-description><rf-channel>47</rf-channel>"
 					+ "<start-date>20310501</start-date><start-time>23:30</start-time><duration>01:15</duration></program></tvpi>");
 				for (int i = 0; i < 200 && File.Exists(file); i++)
