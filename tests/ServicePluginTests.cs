@@ -365,6 +365,10 @@ namespace MediaCenter.Tests
 
 			string due = NewTask(channel, DateTime.UtcNow.AddSeconds(8), TimeSpan.FromSeconds(6));
 			string missed = NewTask(channel, DateTime.UtcNow.AddHours(-2), TimeSpan.FromMinutes(30));
+			SchedulerRecordTask orphan = Stored(NewTask(null, DateTime.UtcNow.AddHours(-3), TimeSpan.FromMinutes(30)));
+			orphan.Status = SchedulerTaskStatus.missed; // an earlier run marked it, and it was suspended: the start still loads the rest
+			orphan.Suspended = true;
+			orphan.Commit();
 			SchedulerPlugin scheduler = Plugin<SchedulerPlugin>(pm);
 			scheduler.Init(new string[0]);
 			scheduler.Start();
