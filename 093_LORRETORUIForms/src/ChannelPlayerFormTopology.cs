@@ -112,8 +112,15 @@ namespace LORRETOR.UI.Forms
             // redirected.
             string savedRootKeyName = RegistryAccess.PcleRootKeyName;
             RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
-            string appPath = RegistryAccess.GetLocalMachineKey("SharedPath");
-            RegistryAccess.PcleRootKeyName = savedRootKeyName; // restore galroza root key
+            string appPath;
+            try
+            {
+                appPath = RegistryAccess.GetLocalMachineKey("SharedPath");
+            }
+            finally
+            {
+                RegistryAccess.PcleRootKeyName = savedRootKeyName; // restore galroza root key
+            }
 
             // The service path is built from the registry value. If the value is missing, the path
             // is incomplete, Process.Start fails, and the empty catch below swallows the failure.
@@ -1251,12 +1258,12 @@ namespace LORRETOR.UI.Forms
         {
             bool isGermanTV = false;
 
+            string savedRootKeyName = RegistryAccess.PcleRootKeyName;
             try
             {
                 // RegistryAccess keeps its root key in shared static state. The previous root is
                 // saved and put back right after the read so other registry users keep their own
-                // root. If GetLocalMachineKey throws, the restore is skipped.
-                string savedRootKeyName = RegistryAccess.PcleRootKeyName;
+                // root. If GetLocalMachineKey throws, the catch puts it back.
                 RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
                 string tvCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
                 RegistryAccess.PcleRootKeyName = savedRootKeyName; // restore galroza root key
@@ -1266,7 +1273,7 @@ namespace LORRETOR.UI.Forms
                 // When the value equals 1, the buffer is stopped without asking.
                 isGermanTV = (Convert.ToInt32(tvCountry) == 1);
             }
-            catch { }
+            catch { RegistryAccess.PcleRootKeyName = savedRootKeyName; }
 
             if (isGermanTV == false)
             {
