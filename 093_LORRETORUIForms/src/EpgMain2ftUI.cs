@@ -129,13 +129,12 @@ namespace LORRETOR.UI.Forms
 
             bool isTitanTV = false;
 
-            string regKeyLocation;
+            string regKeyLocation = RegistryAccess.PcleRootKeyName;
             string titanTVGuidePagesVal;
             // Check for the Titan TV country setting:
             try
             {
                 // The registry root is switched only for this read and then put back.
-                regKeyLocation = RegistryAccess.PcleRootKeyName;
                 RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
                 titanTVGuidePagesVal = RegistryAccess.GetLocalMachineKey("TVCountry");
                 RegistryAccess.PcleRootKeyName = regKeyLocation;
@@ -150,6 +149,7 @@ namespace LORRETOR.UI.Forms
             catch
             {
                 // No Titan TV setting
+                RegistryAccess.PcleRootKeyName = regKeyLocation;
             }
 			
 			BaseForm newForm = null;
