@@ -499,10 +499,10 @@ namespace BraviVia.PMC.Settings
 
 		public static bool StartupWebUpdate()
 		{
+            string keyName = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
 			try
 			{
                 // get the key
-                string keyName = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
                 BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
                 string fieldPath = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
                 BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = keyName;
@@ -521,6 +521,7 @@ namespace BraviVia.PMC.Settings
 			}
 			catch
 			{
+				BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = keyName;
 				Console.WriteLine("failed to start WebUpdater.exe");
 			}
 			return false;
@@ -531,8 +532,15 @@ namespace BraviVia.PMC.Settings
             // get the key
             string keyName = BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName;
             BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
-            string fieldPath = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
-            BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = keyName;
+            string fieldPath;
+            try
+            {
+                fieldPath = BraviVia.PMC.PMCSettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
+            }
+            finally
+            {
+                BraviVia.PMC.PMCSettingsManager.RegistryAccess.PcleRootKeyName = keyName;
+            }
 			
 			fieldPath += @"\Programs\WebUpdater\Downloads";
 			return fieldPath;
