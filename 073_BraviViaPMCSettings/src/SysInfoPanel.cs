@@ -728,8 +728,8 @@ namespace BraviVia.PMC.Settings {
 
         private string GetPMCInfo() {
             string info = "";
+            string oldKey = RegistryAccess.PcleRootKeyName;
             try {
-                string oldKey = RegistryAccess.PcleRootKeyName;
                 // The shared root key is switched only for the two reads and then restored.
                 RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems\MediaCenter";
                 string build = RegistryAccess.GetLocalMachineKey("Build");
@@ -737,6 +737,7 @@ namespace BraviVia.PMC.Settings {
                 RegistryAccess.PcleRootKeyName = oldKey;
                 info = string.Format(Global.Translated("Build.Info"), Global.GetProductName(), version, build);
             } catch (Exception ex) {
+                RegistryAccess.PcleRootKeyName = oldKey;
                 MessageBox.Show(ex.Message);
             }
             return info;
