@@ -455,11 +455,11 @@ namespace BraviVia.PMC.Settings
 
 		private void UpdateIniSection(int remoteType)
 		{
+			string	prevKeyName = RegistryAccess.PcleRootKeyName;
 			try
 			{
 				// The shared root key name is switched just for this lookup and put back before
 				// the path is used.
-				string	prevKeyName = RegistryAccess.PcleRootKeyName;
 				RegistryAccess.PcleRootKeyName = @"Software\Contoso Labs";
 				string line = RegistryAccess.GetLocalMachineKey("SharedPath");
 				RegistryAccess.PcleRootKeyName = prevKeyName;
@@ -495,6 +495,7 @@ namespace BraviVia.PMC.Settings
 			}
 			catch
 			{
+				RegistryAccess.PcleRootKeyName = prevKeyName;
 				Console.WriteLine("failed to find profiles.ini");
 			}
 		}
