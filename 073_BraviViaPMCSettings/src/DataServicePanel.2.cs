@@ -116,8 +116,15 @@ namespace BraviVia.PMC.Settings
             // Switch the shared root key for this one read and restore it right after, because
             // every other RegistryAccess call resolves against PcleRootKeyName.
             RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems";
-            string strCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
-            RegistryAccess.PcleRootKeyName = strSub;
+            string strCountry;
+            try
+            {
+                strCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
+            }
+            finally
+            {
+                RegistryAccess.PcleRootKeyName = strSub;
+            }
 
             // Only country 1 selects bTitanTV. A missing value converts to 0 and gets the default
             // captions.
