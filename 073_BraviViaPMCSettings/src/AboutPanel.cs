@@ -348,10 +348,10 @@ namespace BraviVia.PMC.Settings
 		private string GetPMCInfo()
 		{
 			string infoString = "";
+			string rootKey = RegistryAccess.PcleRootKeyName;
 			try
 			{
 				//temporarily change root key name so GetLocalMachinKey gives us PMC registry entries
-				string rootKey = RegistryAccess.PcleRootKeyName;
 				RegistryAccess.PcleRootKeyName = @"Software\Example Vendor\MediaCenter";
 				string buildString = RegistryAccess.GetLocalMachineKey("Build");
 				string versionString = RegistryAccess.GetLocalMachineKey("Version");
@@ -370,6 +370,7 @@ namespace BraviVia.PMC.Settings
 			{
 				// On failure the error is shown and an empty or partial string is returned instead
 				// of throwing.
+				RegistryAccess.PcleRootKeyName = rootKey;
 				MessageBox.Show(ex.Message);
 			}
 			return infoString;
