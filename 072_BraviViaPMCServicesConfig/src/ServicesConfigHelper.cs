@@ -393,8 +393,7 @@ namespace BraviVia.PMC.Services.Config
 
         /// <summary>
         /// Temporarily swaps the shared root key name to read another vendor key and then restores
-        /// it. If the read throws, the swapped name stays, and other threads can see it during the
-        /// swap.
+        /// it, also when the read throws. Other threads can see it during the swap.
         /// </summary>
         private static String GetSharedPath()
         {
@@ -402,9 +401,15 @@ namespace BraviVia.PMC.Services.Config
             String oldRootKey = PMCSettingsManager.RegistryAccess.PcleRootKeyName;
             PMCSettingsManager.RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
             
-            String path = PMCSettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
-
-            PMCSettingsManager.RegistryAccess.PcleRootKeyName = oldRootKey; // set it back
+            String path;
+            try
+            {
+                path = PMCSettingsManager.RegistryAccess.GetLocalMachineKey("SharedPath");
+            }
+            finally
+            {
+                PMCSettingsManager.RegistryAccess.PcleRootKeyName = oldRootKey; // set it back
+            }
             return path;
         }
         
