@@ -235,14 +235,14 @@ namespace LORRETOR.UI.Main {
 		}
 		/// <summary>
 		/// The registry root is switched only around one read and then set back. If the read
-		/// throws, the catch skips the restore.
+		/// throws, the catch sets it back.
 		/// </summary>
 		private static bool LoadPlugins() {
 			// Temporarily set the registry root key to "Software/Elreno Systems" and read
 			// TVCountry the manual way. 
 
+			string oldKeyName = RegistryAccess.PcleRootKeyName;
 			try {
-				string oldKeyName = RegistryAccess.PcleRootKeyName;
 				RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
 
 				string connectedToInternet = RegistryAccess.GetLocalMachineKey("TVCountry");
@@ -250,6 +250,7 @@ namespace LORRETOR.UI.Main {
 				RegistryAccess.PcleRootKeyName = oldKeyName;
 				System.Convert.ToInt32(connectedToInternet);
 			} catch {
+				RegistryAccess.PcleRootKeyName = oldKeyName;
 			}
 
 			// initialize settings manager
