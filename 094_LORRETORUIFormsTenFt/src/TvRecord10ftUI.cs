@@ -54,11 +54,11 @@ namespace LORRETOR.UI.Forms.TenFt
             this.epgController = LORRETOR.Controller.ControllerManager.GetInstance().CreateEPGController();
 			bool hideTvAndGuideButtons = false;
 
+			string rootKeyName = RegistryAccess.PcleRootKeyName; 
 			try
 			{
 				// Same temporary root-key swap as the TV player; a read failure leaves the guide
 				// allowed.
-				string rootKeyName = RegistryAccess.PcleRootKeyName; 
 				RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems"; 
 				string hideTvAndGuideButtonsValue = RegistryAccess.GetLocalMachineKey("TVCountry");
 				RegistryAccess.PcleRootKeyName= rootKeyName;
@@ -67,6 +67,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			}
 			catch
 			{
+				RegistryAccess.PcleRootKeyName= rootKeyName;
 			}
 
 
