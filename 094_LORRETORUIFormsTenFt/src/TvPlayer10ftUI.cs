@@ -99,11 +99,11 @@ namespace LORRETOR.UI.Forms.TenFt
         {
             base.Skin ();
             bool hideTvAndGuideButtons= false;
+            string rootKeyName=RegistryAccess.PcleRootKeyName; 
             try
             {
                 // The root key is swapped only for this one read and put back; if the read throws,
-                // the swapped value stays in place.
-                string rootKeyName=RegistryAccess.PcleRootKeyName; 
+                // the catch puts it back.
                 RegistryAccess.PcleRootKeyName = @"Software\Elreno Systems"; 
                 string hideTvAndGuideButtonsValue = RegistryAccess.GetLocalMachineKey("TVCountry");
                 RegistryAccess.PcleRootKeyName= rootKeyName;
@@ -114,6 +114,7 @@ namespace LORRETOR.UI.Forms.TenFt
             }
             catch
             {
+                RegistryAccess.PcleRootKeyName= rootKeyName;
             }
 
             // The guide button needs both EPG data and the registry flag not set; teletext depends
