@@ -806,7 +806,6 @@ namespace BraviVia.PMC.Plugins.PVR
 						// settings, unlocks once and throws a generic configuration error, so the
 						// original message reaches only the trace.
 						if (_pvrHook.Run() == false) {
-							_pvrHook.Unlock();
 							PTrace.D2(PTraceConfig.PlayerTraceModule, _pvrComponent.FullName + ": Pvr.Run() failed");
 							throw new Exception("Graph not running");
 						}
@@ -955,12 +954,13 @@ namespace BraviVia.PMC.Plugins.PVR
 						int  volume = Volume;
 						DisconnectSettings();
 
-						stateManager.Restore();
-						_pvrHook.Tuner.CurrentChannel = null;
 						// The descriptor is read from the tuner, not from
 						// _currentChannelDescriptor, because the tuner reflects what is actually
-						// tuned.
-						stateManager.Set(new PvrStateTimeShifting(_pvrHook.Tuner.CurrentChannelDescriptor), _pvrHook.Pvr);
+						// tuned; it is read before the channel is cleared, which clears it too.
+						IPvrChannelDescriptor tunedDescriptor = _pvrHook.Tuner.CurrentChannelDescriptor;
+						stateManager.Restore();
+						_pvrHook.Tuner.CurrentChannel = null;
+						stateManager.Set(new PvrStateTimeShifting(tunedDescriptor), _pvrHook.Pvr);
 						try {
 							_pvrHook.Tuner.CurrentChannel = CurrentChannel;
 						}
@@ -1955,7 +1955,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			//
 			// _signalQualityProperty.Value null (not set) on recalibration!
 			// 
-			if (_signalQualityProperty == null) return;
+			if (_signalQualityProperty == null || _signalQualityProperty.Value == null) return;
 
 			// Scrambled channels and channel finder scans keep their own splash, so signal quality
 			// does not replace it.
