@@ -810,15 +810,16 @@ namespace BraviVia.PMC.Plugins.PVR
 						//--- properties need disconnect (restore will destroy the pvrhook tuner)
 						DisconnectSettings();
 
+						// The descriptor is read from the tuner before its channel is cleared,
+						// which clears it too.
+						IPvrChannelDescriptor tunedDescriptor = _pvrHook.Tuner.CurrentChannelDescriptor;
+
 						//--- restore initial state
 						stateManager.Restore();
 
 						//--- send a channel change to the manager
 						_pvrHook.Tuner.CurrentChannel = null;
-						// The descriptor is read from the tuner after its channel has been
-						// cleared; the state is built from whatever the tuner reports at that
-						// point.
-						stateManager.Set(new PvrStateTimeShifting(_pvrHook.Tuner.CurrentChannelDescriptor), _pvrHook.Pvr);
+						stateManager.Set(new PvrStateTimeShifting(tunedDescriptor), _pvrHook.Pvr);
 
 						//--- switch to current channel
 						try
@@ -1786,7 +1787,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		private void _signalQualityProperty_ValueChanged(object sender, EventArgs e)
 		{
 			//--- break if we could not find any signalquality
-			if (_signalQualityProperty == null)
+			if (_signalQualityProperty == null || _signalQualityProperty.Value == null)
 				return;
 
 			//--- break if current channel is scrambled
