@@ -113,6 +113,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
 		private void PvrChannelDescriptorEditorDialog_Closing( object sender, System.ComponentModel.CancelEventArgs e )
 		{
+			DisconnectSignalProperties();
 			if ( Player != null )
 				Player.ShutdownPlayer();
 			// Detaching the player keeps the form's disposal from also disposing a control it does
