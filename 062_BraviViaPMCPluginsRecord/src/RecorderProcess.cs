@@ -39,6 +39,7 @@ namespace BraviVia.PMC.Plugins.Record
         private bool _terminating = false;
         private bool _recorderLocked = false;
         private bool _recording = false;
+        private bool _resultImported = false;
 
         private bool bDebugMode = false;
 
@@ -235,6 +236,7 @@ namespace BraviVia.PMC.Plugins.Record
             // Set before anything else and cleared after the catch, so StopImplementation waits
             // out the whole job, error paths included.
             this._recording = true;
+            this._resultImported = false;
 
             Log.WriteLine("C:\\recorder.txt", "RecorderProcess." + processID.ToString() + ": run recording process");
             try
@@ -737,7 +739,7 @@ namespace BraviVia.PMC.Plugins.Record
 				return new DateTime(this.Task.StartTime.Ticks);
 			}
 
-            long startTime = DateTime.Today.Ticks + this.Task.StartTime.TimeOfDay.Ticks;
+            long startTime = DateTime.UtcNow.Date.Ticks + this.Task.StartTime.TimeOfDay.Ticks;
             long now = DateTime.Now.ToUniversalTime().Ticks;
 
             // A start up to 5 seconds in the past is kept rather than pushed on to the next slot,
@@ -748,28 +750,28 @@ namespace BraviVia.PMC.Plugins.Record
 
             if (task.Type == SchedulerTaskType.Hourly)
             {
-                if (DateTime.Today > this.Task.StartTime.Date)
+                if (DateTime.UtcNow.Date > this.Task.StartTime.Date)
 		        {
                     // Hourly tasks keep only minutes and seconds, then step in one-hour slots. For
                     // example, a start of xx:15 with now at 14:20 UTC moves from 00:15 to 15:15.
-                    startTime = DateTime.Today.Ticks + this.Task.StartTime.Minute * TimeSpan.TicksPerMinute + this.Task.StartTime.Second * TimeSpan.TicksPerSecond;
+                    startTime = DateTime.UtcNow.Date.Ticks + this.Task.StartTime.Minute * TimeSpan.TicksPerMinute + this.Task.StartTime.Second * TimeSpan.TicksPerSecond;
 		        }
                 shiftHour = TimeSpan.FromHours(1).Ticks;
             }
             else if (task.Type == SchedulerTaskType.Debug)
             {
-                if (DateTime.Today > this.Task.StartTime.Date)
+                if (DateTime.UtcNow.Date > this.Task.StartTime.Date)
                 {
                     // Reminders keep only the seconds and step in 10-minute slots from midnight.
-                    startTime = DateTime.Today.Ticks + this.Task.StartTime.Second * TimeSpan.TicksPerSecond;
+                    startTime = DateTime.UtcNow.Date.Ticks + this.Task.StartTime.Second * TimeSpan.TicksPerSecond;
                 }
                 shiftHour = TimeSpan.FromMinutes(10).Ticks;
             }
 
             if (shiftHour > 0)
             {
-                // The steps are measured against UTC now while the base day comes from local
-                // DateTime.Today.
+                // The steps are measured against UTC now, and the base day comes from the UTC
+                // date.
                 while (startTime < now - shiftMinimum)
                 {
                     startTime += shiftHour;
@@ -805,8 +807,9 @@ namespace BraviVia.PMC.Plugins.Record
         {
             // Only string results (a storage path) become media items. Other result types are
             // ignored.
-            if (result != null && result is string)
+            if (result != null && result is string && !this._resultImported)
             {
+                this._resultImported = true;
                 BaseMediaItem mediaItem = new BaseMediaItem();
                 mediaItem.StoragePath = result as string;
                 mediaItem.MediaType = this.Task.Channel.MediaType;
