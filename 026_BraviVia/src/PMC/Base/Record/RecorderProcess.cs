@@ -37,6 +37,7 @@ namespace BraviVia.PMC.Base.Record
 		IRecorder			_recorder;
 		bool				_recorderLocked = false;
 		bool				_recording = false;
+		bool				_resultImported = false;
         bool                bDebugMode = false;
 
         string              _phase = "";
@@ -301,6 +302,7 @@ namespace BraviVia.PMC.Base.Record
 	
 			// Set before anything else so StopImplementation waits even when startup fails.
 			_recording = true;
+			_resultImported = false;
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "RecorderProcess." + processID.ToString() + ": run recording process");
 			
 			try {
@@ -847,8 +849,9 @@ namespace BraviVia.PMC.Base.Record
 						
 		private void ImportResult(object result)
 		{
-			if (result != null && result is string)
+			if (result != null && result is string && !_resultImported)
 			{
+				_resultImported = true;
 				BaseMediaItem mediaItem = new BaseMediaItem();
 				mediaItem.StoragePath = result as string;
 				mediaItem.MediaType = Task.Channel.MediaType;
