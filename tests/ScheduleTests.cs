@@ -43,6 +43,8 @@ namespace MediaCenter.Tests
 					Thread.Sleep(50);
 				}
 			recording = false;
+			if (RecordingResultReady != null)
+				RecordingResultReady(this, new RecordingResultEventArgs(file)); // announced before the recording call returns
 		}
 		public void StopRecording() { stop = true; }
 		public object GetRecordingResult() { return file; }
@@ -217,6 +219,7 @@ namespace MediaCenter.Tests
 				Assert.True(Wait(delegate { return seen.Contains("SchedulerTask.Finished|" + id); }));
 				Assert.True(new FileInfo(Path.Combine(recorder.Folder, "News.mpg")).Length > 0);
 				Assert.Single(new Query(typeof(BaseMediaItem)).Execute().Items);
+				Assert.Single((string[])seen.ToArray(typeof(string)), delegate(string m) { return m.StartsWith("SchedulerTask.Result.ImportSucceeded"); });
 
 				// The next recording starts although the first one raised no recording tick.
 				SchedulerRecordTask next = RecorderHelper.CreateRecordTask(news, DateTime.Now.ToUniversalTime(), TimeSpan.FromMinutes(10), SchedulerTaskType.RunOnceImmediate, RecordingQuality.Normal, false, true);
