@@ -148,6 +148,8 @@ namespace MediaCenter.Tests
 			Assert.True(tv.OverlayFillsWindow);
 			Assert.True(tv.OverlayFillsWindow); // read again, the setting still says so
 			PmcSettingsManager.GetInstance().SetPropertyAsBool("Video.Display.StartFullSize", false);
+			tv.ActiveChannelList = "No list " + u; // no such list: all channels, unlisted
+			Assert.True(tv.CanRecord());
 			tv.ActiveChannelList = "List " + u;
 			Assert.True(tv.SwitchToChannel((IChannelItem)list.Subitems[1]));
 			Assert.True(tv.IsPlaying(null));
