@@ -172,6 +172,8 @@ namespace MediaCenter.Tests
 					if (f.Modal && f.GetType().Name == "PvrChannelDescriptorEditorDialog")
 					{
 						((NumericUpDown)Field(f.GetType(), f, "numericUpDownFrequency")).Value = 183250;
+						ComboBox country = (ComboBox)Field(f.GetType(), f, "comboBoxCountryCode");
+						country.SelectedIndex = country.SelectedIndex == 0 ? 1 : 0; // the other country keeps the frequency
 						Click((Control)Field(f.GetType(), f, "pcleButtonOK"));
 					}
 					else if (f.Modal)
