@@ -63,7 +63,7 @@ namespace MediaCenter.Tests
 				}
 				Channel zdf = NewChannel("ZDF");
 				Channel ard = NewChannel("Das Erste");
-				ResourceManager.SetDordaLinJobList("");
+				ResourceManager.SetDordaLinJobList("J10:"); // an earlier job whose uid holds J1
 
 				EPGSync sync = EPGSync.GetInstance();
 				Assert.True(sync.RegisterAccount());
@@ -78,6 +78,8 @@ namespace MediaCenter.Tests
 				sync.GetTargetSystems();
 				Console.SetOut(console);
 				Assert.Contains("\nPC", targets.ToString());
+				settings.GetKey("DORDALIN.ChannelsSerial"); // the stored serial, as the wizard's next start reads it
+				Assert.True(sync.GetChannelList(false)); // none changed since: the file stays as it is
 				ChannellMappingUI mapping = new ChannellMappingUI();
 				mapping.Show();
 				Application.DoEvents();

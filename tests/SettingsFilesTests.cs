@@ -172,6 +172,8 @@ namespace MediaCenter.Tests
 					if (f.Modal && f.GetType().Name == "PvrChannelDescriptorEditorDialog")
 					{
 						((NumericUpDown)Field(f.GetType(), f, "numericUpDownFrequency")).Value = 183250;
+						ComboBox country = (ComboBox)Field(f.GetType(), f, "comboBoxCountryCode");
+						country.SelectedIndex = country.SelectedIndex == 0 ? 1 : 0; // the other country keeps the frequency
 						Click((Control)Field(f.GetType(), f, "pcleButtonOK"));
 					}
 					else if (f.Modal)
@@ -183,6 +185,12 @@ namespace MediaCenter.Tests
 			Query q = new Query(typeof(Channel));
 			q.And(new QueryExpressionEqual("Name", "Drei " + tag));
 			Assert.Equal(183250, ((IPvrChannelDescriptor)((Channel)Assert.Single(q.Execute())).ChannelDescriptors[0]).Frequency);
+			URLChannelDescriptorEditor url = new URLChannelDescriptorEditor(); // an internet video channel's dialog, confirmed unchanged
+			url.ChannelDescriptor = new URLChannelDescriptor("V", "V", "mms://v", MediaItemType.Video);
+			Form dialog = new BraviVia.PMC.Settings.Channel.Editor.URLChannelDescriptorEditorDialog(url);
+			dialog.Show();
+			Click((Control)Field(dialog.GetType(), dialog, "pcleButtonOk"));
+			Assert.Equal(MediaItemType.Video, url.MediaType);
 			form.Dispose();
 		}
 

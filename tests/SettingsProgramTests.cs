@@ -52,6 +52,11 @@ namespace MediaCenter.Tests
 			System.Environment.CurrentDirectory = Path.GetDirectoryName(typeof(SamplePage).Assembly.Location); // the Settings program looks for its plug-ins from its folder
 			SettingsForm form = SettingsForm.CreateInstance("Settings");
 			SettingsControl control = form.SettingsControl;
+			string psst = Path.Combine(TestFiles.NewFolder(), "x.psst");
+			File.WriteAllText(psst, "<?xml version=\"1.0\"?><?mapping namespace=\"BraviVia.RALRONOR\"?><PSSTConfig><Config><Plugins><Plugin File=\"" +
+				Path.GetFileName(typeof(SamplePage).Assembly.Location) + "\"><Pages><Page Id=\"Samples.Tuner\"/></Pages></Plugin></Plugins></Config></PSSTConfig>");
+			control.LoadFile(psst);
+			Assert.Equal(0, control.TreeView.Nodes.Count);
 			control.LoadFile(Path.GetFileName(typeof(SamplePage).Assembly.Location));
 			TreeNode group = control.TreeView.Nodes[0];
 			Assert.Equal("Samples", group.Text);
@@ -86,7 +91,7 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
-		public void WindowDocksUnderItsTarget()
+		public void WindowDocksUnderItsTargetAndSnapsOnItsTopEdge()
 		{
 			Form target = new Form();
 			target.StartPosition = FormStartPosition.Manual;
@@ -102,6 +107,16 @@ namespace MediaCenter.Tests
 			fx.Run();
 			Assert.True(fx.IsDocked);
 			Assert.Equal(new Rectangle(100, 400, 400, 80), window.Bounds);
+
+			Form above = new Form();
+			above.StartPosition = FormStartPosition.Manual;
+			above.FormBorderStyle = FormBorderStyle.None;
+			above.Bounds = new Rectangle(120, 30, 200, 60);
+			DockingFX snap = new DockingFX(above);
+			snap.DockingTarget = target;
+			snap.SupportedStyle = DockingStyle.Bottom;
+			snap.PerformEffect(false);
+			Assert.Equal(new Rectangle(100, 40, 400, 60), above.Bounds);
 		}
 	}
 }
