@@ -887,10 +887,9 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 				UpdateCountryCode();
 				// The band list is rebuilt and the band is re-selected from the current frequency
 				// before the tuner is re-tuned with the new country.
-				bool handleFrequencyEvents = _handleFrequencyEvents;
 				_handleFrequencyEvents = true;
 				InitializeBands();
-				_handleFrequencyEvents = handleFrequencyEvents;
+				_handleFrequencyEvents = false;
 				UpdateTuner();
 			}			
 		}
