@@ -365,7 +365,7 @@ namespace LORRETOR.UI.Forms
 
 		private void OnFoldersTreeViewBeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
-			if ((bool)surpressBeforeExpandEvent == true)
+			if (surpressBeforeExpandEvent == true)
 			{
 				return;
 			}
