@@ -541,7 +541,7 @@ namespace LORRETOR.UI.Forms
 				int SmallPixel = args.Bounds.Height/8;
 				using (Font itemFont = new Font("Arial", SmallPixel, GraphicsUnit.Pixel))
 				{
-					int SmallPixels = useTwoLinesForText ? (int)(2 * SmallPixel) : (int)SmallPixel;
+					int SmallPixels = useTwoLinesForText ? 2 * SmallPixel : SmallPixel;
 					Rectangle textRect = new Rectangle(
 						theOutlineRectangle.Location, 
 						new Size(theOutlineRectangle.Width + 4, SmallPixels));
