@@ -685,7 +685,7 @@ using System.Collections.Generic;
 
         protected override void OnDurationChanged()
         {
-            DurationComboBox.Text = DurationAsString((int) adapter.DurationInMinutes);
+            DurationComboBox.Text = DurationAsString(adapter.DurationInMinutes);
             StopTimeComboBox.Text = adapter.StopHour.ToString("00") + ":" + adapter.StopMinute.ToString("00");
         }
 
