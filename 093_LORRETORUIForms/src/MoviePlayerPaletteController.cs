@@ -142,8 +142,7 @@ namespace LORRETOR.UI.Forms
         /// </summary>
         private int Displacement(string anOffsetType)
         {
-            int displacement = PmcSettingsManager.GetInstance().GetPropertyAsInt(anOffsetType, 30);
-            return displacement;
+            return PmcSettingsManager.GetInstance().GetPropertyAsInt(anOffsetType, 30);
         }
 
         /// <summary>
