@@ -424,8 +424,7 @@ namespace LORRETOR.UI.Forms
 
         private string GetMediaServerKey(string aKeyName)
         {
-			string aMediaServerRoot = GetValue(Registry.LocalMachine, MEDIA_SERVER_KEY, aKeyName, null);
-            return aMediaServerRoot;
+			return GetValue(Registry.LocalMachine, MEDIA_SERVER_KEY, aKeyName, null);
         }
 
         /// <summary>
