@@ -405,8 +405,7 @@ namespace LORRETOR.UI.Forms
 
 		private void SetCurrentPath(string value)
 		{
-            string tmpValue = value;
-            if (tmpValue.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            if (value.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
 				value = value.Substring(0, value.Length - 1);
 			}
