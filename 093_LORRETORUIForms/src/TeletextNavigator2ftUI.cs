@@ -1118,10 +1118,10 @@ namespace LORRETOR.UI.Forms
             textPage.Text = aPageNumber.ToString();
             textSubpage.Text = aSubpageNumber.ToString();
 
-            String tmp = LanguageManager.GetInstance().GetString("labelSubpageText");
+            String subpageFormat = LanguageManager.GetInstance().GetString("labelSubpageText");
             // labelSubpageText is a format string taking the subpage number as {0} and the count
             // as {1}.
-            labelSubpage.Text = String.Format(tmp, aSubpageNumber, aSubpagesCount);
+            labelSubpage.Text = String.Format(subpageFormat, aSubpageNumber, aSubpagesCount);
 
             buttonSave.Enabled = aPageNumber > 0;
 
