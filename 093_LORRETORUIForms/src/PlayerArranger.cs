@@ -1171,10 +1171,10 @@ namespace LORRETOR.UI.Forms
 			// Releasing mouse capture and sending a non-client left-button-down on the caption
 			// area makes Windows start a window drag on the container. This lets a click anywhere
 			// on the player move the PIP window, or the main container for the main player.
-			User32.SendMessage(playerParent.Handle, /*WM_NCLBUTTONDOWN*/ 0x00A1, /*HTCAPTION*/ (IntPtr)0x0002, /*don't care*/ (IntPtr)0);
+			User32.SendMessage(playerParent.Handle, User32.WM_NCLBUTTONDOWN, (IntPtr)User32.HTCAPTION, /*don't care*/ (IntPtr)0);
 
 			// do this to ensure the click is delegated to the player
-			User32.SendMessage(player.Handle, /*WM_LBUTTONUP*/ 0x0202, (IntPtr)0x0002, /*don't care*/ (IntPtr)0);
+			User32.SendMessage(player.Handle, User32.WM_LBUTTONUP, (IntPtr)0x0002, /*don't care*/ (IntPtr)0);
 		}
 
 		private void OnKeyDownPlayer(object sender, KeyEventArgs e)
