@@ -158,10 +158,10 @@ namespace LORRETOR.UI.Forms
         MouseDownOnText( e, teletextBounds );
       }
 
-      // Releasing capture and sending 0xa1 with 2 to the main form lets a left-button drag on the
-      // page move that window.
+      // Releasing capture and sending WM_NCLBUTTONDOWN with HTCAPTION to the main form lets a
+      // left-button drag on the page move that window.
       User32.ReleaseCapture();
-      User32.SendMessage( PmcForm.MainForm.Handle, 0xa1, (IntPtr)2, IntPtr.Zero );
+      User32.SendMessage( PmcForm.MainForm.Handle, User32.WM_NCLBUTTONDOWN, (IntPtr)User32.HTCAPTION, IntPtr.Zero );
     }
 
     
