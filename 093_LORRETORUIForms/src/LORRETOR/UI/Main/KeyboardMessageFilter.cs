@@ -32,9 +32,8 @@ namespace LORRETOR.UI.Main
 		{
 			Keys key = 0;
 
-			// 0x100 is WM_KEYDOWN and 0x101 WM_KEYUP; only these carry a virtual-key code in
-			// WParam.
-			if ((m.Msg == 0x101) || (m.Msg == 0x100))
+			// Only WM_KEYDOWN and WM_KEYUP carry a virtual-key code in WParam.
+			if ((m.Msg == LORRETOR.UI.FX.User32.WM_KEYUP) || (m.Msg == LORRETOR.UI.FX.User32.WM_KEYDOWN))
 			{
 				key = (Keys)((int)m.WParam);
 				// GetKeyState is negative while the key is held, so the modifiers are added to
@@ -55,7 +54,7 @@ namespace LORRETOR.UI.Main
 
 			// The mapped action fires on key up only, so a held key produces one action, not
 			// auto-repeat.
-			if (m.Msg == 0x101)
+			if (m.Msg == LORRETOR.UI.FX.User32.WM_KEYUP)
 			{
 				if (mode == RemoteMode.ArrowMode)
 				{
@@ -96,7 +95,7 @@ namespace LORRETOR.UI.Main
 					}
 				}
 			}
-			else if (m.Msg == 0x100)
+			else if (m.Msg == LORRETOR.UI.FX.User32.WM_KEYDOWN)
 			{
 				if (mode == RemoteMode.ArrowMode)
 				{
