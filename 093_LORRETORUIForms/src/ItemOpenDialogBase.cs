@@ -280,8 +280,7 @@ namespace LORRETOR.UI.Forms
     // Returns an array of Filters and FilterDescriptions.
     private string[] ParseFilter(string aFilter)
     {
-      string pattern = aFilter;
-      string[] transformString = pattern.Split('|'); // Retrieves all Filters and FilterDescriptions.
+      string[] transformString = aFilter.Split('|'); // Retrieves all Filters and FilterDescriptions.
       string[] result = new string[transformString.Length / 2];
       int resultIndex = 0;
 
