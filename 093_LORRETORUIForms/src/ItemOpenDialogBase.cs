@@ -399,8 +399,7 @@ namespace LORRETOR.UI.Forms
     // Gets the correct selected folder name based on path.
     private string GetFolderName(string aFolderPath)
     {
-      string folderPath = aFolderPath;
-      if (folderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+      if (aFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
       {
         // Trims one trailing separator so "C:\Music\" yields "Music"; a root such as "C:\" yields
         // "C:" after the trim.
