@@ -276,11 +276,11 @@ namespace LORRETOR.UI.Forms
     {
       // Drawing in Clear mode with no bitmap paints full black, which in region terms is fully
       // transparent; the real mode is then restored.
-      OverlayOsdMode tmpMode = theOverlayOsdMode;
+      OverlayOsdMode savedMode = theOverlayOsdMode;
       theOverlayOsdMode = OverlayOsdMode.Clear;
       theBitmap = null;
       DrawBitmap();
-      theOverlayOsdMode = tmpMode;
+      theOverlayOsdMode = savedMode;
     }
 
     private Rectangle GetTargetRectangle()
