@@ -67,8 +67,8 @@ namespace LORRETOR.UI.Forms
 			// index 0.
 			for (int i = 0; i < durationValues.Count; i++)
 			{
-				int iconValue = (int)durationValues[i];
-				if (iconValue >= val)
+				int durationValue = (int)durationValues[i];
+				if (durationValue >= val)
 				{
 					return i;
 				}
