@@ -945,10 +945,10 @@ namespace LORRETOR.UI.Forms
 
         private void OnControllerMuteChanged(object sender, EventArgs e)
         {
-            bool check = PlayerController.Volume.Mute;
-            this.PlayerPalette.MuteButtonChecked = check;
-            ContextMenu.SetMuteState(check);
-            this.OsdContainer.UpdateMute(check);
+            bool isMuted = PlayerController.Volume.Mute;
+            this.PlayerPalette.MuteButtonChecked = isMuted;
+            ContextMenu.SetMuteState(isMuted);
+            this.OsdContainer.UpdateMute(isMuted);
         }
 
         private void OnControllerLevelChanged(object sender, EventArgs e)
