@@ -405,11 +405,11 @@ namespace LORRETOR.UI.Forms
       ContextMenu.PipWindowActivate += new PipWindowHandler(OnPipWindowActivate);
 
       // Playback and navigation entries are disabled when no channel exists.
-      bool aFlag = TvController.HaveChannels();
-      ContextMenu.EnablePlayPause = aFlag;
-      ContextMenu.EnableMute = aFlag;
-      ContextMenu.EnableNext = aFlag;
-      ContextMenu.EnablePrevious = aFlag;
+      bool haveChannels = TvController.HaveChannels();
+      ContextMenu.EnablePlayPause = haveChannels;
+      ContextMenu.EnableMute = haveChannels;
+      ContextMenu.EnableNext = haveChannels;
+      ContextMenu.EnablePrevious = haveChannels;
     }
 
     protected override void UninitializeContextMenu()
@@ -438,9 +438,9 @@ namespace LORRETOR.UI.Forms
       // update buttons of player palette      
       if (TvController != null)
       {
-        bool aFlag = TvController.IsPlaying(null) && TvController.HasSnapshot;
-        PlayerPalette.EnabledSnapshotButton = aFlag;
-        ContextMenu.EnableSnapshot = aFlag;
+        bool canTakeSnapshot = TvController.IsPlaying(null) && TvController.HasSnapshot;
+        PlayerPalette.EnabledSnapshotButton = canTakeSnapshot;
+        ContextMenu.EnableSnapshot = canTakeSnapshot;
       }
     }
 
