@@ -47,14 +47,14 @@ namespace LORRETOR.UI.Forms
 		{
 			// Show the warning only when the base check finds no player; the result is returned
 			// unchanged.
-			bool done = base.CheckForAvailablePlayers();
+			bool playersAvailable = base.CheckForAvailablePlayers();
 			
-			if (done == false) {
+			if (playersAvailable == false) {
 				string message = LanguageManager.GetInstance().GetString ("NO_RADIO_PLAYER_AVAILABLE");
 				SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Exclamation);
 			}
 
-			return done;
+			return playersAvailable;
 		}
 
 		protected override void InitializeContextMenu ()
