@@ -881,8 +881,8 @@ namespace LORRETOR.UI.Forms
 
       try
       {
-        bool ret = channelPlayerController.CreateChildPlayer();
-        if (!ret)
+        bool created = channelPlayerController.CreateChildPlayer();
+        if (!created)
         {
           string message = BraviVia.Translation.LanguageManager.GetInstance().GetString("MSG_PIP_FAILED");
           SkinedMessageBox.ShowOkDialog(PmcForm.MainForm.GetContainer(), message, MessageBoxIconType.Error);
