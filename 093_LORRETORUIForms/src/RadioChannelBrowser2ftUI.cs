@@ -64,20 +64,20 @@ namespace LORRETOR.UI.Forms
             localBrowserController.CurrentFolder = folder;
             
             localBrowserController.SelectedItem = aSelectedItem;
-            bool retval;
+            bool shown;
 
             if (pushPin)
             {
-                retval = PmcForm.MainForm.FloatingContainerManager.ShowModelessPushpinContainer(dialog, true, new EventHandler(OnDialogClosed) );
+                shown = PmcForm.MainForm.FloatingContainerManager.ShowModelessPushpinContainer(dialog, true, new EventHandler(OnDialogClosed) );
             }
             else
             {
-                retval = PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(dialog, true, new EventHandler(OnDialogClosed));
+                shown = PmcForm.MainForm.FloatingContainerManager.ShowModelessContainer(dialog, true, new EventHandler(OnDialogClosed));
             }
 
             // The handler and tag are stored only when the container was actually shown; otherwise
             // they stay as they were and no callback happens.
-            if (retval)
+            if (shown)
             {
                 clientsHandler = handler;
                 currentTag = aTag;
