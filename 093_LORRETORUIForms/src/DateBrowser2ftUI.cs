@@ -28,7 +28,7 @@ namespace LORRETOR.UI.Forms
       base.Initialize();
 
       browserController = ControllerManager.
-        GetInstance().CreateBrowserController() as BrowserController;
+        GetInstance().CreateBrowserController();
 
       // The current folder is expected to be a DayFolder; SetUpCalendar enumerates it without a
       // null check.
