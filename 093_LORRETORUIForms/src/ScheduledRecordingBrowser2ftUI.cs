@@ -62,7 +62,7 @@ namespace LORRETOR.UI.Forms
 			base.Initialize();
 
 			//create the folder
-			ScheduledRecordingController tvController	= (ScheduledRecordingController) (ControllerManager.GetInstance().CreateScheduledRecordingController());
+			ScheduledRecordingController tvController	= ControllerManager.GetInstance().CreateScheduledRecordingController();
 			ChannelMediaType currentMediaView			= tvController.CurrentMediaType;
 			tvController									= null;
 			ControllerManager.GetInstance().ReleaseController(typeof(ScheduledRecordingController));
