@@ -26,7 +26,7 @@ namespace LORRETOR.UI.Forms
         {
             // FromHbitmap copies the pixels into a managed bitmap, which is disposed at the end of
             // this method.
-            Bitmap bitmap = (Bitmap)Bitmap.FromHbitmap(new System.IntPtr(bitmapPointer));
+            Bitmap bitmap = Bitmap.FromHbitmap(new System.IntPtr(bitmapPointer));
             this.lastOsdBuffer = osdBuffer;
             this.osdBuffer = new Bitmap(bitmap.Size.Width, bitmap.Size.Height);
 
@@ -65,7 +65,7 @@ namespace LORRETOR.UI.Forms
         {
             if (this.osdBuffer == null)
                 return 0;
-            Bitmap bitmap = (Bitmap)Bitmap.FromHbitmap(new System.IntPtr(bitmapPointer));
+            Bitmap bitmap = Bitmap.FromHbitmap(new System.IntPtr(bitmapPointer));
             using (Graphics graphics = Graphics.FromImage(this.osdBuffer))
             {
                 graphics.DrawImage(bitmap, origin.x, origin.y);
