@@ -115,7 +115,7 @@ namespace LORRETOR.UI.Forms
 				frame.Location = Point.Empty;
 				Rectangle inner = Rectangle.Inflate(frame, -frameWidth, -frameWidth);
 
-				IntPtr hRgn = (IntPtr)m.WParam;
+				IntPtr hRgn = m.WParam;
 				IntPtr hdc = User32.GetDCEx(m.HWnd, hRgn, (uint)(User32.DCX_USESTYLE | User32.DCX_WINDOW));
 				using (Graphics g = Graphics.FromHdc(hdc))
 				{
