@@ -204,9 +204,9 @@ namespace LORRETOR.UI.Forms
 			newPanel.Name							= this.name;
 			// Three-argument FromArgb yields an opaque colour (alpha 255).
 			newPanel.OutlineColor					= System.Drawing.Color.FromArgb(
-															((System.Int32)(144)),
-															((System.Int32)(145)),
-															((System.Int32)(153)));
+															144,
+															145,
+															153);
 			newPanel.OutlineWidth					= 1;
 			newPanel.RescaleMode					= false;
 			newPanel.TabIndex						= 0;
