@@ -98,7 +98,7 @@ namespace LORRETOR.UI.Docking
 
 		public void AddPipForm(Form aForm, string aFormId, DockingType aDockingType)
 		{
-			Entry entry = Add(aForm, aFormId, aDockingType, null, defaultBoundingRule);
+			Add(aForm, aFormId, aDockingType, null, defaultBoundingRule);
 
 			// A new window without saved bounds gets a free cell of the default arrangement.
 			if (!HasBoundsSaved(aFormId) && defaultArrangingRule != null && owner != null)
