@@ -85,7 +85,7 @@ namespace BraviVia.PMC.Settings.Audio
         {
             int count = 0;
             // Counts only available properties that are not IComponentProxy.
-            foreach (IProperty property in (ArrayList) list)
+            foreach (IProperty property in list)
             {
                 if (property.Available && !(property is IComponentProxy))
                 {

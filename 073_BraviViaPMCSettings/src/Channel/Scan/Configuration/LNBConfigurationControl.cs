@@ -49,7 +49,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 			PropertyList pl = lnbSettings as PropertyList;
 			if (pl != null)
 			{
-				foreach (IProperty ip in (ArrayList)pl)
+				foreach (IProperty ip in pl)
 				{
 					if (ip as FileImportProperty != null) 
 						_fileImport = ip as FileImportProperty;
