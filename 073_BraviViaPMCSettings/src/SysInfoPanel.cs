@@ -120,7 +120,7 @@ namespace BraviVia.PMC.Settings {
                 labelHW.Top -= delta;
             }
             sCapPath = Global.SM.GetProperty("Capture.Path");
-            Global.LM.SetControlText((Control)this);
+            Global.LM.SetControlText(this);
             this.pclePanelSummary.GroupBoxCaption = Global.Translated("SysInfo.pclePanelSummary.GroupBoxCaption");
             this.panelSystem.GroupBoxCaption = Global.Translated("SysInfo.panelSystem.GroupBoxCaption");
         }
