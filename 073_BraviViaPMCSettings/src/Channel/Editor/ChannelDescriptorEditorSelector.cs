@@ -227,7 +227,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			// 
 			// ChannelDescriptorEditorSelector
 			// 
-			this.BackColor = Color.FromArgb(((int)(202)), ((int)(202)), ((int)(204)));
+			this.BackColor = Color.FromArgb(202, 202, 204);
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.ControlBox = false;
