@@ -920,8 +920,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayVideoSection() {
             sumTextBox.Rtf = "";
-            string s9 = " " + Global.Translated("DisplayVideoSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s9, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayVideoSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_VideoController");
@@ -952,8 +952,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplaySoundSection() {
             sumTextBox.Rtf = "";
-            string s8 = " " + Global.Translated("DisplaySoundDevice") + "\n";
-            sumTextBox.InsertTextAsRtf(s8, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplaySoundDevice") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_SoundDevice");
@@ -981,8 +981,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayUSBSection() {
             sumTextBox.Rtf = "";
-            string s10 = " " + Global.Translated("DisplayUSBSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s10, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayUSBSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
 
             GetSystemProperties("Win32_USBController");
             string info = (string)propValues["Description"];
@@ -1009,8 +1009,8 @@ namespace BraviVia.PMC.Settings {
             bool bOldSystem = (path.IndexOf(sCapPath.Substring(0, 2)) != 0);
 
             sumTextBox.Rtf = "";
-            string s11 = " " + Global.Translated("DisplayHDDSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s11, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayHDDSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_DiskDrive");
@@ -1030,8 +1030,8 @@ namespace BraviVia.PMC.Settings {
         private void DisplayMemorySection(bool bTrue) {
             if (!bTrue) {
                 sumTextBox.Rtf = "";
-                string s7 = " " + Global.Translated("DisplayMemorySection") + "\n";
-                sumTextBox.InsertTextAsRtf(s7, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+                string heading = " " + Global.Translated("DisplayMemorySection") + "\n";
+                sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             }
             this.Refresh();
 
@@ -1064,8 +1064,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayCPUSection() {
             sumTextBox.Rtf = "";
-            string s6 = " " + Global.Translated("DisplayCPUSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s6, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayCPUSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_Processor");
