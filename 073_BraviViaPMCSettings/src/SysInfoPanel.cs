@@ -1082,51 +1082,51 @@ namespace BraviVia.PMC.Settings {
             if (PhysicalNum > 1) {
                 this.labelCPUDesc.Text = string.Format(Global.Translated("CPU.Phys.Log"), PhysicalNum, LogicalNum);
                 for (int i = 0; i < PhysicalNum; i++) {
-                    string txt1 = "";
-                    txt1 += string.Format(Global.Translated("CPU"), i + 1);
-                    txt1 += (string)propValues["Name"];
-                    int nPos = txt1.IndexOf("AMD");
+                    string cpuText = "";
+                    cpuText += string.Format(Global.Translated("CPU"), i + 1);
+                    cpuText += (string)propValues["Name"];
+                    int nPos = cpuText.IndexOf("AMD");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    nPos = txt1.IndexOf("Genuine Intel");
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    nPos = cpuText.IndexOf("Genuine Intel");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    nPos = txt1.IndexOf("Intel");
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    nPos = cpuText.IndexOf("Intel");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    txt1 += string.Format(Global.Translated("CPU.0.Info"), 
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    cpuText += string.Format(Global.Translated("CPU.0.Info"), 
                         (mc > 1000) ? mc / 1000 : mc, (mc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"),
                         (cc > 1000) ? cc / 1000 : cc, (cc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"));
 
                     // The enum member name is used as the translation key.
-                    txt1 += " " + Global.Translated(HTStatusFlag.ToString());
+                    cpuText += " " + Global.Translated(HTStatusFlag.ToString());
 
                     if (i == 0) {
-                        this.labelCPU1.Text = txt1;
+                        this.labelCPU1.Text = cpuText;
                     } else {
-                        this.labelCPU2.Text = txt1;
+                        this.labelCPU2.Text = cpuText;
                     }
                 }
             } else {
                 this.labelCPUDesc.Text = Global.Translated("CPU.Status");
-                string txt1 = Convert.ToString(propValues["Name"]); // "" when the query found no processor
+                string cpuText = Convert.ToString(propValues["Name"]); // "" when the query found no processor
                 // Each step cuts everything before the vendor name. For example, "  Intel(R)
                 // Pentium(R) 4" becomes "Intel(R) Pentium(R) 4". Because the plain "Intel" search
                 // runs last, it decides where an Intel name starts.
-                int nPos = txt1.IndexOf("AMD");
+                int nPos = cpuText.IndexOf("AMD");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                nPos = txt1.IndexOf("Genuine Intel");
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                nPos = cpuText.IndexOf("Genuine Intel");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                nPos = txt1.IndexOf("Intel");
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                nPos = cpuText.IndexOf("Intel");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                txt1 += string.Format(Global.Translated("CPU.0.Info"),
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                cpuText += string.Format(Global.Translated("CPU.0.Info"),
                         (mc > 1000) ? mc / 1000 : mc, (mc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"),
                         (cc > 1000) ? cc / 1000 : cc, (cc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"));
-                txt1 += " " + Global.Translated(HTStatusFlag.ToString());
-                this.labelCPU1.Text = txt1;
+                cpuText += " " + Global.Translated(HTStatusFlag.ToString());
+                this.labelCPU1.Text = cpuText;
             }
             propValues.Clear();
         }
