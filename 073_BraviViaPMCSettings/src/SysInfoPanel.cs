@@ -1193,8 +1193,8 @@ namespace BraviVia.PMC.Settings {
             // Without the AuthClass check passing, no test file is written to the drive root.
             if (!AuthClass.AuthCheck()) {
                 string caption = Global.Translated("Warning");
-                string msg1 = Global.Translated("NoAdminRights");
-                MessageBox.Show(msg1, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = Global.Translated("NoAdminRights");
+                MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
