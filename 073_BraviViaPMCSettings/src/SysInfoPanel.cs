@@ -878,31 +878,31 @@ namespace BraviVia.PMC.Settings {
         }
 
         private void DisplaySummary() {
-            double mc1 = mc;
+            double weightedClock = mc;
            
             // Clock speed is weighted by name and by processor count. Example: an "Athlon(tm) 64"
             // at 2000 MHz with LogicalNum 1 and PhysicalNum 1 gives 2000 * 1.6 = 3200, which
             // selects DVD and passes the DivX and PSP checks. If either count is 0, for example
-            // after a failed count, mc1 is 0 and every check fails.
+            // after a failed count, weightedClock is 0 and every check fails.
             if (labelCPU1.Text.IndexOf("M processor") > -1)
-                mc1 *= 1.5;
+                weightedClock *= 1.5;
             if (labelCPU1.Text.IndexOf("Athlon(tm) 64") > -1)
-                mc1 *= 1.6;
-            mc1 *= LogicalNum * PhysicalNum;
+                weightedClock *= 1.6;
+            weightedClock *= LogicalNum * PhysicalNum;
             string capFormat = Global.Translated("VCD");
             if (License.GetLicense().IsMPEG2Available()) {
-                if (mc1 < 1300)
+                if (weightedClock < 1300)
                     capFormat = Global.Translated("SVCD");
-                else if (mc1 < 1800)
+                else if (weightedClock < 1800)
                     capFormat = Global.Translated("DVD_LONG");
                 else
                     capFormat = Global.Translated("DVD");
             }
             // H.264 needs both more than 6000 weighted MHz and more than one physical CPU. For
             // example, 1600 MHz with LogicalNum 2 and PhysicalNum 2 gives 6400.
-            bool bH264 = (mc1 > 6000 && PhysicalNum > 1);
-            bool bPSP = (mc1 > 2400);
-            bool bDivx = (mc1 > 2400);
+            bool bH264 = (weightedClock > 6000 && PhysicalNum > 1);
+            bool bPSP = (weightedClock > 2400);
+            bool bDivx = (weightedClock > 2400);
             // Two integer divisions by 1024 give megabytes, so 104857600 becomes 100. bSys then
             // needs more than 80 + nPSS MB free and more than 196 MB in total.
             int nPSS = Global.GetPSSTMemory() / 1024 / 1024;
@@ -912,7 +912,7 @@ namespace BraviVia.PMC.Settings {
             sumTextBox.Rtf = "";
 
             ShowSystemResult(bSys);                             // System
-            ShowMPEGResult(bSys && mc1 > 1000, capFormat);         // MPEG1/2
+            ShowMPEGResult(bSys && weightedClock > 1000, capFormat);         // MPEG1/2
             ShowDivXResult(bDivx);                              // DivX
             ShowPSPResult(bPSP);                                // PSP
             ShowH264Result(bH264);                              // H264
