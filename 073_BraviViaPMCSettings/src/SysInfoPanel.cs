@@ -1015,8 +1015,8 @@ namespace BraviVia.PMC.Settings {
 
             GetSystemProperties("Win32_DiskDrive");
             this.labelHDDDesc.Text = Global.Translated("HDD.Desc");
-            string path1 = Global.SM.GetProperty("Capture.Path");
-            drive = Path.GetPathRoot(path1);
+            string capturePath = Global.SM.GetProperty("Capture.Path");
+            drive = Path.GetPathRoot(capturePath);
             string info = (string)propValues["Model"];
             hddTestfile = Path.Combine(drive, "$$HddTest$$.tst");
             // A zero speed means no test was stored, since 0 is the default read in OnActivated.
