@@ -1027,8 +1027,8 @@ namespace BraviVia.PMC.Settings {
             propValues.Clear();
         }
 
-        private void DisplayMemorySection(bool bTrue) {
-            if (!bTrue) {
+        private void DisplayMemorySection(bool fromTimer) {
+            if (!fromTimer) {
                 sumTextBox.Rtf = "";
                 string heading = " " + Global.Translated("DisplayMemorySection") + "\n";
                 sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
