@@ -388,11 +388,11 @@ namespace BraviVia.PMC.Settings
 					// Only finders whose name contains "pctv" in any case are listed.
 					if(cf.Name.ToLower().IndexOf("pctv")>=0)
 					{
-						string temp = Global.TranslateDeviceName(cf.Name,true);
+						string deviceName = Global.TranslateDeviceName(cf.Name,true);
 						// Empty translations are dropped; the substring test also skips a name
 						// contained in one already listed.
-						if((!temp.Equals("")) && (hw.IndexOf(temp)==-1))
-							hw += temp+"\n";
+						if((!deviceName.Equals("")) && (hw.IndexOf(deviceName)==-1))
+							hw += deviceName+"\n";
 					}
 				}
 			}
