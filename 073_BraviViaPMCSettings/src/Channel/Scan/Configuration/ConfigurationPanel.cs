@@ -199,10 +199,10 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 				bmp = (Bitmap)imageTable[propFileName];
 				if (bmp == null)
 				{
-					string name2 = propFileName;
+					string imagePath = propFileName;
 					if (!Path.IsPathRooted(propFileName))
-						name2 = Path.Combine(Application.StartupPath + "\\Products", propFileName);
-					bmp = new Bitmap(name2);
+						imagePath = Path.Combine(Application.StartupPath + "\\Products", propFileName);
+					bmp = new Bitmap(imagePath);
 					imageTable.Add(propFileName, bmp);
 				}
 			}
