@@ -55,11 +55,11 @@ namespace BraviVia.PMC.Settings
 				m_Url = value;
 				// Navigate takes its optional arguments as ref object, so each one needs its own
 				// local.
-				object nothing = 0;
-				object nothing2 = "";
-				object Headers = "";
-				object PostData = "";
-				this.axWebBrowser1.Navigate(m_Url,ref nothing, ref nothing2, ref Headers, ref PostData);
+				object flags = 0;
+				object targetFrameName = "";
+				object postData = "";
+				object headers = "";
+				this.axWebBrowser1.Navigate(m_Url,ref flags, ref targetFrameName, ref postData, ref headers);
 			}
 		}
 		#endregion
