@@ -94,9 +94,7 @@ namespace BraviVia.PMC.Settings.Controls
 		{
 			get
 			{
-				Object obj = SelectedItem;
-				
-				ChannelListViewItem item = obj as ChannelListViewItem;
+				ChannelListViewItem item = SelectedItem as ChannelListViewItem;
 				if( item != null )
 					return item.Channel;
 
@@ -113,9 +111,7 @@ namespace BraviVia.PMC.Settings.Controls
 				int itemCount = _view.SelectedItems.Count;
 				for( int i=0; i<itemCount; i++ )
 				{
-					Object obj = _view.SelectedItems[i];
-				
-					ChannelListViewItem item = obj as ChannelListViewItem;
+					ChannelListViewItem item = _view.SelectedItems[i] as ChannelListViewItem;
 					if( item == null )
 						continue;
 					
