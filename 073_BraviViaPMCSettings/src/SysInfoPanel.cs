@@ -94,7 +94,7 @@ namespace BraviVia.PMC.Settings {
 
             // Called directly so the header and test button are placed before the single-CPU
             // shift.
-            AboutPanel_Layout(null, null);
+            SysInfoPanel_Layout(null, null);
             // Only exactly one physical CPU triggers this: labelCPU2 is emptied and every control
             // below it moves up by its height. With zero, the two-line layout stays.
             if (PhysicalNum == 1) {
@@ -609,7 +609,7 @@ namespace BraviVia.PMC.Settings {
             this.Font = new System.Drawing.Font("Arial", 9.75F);
             this.Name = "SysInfoPanel";
             this.Size = new System.Drawing.Size(800, 600);
-            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.AboutPanel_Layout);
+            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.SysInfoPanel_Layout);
             this.panelSystem.ResumeLayout(false);
             this.pclePanelSummary.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
@@ -1176,10 +1176,10 @@ namespace BraviVia.PMC.Settings {
             }
         }
 
-		private void AboutPanel_Load(object sender, System.EventArgs e) {
+		private void SysInfoPanel_Load(object sender, System.EventArgs e) {
         }
 
-        private void AboutPanel_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
+        private void SysInfoPanel_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
         {
             panelGeneral.Location       = new Point(0, 0);
 			panelGeneral.Size			= new Size(ClientSize.Width, panelGeneral.Height);
