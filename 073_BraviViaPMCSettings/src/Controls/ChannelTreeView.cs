@@ -31,9 +31,9 @@ namespace BraviVia.PMC.Settings.Controls
 			this.HideSelection = false;
 
 			// Add CallBacks
-			BeforeExpand += new TreeViewCancelEventHandler(ChannelPageControl_BeforeExpand);
+			BeforeExpand += new TreeViewCancelEventHandler(ChannelTreeView_BeforeExpand);
 			AfterExpand += new TreeViewEventHandler(ChannelTreeView_AfterExpand);
-			AfterSelect += new TreeViewEventHandler(ChannelPageControl_AfterSelect);
+			AfterSelect += new TreeViewEventHandler(ChannelTreeView_AfterSelect);
 		}
 
 		#region Events
@@ -854,7 +854,7 @@ namespace BraviVia.PMC.Settings.Controls
 		#endregion
 
 		#region Event Handlers
-		private void ChannelPageControl_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+		private void ChannelTreeView_BeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
 			Collapse(Nodes, e.Node);
 		}
@@ -896,7 +896,7 @@ namespace BraviVia.PMC.Settings.Controls
 		private bool _processSelect = false;
 		private bool _ignoreFirstSelect = true;
 
-		private void ChannelPageControl_AfterSelect(object sender, TreeViewEventArgs e)
+		private void ChannelTreeView_AfterSelect(object sender, TreeViewEventArgs e)
 		{
 			// Setting SelectedNode below raises AfterSelect again. This flag stops that nested
 			// call from doing anything.
