@@ -363,7 +363,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		/// and fades in the first. Steps 1 and 2 fade the second and third pictures in over the
 		/// ones already shown.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void AdvanceSlideshow(object sender, System.EventArgs e)
 		{
 			switch(Next)
 			{
@@ -422,7 +422,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan
 		{
 			// While paused the timer keeps firing but the slideshow does not advance.
 			if(!bPause)
-				button1_Click(null, null);
+				AdvanceSlideshow(null, null);
 
 			timer2.Interval = 4000;
 		}
