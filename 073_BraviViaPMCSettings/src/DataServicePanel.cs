@@ -542,7 +542,7 @@ namespace BraviVia.PMC.Settings
 			this.Font = new System.Drawing.Font("Arial", 9.75F);
 			this.Name = "DataServicePanel";
 			this.Size = new System.Drawing.Size(640, 480);
-			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.PreviewForm_Layout);
+			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.DataServicePanel_Layout);
 			this.panelTeletext.ResumeLayout(false);
 			this.panelEPG.ResumeLayout(false);
 			this.panelDordaLin.ResumeLayout(false);
@@ -552,7 +552,7 @@ namespace BraviVia.PMC.Settings
 		}
 		#endregion
 
-		private void PreviewForm_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
+		private void DataServicePanel_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
 		{				
 			// The header is pinned to the top and stretched to the full client width on every
 			// layout pass.
