@@ -23,7 +23,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 	private System.ComponentModel.Container components = null;
 
 	private System.Windows.Forms.Control deactivatedControl = null;
-    private bool _timeshiftEnableSafe;
+    private bool _savedTimeshiftEnable;
     private Object _objectToBePlayed;
 
 	public PlayerControl()
@@ -79,7 +79,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
         // Saves the user's timeshift setting and turns timeshift off while choosing.
         // The saved value is written back when no player accepts the object, or by
         // Instance_PlayerActivated once a player has been activated.
-        _timeshiftEnableSafe = Global.SM.GetPropertyAsBool( "Timeshift.Enable", false );
+        _savedTimeshiftEnable = Global.SM.GetPropertyAsBool( "Timeshift.Enable", false );
         Global.SM.SetPropertyAsBool( "Timeshift.Enable", false );
 
 		// check if any player control is able to play that video type
@@ -105,7 +105,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		else
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "no players" );
-			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _savedTimeshiftEnable );
 			// Callers get null rather than an empty array when no player accepts the object.
 			return null;
 		}
@@ -155,13 +155,13 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "Skipped cause previously deactivated" );
 			deactivatedControl = null;
-			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _savedTimeshiftEnable );
 			return;
 		}
 		else if( IsCurrentPlayer( newControl as IPlayer ) )
 		{
 			PTrace.D2( PTraceConfig.DefaultTraceModule, "skipped cause already activated" );
-			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe );
+			Global.SM.SetPropertyAsBool( "Timeshift.Enable", _savedTimeshiftEnable );
 			return;
 		}
 
@@ -207,7 +207,7 @@ public class PlayerControl : System.Windows.Forms.UserControl, IPlayerAllocator,
 		}
 
 		// re-enable timeshifting
-	    Global.SM.SetPropertyAsBool( "Timeshift.Enable", _timeshiftEnableSafe ) ;
+	    Global.SM.SetPropertyAsBool( "Timeshift.Enable", _savedTimeshiftEnable ) ;
 	}
 
 	private void Instance_PlayerClosed(object sender, EventArgs e)
