@@ -5,15 +5,15 @@ using System.Runtime.InteropServices;
 internal partial class Module
 {
 	/// <summary>Set while a test file is open for measuring; DeInit clears it.</summary>
-	public static int h;
+	public static int measuring;
 	/// <summary>Handle DeInit waits for and closes; no worker thread is started here, so it stays null.</summary>
-	public static unsafe void* e;
+	public static unsafe void* workerHandle;
 	/// <summary>The test file name as ANSI text, allocated by Init and freed by DeInit.</summary>
-	public static unsafe sbyte* j;
+	public static unsafe sbyte* allocatedFileName;
 	/// <summary>The test file name handed to CreateFileA and DeleteFileA.</summary>
-	public static unsafe sbyte* k;
+	public static unsafe sbyte* testFileName;
 	/// <summary>Bytes written and read by one measurement.</summary>
-	public static uint n;
+	public static uint testSize;
 }
 
 [StructLayout(LayoutKind.Sequential)]

@@ -43,11 +43,11 @@ public struct HDSpeed
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool Init(string file, int size)
 	{
-		Module.j = (sbyte*)Marshal.StringToHGlobalAnsi(file).ToPointer();
-		Module.k = Module.j;
-		Module.n = (uint)size;
-		Module.h = 1;
-		Module.e = null;
+		Module.allocatedFileName = (sbyte*)Marshal.StringToHGlobalAnsi(file).ToPointer();
+		Module.testFileName = Module.allocatedFileName;
+		Module.testSize = (uint)size;
+		Module.measuring = 1;
+		Module.workerHandle = null;
 		return true;
 	}
 
@@ -59,12 +59,12 @@ public struct HDSpeed
 	public static unsafe bool MeasureWrite(bool bPageAligned, ref double speed, ref double cpuLoad)
 	{
 		int aligned = bPageAligned ? 1 : 0;
-		sbyte* buf = GetBuffer(Module.n, aligned);
-		for (uint i = 0; i < Module.n; i++)
+		sbyte* buf = GetBuffer(Module.testSize, aligned);
+		for (uint i = 0; i < Module.testSize; i++)
 			buf[i] = (sbyte)Module.rand();
 		// CREATE_ALWAYS; page-aligned buffers allow FILE_FLAG_NO_BUFFERING, the others go through
 		// the cache and FILE_FLAG_WRITE_THROUGH.
-		void* file = Module.CreateFileA(Module.k, 0x40000000, 0, null, 2, bPageAligned ? 0xA0000000 : 0x80000080, null);
+		void* file = Module.CreateFileA(Module.testFileName, 0x40000000, 0, null, 2, bPageAligned ? 0xA0000000 : 0x80000080, null);
 		if (file == (void*)(-1))
 		{
 			FreeBuffer(buf, aligned);
@@ -73,13 +73,13 @@ public struct HDSpeed
 		uint done = 0;
 		TimeSpan cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime;
 		uint start = Module.GetTickCount();
-		int ok = Module.WriteFile(file, buf, Module.n, &done, null);
+		int ok = Module.WriteFile(file, buf, Module.testSize, &done, null);
 		Module.FlushFileBuffers(file);
 		uint ms = Module.GetTickCount() - start;
 		Measured(ms, done, cpu, ref speed, ref cpuLoad);
 		Module.CloseHandle(file);
 		FreeBuffer(buf, aligned);
-		return ok != 0 && done == Module.n;
+		return ok != 0 && done == Module.testSize;
 	}
 
 	/// <summary>
@@ -90,9 +90,9 @@ public struct HDSpeed
 	public static unsafe bool MeasureRead(bool bPageAligned, ref double speed, ref double cpuLoad)
 	{
 		int aligned = bPageAligned ? 1 : 0;
-		sbyte* buf = GetBuffer(Module.n, aligned);
+		sbyte* buf = GetBuffer(Module.testSize, aligned);
 		// GENERIC_READ, FILE_SHARE_READ, OPEN_EXISTING
-		void* file = Module.CreateFileA(Module.k, 0x80000000, 1, null, 3, bPageAligned ? 0x20000000u : 0x80u, null);
+		void* file = Module.CreateFileA(Module.testFileName, 0x80000000, 1, null, 3, bPageAligned ? 0x20000000u : 0x80u, null);
 		if (file == (void*)(-1))
 		{
 			FreeBuffer(buf, aligned);
@@ -101,12 +101,12 @@ public struct HDSpeed
 		uint done = 0;
 		TimeSpan cpu = System.Diagnostics.Process.GetCurrentProcess().TotalProcessorTime;
 		uint start = Module.GetTickCount();
-		int ok = Module.ReadFile(file, buf, Module.n, &done, null);
+		int ok = Module.ReadFile(file, buf, Module.testSize, &done, null);
 		uint ms = Module.GetTickCount() - start;
 		Measured(ms, done, cpu, ref speed, ref cpuLoad);
 		Module.CloseHandle(file);
 		FreeBuffer(buf, aligned);
-		return ok != 0 && done == Module.n;
+		return ok != 0 && done == Module.testSize;
 	}
 
 	/// <summary>
@@ -124,12 +124,12 @@ public struct HDSpeed
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool DeInit()
 	{
-		Module.h = 0;
+		Module.measuring = 0;
 		// Waits at most one second for the worker before its handle is closed.
-		Module.WaitForSingleObject(Module.e, 1000);
-		Module.CloseHandle(Module.e);
-		Module.DeleteFileA(Module.k);
-		IntPtr h = new((void*)Module.j);
+		Module.WaitForSingleObject(Module.workerHandle, 1000);
+		Module.CloseHandle(Module.workerHandle);
+		Module.DeleteFileA(Module.testFileName);
+		IntPtr h = new((void*)Module.allocatedFileName);
 		Marshal.FreeHGlobal(h);
 		return false;
 	}
