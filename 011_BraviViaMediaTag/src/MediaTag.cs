@@ -82,7 +82,7 @@ namespace BraviVia.MediaTag {
         }
 
         public virtual bool HasTag(Tags tag) {
-            object index = (object)tag;
+            object index = tag;
             return m_pTags.Contains(index);
         }
 
@@ -91,7 +91,7 @@ namespace BraviVia.MediaTag {
         /// apart.
         /// </summary>
         public virtual object GetTag(Tags tag) {
-            object index = (object)tag;
+            object index = tag;
             if (m_pTags.Contains(index))
                 return m_pTags[index];
             return null;
@@ -102,7 +102,7 @@ namespace BraviVia.MediaTag {
         /// on a duplicate key.
         /// </summary>
         public virtual void SetTag(Tags tag, object pValue) {
-            object index = (object)tag;
+            object index = tag;
             if (m_pTags.Contains(index))
                 m_pTags[index] = pValue;
             else
