@@ -481,7 +481,7 @@ internal partial class Module {
     }
     /// <summary>
     /// The request is raised to the current length so existing characters are never cut off. A
-    /// shared buffer goes through te; a private buffer that is too small grows through tf.
+    /// shared buffer goes through Fork; a private buffer that is too small grows through Reallocate.
     /// </summary>
     public static unsafe void PrepareWrite2(ATL.m* h, int nLength) {
       ATL.CStringData* pData = GetData(h);
@@ -496,7 +496,7 @@ internal partial class Module {
       }
       if (*(int*)((byte*)pData + 12) > 1)
       {
-        te(h, nLengthRequest);
+        Fork(h, nLengthRequest);
       } else {
         nLengthAlloc = *(int*)((byte*)pData + 8);
         if (nLengthAlloc < nLengthRequest)
@@ -514,15 +514,15 @@ internal partial class Module {
           if (nNewLengthAlloc < nLengthRequest) {
             nNewLengthAlloc = nLengthRequest;
           }
-          tf(h, nNewLengthAlloc);
+          Reallocate(h, nNewLengthAlloc);
         }
       }
     }
     /// <summary>
-    /// Passes E_OUTOFMEMORY to tl. The same code is used by every allocation failure below.
+    /// Passes E_OUTOFMEMORY to AtlThrow. The same code is used by every allocation failure below.
     /// </summary>
     public static void ThrowOutOfMemory() {
-      tl(-2147024882);
+      AtlThrow(-2147024882);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool IsShared(ATL.CStringData* h) {
@@ -614,7 +614,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui((ATL.m*)h, pszSrc, nSrcLen);
+      SetStringOfLength((ATL.m*)h, pszSrc, nSrcLen);
       return h;
     }
     public static unsafe int CompareNoCase(ATL.c* h, sbyte* psz) {
@@ -628,7 +628,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui(h, pszSrc, nSrcLen);
+      SetStringOfLength(h, pszSrc, nSrcLen);
       return h;
     }
     public static unsafe sbyte* ToStringPointer(ATL.m* h) {
@@ -645,7 +645,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui(h, pszSrc, nSrcLen);
+      SetStringOfLength(h, pszSrc, nSrcLen);
     }
     /// <summary>
     /// Returns 0 for a null pointer instead of calling strlen on it.
@@ -728,7 +728,7 @@ internal partial class Module {
       } else {
         hr = (dwErr & 65535) | 2147942400u;
       }
-      tl((int)hr);
+      AtlThrow((int)hr);
     }
     /// <summary>
     /// Turns a structured exception from InitializeCriticalSection into an HRESULT, so callers get
@@ -769,7 +769,7 @@ internal partial class Module {
       *(ushort**)h = bstrResult;
       if ((pbstrSrc != null) && (bstrResult == null))
       {
-        tl(-2147024882);
+        AtlThrow(-2147024882);
       }
       return h;
     }
@@ -881,18 +881,18 @@ internal partial class Module {
       return InitializeCriticalSectionSafe((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
     }
     /// <summary>
-    /// GetVersion is read only on the first call, with bit 0 of oh marking that og is filled in. A
-    /// set high bit in GetVersion picks the Win9x routine and a clear bit the NT routine. The thunk
-    /// is swapped with a 32-bit interlocked exchange, so pointers must be 4 bytes.
+    /// GetVersion is read only on the first call, with bit 0 of thunkInitFlags marking that isWin9x
+    /// is filled in. A set high bit in GetVersion picks the Win9x routine and a clear bit the NT
+    /// routine. The thunk is swapped with a 32-bit interlocked exchange, so pointers must be 4 bytes.
     /// </summary>
     public static unsafe void SelectThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) {
-      if ((oh & 1) == 0)
+      if ((thunkInitFlags & 1) == 0)
       {
-        oh = oh | 1;
-        og = ((GetVersion() >> 31) & 1) != 0;
+        thunkInitFlags = thunkInitFlags | 1;
+        isWin9x = ((GetVersion() >> 31) & 1) != 0;
       }
       void* pfn;
-      if (og)
+      if (isWin9x)
       {
         pfn = pfnWin9x;
       } else {
@@ -1042,7 +1042,7 @@ internal partial class Module {
           *(sbyte**)h = buffer;
           if (buffer == null)
           {
-            tl(-2147024882);
+            AtlThrow(-2147024882);
           }
         }
         if (WideCharToMultiByte(nCodePage, 0, psz, chars, *(sbyte**)h, length, null, null) == 0)
@@ -1063,7 +1063,7 @@ internal partial class Module {
       p = (sbyte*)malloc(nBytes);
       if (p == null)
       {
-        tl(-2147024882);
+        AtlThrow(-2147024882);
       }
       *(sbyte**)h = p;
     }

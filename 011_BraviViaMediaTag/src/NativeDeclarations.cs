@@ -51,17 +51,17 @@ internal partial class Module {
 	// ATL's string fork, reallocation and assignment and its throw of an HRESULT: native code like
 	// the other extern methods of Module.cs.
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public static extern unsafe void te(ATL.m* p0, int p1);
+	public static extern unsafe void Fork(ATL.m* p0, int p1);
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public static extern unsafe void tf(ATL.m* p0, int p1);
+	public static extern unsafe void Reallocate(ATL.m* p0, int p1);
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public static extern unsafe void ui(ATL.m* p0, sbyte* p1, int p2);
+	public static extern unsafe void SetStringOfLength(ATL.m* p0, sbyte* p1, int p2);
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	public static extern void tl(int p0);
+	public static extern void AtlThrow(int p0);
 
-	// SelectThunk's cache: bit 0 of oh tells that og (Win9x) has been read.
-	public static int oh;
-	public static bool og;
+	// SelectThunk's cache: bit 0 of thunkInitFlags tells that isWin9x has been read.
+	public static int thunkInitFlags;
+	public static bool isWin9x;
 
 	/// <summary>
 	/// Starts the module as the CRT start-up does for a DLL: with no native CRT here, only DllMain
