@@ -460,16 +460,14 @@ internal partial class Module {
     /// allocate one more byte.
     /// </summary>
     public static unsafe int GetFormattedLength(sbyte* pszFormat, sbyte* args) {
-      int nLength = _vscprintf(pszFormat, args);
-      return nLength;
+      return _vscprintf(pszFormat, args);
     }
     /// <summary>
     /// args is a va_list pointer and must match pszFormat. pszBuffer must hold GetFormattedLength +
     /// 1 bytes.
     /// </summary>
     public static unsafe int Format(sbyte* pszBuffer, sbyte* pszFormat, sbyte* args) {
-      int nChars = vsprintf(pszBuffer, pszFormat, args);
-      return nChars;
+      return vsprintf(pszBuffer, pszFormat, args);
     }
     public static unsafe sbyte* PrepareWrite(ATL.m* h, int nLength) {
       ATL.CStringData* pData = GetData(h);
