@@ -15,8 +15,7 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 			try
 			{
 				System.Drawing.FontConverter conv = new System.Drawing.FontConverter();
-				Font font = conv.ConvertFromInvariantString(s) as Font;
-				return font;
+				return conv.ConvertFromInvariantString(s) as Font;
 			}
 			catch {}
 			return null;
