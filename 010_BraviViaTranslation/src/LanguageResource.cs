@@ -187,8 +187,7 @@ namespace BraviVia.Translation
 			}
             // Example: base path C:\res, resource "app" and culture de-DE give
             // C:\res\app_de-DE.xml.
-            string filename = string.Format("{0}_{1}.xml", Path.Combine(aBasePath, aResourceName), aCultureInfo.Name);
-            return filename;
+            return string.Format("{0}_{1}.xml", Path.Combine(aBasePath, aResourceName), aCultureInfo.Name);
 		}
 
 		/// <summary>
