@@ -893,7 +893,7 @@ namespace BraviVia.BaseControls
 					Graphics g = Graphics.FromImage(bmp);
 					g.DrawImage(dragImage, 0, 0, size.Width, size.Height);
 					g.Dispose();
-					m_TransparentDrag.StartDrag(bmp, ((Image)bmp).Size.Width / 2, -10);
+					m_TransparentDrag.StartDrag(bmp, bmp.Size.Width / 2, -10);
 				}
 				else
 				{
