@@ -42,12 +42,11 @@ namespace BraviVia.BaseControls.Themes
 
 				if (newVal != null)
 				{
-					Type t1 = thisType;
-					Type t2 = newVal.GetType();
-					if (!t1.IsAssignableFrom(t2))
+					Type valueType = newVal.GetType();
+					if (!thisType.IsAssignableFrom(valueType))
 					{
 						string msg = "\nObject type\n'{0}'\ncannot be converted to target type\n'{1}'.\n\nPropertyName:\t'{2}'\nOwner type:\t'{3}'";
-						throw new Exception(string.Format(msg, t2.FullName, t1.FullName, propname, obj.GetType().FullName));
+						throw new Exception(string.Format(msg, valueType.FullName, thisType.FullName, propname, obj.GetType().FullName));
 					}
 					pi.SetValue(obj, newVal, null);
 					return true;
