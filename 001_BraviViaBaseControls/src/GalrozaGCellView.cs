@@ -863,11 +863,11 @@ namespace BraviVia.BaseControls
 
 			if (args.Data == null)
 			{
-				DataObjectEventArgs args2 = new DataObjectEventArgs(Selection.Selected);
-				args2.Tag = ((HitTestInfo)e.Item).Cell;
-				OnSupplyDataObject(args2);
-				if (args2.DataObject != null)
-					args.Data = args2.DataObject;
+				DataObjectEventArgs dataObjectArgs = new DataObjectEventArgs(Selection.Selected);
+				dataObjectArgs.Tag = ((HitTestInfo)e.Item).Cell;
+				OnSupplyDataObject(dataObjectArgs);
+				if (dataObjectArgs.DataObject != null)
+					args.Data = dataObjectArgs.DataObject;
 			}
 
 			if (args.Image == null)
