@@ -134,47 +134,47 @@ namespace BraviVia.Misc.Drawing
         // Properties to access the images used
         public Image TopLeft
         {
-            get { return m_Images[Parts.TopLeft] as Image; }
+            get { return m_Images[Parts.TopLeft]; }
             set { m_Images[Parts.TopLeft] = value; }
         }
         public Image Top
         {
-            get { return m_Images[Parts.Top] as Image; }
+            get { return m_Images[Parts.Top]; }
             set { m_Images[Parts.Top] = value; }
         }
         public Image TopRight
         {
-            get { return m_Images[Parts.TopRight] as Image; }
+            get { return m_Images[Parts.TopRight]; }
             set { m_Images[Parts.TopRight] = value; }
         }
         public Image Left
         {
-            get { return m_Images[Parts.Left] as Image; }
+            get { return m_Images[Parts.Left]; }
             set { m_Images[Parts.Left] = value; }
         }
         public Image Center
         {
-            get { return m_Images[Parts.Center] as Image; }
+            get { return m_Images[Parts.Center]; }
             set { m_Images[Parts.Center] = value; }
         }
         public Image Right
         {
-            get { return m_Images[Parts.Right] as Image; }
+            get { return m_Images[Parts.Right]; }
             set { m_Images[Parts.Right] = value; }
         }
         public Image BottomLeft
         {
-            get { return m_Images[Parts.BottomLeft] as Image; }
+            get { return m_Images[Parts.BottomLeft]; }
             set { m_Images[Parts.BottomLeft] = value; }
         }
         public Image Bottom
         {
-            get { return m_Images[Parts.Bottom] as Image; }
+            get { return m_Images[Parts.Bottom]; }
             set { m_Images[Parts.Bottom] = value; }
         }
         public Image BottomRight
         {
-            get { return m_Images[Parts.BottomRight] as Image; }
+            get { return m_Images[Parts.BottomRight]; }
             set { m_Images[Parts.BottomRight] = value; }
         }
         public IList Images { get { return m_Images; } }
@@ -283,7 +283,7 @@ namespace BraviVia.Misc.Drawing
 
         Size __GetImageSize(Parts part)
         {
-            Image img = (Image)m_Images[part];
+            Image img = m_Images[part];
             if (img == null) return Size.Empty;
             return img.Size;
         }
