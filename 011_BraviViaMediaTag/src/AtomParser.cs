@@ -80,9 +80,9 @@ namespace BraviVia.MediaTag {
                 if (pAtom.Type == type)
                     return pAtom;
                 if (__IsContainer(pAtom.Type) && deep) {
-                    AtomBase pAtom2 = __Find(type, pAtom as AtomContainer, deep);
-                    if (pAtom2 != null)
-                        return pAtom2;
+                    AtomBase pNested = __Find(type, pAtom as AtomContainer, deep);
+                    if (pNested != null)
+                        return pNested;
                 }
             }
             return null;
