@@ -73,8 +73,7 @@ namespace BraviVia.MediaTag {
         /// Rotation is always a multiple of 90 in 0..270 here, so every case is covered.
         /// </summary>
         private void __ToOrientation() {
-            int r = m_Rotation;
-            switch (r) {
+            switch (m_Rotation) {
                 case 0:
                     m_Orientation = m_Mirror ? 2 : 1;
                     break;
