@@ -42,8 +42,8 @@ namespace BraviVia.Translation
                     }
                 }
             }
-            LocalizableComponent z = component as LocalizableComponent;
-            if (z == null) {
+            LocalizableComponent localizable = component as LocalizableComponent;
+            if (localizable == null) {
                 return;
             }
 
@@ -75,16 +75,16 @@ namespace BraviVia.Translation
             if (e.NewValue == e.OldValue) // if no text changes, we need not do anything
                 return;
 
-            string componentName = e.Member.Name;
+            string memberName = e.Member.Name;
             // Only Text changes are stored; the id has the form "<site name>.Text".
-            if (componentName != "Text") {
+            if (memberName != "Text") {
                 return;
             }
 
 			// build up the string name
             string compName = "";
 			compName = ((IComponent)e.Component).Site.Name;
-			string stringName = compName + "." + componentName;
+			string stringName = compName + "." + memberName;
 			string newStringValue = (string)e.NewValue;
 			// The file is read again each time so the update is written on top of what is
 			// currently on disk.
