@@ -1339,10 +1339,9 @@ namespace BraviVia.BaseControls
 			// before clearing for the same reason as in Clear.
 			bool bIndicesChanged = SelectedIndex >= 0;
 			m_ListItems.ClearInternal();
-			ICollection c = value;
-			if ( c != null )
+			if ( value != null )
 			{
-				m_ListItems.AddRangeInternal( c );
+				m_ListItems.AddRangeInternal( value );
 			}
 			if ( bIndicesChanged )
 			{
