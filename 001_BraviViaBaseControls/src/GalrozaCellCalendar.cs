@@ -411,10 +411,9 @@ namespace BraviVia.BaseControls
 		/// </summary>
 		private DateTimeRange[] GetDateRanges(ISelection sel)
 		{
-			ICollection c = sel.Ranges;
 			ArrayList al = new ArrayList();
 
-			foreach (IRange r in c){
+			foreach (IRange r in sel.Ranges){
 				if (!r.IsEmpty){
 					// Throws if a range touches a padding cell, since those have no date.
 					al.Add(new DateTimeRange(GetDateFromIndex(r.Start), GetDateFromIndex(r.End)));
