@@ -190,12 +190,12 @@ namespace BraviVia.BaseControls.XmlResource
 
             // A separate builder is used so that the template tree is built with its own stack and
             // the outer stack is left untouched.
-            XmlObjectBuilder catb = new XmlObjectBuilder();
+            XmlObjectBuilder usingBuilder = new XmlObjectBuilder();
 
-            catb.m_PropertyHelper = m_PropertyHelper;
-            catb.m_NamespaceMapping = m_NamespaceMapping;
+            usingBuilder.m_PropertyHelper = m_PropertyHelper;
+            usingBuilder.m_NamespaceMapping = m_NamespaceMapping;
 
-            object obj = catb.CreateObjectTree(replacement);
+            object obj = usingBuilder.CreateObjectTree(replacement);
 
             if (obj == null)
                 return null;
@@ -217,13 +217,13 @@ namespace BraviVia.BaseControls.XmlResource
             string classstr = (xclass == null ? "*" : xclass.Value);
 
             XmlAttribute xId = node.Attributes[Keywords.UsingId];
-            string idstr = (xId == null ? 
+            string xpath = (xId == null ? 
                 string.Format("descendant::{0}", classstr) :
                 string.Format("descendant::{0}[@UsingId=\"{1}\"][name()!=\"{2}\"]", classstr, xId.Value, Keywords.Using));
 
             // The search starts at the document node, so the first match in document order
             // anywhere in the document is used.
-            XmlElement result = doc.SelectSingleNode(idstr) as XmlElement;
+            XmlElement result = doc.SelectSingleNode(xpath) as XmlElement;
             if (result == null)
                 if (xId == null)
                     Error(string.Format("{1}: No object of type '{0}' found.",
