@@ -40,7 +40,7 @@ namespace BraviVia.BaseControls.XmlResource
 
             // Each source element is matched anywhere under dst by element name and Name,
             // not by its position.
-            XmlElement dstElem = (XmlNode)XmlHelper.FindNode(dst, srctype, Keywords.Name, srcName)
+            XmlElement dstElem = XmlHelper.FindNode(dst, srctype, Keywords.Name, srcName)
                     as XmlElement;
 
             if (dstElem != null)
