@@ -39,9 +39,9 @@ namespace BraviVia.BaseControls.XmlResource
 
             // A dot in the name means a full name, which is matched case-sensitively; short names
             // ignore case.
-            bool makeFullName = (typename.IndexOf('.') >= 0);
+            bool isFullName = (typename.IndexOf('.') >= 0);
 
-            if (makeFullName) //Interpret as full name.
+            if (isFullName) //Interpret as full name.
                 foreach (Assembly a in assemblies)
                 {
                     type = a.GetType(typename);
@@ -106,15 +106,15 @@ namespace BraviVia.BaseControls.XmlResource
             if (node == null)
                 return false;
 
-            XmlAttribute typeAttr = node.Attributes["namespace"];
-            if (typeAttr == null)
+            XmlAttribute namespaceAttr = node.Attributes["namespace"];
+            if (namespaceAttr == null)
                 return false;
 
             // Existing namespaces are only replaced once a valid namespace attribute is found.
             this.Reset();
 
             // Both ';' and space separate names, so "a; b" yields an empty entry between them.
-            string[] names = typeAttr.Value.Split("; ".ToCharArray());
+            string[] names = namespaceAttr.Value.Split("; ".ToCharArray());
             if (names != null)
                 foreach (String s in names)
                     this.m_Namespaces.Add(s.Trim());
