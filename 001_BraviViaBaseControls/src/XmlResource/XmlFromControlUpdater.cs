@@ -71,15 +71,15 @@ namespace BraviVia.BaseControls.XmlResource
 
             if (node == null)
             {
-                Type T = ctrl.GetType();
-                string typename = T.Name;
+                Type ctrlType = ctrl.GetType();
+                string typename = ctrlType.Name;
 
                 // The short name is written only when the namespace mapping can resolve it back to
                 // a type.
                 if (m_NamespaceMapping.FindType(typename) == null)
                     // If the type can not be determined using only its name,
                     // use the full name
-                    typename = T.FullName;
+                    typename = ctrlType.FullName;
 
                 node = (XmlElement)m_doc.CreateNode(XmlNodeType.Element, typename, null);
             }//if
