@@ -378,7 +378,7 @@ namespace BraviVia.BaseControls
       renderer.Margins = new Margins(14, 15, 8, 8);
 
       // Setup the inside focus rectangle
-      AreaRenderer rclFoc = (AreaRenderer)renderer.Focus;      
+      AreaRenderer rclFoc = renderer.Focus;      
       rclFoc.Style = AreaRendererStyle.Rectangle;
       // Empty fill colour so only the dotted outline is drawn over the button.
       rclFoc.Color = Color.Empty;
