@@ -73,7 +73,7 @@ namespace BraviVia.BaseControls
 
 				// Marks are kept as cell indices, so move them to where their dates fall now.
 				int nShift = (OldMonth - m_Month).Days + GetNumOfDummies() - nOldDummies;
-				ISelection MarkSel = Marks as ISelection;
+				ISelection MarkSel = Marks;
 				if (MarkSel != null && nShift != 0) {
 					ArrayList Starts = new ArrayList();
 					ArrayList Ends = new ArrayList();
