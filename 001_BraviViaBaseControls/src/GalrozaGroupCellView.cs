@@ -856,7 +856,7 @@ namespace BraviVia.BaseControls
 		{
 			base.OnDataSourceChanged ();
 			
-			IList List = (IList)this.List;
+			IList List = this.List;
 			
 			if (List != null)
 			{
