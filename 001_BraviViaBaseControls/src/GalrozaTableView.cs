@@ -1357,7 +1357,7 @@ namespace BraviVia.BaseControls {
 
 				// Settings are stored per control type and per parent path, so the same grid on
 				// different forms keeps separate layouts.
-				RestoreSettings(UserSettings.Global.GetValue(GetType().Name, m_SettingsEntryName, (string)null));
+				RestoreSettings(UserSettings.Global.GetValue(GetType().Name, m_SettingsEntryName, null));
 			}
 		}
 		private void AutoSaveSettings() {
