@@ -107,7 +107,7 @@ namespace BraviVia.BaseControls
 				if(m_Appearance == Appearance.Button)
 					return base.AutoSizeHelper;
 
-				IButtonRenderer renderer = Renderer as IButtonRenderer;
+				IButtonRenderer renderer = Renderer;
 				Size size = renderer.OriginalSize;
 				Size sizeText = renderer.GetTextSize(DefaultGraphics, Text);
 				size.Width += sizeText.Width;
