@@ -30,7 +30,7 @@ namespace BraviVia.BaseControls.TableView
 		{
 		}
 
-		public HeaderCell (HeaderCell Source) : base ((CellBase)Source)
+		public HeaderCell (HeaderCell Source) : base (Source)
 		{
 			m_DisplayText = Source.m_DisplayText;
 			m_bSortable = Source.m_bSortable;
