@@ -50,7 +50,7 @@ namespace BraviVia.BaseControls.XmlResource
             if (m_ControlRoot != null)
                 m_ControlRoot.ParentNode.RemoveChild(m_ControlRoot);
 
-            XmlNode docRoot = (m_doc.DocumentElement != null) ? (XmlNode)m_doc.DocumentElement : m_doc;
+            XmlNode docRoot = (m_doc.DocumentElement != null) ? m_doc.DocumentElement : m_doc;
 
             // The rebuilt tree is always appended as the last child of the root.
             docRoot.AppendChild((XmlElement)m_ControlToNodeMap[ctrl]);
