@@ -129,7 +129,7 @@ public struct HDSpeed
 		Module.WaitForSingleObject(Module.workerHandle, 1000);
 		Module.CloseHandle(Module.workerHandle);
 		Module.DeleteFileA(Module.testFileName);
-		IntPtr h = new((void*)Module.allocatedFileName);
+		IntPtr h = new(Module.allocatedFileName);
 		Marshal.FreeHGlobal(h);
 		return false;
 	}
