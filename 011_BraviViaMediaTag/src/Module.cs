@@ -528,7 +528,7 @@ internal partial class Module {
       return *(int*)((byte*)h + 12) > 1;
     }
     public static unsafe void* GetStringData(ATL.CStringData* h) {
-      return (void*)((byte*)h + 16);
+      return (byte*)h + 16;
     }
     [System.Runtime.CompilerServices.SpecialName()]
     public static unsafe ATL.CAtlException* ConstructException(ATL.CAtlException* h, int hr) {
@@ -916,7 +916,7 @@ internal partial class Module {
       }
       *(void**)pNode = *(void**)h;
       *(void**)h = pNode;
-      return (void*)((byte*)pNode + 8);
+      return (byte*)pNode + 8;
     }
     [System.Runtime.CompilerServices.SpecialName()]
     public static unsafe ATL.bv* InitializeTempBuffer(ATL.bv* h) {
@@ -1050,7 +1050,7 @@ internal partial class Module {
       }
     }
     public static unsafe void* GetNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.br.CAtlSafeAllocBufferNode* h) {
-      return (void*)((byte*)h + 8);
+      return (byte*)h + 8;
     }
     /// <summary>
     /// Replaces the buffer pointer with a new heap block. Any earlier heap block must be freed by
