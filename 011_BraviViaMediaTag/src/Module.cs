@@ -288,7 +288,7 @@ internal partial class Module {
     /// at 32 bits. A first byte of 128 or more gives a negative result.
     /// </summary>
     public static long ByteArrayToInt64(byte[] buffer, int offset) {
-      return ((((((((long)buffer[(offset + 1)] + (buffer[offset] * 256L)) * 256L + buffer[(offset + 2)]) * 256L + buffer[(offset + 3)]) * 256L + buffer[(offset + 4)]) * 256L + buffer[(offset + 5)]) * 256L + buffer[(offset + 6)]) * 256L) + buffer[(offset + 7)];
+      return (((((((buffer[(offset + 1)] + (buffer[offset] * 256L)) * 256L + buffer[(offset + 2)]) * 256L + buffer[(offset + 3)]) * 256L + buffer[(offset + 4)]) * 256L + buffer[(offset + 5)]) * 256L + buffer[(offset + 6)]) * 256L) + buffer[(offset + 7)];
     }
     /// <summary>
     /// Writes the low 16 bits of val big-endian at offset; higher bits are dropped. With a null
