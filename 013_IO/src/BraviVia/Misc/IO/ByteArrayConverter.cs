@@ -269,7 +269,7 @@ namespace BraviVia.Misc.IO
             uint r = (uint)((buffer[offset + 4] & 0xff) | ((buffer[offset + 5] << 8)) | ((buffer[offset + 6] << 16)) | ((buffer[offset + 7] << 24)));
             // Example: bytes 01 00 00 00 02 00 00 00 give l = 1 and r = 2, so the result is
             // 0x0000000200000001.
-            return (long)(((ulong)r << 32) | ((ulong)l));
+            return (long)(((ulong)r << 32) | l);
         }
 
         [CLSCompliant(false)]
@@ -277,7 +277,7 @@ namespace BraviVia.Misc.IO
         {
             uint l = (uint)((buffer[offset] & 0xff) | ((buffer[offset + 1] << 8)) | ((buffer[offset + 2] << 16)) | ((buffer[offset + 3] << 24)));
             uint r = (uint)((buffer[offset + 4] & 0xff) | ((buffer[offset + 5] << 8)) | ((buffer[offset + 6] << 16)) | ((buffer[offset + 7] << 24)));
-            return (ulong)(((ulong)r << 32) | ((ulong)l));
+            return ((ulong)r << 32) | l;
         }
     }
 }
