@@ -82,8 +82,7 @@ namespace BraviVia.Translation
             }
 
 			// build up the string name
-            string compName = "";
-			compName = ((IComponent)e.Component).Site.Name;
+            string compName = ((IComponent)e.Component).Site.Name;
 			string stringName = compName + "." + memberName;
 			string newStringValue = (string)e.NewValue;
 			// The file is read again each time so the update is written on top of what is
