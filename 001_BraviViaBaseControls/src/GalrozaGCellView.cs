@@ -851,9 +851,7 @@ namespace BraviVia.BaseControls
 				return;
 
 			Image dragImage = null;
-			StartDragEventArgs args = null;
-
-			args = new StartDragEventArgs(Selection.Selected);
+			StartDragEventArgs args = new StartDragEventArgs(Selection.Selected);
 			args.Tag = ((HitTestInfo)e.Item).Cell;
 			OnStartDrag(args);
 			// Either StartDrag handlers set the drag effects to None to veto the drag, or they
