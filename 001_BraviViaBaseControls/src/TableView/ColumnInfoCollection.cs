@@ -274,7 +274,7 @@ namespace BraviVia.BaseControls.TableView
 			
 			// A width change keeps order and membership, so only Left positions are recomputed,
 			// not the display list.
-			RecalyLayout();
+			RecalcLayout();
 			OnColumnLayoutChanged();
 		}
 		
@@ -297,7 +297,7 @@ namespace BraviVia.BaseControls.TableView
 		/// Assigns each visible column's Left as the running sum of the widths before it, e.g.
 		/// widths 100, 50, 80 give Left 0, 100, 150.
 		/// </summary>
-		private void RecalyLayout()
+		private void RecalcLayout()
 		{
 			// List contains only visible columns
 			int iLeft = 0;
@@ -324,7 +324,7 @@ namespace BraviVia.BaseControls.TableView
 				}
 			}
 			m_DisplayItems.Sort(new ColumnDisplayIndexComparer());
-			RecalyLayout();
+			RecalcLayout();
 		}
 		#endregion
 	}
