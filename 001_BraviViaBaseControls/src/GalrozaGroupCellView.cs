@@ -1099,7 +1099,7 @@ namespace BraviVia.BaseControls
 			ClipRect.Offset(-Offset.X, -Offset.Y-Group.HeaderHeight);
 
 			int	FocusIndex = this.FocusIndex;
-			bool DrawFocust = HighlightFocusCell;
+			bool drawFocus = HighlightFocusCell;
 			int Index = -1;
 	
 			int[] positions = GetPositions(ClipRect, Group);
@@ -1121,7 +1121,7 @@ namespace BraviVia.BaseControls
 					// check box whatever its other state.
 					DrawState ds = Marks != null && Marks.Contains(Index) ? DrawState.Marked : DrawState.Normal;
 
-					if (DrawFocust && Index == FocusIndex)
+					if (drawFocus && Index == FocusIndex)
 					{					
 						DataCell.Draw(e, Index, DrawState.Focused | ds, CellRect);
 				}
