@@ -19,16 +19,16 @@ namespace BraviVia.BaseControls.Themes.TypeConverters
 			// An odd trailing token has no position and is ignored: five tokens give two stops.
 			int count = ss.Length / 2;
 			Color[] colors = new Color[count];
-			float[] postions = new float[count];
+			float[] positions = new float[count];
 			for(int i = 0; i < count; i++)
 			{
 				colors[i] = (Color)conv.FromString(ss[i * 2]);
-				postions[i] = System.Convert.ToSingle(ss[i * 2 + 1]);
+				positions[i] = System.Convert.ToSingle(ss[i * 2 + 1]);
 			}
 
 			ColorBlend cb = new ColorBlend();
 			cb.Colors = colors;
-			cb.Positions = postions;
+			cb.Positions = positions;
 
 			return cb;
 		}
