@@ -192,7 +192,7 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 	{
 		Graphics g = CreateGraphics();
 		Point pt = PointToClient(Control.MousePosition);
-		Pen redpen = new Pen(m_DropColor);
+		Pen dropPen = new Pen(m_DropColor);
 		int drawY;
 		Rectangle iBounds;
 
@@ -207,7 +207,7 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 			TreeNode iNode = node.PrevVisibleNode;
 			if (iNode != null)
 				iBounds = Rectangle.Union(node.Bounds, iNode.Bounds);
-			g.DrawLine(redpen, iBounds.Left, drawY, iBounds.Right, drawY);
+			g.DrawLine(dropPen, iBounds.Left, drawY, iBounds.Right, drawY);
 		}
 		else if ((modes & GalrozaTreeView.DropModes.AfterNode) != 0 && pt.Y > node.Bounds.Bottom - 3)
 		{
@@ -220,12 +220,12 @@ public class GalrozaTreeView : System.Windows.Forms.TreeView
 				iBounds = Rectangle.Union(node.Bounds, iNode.Bounds);
 			else
 				drawY--; // Last node
-			g.DrawLine(redpen, iBounds.Left, drawY, iBounds.Right, drawY);
+			g.DrawLine(dropPen, iBounds.Left, drawY, iBounds.Right, drawY);
 		}
 		else if ((modes & GalrozaTreeView.DropModes.OverNode) != 0)
 		{
 			m_DropMode = GalrozaTreeView.DropModes.OverNode;
-			g.DrawRectangle(redpen, node.Bounds.Left, node.Bounds.Top, node.Bounds.Width - 1, node.Bounds.Height - 1);
+			g.DrawRectangle(dropPen, node.Bounds.Left, node.Bounds.Top, node.Bounds.Width - 1, node.Bounds.Height - 1);
 		}
 		else
 			m_DropMode = GalrozaTreeView.DropModes.None;
