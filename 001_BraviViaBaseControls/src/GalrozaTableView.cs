@@ -1047,12 +1047,12 @@ namespace BraviVia.BaseControls {
 							if (propname != null) {
 								// find matching PropertyDescriptor
 								ColumnCreatingEventArgs creatingargs = null;
-								PropertyDescriptor propdescred = null;
+								PropertyDescriptor matchedPropDesc = null;
 
 								foreach(PropertyDescriptor propdesc in props) {
 									if (propname.CompareTo(propdesc.Name) == 0) {
 										creatingargs = new ColumnCreatingEventArgs(propdesc.Name, propdesc, list, colstyle);
-										propdescred = propdesc;
+										matchedPropDesc = propdesc;
 										break;
 									}
 								}
@@ -1067,17 +1067,17 @@ namespace BraviVia.BaseControls {
 										// matches no property is dropped. With any other non-Skip
 										// flag, the ColumnCreating handler must supply the cells
 										// and info itself, even without a descriptor.
-										if (propdescred == null) continue;
+										if (matchedPropDesc == null) continue;
 
 										// create header
 										if (colstyle.UseListDisplayName) {
-											creatingargs.HeaderCell = new HeaderCell(propdescred.DisplayName, allowsorting);
+											creatingargs.HeaderCell = new HeaderCell(matchedPropDesc.DisplayName, allowsorting);
 										} else {
 											creatingargs.HeaderCell = new HeaderCell(colstyle.DisplayName, allowsorting);
 										}
 
 										// create cell
-										creatingargs.DataCell = CreateCell(list, propdescred, colstyle);
+										creatingargs.DataCell = CreateCell(list, matchedPropDesc, colstyle);
 	
 										// create info			
 										columninfo = new ColumnInfo(this);
