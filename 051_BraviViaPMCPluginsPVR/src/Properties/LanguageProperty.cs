@@ -269,9 +269,9 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			if (disp == null)
 				return null;
 
-			object obj2 = null;
-			disp.GetObjectParam(id, ref obj2);
-			return obj2 as IMediaStreams3;
+			object collection = null;
+			disp.GetObjectParam(id, ref collection);
+			return collection as IMediaStreams3;
 		}
 
 		private bool IsAudioStream(IGetSetParamDisp paramDisp)
