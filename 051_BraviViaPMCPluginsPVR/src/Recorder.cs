@@ -324,7 +324,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			IPvr propertiesPvr   = _pvrHook.Pvr;
 			PvrStateManager stateManager = _pvrHook.StateManager;
 			
-			Exception ex2 = null;
+			Exception error = null;
 			try
 			{
 				string language = GetRecordingLanguage();
@@ -503,7 +503,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
                 PTrace.DERR(PTraceConfig.DefaultTraceModule, e);
 
-                ex2 = e;
+                error = e;
 			}
             finally
             {
@@ -543,17 +543,17 @@ namespace BraviVia.PMC.Plugins.PVR
                     PTrace.DERR(PTraceConfig.DefaultTraceModule, e);
                     // An exception from the recording itself wins over one from shutdown; a
                     // shutdown error is rethrown only when recording succeeded.
-                    if (ex2 == null)
+                    if (error == null)
                     {
-                        ex2 = e;
+                        error = e;
                     }
                 }
 
                 RecorderConfig.Destination.FinalizeRecording();
             }
-			if (ex2 != null)
+			if (error != null)
 			{
-				throw ex2;
+				throw error;
 			}
 		}
 
