@@ -98,7 +98,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public override IChannelDescriptor Create()
 		{
-			DVBSPvrChannelDescriptor result = new DVBSPvrChannelDescriptor() as DVBSPvrChannelDescriptor;
+			DVBSPvrChannelDescriptor result = new DVBSPvrChannelDescriptor();
 			// The editor-held DiSEqC type is reset to PosAOptA each time a new channel is created.
 			_diseqType = DiSEqCType.PosAOptA;
 			result.Initialize(PvrComponent);
@@ -220,7 +220,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public override IChannelDescriptor Create()
 		{
-			DVBTPvrChannelDescriptor result = new DVBTPvrChannelDescriptor() as DVBTPvrChannelDescriptor;
+			DVBTPvrChannelDescriptor result = new DVBTPvrChannelDescriptor();
 			result.Initialize(PvrComponent);
 
 			result.Frequency = 515000;
@@ -337,7 +337,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		/// </summary>
 		public override IChannelDescriptor Create()
 		{
-			FMRadioPvrChannelDescriptor result = new FMRadioPvrChannelDescriptor() as FMRadioPvrChannelDescriptor;
+			FMRadioPvrChannelDescriptor result = new FMRadioPvrChannelDescriptor();
 			result.Initialize(PvrComponent);
 
 			result.Frequency = 515000;
