@@ -202,13 +202,13 @@ public class AudioSourceInputProperty : IPvrProperty
 		{
 			Interop.TaldeVel.IInput input = PvrHelper.GetInput(pvrComponent.SourceName, pvrComponent.TunerName);
 			Interop.TaldeVel.IAudioSources audioSources = input.AudioSources;
-			int count = (int)audioSources.Count;
+			int count = audioSources.Count;
 			for (int ix = 1; ix <= count; ix++)
 			{
 				Interop.TaldeVel.IAudioSource audioSource = audioSources[ix];
 				ArrayList inputList = new ArrayList();
 				Interop.TaldeVel.IAudioInputs audioInputs = audioSource.Inputs;
-				int inputCount = (int)audioInputs.Count;
+				int inputCount = audioInputs.Count;
 				for (int iy = 1; iy <= inputCount; iy++)
 				{
 					Interop.TaldeVel.IAudioInput audioInput = audioInputs[iy];
