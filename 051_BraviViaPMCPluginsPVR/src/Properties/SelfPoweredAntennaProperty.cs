@@ -63,7 +63,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
                         int antennaIndex = 0;
                         (input as Interop.TaldeVel.IAntennaConfig3).GetCurrentAntenna(out antennaIndex);
                         QUASL.PTrace.D2(PTraceConfig.DefaultTraceModule, "SetAntennaPower for antenna " + antennaIndex + " to " + _value);
-                        (input as Interop.TaldeVel.IAntennaConfig3).SetAntennaPower((int)antennaIndex, (int)_value);
+                        (input as Interop.TaldeVel.IAntennaConfig3).SetAntennaPower(antennaIndex, (int)_value);
                     }
                 }
                 catch (Exception ex)
