@@ -822,7 +822,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 			}
 			catch
 			{
-				numericUpDownFrequency.Value = (int)_editor.Frequency;
+				numericUpDownFrequency.Value = _editor.Frequency;
 				textBoxSymbolRate.Text = _editor.SymbolRate.ToString();
 				textBoxServiceID.Text = _editor.ServiceId.ToString();
 				textBoxTSID.Text = _editor.TransportStreamId.ToString();
