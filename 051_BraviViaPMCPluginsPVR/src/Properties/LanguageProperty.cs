@@ -277,7 +277,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		private bool IsAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int type = 0;
-			paramDisp.GetLongParam(0x3001, ref type);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
 			_MediaStreamType type2 = (_MediaStreamType)type;
 			return ((type2 == _MediaStreamType.mediaAc3Audio) || (type2 == _MediaStreamType.mediaMpeg2Audio) || (type2 == _MediaStreamType.mediaAnalogAudio));
 		}
@@ -285,7 +285,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		private bool IsVideoStream(IGetSetParamDisp paramDisp)
 		{
 			int type = 0;
-			paramDisp.GetLongParam(0x3001, ref type);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
 			_MediaStreamType type2 = (_MediaStreamType)type;
 			return ((((type2 == _MediaStreamType.mediaMpeg2Video) || (type2 == _MediaStreamType.mediaMpeg4AvcVideo)) || (type2 == _MediaStreamType.mediaMpeg4Video)) || (type2 == _MediaStreamType.mediaAnalogVideo));
 		}
@@ -293,14 +293,14 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		private int GetAudioType(IGetSetParamDisp paramDisp)
 		{
 			int audioType = 0;
-			paramDisp.GetLongParam(0x3021, ref audioType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamAudioType, ref audioType);
 			return audioType;
 		}
 
 		private int GetAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam(0x3001, ref streamType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref streamType);
 			return streamType;
 		}
         #endregion
