@@ -316,7 +316,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		{
 			P3.IGetSetParamDisp ChannelListGSPD = channelList as P3.IGetSetParamDisp;
 			int TunerType = 0;
-			ChannelListGSPD.GetLongParam(4097, ref TunerType);
+			ChannelListGSPD.GetLongParam((int)P3._ChannelListProperty.propChannelListTunerType, ref TunerType);
 
 			return (P3._TunerType)TunerType;
 		}
@@ -345,7 +345,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			int TunerType = 0;
 			object SourceName = (Pvr.Source as P3.IDeviceSource).Inputs[pvrComponent.TunerName];
 			P3.IGetSetParamDisp ChannelListGSPD = SourceName as P3.IGetSetParamDisp;
-			ChannelListGSPD.GetLongParam(16384, ref TunerType);
+			ChannelListGSPD.GetLongParam((int)P3._TunerProperty.propTunerType, ref TunerType);
 			return (P3._TunerType)TunerType;
 		}
 		#endregion
