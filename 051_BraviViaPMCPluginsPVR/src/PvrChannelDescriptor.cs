@@ -210,7 +210,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			string	name	= null;
 			try
 			{
-                paramDisp.GetStringParam(8195, ref name);
+                paramDisp.GetStringParam((int)_ChannelProperty.propChannelName, ref name);
 			}
 			catch
 			{
@@ -234,8 +234,8 @@ namespace BraviVia.PMC.Plugins.PVR
 			int	pnrid	= 0;
 			int freq = 0;
 
-			paramDisp.GetLongParam(8193, ref ptid);
-			paramDisp.GetLongParam(8192, ref pnrid);
+			paramDisp.GetLongParam((int)_ChannelProperty.propChannelChannelListId, ref ptid);
+			paramDisp.GetLongParam((int)_ChannelProperty.propChannelId, ref pnrid);
             
 		    name = CorrectNamingErrors(name);
 
@@ -262,7 +262,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// The frequency is optional. If it cannot be read, the existing value is kept.
 			try
 			{
-				paramDisp.GetLongParam(8197, ref freq);
+				paramDisp.GetLongParam((int)_ChannelProperty.propChannelFrequency, ref freq);
                 _frequency  = freq;
             }
 			catch
@@ -306,7 +306,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		{
 			try
 			{
-				paramDisp.SetStringParam(8195, this.Name);
+				paramDisp.SetStringParam((int)_ChannelProperty.propChannelName, this.Name);
 			}
 			catch
 			{
@@ -314,7 +314,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 			try
 			{
-				paramDisp.SetLongParam(8197, this.Frequency);
+				paramDisp.SetLongParam((int)_ChannelProperty.propChannelFrequency, this.Frequency);
 			}
 			catch
 			{
@@ -996,7 +996,7 @@ namespace BraviVia.PMC.Plugins.PVR
             try
             {
                 int cnid = 0;
-                paramDisp.GetLongParam(8705, ref cnid);
+                paramDisp.GetLongParam((int)_ChannelProperty.propChannelCountryNetworkId, ref cnid);
                 this._countryAndNetworkId = cnid;
 
             }
@@ -1007,7 +1007,7 @@ namespace BraviVia.PMC.Plugins.PVR
             try
             {
                 int countryCode = 0;
-                paramDisp.GetLongParam(8706, ref countryCode);
+                paramDisp.GetLongParam((int)_ChannelProperty.propChannelCountryCode, ref countryCode);
                 this._countryCode   = BraviVia.PMC.Plugins.PVR.Properties.CountryCode.GetCountyCodeFromCode(countryCode);
             }
             catch
@@ -1018,7 +1018,7 @@ namespace BraviVia.PMC.Plugins.PVR
             try
             {
                 int videoStandard = 0;
-                paramDisp.GetLongParam(8704, ref videoStandard);
+                paramDisp.GetLongParam((int)_ChannelProperty.propChannelVideoStandard, ref videoStandard);
                 this._videoStandard   = (tagAnalogVideoStandard) videoStandard;
             }
             catch
@@ -1053,7 +1053,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
 				// When CountryCode is null this throws, and the empty catch skips only the country
 				// write.
-				paramDisp.SetLongParam(8706, this.CountryCode.Code);
+				paramDisp.SetLongParam((int)_ChannelProperty.propChannelCountryCode, this.CountryCode.Code);
 			}
 			catch
 			{
@@ -1061,8 +1061,8 @@ namespace BraviVia.PMC.Plugins.PVR
 
             try
             {
-                paramDisp.SetLongParam(8704, (int)this.VideoStandard);
-                paramDisp.SetLongParam(8705, this.CountryAndNetworkId);
+                paramDisp.SetLongParam((int)_ChannelProperty.propChannelVideoStandard, (int)this.VideoStandard);
+                paramDisp.SetLongParam((int)_ChannelProperty.propChannelCountryNetworkId, this.CountryAndNetworkId);
             }
             catch
             {
