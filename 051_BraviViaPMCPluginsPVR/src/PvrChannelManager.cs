@@ -146,13 +146,13 @@ namespace BraviVia.PMC.Plugins.PVR
 				if (ChannelListId > -1)
 				{
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "Try to load ChannelList for device " + pvrComponent.FullName + " using Id " + ChannelListId);
-					P3.IChannelList3 Temp = null;
-					this.ChannelManager.ExportList(ChannelListId, ref Temp);
+					P3.IChannelList3 ChannelList = null;
+					this.ChannelManager.ExportList(ChannelListId, ref ChannelList);
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "ChannelList loaded");
 					// Throws on mismatch so that the catch above falls through to creating a fresh
 					// list of the right type.
-					VerifyTunerType(pvrComponent, Temp as P3.IChannelList4, lnb);
-                    return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, Temp as P3.IChannelList4, -1, ChannelListId);
+					VerifyTunerType(pvrComponent, ChannelList as P3.IChannelList4, lnb);
+                    return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, ChannelList as P3.IChannelList4, -1, ChannelListId);
 				}
 			}
 			catch (Exception e)
@@ -183,10 +183,10 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public PvrChannelManagerList GetChannelListByID(PvrComponent pvrComponent, int antennaIndex, int listId)
 		{
-			P3.IChannelList3 Temp = null;
-			this.ChannelManager.ExportList(listId, ref Temp);
+			P3.IChannelList3 ChannelList = null;
+			this.ChannelManager.ExportList(listId, ref ChannelList);
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "ChannelList loaded");
-            return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, Temp as P3.IChannelList4, -1, listId);
+            return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, ChannelList as P3.IChannelList4, -1, listId);
 		}
 
 		public PvrChannelManagerList CreateNewChannelListTemplate(PvrComponent pvrComponent, int antennaIndex, LNB lnb)
