@@ -343,9 +343,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 			P3.IPvr Pvr = PvrHelper.GetPvr(pvrComponent);
 			int TunerType = 0;
-			object SourceName = (Pvr.Source as P3.IDeviceSource).Inputs[pvrComponent.TunerName];
-			P3.IGetSetParamDisp ChannelListGSPD = SourceName as P3.IGetSetParamDisp;
-			ChannelListGSPD.GetLongParam((int)P3._TunerProperty.propTunerType, ref TunerType);
+			object TunerInput = (Pvr.Source as P3.IDeviceSource).Inputs[pvrComponent.TunerName];
+			P3.IGetSetParamDisp TunerInputGSPD = TunerInput as P3.IGetSetParamDisp;
+			TunerInputGSPD.GetLongParam((int)P3._TunerProperty.propTunerType, ref TunerType);
 			return (P3._TunerType)TunerType;
 		}
 		#endregion
