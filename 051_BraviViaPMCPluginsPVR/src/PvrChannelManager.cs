@@ -211,7 +211,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public PvrChannelManagerList CreateNewChannelList(PvrComponent pvrComponent, string profileName, LNB lnb, int antennaIndex)
 		{
-			PvrChannelManagerList ChannelList = (PvrChannelManagerList)CreateNewChannelListTemplate(pvrComponent, antennaIndex, lnb);
+			PvrChannelManagerList ChannelList = CreateNewChannelListTemplate(pvrComponent, antennaIndex, lnb);
 			if (ChannelList != null)
 			{
 				// The number is stored only once the tuner's channel service has handed out a
