@@ -278,16 +278,16 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 		{
 			int type = 0;
 			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
-			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((type2 == _MediaStreamType.mediaAc3Audio) || (type2 == _MediaStreamType.mediaMpeg2Audio) || (type2 == _MediaStreamType.mediaAnalogAudio));
+			_MediaStreamType mediaStreamType = (_MediaStreamType)type;
+			return ((mediaStreamType == _MediaStreamType.mediaAc3Audio) || (mediaStreamType == _MediaStreamType.mediaMpeg2Audio) || (mediaStreamType == _MediaStreamType.mediaAnalogAudio));
 		}
 
 		private bool IsVideoStream(IGetSetParamDisp paramDisp)
 		{
 			int type = 0;
 			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
-			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((((type2 == _MediaStreamType.mediaMpeg2Video) || (type2 == _MediaStreamType.mediaMpeg4AvcVideo)) || (type2 == _MediaStreamType.mediaMpeg4Video)) || (type2 == _MediaStreamType.mediaAnalogVideo));
+			_MediaStreamType mediaStreamType = (_MediaStreamType)type;
+			return ((((mediaStreamType == _MediaStreamType.mediaMpeg2Video) || (mediaStreamType == _MediaStreamType.mediaMpeg4AvcVideo)) || (mediaStreamType == _MediaStreamType.mediaMpeg4Video)) || (mediaStreamType == _MediaStreamType.mediaAnalogVideo));
 		}
 
 		private int GetAudioType(IGetSetParamDisp paramDisp)
