@@ -196,8 +196,7 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 						IGetSetParamDisp paramDisp = obj as IGetSetParamDisp;
 						if (paramDisp != null && this.IsAudioStream(paramDisp))
 						{
-							string audioFormat = this.GetAudioFormat(paramDisp);
-							return audioFormat;
+							return this.GetAudioFormat(paramDisp);
 						}
 					}
 				}
