@@ -155,8 +155,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				{
 					destination = this.Pvr.AvailableDestinations[(object) "AudioVideoRenderer"] as IDestination; 
 				}
-				IDeviceDestination audioOut = (IDeviceDestination) destination;
-				return audioOut;
+				return (IDeviceDestination) destination;
 			}
 			set {}
 		}
