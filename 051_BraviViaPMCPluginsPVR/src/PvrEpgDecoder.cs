@@ -63,8 +63,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			{
 				// If TEMP is unset, the null concatenates as empty, giving "\EPG.mdb".
 				string strTempPath = System.Environment.GetEnvironmentVariable("TEMP");
-				string strDB = strTempPath + "\\" + "EPG.mdb";
-				return strDB;
+				return strTempPath + "\\" + "EPG.mdb";
 			}
 		}
 
