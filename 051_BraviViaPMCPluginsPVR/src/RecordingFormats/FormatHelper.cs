@@ -90,8 +90,7 @@ namespace BraviVia.PMC.Plugins.PVR.RecordingFormats
 					try
 					{
 						string sVideoStandard = (string)SettingsHelper.GetValue("Video.Standard", analogVideoStandard.PvrComponent.FullName);
-						tagAnalogVideoStandard hVideoStandard = (tagAnalogVideoStandard)Enum.Parse(typeof(tagAnalogVideoStandard), sVideoStandard);
-						return hVideoStandard;
+						return (tagAnalogVideoStandard)Enum.Parse(typeof(tagAnalogVideoStandard), sVideoStandard);
 					}
 					catch
 					{
