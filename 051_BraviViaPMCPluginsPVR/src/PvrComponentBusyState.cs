@@ -84,7 +84,7 @@ namespace BraviVia.PMC.Plugins.PVR
 	public delegate void PvrTunerScanTickEventHandler(object sender, PvrTunerScanTickEventArgs e);
 	#endregion
 
-	#region PvrComponentState enumeration
+	#region PvrComponentPriority enumeration
 	/// <summary>
 	/// Enumeration for PVR component priority.
 	/// </summary>
@@ -276,7 +276,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		BDA_POLARISATION_MAX
 	}
 	#endregion
-	#region DICsEqCType enumeration
+	#region DiSEqCType enumeration
 	/// <summary>
 	/// Enumeration of DiSEqC type.
 	/// </summary>
