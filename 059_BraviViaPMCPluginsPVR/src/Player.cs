@@ -1485,8 +1485,8 @@ namespace BraviVia.PMC.Plugins.PVR
 				IntPtr handle = image.GetHbitmap();
 				image.Dispose();
 				try {
-					SnapshotClientClass doKak = new SnapshotClientClass();
-					doKak.Take( snapshotSource.ManagerID, (long)handle, 0);
+					SnapshotClientClass snapshotClient = new SnapshotClientClass();
+					snapshotClient.Take( snapshotSource.ManagerID, (long)handle, 0);
 					image = Image.FromHbitmap(handle);
 				}
 				finally {
