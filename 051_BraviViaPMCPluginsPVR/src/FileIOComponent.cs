@@ -193,7 +193,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			return null;
 		}
 
-		// Ticket #16319 - The channel import also updates all channels!
+		// The channel import also updates all channels!
 		private bool IsCalledByChannelFinderProcess
 		{
 			// Walks the current call stack and matches the class name "ChannelFinderProcess" as
@@ -244,7 +244,7 @@ namespace BraviVia.PMC.Plugins.PVR
 			// their own lock.
 			channelList.Unlock();
 
-			// Ticket #16319 - The channel import also updates all channels!
+			// The channel import also updates all channels!
 			if (!addOnsEnabled)
 			{
 				try
@@ -343,7 +343,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				throw e;
 			}
 			
-			// Ticket #16319 - The channel import also updates all channels!
+			// The channel import also updates all channels!
 			if (!addOnsEnabled)
 			{
 				// A full channel update runs only when the channel finder is not the caller;
