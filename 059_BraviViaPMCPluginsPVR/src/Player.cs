@@ -1798,9 +1798,8 @@ namespace BraviVia.PMC.Plugins.PVR
 		private void Player_Layout(object sender, LayoutEventArgs e)
 		{
 			// A zero client width means the control has not been laid out yet, so a fallback size
-			// of 100 by 100 is used; that figure comes from MaxVolume, not from any display
-			// setting.
-			Size size = ((this.ClientSize.Width == 0) ? new Size(MaxVolume, MaxVolume) : this.ClientSize);
+			// of 100 by 100 is used.
+			Size size = ((this.ClientSize.Width == 0) ? new Size(100, 100) : this.ClientSize);
 
 			Control splash = this.Splash;
 			if (splash != null) {
