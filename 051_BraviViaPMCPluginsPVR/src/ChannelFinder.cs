@@ -679,14 +679,14 @@ namespace BraviVia.PMC.Plugins.PVR
 				// The descriptor is persisted and added to the running transaction before the
 				// application is told. Any exception is swallowed, so one bad channel does not end
 				// the scan.
-				IPersistentObject pvrepersistentobject = e.ChannelDescriptor as IPersistentObject;
+				IPersistentObject persistentDescriptor = e.ChannelDescriptor as IPersistentObject;
 				e.ChannelDescriptor.AntennaIndex = this._antennaIndex;
 
-				if(pvrepersistentobject!=null)
+				if(persistentDescriptor!=null)
 				{
-					pvrepersistentobject.State = ObjectState.StateNone;
-					pvrepersistentobject.Create();
-					Transaction.Add(pvrepersistentobject);
+					persistentDescriptor.State = ObjectState.StateNone;
+					persistentDescriptor.Create();
+					Transaction.Add(persistentDescriptor);
 				}
 				
 				
