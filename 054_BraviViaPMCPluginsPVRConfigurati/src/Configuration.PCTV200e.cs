@@ -50,8 +50,8 @@ namespace BraviVia.PMC.Plugins.PVR.Configuration.PCTV200e
 				return PvrConfigurationAcceptType.FullSupport;
 			}
 
-			// Any other name is left as Unknown rather than rejected, so other configurations can
-			// still claim the device.
+			// Any other name is answered NotSupported, so other configurations can still claim the
+			// device.
 			return PvrConfigurationAcceptType.NotSupported;
 		}
 
