@@ -11,7 +11,7 @@ namespace BraviVia.OOF
     {
       if ( this.Changed != null ) 
         try {
-          Changed ( (object) this, EventArgs.Empty );
+          Changed ( this, EventArgs.Empty );
         }
         catch {}
     }
