@@ -198,9 +198,9 @@ namespace LORRETOR.UI.Main {
 			return ret;
 		}
 		private static bool LoadSettingsManager() {
-			PmcSettingsManager temp = PmcSettingsManager.GetInstance();
+			PmcSettingsManager settingsManager = PmcSettingsManager.GetInstance();
 
-			if( temp == null ) {
+			if( settingsManager == null ) {
 				string msg = "Cannot locate settings!";
 				LORRETOR.UI.Forms.FatalError.Display(msg, msg);
 				return false;
