@@ -60,11 +60,11 @@ namespace BraviVia.PMC.Base.EPG
 				int increaseCounterBy = 1;
 				EPGEntry item1 = collection[i] as EPGEntry;
 				EPGEntry item2 = collection[i + 1] as EPGEntry;
-				long tmpInterval = item2.StartTime.Ticks - item1.StartTime.Ticks;
+				long startTimeGap = item2.StartTime.Ticks - item1.StartTime.Ticks;
                 
 				// Remove same time entries. One of them with smaller rating will be removed
 				// StartTime filter - less than 10 sec
-				if(tmpInterval < 100000000)
+				if(startTimeGap < 100000000)
 				{
 					int rating1 = GetRating(item1);
 					int rating2 = GetRating(item2);
