@@ -102,9 +102,9 @@ namespace BraviVia.PMC.Base.EPG
 				// The event fires only on a real change; setting the same title again is silent.
 				if(value != _title)
 				{
-					string tmp = _title;
+					string oldValue = _title;
 					_title = value;
-					FirePropertyChange("Title", tmp, value);
+					FirePropertyChange("Title", oldValue, value);
 				}
 			}
 		}
@@ -179,9 +179,9 @@ namespace BraviVia.PMC.Base.EPG
 				{
 					throw new Exception("Cannot change object id of managed object");
 				}
-				DateTime tmpTime = _startTime;
+				DateTime oldValue = _startTime;
 				_startTime = value;
-				FirePropertyChange("StartTime", tmpTime, value);
+				FirePropertyChange("StartTime", oldValue, value);
 			}
 		}
 
@@ -198,9 +198,9 @@ namespace BraviVia.PMC.Base.EPG
 			{
 				if(value != _endTime)
 				{
-					DateTime tmpTime = _endTime;
+					DateTime oldValue = _endTime;
 					_endTime = value;
-					FirePropertyChange("EndTime", tmpTime, value);
+					FirePropertyChange("EndTime", oldValue, value);
 				}
 			}
 		}
@@ -257,8 +257,8 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _channelCAT.ChildObjectID;
-					if(value != tmpID)
+					IObjectID oldID = _channelCAT.ChildObjectID;
+					if(value != oldID)
 					{
 						// The channel is part of the identity of a managed entry, the same rule as
 						// for StartTime.
@@ -269,7 +269,7 @@ namespace BraviVia.PMC.Base.EPG
 						// Drop the cached Channels list so it is rebuilt from the new channel.
 						_channels = null;
 						_channelCAT.ChildObjectID = value;
-						FirePropertyChange("Channel", tmpID, value);
+						FirePropertyChange("Channel", oldID, value);
 					}
 				}
 			}
@@ -311,12 +311,12 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _channelCAT.ChildObjectID;
+					IObjectID oldID = _channelCAT.ChildObjectID;
 					_channelCAT.ChildObject = value;
 					_channels = null;
 
 					// The event carries object IDs, old and new, not Channel objects.
-					FirePropertyChange("Channel", tmpID, _channelCAT.ChildObjectID);
+					FirePropertyChange("Channel", oldID, _channelCAT.ChildObjectID);
 				}
 			}
 		}
@@ -362,11 +362,11 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _entryDescriptionCAT.ChildObjectID;
-					if(value != tmpID)
+					IObjectID oldID = _entryDescriptionCAT.ChildObjectID;
+					if(value != oldID)
 					{
 						_entryDescriptionCAT.ChildObjectID = value;
-						FirePropertyChange("EPGEntryDescription", tmpID, value);
+						FirePropertyChange("EPGEntryDescription", oldID, value);
 					}
 				}
 			}
@@ -401,13 +401,13 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _entryDescriptionCAT.ChildObjectID;
+					IObjectID oldID = _entryDescriptionCAT.ChildObjectID;
 					// This compares a description object with an ID, so any non-null value is
 					// assigned and fires the event.
-					if(value != tmpID)
+					if(value != oldID)
 					{
 						_entryDescriptionCAT.ChildObject = value;
-						FirePropertyChange("EPGEntryDescription", tmpID, _entryDescriptionCAT.ChildObjectID);
+						FirePropertyChange("EPGEntryDescription", oldID, _entryDescriptionCAT.ChildObjectID);
 					}
 				}
 			}

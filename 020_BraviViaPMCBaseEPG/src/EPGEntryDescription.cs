@@ -63,9 +63,9 @@ namespace BraviVia.PMC.Base.EPG
 			{
 				if(value != _shortdescription)
 				{
-					string tmp = _shortdescription;
+					string oldValue = _shortdescription;
 					_shortdescription = value;
-					FirePropertyChange("ShortDescription", tmp, value);
+					FirePropertyChange("ShortDescription", oldValue, value);
 				}
 			}
 		}
@@ -86,9 +86,9 @@ namespace BraviVia.PMC.Base.EPG
 			{
 				if(value != _extendeddescription)
 				{
-					string tmp = _extendeddescription;
+					string oldValue = _extendeddescription;
 					_extendeddescription = value;
-					FirePropertyChange("ExtendedDescription", tmp, value);
+					FirePropertyChange("ExtendedDescription", oldValue, value);
 				}
 			}
 		}
@@ -125,11 +125,11 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _genreCAT.ChildObjectID;
-					if(value != tmpID)
+					IObjectID oldID = _genreCAT.ChildObjectID;
+					if(value != oldID)
 					{
 						_genreCAT.ChildObjectID = value;
-						FirePropertyChange("Genre", tmpID, value);
+						FirePropertyChange("Genre", oldID, value);
 					}
 				}
 			}
@@ -164,11 +164,11 @@ namespace BraviVia.PMC.Base.EPG
 				}
 				else
 				{
-					IObjectID tmpID = _genreCAT.ChildObjectID;
-					if(value != tmpID)
+					IObjectID oldID = _genreCAT.ChildObjectID;
+					if(value != oldID)
 					{
 						_genreCAT.ChildObject = value;
-						FirePropertyChange("Genre", tmpID, _genreCAT.ChildObjectID);
+						FirePropertyChange("Genre", oldID, _genreCAT.ChildObjectID);
 					}
 				}
 			}
@@ -192,9 +192,9 @@ namespace BraviVia.PMC.Base.EPG
 				value = ConvertLanguage(value);
 				if(value != _language)
 				{
-					string tmp = _language;
+					string oldValue = _language;
 					_language = value;
-					FirePropertyChange("Language", tmp, value);
+					FirePropertyChange("Language", oldValue, value);
 				}
 			}
 		}
