@@ -81,8 +81,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
             try
             {
                 // Only the first character is used, lowercased, so "D" and "D:" both give 'd'.
-                string tmp = drive.Substring(0, 1).ToLower();
-                cdDriveLetters = tmp.ToCharArray();
+                cdDriveLetters = drive.Substring(0, 1).ToLower().ToCharArray();
             }
             catch {} // drive is not guaranteed to have a letter, and continues without a cd drivel letter.
 
