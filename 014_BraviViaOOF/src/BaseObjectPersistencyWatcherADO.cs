@@ -206,9 +206,9 @@ namespace BraviVia.OOF
 					{
 						// Timestamps are stored as strings. A parse failure ends the scan through
 						// the empty catch, and the maximum found up to that point is used.
-						long tmp = Int64.Parse(reader.GetString(0));
-						if (tmp > timestamp)
-							timestamp = tmp;
+						long rowTimestamp = Int64.Parse(reader.GetString(0));
+						if (rowTimestamp > timestamp)
+							timestamp = rowTimestamp;
 					}
 				}
 			}
