@@ -61,8 +61,8 @@ namespace BraviVia.OOF
 		    ArrayList objs = new ArrayList();
 		    foreach (BaseWrapper w in _wrappers)
 		    {
-			    ArrayList tmp = w.SelectAll();
-			    MergeObjectLists(objs, tmp);
+			    ArrayList wrapperObjects = w.SelectAll();
+			    MergeObjectLists(objs, wrapperObjects);
 		    }
 		    return objs;
 	    }
@@ -72,8 +72,8 @@ namespace BraviVia.OOF
 		    ArrayList objs = new ArrayList();
 		    foreach (BaseWrapper w in _wrappers)
 		    {
-			    ArrayList tmp = w.SelectWithQuery(query);
-			    MergeObjectLists(objs, tmp);
+			    ArrayList wrapperObjects = w.SelectWithQuery(query);
+			    MergeObjectLists(objs, wrapperObjects);
 		    }
 		    return objs;
 	    }
