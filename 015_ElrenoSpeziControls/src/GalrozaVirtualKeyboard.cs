@@ -408,9 +408,9 @@ namespace Elreno.Spezi.Controls
             while (i < letters.Length)
             {
                 // calc letter('s') position
-                Point tmp = new Point((i % maxPerRow) * letterFace.ImageNormal.Width, (i / maxPerRow) * letterFace.ImageNormal.Height);
-                tmp.Offset(keybLocation.X, keybLocation.Y);
-                letters[i++].Rect = new Rectangle(tmp, letterFace.ImageNormal.Size);
+                Point letterLocation = new Point((i % maxPerRow) * letterFace.ImageNormal.Width, (i / maxPerRow) * letterFace.ImageNormal.Height);
+                letterLocation.Offset(keybLocation.X, keybLocation.Y);
+                letters[i++].Rect = new Rectangle(letterLocation, letterFace.ImageNormal.Size);
             }
         }
 
