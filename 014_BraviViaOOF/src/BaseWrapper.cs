@@ -184,27 +184,27 @@ namespace BraviVia.OOF
 			{
 				// With inherit set to true, attributes declared on base-class properties are also
 				// found.
-				object[] obj = info[i].GetCustomAttributes(true);
-				if (obj.Length > 0)
+				object[] customAttributes = info[i].GetCustomAttributes(true);
+				if (customAttributes.Length > 0)
 				{
-					for (int j=0;j<obj.Length;j++)
+					for (int j=0;j<customAttributes.Length;j++)
 					{
-						if (objectType.IsInstanceOfType(obj[j]))
+						if (objectType.IsInstanceOfType(customAttributes[j]))
 						{
-							PersistentAttribute pa = obj[j] as PersistentAttribute;
+							PersistentAttribute pa = customAttributes[j] as PersistentAttribute;
 							if (pa != null)
 								pa.Initialize(info[i]);
-							retArray.Add(obj[j]);
+							retArray.Add(customAttributes[j]);
 						}
 					}
 				}
 			}
-			IPersistentAttribute[] tmpArr = new IPersistentAttribute[retArray.Count];
+			IPersistentAttribute[] attributes = new IPersistentAttribute[retArray.Count];
 			for (int i=0;i<retArray.Count;i++)
 			{
-				tmpArr[i] = retArray[i] as IPersistentAttribute;
+				attributes[i] = retArray[i] as IPersistentAttribute;
 			}
-			return tmpArr;
+			return attributes;
 		}
 
 		public override bool Equals(object obj)
