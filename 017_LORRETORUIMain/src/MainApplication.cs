@@ -245,10 +245,10 @@ namespace LORRETOR.UI.Main {
 			try {
 				RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
 
-				string connectedToInternet = RegistryAccess.GetLocalMachineKey("TVCountry");
+				string tvCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
 
 				RegistryAccess.PcleRootKeyName = oldKeyName;
-				System.Convert.ToInt32(connectedToInternet);
+				System.Convert.ToInt32(tvCountry);
 			} catch {
 				RegistryAccess.PcleRootKeyName = oldKeyName;
 			}
