@@ -371,7 +371,7 @@ namespace LORRETOR.UI.Main {
 		public bool PreFilterMessage(ref System.Windows.Forms.Message m) {
 			// Device changes are checked, but returning false always lets the message go on to its
 			// target.
-			if ((Int32)m.Msg == WM_DEVICECHANGE) {
+			if (m.Msg == WM_DEVICECHANGE) {
 				BraviVia.Misc.IO.DeviceManager.Instance.CheckDeviceChanges();
 			}
 
