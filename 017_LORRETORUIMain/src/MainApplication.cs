@@ -120,8 +120,8 @@ namespace LORRETOR.UI.Main {
 
 					System.Windows.Forms.Application.Run(wnd);
 
-				} catch ( Exception e2 ) {
-					Logging.Logger.GetLogger().Error("Fatal error!", e2);
+				} catch ( Exception ex ) {
+					Logging.Logger.GetLogger().Error("Fatal error!", ex);
 				} finally {
 					PowerManagementControl.GetInstance().Restore();
 				}
