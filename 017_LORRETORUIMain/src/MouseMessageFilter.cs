@@ -167,11 +167,11 @@ namespace LORRETOR.UI.Main
 		/// <returns>Always false.</returns>
 		public bool PreFilterMessage(ref Message m) 
 		{
-			if(m.Msg >= (int)Win32.WM_MOUSEFIRST && m.Msg <= WM_MOUSELAST)
+			if(m.Msg >= Win32.WM_MOUSEFIRST && m.Msg <= WM_MOUSELAST)
 			{
 				// A move message counts only if the position differs from the stored one. Clicks,
 				// wheel and other mouse messages always count.
-				if((m.Msg == (int)Win32.WM_MOUSEMOVE && CursorLocationChanged()) || m.Msg != (int)Win32.WM_MOUSEMOVE)
+				if((m.Msg == Win32.WM_MOUSEMOVE && CursorLocationChanged()) || m.Msg != Win32.WM_MOUSEMOVE)
 				{
 					this.CursorVisible = true;
 					// MouseActivity is raised only while no palette semaphor refuses.
@@ -184,12 +184,12 @@ namespace LORRETOR.UI.Main
 				// position.
 				RestartMouseInactivityTimer();
 				// context menu
-				if(m.Msg == (int)Win32.WM_RBUTTONUP && DisplayContextMenu != null)
+				if(m.Msg == Win32.WM_RBUTTONUP && DisplayContextMenu != null)
 				{
 					DisplayContextMenu();
 				}
 			}
-			else if (m.Msg == (int)Win32.WM_KEYDOWN)
+			else if (m.Msg == Win32.WM_KEYDOWN)
 			{
 				// Arrow keys hide the cursor at once, but only if both lists agree. Key presses do
 				// not restart the timer.
@@ -326,7 +326,7 @@ namespace LORRETOR.UI.Main
 				if (_activeMovieWindow != IntPtr.Zero && User32.GetParent(_activeMovieWindow) != IntPtr.Zero && User32.IsWindowVisible(_activeMovieWindow) != IntPtr.Zero)
 				{
 					Logger.GetLogger().Error("Hide ActiveMovie Window");
-					User32.ShowWindow( _activeMovieWindow, (int)Win32.SW_HIDE );
+					User32.ShowWindow( _activeMovieWindow, Win32.SW_HIDE );
 
 					LORRETOR.UI.Forms.PmcForm.MainForm.SetActivated();
 				}
