@@ -268,9 +268,9 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
                     {
                         // Entries pair with FreeDB tracks by their position in the listing, not by
                         // file name.
-                        AudioTrackInfo AudioTrackInfo = CreateAudioTrackinfo(songPath, TrackNumber, cdEntry);
+                        AudioTrackInfo trackInfo = CreateAudioTrackinfo(songPath, TrackNumber, cdEntry);
 
-                        cdTrackInfo.Add(AudioTrackInfo);
+                        cdTrackInfo.Add(trackInfo);
 
                         TrackNumber++;
                     }
