@@ -121,10 +121,10 @@ namespace BraviVia.PMC.Base
 		{
 			// The count before removal shows whether anything was removed; ArrayList.Remove does
 			// nothing when the item is absent.
-			int hashCode = this.Count;
+			int countBefore = this.Count;
 			base.Remove(o);
 			// only fire event if object was removed
-			if (hashCode != this.Count)
+			if (countBefore != this.Count)
 				FireChangeEvent();
 		}
     
@@ -133,10 +133,10 @@ namespace BraviVia.PMC.Base
 		/// </summary>
 		public override void RemoveAt(int index)
 		{
-			int hashCode = this.Count;
+			int countBefore = this.Count;
 			base.RemoveAt(index);
 			// only fire event if object was removed
-			if (hashCode != this.Count)
+			if (countBefore != this.Count)
 				FireChangeEvent();
 		}
    
