@@ -57,18 +57,18 @@ namespace BraviVia.PMC.Base.EPG {
         #endregion
 
         #region events
-        private EventHandler _BOStateChanged;
+        private EventHandler _epgEntryAvailable;
         public event EventHandler EPGEntryAvailable {
 			add {
 				lock (this)
 				{
-					_BOStateChanged += value;
+					_epgEntryAvailable += value;
 				}
 			}
 			remove {
 				lock (this)
 				{
-					_BOStateChanged -= value;
+					_epgEntryAvailable -= value;
 				}
 			}
         }
@@ -231,11 +231,11 @@ namespace BraviVia.PMC.Base.EPG {
 
         #region RaiseEPGEntryAvailableEvent
         private void RaiseEPGEntryAvailableEvent() {
-            if( _BOStateChanged != null ) {
+            if( _epgEntryAvailable != null ) {
                 // Listener exceptions are swallowed so that the timer rescheduling after the raise
                 // still runs.
                 try {
-                    _BOStateChanged( this, EventArgs.Empty );
+                    _epgEntryAvailable( this, EventArgs.Empty );
                 } catch {
                 }
             }
