@@ -250,16 +250,16 @@ namespace BraviVia.PMC.Base.EPG {
                 return;
             }
             _currentObject = _process.CurrentObject;
-            // match is true when the player has changed. Only then are the handlers moved, so the
+            // playerChanged is true when the player has changed. Only then are the handlers moved, so the
             // same player is never subscribed twice.
-            bool match = _process.Player == _currentPlayer ? false : true;
-            if( match && _currentPlayer != null ) {
+            bool playerChanged = _process.Player == _currentPlayer ? false : true;
+            if( playerChanged && _currentPlayer != null ) {
                 _currentPlayer.PlayerStateChanged -= new EventHandler( Player_PlayerStateChanged );
             }
             StopEPGDecode();
             _currentPlayer = _process.Player;
             if( _currentPlayer != null ) {
-                if( match ) {
+                if( playerChanged ) {
                     _currentPlayer.PlayerStateChanged += new EventHandler( Player_PlayerStateChanged );
                 }
                 // If the player is not yet playing, Player_PlayerStateChanged starts the timer
