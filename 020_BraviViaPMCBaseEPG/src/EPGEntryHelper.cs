@@ -54,15 +54,15 @@ namespace BraviVia.PMC.Base.EPG
         /// </summary>
         public static EPGEntry GetNextEPGEntry(EPGEntry entry, Channel channel)
         {
-            System.Collections.ArrayList ary22 = GetNextEPGEntries(entry, channel);
-            if (ary22 == null || ary22.Count == 0)
+            System.Collections.ArrayList nextEntries = GetNextEPGEntries(entry, channel);
+            if (nextEntries == null || nextEntries.Count == 0)
                 return null;
 
             EPGEntry ret = null;
-            ret = ary22[0] as EPGEntry;
-            for (int i = 1; i < ary22.Count; i++)
+            ret = nextEntries[0] as EPGEntry;
+            for (int i = 1; i < nextEntries.Count; i++)
             {
-                EPGEntry item = ary22[i] as EPGEntry;
+                EPGEntry item = nextEntries[i] as EPGEntry;
                 if (item.StartTime < ret.StartTime)
                     ret = item;
             }
