@@ -84,16 +84,16 @@ namespace BraviVia.OOF
     }
 		public static IPersistenceManager GetPersistenceManagerByWrapper(IWrapper  wrapper)
 		{
-			foreach (IPersistenceManager prop in _persistenceManager)
+			foreach (IPersistenceManager manager in _persistenceManager)
 			{
-        if (prop is BasePersistenceManager)
+        if (manager is BasePersistenceManager)
         {
-          BasePersistenceManager pm = (prop as BasePersistenceManager);
+          BasePersistenceManager pm = (manager as BasePersistenceManager);
           foreach (IWrapper w in pm.Wrappers)
           {
             if (w==wrapper)
             {
-              return prop;
+              return manager;
             }
           }
         }
