@@ -191,15 +191,15 @@ namespace Elreno.Spezi.Controls
         {
             // With nothing checked the index is -1, so Right selects the first button and Left
             // wraps to the last.
-            int num = this.Controls.IndexOf(this.CheckedButton);
+            int buttonIndex = this.Controls.IndexOf(this.CheckedButton);
 
             if (e.KeyCode.Equals(Keys.Right))
             {
-                num++;
+                buttonIndex++;
             }
             else if (e.KeyCode.Equals(Keys.Left))
             {
-                num--;
+                buttonIndex--;
             }
             else
             {
@@ -208,18 +208,18 @@ namespace Elreno.Spezi.Controls
             }
 
             // Index wraps around at both ends; e.g. with 3 buttons, Right from index 2 goes to 0.
-            if (num < 0)
+            if (buttonIndex < 0)
             {
-                num = this.Controls.Count - 1;
+                buttonIndex = this.Controls.Count - 1;
             }
-            else if (num == this.Controls.Count)
+            else if (buttonIndex == this.Controls.Count)
             {
-                num = 0;
+                buttonIndex = 0;
             }
             // This guard only fails for an empty group, where the index stays at -1 or 0.
-            if ((num >= 0) && (num < this.Controls.Count))
+            if ((buttonIndex >= 0) && (buttonIndex < this.Controls.Count))
             {
-                this.CheckedButton = this.Controls[num] as GalrozaRadioButton;
+                this.CheckedButton = this.Controls[buttonIndex] as GalrozaRadioButton;
             }
         }
 
