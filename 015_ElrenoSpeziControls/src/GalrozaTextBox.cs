@@ -264,7 +264,7 @@ namespace Elreno.Spezi.Controls
 
 			switch (m.Msg)
 			{
-				case 0xF:			//WM_PAINT
+				case (int)WinMessages.WM_PAINT:
 					// Marks that native painting has happened; from here on
 					// ToggleUserPaintAfterMessage actually toggles.
 					isPaintedOnce = true;
@@ -306,13 +306,13 @@ namespace Elreno.Spezi.Controls
 
 				case 0x114:			//WM_HSCROLL
 				case 0x115:			//WM_VSCROLL
-				case 0x201:			//WM_LBUTTONDOWN
-				case 0x203:			//WM_LBUTTONDBLCLK
-				case 0x204:			//WM_RBUTTONDOWN
+				case (int)WinMessages.WM_LBUTTONDOWN:
+				case (int)WinMessages.WM_LBUTTONDBLCLK:
+				case (int)WinMessages.WM_RBUTTONDOWN:
 					Invalidate();
 					break;
 
-				case 0x200:			//WM_MOUSEMOVE
+				case (int)WinMessages.WM_MOUSEMOVE:
 					// A non-zero WParam means a mouse button or modifier is held, as during a drag
 					// selection, so the selection highlight is repainted.
 					if (m.WParam.ToInt32() != 0)
