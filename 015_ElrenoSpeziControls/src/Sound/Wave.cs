@@ -86,7 +86,7 @@ namespace Elreno.Spezi.Controls.Sound
 
 			// The callback target is IntPtr.Zero, so no window gets completion messages; Done only
 			// changes when Stop is called.
-			MMSYSERR rc = WinMM.WaveOutOpen(ref hardWare, curDevice, waveFormat, IntPtr.Zero, 0u, 0x00010000 /* CALLBACK_WINDOW */);
+			MMSYSERR rc = WinMM.WaveOutOpen(ref hardWare, curDevice, waveFormat, IntPtr.Zero, 0u, Wave.CALLBACK_WINDOW);
 
 			if (rc != MMSYSERR.NOERROR) return rc;
 
