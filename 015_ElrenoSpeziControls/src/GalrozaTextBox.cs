@@ -462,8 +462,8 @@ namespace Elreno.Spezi.Controls
 			else if (charLoc >= Text.Length)
 			{
 				charLocWP = new IntPtr(charLoc - 1);
-				Int32 coords1 = User32.SendMessage(this.Handle, (int)WM.EM_POSFROMCHAR, charLocWP, IntPtr.Zero);
-				pos = new Point(coords1);
+				Int32 lastCharCoords = User32.SendMessage(this.Handle, (int)WM.EM_POSFROMCHAR, charLocWP, IntPtr.Zero);
+				pos = new Point(lastCharCoords);
 
 				using (Graphics gfx = CreateGraphics())
 				{
