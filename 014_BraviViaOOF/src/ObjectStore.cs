@@ -67,18 +67,18 @@ namespace BraviVia.OOF
 				String key = o.ObjectID.IDToString();
 				// If an entry exists, the cached instance is kept and updated from the new one, so
 				// references already handed out stay valid.
-				IPersistentObject president = GetObject(key);
-				if(president != null)
+				IPersistentObject stored = GetObject(key);
+				if(stored != null)
 				{
-					SynchronizeObjects(president, o);	
+					SynchronizeObjects(stored, o);	
 				}
 				else
 				{
 					_storage.Add(key, o);
-					president = o;
+					stored = o;
 				}
 
-				return president;
+				return stored;
 			}
 
 			public ICollection StoredObjects
