@@ -40,7 +40,7 @@ namespace BraviVia.OOF
 
     public ArrayList EvaluateList ( ArrayList list, Query query )
     {
-      bool resu = true;
+      bool allOfQueryType = true;
       Type classType = query.QueryType;
 
       // Without an expression the list is filtered in place, removing objects not of the query
@@ -52,7 +52,7 @@ namespace BraviVia.OOF
             i++;
             continue;
           }
-          if ( resu ) resu = false;         // query result not all objects of the correct type
+          if ( allOfQueryType ) allOfQueryType = false;         // query result not all objects of the correct type
           list.RemoveAt ( i );
         }
         return list;
@@ -64,8 +64,8 @@ namespace BraviVia.OOF
       foreach ( Object obj in list ) {
         if ( classType.IsInstanceOfType ( obj ) )
           AddObjectToEvaluationLists ( evaluationLists, obj );
-        else if ( resu )
-          resu = false;         // query result not all objects of the correct type
+        else if ( allOfQueryType )
+          allOfQueryType = false;         // query result not all objects of the correct type
       }
 
       // All lists begin before any executes and all end after, so BeginExecute and EndExecute run
