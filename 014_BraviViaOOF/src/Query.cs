@@ -98,8 +98,7 @@ namespace BraviVia.OOF
       // Without a callback the query runs synchronously on the calling thread and the result is
       // returned directly.
       if ( this._callback == null ) {
-        IQueryResult r = ExecuteQuery ();
-        return r;
+        return ExecuteQuery ();
       }
       else {
         // Only one background run at a time: a finished thread is joined and replaced, a running
