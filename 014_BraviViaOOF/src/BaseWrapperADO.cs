@@ -300,8 +300,7 @@ namespace BraviVia.OOF
 			if ( e2 == null )
 				return e1;
 
-			string newStatement = "(" + e1 + " AND " + e2 + ")";
-			return newStatement;
+			return "(" + e1 + " AND " + e2 + ")";
 		}
 
 		private string ParseExpressionOr( QueryExpressionOr expOr )
@@ -321,9 +320,7 @@ namespace BraviVia.OOF
 			if ( e2 == null )
 				return e1;
 
-			string newStatement = "(" + e1 + " OR " + e2 + ")";
-
-			return newStatement;
+			return "(" + e1 + " OR " + e2 + ")";
 		}
 
 		private string ParseExpressionCompare( AbstractQueryExpressionCompare e )
@@ -335,9 +332,7 @@ namespace BraviVia.OOF
 			string sign = GetCompareSign(e);
 			string value = GetCompareValue(e);
 
-			string newStatement = "(" + field + sign + value + ")";
-
-			return newStatement;
+			return "(" + field + sign + value + ")";
 		}
 
 		private string GetCompareSign( AbstractQueryExpressionCompare e )
