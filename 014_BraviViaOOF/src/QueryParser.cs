@@ -20,8 +20,7 @@ namespace BraviVia.OOF
         if ( list == null )
           return null;
 
-        QueryResult result = new QueryResult ( list );
-        return result;
+        return new QueryResult ( list );
       }
       catch {
         return null;
