@@ -267,8 +267,7 @@ namespace BraviVia.OOF
             if (obj.ObjectID == null) return(false);
             // Both objects must have the same runtime type and both ids must be set. An object
             // without an id is therefore never identical, not even to itself.
-            bool result = ObjectID.IsEqual(obj.ObjectID);
-            return(result);
+            return(ObjectID.IsEqual(obj.ObjectID));
         }
         #region
         /// <summary>
