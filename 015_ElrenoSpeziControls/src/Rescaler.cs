@@ -266,7 +266,7 @@ namespace Elreno.Spezi.Controls
                     rescale_panel.Region = panelRegion;
                 }
                 Image imgTemp = rescale_panel.BackgroundImage;
-                rescale_panel.BackgroundImage = (Image)img;
+                rescale_panel.BackgroundImage = img;
                 // The previous snapshot is disposed only after it has been replaced, so the panel
                 // never holds a disposed image.
                 if (imgTemp != null) imgTemp.Dispose();
