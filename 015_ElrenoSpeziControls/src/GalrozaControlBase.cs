@@ -118,10 +118,10 @@ namespace Elreno.Spezi.Controls
 
             // When drawing onto a foreign graphics object the parent background is left out, and
             // the flag is then restored.
-            bool db = this.DrawParentBackground;
+            bool drawParentBackground = this.DrawParentBackground;
             this.DrawParentBackground = false;
             this.OnPaint(pevent);
-            this.DrawParentBackground = db;
+            this.DrawParentBackground = drawParentBackground;
         }
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
