@@ -33,7 +33,7 @@ namespace Interop.TaldeVel {
         /// Every added handler gets its own sink and its own Advise. Adding two handlers means the
         /// COM object calls back twice, once per sink.
         /// </summary>
-        public void add_OnPostRender( _IPvrEvents_OnPostRenderEventHandler A_1 ) {
+        public void add_OnPostRender( _IPvrEvents_OnPostRenderEventHandler handler ) {
             lock( this ) {
                 // After the last handler is removed, both the connection point and the list are
                 // null. Init must restore them before Advise.
@@ -46,7 +46,7 @@ namespace Interop.TaldeVel {
                 LEventSink.m_dwCookie = LCookie;
                 // Combine with a null first operand returns the handler unchanged, so the sink
                 // holds exactly this one handler.
-                LEventSink.m_OnPostRenderDelegate = (_IPvrEvents_OnPostRenderEventHandler)System.Delegate.Combine( LEventSink.m_OnPostRenderDelegate , A_1 );
+                LEventSink.m_OnPostRenderDelegate = (_IPvrEvents_OnPostRenderEventHandler)System.Delegate.Combine( LEventSink.m_OnPostRenderDelegate , handler );
                 // Only sinks in this list can be found by the remove methods. Each entry holds a
                 // live connection that must be unadvised.
                 m_aEventSinkHelpers.Add( LEventSink );
@@ -56,7 +56,7 @@ namespace Interop.TaldeVel {
         /// Removes only the first sink whose handler equals the given one. If the same handler was
         /// added twice, a second sink stays advised.
         /// </summary>
-        public void remove_OnPostRender( _IPvrEvents_OnPostRenderEventHandler A_1 ) {
+        public void remove_OnPostRender( _IPvrEvents_OnPostRenderEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 // LoopTo is the list size before removal. Every path that changes the list breaks
@@ -68,7 +68,7 @@ namespace Interop.TaldeVel {
                     // This matches only on its own event's field, so sinks made for other events
                     // are passed over.
                     if ( LEventSink.m_OnPostRenderDelegate!=null 
-                        && LEventSink.m_OnPostRenderDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnPostRenderDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         // Removing from the list does not stop callbacks. Without Unadvise, the
                         // COM object would still hold and call the sink.
@@ -88,14 +88,14 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender: one new sink and one Advise per handler.
         /// </summary>
-        public void add_OnPreRender( _IPvrEvents_OnPreRenderEventHandler A_1 ) {
+        public void add_OnPreRender( _IPvrEvents_OnPreRenderEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnPreRenderDelegate = (_IPvrEvents_OnPreRenderEventHandler)System.Delegate.Combine( LEventSink.m_OnPreRenderDelegate , A_1 );
+                LEventSink.m_OnPreRenderDelegate = (_IPvrEvents_OnPreRenderEventHandler)System.Delegate.Combine( LEventSink.m_OnPreRenderDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
@@ -103,7 +103,7 @@ namespace Interop.TaldeVel {
         /// Same pattern as remove_OnPostRender. The connection is released only when the list held
         /// a single sink.
         /// </summary>
-        public void remove_OnPreRender( _IPvrEvents_OnPreRenderEventHandler A_1 ) {
+        public void remove_OnPreRender( _IPvrEvents_OnPreRenderEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -111,7 +111,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnPreRenderDelegate!=null 
-                        && LEventSink.m_OnPreRenderDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnPreRenderDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -126,14 +126,14 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender, for the four-argument connect event.
         /// </summary>
-        public void add_OnPostConnect( _IPvrEvents_OnPostConnectEventHandler A_1 ) {
+        public void add_OnPostConnect( _IPvrEvents_OnPostConnectEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnPostConnectDelegate = (_IPvrEvents_OnPostConnectEventHandler)System.Delegate.Combine( LEventSink.m_OnPostConnectDelegate , A_1 );
+                LEventSink.m_OnPostConnectDelegate = (_IPvrEvents_OnPostConnectEventHandler)System.Delegate.Combine( LEventSink.m_OnPostConnectDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
@@ -141,7 +141,7 @@ namespace Interop.TaldeVel {
         /// Same pattern as remove_OnPostRender. It matches only sinks whose post-connect delegate
         /// equals the handler.
         /// </summary>
-        public void remove_OnPostConnect( _IPvrEvents_OnPostConnectEventHandler A_1 ) {
+        public void remove_OnPostConnect( _IPvrEvents_OnPostConnectEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -149,7 +149,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnPostConnectDelegate!=null 
-                        && LEventSink.m_OnPostConnectDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnPostConnectDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -164,21 +164,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender: each handler gets its own connection.
         /// </summary>
-        public void add_OnPreConnect( _IPvrEvents_OnPreConnectEventHandler A_1 ) {
+        public void add_OnPreConnect( _IPvrEvents_OnPreConnectEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnPreConnectDelegate = (_IPvrEvents_OnPreConnectEventHandler)System.Delegate.Combine( LEventSink.m_OnPreConnectDelegate , A_1 );
+                LEventSink.m_OnPreConnectDelegate = (_IPvrEvents_OnPreConnectEventHandler)System.Delegate.Combine( LEventSink.m_OnPreConnectDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender. The first equal pre-connect handler is removed.
         /// </summary>
-        public void remove_OnPreConnect( _IPvrEvents_OnPreConnectEventHandler A_1 ) {
+        public void remove_OnPreConnect( _IPvrEvents_OnPreConnectEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -186,7 +186,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnPreConnectDelegate!=null 
-                        && LEventSink.m_OnPreConnectDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnPreConnectDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -201,21 +201,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender.
         /// </summary>
-        public void add_OnFilterAdded( _IPvrEvents_OnFilterAddedEventHandler A_1 ) {
+        public void add_OnFilterAdded( _IPvrEvents_OnFilterAddedEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnFilterAddedDelegate = (_IPvrEvents_OnFilterAddedEventHandler)System.Delegate.Combine( LEventSink.m_OnFilterAddedDelegate , A_1 );
+                LEventSink.m_OnFilterAddedDelegate = (_IPvrEvents_OnFilterAddedEventHandler)System.Delegate.Combine( LEventSink.m_OnFilterAddedDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender. The last removal releases the connection point.
         /// </summary>
-        public void remove_OnFilterAdded( _IPvrEvents_OnFilterAddedEventHandler A_1 ) {
+        public void remove_OnFilterAdded( _IPvrEvents_OnFilterAddedEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -223,7 +223,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnFilterAddedDelegate!=null 
-                        && LEventSink.m_OnFilterAddedDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnFilterAddedDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -238,21 +238,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender. The destroy event carries no arguments.
         /// </summary>
-        public void add_OnDestroy( _IPvrEvents_OnDestroyEventHandler A_1 ) {
+        public void add_OnDestroy( _IPvrEvents_OnDestroyEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnDestroyDelegate = (_IPvrEvents_OnDestroyEventHandler)System.Delegate.Combine( LEventSink.m_OnDestroyDelegate , A_1 );
+                LEventSink.m_OnDestroyDelegate = (_IPvrEvents_OnDestroyEventHandler)System.Delegate.Combine( LEventSink.m_OnDestroyDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender.
         /// </summary>
-        public void remove_OnDestroy( _IPvrEvents_OnDestroyEventHandler A_1 ) {
+        public void remove_OnDestroy( _IPvrEvents_OnDestroyEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -260,7 +260,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnDestroyDelegate!=null 
-                        && LEventSink.m_OnDestroyDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnDestroyDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -275,21 +275,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender.
         /// </summary>
-        public void add_OnStop( _IPvrEvents_OnStopEventHandler A_1 ) {
+        public void add_OnStop( _IPvrEvents_OnStopEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnStopDelegate = (_IPvrEvents_OnStopEventHandler)System.Delegate.Combine( LEventSink.m_OnStopDelegate , A_1 );
+                LEventSink.m_OnStopDelegate = (_IPvrEvents_OnStopEventHandler)System.Delegate.Combine( LEventSink.m_OnStopDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender.
         /// </summary>
-        public void remove_OnStop( _IPvrEvents_OnStopEventHandler A_1 ) {
+        public void remove_OnStop( _IPvrEvents_OnStopEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -297,7 +297,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnStopDelegate!=null 
-                        && LEventSink.m_OnStopDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnStopDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -312,21 +312,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender.
         /// </summary>
-        public void add_OnPause( _IPvrEvents_OnPauseEventHandler A_1 ) {
+        public void add_OnPause( _IPvrEvents_OnPauseEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnPauseDelegate = (_IPvrEvents_OnPauseEventHandler)System.Delegate.Combine( LEventSink.m_OnPauseDelegate , A_1 );
+                LEventSink.m_OnPauseDelegate = (_IPvrEvents_OnPauseEventHandler)System.Delegate.Combine( LEventSink.m_OnPauseDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender.
         /// </summary>
-        public void remove_OnPause( _IPvrEvents_OnPauseEventHandler A_1 ) {
+        public void remove_OnPause( _IPvrEvents_OnPauseEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -334,7 +334,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnPauseDelegate!=null 
-                        && LEventSink.m_OnPauseDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnPauseDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -349,21 +349,21 @@ namespace Interop.TaldeVel {
         /// <summary>
         /// Same pattern as add_OnPostRender.
         /// </summary>
-        public void add_OnRun( _IPvrEvents_OnRunEventHandler A_1 ) {
+        public void add_OnRun( _IPvrEvents_OnRunEventHandler handler ) {
             lock( this ) {
                 if ( m_ConnectionPoint==null ) Init();
                 _IPvrEvents_SinkHelper LEventSink = new _IPvrEvents_SinkHelper();
                 int LCookie = 0;
                 m_ConnectionPoint.Advise( LEventSink, out LCookie );
                 LEventSink.m_dwCookie = LCookie;
-                LEventSink.m_OnRunDelegate = (_IPvrEvents_OnRunEventHandler)System.Delegate.Combine( LEventSink.m_OnRunDelegate , A_1 );
+                LEventSink.m_OnRunDelegate = (_IPvrEvents_OnRunEventHandler)System.Delegate.Combine( LEventSink.m_OnRunDelegate , handler );
                 m_aEventSinkHelpers.Add( LEventSink );
             }
         }
         /// <summary>
         /// Same pattern as remove_OnPostRender.
         /// </summary>
-        public void remove_OnRun( _IPvrEvents_OnRunEventHandler A_1 ) {
+        public void remove_OnRun( _IPvrEvents_OnRunEventHandler handler ) {
             lock( this ) {
                 if ( m_aEventSinkHelpers==null ) return;
                 int Li = m_aEventSinkHelpers.Count;
@@ -371,7 +371,7 @@ namespace Interop.TaldeVel {
                 for ( Li = 0 ; Li<LoopTo ; Li++ ) {
                     var LEventSink = (_IPvrEvents_SinkHelper)m_aEventSinkHelpers[Li];
                     if ( LEventSink.m_OnRunDelegate!=null 
-                        && LEventSink.m_OnRunDelegate.Equals( A_1 ) ) {
+                        && LEventSink.m_OnRunDelegate.Equals( handler ) ) {
                         m_aEventSinkHelpers.RemoveAt( Li );
                         m_ConnectionPoint.Unadvise( LEventSink.m_dwCookie );
                         if ( LoopTo>1 ) break;
@@ -388,8 +388,8 @@ namespace Interop.TaldeVel {
         /// The argument must be a COM object that implements IConnectionPointContainer, or the cast
         /// throws. No connection is made until the first add.
         /// </summary>
-        public _IPvrEvents_EventProvider( object A_1 ) {
-            m_ConnectionPointContainer = (UCOMIConnectionPointContainer)A_1;
+        public _IPvrEvents_EventProvider( object handler ) {
+            m_ConnectionPointContainer = (UCOMIConnectionPointContainer)handler;
         }
 
         /// <summary>

@@ -11,20 +11,20 @@ namespace Interop.TaldeVel {
         /// Each sink handles one event only, so the other delegate fields stay null and their
         /// methods return without doing anything.
         /// </summary>
-        public void OnPostRender( string A_1 , object A_2 ) {
-            if ( m_OnPostRenderDelegate!=null ) m_OnPostRenderDelegate.Invoke( A_1, A_2 );
+        public void OnPostRender( string Name , object Filter ) {
+            if ( m_OnPostRenderDelegate!=null ) m_OnPostRenderDelegate.Invoke( Name, Filter );
         }
-        public void OnPreRender( string A_1 , object A_2 ) {
-            if ( m_OnPreRenderDelegate!=null ) m_OnPreRenderDelegate.Invoke( A_1, A_2 );
+        public void OnPreRender( string Name , object Filter ) {
+            if ( m_OnPreRenderDelegate!=null ) m_OnPreRenderDelegate.Invoke( Name, Filter );
         }
-        public void OnPostConnect( string A_1 , object A_2 , string A_3 , object A_4 ) {
-            if ( m_OnPostConnectDelegate!=null ) m_OnPostConnectDelegate.Invoke( A_1, A_2, A_3, A_4 );
+        public void OnPostConnect( string OutName , object OutFilter , string InName , object InFilter ) {
+            if ( m_OnPostConnectDelegate!=null ) m_OnPostConnectDelegate.Invoke( OutName, OutFilter, InName, InFilter );
         }
-        public void OnPreConnect( string A_1 , object A_2 , string A_3 , object A_4 ) {
-            if ( m_OnPreConnectDelegate!=null ) m_OnPreConnectDelegate.Invoke( A_1, A_2, A_3, A_4 );
+        public void OnPreConnect( string OutName , object OutFilter , string InName , object InFilter ) {
+            if ( m_OnPreConnectDelegate!=null ) m_OnPreConnectDelegate.Invoke( OutName, OutFilter, InName, InFilter );
         }
-        public void OnFilterAdded( string A_1 , object A_2 ) {
-            if ( m_OnFilterAddedDelegate!=null ) m_OnFilterAddedDelegate.Invoke( A_1, A_2 );
+        public void OnFilterAdded( string Name , object Filter ) {
+            if ( m_OnFilterAddedDelegate!=null ) m_OnFilterAddedDelegate.Invoke( Name, Filter );
         }
         public void OnDestroy() {
             if ( m_OnDestroyDelegate!=null ) m_OnDestroyDelegate.Invoke();

@@ -46,7 +46,7 @@ namespace Interop.TaldeVel
     //
     // OnScanInfoUpdate3
     //
-    public void add_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler A_1)
+    public void add_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler handler)
     {
       // Locking on this instance serialises every add and remove across all six events, because
       // they share one connection point and one list.
@@ -65,7 +65,7 @@ namespace Interop.TaldeVel
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         // The cookie is stored so that the matching remove can Unadvise this exact sink.
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdate3Delegate = A_1;
+        o_EventSink.m_OnScanInfoUpdate3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -78,7 +78,7 @@ namespace Interop.TaldeVel
     /// Removes only the first sink whose delegate for this event equals the given handler, so a
     /// handler added twice must be removed twice.
     /// </summary>
-    public void remove_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler A_1)
+    public void remove_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -91,7 +91,7 @@ namespace Interop.TaldeVel
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           // Sinks made for other events keep this delegate null, so the null check skips them.
           if (m_EventSink.m_OnScanInfoUpdate3Delegate != null &&
-              m_EventSink.m_OnScanInfoUpdate3Delegate.Equals(A_1))
+              m_EventSink.m_OnScanInfoUpdate3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             // The sink leaves the list before Unadvise is called. If Unadvise throws, the sink is
@@ -119,7 +119,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelFound3
     //
-    public void add_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler A_1)
+    public void add_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler handler)
     {
       // Same pattern as the scan info handler: a lazy Init, then one Advise and one cookie per
       // handler.
@@ -133,7 +133,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFound3Delegate = A_1;
+        o_EventSink.m_OnChannelFound3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -146,7 +146,7 @@ namespace Interop.TaldeVel
     /// Same pattern as the scan info removal. The connection point is released only when no sink of
     /// any event remains.
     /// </summary>
-    public void remove_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler A_1)
+    public void remove_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -156,7 +156,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelFound3Delegate != null &&
-              m_EventSink.m_OnChannelFound3Delegate.Equals(A_1))
+              m_EventSink.m_OnChannelFound3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -179,7 +179,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanEnd3
     //
-    public void add_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler A_1)
+    public void add_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the scan end event.
       System.Threading.Monitor.Enter(this);
@@ -192,7 +192,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEnd3Delegate = A_1;
+        o_EventSink.m_OnChannelScanEnd3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -204,7 +204,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the scan end event.
     /// </summary>
-    public void remove_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler A_1)
+    public void remove_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -214,7 +214,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelScanEnd3Delegate != null &&
-              m_EventSink.m_OnChannelScanEnd3Delegate.Equals(A_1))
+              m_EventSink.m_OnChannelScanEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -237,7 +237,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanBegin3
     //
-    public void add_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler A_1)
+    public void add_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the scan begin event.
       System.Threading.Monitor.Enter(this);
@@ -250,7 +250,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBegin3Delegate = A_1;
+        o_EventSink.m_OnChannelScanBegin3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -262,7 +262,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the scan begin event.
     /// </summary>
-    public void remove_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler A_1)
+    public void remove_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -272,7 +272,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelScanBegin3Delegate != null &&
-              m_EventSink.m_OnChannelScanBegin3Delegate.Equals(A_1))
+              m_EventSink.m_OnChannelScanBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -295,7 +295,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeEnd3
     //
-    public void add_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler A_1)
+    public void add_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the channel change end event.
       System.Threading.Monitor.Enter(this);
@@ -308,7 +308,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEnd3Delegate = A_1;
+        o_EventSink.m_OnChannelChangeEnd3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -320,7 +320,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the channel change end event.
     /// </summary>
-    public void remove_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler A_1)
+    public void remove_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -330,7 +330,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelChangeEnd3Delegate != null &&
-              m_EventSink.m_OnChannelChangeEnd3Delegate.Equals(A_1))
+              m_EventSink.m_OnChannelChangeEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -353,7 +353,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeBegin3
     //
-    public void add_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler A_1)
+    public void add_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the channel change begin event.
       System.Threading.Monitor.Enter(this);
@@ -366,7 +366,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBegin3Delegate = A_1;
+        o_EventSink.m_OnChannelChangeBegin3Delegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -378,7 +378,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the channel change begin event.
     /// </summary>
-    public void remove_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler A_1)
+    public void remove_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -388,7 +388,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelChangeBegin3Delegate != null &&
-              m_EventSink.m_OnChannelChangeBegin3Delegate.Equals(A_1))
+              m_EventSink.m_OnChannelChangeBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -411,11 +411,11 @@ namespace Interop.TaldeVel
     //
     // Constructor
     //
-    public _ITunerConnectionEvents3_EventProvider(object A_1)
+    public _ITunerConnectionEvents3_EventProvider(object handler)
     {
       // The container is stored but not queried here. The connection point is found only when the
       // first handler is added.
-      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)A_1;
+      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)handler;
     }
 
     //

@@ -11,11 +11,11 @@ namespace Interop.TaldeVel {
         /// As in the other sink helpers, only the one delegate set by its provider is non-null. The
         /// other methods return without doing anything.
         /// </summary>
-        public void OnScanInfoUpdate3( IScanInfo A_1 ) {
-            if ( m_OnScanInfoUpdate3Delegate!=null ) m_OnScanInfoUpdate3Delegate.Invoke( A_1 );
+        public void OnScanInfoUpdate3( IScanInfo scaninfo ) {
+            if ( m_OnScanInfoUpdate3Delegate!=null ) m_OnScanInfoUpdate3Delegate.Invoke( scaninfo );
         }
-        public void OnChannelFound3( object A_1 ) {
-            if ( m_OnChannelFound3Delegate!=null ) m_OnChannelFound3Delegate.Invoke( A_1 );
+        public void OnChannelFound3( object Channel ) {
+            if ( m_OnChannelFound3Delegate!=null ) m_OnChannelFound3Delegate.Invoke( Channel );
         }
         public void OnChannelScanEnd3() {
             if ( m_OnChannelScanEnd3Delegate!=null ) m_OnChannelScanEnd3Delegate.Invoke();
@@ -23,11 +23,11 @@ namespace Interop.TaldeVel {
         public void OnChannelScanBegin3() {
             if ( m_OnChannelScanBegin3Delegate!=null ) m_OnChannelScanBegin3Delegate.Invoke();
         }
-        public void OnChannelChangeEnd3( object A_1 ) {
-            if ( m_OnChannelChangeEnd3Delegate!=null ) m_OnChannelChangeEnd3Delegate.Invoke( A_1 );
+        public void OnChannelChangeEnd3( object Channel ) {
+            if ( m_OnChannelChangeEnd3Delegate!=null ) m_OnChannelChangeEnd3Delegate.Invoke( Channel );
         }
-        public void OnChannelChangeBegin3( object A_1 ) {
-            if ( m_OnChannelChangeBegin3Delegate!=null ) m_OnChannelChangeBegin3Delegate.Invoke( A_1 );
+        public void OnChannelChangeBegin3( object Channel ) {
+            if ( m_OnChannelChangeBegin3Delegate!=null ) m_OnChannelChangeBegin3Delegate.Invoke( Channel );
         }
         /// <summary>
         /// One of these is set per sink. Any remove matches against that field and unadvises the

@@ -43,7 +43,7 @@ namespace Interop.TaldeVel
     //
     // OnScanInfoUpdate
     //
-    public void add_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler A_1)
+    public void add_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler handler)
     {
       // One lock on the instance guards the shared connection point and list for all six events.
       System.Threading.Monitor.Enter(this);
@@ -58,7 +58,7 @@ namespace Interop.TaldeVel
         // sink.
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdateDelegate = A_1;
+        o_EventSink.m_OnScanInfoUpdateDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -71,7 +71,7 @@ namespace Interop.TaldeVel
     /// Removes the first sink whose delegate for this event equals the handler; a handler added
     /// twice needs two removes.
     /// </summary>
-    public void remove_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler A_1)
+    public void remove_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -85,7 +85,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnScanInfoUpdateDelegate != null &&
-              m_EventSink.m_OnScanInfoUpdateDelegate.Equals(A_1))
+              m_EventSink.m_OnScanInfoUpdateDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -110,7 +110,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelFound
     //
-    public void add_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler A_1)
+    public void add_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler handler)
     {
       // Same as the scan info handler, for the channel found event.
       System.Threading.Monitor.Enter(this);
@@ -123,7 +123,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFoundDelegate = A_1;
+        o_EventSink.m_OnChannelFoundDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -135,7 +135,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel found event.
     /// </summary>
-    public void remove_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler A_1)
+    public void remove_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -147,7 +147,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelFoundDelegate != null &&
-              m_EventSink.m_OnChannelFoundDelegate.Equals(A_1))
+              m_EventSink.m_OnChannelFoundDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -170,7 +170,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanEnd
     //
-    public void add_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler A_1)
+    public void add_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler handler)
     {
       // Same as the scan info handler, for the scan end event.
       System.Threading.Monitor.Enter(this);
@@ -183,7 +183,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEndDelegate = A_1;
+        o_EventSink.m_OnChannelScanEndDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -195,7 +195,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the scan end event.
     /// </summary>
-    public void remove_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler A_1)
+    public void remove_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -207,7 +207,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelScanEndDelegate != null &&
-              m_EventSink.m_OnChannelScanEndDelegate.Equals(A_1))
+              m_EventSink.m_OnChannelScanEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -230,7 +230,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanBegin
     //
-    public void add_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler A_1)
+    public void add_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler handler)
     {
       // Same as the scan info handler, for the scan begin event.
       System.Threading.Monitor.Enter(this);
@@ -243,7 +243,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBeginDelegate = A_1;
+        o_EventSink.m_OnChannelScanBeginDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -255,7 +255,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the scan begin event.
     /// </summary>
-    public void remove_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler A_1)
+    public void remove_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -267,7 +267,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelScanBeginDelegate != null &&
-              m_EventSink.m_OnChannelScanBeginDelegate.Equals(A_1))
+              m_EventSink.m_OnChannelScanBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -290,7 +290,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeEnd
     //
-    public void add_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler A_1)
+    public void add_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler handler)
     {
       // Same as the scan info handler, for the channel change end event.
       System.Threading.Monitor.Enter(this);
@@ -303,7 +303,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEndDelegate = A_1;
+        o_EventSink.m_OnChannelChangeEndDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -315,7 +315,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel change end event.
     /// </summary>
-    public void remove_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler A_1)
+    public void remove_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -327,7 +327,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelChangeEndDelegate != null &&
-              m_EventSink.m_OnChannelChangeEndDelegate.Equals(A_1))
+              m_EventSink.m_OnChannelChangeEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -350,7 +350,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeBegin
     //
-    public void add_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler A_1)
+    public void add_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler handler)
     {
       // Same as the scan info handler, for the channel change begin event.
       System.Threading.Monitor.Enter(this);
@@ -363,7 +363,7 @@ namespace Interop.TaldeVel
         int cookie = 0;
         m_ConnectionPoint.Advise(o_EventSink, out cookie);
         o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBeginDelegate = A_1;
+        o_EventSink.m_OnChannelChangeBeginDelegate = handler;
         m_aEventSinkHelpers.Add(o_EventSink);
       }
       finally
@@ -375,7 +375,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel change begin event.
     /// </summary>
-    public void remove_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler A_1)
+    public void remove_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -387,7 +387,7 @@ namespace Interop.TaldeVel
         {
           _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
           if (m_EventSink.m_OnChannelChangeBeginDelegate != null &&
-              m_EventSink.m_OnChannelChangeBeginDelegate.Equals(A_1))
+              m_EventSink.m_OnChannelChangeBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
@@ -410,9 +410,9 @@ namespace Interop.TaldeVel
     //
     // Constructor
     //
-    public _ITunerConnectionEvents_EventProvider(object A_1)
+    public _ITunerConnectionEvents_EventProvider(object handler)
     {
-      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)A_1;
+      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)handler;
     }
 
     //

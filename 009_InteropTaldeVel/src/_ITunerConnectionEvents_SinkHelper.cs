@@ -34,20 +34,20 @@ namespace Interop.TaldeVel
     //
     // Methods
     //
-    public void OnScanInfoUpdate(IScanInfo A_1)
+    public void OnScanInfoUpdate(IScanInfo pScanInfo)
     {
       // A callback for an event this sink was not made for reaches a null delegate and is ignored,
       // because the component calls every method on each advised sink.
       if (m_OnScanInfoUpdateDelegate != null)
-        m_OnScanInfoUpdateDelegate(A_1);
+        m_OnScanInfoUpdateDelegate(pScanInfo);
       else
         return;
     }
 
-    public void OnChannelFound(IChannel A_1)
+    public void OnChannelFound(IChannel pNewChannel)
     {
       if (m_OnChannelFoundDelegate != null)
-        m_OnChannelFoundDelegate(A_1);
+        m_OnChannelFoundDelegate(pNewChannel);
       else
         return;
     }
@@ -68,18 +68,18 @@ namespace Interop.TaldeVel
         return;
     }
 
-    public void OnChannelChangeEnd(IChannel A_1)
+    public void OnChannelChangeEnd(IChannel pChannel)
     {
       if (m_OnChannelChangeEndDelegate != null)
-        m_OnChannelChangeEndDelegate(A_1);
+        m_OnChannelChangeEndDelegate(pChannel);
       else
         return;
     }
 
-    public void OnChannelChangeBegin(IChannel A_1)
+    public void OnChannelChangeBegin(IChannel pChannel)
     {
       if (m_OnChannelChangeBeginDelegate != null)
-        m_OnChannelChangeBeginDelegate(A_1);
+        m_OnChannelChangeBeginDelegate(pChannel);
       else
         return;
     }
