@@ -171,7 +171,7 @@ namespace BraviVia.PMC.Base.Player
         {
             // The flag is false only when this call is itself the retry for the same sender, so a
             // failed focus change is retried at most once.
-            bool flag = this._retryAC == null || !((object)this._retryAC == sender);
+            bool flag = this._retryAC == null || !(this._retryAC == sender);
             // Cleared before the attempt, so a retry that fails again leaves nothing pending.
             this._retryAC = null;
             IAudioControl audioControl = sender as IAudioControl;
@@ -270,7 +270,7 @@ namespace BraviVia.PMC.Base.Player
             IPlayer playerSender = sender as IPlayer;
             // The stored control is retried only when that same player reports Playing; other
             // players and other states leave the retry pending.
-            if (this._retryAC == null || (object)this._retryAC != sender || playerSender.PlayerState != PlayerState.Playing)
+            if (this._retryAC == null || this._retryAC != sender || playerSender.PlayerState != PlayerState.Playing)
                 return;
             this.Instance_PlayerActivated(sender, e);
         }
