@@ -169,9 +169,9 @@ namespace BraviVia.PMC.Base.Player
 
         private void Instance_PlayerActivated(object sender, System.EventArgs e)
         {
-            // The flag is false only when this call is itself the retry for the same sender, so a
+            // mayRetry is false only when this call is itself the retry for the same sender, so a
             // failed focus change is retried at most once.
-            bool flag = this._retryAC == null || !(this._retryAC == sender);
+            bool mayRetry = this._retryAC == null || !(this._retryAC == sender);
             // Cleared before the attempt, so a retry that fails again leaves nothing pending.
             this._retryAC = null;
             IAudioControl audioControl = sender as IAudioControl;
@@ -195,7 +195,7 @@ namespace BraviVia.PMC.Base.Player
             catch
             {
                 // A failure during the retry itself is dropped, which stops an endless retry loop.
-                if (!flag)
+                if (!mayRetry)
                     return;
                 // PlayerStateChanged retries this control once its player starts playing.
                 this._retryAC = audioControl;
