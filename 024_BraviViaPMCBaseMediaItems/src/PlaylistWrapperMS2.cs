@@ -264,18 +264,18 @@ namespace BraviVia.PMC.Base.MediaItems
 				return ParseExpression(msquery, expr1);
 			}
 
-			string str1 = ParseExpression(msquery, expr1);
-			string str2 = ParseExpression(msquery, expr2);
+			string clause1 = ParseExpression(msquery, expr1);
+			string clause2 = ParseExpression(msquery, expr2);
 
 			// A MediaType term contributes "", so combining it with a genre term gives just the
 			// genre clause.
-			if (str1 != "" && str2 != "")
+			if (clause1 != "" && clause2 != "")
 			{
-				return str1 + " AND " + str2;
+				return clause1 + " AND " + clause2;
 			}
 
 			// A tag returns null; null + "x" gives "x" in C#, so a null side drops out.
-			return str1 + str2;
+			return clause1 + clause2;
 		}
 
 		private string ParseExpressionOr(IPMediaQuery msquery, IQueryExpression expression)
@@ -297,15 +297,15 @@ namespace BraviVia.PMC.Base.MediaItems
 				return ParseExpression(msquery, expr1);
 			}
 
-			string str1 = ParseExpression(msquery, expr1);
-			string str2 = ParseExpression(msquery, expr2);
+			string clause1 = ParseExpression(msquery, expr1);
+			string clause2 = ParseExpression(msquery, expr2);
 
-			if (str1 != "" && str2 != "")
+			if (clause1 != "" && clause2 != "")
 			{
-				return "(" + str1 + " OR " + str2 + ")";
+				return "(" + clause1 + " OR " + clause2 + ")";
 			}
 
-			return str1 + str2;
+			return clause1 + clause2;
 		}
 
 		private string ParseExpressionEqual(IPMediaQuery msquery, IQueryExpression expression)
