@@ -280,9 +280,9 @@ namespace BraviVia.PMC.Base.MediaItems
 
 		private string ParseExpressionOr(IPMediaQuery msquery, IQueryExpression expression)
 		{
-			QueryExpressionOr exprand = expression as QueryExpressionOr;
-			IQueryExpression expr1 = exprand.Expression1;
-			IQueryExpression expr2 = exprand.Expression2;
+			QueryExpressionOr expror = expression as QueryExpressionOr;
+			IQueryExpression expr1 = expror.Expression1;
+			IQueryExpression expr2 = expror.Expression2;
 
 			// As with AND, a tag side is applied as a defined condition, so the OR is not kept for
 			// it.
