@@ -97,7 +97,7 @@ namespace BraviVia.PMC.Base.Player
                         // faulty listener cannot undo the switch.
                         try
                         {
-                            this.AudioFocusChanged((object)this, System.EventArgs.Empty);
+                            this.AudioFocusChanged(this, System.EventArgs.Empty);
                         }
                         catch
                         {
@@ -232,10 +232,10 @@ namespace BraviVia.PMC.Base.Player
             if (audioControl == null)
                 return;
             if (audioControl == this.CurrentAudioControl)
-                this.CurrentAudioControl = (IAudioControl)null;
+                this.CurrentAudioControl = null;
             if (!this.AudioControls.Contains(audioControl))
                 return;
-            this.AudioControls.Remove((object)audioControl);
+            this.AudioControls.Remove(audioControl);
             this.RaiseAudioControlRemovedEvent(audioControl);
         }
 
@@ -245,7 +245,7 @@ namespace BraviVia.PMC.Base.Player
                 return;
             try
             {
-                this.AudioControlAdded((object)this, new AudioControlEventArgs(ac));
+                this.AudioControlAdded(this, new AudioControlEventArgs(ac));
             }
             catch
             {
@@ -258,7 +258,7 @@ namespace BraviVia.PMC.Base.Player
                 return;
             try
             {
-                this.AudioControlRemoved((object)this, new AudioControlEventArgs(ac));
+                this.AudioControlRemoved(this, new AudioControlEventArgs(ac));
             }
             catch
             {
