@@ -1136,7 +1136,7 @@ namespace BraviVia.LORRETOR.Base.Player
 		{
 			// Only the current front player can update its item. The event is raised only when
 			// that item is the front one.
-			if (sender == (object)this.Player)
+			if (sender == this.Player)
 			{
 				PlaybackItem item = GetPlaybackItemFromPlayer(sender as IPlayer);
 				if (item != null)
