@@ -305,8 +305,7 @@ namespace LORRETOR.PVR.Facade
 		{
 			get
 			{
-                IChannelInfoValue tmpVal = this.GetIntegerProperty("ChannelDescriptor.Antenna.Index");
-                return tmpVal;
+                return this.GetIntegerProperty("ChannelDescriptor.Antenna.Index");
 
 			}
 		}

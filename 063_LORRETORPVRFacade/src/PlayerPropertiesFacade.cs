@@ -26,8 +26,7 @@ namespace LORRETOR.PVR.Facade
 				if( letterboxProperty == null )
 					return false;
 				string val = letterboxProperty.Value.ToString();
-				bool returnVal = Convert.ToBoolean(val);
-				return returnVal;
+				return Convert.ToBoolean(val);
 			}
 			set
 			{
@@ -46,8 +45,7 @@ namespace LORRETOR.PVR.Facade
 				if( zoomProperty == null )
 					return 0;
 				string val = zoomProperty.Value.ToString();
-				double returnVal = Convert.ToDouble(val);
-				return returnVal;
+				return Convert.ToDouble(val);
 			}
 			set
 			{

@@ -404,8 +404,7 @@ namespace LORRETOR.PVR.Facade
       {
         return null;
       }
-      TeletextTop top = subItemList[anIndex] as TeletextTop;
-      return top;
+      return subItemList[anIndex] as TeletextTop;
     }
 
     public override string ToString()
