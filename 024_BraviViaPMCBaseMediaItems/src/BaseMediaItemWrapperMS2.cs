@@ -186,8 +186,7 @@ namespace BraviVia.PMC.Base.MediaItems
             }
             else if (e is AbstractQueryExpressionCompare)
             {
-                string condition = GetDateQueryExpression(e as AbstractQueryExpressionCompare);
-                return condition;
+                return GetDateQueryExpression(e as AbstractQueryExpressionCompare);
             }
 
             throw new Exception("Invalid query expression");
