@@ -874,8 +874,7 @@ namespace BraviVia.PMC.Base.Record
 		{
 			try
 			{
-				string filename = GetCapturePath() + GetFileName();				
-				return filename;
+				return GetCapturePath() + GetFileName();				
 			}
 			catch
 			{
