@@ -191,8 +191,7 @@ namespace LORRETOR.UI.Forms.TenFt
 			}
 			// Folders and other non-playable items yield an empty path, so no image is shown for
 			// them.
-			string aPath = BrowserController.SelectedItem.IsPlayable ? BrowserController.SelectedItem.FullPath : String.Empty;
-			return aPath;
+			return BrowserController.SelectedItem.IsPlayable ? BrowserController.SelectedItem.FullPath : String.Empty;
 		}
 
 		/// <summary>

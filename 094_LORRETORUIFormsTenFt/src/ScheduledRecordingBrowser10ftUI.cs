@@ -288,8 +288,7 @@ namespace LORRETOR.UI.Forms.TenFt
             }
 
             ScheduledTaskFormatter formatter = new ScheduledTaskFormatter(task);
-            string value = formatter.StartTime + " - " + formatter.StopTime + " " + formatter.Channel;
-            return value;
+            return formatter.StartTime + " - " + formatter.StopTime + " " + formatter.Channel;
         }
 
         /// <summary>
