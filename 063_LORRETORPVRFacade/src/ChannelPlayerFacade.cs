@@ -767,15 +767,15 @@ namespace LORRETOR.PVR.Facade
             // The switching flag is set only when focus really moves to a different player. It
             // keeps OnPlayerActivated from calling back into this method.
             this.switchingInProgress = (aPlayer as IPlayer) != PlayerProcess.Instance.Player;
-            bool b = videoControl.SetActivePlayer(aPlayer);
-            if (b)
+            bool activated = videoControl.SetActivePlayer(aPlayer);
+            if (activated)
             {
                 previouslyUsedPlayer = aPlayer as IPlayer;
             }
             // A successful activation here also raises PlayerActivated. That event is skipped
             // once, because this call has already done the work.
-            this.ignoreNextPlayerActivatedEvent = b;
-            return b;
+            this.ignoreNextPlayerActivatedEvent = activated;
+            return activated;
         }
 
 
