@@ -1060,9 +1060,8 @@ namespace LORRETOR.PVR.Facade
 
             // The live position is the player process duration, cut to whole int milliseconds. A
             // value of 12345.6 ms becomes 12345 ms.
-            TimeSpan t = new TimeSpan(0, 0, 0, 0,
+            return new TimeSpan(0, 0, 0, 0,
                 (int)PlayerProcess.Instance.Duration.MilliSeconds);
-            return t;
         }
 
 
