@@ -591,13 +591,13 @@ namespace BraviVia.PMC.Base.Record
 		{
 			try
 			{
-				string x = RecordingFileName;
+				string pmfFileName = RecordingFileName;
 				// Works out the companion .pmf file from the media file name by swapping the
 				// extension. Any other extension leaves the name unchanged, and the recording file
 				// itself would then be deleted.
-				x = x.Replace(".mpg", ".pmf");
-				x = x.Replace(".mpa", ".pmf");
-				if (File.Exists(x)) File.Delete(x);
+				pmfFileName = pmfFileName.Replace(".mpg", ".pmf");
+				pmfFileName = pmfFileName.Replace(".mpa", ".pmf");
+				if (File.Exists(pmfFileName)) File.Delete(pmfFileName);
 			}
 			catch (Exception e)
 			{
@@ -735,8 +735,8 @@ namespace BraviVia.PMC.Base.Record
 		{
 			// The first choice is the name with no index at all; the "()" left behind by removing
 			// {index} is removed as well. Example: "Show({index}).mpg" becomes "Show.mpg".
-			string x = str.Replace("{index}", "").Replace("()", "");
-			if (!File.Exists(x)) return x;
+			string nameWithoutIndex = str.Replace("{index}", "").Replace("()", "");
+			if (!File.Exists(nameWithoutIndex)) return nameWithoutIndex;
 			if (str.IndexOf("{index}") == -1)
 			{
 				// no {index} has been specified and no filename with that template
@@ -752,8 +752,8 @@ namespace BraviVia.PMC.Base.Record
 			// if that file already exists.
 			for (int i = 1; i < 1000; i++)
 			{
-				string y = str.Replace("{index}", i.ToString("000"));
-				if (!File.Exists(y)) return y;
+				string indexedName = str.Replace("{index}", i.ToString("000"));
+				if (!File.Exists(indexedName)) return indexedName;
 			}
 			return str.Replace("{index}", "override"); 
 			
