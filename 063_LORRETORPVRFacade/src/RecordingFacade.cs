@@ -627,7 +627,7 @@ namespace LORRETOR.PVR.Facade
 				m_EventsSinkControl.AddId(e.ObjectID);
 
 			logger.Info( "Tasks changed event." );
-			Messages.PostMessage( m_EventsSinkControl.Handle, 0x800, IntPtr.Zero, IntPtr.Zero );
+			Messages.PostMessage( m_EventsSinkControl.Handle, EventsSink.WM_RELOAD_REC_TASKS, IntPtr.Zero, IntPtr.Zero );
 		}
 
 		/// <summary>
