@@ -30,9 +30,9 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				if (value != _name)
 				{
-					string temp = _name;
+					string oldValue = _name;
 					_name = value;
-					FirePropertyChange("Name", temp, value);
+					FirePropertyChange("Name", oldValue, value);
 				}
 			}
 		}
@@ -71,9 +71,9 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				if (value != _editMode)
 				{
-					ChannelListEditMode temp = _editMode;
+					ChannelListEditMode oldValue = _editMode;
 					_editMode = value;
-					FirePropertyChange("EditMode", temp, value);
+					FirePropertyChange("EditMode", oldValue, value);
 				}
 			}
 		}
@@ -92,9 +92,9 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				if (value != _type)
 				{
-					ChannelListType temp = _type;
+					ChannelListType oldValue = _type;
 					_type = value;
-					FirePropertyChange("Type", temp, value);
+					FirePropertyChange("Type", oldValue, value);
 				}
 			}
 		}
@@ -133,11 +133,11 @@ namespace BraviVia.PMC.Base.MediaItems
 				}
 				else 
 				{
-					IObjectID temp = _genreCAT.ChildObjectID;
-					if (value != temp)
+					IObjectID oldValue = _genreCAT.ChildObjectID;
+					if (value != oldValue)
 					{
 						_genreCAT.ChildObjectID = value;
-						FirePropertyChange("Genre", temp, value);
+						FirePropertyChange("Genre", oldValue, value);
 					}
 				}
 			}
@@ -172,13 +172,13 @@ namespace BraviVia.PMC.Base.MediaItems
 				}
 				else 
 				{
-					IObjectID temp = _genreCAT.ChildObjectID;
+					IObjectID oldValue = _genreCAT.ChildObjectID;
 					// This compares a Genre object with an object id, so in practice the change
 					// always goes through and fires.
-					if (value != temp)
+					if (value != oldValue)
 					{
 						_genreCAT.ChildObject = value;
-						FirePropertyChange("Genre", temp, _genreCAT.ChildObjectID);
+						FirePropertyChange("Genre", oldValue, _genreCAT.ChildObjectID);
 					}
 				}
 			}
@@ -208,13 +208,13 @@ namespace BraviVia.PMC.Base.MediaItems
 					{
 						(_channels as SmartHashtable).Changed -= new EventHandler(ChannelList_Changed);
 					}
-					Hashtable temp = _channels;
+					Hashtable oldValue = _channels;
 					_channels = value;
 					if (_channels is SmartHashtable)
 					{
 						(_channels as SmartHashtable).Changed += new EventHandler(ChannelList_Changed);
 					}
-					FirePropertyChange("Channels", temp, value);
+					FirePropertyChange("Channels", oldValue, value);
 				}
 			}
 		}

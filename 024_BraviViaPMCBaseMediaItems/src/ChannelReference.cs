@@ -30,9 +30,9 @@ namespace BraviVia.PMC.Base.MediaItems
 			{
 				if (value != _channelDescriptorId)
 				{
-					string temp = _channelDescriptorId;
+					string oldValue = _channelDescriptorId;
 					_channelDescriptorId = value;
-					FirePropertyChange("ChannelDescriptorId", temp, value);
+					FirePropertyChange("ChannelDescriptorId", oldValue, value);
 				}
 			}
 		}
@@ -69,8 +69,8 @@ namespace BraviVia.PMC.Base.MediaItems
 				}
 				else 
 				{
-					IObjectID temp = _channelCAT.ChildObjectID;
-					if (value != temp)
+					IObjectID oldValue = _channelCAT.ChildObjectID;
+					if (value != oldValue)
 					{
 						// Once the object is managed, that is, past creation, the referenced
 						// channel cannot be changed.
@@ -79,7 +79,7 @@ namespace BraviVia.PMC.Base.MediaItems
 							throw new Exception("Cannot change object id of managed object");
 						}
 						_channelCAT.ChildObjectID = value;
-						FirePropertyChange("Channel", temp, value);
+						FirePropertyChange("Channel", oldValue, value);
 					}
 				}
 			}
@@ -118,9 +118,9 @@ namespace BraviVia.PMC.Base.MediaItems
 				}
 				else 
 				{
-					IObjectID temp = _channelCAT.ChildObjectID;
+					IObjectID oldValue = _channelCAT.ChildObjectID;
 					_channelCAT.ChildObject = value;
-					FirePropertyChange("Channel", temp, _channelCAT.ChildObjectID);
+					FirePropertyChange("Channel", oldValue, _channelCAT.ChildObjectID);
 				}
 			}
 		}
