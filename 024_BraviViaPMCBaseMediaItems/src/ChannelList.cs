@@ -323,13 +323,13 @@ namespace BraviVia.PMC.Base.MediaItems
 				}
 				else
 				{
-					object temp = Channels[index];
-					if (temp != channel)
+					object displaced = Channels[index];
+					if (displaced != channel)
 					{
 						// This assumes the channel is already in the list; if it is not, the
 						// displaced entry lands under key -1.
 						int oldIndex = IndexOf(channel);
-						Channels[oldIndex] = temp;
+						Channels[oldIndex] = displaced;
 						Channels[index] = channel;
 					}
 				} 
