@@ -736,13 +736,13 @@ namespace BraviVia.PMC.Base.MediaItems
 				// does not.
 				if(this.Name != null)
 				{
-					string temp = this.Name.ToLower();
+					string lowerName = this.Name.ToLower();
 
-					if(temp.IndexOf("composite") >= 0)
+					if(lowerName.IndexOf("composite") >= 0)
 					{
 						return true;
 					}
-					else if(temp.IndexOf("svideo") >= 0)
+					else if(lowerName.IndexOf("svideo") >= 0)
 					{
 						return true;
 					}
