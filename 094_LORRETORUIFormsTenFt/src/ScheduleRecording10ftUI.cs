@@ -430,8 +430,8 @@ namespace LORRETOR.UI.Forms.TenFt {
 	        Logger.GetLogger().Info("numeric input produced " + numericInput.Number.ToString());
 	
             if (currentControl is GalrozaNavigator) {
-		        int temp = numericInput.Number;
-		        if (temp <= maximumValue) {
+		        int number = numericInput.Number;
+		        if (number <= maximumValue) {
 			        (currentControl as GalrozaNavigator).Text = numericInput.Number.ToString("00");
 		        }
 	        }
