@@ -30,13 +30,13 @@ namespace Interop.TaldeVel
     private void Init()
     {
       // Init runs lazily from the first add, under the lock held by the caller.
-      UCOMIConnectionPoint RetVal = null;
+      UCOMIConnectionPoint connectionPoint = null;
       // Interface id of the event interface this provider connects to; the container is asked for
       // the connection point of exactly this id.
-      System.Guid _param1 = new System.Guid(new byte[] { 30, (byte)147, 94, (byte)203, 41, (byte)208, 16, 69, (byte)170, (byte)228, (byte)187, (byte)196, 65, (byte)198, 109, (byte)151 });
-      m_ConnectionPointContainer.FindConnectionPoint(ref _param1, out RetVal);
+      System.Guid interfaceId = new System.Guid(new byte[] { 30, (byte)147, 94, (byte)203, 41, (byte)208, 16, 69, (byte)170, (byte)228, (byte)187, (byte)196, 65, (byte)198, 109, (byte)151 });
+      m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
 
-      m_ConnectionPoint = (UCOMIConnectionPoint)RetVal;
+      m_ConnectionPoint = (UCOMIConnectionPoint)connectionPoint;
 
       // A new, empty list is created on each Init, because the last remove sets the list to null
       // along with the connection point.
