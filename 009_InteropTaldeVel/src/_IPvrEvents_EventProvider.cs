@@ -25,7 +25,7 @@ namespace Interop.TaldeVel {
                 ref LGuid, out LCP );
             // FindConnectionPoint reports failure as a COM exception, so a container without this
             // interface throws here.
-            m_ConnectionPoint = (UCOMIConnectionPoint)LCP;
+            m_ConnectionPoint = LCP;
             m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -36,7 +36,7 @@ namespace Interop.TaldeVel
       System.Guid interfaceId = new System.Guid(new byte[] { 30, (byte)147, 94, (byte)203, 41, (byte)208, 16, 69, (byte)170, (byte)228, (byte)187, (byte)196, 65, (byte)198, 109, (byte)151 });
       m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
 
-      m_ConnectionPoint = (UCOMIConnectionPoint)connectionPoint;
+      m_ConnectionPoint = connectionPoint;
 
       // A new, empty list is created on each Init, because the last remove sets the list to null
       // along with the connection point.

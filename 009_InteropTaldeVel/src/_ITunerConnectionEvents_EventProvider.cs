@@ -33,7 +33,7 @@ namespace Interop.TaldeVel
       System.Guid interfaceId = new System.Guid(new byte[] { 130, (byte)227, (byte)163, (byte)193, 113, (byte)209, (byte)133, 73, (byte)139, 66, (byte)226, 7, 102, 56, (byte)168, (byte)234 });
       m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
 
-      m_ConnectionPoint = (UCOMIConnectionPoint)connectionPoint;
+      m_ConnectionPoint = connectionPoint;
 
       // A fresh list is made on each Init, since the last remove nulls the list together with the
       // connection point.
