@@ -58,15 +58,15 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
         // Every handler gets its own Advise and cookie, even when other events already have sinks.
         // Adding N handlers means N separate advises on the component.
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
         // The cookie is stored so that the matching remove can Unadvise this exact sink.
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdate3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnScanInfoUpdate3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -88,15 +88,15 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           // Sinks made for other events keep this delegate null, so the null check skips them.
-          if (m_EventSink.m_OnScanInfoUpdate3Delegate != null &&
-              m_EventSink.m_OnScanInfoUpdate3Delegate.Equals(handler))
+          if (eventSink.m_OnScanInfoUpdate3Delegate != null &&
+              eventSink.m_OnScanInfoUpdate3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             // The sink leaves the list before Unadvise is called. If Unadvise throws, the sink is
             // already out of the list, while the lock is still released in finally.
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             // size is the count before removal, so size <= 1 means this was the last sink of any
             // event. The connection point is released and nulled, and the next add runs Init
             // again.
@@ -129,12 +129,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFound3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelFound3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -154,12 +154,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelFound3Delegate != null &&
-              m_EventSink.m_OnChannelFound3Delegate.Equals(handler))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelFound3Delegate != null &&
+              eventSink.m_OnChannelFound3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -188,12 +188,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEnd3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanEnd3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -212,12 +212,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanEnd3Delegate != null &&
-              m_EventSink.m_OnChannelScanEnd3Delegate.Equals(handler))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanEnd3Delegate != null &&
+              eventSink.m_OnChannelScanEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -246,12 +246,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBegin3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanBegin3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -270,12 +270,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanBegin3Delegate != null &&
-              m_EventSink.m_OnChannelScanBegin3Delegate.Equals(handler))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanBegin3Delegate != null &&
+              eventSink.m_OnChannelScanBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -304,12 +304,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEnd3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeEnd3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -328,12 +328,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeEnd3Delegate != null &&
-              m_EventSink.m_OnChannelChangeEnd3Delegate.Equals(handler))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeEnd3Delegate != null &&
+              eventSink.m_OnChannelChangeEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -362,12 +362,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBegin3Delegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeBegin3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -386,12 +386,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeBegin3Delegate != null &&
-              m_EventSink.m_OnChannelChangeBegin3Delegate.Equals(handler))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeBegin3Delegate != null &&
+              eventSink.m_OnChannelChangeBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);

@@ -52,14 +52,14 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
         // Each handler is advised on its own, so the component calls back once per subscribed
         // sink.
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdateDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnScanInfoUpdateDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -83,12 +83,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnScanInfoUpdateDelegate != null &&
-              m_EventSink.m_OnScanInfoUpdateDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnScanInfoUpdateDelegate != null &&
+              eventSink.m_OnScanInfoUpdateDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             // size is the count before removal, so size <= 1 means the list is now empty. The
             // connection point is released and Init runs again on the next add.
             if (size <= 1)
@@ -119,12 +119,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFoundDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelFoundDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -145,12 +145,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelFoundDelegate != null &&
-              m_EventSink.m_OnChannelFoundDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelFoundDelegate != null &&
+              eventSink.m_OnChannelFoundDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -179,12 +179,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEndDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanEndDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -205,12 +205,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanEndDelegate != null &&
-              m_EventSink.m_OnChannelScanEndDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanEndDelegate != null &&
+              eventSink.m_OnChannelScanEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -239,12 +239,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBeginDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanBeginDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -265,12 +265,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanBeginDelegate != null &&
-              m_EventSink.m_OnChannelScanBeginDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanBeginDelegate != null &&
+              eventSink.m_OnChannelScanBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -299,12 +299,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEndDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeEndDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -325,12 +325,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeEndDelegate != null &&
-              m_EventSink.m_OnChannelChangeEndDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeEndDelegate != null &&
+              eventSink.m_OnChannelChangeEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -359,12 +359,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBeginDelegate = handler;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeBeginDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -385,12 +385,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeBeginDelegate != null &&
-              m_EventSink.m_OnChannelChangeBeginDelegate.Equals(handler))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeBeginDelegate != null &&
+              eventSink.m_OnChannelChangeBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
