@@ -939,10 +939,10 @@ namespace BraviVia.PMC.Base.Record
 			PTrace.D2( "PMC.Base.Record", "Task.PropertyChange: " + args.PropertyName);
 			// Keeps the recording start and takes the new duration; start 20:00 with the duration
 			// changed to 120 min gives an end of 22:00.
-			long e = Task.Duration.Ticks < 0 ? DateTime.MaxValue.Ticks : StartTime.Ticks + Task.Duration.Ticks;
-            if (e != EndTime.Ticks)
+			long endTicks = Task.Duration.Ticks < 0 ? DateTime.MaxValue.Ticks : StartTime.Ticks + Task.Duration.Ticks;
+            if (endTicks != EndTime.Ticks)
             {
-                EndTime = new DateTime(e);
+                EndTime = new DateTime(endTicks);
                 PTrace.D2(PTraceConfig.DefaultTraceModule, "RecorderProcess." + processID.ToString() + ": EndTime=" + EndTime);
                 PTrace.D2(PTraceConfig.DefaultTraceModule, "RecorderProcess.EndTime=" + EndTime);
 			}
