@@ -1013,30 +1013,29 @@ namespace LORRETOR.DSPC.Facade.Players
         private void FillSubpictures()
         {
             subpictureStreams = new DvdSubpictureStream[0];
-            uint i1 = 0;
-            uint i2 = 0;
-            bool b1 = true;
+            uint totalNumStreams = 0;
+            uint playingStream = 0;
+            bool isDisabled = true;
             try
             {
-                MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref i1, ref i2, ref b1);
+                MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref totalNumStreams, ref playingStream, ref isDisabled);
             }
             catch (Exception ex)
             {
                 logger.Error("Exception thrown in FillSubpictures(1)", ex);
             }
-            // i1 is the stream count and i2 the playing stream, which is unused here. A failed
-            // query leaves the count at 0.
-            DvdSubpictureStream[] temp = new DvdSubpictureStream[(int)i1];
-            for (int i = 0; i < (int)i1; i++)
+            // A failed query leaves the count at 0.
+            DvdSubpictureStream[] tmpStreams = new DvdSubpictureStream[(int)totalNumStreams];
+            for (int i = 0; i < (int)totalNumStreams; i++)
             {
                 tagDVD_SubpictureAttributes attr = new tagDVD_SubpictureAttributes();
                 MovieDspc.DirectShow.SubPictureInfo.GetSubpictureAttributes((uint)i, ref attr);
-                int b2 = 0;
-                MovieDspc.DirectShow.SubPictureInfo.IsSubpictureStreamEnabled((uint)i, ref b2);
+                int enabled = 0;
+                MovieDspc.DirectShow.SubPictureInfo.IsSubpictureStreamEnabled((uint)i, ref enabled);
 
-                temp[i] = CreateSubpictureStream(i, attr, b2 == 0 ? false : true);
+                tmpStreams[i] = CreateSubpictureStream(i, attr, enabled == 0 ? false : true);
             }
-            subpictureStreams = temp;
+            subpictureStreams = tmpStreams;
 
             try
             {
