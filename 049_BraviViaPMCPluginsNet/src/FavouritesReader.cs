@@ -135,11 +135,11 @@ namespace BraviVia.PMC.Plugins.Net
     { 
 			_countChecked++;
       // Unreadable files throw here and are not caught, which aborts the whole walk.
-      StreamReader TMR = new StreamReader(filename);
-      if (TMR == null)
+      StreamReader reader = new StreamReader(filename);
+      if (reader == null)
         return;
-      string text = TMR.ReadToEnd();
-      TMR.Close();
+      string text = reader.ReadToEnd();
+      reader.Close();
       
       int start = text.IndexOf("[InternetShortcut]");
       if (start == -1)
