@@ -196,7 +196,7 @@ namespace BraviVia.PMC.Plugins.Net
             object val = key.GetValue(GetType().Name + ".AlwaysEnable");
             key.Close();
             if (val != null)
-              return (bool)bool.Parse(val.ToString());
+              return bool.Parse(val.ToString());
           }
         }
         catch {}
