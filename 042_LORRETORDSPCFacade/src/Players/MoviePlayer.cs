@@ -944,7 +944,7 @@ namespace LORRETOR.DSPC.Facade.Players
             // such reports are ignored.
             if (X == 0 || Y == 0) return;
             // Example: 16 by 9 gives about 1.778.
-            double v = (double)((double)X / (double)Y);
+            double v = (double)X / (double)Y;
             AspectRatio = v;
             if (null != AspectRatioChanged)
                 AspectRatioChanged(v);
