@@ -1210,12 +1210,12 @@ namespace LORRETOR.DSPC.Facade.Players
             // swallowed so that pointer moves never throw.
             if (!IsMenuActive()) return;
 
-            tagPOINT p2;
-            p2.x = e.X;
-            p2.y = e.Y;
+            tagPOINT point;
+            point.x = e.X;
+            point.y = e.Y;
             try
             {
-                MovieDspc.DirectShow.MenuControl.SelectAtPosition(p2);
+                MovieDspc.DirectShow.MenuControl.SelectAtPosition(point);
             }
             catch (Exception) { }
         }
@@ -1224,12 +1224,12 @@ namespace LORRETOR.DSPC.Facade.Players
         {
             if (!IsMenuActive()) return;
 
-            tagPOINT p2;
-            p2.x = e.X;
-            p2.y = e.Y;
+            tagPOINT point;
+            point.x = e.X;
+            point.y = e.Y;
             try
             {
-                MovieDspc.DirectShow.MenuControl.ActivateAtPosition(p2);
+                MovieDspc.DirectShow.MenuControl.ActivateAtPosition(point);
             }
             catch (Exception) { }
         }
