@@ -872,7 +872,7 @@ namespace LORRETOR.Controller.Tv
         {
             const int DEFAULT_BACKGROUND_COLOR = 0xFF00;
 
-            int tmp = theNumericInput;
+            int remainder = theNumericInput;
 
             #region inserti numericinout
             for (int i = 1; i < 8; i++)
@@ -888,8 +888,8 @@ namespace LORRETOR.Controller.Tv
                     case 3:
                         if (this.theNumericInput > 99)
                         {
-                            pageContent[i].Set(16 + tmp / 100, DEFAULT_BACKGROUND_COLOR);
-                            tmp = tmp % 100;
+                            pageContent[i].Set(16 + remainder / 100, DEFAULT_BACKGROUND_COLOR);
+                            remainder = remainder % 100;
                         }
                         else
                         {
@@ -899,10 +899,10 @@ namespace LORRETOR.Controller.Tv
                     case 4:
                         // The check on theNumericInput > 99 keeps the zero in the tens place for
                         // numbers like 105.
-                        if ((tmp > 9) || (this.theNumericInput > 99))
+                        if ((remainder > 9) || (this.theNumericInput > 99))
                         {
-                            pageContent[i].Set(16 + tmp / 10, DEFAULT_BACKGROUND_COLOR);
-                            tmp = tmp % 10;
+                            pageContent[i].Set(16 + remainder / 10, DEFAULT_BACKGROUND_COLOR);
+                            remainder = remainder % 10;
                         }
                         else
                         {
@@ -910,7 +910,7 @@ namespace LORRETOR.Controller.Tv
                         }
                         break;
                     case 5:
-                        pageContent[i].Set(16 + tmp, DEFAULT_BACKGROUND_COLOR);
+                        pageContent[i].Set(16 + remainder, DEFAULT_BACKGROUND_COLOR);
                         break;
                     default:
                         break;
