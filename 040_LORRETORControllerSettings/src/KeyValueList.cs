@@ -154,16 +154,16 @@ namespace LORRETOR.Controller.Settings
 				//Find the key first
 				for(int ii=0;ii<this.keyList.Count; ii++)
 				{
-					string tempVar =(string)this.keyList[ii];
+					string candidateKey =(string)this.keyList[ii];
 					if (!this.IsCaseSensitive)
 					{
-						tempVar = tempVar.ToUpper();
+						candidateKey = candidateKey.ToUpper();
 						// When comparison ignores case, the incoming value is upper-cased in place
 						// for the rest of the loop.
 						value = value.ToUpper();
 					}
 
-					if (tempVar == value)
+					if (candidateKey == value)
 					{
 						this.currentIndex = ii;
 						break;
