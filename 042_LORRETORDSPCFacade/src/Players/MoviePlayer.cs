@@ -1159,9 +1159,9 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
-                MovieDspc.DirectShow.MenuInfo.GetDefaultMenuLanguage(ref dummy1);
-                defaultMenuLCID = (int)dummy1;
+                uint lcid = 0;
+                MovieDspc.DirectShow.MenuInfo.GetDefaultMenuLanguage(ref lcid);
+                defaultMenuLCID = (int)lcid;
             }
             catch (Exception ex)
             {
@@ -1170,10 +1170,10 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
+                uint lcid = 0;
                 tagDVD_AUDIO_LANG_EXT dummy2 = (tagDVD_AUDIO_LANG_EXT) 0;
-                MovieDspc.DirectShow.AudioInfo.GetDefaultAudioLanguage(ref dummy1, ref dummy2);
-                defaultAudioLCID = (int)dummy1;
+                MovieDspc.DirectShow.AudioInfo.GetDefaultAudioLanguage(ref lcid, ref dummy2);
+                defaultAudioLCID = (int)lcid;
             }
             catch (Exception ex)
             {
@@ -1182,10 +1182,10 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
+                uint lcid = 0;
                 tagDVD_SUBPICTURE_LANG_EXT dummy2 = (tagDVD_SUBPICTURE_LANG_EXT)0;
-                MovieDspc.DirectShow.SubPictureInfo.GetDefaultSubpictureLanguage(ref dummy1, ref dummy2);
-                defaultSubtitleLCID = (int)dummy1;
+                MovieDspc.DirectShow.SubPictureInfo.GetDefaultSubpictureLanguage(ref lcid, ref dummy2);
+                defaultSubtitleLCID = (int)lcid;
             }
             catch (Exception ex)
             {
