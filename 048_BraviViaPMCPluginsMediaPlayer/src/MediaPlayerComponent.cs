@@ -31,7 +31,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 		/// <summary>
 		/// Set by a transitioning state so that the next ready state does not call play again.
 		/// </summary>
-		private bool process9 = false;
+		private bool wasTransitioning = false;
 
 		private PlayerState _playerState = PlayerState.Idle;
 
@@ -205,7 +205,7 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 					RaiseEndOfStreamEvent();
 					break;
 				case 9: // transitioning
-					process9 = true;
+					wasTransitioning = true;
 					break;
 				case 10:	// player has prepared
 					// From now on only ready states and buffering ends raise PlayerPrepared.
@@ -222,8 +222,8 @@ namespace BraviVia.PMC.Plugins.MediaPlayer
 					// Ready right after transitioning means the player is switching items by
 					// itself and keeps playing; a ready state without it means a new URL was
 					// loaded and playback must be started here.
-					if (process9)
-						process9 = false;
+					if (wasTransitioning)
+						wasTransitioning = false;
 					else
 						this.MediaPlayer.Ctlcontrols.play();
 
