@@ -71,8 +71,7 @@ namespace LORRETOR.Controller.Base
         private AspectRatio GetLastUsedAspectRatioFromRegistry()
         {
             string actualAspect = PMCSettingsManager.ResourceManager.GetActualAspectRatioAsStringDecimal();
-            var result = new AspectRatio(actualAspect);
-            return result;
+            return new AspectRatio(actualAspect);
         }
 
         /// <summary>

@@ -26,8 +26,7 @@ namespace LORRETOR.Controller.Base
 		{
             get
             {
-                bool mute = PMCSettingsManager.PmcSettingsManager.GetInstance().GetPropertyAsBool(MUTE_FIELD, false);
-                return mute;
+                return PMCSettingsManager.PmcSettingsManager.GetInstance().GetPropertyAsBool(MUTE_FIELD, false);
             }
 			set
 			{
