@@ -205,8 +205,7 @@ namespace LORRETOR.Controller.Browser
 			// Trimming the separators first keeps a leading or trailing backslash from producing
 			// an empty segment.
 			folderPath = folderPath.Trim(separator);
-			string[] result = folderPath.Split(separator);
-			return result;
+			return folderPath.Split(separator);
 		}
 		#endregion
 
