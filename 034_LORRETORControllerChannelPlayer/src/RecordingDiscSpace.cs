@@ -80,8 +80,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 			// Uses 90% of free space as the budget. Example: 10 GB free at 1342000 b/s gives about
 			// 57600 s (16 h). Results over int range overflow.
 			int availableSeconds = (int)((decimal)(kbAvailable * 0.9) * 1024 * 8 / GetCurrentBitrate(quality));
-			TimeSpan availableTime = new TimeSpan(0, 0, 0, availableSeconds);
-			return availableTime;
+			return new TimeSpan(0, 0, 0, availableSeconds);
 		}
 
 		public TimeSpan GetFreeDVDSpace(LORRETORRecordingQuality quality)
