@@ -63,8 +63,7 @@ namespace LORRETOR.Controller.Music
 
             // With no audio CD present the user's music folder is shown; with one present the
             // computer view is shown instead, so the disc is reachable as a playable drive.
-            IFolder result = GetAudioCD(string.Empty) == null ? desktop.GetMyMusic() : desktop.GetMyComputer(FileExtensionFilter.GetMusicFilter());
-			return result;
+            return GetAudioCD(string.Empty) == null ? desktop.GetMyMusic() : desktop.GetMyComputer(FileExtensionFilter.GetMusicFilter());
 		}
 
 		public static IFolder GetAllMusicPlaylists()
