@@ -236,8 +236,7 @@ namespace LORRETOR.Controller.Settings
         /// </summary>
         private static ArrayList FillArrayList(string anEnumeration)
         {
-            ArrayList arrayList = new ArrayList(anEnumeration.Split(delimiters.ToCharArray()));
-            return arrayList;
+            return new ArrayList(anEnumeration.Split(delimiters.ToCharArray()));
         }
 
         /// <summary>
