@@ -124,8 +124,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
                 return 1.33; 
             }
             windowLess.GetNativeVideoSize(ref w, ref h, ref arw, ref arh);
-            double aa = (double)arw / (double)arh;
-            return aa;
+            return (double)arw / (double)arh;
         }
         /// <summary>
         /// 1024x768 is returned when no renderer is attached.
