@@ -804,11 +804,11 @@ namespace LORRETOR.DSPC.Facade.Players
             if( ! IsDvd                              ) return false;
             if( PlaybackState2.Playing != playbackState ) return false;
 
-            string n = GetBookmarkFileName(id);
+            string fileName = GetBookmarkFileName(id);
 
             try
             {
-                MovieDspc.DirectShow.Controls.SaveDVDBookmark(n);
+                MovieDspc.DirectShow.Controls.SaveDVDBookmark(fileName);
             }
             catch(Exception ex )
             {
@@ -837,12 +837,12 @@ namespace LORRETOR.DSPC.Facade.Players
         /// <returns>the full path/file name of the bookmark file</returns>
         private string GetBookmarkFileName(string id)
         {
-            string cp = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
+            string capturePath = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
             // Its Bookmark folder is made here, as the capture folders are where their file names are joined.
-            PmcSettingsManager.GetInstance().EnsureFilePath(cp + @"\Bookmark");
+            PmcSettingsManager.GetInstance().EnsureFilePath(capturePath + @"\Bookmark");
             // Example: Capture.Path "C:\Cap", label "MOVIE" and serial 1234 give
             // "C:\Cap\Bookmark\MOVIE1234_AUTO.bmk".
-            return string.Format(@"{0}\Bookmark\{1}_{2}.bmk", cp, GetDiscToken(), id);
+            return string.Format(@"{0}\Bookmark\{1}_{2}.bmk", capturePath, GetDiscToken(), id);
         }
 
         public string GetDiscToken()
