@@ -1008,9 +1008,9 @@ namespace LORRETOR.Controller.ChannelPlayer {
 
 		public bool HasLanguages {
 			get {
-				ArrayList a = facade.GetAvailableLanguageItems();
+				ArrayList languages = facade.GetAvailableLanguageItems();
 				// A single language counts as having none to choose from.
-				return (a != null) && (a.Count > 1);
+				return (languages != null) && (languages.Count > 1);
 			}
 		}
 
