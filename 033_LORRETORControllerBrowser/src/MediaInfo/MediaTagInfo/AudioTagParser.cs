@@ -29,7 +29,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 			// those two pass the check above.
 			BraviVia.MediaTag.MediaTag tags = BraviVia.MediaTag.MediaTag.CreateInstance((fileExtension == ".mp3")
 				? BraviVia.MediaTag.MediaTag.Types.ID3 : BraviVia.MediaTag.MediaTag.Types.WMA);
-			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.MediaTag.Flags.None);
+			tags.ReadFromFile(filePath, BraviVia.MediaTag.MediaTag.Flags.None);
 			
 			// Get the album, author and comment from the file.
 			String album =  (String)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.Album);

@@ -15,7 +15,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 			BraviVia.MediaTag.ManagedWrapper.minitialize();
 			
 			tags = BraviVia.MediaTag.MediaTag.CreateInstance(BraviVia.MediaTag.MediaTag.Types.EXIF);
-			tags.ReadFromFile((string)filePath, BraviVia.MediaTag.MediaTag.Flags.None);
+			tags.ReadFromFile(filePath, BraviVia.MediaTag.MediaTag.Flags.None);
 			
 			// Exif files.
 			DateTime exifCreationDate = (DateTime)tags.GetTag(BraviVia.MediaTag.MediaTag.Tags.CreationDate);
