@@ -272,7 +272,7 @@ namespace LORRETOR.Controller.ChannelPlayer
 		public IItemList GetRecordedShows(ChannelMediaType aChannelMediaType)
 		{
 			FolderList aRecordedShowFolder = new RecordedShowsFolder(aChannelMediaType);
-			return (IItemList)aRecordedShowFolder.Subitems;
+			return aRecordedShowFolder.Subitems;
 		}
 		
 		/// <summary>
