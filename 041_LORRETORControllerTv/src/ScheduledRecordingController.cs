@@ -108,11 +108,11 @@ namespace LORRETOR.Controller.Tv
       {
         if (currentMediaType == ChannelMediaType.videoChannel)
         {
-          return new ChannelItem(((ChannelPlayerFacade)PlayerManager.Instance.TvFacade).PlaybackFacade.CurrentChannel);
+          return new ChannelItem(PlayerManager.Instance.TvFacade.PlaybackFacade.CurrentChannel);
         }
         else if (currentMediaType == ChannelMediaType.audioChannel)
         {
-          return new ChannelItem(((ChannelPlayerFacade)PlayerManager.Instance.RadioFacade).PlaybackFacade.CurrentChannel);
+          return new ChannelItem(PlayerManager.Instance.RadioFacade.PlaybackFacade.CurrentChannel);
         }
       }
 
