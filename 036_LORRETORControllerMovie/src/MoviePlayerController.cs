@@ -523,7 +523,7 @@ namespace LORRETOR.Controller.Movie
         {
             if (playlistAdapter != null)
             {
-                ((IDisposable)playlistAdapter).Dispose();
+                playlistAdapter.Dispose();
                 playlistAdapter = null;
             }
         }

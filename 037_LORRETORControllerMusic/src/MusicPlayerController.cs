@@ -129,7 +129,7 @@ namespace LORRETOR.Controller.Music
 		{
             if (null != this.playlistAdapter)
             {
-                ((IDisposable)this.playlistAdapter).Dispose();
+                this.playlistAdapter.Dispose();
                 this.playlistAdapter = null;
             }		
 		}	
