@@ -357,7 +357,7 @@ namespace LORRETOR.DSPC.Facade.Players
                 try
                 {
                     MovieDspc.DirectShow.AudioInfo.GetCurrentAudio(ref totalNumStreams, ref playingStream);
-                    return (DvdAudioStream)audioStreams[(int)playingStream];
+                    return audioStreams[(int)playingStream];
                 }
                 catch (Exception ex)
                 {
@@ -407,7 +407,7 @@ namespace LORRETOR.DSPC.Facade.Players
                     MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref totalNumStreams, ref playingStream, ref isDisabled);
                     // When subtitles are off this returns null, even though a stream number is
                     // still reported.
-                    return isDisabled ? null : (DvdSubpictureStream)subpictureStreams[(int)playingStream];
+                    return isDisabled ? null : subpictureStreams[(int)playingStream];
                 }
                 catch (Exception ex)
                 {
