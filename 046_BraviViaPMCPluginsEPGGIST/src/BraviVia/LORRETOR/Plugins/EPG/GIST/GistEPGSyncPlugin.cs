@@ -88,7 +88,7 @@ namespace BraviVia.LORRETOR.Plugins.EPG.GIST
                 {
                     IPersistentObject task = result.Items[i] as IPersistentObject;
                     task.Delete();
-                    ((ITransactionObject)task).Commit();
+                    task.Commit();
                 }
             }
             return result.Items[0] as SchedulerProcessExecutorTask;
