@@ -251,8 +251,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
                 // As a child window with clipping, the video is drawn inside this control and not
                 // over its siblings.
                 graphBuilder.WindowStyle = DSConst.WS_CHILD | DSConst.WS_CLIPCHILDREN | DSConst.WS_CLIPSIBLINGS;
-                // In this automation interface -1 means true.
-                graphBuilder.Visible = -1;
+                graphBuilder.Visible = DSConst.OATRUE;
             }
             catch (Exception e)
             {
@@ -311,8 +310,8 @@ namespace LORRETOR.DSPC.Facade.Adapter
                 // The video window is hidden and released from this control while the graph is
                 // being rebuilt. AutoShow is turned off so it cannot show itself as a separate
                 // window.
-                graphBuilder.Visible = 0;
-                graphBuilder.AutoShow = 0;
+                graphBuilder.Visible = DSConst.OAFALSE;
+                graphBuilder.AutoShow = DSConst.OAFALSE;
                 graphBuilder.Owner = 0;
                 graphBuilder.MessageDrain = 0;
             }

@@ -213,7 +213,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
                 graphBuilder.Width = windowWidth;
                 graphBuilder.Height = windowHeight;
                 graphBuilder.WindowStyle = DSConst.WS_CHILD | DSConst.WS_CLIPCHILDREN | DSConst.WS_CLIPSIBLINGS;
-                graphBuilder.Visible = -1;
+                graphBuilder.Visible = DSConst.OATRUE;
                 // The caption is set to the product name.
                 graphBuilder.Caption = Application.ProductName;
             }
@@ -268,8 +268,8 @@ namespace LORRETOR.DSPC.Facade.Adapter
 
             try
             {
-                graphBuilder.Visible = 0;
-                graphBuilder.AutoShow = 0; // fix this for none-activated show they self. (00007957: dispose was called after the program was exit)
+                graphBuilder.Visible = DSConst.OAFALSE;
+                graphBuilder.AutoShow = DSConst.OAFALSE; // fix this for none-activated show they self. (00007957: dispose was called after the program was exit)
                 graphBuilder.Owner = 0; // fix this for none-activated show they self. (00007957: dispose was called after the program was exit)
                 graphBuilder.MessageDrain = 0;
             }
