@@ -267,12 +267,12 @@ namespace BraviVia.QUASL
 			
 			if(ShowThread && Thread.CurrentThread != null)
 			{
-				string str2 = Thread.CurrentThread.Name;
-				if (str2 == null)
-					str2 = "<no name>";
-				str2 = string.Format("[{0,4}] {1}", 
-				    AppDomain.GetCurrentThreadId(), str2);
-				str += __PadString(str2, 25);
+				string threadName = Thread.CurrentThread.Name;
+				if (threadName == null)
+					threadName = "<no name>";
+				threadName = string.Format("[{0,4}] {1}", 
+				    AppDomain.GetCurrentThreadId(), threadName);
+				str += __PadString(threadName, 25);
 			}
 
 			string strIndent = string.Empty;
