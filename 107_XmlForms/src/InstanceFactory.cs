@@ -66,8 +66,8 @@ namespace XmlForms
 					IDictionary dict = (IDictionary)parent;
 					// Dictionary children must be CDictionaryEntry, and Hashtable.Add throws on a
 					// key already present.
-					CDictionaryEntry obj2 = (CDictionaryEntry)obj;
-					DictionaryEntry de = obj2;
+					CDictionaryEntry entry = (CDictionaryEntry)obj;
+					DictionaryEntry de = entry;
 					dict.Add(de.Key, de.Value);
 				}
 			}
