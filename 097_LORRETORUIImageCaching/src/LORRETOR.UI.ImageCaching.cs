@@ -156,8 +156,7 @@ namespace LORRETOR.UI.ImageCaching
             {
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new ReferenceTableBinder();
-                Hashtable table = (Hashtable)formatter.Deserialize(filestream);
-                return table;
+                return (Hashtable)formatter.Deserialize(filestream);
             }
             finally
             {
