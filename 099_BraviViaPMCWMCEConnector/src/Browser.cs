@@ -425,8 +425,7 @@ namespace BraviVia.PMC.WMCEConnector
 			try
 			{
 				object y = null;
-				mshtml.IHTMLEventObj obj = (this._browser.Document as IHTMLDocument4).CreateEventObject(ref y);
-				return obj;
+				return (this._browser.Document as IHTMLDocument4).CreateEventObject(ref y);
 			}
 			catch (Exception ex)
 			{
