@@ -17,8 +17,7 @@ namespace BraviVia.RALRONOR
 		{
 			get
 			{
-				string resPath = Path.Combine(ApplicationDirectory, "PSSTControls.xml");
-				return resPath;
+				return Path.Combine(ApplicationDirectory, "PSSTControls.xml");
 			}
 		}
 
