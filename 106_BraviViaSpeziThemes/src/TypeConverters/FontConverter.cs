@@ -10,8 +10,7 @@ namespace BraviVia.Spezi.Themes.TypeConverters
 			{
                 System.Drawing.FontConverter c = new System.Drawing.FontConverter();
                 // An unparsable string yields null instead of an exception.
-                Font font = c.ConvertFromInvariantString(s) as Font;
-                return font;
+                return c.ConvertFromInvariantString(s) as Font;
 			} 
 			catch 
 			{
