@@ -78,8 +78,7 @@ namespace XmlForms.TypeConverters
 				if (!AllowMissingImageFile)
 					throw e;
 
-				System.Drawing.Image aNullImage = null;
-				return aNullImage;
+				return null;
 			}
 		}
 		#endregion ICustomConverter.FromString
