@@ -132,7 +132,7 @@ namespace BraviVia.PMC.Service.Settings
 						DayOfWeek dow = (comboBoxWeekDay.SelectedItem as DayItem).Day;
 						// A tick is 100 ns, so one day is 864,000,000,000 ticks; tick 0 is a Monday,
 						// so the day part adds the days from Monday to dow.
-						ticks += (((int)dow + 6) % 7) * 864000000000; //1000000*60*60*24;
+						ticks += (((int)dow + 6) % 7) * TimeSpan.TicksPerDay;
 					}
 					catch
 					{
@@ -140,9 +140,9 @@ namespace BraviVia.PMC.Service.Settings
 				}
 
 				if(_mode != TimeEditMode.Minute)
-					ticks += ((long)numericUpDownHour.Value) * 36000000000;// 1000000*60*60
+					ticks += ((long)numericUpDownHour.Value) * TimeSpan.TicksPerHour;
 
-				ticks += ((long)numericUpDownMinute.Value) * 600000000; //1000000*60
+				ticks += ((long)numericUpDownMinute.Value) * TimeSpan.TicksPerMinute;
 
 				return new DateTime(ticks);
 			}
