@@ -372,55 +372,55 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 		
 			if (r != null && r.Count > 0)
 			{
-				foreach (ChannelList cl2 in r)
+				foreach (ChannelList channelList in r)
 				{
 					// The two default lists are matched by name only. Their query object is
 					// reassigned on every rebuild before Update refreshes their contents.
-					if (cl2.Name == "AllVideo")
+					if (channelList.Name == "AllVideo")
 					{
-						cl2.Query = new ChannelQuery_AllVideo();
+						channelList.Query = new ChannelQuery_AllVideo();
 						foundAllVideo = true;
 					}
-					else if (cl2.Name == "AllAudio")
+					else if (channelList.Name == "AllAudio")
 					{
-						cl2.Query = new ChannelQuery_AllAudio();
+						channelList.Query = new ChannelQuery_AllAudio();
 						foundAllAudio = true;
 					}
 					// Lists without a query are shown as stored and are not refreshed. Each Commit
 					// here can raise a change event, and that event is absorbed by the suspension
 					// in UpdateTreeView.
-					if (cl2.Query != null)
+					if (channelList.Query != null)
 					{
-						cl2.Update();
-						cl2.Commit();
+						channelList.Update();
+						channelList.Commit();
 					}
-					UpdateTreeView_ChannelList(tn, cl2);
+					UpdateTreeView_ChannelList(tn, channelList);
 				}
 			}
 
 			// Create 'AllVideo' if it doesn't exist
-			ChannelList cl3;
+			ChannelList allVideoList;
 			// If a default list is missing it is recreated, so AllVideo and AllAudio are always
 			// offered when creation succeeds. A failed creation returns null and the node is
 			// skipped.
 			if (!foundAllVideo)
 			{
-				cl3 = CreateChannelList(
+				allVideoList = CreateChannelList(
 					"AllVideo",
 					new ChannelQuery_AllVideo());
-				if (cl3 != null)
-					UpdateTreeView_ChannelList(tn, cl3);
+				if (allVideoList != null)
+					UpdateTreeView_ChannelList(tn, allVideoList);
 			}
 
 			// Create 'AllAudio' if it doesn't exist
-			ChannelList cl4;
+			ChannelList allAudioList;
 			if (!foundAllAudio)
 			{
-				cl4 = CreateChannelList(
+				allAudioList = CreateChannelList(
 					"AllAudio",
 					new ChannelQuery_AllAudio());
-				if (cl4 != null)
-					UpdateTreeView_ChannelList(tn, cl4);
+				if (allAudioList != null)
+					UpdateTreeView_ChannelList(tn, allAudioList);
 			}
 		}
 
