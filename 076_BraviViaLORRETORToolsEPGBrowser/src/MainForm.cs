@@ -500,12 +500,12 @@ namespace BraviVia.LORRETOR.Tools.EPGBrowser
 			// time. Every filled duration is committed, so each load persists the changes.
 			for (int i = 0; i < queryResult.Items.Count - 1; ++i)
 			{
-				EPGEntry epgEntry1 = queryResult.Items[i] as EPGEntry;
-				if (epgEntry1.EndTime == DateTime.MinValue)
+				EPGEntry entry = queryResult.Items[i] as EPGEntry;
+				if (entry.EndTime == DateTime.MinValue)
 				{
-					EPGEntry epgEntry2 = queryResult.Items[i + 1] as EPGEntry;
-					epgEntry1.Duration = new TimeSpan(epgEntry2.StartTime.Ticks - epgEntry1.StartTime.Ticks);
-					epgEntry1.Commit();
+					EPGEntry nextEntry = queryResult.Items[i + 1] as EPGEntry;
+					entry.Duration = new TimeSpan(nextEntry.StartTime.Ticks - entry.StartTime.Ticks);
+					entry.Commit();
 				}
 			}
 
