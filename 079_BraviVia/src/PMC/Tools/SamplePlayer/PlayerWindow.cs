@@ -553,26 +553,26 @@ namespace BraviVia.PMC.Tools.SamplePlayer
             if (player.CurrentObject == _objectToBePlayed) 
                 return -1;
 
-            IPlayer player2 = y as IPlayer;
+            IPlayer otherPlayer = y as IPlayer;
 
-            if (player2.CurrentObject == _objectToBePlayed) 
+            if (otherPlayer.CurrentObject == _objectToBePlayed) 
                 return 1;            
 
             
             if (IsPrimaryPlayer(player)) return -1;
-            if (IsPrimaryPlayer(player2)) return 1;
+            if (IsPrimaryPlayer(otherPlayer)) return 1;
 
-            bool x_is_better = HasBetterCaps(player, player2, _objectToBePlayed);
+            bool x_is_better = HasBetterCaps(player, otherPlayer, _objectToBePlayed);
             if (x_is_better) return -1;
 
             // maybe it's the opposite
-            if (HasBetterCaps(player2, player, _objectToBePlayed))                
+            if (HasBetterCaps(otherPlayer, player, _objectToBePlayed))                
                 return 1;
                       
             if (IsSecondaryPlayer(player))
                 return -1;
 
-            if (IsSecondaryPlayer(player2))
+            if (IsSecondaryPlayer(otherPlayer))
                 return 1;
 
             // they are equal
