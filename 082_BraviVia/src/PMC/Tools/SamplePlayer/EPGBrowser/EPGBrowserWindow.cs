@@ -289,20 +289,20 @@ namespace BraviVia.PMC.Tools.SamplePlayer.EPGBrowser
             else
               category.Text = "Later";
 
-            ColumnHeader header1 = new ColumnHeader();
-            header1.Text = "Title";
-            header1.Width = 200;
+            ColumnHeader titleHeader = new ColumnHeader();
+            titleHeader.Text = "Title";
+            titleHeader.Width = 200;
 
-            ColumnHeader header2 = new ColumnHeader();
-            header2.Text = "StartTime";
-            header2.Width = 60;
+            ColumnHeader startTimeHeader = new ColumnHeader();
+            startTimeHeader.Text = "StartTime";
+            startTimeHeader.Width = 60;
 
             listView = new ListView();
             // Start time is added first because EPGEntryListViewItem puts the time in Text, which
             // is column 0, and the title in its first subitem.
             listView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-                                                                                header2,
-                                                                                header1});
+                                                                                startTimeHeader,
+                                                                                titleHeader});
             listView.FullRowSelect = true;
             listView.HideSelection = false;
             listView.MultiSelect = false;
