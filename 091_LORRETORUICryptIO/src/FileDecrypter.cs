@@ -91,12 +91,12 @@ namespace LORRETOR.UI.Crypt.IO
             #region Methods
             public bool IsHashValid()
             {
-                byte[] hash2 = ComputeHash();
+                byte[] computedHash = ComputeHash();
                 for (int i = 0; i < HASH_SIZE; i++)
                 {
                     // The stored hash must match the SHA-1 of the content with the padding
                     // removed.
-                    if (hash[i] != hash2[i])
+                    if (hash[i] != computedHash[i])
                     {
                         return false;
                     }
