@@ -175,11 +175,11 @@ namespace BraviVia.Spezi.Themes
             object theOwner = owner;
             for (int i = 0; i < proplen; ++i)
             {
-                PropertyInfo pi2 = theOwner.GetType().GetProperty(propchain[i], m_flags);
+                PropertyInfo pi = theOwner.GetType().GetProperty(propchain[i], m_flags);
 
                 // can't do further navigation
-                if (pi2 == null) return;
-                theOwner = pi2.GetValue(theOwner, null);
+                if (pi == null) return;
+                theOwner = pi.GetValue(theOwner, null);
             }
 
             // the sub-property yielded no object
