@@ -54,7 +54,7 @@ namespace BraviVia.PMC.Service.Plugin.Scheduler
 
         public virtual void CopyTo(Array array, int index)
         {
-            ((ICollection) (List)).CopyTo(array, index);
+            List.CopyTo(array, index);
         }
 
         /// <summary>
