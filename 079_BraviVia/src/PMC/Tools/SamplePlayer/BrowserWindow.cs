@@ -323,8 +323,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
 			suspendUpdate = true;
 
 			// -- show wait cursor ---
-			Cursor oldCursor = Cursors.WaitCursor;
-			this.Cursor = oldCursor;
+			this.Cursor = Cursors.WaitCursor;
 
 			// Delete all nodes
 			treeView1.Nodes.Clear();
