@@ -316,7 +316,7 @@ namespace LORRETOR.Taskbar.Palette
 					// in its SendMessage, so the string must be copied out here and not kept as a
 					// pointer.
 					COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure((IntPtr)lparam, typeof(COPYDATASTRUCT));
-					string s = Marshal.PtrToStringUni(cds.lpData, (int)cds.cbData / 2);
+					string s = Marshal.PtrToStringUni(cds.lpData, cds.cbData / 2);
 					int end = s.IndexOf('\0');
 					if (end >= 0)
 					{
