@@ -241,7 +241,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 
 						// The status name selects the translation key "Status" + name. The
 						// suspended states take precedence over the scheduler status.
-						string statelabel = ((SchedulerTaskStatus)task.Status).ToString();
+						string statelabel = task.Status.ToString();
 						if (task.SuspendedNextRun) statelabel = "suspendedNextRun";
 						else if (task.Suspended) statelabel = "suspended";
 						MenuItem menuStatus = new TitleMenuItem(StringTranslator.GetText("Status" + statelabel));

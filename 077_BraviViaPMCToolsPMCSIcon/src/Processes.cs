@@ -33,7 +33,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 					if (process.Hidden == true)
 						continue;
 
-					TaskMenuItem processMenu = new TaskMenuItem(process as AbstractSchedulerTask);
+					TaskMenuItem processMenu = new TaskMenuItem(process);
 					processes.MenuItems.Add(processMenu);
 
 					string statusName = process.Status.ToString();
@@ -49,10 +49,10 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 
 					bool canStop = process.Status == SchedulerTaskStatus.running;
 					if (canStop)
-                        processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("Stop"), TaskMenuItemAction.Stop));
+                        processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("Stop"), TaskMenuItemAction.Stop));
 					else
 					{
-                        processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("Run"), TaskMenuItemAction.Run));
+                        processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("Run"), TaskMenuItemAction.Run));
 
 						// Starts at 2 and drops by one per suspend state that still allows
 						// suspending; exactly 1 left means the task is suspended in some way,
@@ -61,7 +61,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 						if (process.Suspended == false || process.SuspendedNextRun == true)
 							if (process.NextRunTime != DateTime.MinValue)
 							{
-                                processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("Suspend"), TaskMenuItemAction.Suspend));
+                                processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("Suspend"), TaskMenuItemAction.Suspend));
 								numSuspendMenus--;
 							}
 
@@ -70,15 +70,15 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 							// Suspend-for-next-run is not offered for daily or weekly tasks, but
 							// the counter still drops for them.
 							if (process.Type != SchedulerTaskType.Daily && process.Type != SchedulerTaskType.Weekly)
-                                processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("SuspendForNextExecute"), TaskMenuItemAction.SuspendNextRun));
+                                processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("SuspendForNextExecute"), TaskMenuItemAction.SuspendNextRun));
 							numSuspendMenus--;
 						}
 
 						if (numSuspendMenus == 1 && process.NextRunTime != DateTime.MinValue)
-                            processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("Resume"), TaskMenuItemAction.Resume));
+                            processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("Resume"), TaskMenuItemAction.Resume));
 					}
 					processMenu.MenuItems.Add(new MenuItem("-"));
-                    processMenu.MenuItems.Add(new TaskMenuItem(process as AbstractSchedulerTask, StringTranslator.GetText("ToggleShutdownOnFinish"), TaskMenuItemAction.ToggleShutdownOnFinish));
+                    processMenu.MenuItems.Add(new TaskMenuItem(process, StringTranslator.GetText("ToggleShutdownOnFinish"), TaskMenuItemAction.ToggleShutdownOnFinish));
 				}
 
 				if (processes.MenuItems.Count == 0)

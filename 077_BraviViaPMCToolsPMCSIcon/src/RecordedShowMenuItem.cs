@@ -77,7 +77,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 						try
 						{
 							mediaItem.Delete();
-							(mediaItem as ITransactionObject).Commit();
+							mediaItem.Commit();
 						}
 						catch(Exception ex)
 						{

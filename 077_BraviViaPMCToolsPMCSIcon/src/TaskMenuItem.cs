@@ -215,7 +215,7 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			try
 			{
 				// Send failures are swallowed so a click never raises into the menu loop.
-				IPCMessageManager manager = EventManager.CreateEventManager() as IPCMessageManager;
+				IPCMessageManager manager = EventManager.CreateEventManager();
 				manager.SendMessage("Command.Task.Run", task.ObjectID.IDToString());
 			}
 			catch
@@ -285,10 +285,10 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			try
 			{
 				// stop attached recorder
-				((IPCMessageManager)EventManager.Instance).SendMessage("Command.Recorder.Stop", task.ObjectID.IDToString());
+				EventManager.Instance.SendMessage("Command.Recorder.Stop", task.ObjectID.IDToString());
 
 				// stop task itself
-				((IPCMessageManager)EventManager.Instance).SendMessage("Command.Task.Stop", task.ObjectID.IDToString());
+				EventManager.Instance.SendMessage("Command.Task.Stop", task.ObjectID.IDToString());
 			}
 			catch
 			{ }
