@@ -85,7 +85,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer
                         // out of value.MenuItems.
                         if (value != null)
                             foreach (MenuItem item in new ArrayList(value.MenuItems))
-                                pickleMenu.MenuItems.Add(item as MenuItem);
+                                pickleMenu.MenuItems.Add(item);
                     }
                 }
             }
