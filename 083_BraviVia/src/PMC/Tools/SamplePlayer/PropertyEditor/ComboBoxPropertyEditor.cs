@@ -23,7 +23,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 			_property = property;
 			_propertyName=property.Name;
 			InitializeComponent ();
-			foreach ( object o in ((object[]) _property.PossibleValues ) )
+			foreach ( object o in _property.PossibleValues )
 				cb.Items.Add ( o.ToString () );
 			// With no current value the first item is selected, which raises SelectedValueChanged
 			// and writes that first choice into the property.

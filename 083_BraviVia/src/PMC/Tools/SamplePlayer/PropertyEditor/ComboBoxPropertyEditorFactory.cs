@@ -15,7 +15,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 			if ( property!=null )
 				if ( property.ValueType==typeof(string))
 					if (property.PossibleValues!=null)
-						if ( ((object[]) property.PossibleValues).Length>0 )
+						if ( property.PossibleValues.Length>0 )
 						return new ComboBoxPropertyEditor ( property );
 			return null;
 		}

@@ -22,8 +22,8 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 		{
 			_property = property;
 			InitializeComponent ();
-			tb.Minimum=(int)((_property.PossibleValues as object [])[0]);
-			tb.Maximum=(int)((_property.PossibleValues as object [])[1]);
+			tb.Minimum=(int)_property.PossibleValues[0];
+			tb.Maximum=(int)_property.PossibleValues[1];
 			// Minimum and maximum are set before Value because ProgressBar rejects a value outside
 			// its current range.
 			tb.Value=(int)_property.Value;

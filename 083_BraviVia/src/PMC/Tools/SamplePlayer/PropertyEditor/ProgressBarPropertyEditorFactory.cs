@@ -12,7 +12,7 @@ namespace BraviVia.PMC.Tools.SamplePlayer.PropertyEditor
 			// Needs an int property that is read-only and whose PossibleValues is a two-element
 			// array holding minimum and maximum, e.g. {0, 100}.
 			if ( property.ValueType==typeof(int) &&
-				( property.PossibleValues as object []).Length==2 && property.ReadOnly  )
+				property.PossibleValues.Length==2 && property.ReadOnly  )
 				return new ProgressBarPropertyEditor ( property );
 			return null;
 		}
