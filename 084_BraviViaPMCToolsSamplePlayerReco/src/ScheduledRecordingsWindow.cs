@@ -208,14 +208,14 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 			//
 			// Remember the selected item, if any
 			//
-			SchedulerRecordTask selectedObject = (SchedulerRecordTask)SelectedTask;
+			SchedulerRecordTask selectedObject = SelectedTask;
 
 			//
 			// Reload the list view (no critical warning for relatively small window list)
 			//
 			listView1.Items.Clear();
 			
-			IQuery query = new Query((Type)typeof(SchedulerRecordTask));
+			IQuery query = new Query(typeof(SchedulerRecordTask));
 			IQueryResult items = query.Execute();
 			// An empty result clears the selection, so the handler below hides the task view.
 			if (items == null || items.Count == 0)
@@ -271,14 +271,14 @@ namespace BraviVia.PMC.Tools.SamplePlayer.Recording
 				return;
 
 			// Only if selected (there will always be one)
-			SchedulerRecordTask task = (SchedulerRecordTask) SelectedTask;
+			SchedulerRecordTask task = SelectedTask;
 			if ( task != null )
 			{
 				// Single visible window
 				if ( _taskView == null )
 				{
 					_taskView = new ScheduledRecordTaskView();
-					_taskView.AttachToWindow((Control)this, DockPosition.Bottom, DockFlags.SameWidth);
+					_taskView.AttachToWindow(this, DockPosition.Bottom, DockFlags.SameWidth);
 				}
 
 				// Activate
