@@ -661,17 +661,17 @@ namespace BraviVia.PMC.WMCEConnector
 				if (!EnableNavigation)
 				{
 					PTrace.D2 (PTraceConfig.DefaultTraceModule, "Blocked");
-					throw new COMException("", (int)0);
+					throw new COMException("", 0);
 				}
 				if (!EnableBackspace && lpmsg.wParam == (uint) Keys.Back)
 				{
 					PTrace.D2 (PTraceConfig.DefaultTraceModule, "Blocked Backspace");
-					throw new COMException("", (int)0);
+					throw new COMException("", 0);
 				}
 			}
 			// Every message that was not blocked above reaches this line and is handed back to the
 			// browser with S_FALSE.
-			throw new COMException("", (int)1);
+			throw new COMException("", 1);
 		}
 
 		public void FilterDataObject(MsHtmHstInterop.IDataObject pDO, out MsHtmHstInterop.IDataObject ppDORet)
@@ -692,7 +692,7 @@ namespace BraviVia.PMC.WMCEConnector
 			// S_FALSE here means the host did not show a menu, so the default context menu
 			// appears.
 			throw
-				new COMException("", (int)1);
+				new COMException("", 1);
 		}
 
 		public void TranslateUrl(uint dwTranslate, ref ushort pchURLIn, IntPtr ppchURLOut)
