@@ -75,17 +75,17 @@ namespace BraviVia.PMC.Tools.SamplePlayer
            }
             set {
                 if (Parent is Form) {
-                    MainMenu pickleMenu = (Parent as Form).Menu;
+                    MainMenu formMenu = (Parent as Form).Menu;
                     // The first page's menu becomes the form's menu. Later menus have their items
                     // moved into it.
-                    if (pickleMenu == null)
+                    if (formMenu == null)
                         (Parent as Form).Menu = value;
                     else {
                         // A snapshot is iterated because adding an item to another menu takes it
                         // out of value.MenuItems.
                         if (value != null)
                             foreach (MenuItem item in new ArrayList(value.MenuItems))
-                                pickleMenu.MenuItems.Add(item);
+                                formMenu.MenuItems.Add(item);
                     }
                 }
             }
