@@ -280,17 +280,17 @@ namespace BraviVia.PMC.Tools.SamplePlayer
             // Top and Left keep the content flush with the moving edge so it slides out. For
             // example, Top with content height 100 at expanded height 120 puts pages at y 0, and
             // at collapsed 20 at y -100. Every child gets the same location.
-            Point doit = new Point(0,0);
+            Point pageLocation = new Point(0,0);
             if (Position == DockbarPosition.Top)
-                doit = new Point(0, newHeight - 20 - ContentSize.Height);
+                pageLocation = new Point(0, newHeight - 20 - ContentSize.Height);
             if (Position == DockbarPosition.Left)
-                doit = new Point(newWidth - 20 - ContentSize.Width, 0);
+                pageLocation = new Point(newWidth - 20 - ContentSize.Width, 0);
             if (Position == DockbarPosition.Right)
-                doit = new Point(20, 0);
+                pageLocation = new Point(20, 0);
             if (Position == DockbarPosition.Bottom)
-                doit = new Point(0, 20);
+                pageLocation = new Point(0, 20);
             foreach (Control ctrl in this.Controls)
-                ctrl.Location = doit;
+                ctrl.Location = pageLocation;
 
             /*
              * Do we have to stop?
