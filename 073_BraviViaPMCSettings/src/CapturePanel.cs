@@ -122,7 +122,6 @@ namespace BraviVia.PMC.Settings
 			_fileFormatControl.FormatSelected += new EventHandler(_fileFormatControl_FormatSelected);
 			_fileFormatControl.QualitySelected += new EventHandler(_fileFormatControl_QualitySelected);
 
-			// SPR#49187
 			// disable audio capture settings - they don't actually do anything
 			staticAudioCapture.Visible = false;
 			radioMPA.Visible = false;
@@ -323,7 +322,7 @@ namespace BraviVia.PMC.Settings
 				// reached.
 				for (i = 1; i < 10; ++i) 
 				{
-					strDriveName = Global.LM.GetString("LBL_NONE");	// SPR#32901, no available recorder on PC
+					strDriveName = Global.LM.GetString("LBL_NONE");	// no available recorder on PC
 					try
 					{
 						strDriveName = burner.GetBurnerName(i);
@@ -338,7 +337,7 @@ namespace BraviVia.PMC.Settings
 				// Handle both cases:  items found or not found
 				if(comboDiscBurner.Items.Count == 0)
 				{
-					comboDiscBurner.Text = Global.LM.GetString("LBL_NONE");	// SPR#32901, no available recorder on PC
+					comboDiscBurner.Text = Global.LM.GetString("LBL_NONE");	// no available recorder on PC
 					return false;
 				}
 

@@ -109,7 +109,6 @@ namespace LORRETOR.UI.Forms.TenFt {
                     base.HandleKeyDown(sender, e);
                 }
 
-                // W2000 - Ticket #9152
                 // Add right keypress to switch list between 'Time' and 'Channel' selection
                 if (MappedKey.MOVE_RIGHT.IsEqual(e)) {
                     e.Handled = true;

@@ -269,8 +269,8 @@ namespace LORRETOR.DSPC.Facade.Adapter
             try
             {
                 graphBuilder.Visible = DSConst.OAFALSE;
-                graphBuilder.AutoShow = DSConst.OAFALSE; // fix this for none-activated show they self. (00007957: dispose was called after the program was exit)
-                graphBuilder.Owner = 0; // fix this for none-activated show they self. (00007957: dispose was called after the program was exit)
+                graphBuilder.AutoShow = DSConst.OAFALSE; // fix this for none-activated show they self. (dispose was called after the program was exit)
+                graphBuilder.Owner = 0; // fix this for none-activated show they self. (dispose was called after the program was exit)
                 graphBuilder.MessageDrain = 0;
             }
             catch (Exception e)

@@ -155,7 +155,6 @@ namespace LORRETOR.DSPC.Facade.Adapter
 			// create VRM instance
 			try
 			{
-				// #DSPC-263
 				// VMR9 need to have a certain current directory else on some machines VMR won't work
 				Directory.SetCurrentDirectory(Application.StartupPath);
 				// The current directory has to be set before this constructor runs, because the
@@ -176,11 +175,10 @@ namespace LORRETOR.DSPC.Facade.Adapter
 			// by default, activate the manager
 			((IGetSetParam)this.vrManager).set_lParam(VRM_PARAM_STATE, VRSTATE_DEFAULT);
 
-			// #DSPC-144
 			((IGetSetParam)this.vrManager).set_lParam(VRM_PARAM_VST_ACTIVE, 0);
 			
 			// select video processors
-			if (null != videoPin)	// means that we are using a video processor - #20503
+			if (null != videoPin)	// means that we are using a video processor
 			{
 
 				// Under hardware acceleration only the deinterlacer choice changes; with
@@ -247,7 +245,7 @@ namespace LORRETOR.DSPC.Facade.Adapter
 
 			((IVRConfig)this.vrManager).Render( (CODEC.VRBox.IGraphBuilder)graphObject.GraphBuilder, (CODEC.VRBox.IEnumPins)pins );
 
-			// do this only if we are actually using a video renderer - #20503
+			// do this only if we are actually using a video renderer
 			if (null != videoPin)
 			{
 				// These steps need the graph that Render built and a real video renderer, so they
@@ -261,7 +259,6 @@ namespace LORRETOR.DSPC.Facade.Adapter
 				// read manager id
 				setParams.get_lParam(VRM_PARAM_MANAGER_ID, ref this.managerId);
 
-				// #DSPC-145:
 				// move calls to SetOsdObjPosRect and SetWindowPosSource from rh side to
 				UpdateVideoPosition();
 			}

@@ -150,7 +150,6 @@ namespace LORRETOR.DSPC.Facade.Players
 			}
 			set
 			{
-				// #DSPC-48
 				// Should not change Paused boolean if playback is not already happening.
 				if( !this.IsPlaying )
 					return;
@@ -216,11 +215,9 @@ namespace LORRETOR.DSPC.Facade.Players
 			get { return this.nullOsdManger; }
 		}            
 		
-		/// #DSPC-168
 		/// This is to prevent the infinite loop when doing double clicks
 		private bool dontFireCurrentTrackChangedEvent = false;
         
-		/// #DSPC-168
 		/// This is to prevent the infinite loop when doing double clicks
 		public void DontFireCurrentTrackChangedEvent()
 		{
@@ -241,7 +238,6 @@ namespace LORRETOR.DSPC.Facade.Players
 			if (playbackState == PlaybackState2.Stopped)
 			{
 				Dspc.DirectShow.Playlist.AddFile(fullPath);
-				/// #DSPC-130
 				/// no log envents, no extra work.				
 				Dspc.OpenSource(string.Empty, true, true);
 				Dspc.DirectShow.Controls.Title = 0;
@@ -394,13 +390,12 @@ namespace LORRETOR.DSPC.Facade.Players
 				this.OnDiscEjected();
 		}
 
-		// #41543 -
 		// Implement FF and REW for audio controller
 
-		// #44811 Control is disabled when audio CD is released from Library.
+		// Control is disabled when audio CD is released from Library.
 		private void OnJumpTimer( object sender, EventArgs e )
 		{
-			// #45004 :  C# Codec - For an audio track await to the end, the pursuit of the track can be done
+			// For an audio track await to the end, the pursuit of the track can be done
 			if ( PlaybackState2.Paused == this.PlaybackState )
 			{
 				return;
