@@ -175,7 +175,7 @@ namespace LORRETOR.PVR.Facade
 						return LORRETOR.Typedefs.SignalType.DVBT;
 					}
 					else if( (configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalog) ||
-						// ConfigurationAnalog310e (052, out of its build) is a DefaultAnalog, caught above
+						// ConfigurationAnalog310e (052, which this project does not reference) is a DefaultAnalog, caught above
 						(configuration is BraviVia.PMC.Plugins.PVR.Configuration.DefaultAnalogAux)) 
 					{
 						return LORRETOR.Typedefs.SignalType.AnalogTv;
