@@ -73,7 +73,7 @@ namespace BraviVia.BaseControls
 
 				// Marks are kept as cell indices, so move them to where their dates fall now.
 				int nShift = (OldMonth - m_Month).Days + GetNumOfDummies() - nOldDummies;
-				ISelection MarkSel = Marks as ISelection;
+				ISelection MarkSel = Marks;
 				if (MarkSel != null && nShift != 0) {
 					ArrayList Starts = new ArrayList();
 					ArrayList Ends = new ArrayList();
@@ -411,10 +411,9 @@ namespace BraviVia.BaseControls
 		/// </summary>
 		private DateTimeRange[] GetDateRanges(ISelection sel)
 		{
-			ICollection c = sel.Ranges;
 			ArrayList al = new ArrayList();
 
-			foreach (IRange r in c){
+			foreach (IRange r in sel.Ranges){
 				if (!r.IsEmpty){
 					// Throws if a range touches a padding cell, since those have no date.
 					al.Add(new DateTimeRange(GetDateFromIndex(r.Start), GetDateFromIndex(r.End)));

@@ -851,9 +851,7 @@ namespace BraviVia.BaseControls
 				return;
 
 			Image dragImage = null;
-			StartDragEventArgs args = null;
-
-			args = new StartDragEventArgs(Selection.Selected);
+			StartDragEventArgs args = new StartDragEventArgs(Selection.Selected);
 			args.Tag = ((HitTestInfo)e.Item).Cell;
 			OnStartDrag(args);
 			// Either StartDrag handlers set the drag effects to None to veto the drag, or they
@@ -863,11 +861,11 @@ namespace BraviVia.BaseControls
 
 			if (args.Data == null)
 			{
-				DataObjectEventArgs args2 = new DataObjectEventArgs(Selection.Selected);
-				args2.Tag = ((HitTestInfo)e.Item).Cell;
-				OnSupplyDataObject(args2);
-				if (args2.DataObject != null)
-					args.Data = args2.DataObject;
+				DataObjectEventArgs dataObjectArgs = new DataObjectEventArgs(Selection.Selected);
+				dataObjectArgs.Tag = ((HitTestInfo)e.Item).Cell;
+				OnSupplyDataObject(dataObjectArgs);
+				if (dataObjectArgs.DataObject != null)
+					args.Data = dataObjectArgs.DataObject;
 			}
 
 			if (args.Image == null)
@@ -893,7 +891,7 @@ namespace BraviVia.BaseControls
 					Graphics g = Graphics.FromImage(bmp);
 					g.DrawImage(dragImage, 0, 0, size.Width, size.Height);
 					g.Dispose();
-					m_TransparentDrag.StartDrag(bmp, ((Image)bmp).Size.Width / 2, -10);
+					m_TransparentDrag.StartDrag(bmp, bmp.Size.Width / 2, -10);
 				}
 				else
 				{

@@ -30,13 +30,13 @@ namespace Interop.TaldeVel
     private void Init()
     {
       // Init runs lazily from the first add, under the lock held by the caller.
-      UCOMIConnectionPoint RetVal = null;
+      UCOMIConnectionPoint connectionPoint = null;
       // Interface id of the event interface this provider connects to; the container is asked for
       // the connection point of exactly this id.
-      System.Guid _param1 = new System.Guid(new byte[] { 30, (byte)147, 94, (byte)203, 41, (byte)208, 16, 69, (byte)170, (byte)228, (byte)187, (byte)196, 65, (byte)198, 109, (byte)151 });
-      m_ConnectionPointContainer.FindConnectionPoint(ref _param1, out RetVal);
+      System.Guid interfaceId = new System.Guid(new byte[] { 30, (byte)147, 94, (byte)203, 41, (byte)208, 16, 69, (byte)170, (byte)228, (byte)187, (byte)196, 65, (byte)198, 109, (byte)151 });
+      m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
 
-      m_ConnectionPoint = (UCOMIConnectionPoint)RetVal;
+      m_ConnectionPoint = connectionPoint;
 
       // A new, empty list is created on each Init, because the last remove sets the list to null
       // along with the connection point.
@@ -46,7 +46,7 @@ namespace Interop.TaldeVel
     //
     // OnScanInfoUpdate3
     //
-    public void add_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler A_1)
+    public void add_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler handler)
     {
       // Locking on this instance serialises every add and remove across all six events, because
       // they share one connection point and one list.
@@ -58,15 +58,15 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
         // Every handler gets its own Advise and cookie, even when other events already have sinks.
         // Adding N handlers means N separate advises on the component.
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
         // The cookie is stored so that the matching remove can Unadvise this exact sink.
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdate3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnScanInfoUpdate3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -78,7 +78,7 @@ namespace Interop.TaldeVel
     /// Removes only the first sink whose delegate for this event equals the given handler, so a
     /// handler added twice must be removed twice.
     /// </summary>
-    public void remove_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler A_1)
+    public void remove_OnScanInfoUpdate3(_ITunerConnectionEvents3_OnScanInfoUpdate3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -88,15 +88,15 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
           // Sinks made for other events keep this delegate null, so the null check skips them.
-          if (m_EventSink.m_OnScanInfoUpdate3Delegate != null &&
-              m_EventSink.m_OnScanInfoUpdate3Delegate.Equals(A_1))
+          if (eventSink.m_OnScanInfoUpdate3Delegate != null &&
+              eventSink.m_OnScanInfoUpdate3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
             // The sink leaves the list before Unadvise is called. If Unadvise throws, the sink is
             // already out of the list, while the lock is still released in finally.
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             // size is the count before removal, so size <= 1 means this was the last sink of any
             // event. The connection point is released and nulled, and the next add runs Init
             // again.
@@ -119,7 +119,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelFound3
     //
-    public void add_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler A_1)
+    public void add_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler handler)
     {
       // Same pattern as the scan info handler: a lazy Init, then one Advise and one cookie per
       // handler.
@@ -129,12 +129,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFound3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelFound3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -146,7 +146,7 @@ namespace Interop.TaldeVel
     /// Same pattern as the scan info removal. The connection point is released only when no sink of
     /// any event remains.
     /// </summary>
-    public void remove_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler A_1)
+    public void remove_OnChannelFound3(_ITunerConnectionEvents3_OnChannelFound3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -154,12 +154,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelFound3Delegate != null &&
-              m_EventSink.m_OnChannelFound3Delegate.Equals(A_1))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelFound3Delegate != null &&
+              eventSink.m_OnChannelFound3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -179,7 +179,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanEnd3
     //
-    public void add_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler A_1)
+    public void add_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the scan end event.
       System.Threading.Monitor.Enter(this);
@@ -188,12 +188,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEnd3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanEnd3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -204,7 +204,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the scan end event.
     /// </summary>
-    public void remove_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler A_1)
+    public void remove_OnChannelScanEnd3(_ITunerConnectionEvents3_OnChannelScanEnd3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -212,12 +212,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanEnd3Delegate != null &&
-              m_EventSink.m_OnChannelScanEnd3Delegate.Equals(A_1))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanEnd3Delegate != null &&
+              eventSink.m_OnChannelScanEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -237,7 +237,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanBegin3
     //
-    public void add_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler A_1)
+    public void add_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the scan begin event.
       System.Threading.Monitor.Enter(this);
@@ -246,12 +246,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBegin3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanBegin3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -262,7 +262,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the scan begin event.
     /// </summary>
-    public void remove_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler A_1)
+    public void remove_OnChannelScanBegin3(_ITunerConnectionEvents3_OnChannelScanBegin3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -270,12 +270,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanBegin3Delegate != null &&
-              m_EventSink.m_OnChannelScanBegin3Delegate.Equals(A_1))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanBegin3Delegate != null &&
+              eventSink.m_OnChannelScanBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -295,7 +295,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeEnd3
     //
-    public void add_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler A_1)
+    public void add_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the channel change end event.
       System.Threading.Monitor.Enter(this);
@@ -304,12 +304,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEnd3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeEnd3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -320,7 +320,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the channel change end event.
     /// </summary>
-    public void remove_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler A_1)
+    public void remove_OnChannelChangeEnd3(_ITunerConnectionEvents3_OnChannelChangeEnd3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -328,12 +328,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeEnd3Delegate != null &&
-              m_EventSink.m_OnChannelChangeEnd3Delegate.Equals(A_1))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeEnd3Delegate != null &&
+              eventSink.m_OnChannelChangeEnd3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -353,7 +353,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeBegin3
     //
-    public void add_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler A_1)
+    public void add_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler handler)
     {
       // Same pattern as the scan info handler, for the channel change begin event.
       System.Threading.Monitor.Enter(this);
@@ -362,12 +362,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents3_SinkHelper o_EventSink = new _ITunerConnectionEvents3_SinkHelper();
+        _ITunerConnectionEvents3_SinkHelper eventSink = new _ITunerConnectionEvents3_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBegin3Delegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeBegin3Delegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -378,7 +378,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same pattern as the scan info removal, for the channel change begin event.
     /// </summary>
-    public void remove_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler A_1)
+    public void remove_OnChannelChangeBegin3(_ITunerConnectionEvents3_OnChannelChangeBegin3EventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -386,12 +386,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents3_SinkHelper m_EventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeBegin3Delegate != null &&
-              m_EventSink.m_OnChannelChangeBegin3Delegate.Equals(A_1))
+          _ITunerConnectionEvents3_SinkHelper eventSink = (_ITunerConnectionEvents3_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeBegin3Delegate != null &&
+              eventSink.m_OnChannelChangeBegin3Delegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -411,11 +411,11 @@ namespace Interop.TaldeVel
     //
     // Constructor
     //
-    public _ITunerConnectionEvents3_EventProvider(object A_1)
+    public _ITunerConnectionEvents3_EventProvider(object handler)
     {
       // The container is stored but not queried here. The connection point is found only when the
       // first handler is added.
-      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)A_1;
+      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)handler;
     }
 
     //

@@ -27,13 +27,13 @@ namespace Interop.TaldeVel
     //
     private void Init()
     {
-      UCOMIConnectionPoint RetVal = null;
+      UCOMIConnectionPoint connectionPoint = null;
       // Interface id of this event interface, which differs from the one used by the version 3
       // event provider.
-      System.Guid _param1 = new System.Guid(new byte[] { 130, (byte)227, (byte)163, (byte)193, 113, (byte)209, (byte)133, 73, (byte)139, 66, (byte)226, 7, 102, 56, (byte)168, (byte)234 });
-      m_ConnectionPointContainer.FindConnectionPoint(ref _param1, out RetVal);
+      System.Guid interfaceId = new System.Guid(new byte[] { 130, (byte)227, (byte)163, (byte)193, 113, (byte)209, (byte)133, 73, (byte)139, 66, (byte)226, 7, 102, 56, (byte)168, (byte)234 });
+      m_ConnectionPointContainer.FindConnectionPoint(ref interfaceId, out connectionPoint);
 
-      m_ConnectionPoint = (UCOMIConnectionPoint)RetVal;
+      m_ConnectionPoint = connectionPoint;
 
       // A fresh list is made on each Init, since the last remove nulls the list together with the
       // connection point.
@@ -43,7 +43,7 @@ namespace Interop.TaldeVel
     //
     // OnScanInfoUpdate
     //
-    public void add_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler A_1)
+    public void add_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler handler)
     {
       // One lock on the instance guards the shared connection point and list for all six events.
       System.Threading.Monitor.Enter(this);
@@ -52,14 +52,14 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
         // Each handler is advised on its own, so the component calls back once per subscribed
         // sink.
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnScanInfoUpdateDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnScanInfoUpdateDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -71,7 +71,7 @@ namespace Interop.TaldeVel
     /// Removes the first sink whose delegate for this event equals the handler; a handler added
     /// twice needs two removes.
     /// </summary>
-    public void remove_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler A_1)
+    public void remove_OnScanInfoUpdate(_ITunerConnectionEvents_OnScanInfoUpdateEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -83,12 +83,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnScanInfoUpdateDelegate != null &&
-              m_EventSink.m_OnScanInfoUpdateDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnScanInfoUpdateDelegate != null &&
+              eventSink.m_OnScanInfoUpdateDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             // size is the count before removal, so size <= 1 means the list is now empty. The
             // connection point is released and Init runs again on the next add.
             if (size <= 1)
@@ -110,7 +110,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelFound
     //
-    public void add_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler A_1)
+    public void add_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler handler)
     {
       // Same as the scan info handler, for the channel found event.
       System.Threading.Monitor.Enter(this);
@@ -119,12 +119,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelFoundDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelFoundDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -135,7 +135,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel found event.
     /// </summary>
-    public void remove_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler A_1)
+    public void remove_OnChannelFound(_ITunerConnectionEvents_OnChannelFoundEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -145,12 +145,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelFoundDelegate != null &&
-              m_EventSink.m_OnChannelFoundDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelFoundDelegate != null &&
+              eventSink.m_OnChannelFoundDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -170,7 +170,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanEnd
     //
-    public void add_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler A_1)
+    public void add_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler handler)
     {
       // Same as the scan info handler, for the scan end event.
       System.Threading.Monitor.Enter(this);
@@ -179,12 +179,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanEndDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanEndDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -195,7 +195,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the scan end event.
     /// </summary>
-    public void remove_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler A_1)
+    public void remove_OnChannelScanEnd(_ITunerConnectionEvents_OnChannelScanEndEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -205,12 +205,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanEndDelegate != null &&
-              m_EventSink.m_OnChannelScanEndDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanEndDelegate != null &&
+              eventSink.m_OnChannelScanEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -230,7 +230,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelScanBegin
     //
-    public void add_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler A_1)
+    public void add_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler handler)
     {
       // Same as the scan info handler, for the scan begin event.
       System.Threading.Monitor.Enter(this);
@@ -239,12 +239,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelScanBeginDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelScanBeginDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -255,7 +255,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the scan begin event.
     /// </summary>
-    public void remove_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler A_1)
+    public void remove_OnChannelScanBegin(_ITunerConnectionEvents_OnChannelScanBeginEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -265,12 +265,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelScanBeginDelegate != null &&
-              m_EventSink.m_OnChannelScanBeginDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelScanBeginDelegate != null &&
+              eventSink.m_OnChannelScanBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -290,7 +290,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeEnd
     //
-    public void add_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler A_1)
+    public void add_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler handler)
     {
       // Same as the scan info handler, for the channel change end event.
       System.Threading.Monitor.Enter(this);
@@ -299,12 +299,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeEndDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeEndDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -315,7 +315,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel change end event.
     /// </summary>
-    public void remove_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler A_1)
+    public void remove_OnChannelChangeEnd(_ITunerConnectionEvents_OnChannelChangeEndEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -325,12 +325,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeEndDelegate != null &&
-              m_EventSink.m_OnChannelChangeEndDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeEndDelegate != null &&
+              eventSink.m_OnChannelChangeEndDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -350,7 +350,7 @@ namespace Interop.TaldeVel
     //
     // OnChannelChangeBegin
     //
-    public void add_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler A_1)
+    public void add_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler handler)
     {
       // Same as the scan info handler, for the channel change begin event.
       System.Threading.Monitor.Enter(this);
@@ -359,12 +359,12 @@ namespace Interop.TaldeVel
         if (m_ConnectionPoint == null)
           Init();
 
-        _ITunerConnectionEvents_SinkHelper o_EventSink = new _ITunerConnectionEvents_SinkHelper();
+        _ITunerConnectionEvents_SinkHelper eventSink = new _ITunerConnectionEvents_SinkHelper();
         int cookie = 0;
-        m_ConnectionPoint.Advise(o_EventSink, out cookie);
-        o_EventSink.m_dwCookie = cookie;
-        o_EventSink.m_OnChannelChangeBeginDelegate = A_1;
-        m_aEventSinkHelpers.Add(o_EventSink);
+        m_ConnectionPoint.Advise(eventSink, out cookie);
+        eventSink.m_dwCookie = cookie;
+        eventSink.m_OnChannelChangeBeginDelegate = handler;
+        m_aEventSinkHelpers.Add(eventSink);
       }
       finally
       {
@@ -375,7 +375,7 @@ namespace Interop.TaldeVel
     /// <summary>
     /// Same as the scan info removal, for the channel change begin event.
     /// </summary>
-    public void remove_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler A_1)
+    public void remove_OnChannelChangeBegin(_ITunerConnectionEvents_OnChannelChangeBeginEventHandler handler)
     {
       System.Threading.Monitor.Enter(this);
       try
@@ -385,12 +385,12 @@ namespace Interop.TaldeVel
         int size = m_aEventSinkHelpers.Count;
         for (int index = 0; index < size; index++)
         {
-          _ITunerConnectionEvents_SinkHelper m_EventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
-          if (m_EventSink.m_OnChannelChangeBeginDelegate != null &&
-              m_EventSink.m_OnChannelChangeBeginDelegate.Equals(A_1))
+          _ITunerConnectionEvents_SinkHelper eventSink = (_ITunerConnectionEvents_SinkHelper)m_aEventSinkHelpers[index];
+          if (eventSink.m_OnChannelChangeBeginDelegate != null &&
+              eventSink.m_OnChannelChangeBeginDelegate.Equals(handler))
           {
             m_aEventSinkHelpers.RemoveAt(index);
-            m_ConnectionPoint.Unadvise(m_EventSink.m_dwCookie);
+            m_ConnectionPoint.Unadvise(eventSink.m_dwCookie);
             if (size <= 1)
             {
               Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -410,9 +410,9 @@ namespace Interop.TaldeVel
     //
     // Constructor
     //
-    public _ITunerConnectionEvents_EventProvider(object A_1)
+    public _ITunerConnectionEvents_EventProvider(object handler)
     {
-      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)A_1;
+      m_ConnectionPointContainer = (UCOMIConnectionPointContainer)handler;
     }
 
     //

@@ -288,7 +288,7 @@ internal partial class Module {
     /// at 32 bits. A first byte of 128 or more gives a negative result.
     /// </summary>
     public static long ByteArrayToInt64(byte[] buffer, int offset) {
-      return ((((((((long)buffer[(offset + 1)] + (buffer[offset] * 256L)) * 256L + buffer[(offset + 2)]) * 256L + buffer[(offset + 3)]) * 256L + buffer[(offset + 4)]) * 256L + buffer[(offset + 5)]) * 256L + buffer[(offset + 6)]) * 256L) + buffer[(offset + 7)];
+      return (((((((buffer[(offset + 1)] + (buffer[offset] * 256L)) * 256L + buffer[(offset + 2)]) * 256L + buffer[(offset + 3)]) * 256L + buffer[(offset + 4)]) * 256L + buffer[(offset + 5)]) * 256L + buffer[(offset + 6)]) * 256L) + buffer[(offset + 7)];
     }
     /// <summary>
     /// Writes the low 16 bits of val big-endian at offset; higher bits are dropped. With a null
@@ -460,16 +460,14 @@ internal partial class Module {
     /// allocate one more byte.
     /// </summary>
     public static unsafe int GetFormattedLength(sbyte* pszFormat, sbyte* args) {
-      int nLength = _vscprintf(pszFormat, args);
-      return nLength;
+      return _vscprintf(pszFormat, args);
     }
     /// <summary>
     /// args is a va_list pointer and must match pszFormat. pszBuffer must hold GetFormattedLength +
     /// 1 bytes.
     /// </summary>
     public static unsafe int Format(sbyte* pszBuffer, sbyte* pszFormat, sbyte* args) {
-      int nChars = vsprintf(pszBuffer, pszFormat, args);
-      return nChars;
+      return vsprintf(pszBuffer, pszFormat, args);
     }
     public static unsafe sbyte* PrepareWrite(ATL.m* h, int nLength) {
       ATL.CStringData* pData = GetData(h);
@@ -481,7 +479,7 @@ internal partial class Module {
     }
     /// <summary>
     /// The request is raised to the current length so existing characters are never cut off. A
-    /// shared buffer goes through te; a private buffer that is too small grows through tf.
+    /// shared buffer goes through Fork; a private buffer that is too small grows through Reallocate.
     /// </summary>
     public static unsafe void PrepareWrite2(ATL.m* h, int nLength) {
       ATL.CStringData* pData = GetData(h);
@@ -496,7 +494,7 @@ internal partial class Module {
       }
       if (*(int*)((byte*)pData + 12) > 1)
       {
-        te(h, nLengthRequest);
+        Fork(h, nLengthRequest);
       } else {
         nLengthAlloc = *(int*)((byte*)pData + 8);
         if (nLengthAlloc < nLengthRequest)
@@ -514,15 +512,15 @@ internal partial class Module {
           if (nNewLengthAlloc < nLengthRequest) {
             nNewLengthAlloc = nLengthRequest;
           }
-          tf(h, nNewLengthAlloc);
+          Reallocate(h, nNewLengthAlloc);
         }
       }
     }
     /// <summary>
-    /// Passes E_OUTOFMEMORY to tl. The same code is used by every allocation failure below.
+    /// Passes E_OUTOFMEMORY to AtlThrow. The same code is used by every allocation failure below.
     /// </summary>
     public static void ThrowOutOfMemory() {
-      tl(-2147024882);
+      AtlThrow(-2147024882);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static unsafe bool IsShared(ATL.CStringData* h) {
@@ -530,7 +528,7 @@ internal partial class Module {
       return *(int*)((byte*)h + 12) > 1;
     }
     public static unsafe void* GetStringData(ATL.CStringData* h) {
-      return (void*)((byte*)h + 16);
+      return (byte*)h + 16;
     }
     [System.Runtime.CompilerServices.SpecialName()]
     public static unsafe ATL.CAtlException* ConstructException(ATL.CAtlException* h, int hr) {
@@ -614,7 +612,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui((ATL.m*)h, pszSrc, nSrcLen);
+      SetStringOfLength((ATL.m*)h, pszSrc, nSrcLen);
       return h;
     }
     public static unsafe int CompareNoCase(ATL.c* h, sbyte* psz) {
@@ -628,7 +626,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui(h, pszSrc, nSrcLen);
+      SetStringOfLength(h, pszSrc, nSrcLen);
       return h;
     }
     public static unsafe sbyte* ToStringPointer(ATL.m* h) {
@@ -645,7 +643,7 @@ internal partial class Module {
       } else {
         nSrcLen = (int)strlen(pszSrc);
       }
-      ui(h, pszSrc, nSrcLen);
+      SetStringOfLength(h, pszSrc, nSrcLen);
     }
     /// <summary>
     /// Returns 0 for a null pointer instead of calling strlen on it.
@@ -728,7 +726,7 @@ internal partial class Module {
       } else {
         hr = (dwErr & 65535) | 2147942400u;
       }
-      tl((int)hr);
+      AtlThrow((int)hr);
     }
     /// <summary>
     /// Turns a structured exception from InitializeCriticalSection into an HRESULT, so callers get
@@ -769,7 +767,7 @@ internal partial class Module {
       *(ushort**)h = bstrResult;
       if ((pbstrSrc != null) && (bstrResult == null))
       {
-        tl(-2147024882);
+        AtlThrow(-2147024882);
       }
       return h;
     }
@@ -881,18 +879,18 @@ internal partial class Module {
       return InitializeCriticalSectionSafe((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
     }
     /// <summary>
-    /// GetVersion is read only on the first call, with bit 0 of oh marking that og is filled in. A
-    /// set high bit in GetVersion picks the Win9x routine and a clear bit the NT routine. The thunk
-    /// is swapped with a 32-bit interlocked exchange, so pointers must be 4 bytes.
+    /// GetVersion is read only on the first call, with bit 0 of thunkInitFlags marking that isWin9x
+    /// is filled in. A set high bit in GetVersion picks the Win9x routine and a clear bit the NT
+    /// routine. The thunk is swapped with a 32-bit interlocked exchange, so pointers must be 4 bytes.
     /// </summary>
     public static unsafe void SelectThunk(void** ppThunk, void* pfnWin9x, void* pfnNT) {
-      if ((oh & 1) == 0)
+      if ((thunkInitFlags & 1) == 0)
       {
-        oh = oh | 1;
-        og = ((GetVersion() >> 31) & 1) != 0;
+        thunkInitFlags = thunkInitFlags | 1;
+        isWin9x = ((GetVersion() >> 31) & 1) != 0;
       }
       void* pfn;
-      if (og)
+      if (isWin9x)
       {
         pfn = pfnWin9x;
       } else {
@@ -918,7 +916,7 @@ internal partial class Module {
       }
       *(void**)pNode = *(void**)h;
       *(void**)h = pNode;
-      return (void*)((byte*)pNode + 8);
+      return (byte*)pNode + 8;
     }
     [System.Runtime.CompilerServices.SpecialName()]
     public static unsafe ATL.bv* InitializeTempBuffer(ATL.bv* h) {
@@ -1042,7 +1040,7 @@ internal partial class Module {
           *(sbyte**)h = buffer;
           if (buffer == null)
           {
-            tl(-2147024882);
+            AtlThrow(-2147024882);
           }
         }
         if (WideCharToMultiByte(nCodePage, 0, psz, chars, *(sbyte**)h, length, null, null) == 0)
@@ -1052,7 +1050,7 @@ internal partial class Module {
       }
     }
     public static unsafe void* GetNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.br.CAtlSafeAllocBufferNode* h) {
-      return (void*)((byte*)h + 8);
+      return (byte*)h + 8;
     }
     /// <summary>
     /// Replaces the buffer pointer with a new heap block. Any earlier heap block must be freed by
@@ -1063,7 +1061,7 @@ internal partial class Module {
       p = (sbyte*)malloc(nBytes);
       if (p == null)
       {
-        tl(-2147024882);
+        AtlThrow(-2147024882);
       }
       *(sbyte**)h = p;
     }

@@ -20,8 +20,7 @@ namespace BraviVia.OOF
         if ( list == null )
           return null;
 
-        QueryResult result = new QueryResult ( list );
-        return result;
+        return new QueryResult ( list );
       }
       catch {
         return null;
@@ -40,7 +39,7 @@ namespace BraviVia.OOF
 
     public ArrayList EvaluateList ( ArrayList list, Query query )
     {
-      bool resu = true;
+      bool allOfQueryType = true;
       Type classType = query.QueryType;
 
       // Without an expression the list is filtered in place, removing objects not of the query
@@ -52,7 +51,7 @@ namespace BraviVia.OOF
             i++;
             continue;
           }
-          if ( resu ) resu = false;         // query result not all objects of the correct type
+          if ( allOfQueryType ) allOfQueryType = false;         // query result not all objects of the correct type
           list.RemoveAt ( i );
         }
         return list;
@@ -64,8 +63,8 @@ namespace BraviVia.OOF
       foreach ( Object obj in list ) {
         if ( classType.IsInstanceOfType ( obj ) )
           AddObjectToEvaluationLists ( evaluationLists, obj );
-        else if ( resu )
-          resu = false;         // query result not all objects of the correct type
+        else if ( allOfQueryType )
+          allOfQueryType = false;         // query result not all objects of the correct type
       }
 
       // All lists begin before any executes and all end after, so BeginExecute and EndExecute run

@@ -120,8 +120,8 @@ namespace LORRETOR.UI.Main {
 
 					System.Windows.Forms.Application.Run(wnd);
 
-				} catch ( Exception e2 ) {
-					Logging.Logger.GetLogger().Error("Fatal error!", e2);
+				} catch ( Exception ex ) {
+					Logging.Logger.GetLogger().Error("Fatal error!", ex);
 				} finally {
 					PowerManagementControl.GetInstance().Restore();
 				}
@@ -198,9 +198,9 @@ namespace LORRETOR.UI.Main {
 			return ret;
 		}
 		private static bool LoadSettingsManager() {
-			PmcSettingsManager temp = PmcSettingsManager.GetInstance();
+			PmcSettingsManager settingsManager = PmcSettingsManager.GetInstance();
 
-			if( temp == null ) {
+			if( settingsManager == null ) {
 				string msg = "Cannot locate settings!";
 				LORRETOR.UI.Forms.FatalError.Display(msg, msg);
 				return false;
@@ -245,10 +245,10 @@ namespace LORRETOR.UI.Main {
 			try {
 				RegistryAccess.PcleRootKeyName = "Software\\Elreno Systems";
 
-				string connectedToInternet = RegistryAccess.GetLocalMachineKey("TVCountry");
+				string tvCountry = RegistryAccess.GetLocalMachineKey("TVCountry");
 
 				RegistryAccess.PcleRootKeyName = oldKeyName;
-				System.Convert.ToInt32(connectedToInternet);
+				System.Convert.ToInt32(tvCountry);
 			} catch {
 				RegistryAccess.PcleRootKeyName = oldKeyName;
 			}
@@ -371,7 +371,7 @@ namespace LORRETOR.UI.Main {
 		public bool PreFilterMessage(ref System.Windows.Forms.Message m) {
 			// Device changes are checked, but returning false always lets the message go on to its
 			// target.
-			if ((Int32)m.Msg == WM_DEVICECHANGE) {
+			if (m.Msg == WM_DEVICECHANGE) {
 				BraviVia.Misc.IO.DeviceManager.Instance.CheckDeviceChanges();
 			}
 

@@ -97,7 +97,7 @@ namespace BraviVia.PMC.Base.Player
                         // faulty listener cannot undo the switch.
                         try
                         {
-                            this.AudioFocusChanged((object)this, System.EventArgs.Empty);
+                            this.AudioFocusChanged(this, System.EventArgs.Empty);
                         }
                         catch
                         {
@@ -169,9 +169,9 @@ namespace BraviVia.PMC.Base.Player
 
         private void Instance_PlayerActivated(object sender, System.EventArgs e)
         {
-            // The flag is false only when this call is itself the retry for the same sender, so a
+            // mayRetry is false only when this call is itself the retry for the same sender, so a
             // failed focus change is retried at most once.
-            bool flag = this._retryAC == null || !((object)this._retryAC == sender);
+            bool mayRetry = this._retryAC == null || !(this._retryAC == sender);
             // Cleared before the attempt, so a retry that fails again leaves nothing pending.
             this._retryAC = null;
             IAudioControl audioControl = sender as IAudioControl;
@@ -195,7 +195,7 @@ namespace BraviVia.PMC.Base.Player
             catch
             {
                 // A failure during the retry itself is dropped, which stops an endless retry loop.
-                if (!flag)
+                if (!mayRetry)
                     return;
                 // PlayerStateChanged retries this control once its player starts playing.
                 this._retryAC = audioControl;
@@ -232,10 +232,10 @@ namespace BraviVia.PMC.Base.Player
             if (audioControl == null)
                 return;
             if (audioControl == this.CurrentAudioControl)
-                this.CurrentAudioControl = (IAudioControl)null;
+                this.CurrentAudioControl = null;
             if (!this.AudioControls.Contains(audioControl))
                 return;
-            this.AudioControls.Remove((object)audioControl);
+            this.AudioControls.Remove(audioControl);
             this.RaiseAudioControlRemovedEvent(audioControl);
         }
 
@@ -245,7 +245,7 @@ namespace BraviVia.PMC.Base.Player
                 return;
             try
             {
-                this.AudioControlAdded((object)this, new AudioControlEventArgs(ac));
+                this.AudioControlAdded(this, new AudioControlEventArgs(ac));
             }
             catch
             {
@@ -258,7 +258,7 @@ namespace BraviVia.PMC.Base.Player
                 return;
             try
             {
-                this.AudioControlRemoved((object)this, new AudioControlEventArgs(ac));
+                this.AudioControlRemoved(this, new AudioControlEventArgs(ac));
             }
             catch
             {
@@ -270,7 +270,7 @@ namespace BraviVia.PMC.Base.Player
             IPlayer playerSender = sender as IPlayer;
             // The stored control is retried only when that same player reports Playing; other
             // players and other states leave the retry pending.
-            if (this._retryAC == null || (object)this._retryAC != sender || playerSender.PlayerState != PlayerState.Playing)
+            if (this._retryAC == null || this._retryAC != sender || playerSender.PlayerState != PlayerState.Playing)
                 return;
             this.Instance_PlayerActivated(sender, e);
         }

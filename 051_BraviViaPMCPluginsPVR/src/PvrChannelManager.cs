@@ -146,13 +146,13 @@ namespace BraviVia.PMC.Plugins.PVR
 				if (ChannelListId > -1)
 				{
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "Try to load ChannelList for device " + pvrComponent.FullName + " using Id " + ChannelListId);
-					P3.IChannelList3 Temp = null;
-					this.ChannelManager.ExportList(ChannelListId, ref Temp);
+					P3.IChannelList3 ChannelList = null;
+					this.ChannelManager.ExportList(ChannelListId, ref ChannelList);
 					PTrace.D2(PTraceConfig.DefaultTraceModule, "ChannelList loaded");
 					// Throws on mismatch so that the catch above falls through to creating a fresh
 					// list of the right type.
-					VerifyTunerType(pvrComponent, Temp as P3.IChannelList4, lnb);
-                    return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, Temp as P3.IChannelList4, -1, ChannelListId);
+					VerifyTunerType(pvrComponent, ChannelList as P3.IChannelList4, lnb);
+                    return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, ChannelList as P3.IChannelList4, -1, ChannelListId);
 				}
 			}
 			catch (Exception e)
@@ -183,10 +183,10 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public PvrChannelManagerList GetChannelListByID(PvrComponent pvrComponent, int antennaIndex, int listId)
 		{
-			P3.IChannelList3 Temp = null;
-			this.ChannelManager.ExportList(listId, ref Temp);
+			P3.IChannelList3 ChannelList = null;
+			this.ChannelManager.ExportList(listId, ref ChannelList);
 			PTrace.D2(PTraceConfig.DefaultTraceModule, "ChannelList loaded");
-            return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, Temp as P3.IChannelList4, -1, listId);
+            return PvrChannelManagerListFactory.Create(pvrComponent, antennaIndex, this.ChannelManager, ChannelList as P3.IChannelList4, -1, listId);
 		}
 
 		public PvrChannelManagerList CreateNewChannelListTemplate(PvrComponent pvrComponent, int antennaIndex, LNB lnb)
@@ -211,7 +211,7 @@ namespace BraviVia.PMC.Plugins.PVR
 
 		public PvrChannelManagerList CreateNewChannelList(PvrComponent pvrComponent, string profileName, LNB lnb, int antennaIndex)
 		{
-			PvrChannelManagerList ChannelList = (PvrChannelManagerList)CreateNewChannelListTemplate(pvrComponent, antennaIndex, lnb);
+			PvrChannelManagerList ChannelList = CreateNewChannelListTemplate(pvrComponent, antennaIndex, lnb);
 			if (ChannelList != null)
 			{
 				// The number is stored only once the tuner's channel service has handed out a
@@ -316,7 +316,7 @@ namespace BraviVia.PMC.Plugins.PVR
 		{
 			P3.IGetSetParamDisp ChannelListGSPD = channelList as P3.IGetSetParamDisp;
 			int TunerType = 0;
-			ChannelListGSPD.GetLongParam(4097, ref TunerType);
+			ChannelListGSPD.GetLongParam((int)P3._ChannelListProperty.propChannelListTunerType, ref TunerType);
 
 			return (P3._TunerType)TunerType;
 		}
@@ -343,9 +343,9 @@ namespace BraviVia.PMC.Plugins.PVR
 			}
 			P3.IPvr Pvr = PvrHelper.GetPvr(pvrComponent);
 			int TunerType = 0;
-			object SourceName = (Pvr.Source as P3.IDeviceSource).Inputs[pvrComponent.TunerName];
-			P3.IGetSetParamDisp ChannelListGSPD = SourceName as P3.IGetSetParamDisp;
-			ChannelListGSPD.GetLongParam(16384, ref TunerType);
+			object TunerInput = (Pvr.Source as P3.IDeviceSource).Inputs[pvrComponent.TunerName];
+			P3.IGetSetParamDisp TunerInputGSPD = TunerInput as P3.IGetSetParamDisp;
+			TunerInputGSPD.GetLongParam((int)P3._TunerProperty.propTunerType, ref TunerType);
 			return (P3._TunerType)TunerType;
 		}
 		#endregion

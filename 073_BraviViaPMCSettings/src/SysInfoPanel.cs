@@ -94,7 +94,7 @@ namespace BraviVia.PMC.Settings {
 
             // Called directly so the header and test button are placed before the single-CPU
             // shift.
-            AboutPanel_Layout(null, null);
+            SysInfoPanel_Layout(null, null);
             // Only exactly one physical CPU triggers this: labelCPU2 is emptied and every control
             // below it moves up by its height. With zero, the two-line layout stays.
             if (PhysicalNum == 1) {
@@ -120,7 +120,7 @@ namespace BraviVia.PMC.Settings {
                 labelHW.Top -= delta;
             }
             sCapPath = Global.SM.GetProperty("Capture.Path");
-            Global.LM.SetControlText((Control)this);
+            Global.LM.SetControlText(this);
             this.pclePanelSummary.GroupBoxCaption = Global.Translated("SysInfo.pclePanelSummary.GroupBoxCaption");
             this.panelSystem.GroupBoxCaption = Global.Translated("SysInfo.panelSystem.GroupBoxCaption");
         }
@@ -609,7 +609,7 @@ namespace BraviVia.PMC.Settings {
             this.Font = new System.Drawing.Font("Arial", 9.75F);
             this.Name = "SysInfoPanel";
             this.Size = new System.Drawing.Size(800, 600);
-            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.AboutPanel_Layout);
+            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.SysInfoPanel_Layout);
             this.panelSystem.ResumeLayout(false);
             this.pclePanelSummary.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
@@ -878,31 +878,31 @@ namespace BraviVia.PMC.Settings {
         }
 
         private void DisplaySummary() {
-            double mc1 = mc;
+            double weightedClock = mc;
            
             // Clock speed is weighted by name and by processor count. Example: an "Athlon(tm) 64"
             // at 2000 MHz with LogicalNum 1 and PhysicalNum 1 gives 2000 * 1.6 = 3200, which
             // selects DVD and passes the DivX and PSP checks. If either count is 0, for example
-            // after a failed count, mc1 is 0 and every check fails.
+            // after a failed count, weightedClock is 0 and every check fails.
             if (labelCPU1.Text.IndexOf("M processor") > -1)
-                mc1 *= 1.5;
+                weightedClock *= 1.5;
             if (labelCPU1.Text.IndexOf("Athlon(tm) 64") > -1)
-                mc1 *= 1.6;
-            mc1 *= LogicalNum * PhysicalNum;
+                weightedClock *= 1.6;
+            weightedClock *= LogicalNum * PhysicalNum;
             string capFormat = Global.Translated("VCD");
             if (License.GetLicense().IsMPEG2Available()) {
-                if (mc1 < 1300)
+                if (weightedClock < 1300)
                     capFormat = Global.Translated("SVCD");
-                else if (mc1 < 1800)
+                else if (weightedClock < 1800)
                     capFormat = Global.Translated("DVD_LONG");
                 else
                     capFormat = Global.Translated("DVD");
             }
             // H.264 needs both more than 6000 weighted MHz and more than one physical CPU. For
             // example, 1600 MHz with LogicalNum 2 and PhysicalNum 2 gives 6400.
-            bool bH264 = (mc1 > 6000 && PhysicalNum > 1);
-            bool bPSP = (mc1 > 2400);
-            bool bDivx = (mc1 > 2400);
+            bool bH264 = (weightedClock > 6000 && PhysicalNum > 1);
+            bool bPSP = (weightedClock > 2400);
+            bool bDivx = (weightedClock > 2400);
             // Two integer divisions by 1024 give megabytes, so 104857600 becomes 100. bSys then
             // needs more than 80 + nPSS MB free and more than 196 MB in total.
             int nPSS = Global.GetPSSTMemory() / 1024 / 1024;
@@ -912,7 +912,7 @@ namespace BraviVia.PMC.Settings {
             sumTextBox.Rtf = "";
 
             ShowSystemResult(bSys);                             // System
-            ShowMPEGResult(bSys && mc1 > 1000, capFormat);         // MPEG1/2
+            ShowMPEGResult(bSys && weightedClock > 1000, capFormat);         // MPEG1/2
             ShowDivXResult(bDivx);                              // DivX
             ShowPSPResult(bPSP);                                // PSP
             ShowH264Result(bH264);                              // H264
@@ -920,8 +920,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayVideoSection() {
             sumTextBox.Rtf = "";
-            string s9 = " " + Global.Translated("DisplayVideoSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s9, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayVideoSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_VideoController");
@@ -952,8 +952,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplaySoundSection() {
             sumTextBox.Rtf = "";
-            string s8 = " " + Global.Translated("DisplaySoundDevice") + "\n";
-            sumTextBox.InsertTextAsRtf(s8, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplaySoundDevice") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_SoundDevice");
@@ -981,8 +981,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayUSBSection() {
             sumTextBox.Rtf = "";
-            string s10 = " " + Global.Translated("DisplayUSBSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s10, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayUSBSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
 
             GetSystemProperties("Win32_USBController");
             string info = (string)propValues["Description"];
@@ -1009,14 +1009,14 @@ namespace BraviVia.PMC.Settings {
             bool bOldSystem = (path.IndexOf(sCapPath.Substring(0, 2)) != 0);
 
             sumTextBox.Rtf = "";
-            string s11 = " " + Global.Translated("DisplayHDDSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s11, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayHDDSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_DiskDrive");
             this.labelHDDDesc.Text = Global.Translated("HDD.Desc");
-            string path1 = Global.SM.GetProperty("Capture.Path");
-            drive = Path.GetPathRoot(path1);
+            string capturePath = Global.SM.GetProperty("Capture.Path");
+            drive = Path.GetPathRoot(capturePath);
             string info = (string)propValues["Model"];
             hddTestfile = Path.Combine(drive, "$$HddTest$$.tst");
             // A zero speed means no test was stored, since 0 is the default read in OnActivated.
@@ -1027,11 +1027,11 @@ namespace BraviVia.PMC.Settings {
             propValues.Clear();
         }
 
-        private void DisplayMemorySection(bool bTrue) {
-            if (!bTrue) {
+        private void DisplayMemorySection(bool fromTimer) {
+            if (!fromTimer) {
                 sumTextBox.Rtf = "";
-                string s7 = " " + Global.Translated("DisplayMemorySection") + "\n";
-                sumTextBox.InsertTextAsRtf(s7, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+                string heading = " " + Global.Translated("DisplayMemorySection") + "\n";
+                sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             }
             this.Refresh();
 
@@ -1064,8 +1064,8 @@ namespace BraviVia.PMC.Settings {
 
         private void DisplayCPUSection() {
             sumTextBox.Rtf = "";
-            string s6 = " " + Global.Translated("DisplayCPUSection") + "\n";
-            sumTextBox.InsertTextAsRtf(s6, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
+            string heading = " " + Global.Translated("DisplayCPUSection") + "\n";
+            sumTextBox.InsertTextAsRtf(heading, fntBig, RtfColor.Blue, RtfColor.SetupGrey);
             this.Refresh();
 
             GetSystemProperties("Win32_Processor");
@@ -1082,51 +1082,51 @@ namespace BraviVia.PMC.Settings {
             if (PhysicalNum > 1) {
                 this.labelCPUDesc.Text = string.Format(Global.Translated("CPU.Phys.Log"), PhysicalNum, LogicalNum);
                 for (int i = 0; i < PhysicalNum; i++) {
-                    string txt1 = "";
-                    txt1 += string.Format(Global.Translated("CPU"), i + 1);
-                    txt1 += (string)propValues["Name"];
-                    int nPos = txt1.IndexOf("AMD");
+                    string cpuText = "";
+                    cpuText += string.Format(Global.Translated("CPU"), i + 1);
+                    cpuText += (string)propValues["Name"];
+                    int nPos = cpuText.IndexOf("AMD");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    nPos = txt1.IndexOf("Genuine Intel");
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    nPos = cpuText.IndexOf("Genuine Intel");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    nPos = txt1.IndexOf("Intel");
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    nPos = cpuText.IndexOf("Intel");
                     if (nPos > -1)
-                        txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                    txt1 += string.Format(Global.Translated("CPU.0.Info"), 
+                        cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                    cpuText += string.Format(Global.Translated("CPU.0.Info"), 
                         (mc > 1000) ? mc / 1000 : mc, (mc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"),
                         (cc > 1000) ? cc / 1000 : cc, (cc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"));
 
                     // The enum member name is used as the translation key.
-                    txt1 += " " + Global.Translated(HTStatusFlag.ToString());
+                    cpuText += " " + Global.Translated(HTStatusFlag.ToString());
 
                     if (i == 0) {
-                        this.labelCPU1.Text = txt1;
+                        this.labelCPU1.Text = cpuText;
                     } else {
-                        this.labelCPU2.Text = txt1;
+                        this.labelCPU2.Text = cpuText;
                     }
                 }
             } else {
                 this.labelCPUDesc.Text = Global.Translated("CPU.Status");
-                string txt1 = Convert.ToString(propValues["Name"]); // "" when the query found no processor
+                string cpuText = Convert.ToString(propValues["Name"]); // "" when the query found no processor
                 // Each step cuts everything before the vendor name. For example, "  Intel(R)
                 // Pentium(R) 4" becomes "Intel(R) Pentium(R) 4". Because the plain "Intel" search
                 // runs last, it decides where an Intel name starts.
-                int nPos = txt1.IndexOf("AMD");
+                int nPos = cpuText.IndexOf("AMD");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                nPos = txt1.IndexOf("Genuine Intel");
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                nPos = cpuText.IndexOf("Genuine Intel");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                nPos = txt1.IndexOf("Intel");
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                nPos = cpuText.IndexOf("Intel");
                 if (nPos > -1)
-                    txt1 = txt1.Substring(nPos, txt1.Length - nPos);
-                txt1 += string.Format(Global.Translated("CPU.0.Info"),
+                    cpuText = cpuText.Substring(nPos, cpuText.Length - nPos);
+                cpuText += string.Format(Global.Translated("CPU.0.Info"),
                         (mc > 1000) ? mc / 1000 : mc, (mc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"),
                         (cc > 1000) ? cc / 1000 : cc, (cc > 1000) ? Global.Translated("GHz") : Global.Translated("MHz"));
-                txt1 += " " + Global.Translated(HTStatusFlag.ToString());
-                this.labelCPU1.Text = txt1;
+                cpuText += " " + Global.Translated(HTStatusFlag.ToString());
+                this.labelCPU1.Text = cpuText;
             }
             propValues.Clear();
         }
@@ -1176,10 +1176,10 @@ namespace BraviVia.PMC.Settings {
             }
         }
 
-		private void AboutPanel_Load(object sender, System.EventArgs e) {
+		private void SysInfoPanel_Load(object sender, System.EventArgs e) {
         }
 
-        private void AboutPanel_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
+        private void SysInfoPanel_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
         {
             panelGeneral.Location       = new Point(0, 0);
 			panelGeneral.Size			= new Size(ClientSize.Width, panelGeneral.Height);
@@ -1193,8 +1193,8 @@ namespace BraviVia.PMC.Settings {
             // Without the AuthClass check passing, no test file is written to the drive root.
             if (!AuthClass.AuthCheck()) {
                 string caption = Global.Translated("Warning");
-                string msg1 = Global.Translated("NoAdminRights");
-                MessageBox.Show(msg1, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = Global.Translated("NoAdminRights");
+                MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 

@@ -75,17 +75,17 @@ namespace BraviVia.PMC.Tools.SamplePlayer
            }
             set {
                 if (Parent is Form) {
-                    MainMenu pickleMenu = (Parent as Form).Menu;
+                    MainMenu formMenu = (Parent as Form).Menu;
                     // The first page's menu becomes the form's menu. Later menus have their items
                     // moved into it.
-                    if (pickleMenu == null)
+                    if (formMenu == null)
                         (Parent as Form).Menu = value;
                     else {
                         // A snapshot is iterated because adding an item to another menu takes it
                         // out of value.MenuItems.
                         if (value != null)
                             foreach (MenuItem item in new ArrayList(value.MenuItems))
-                                pickleMenu.MenuItems.Add(item as MenuItem);
+                                formMenu.MenuItems.Add(item);
                     }
                 }
             }
@@ -280,17 +280,17 @@ namespace BraviVia.PMC.Tools.SamplePlayer
             // Top and Left keep the content flush with the moving edge so it slides out. For
             // example, Top with content height 100 at expanded height 120 puts pages at y 0, and
             // at collapsed 20 at y -100. Every child gets the same location.
-            Point doit = new Point(0,0);
+            Point pageLocation = new Point(0,0);
             if (Position == DockbarPosition.Top)
-                doit = new Point(0, newHeight - 20 - ContentSize.Height);
+                pageLocation = new Point(0, newHeight - 20 - ContentSize.Height);
             if (Position == DockbarPosition.Left)
-                doit = new Point(newWidth - 20 - ContentSize.Width, 0);
+                pageLocation = new Point(newWidth - 20 - ContentSize.Width, 0);
             if (Position == DockbarPosition.Right)
-                doit = new Point(20, 0);
+                pageLocation = new Point(20, 0);
             if (Position == DockbarPosition.Bottom)
-                doit = new Point(0, 20);
+                pageLocation = new Point(0, 20);
             foreach (Control ctrl in this.Controls)
-                ctrl.Location = doit;
+                ctrl.Location = pageLocation;
 
             /*
              * Do we have to stop?

@@ -280,8 +280,7 @@ namespace LORRETOR.UI.Forms
     // Returns an array of Filters and FilterDescriptions.
     private string[] ParseFilter(string aFilter)
     {
-      string pattern = aFilter;
-      string[] transformString = pattern.Split('|'); // Retrieves all Filters and FilterDescriptions.
+      string[] transformString = aFilter.Split('|'); // Retrieves all Filters and FilterDescriptions.
       string[] result = new string[transformString.Length / 2];
       int resultIndex = 0;
 
@@ -400,8 +399,7 @@ namespace LORRETOR.UI.Forms
     // Gets the correct selected folder name based on path.
     private string GetFolderName(string aFolderPath)
     {
-      string folderPath = aFolderPath;
-      if (folderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+      if (aFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
       {
         // Trims one trailing separator so "C:\Music\" yields "Music"; a root such as "C:\" yields
         // "C:" after the trim.

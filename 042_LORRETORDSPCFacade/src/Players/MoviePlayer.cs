@@ -357,7 +357,7 @@ namespace LORRETOR.DSPC.Facade.Players
                 try
                 {
                     MovieDspc.DirectShow.AudioInfo.GetCurrentAudio(ref totalNumStreams, ref playingStream);
-                    return (DvdAudioStream)audioStreams[(int)playingStream];
+                    return audioStreams[(int)playingStream];
                 }
                 catch (Exception ex)
                 {
@@ -407,7 +407,7 @@ namespace LORRETOR.DSPC.Facade.Players
                     MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref totalNumStreams, ref playingStream, ref isDisabled);
                     // When subtitles are off this returns null, even though a stream number is
                     // still reported.
-                    return isDisabled ? null : (DvdSubpictureStream)subpictureStreams[(int)playingStream];
+                    return isDisabled ? null : subpictureStreams[(int)playingStream];
                 }
                 catch (Exception ex)
                 {
@@ -804,11 +804,11 @@ namespace LORRETOR.DSPC.Facade.Players
             if( ! IsDvd                              ) return false;
             if( PlaybackState2.Playing != playbackState ) return false;
 
-            string n = GetBookmarkFileName(id);
+            string fileName = GetBookmarkFileName(id);
 
             try
             {
-                MovieDspc.DirectShow.Controls.SaveDVDBookmark(n);
+                MovieDspc.DirectShow.Controls.SaveDVDBookmark(fileName);
             }
             catch(Exception ex )
             {
@@ -837,12 +837,12 @@ namespace LORRETOR.DSPC.Facade.Players
         /// <returns>the full path/file name of the bookmark file</returns>
         private string GetBookmarkFileName(string id)
         {
-            string cp = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
+            string capturePath = PmcSettingsManager.GetInstance().GetProperty("Capture.Path");
             // Its Bookmark folder is made here, as the capture folders are where their file names are joined.
-            PmcSettingsManager.GetInstance().EnsureFilePath(cp + @"\Bookmark");
+            PmcSettingsManager.GetInstance().EnsureFilePath(capturePath + @"\Bookmark");
             // Example: Capture.Path "C:\Cap", label "MOVIE" and serial 1234 give
             // "C:\Cap\Bookmark\MOVIE1234_AUTO.bmk".
-            return string.Format(@"{0}\Bookmark\{1}_{2}.bmk", cp, GetDiscToken(), id);
+            return string.Format(@"{0}\Bookmark\{1}_{2}.bmk", capturePath, GetDiscToken(), id);
         }
 
         public string GetDiscToken()
@@ -944,7 +944,7 @@ namespace LORRETOR.DSPC.Facade.Players
             // such reports are ignored.
             if (X == 0 || Y == 0) return;
             // Example: 16 by 9 gives about 1.778.
-            double v = (double)((double)X / (double)Y);
+            double v = (double)X / (double)Y;
             AspectRatio = v;
             if (null != AspectRatioChanged)
                 AspectRatioChanged(v);
@@ -1013,30 +1013,29 @@ namespace LORRETOR.DSPC.Facade.Players
         private void FillSubpictures()
         {
             subpictureStreams = new DvdSubpictureStream[0];
-            uint i1 = 0;
-            uint i2 = 0;
-            bool b1 = true;
+            uint totalNumStreams = 0;
+            uint playingStream = 0;
+            bool isDisabled = true;
             try
             {
-                MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref i1, ref i2, ref b1);
+                MovieDspc.DirectShow.SubPictureInfo.GetCurrentSubpicture(ref totalNumStreams, ref playingStream, ref isDisabled);
             }
             catch (Exception ex)
             {
                 logger.Error("Exception thrown in FillSubpictures(1)", ex);
             }
-            // i1 is the stream count and i2 the playing stream, which is unused here. A failed
-            // query leaves the count at 0.
-            DvdSubpictureStream[] temp = new DvdSubpictureStream[(int)i1];
-            for (int i = 0; i < (int)i1; i++)
+            // A failed query leaves the count at 0.
+            DvdSubpictureStream[] tmpStreams = new DvdSubpictureStream[(int)totalNumStreams];
+            for (int i = 0; i < (int)totalNumStreams; i++)
             {
                 tagDVD_SubpictureAttributes attr = new tagDVD_SubpictureAttributes();
                 MovieDspc.DirectShow.SubPictureInfo.GetSubpictureAttributes((uint)i, ref attr);
-                int b2 = 0;
-                MovieDspc.DirectShow.SubPictureInfo.IsSubpictureStreamEnabled((uint)i, ref b2);
+                int enabled = 0;
+                MovieDspc.DirectShow.SubPictureInfo.IsSubpictureStreamEnabled((uint)i, ref enabled);
 
-                temp[i] = CreateSubpictureStream(i, attr, b2 == 0 ? false : true);
+                tmpStreams[i] = CreateSubpictureStream(i, attr, enabled == 0 ? false : true);
             }
-            subpictureStreams = temp;
+            subpictureStreams = tmpStreams;
 
             try
             {
@@ -1160,9 +1159,9 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
-                MovieDspc.DirectShow.MenuInfo.GetDefaultMenuLanguage(ref dummy1);
-                defaultMenuLCID = (int)dummy1;
+                uint lcid = 0;
+                MovieDspc.DirectShow.MenuInfo.GetDefaultMenuLanguage(ref lcid);
+                defaultMenuLCID = (int)lcid;
             }
             catch (Exception ex)
             {
@@ -1171,10 +1170,10 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
+                uint lcid = 0;
                 tagDVD_AUDIO_LANG_EXT dummy2 = (tagDVD_AUDIO_LANG_EXT) 0;
-                MovieDspc.DirectShow.AudioInfo.GetDefaultAudioLanguage(ref dummy1, ref dummy2);
-                defaultAudioLCID = (int)dummy1;
+                MovieDspc.DirectShow.AudioInfo.GetDefaultAudioLanguage(ref lcid, ref dummy2);
+                defaultAudioLCID = (int)lcid;
             }
             catch (Exception ex)
             {
@@ -1183,10 +1182,10 @@ namespace LORRETOR.DSPC.Facade.Players
 
             try
             {
-                uint dummy1 = 0;
+                uint lcid = 0;
                 tagDVD_SUBPICTURE_LANG_EXT dummy2 = (tagDVD_SUBPICTURE_LANG_EXT)0;
-                MovieDspc.DirectShow.SubPictureInfo.GetDefaultSubpictureLanguage(ref dummy1, ref dummy2);
-                defaultSubtitleLCID = (int)dummy1;
+                MovieDspc.DirectShow.SubPictureInfo.GetDefaultSubpictureLanguage(ref lcid, ref dummy2);
+                defaultSubtitleLCID = (int)lcid;
             }
             catch (Exception ex)
             {
@@ -1211,12 +1210,12 @@ namespace LORRETOR.DSPC.Facade.Players
             // swallowed so that pointer moves never throw.
             if (!IsMenuActive()) return;
 
-            tagPOINT p2;
-            p2.x = e.X;
-            p2.y = e.Y;
+            tagPOINT point;
+            point.x = e.X;
+            point.y = e.Y;
             try
             {
-                MovieDspc.DirectShow.MenuControl.SelectAtPosition(p2);
+                MovieDspc.DirectShow.MenuControl.SelectAtPosition(point);
             }
             catch (Exception) { }
         }
@@ -1225,12 +1224,12 @@ namespace LORRETOR.DSPC.Facade.Players
         {
             if (!IsMenuActive()) return;
 
-            tagPOINT p2;
-            p2.x = e.X;
-            p2.y = e.Y;
+            tagPOINT point;
+            point.x = e.X;
+            point.y = e.Y;
             try
             {
-                MovieDspc.DirectShow.MenuControl.ActivateAtPosition(p2);
+                MovieDspc.DirectShow.MenuControl.ActivateAtPosition(point);
             }
             catch (Exception) { }
         }

@@ -269,38 +269,38 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 			if (disp == null)
 				return null;
 
-			object obj2 = null;
-			disp.GetObjectParam(id, ref obj2);
-			return obj2 as IMediaStreams3;
+			object collection = null;
+			disp.GetObjectParam(id, ref collection);
+			return collection as IMediaStreams3;
 		}
 
 		private bool IsAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int type = 0;
-			paramDisp.GetLongParam(0x3001, ref type);
-			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((type2 == _MediaStreamType.mediaAc3Audio) || (type2 == _MediaStreamType.mediaMpeg2Audio) || (type2 == _MediaStreamType.mediaAnalogAudio));
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
+			_MediaStreamType mediaStreamType = (_MediaStreamType)type;
+			return ((mediaStreamType == _MediaStreamType.mediaAc3Audio) || (mediaStreamType == _MediaStreamType.mediaMpeg2Audio) || (mediaStreamType == _MediaStreamType.mediaAnalogAudio));
 		}
 
 		private bool IsVideoStream(IGetSetParamDisp paramDisp)
 		{
 			int type = 0;
-			paramDisp.GetLongParam(0x3001, ref type);
-			_MediaStreamType type2 = (_MediaStreamType)type;
-			return ((((type2 == _MediaStreamType.mediaMpeg2Video) || (type2 == _MediaStreamType.mediaMpeg4AvcVideo)) || (type2 == _MediaStreamType.mediaMpeg4Video)) || (type2 == _MediaStreamType.mediaAnalogVideo));
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref type);
+			_MediaStreamType mediaStreamType = (_MediaStreamType)type;
+			return ((((mediaStreamType == _MediaStreamType.mediaMpeg2Video) || (mediaStreamType == _MediaStreamType.mediaMpeg4AvcVideo)) || (mediaStreamType == _MediaStreamType.mediaMpeg4Video)) || (mediaStreamType == _MediaStreamType.mediaAnalogVideo));
 		}
 
 		private int GetAudioType(IGetSetParamDisp paramDisp)
 		{
 			int audioType = 0;
-			paramDisp.GetLongParam(0x3021, ref audioType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamAudioType, ref audioType);
 			return audioType;
 		}
 
 		private int GetAudioStream(IGetSetParamDisp paramDisp)
 		{
 			int streamType = 0;
-			paramDisp.GetLongParam(0x3001, ref streamType);
+			paramDisp.GetLongParam((int)_MediaStreamProperty.propMediaStreamType, ref streamType);
 			return streamType;
 		}
         #endregion

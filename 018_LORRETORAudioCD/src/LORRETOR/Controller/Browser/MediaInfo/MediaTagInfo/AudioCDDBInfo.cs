@@ -81,8 +81,7 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
             try
             {
                 // Only the first character is used, lowercased, so "D" and "D:" both give 'd'.
-                string tmp = drive.Substring(0, 1).ToLower();
-                cdDriveLetters = tmp.ToCharArray();
+                cdDriveLetters = drive.Substring(0, 1).ToLower().ToCharArray();
             }
             catch {} // drive is not guaranteed to have a letter, and continues without a cd drivel letter.
 
@@ -269,9 +268,9 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
                     {
                         // Entries pair with FreeDB tracks by their position in the listing, not by
                         // file name.
-                        AudioTrackInfo AudioTrackInfo = CreateAudioTrackinfo(songPath, TrackNumber, cdEntry);
+                        AudioTrackInfo trackInfo = CreateAudioTrackinfo(songPath, TrackNumber, cdEntry);
 
-                        cdTrackInfo.Add(AudioTrackInfo);
+                        cdTrackInfo.Add(trackInfo);
 
                         TrackNumber++;
                     }
