@@ -88,7 +88,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 				// The cache is static and keyed by file name, so every panel with the same name
 				// shares one bitmap for the life of the process. If loading fails, the message
 				// goes to the console and the current background stays.
-				bmp = (Bitmap)(imageTable[fileName] as Bitmap);
+				bmp = imageTable[fileName] as Bitmap;
 				if (bmp == null)
 				{
 					string path = fileName;
