@@ -1128,7 +1128,7 @@ namespace BraviVia.PMC.Settings
             if(maxDuration < newValue)
                 newValue = maxDuration;
 
-            numericMaxDuration.Value = (decimal)newValue;
+            numericMaxDuration.Value = newValue;
             sliderTimeshift.Value = newValue;
 
             // The displayed size uses the current quality. The stored Timeshift.MaxFilesize below
