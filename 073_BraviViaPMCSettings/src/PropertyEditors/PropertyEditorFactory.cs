@@ -16,7 +16,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 				return new BoolPropertyEditor(property);
 			// A string property gets a selection editor only if it has PossibleValues. Other types
 			// return null, meaning no editor.
-			if(property.ValueType == typeof(string) && (object[])property.PossibleValues != null)
+			if(property.ValueType == typeof(string) && property.PossibleValues != null)
 				return new StringSelectionPropertyEditor(property);
 			return null;
 		}

@@ -70,7 +70,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			int maxLength = 0;
 			int index = 0;
 			// PossibleValues must be an object array whose elements are strings.
-			foreach (string item in (object [])property.PossibleValues)
+			foreach (string item in property.PossibleValues)
 			{
 				TranslatedListViewItem listItem = new TranslatedListViewItem(item);
 
@@ -186,7 +186,7 @@ namespace BraviVia.PMC.Settings.PropertyEditors
 			if (_property.PossibleValues != null)
 			{
 				int index = 0;
-				foreach (string item in (object [])_property.PossibleValues)
+				foreach (string item in _property.PossibleValues)
 				{
 					TranslatedListViewItem listItem = new TranslatedListViewItem(item);
 
