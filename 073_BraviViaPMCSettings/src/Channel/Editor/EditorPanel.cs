@@ -1006,7 +1006,7 @@ namespace BraviVia.PMC.Settings.Channel.Editor
 			bool anyRemovable   = false;
 			bool anyExportable  = false;
 
-			System.Windows.Forms.TreeView tvListView = listView20051 as System.Windows.Forms.TreeView; // not accessible in design time
+			System.Windows.Forms.TreeView tvListView = listView20051; // not accessible in design time
 
 			// check list name for export component
 			if (tvListView.SelectedNode != null) 
