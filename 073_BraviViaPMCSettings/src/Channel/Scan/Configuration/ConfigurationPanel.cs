@@ -242,7 +242,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.Configuration
 					galrozaPanelSettings2.HasOutline = true;
 					galrozaPanelSettings2.Size = new System.Drawing.Size(296, 100);
 					galrozaPanelSettings2.Name = "galrozaPanelSettings.GroupBox";
-					galrozaPanelSettings2.OutlineColor = System.Drawing.Color.FromArgb(((System.Byte)(144)), ((System.Byte)(145)), ((System.Byte)(153)));
+					galrozaPanelSettings2.OutlineColor = System.Drawing.Color.FromArgb(144, 145, 153);
 					galrozaPanelSettings2.OutlineWidth = 1F;
 					galrozaPanelSettings2.RescaleMode = false;
 					galrozaPanelSettings2.TabIndex = 7;
