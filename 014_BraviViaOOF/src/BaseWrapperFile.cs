@@ -203,7 +203,7 @@ namespace BraviVia.OOF
                         object objVal = null;
                         // If the Type attribute is missing, indexing it returns null and this
                         // throws. Any other Type value sets the property to null.
-                        if (((XmlNode)attrNode.Attributes["Type"]).Value == "Array")
+                        if (attrNode.Attributes["Type"].Value == "Array")
                         {
                             objVal = ReadArray(attrNode);
                         }
@@ -215,7 +215,7 @@ namespace BraviVia.OOF
                     else if (attr.Type == PersistentAttributeType.IndexedArray)
                     {
                         object objVal = null;
-                        if (((XmlNode)attrNode.Attributes["Type"]).Value == "IndexedArray")
+                        if (attrNode.Attributes["Type"].Value == "IndexedArray")
                         {
                             objVal = ReadIndexedArray(attrNode);
                         }
