@@ -85,7 +85,7 @@ namespace BraviVia.OOF
 		{
 			foreach(IPersistenceManager pm in _persistenceManager)
 			{
-				((ITransactionObject)pm).Commit();
+				pm.Commit();
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace BraviVia.OOF
 		{
 			foreach(IPersistenceManager pm in _persistenceManager)
 			{
-				((ITransactionObject)pm).Rollback();
+				pm.Rollback();
 			}
 		}
 	}
