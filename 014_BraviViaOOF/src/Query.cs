@@ -174,7 +174,7 @@ namespace BraviVia.OOF
       catch ( Exception ) { }
 
       // execute parser
-      return new QueryParser().Execute ( (IQuery) this );
+      return new QueryParser().Execute ( this );
     }
 
     public QueryEvaluateMethod QueryEvaluateMethod
