@@ -350,7 +350,7 @@ namespace Elreno.Spezi.Controls
         /// checked.
         /// </summary>
         public Animator4CheckableControls(ICheckableAnimatedControl aControl)
-            : base(aControl as IAnimatedControl)
+            : base(aControl)
         {
             framesChecked = new System.Drawing.Image[0];
             theControl = aControl;
