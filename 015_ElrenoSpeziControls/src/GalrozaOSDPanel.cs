@@ -54,9 +54,9 @@ namespace Elreno.Spezi.Controls
 		public void AttachOsdManager(int id, object manager)
 		{
 			// Attaching the same id again, or a null manager, is ignored.
-			if(osdManagerId == (int)id || manager == null)
+			if(osdManagerId == id || manager == null)
 				return;
-			osdManagerId = (int)id;
+			osdManagerId = id;
 			osdManager = (IOsdClient)manager;
 			SetOSDImage();
 		}
