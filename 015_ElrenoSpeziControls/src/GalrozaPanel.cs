@@ -84,9 +84,9 @@ namespace Elreno.Spezi.Controls
 			get { return cursorFile; }
 			set
 			{
-				cursorFile = (string)value;
+				cursorFile = value;
 				loader.Load( cursorFile );
-				Cursor = (Cursor)loader.Cursor;
+				Cursor = loader.Cursor;
 			}
 		}
 		[Category("Elreno")]
