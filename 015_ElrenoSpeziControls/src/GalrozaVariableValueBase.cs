@@ -44,7 +44,7 @@ namespace Elreno.Spezi.Controls
 			{
 				// Reassigning the current image is ignored so it is not disposed while still in
 				// use.
-				if((object)value == (object)image)
+				if(value == image)
 					return;
 
 				ControlsHelper.DisposeImage( image, ref imageMainIsDisposable );
