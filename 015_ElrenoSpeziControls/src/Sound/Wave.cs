@@ -136,7 +136,7 @@ namespace Elreno.Spezi.Controls.Sound
 			// stream.
 			uint bytesLeft = (uint) (reader.BaseStream.Length - reader.BaseStream.Position);
 
-			if (bufferSize > (long) bytesLeft) thisBufferSize = bytesLeft;
+			if (bufferSize > bytesLeft) thisBufferSize = bytesLeft;
 
 			MMSYSERR rc = waveHeader[0].Read(reader, thisBufferSize);
 
@@ -227,7 +227,7 @@ namespace Elreno.Spezi.Controls.Sound
 
 		public uint NumDevices()
 		{
-			return (uint) WinMM.WaveOutGetNumDevs();
+			return WinMM.WaveOutGetNumDevs();
 		}
 
 		public MMSYSERR GetDeviceName(uint deviceId, ref string prodName)
