@@ -21,7 +21,7 @@ namespace BraviVia.PMC.Base.EPG
 
         public static EPGEntry GetEPGEntry(Channel channel, DateTime time)
         {
-            return GetEPGEntry((QueryResultCallback)null, channel, time);
+            return GetEPGEntry(null, channel, time);
         }
 
         public static EPGEntry GetEPGEntry(QueryResultCallback callback, Channel channel, DateTime time)
