@@ -34,7 +34,7 @@ namespace Elreno.Spezi.Controls.ScrollBar
 				if (vert != null)
 				{
 					Controls.Remove(vert);
-					((System.ComponentModel.Component) vert).Dispose();
+					vert.Dispose();
 					vert = null;
 				}
 				if (control != null)
