@@ -74,7 +74,7 @@ namespace Elreno.Spezi.Controls.ListBox.CompoundItem
 				return;
 			}
 			// With an empty model nothing is drawn, not even the state background.
-			if(((Controls.GalrozaListBox)list).Model.Count == 0)
+			if(list.Model.Count == 0)
 				return;
 			args.Graphics.DrawImage(
 				args.StateContext.Image,	
@@ -97,8 +97,8 @@ namespace Elreno.Spezi.Controls.ListBox.CompoundItem
 			if(list == null)
 				return Size.Empty;
 			return new Size(
-				(int)((float)scale.Width * (float)list.ItemDesignedSize.Width),
-				(int)((float)scale.Height * (float)list.ItemDesignedSize.Height));
+				(int)(scale.Width * list.ItemDesignedSize.Width),
+				(int)(scale.Height * list.ItemDesignedSize.Height));
 		}
 
 		#endregion
