@@ -210,7 +210,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image checked.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageChecked {
       get { return theList.ImageChecked; }
       set { theList.ImageChecked = value; }
@@ -221,7 +221,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image checked disabled.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageCheckedDisabled {
       get { return theList.ImageCheckedDisabled; }
       set { theList.ImageCheckedDisabled = value; }
@@ -232,7 +232,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image checked mouse over.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageCheckedMouseOver {
       get { return theList.ImageCheckedMouseOver; }
       set { theList.ImageCheckedMouseOver = value; }
@@ -243,7 +243,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image checked down.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageCheckedDown {
       get { return theList.ImageCheckedDown; }
       set { theList.ImageCheckedDown = value; }
@@ -254,7 +254,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image mouse over.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageMouseOver {
       get { return theList.ImageMouseOver; }
       set { theList.ImageMouseOver = value; }
@@ -265,7 +265,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image down.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageDown {
       get { return theList.ImageDown; }
       set { theList.ImageDown = value; }
@@ -276,7 +276,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image normal.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageNormal {
       get { return theList.ImageNormal; }
       set { theList.ImageNormal = value; }
@@ -287,7 +287,7 @@ namespace Elreno.Spezi.Controls {
     /// </summary>
     /// <value>The image disabled.</value>
     [Category("Elreno")]
-    [DefaultValue((string)null)]
+    [DefaultValue(null)]
     public Image ImageDisabled {
       get { return theList.ImageDisabled; }
       set { theList.ImageDisabled = value; }
@@ -886,7 +886,7 @@ namespace Elreno.Spezi.Controls {
       // on the same Graphics.
       GraphicsState state = gfx.Save();
       if ((rectangle.Y != 0) | (rectangle.X != 0)) {
-        gfx.TranslateTransform((float)rectangle.X, (float)rectangle.Y);
+        gfx.TranslateTransform(rectangle.X, rectangle.Y);
         rectangle.Y = rectangle.X = 0;
       }
 
