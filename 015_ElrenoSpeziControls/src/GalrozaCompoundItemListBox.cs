@@ -73,7 +73,7 @@ namespace Elreno.Spezi.Controls
 			int height = coordenadas.Y;
 			// A column takes its vertical extent from its line and only its horizontal extent from
 			// the caller.
-			System.Drawing.RectangleF dims = new System.Drawing.RectangleF((float)left, (float)top, (float)width, (float)height);
+			System.Drawing.RectangleF dims = new System.Drawing.RectangleF(left, top, width, height);
 			if (columnType == ColumnType.StringColumn)
 			{
 				return this.itemDescriptor.AddSubItem(new StringDescriptor(dims, getterName, getterObject));
