@@ -257,8 +257,8 @@ namespace Elreno.Spezi.Controls
             // With no original size recorded (RescaleMode off), the scale is 1 and the configured
             // location and size are used as given; e.g. original width 100 and current width 150
             // give scaleX 1.5.
-            float scaleX = this.originalSize.Width == 0 ? 1 : (float)this.Width / this.originalSize.Width;
-            float scaleY = this.originalSize.Height == 0 ? 1 : (float)this.Height / this.originalSize.Height;
+            float scaleX = this.originalSize.Width == 0 ? 1 : this.Width / this.originalSize.Width;
+            float scaleY = this.originalSize.Height == 0 ? 1 : this.Height / this.originalSize.Height;
 
             // Origin is floored and size ceiled so the scaled area never shrinks below the scaled
             // design area.
