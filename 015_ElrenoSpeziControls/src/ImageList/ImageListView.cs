@@ -171,7 +171,7 @@ namespace Elreno.Spezi.Controls.ImageList
 			// At least one column, so a very narrow list never divides by zero.
 			if(colCount==0)
 				colCount=1;
-			int tileW = (int)w/colCount;
+			int tileW = w/colCount;
 			base.TileSize = new Size(
 				tileW,
 				tileW

@@ -68,8 +68,8 @@ namespace Elreno.Spezi.Controls.ImageList
 				if (ds > 1)
 				{
 					double sf = System.Math.Sqrt(ds);
-					w = (int)((double)w / sf);
-					h = (int)((double)h / sf);
+					w = (int)(w / sf);
+					h = (int)(h / sf);
 				}
 
 				// When no shrink was needed, the loaded bitmap is kept as it is; otherwise the
