@@ -478,7 +478,7 @@ namespace BraviVia.PMC.Base.MediaItems
 		private void MediaPlaylistToObject(Playlist playlist, MediaPlaylist item)
 		{
 			long start = System.DateTime.Now.Ticks;
-			MediaPlaylist mediaItem = item as MediaPlaylist;
+			MediaPlaylist mediaItem = item;
 			if(null == mediaItem)
 			{
 				return;
