@@ -214,8 +214,7 @@ namespace BraviVia.PMC.Base.Remote {
             keyMsgTable.Add((Keys)'9', IRCMessage.Num_9);
             keyMsgTable.Add((Keys)'0', IRCMessage.Num_0);
 
-            // The cast is redundant here, since Keys.Escape is already a key code.
-            keyMsgTable.Add((Keys)Keys.Escape, IRCMessage.BrowserBack);
+            keyMsgTable.Add(Keys.Escape, IRCMessage.BrowserBack);
             keyMsgTable.Add((Keys)'.', IRCMessage.Del);
 
             keyMsgTable.Add((Keys)'x', IRCMessage.A);
