@@ -125,7 +125,7 @@ namespace BraviVia.PMC.Base.Settings
             IPersistenceManager pm = BasePersistenceManager.GetPersistenceManagerForObject(typeof(SettingsDescriptor));
             if (pm != null)
             {
-                ((ITransactionObject)pm).Rollback();
+                pm.Rollback();
                 this._settingsDescriptors = pm.SelectAll();
             }
         }
@@ -149,7 +149,7 @@ namespace BraviVia.PMC.Base.Settings
                         settingsDescriptor.Create();
                     }
                 }
-                ((ITransactionObject)pm).Commit();
+                pm.Commit();
             }
         }
 
