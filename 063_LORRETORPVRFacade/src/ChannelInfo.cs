@@ -315,7 +315,7 @@ namespace LORRETOR.PVR.Facade
 			get
 			{
 				BraviVia.PMC.Base.MediaItems.Channel aChannel =
-					channelDescriptor.Channel as Channel;
+					channelDescriptor.Channel;
 				
 				if (aChannel == null)
 				{
@@ -380,7 +380,7 @@ namespace LORRETOR.PVR.Facade
 					    return string.Empty;
 					
 					PvrLanguageItem pvrLanguageItem = 
-						channelPlayerFacade.GetActiveLanguage() as PvrLanguageItem;
+						channelPlayerFacade.GetActiveLanguage();
 
 					if (pvrLanguageItem == null)
 					{
