@@ -80,7 +80,7 @@ namespace LORRETOR.PVR.Facade
             videoControl = aVideoControl;
             // The video control is set as player allocator before the channel list and the facades
             // are created.
-            PlayerProcess.Instance.PlayerAllocator = (IPlayerAllocator)videoControl;
+            PlayerProcess.Instance.PlayerAllocator = videoControl;
             PlayerProcess.Instance.PlayerClosed += new EventHandler(OnPlayerClosed);
             PlayerProcess.Instance.PlayerDeactivated += new EventHandler(OnPlayerDeactivated);
             PlayerProcess.Instance.PlayerActivated += new EventHandler(OnPlayerActivated);
