@@ -259,7 +259,7 @@ namespace LORRETOR.PVR.Facade
       dump = String.Empty;
       for (int i=8; i<characters.Length; i++)
       {
-        dump += ((TeletextChar) characters[i]).WideChar;
+        dump += characters[i].WideChar;
         // The break is written after the character whose index is a multiple of 40. Because the
         // loop starts at 8, the first line of the dump holds 33 cells (8..40) rather than 40.
         if (i%40 == 0)
