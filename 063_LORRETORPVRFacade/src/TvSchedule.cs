@@ -38,9 +38,7 @@ namespace LORRETOR.PVR.Facade
 			this.GenreID			= anEPGEntry.GenreID;
 			this.ShortDescription	= anEPGEntry.ShortDescription;
 			this.Title				= anEPGEntry.Title;
-			// The cast throws InvalidCastException if the entry is not an
-			// AbstractPersistentObject.
-			this.objectID			= ((AbstractPersistentObject)anEPGEntry).ObjectID;
+			this.objectID			= anEPGEntry.ObjectID;
 		}
 
 		public TvSchedule()
