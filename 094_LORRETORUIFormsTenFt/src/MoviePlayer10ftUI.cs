@@ -101,7 +101,7 @@ namespace LORRETOR.UI.Forms.TenFt
       }
       catch (EmptyPlaylistException)
       {
-        SkinedMessageBox.ShowOkDialog((IWin32Window)GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_MOVIES_TO_BE_PLAYED_FOUND"), MessageBoxIconType.Information);
+        SkinedMessageBox.ShowOkDialog(GetPanel(), LanguageManager.GetInstance().GetString("MSG_NO_MOVIES_TO_BE_PLAYED_FOUND"), MessageBoxIconType.Information);
       }
       catch (Exception exc)
       {
