@@ -165,12 +165,12 @@ namespace LORRETOR.UI.Forms.TenFt
 			// controller is bound to the channel player's active player.
 			base.InitPlayback();
 
-			((ChannelPlayerController)TvControllerInstance).SwitchToChannel(null);
+			TvControllerInstance.SwitchToChannel(null);
 
 			// Teletext is decoded from whichever player is active after the switch above, so this
 			// call has to follow it.
 			TvControllerInstance.Teletext.SetActivePlayer(
-				((ChannelPlayerController) TvControllerInstance).ActivePlayer);
+				TvControllerInstance.ActivePlayer);
 		}
         
 		#endregion
