@@ -46,7 +46,7 @@ namespace BraviVia.PMC.Plugins.PVR
             // Only IPC messages with the "ComponentMessage." prefix reach ReceiveIPCMessage.
             this._ipcMessageFilter = new PMC.Base.IPC.IPCMessageFilter("ComponentMessage.", this._ipcMessageHandler);
 
-            ((PMC.Base.IPC.IPCMessageManager)PMC.Base.EventManager.Instance).AddFilter(this._ipcMessageFilter);
+            PMC.Base.EventManager.Instance.AddFilter(this._ipcMessageFilter);
 			// Runs after the filter is installed, so announcements sent during registration are
 			// not missed.
 			RegisterAllPvrComponents();
