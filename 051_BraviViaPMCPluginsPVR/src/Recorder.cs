@@ -943,8 +943,8 @@ namespace BraviVia.PMC.Plugins.PVR
                 recordingResult.ResultPath = (this.RecorderConfig.Destination as DVDRecordingDeviceDestination).TargetPath;
             }
 
-            recordingResult.StartTime = (DateTime)(new DateTime(_startTime));
-            recordingResult.EndTime = (DateTime)(new DateTime(_endTime));
+            recordingResult.StartTime = new DateTime(_startTime);
+            recordingResult.EndTime = new DateTime(_endTime);
             recordingResult.Create();
             recordingResult.Commit();
         }
