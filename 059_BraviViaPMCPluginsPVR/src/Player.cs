@@ -581,7 +581,7 @@ namespace BraviVia.PMC.Plugins.PVR
 				// this when the request has lower priority than the current playback. The
 				// exception is rethrown so the caller sees the refusal.
 				try {
-					((ComponentGroup)this.PvrComponent.Group).Send(new ChannelChangeRequest(this.PvrComponent, channel, channelDescriptor, PvrComponentPriority.Normal));
+					this.PvrComponent.Group.Send(new ChannelChangeRequest(this.PvrComponent, channel, channelDescriptor, PvrComponentPriority.Normal));
 				}
 				catch (Exception ex) {
 					PTrace.D2(PTraceConfig.PlayerTraceModule, "ChannelChange denied (" + ex.Message + ")");
