@@ -842,7 +842,7 @@ namespace BraviVia.PMC.Plugins.PVR.SettingsUI
 
 		// -- Signal metering --
 
-		Player Player { get { return _editor != null ? ((PvrChannelDescriptorEditor)_editor).PvrComponent.Player as Player : null; } }
+		Player Player { get { return _editor != null ? _editor.PvrComponent.Player as Player : null; } }
 
 		private void UpdateTuner()
 		{
