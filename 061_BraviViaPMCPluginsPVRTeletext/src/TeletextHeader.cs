@@ -37,7 +37,7 @@ namespace BraviVia.PMC.Plugins.PVR.Teletext
                 }
                 // The code is the char value minus 32, e.g. 'A' (65) gives 33 and a space gives 0.
                 // nCount must not exceed strStatus.Length, otherwise indexing throws.
-                ttchr.Code = ((int)strStatus[nPos] - 32);
+                ttchr.Code = (strStatus[nPos] - 32);
                 ++nPos;
             }
         }
