@@ -117,7 +117,7 @@ namespace BraviVia.PMC.Plugins.Record
 						{
 							try
 							{
-								defaultRecorderDescriptorID = (string)PmcSettingsManager.GetInstance().GetProperty("Capture.DefaultDevice");
+								defaultRecorderDescriptorID = PmcSettingsManager.GetInstance().GetProperty("Capture.DefaultDevice");
 							}
 							catch {}
 						}
