@@ -112,6 +112,26 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void BackslashBeforeLetterStoredInDatabaseLoadedAgainUnchanged()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			IWrapper wrapper = Wrapper("ado");
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(wrapper);
+			pm.PrepareStorage();
+			Pet pet = (Pet)pm.CreateObject();
+			pet.PetName = "C:\\new\\tom's\\rex\nline";
+			pet.Create();
+			pet.Commit();
+
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(wrapper);
+			Assert.Equal("C:\\new\\tom's\\rex\nline", ((Pet)pm.SelectWithObjectID(pet.ObjectID)).PetName);
+		}
+
+		[Fact]
 		public void ArrayWithEmptyItemSavedAndLoadedAgain()
 		{
 			BasePersistenceManager.RemoveAllPersistenceManager();

@@ -369,14 +369,18 @@ namespace BraviVia.OOF
 
         private static string StringFromSQL(string str)
         {
-            // These replacements reverse StringToSQL. The backslash marker is restored last, so an
-            // escaped backslash followed by n reads back as a backslash and n, not as a newline.
-            str = str.Replace("\\n", "\n");
-            str = str.Replace("\\r", "\r");
-            str = str.Replace("\\t", "\t");
-            str = str.Replace("\\@\"", "'");
-            str = str.Replace("\\@\\", "\\");
-            return str;
+            // These replacements reverse StringToSQL. The text is first cut at each escaped
+            // backslash, so an escaped backslash followed by n reads back as a backslash and n, not
+            // as a newline.
+            string[] parts = str.Split(new string[] { "\\@\\" }, StringSplitOptions.None);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = parts[i].Replace("\\n", "\n");
+                parts[i] = parts[i].Replace("\\r", "\r");
+                parts[i] = parts[i].Replace("\\t", "\t");
+                parts[i] = parts[i].Replace("\\@\"", "'");
+            }
+            return string.Join("\\", parts);
         }
 
         /// <summary>
