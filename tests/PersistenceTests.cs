@@ -185,5 +185,14 @@ namespace MediaCenter.Tests
 			puppy.Commit();
 			Assert.Equal(1, query.Execute().Count);
 		}
+
+		[Fact]
+		public void OrWithAlwaysTrueOperandCompilesToTrue()
+		{
+			IQueryExpression age = new QueryExpressionEqual("Age", 4);
+			Assert.Equal("true", new QueryExpressionOr(new QueryExpressionTrue(), age).SourceCode);
+			Assert.Equal("true", new QueryExpressionOr(age, new QueryExpressionTrue()).SourceCode);
+			Assert.Equal(((ICompilableQueryExpression)age).SourceCode, new QueryExpressionAnd(new QueryExpressionTrue(), age).SourceCode);
+		}
 	}
 }

@@ -18,14 +18,13 @@ namespace BraviVia.OOF
 		}
 
 		/// <summary>
-		/// Returns null rather than "true", so And and Or parents treat this operand as absent, not
-		/// as a constant.
+		/// Or parents short-circuit on this literal and And parents drop it.
 		/// </summary>
 		public string SourceCode
 		{
 			get
 			{
-				return null;
+				return "true";
 			}
 		}
 	}
