@@ -239,6 +239,23 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void SystemInfoPageShowsAGraphicsMemoryOfTwoGigabytes()
+		{
+			TestFiles.InOwnDomain(SystemInfoPageShowsAGraphicsMemoryOfTwoGigabytesInItsDomain);
+		}
+
+		static void SystemInfoPageShowsAGraphicsMemoryOfTwoGigabytesInItsDomain()
+		{
+			SettingsForm form = SettingsWindow();
+			Control page = Select(form, "SysInfo").Page;
+			Hashtable values = (Hashtable)page.GetType().GetField("propValues", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			values["AdapterRAM"] = "2147483648"; // as WMI gives a 2 GB card's memory, an unsigned 32-bit value
+			page.GetType().GetMethod("DisplayVideoSection", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+			Assert.StartsWith(string.Format("Graphics memory: {0} GB", 2.048), page.Controls.Find("labelGraphicMem", true)[0].Text);
+			form.Dispose();
+		}
+
+		[Fact]
 		public void ChannelScannedBeforeOpensInTheEditorDialogAfterARestart()
 		{
 			TestFiles.InOwnDomain(ChannelScannedInItsDomain);

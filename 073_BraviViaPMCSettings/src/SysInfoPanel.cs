@@ -928,7 +928,7 @@ namespace BraviVia.PMC.Settings {
             string Adapter = (string)propValues["AdapterRAM"];
             // This local hides the mc field, so the CPU clock used by DisplaySummary is untouched.
             // The integer divisions by 1024 turn 268435456 into 256.
-            double mc = Convert.ToInt32(Adapter) / 1024 / 1024;
+            double mc = Convert.ToUInt32(Adapter) / 1024 / 1024;
             graphicMem = mc;
             string graphicVendor = (string)propValues["Description"];
             string installedDrivers = (string)propValues["InstalledDisplayDrivers"];
