@@ -202,6 +202,25 @@ namespace MediaCenter.Tests
 			XmlThemeManager.Load(Theme.GlobalInstance, Path.Combine(dir, "App.xml"), true);
 			Assert.Equal(Color.Navy, Theme.GlobalInstance.GetObject(typeof(Color), "TrayTest"));
 		}
+
+		[Fact]
+		public void TrayMessageBoxPutsItsButtonsBelowALongMessage()
+		{
+			TestFiles.InOwnDomain(TrayMessageBoxPutsItsButtonsBelowALongMessageInItsDomain);
+		}
+
+		static void TrayMessageBoxPutsItsButtonsBelowALongMessageInItsDomain()
+		{
+			BraviVia.PMC.Tools.PMCSIcon.MessageBox mb = new BraviVia.PMC.Tools.PMCSIcon.MessageBox(); // as Show makes it: no check box
+			mb.MessageText = "The recording could not be deleted, because the file is still open in another program. Close the program that plays or copies it, wait until the recorder has finished writing to the disk, and then try to delete the recorded show once more from this menu."; // four lines
+			mb.ShowCheckBox = false;
+			mb.Show();
+			Application.DoEvents();
+			Control message = mb.Controls.Find("labelMessage", true)[0];
+			Assert.True(message.Height > 3 * 13);
+			Assert.True(mb.Controls.Find("buttonYes", true)[0].Top >= message.Bottom);
+			mb.Dispose();
+		}
 		[Fact]
 		public void TrayMenuListsUpcomingAndMissedTasksAndRecordedShows()
 		{

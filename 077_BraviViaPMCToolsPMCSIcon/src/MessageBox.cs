@@ -315,9 +315,9 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			if (textHeight > height)
 				height = textHeight;
 
+			y += height + innerMargin;
 			if (ShowCheckBox)
 			{
-				y += height + innerMargin;
 				checkBoxShowMessageBox.Location = new Point(x, y);
 				int checkBoxWidthMax = width - 20;
 				// Rough width estimate of 8 pixels per character plus 30 for the box, capped at
