@@ -89,6 +89,28 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void CaptionBoxesPaintTheirImages()
+		{
+			System.Reflection.Assembly controls = typeof(Elreno.Spezi.Controls.Frame.ICaptionBoxes).Assembly;
+			System.Func<Color, object> box = c => System.Activator.CreateInstance(
+				controls.GetType("Elreno.Spezi.Controls.Frame.BoxImages"), Solid(c, 8, 8), Solid(c, 8, 8), Solid(c, 8, 8));
+			Elreno.Spezi.Controls.Frame.ICaptionBoxes boxes = (Elreno.Spezi.Controls.Frame.ICaptionBoxes)System.Activator.CreateInstance(
+				controls.GetType("Elreno.Spezi.Controls.Frame.DefaultCaptionBoxes"), box(Color.Red), box(Color.Lime), box(Color.Blue), box(Color.Yellow));
+			boxes.AdjustRectangles(200);
+			Size button = SystemInformation.CaptionButtonSize;
+			int right = 200 - SystemInformation.FrameBorderSize.Width - button.Width / 2, y = button.Height / 2;
+			Bitmap bmp = new Bitmap(200, button.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				boxes.Paint(g, FormWindowState.Normal);
+			Assert.Equal(Color.Yellow.ToArgb(), bmp.GetPixel(right, y).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(right - button.Width, y).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(right - 2 * button.Width, y).ToArgb());
+			using (Graphics g = Graphics.FromImage(bmp))
+				boxes.Paint(g, FormWindowState.Maximized);
+			Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(right - button.Width, y).ToArgb());
+		}
+
+		[Fact]
 		public void SkinImageTilesARectangleAwayFromTheOrigin()
 		{
 			BraviVia.Spezi.Themes.ImageRenderer renderer = new BraviVia.Spezi.Themes.ImageRenderer();

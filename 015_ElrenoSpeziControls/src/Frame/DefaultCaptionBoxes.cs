@@ -40,6 +40,14 @@ namespace Elreno.Spezi.Controls.Frame
 		private bool			maximizeOver = false;
 		// true if the close box has the mouse over their
 		private bool			closeOver = false;
+
+		public DefaultCaptionBoxes(BoxImages min, BoxImages max, BoxImages restore, BoxImages close)
+		{
+			this.min = min;
+			this.max = max;
+			this.restore = restore;
+			this.close = close;
+		}
 		#region ICaptionBoxes Members
 		#region Events
 		/// <summary>
@@ -173,8 +181,7 @@ namespace Elreno.Spezi.Controls.Frame
 		public void Paint(Graphics gfx, FormWindowState windowState)
 		{
 
-			// All four images are fetched up front, so min, restore, close and max must be set
-			// before Paint or this throws.
+			// All four images are fetched up front, from the boxes given to the constructor.
 			Image minImage		= min.GetImageToDraw(minimizeOver, minimizeDown);
 			Image restoreImage = restore.GetImageToDraw(maximizeOver, maximizeDown);
 			Image closeImage	= close.GetImageToDraw(closeOver, closeDown);
