@@ -93,10 +93,11 @@ namespace Elreno.Spezi.Controls.Sound
 			// Assumes a canonical 44-byte header, so any extra chunks are counted as sample data.
 			dataLength = (uint) (reader.BaseStream.Length - 44);
 
-			// 0 means the whole file goes in one buffer. Otherwise half the requested size is
+			// 0, or a size whose half is smaller than the sound, means the whole file goes in one
+			// buffer, as only that one header is ever queued. Otherwise half the requested size is
 			// used, rounded up to whole blocks. Example: 1000 with BlockAlign 4 gives 500, and
 			// 1002 with BlockAlign 4 gives 501, rounded to 504.
-			if (bufferSize == 0) this.bufferSize = (int) dataLength;
+			if (bufferSize == 0 || bufferSize / 2 < dataLength) this.bufferSize = (int) dataLength;
 			else this.bufferSize = bufferSize / 2;
 
 			if (this.bufferSize % waveFormat.BlockAlign != 0)
