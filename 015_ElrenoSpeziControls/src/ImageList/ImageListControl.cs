@@ -237,6 +237,8 @@ namespace Elreno.Spezi.Controls.ImageList
 			int yPos = this.ClientRectangle.Bottom-35;
 			listView.Location = new Point(0,0);
 			listView.Size = new Size(this.Width,yPos);
+			// Setting the image size again fits the tiles to the list's new width.
+			listView.ImageSize = listView.ImageSize;
 
 			galrozaSlider1.Location = new Point(listView.Location.X,listView.Location.Y+listView.Height+2);
 			galrozaButton1.Location = new Point(galrozaButton1.Location.X,listView.Location.Y+listView.Height+2);
