@@ -156,5 +156,34 @@ namespace MediaCenter.Tests
 				server.Stop();
 			}
 		}
+
+		/// <summary>A disc whose first read fails is read again, not given the tracks of the disc before it.</summary>
+		[Fact]
+		public void NewDiscReadAgainAfterAFailedRead()
+		{
+			string work = TestFiles.NewFolder();
+			string drive = Path.Combine(work, "d:");
+			Directory.CreateDirectory(drive);
+			symlink("d:", work + "/d:\\");
+			Cda(drive, 1, 0, 15000);
+			Cda(drive, 2, 15000, 15000);
+			string previous = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = work;
+			try
+			{
+				LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo.AudioCd cd = new LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo.AudioCd();
+				Assert.Equal(2, cd.GetInfo("d:").Length);
+				Directory.Move(drive, Path.Combine(work, "first")); // the next disc goes in
+				Directory.CreateDirectory(drive);
+				File.WriteAllBytes(Path.Combine(drive, "Track01.cda"), new byte[20]); // its table not yet readable
+				Assert.ThrowsAny<ArgumentException>(() => cd.GetInfo("d:"));
+				Cda(drive, 1, 0, 15000);
+				Assert.Equal(1, cd.GetInfo("d:").Length);
+			}
+			finally
+			{
+				Environment.CurrentDirectory = previous;
+			}
+		}
 	}
 }

@@ -24,16 +24,15 @@ namespace LORRETOR.Controller.Browser.MediaInfo.MediaTagInfo
 			{
 				return AudioCd.lastCDInfo;
 			}
-			// The serial is stored before the read, so if GetInfo throws, the next call with the
-			// same disc returns the previous cached array.
-			AudioCd.lastCdSerialNumber = cdSerialNumber;
 
 			AudioCDDBInfo tags = null;
-			// Close runs whether or not the read succeeds.
+			// Close runs whether or not the read succeeds. The serial is stored only after the read,
+			// so if GetInfo throws, the next call with the same disc reads it again.
 			try
 			{
 				tags = new AudioCDDBInfo();
 				AudioCd.lastCDInfo = tags.GetInfo(drive);
+				AudioCd.lastCdSerialNumber = cdSerialNumber;
 				return AudioCd.lastCDInfo;
 			}
 			finally
