@@ -252,5 +252,19 @@ namespace MediaCenter.Tests
 			Assert.Equal(0x101, ((TeletextMenuItem)index.Items[0]).Page);
 			Assert.Equal("200 - Sport", ((TeletextMenuItem)menu.Items[1]).Name.TrimEnd());
 		}
+
+		[Fact]
+		public void FacadeCharacterKeepsTheDecodedSizes()
+		{
+			byte[] rows = new TestTeletext().NewPage(0x100);
+			TestTeletext.Text(rows, 40, "\x0EW\x0DH"); // double width, then double height
+			TeletextPage page = new TeletextPage(0x100, 1);
+			new TeletextParser(new TeletextCharSet()).Decode(rows, 0, page);
+			LORRETOR.PVR.Facade.TeletextChar wide = new LORRETOR.PVR.Facade.TeletextChar(), high = new LORRETOR.PVR.Facade.TeletextChar();
+			wide.Set(page.Characters[41]);
+			high.Set(page.Characters[43]);
+			Assert.Equal(new[] { true, false, true }, new[] { wide.DoubleWidth, wide.DoubleHeight, wide.LineDoubleHeight });
+			Assert.Equal(new[] { false, true, true }, new[] { high.DoubleWidth, high.DoubleHeight, high.LineDoubleHeight });
+		}
 	}
 }

@@ -548,8 +548,8 @@ namespace LORRETOR.PVR.Facade {
         foregroundColor  = ch.ForegroundColor;
         backgroundColor  = ch.BackgroundColor;
         isUnderline      = ch.Underline;
-        isLineDoubleHeight = ch.DoubleHeight;
-        isDoubleHeight     = ch.DoubleWidth;
+        isLineDoubleHeight = ch.LineDoubleHeight;
+        isDoubleHeight     = ch.DoubleHeight;
         isDoubleWidth      = ch.DoubleWidth;
         isVisible          = ch.Visible;
         isConceal          = ch.Conceal;
