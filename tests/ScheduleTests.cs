@@ -181,6 +181,17 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void TaskEndBeforeItsStartIsRejected()
+		{
+			SchedulerRecordTask task = new SchedulerRecordTask();
+			task.StartTime = Evening;
+			task.EndTime = Evening.AddMinutes(90);
+			Assert.Equal(TimeSpan.FromMinutes(90), task.Duration);
+			task.EndTime = Evening.AddHours(-1);
+			Assert.Equal(TimeSpan.FromMinutes(90), task.Duration);
+		}
+
+		[Fact]
 		public void RecorderProcessFollowsItsCommandMessages()
 		{
 			TestFiles.InOwnDomain(RecorderProcessFollowsItsCommandMessagesInItsDomain);

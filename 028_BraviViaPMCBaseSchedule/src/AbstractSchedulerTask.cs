@@ -113,9 +113,8 @@ namespace BraviVia.PMC.Base.Schedule
 				DateTime old = EndTime;
 				if (value != old)
 				{
-					// This compares the current EndTime, not the new value. A value earlier than
-					// StartTime therefore still produces a negative Duration.
-					if (EndTime >= StartTime)
+					// A value earlier than StartTime is rejected, so Duration never turns negative.
+					if (value >= StartTime)
 					{
 						// EndTime has no field of its own, so setting it only changes Duration.
 						// Example: StartTime 20:00 and value 21:30 give a Duration of 1:30.
