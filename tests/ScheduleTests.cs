@@ -250,6 +250,60 @@ namespace MediaCenter.Tests
 			}
 		}
 
+		/// <summary>A player that only tells its state, for the player allocator to sort.</summary>
+		class StatePlayer : BraviVia.PMC.Base.Player.IPlayer
+		{
+			public BraviVia.PMC.Base.Player.PlayerState State;
+			public StatePlayer(BraviVia.PMC.Base.Player.PlayerState state) { State = state; }
+			public BraviVia.PMC.Base.Player.PlayerCapabilities GetCapabilities(object o) { return 0; }
+			public BraviVia.PMC.Base.Player.PlayerState PlayerState { get { return State; } }
+			public string Name { get { return State.ToString(); } }
+			public object CurrentObject { get { return null; } }
+			public bool CanAccept(object o) { return true; }
+			public void PreparePlayer(object o) { }
+			public void ActivatePlayer() { }
+			public void DeactivatePlayer() { }
+			public void ShutdownPlayer() { }
+			public void Play(object o) { }
+			public void Stop() { }
+			public void Pause() { }
+			public void SkipForward() { }
+			public void SkipBackward() { }
+			public TimeCode Position { get { return null; } set { } }
+			public TimeCode PositionMinimum { get { return null; } }
+			public TimeCode PositionMaximum { get { return null; } }
+			public TimeCode Duration { get { return null; } }
+			public TimeCode DurationMinimum { get { return null; } }
+			public TimeCode DurationMaximum { get { return null; } }
+			public event EventHandler PlayerInterrupted;
+			public event BraviVia.PMC.Base.Player.PlayerEventHandler PlayerEnding;
+			public event BraviVia.PMC.Base.Player.PlayerEventHandler PlaybackSkipped;
+			public event EventHandler PlayerPrepared;
+			public event EventHandler PlayerClosed;
+			public event EventHandler PlayerStateChanged;
+			public event EventHandler CurrentObjectChanged;
+		}
+
+		[Fact]
+		public void PlayerAllocatorDropsBusyOrIdlePlayersAsNamed()
+		{
+			TestFiles.InOwnDomain(PlayerAllocatorDropsBusyOrIdlePlayersAsNamedInItsDomain);
+		}
+
+		static void PlayerAllocatorDropsBusyOrIdlePlayersAsNamedInItsDomain()
+		{
+			StatePlayer idle = new StatePlayer(BraviVia.PMC.Base.Player.PlayerState.Idle);
+			StatePlayer playing = new StatePlayer(BraviVia.PMC.Base.Player.PlayerState.Playing);
+			PluginManager.Instance.AddComponent(idle);
+			PluginManager.Instance.AddComponent(playing);
+			BraviVia.LORRETOR.Base.Player.PlayerAllocatorHelper free = new BraviVia.LORRETOR.Base.Player.PlayerAllocatorHelper();
+			free.RemoveBusyPlayers(false);
+			Assert.Same(idle, Assert.Single(free.Players));
+			BraviVia.LORRETOR.Base.Player.PlayerAllocatorHelper busy = new BraviVia.LORRETOR.Base.Player.PlayerAllocatorHelper();
+			busy.RemoveIdlePlayers(false);
+			Assert.Same(playing, Assert.Single(busy.Players));
+		}
+
 		delegate bool Condition();
 
 		static bool Wait(Condition condition)

@@ -102,10 +102,9 @@ namespace BraviVia.LORRETOR.Base.Player
 			if ( _players == null )
 				return;
 
-			// Keeps busy players and drops idle ones, the reverse of RemoveIdlePlayers below.
 			for ( int i = 0; i < _players.Count; )
 			{
-				if ( !IsIdle( _players[i] as IPlayer, includeComponentGroups ) )
+				if ( IsIdle( _players[i] as IPlayer, includeComponentGroups ) )
 					i++;
 				else
 					_players.RemoveAt( i );
@@ -124,7 +123,7 @@ namespace BraviVia.LORRETOR.Base.Player
 
 			for ( int i = 0; i < _players.Count; )
 			{
-				if ( IsIdle( _players[i] as IPlayer, includeComponentGroups ) )
+				if ( !IsIdle( _players[i] as IPlayer, includeComponentGroups ) )
 					i++;
 				else
 					_players.RemoveAt( i );
