@@ -93,6 +93,21 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void GenreHoldsItsParentGenre()
+		{
+			TestFiles.InOwnDomain(GenreHoldsItsParentGenreInItsDomain);
+		}
+
+		static void GenreHoldsItsParentGenreInItsDomain()
+		{
+			Genre jazz = new Genre(), bebop = new Genre();
+			jazz.Name = "Jazz";
+			bebop.ParentGenre = jazz;
+			Assert.Same(jazz, bebop.ParentGenre);
+			Assert.Null(jazz.ParentGenre);
+		}
+
+		[Fact]
 		public void ChannelsStoredAliasedAndFoundAgain()
 		{
 			TestFiles.InOwnDomain(StoreAliasAndFindAgain);

@@ -88,6 +88,8 @@ namespace BraviVia.PMC.Base.MediaItems
 		#region constructors
 		public Genre() : base()
 		{
+			_parentGenreCAT = new GenreCAT();
+			AddComplexAttribute(_parentGenreCAT);
 		}
 		#endregion
 
