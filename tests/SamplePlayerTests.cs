@@ -239,8 +239,13 @@ namespace MediaCenter.Tests
 			Assert.Same(dvbt.Player, player);
 			Assert.Same(MainAppEntry.PlayerWindow, ((Control)player).Parent);
 			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			PlayerProcess.Instance.RemovePlaybackObject(channel); // as a failed channel switch does; added again, the player is followed again
+			PlayerProcess.Instance.AddPlaybackObject(channel);
+			int changes = 0;
+			PlayerProcess.Instance.PlayerStateChanged += delegate { changes++; };
 			((Button)Field(controls, "buttonPause")).PerformClick();
 			Assert.Equal(PlayerState.Paused, player.PlayerState);
+			Assert.NotEqual(0, changes);
 			((Button)Field(controls, "buttonPlay")).PerformClick();
 			Assert.Equal(PlayerState.Playing, player.PlayerState);
 			((Button)Field(controls, "buttonStop")).PerformClick();

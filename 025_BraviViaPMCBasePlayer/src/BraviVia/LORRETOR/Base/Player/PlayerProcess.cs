@@ -82,8 +82,8 @@ namespace BraviVia.LORRETOR.Base.Player
 			S.D2(PTraceConfig.DefaultTraceModule, "ActivatePlayer: " + (player==null ? "<none>" : player.ToString()));
 
 			// Repeated activation of the same player is ignored, so it is not subscribed twice to
-			// PlayerStateChanged. Passing null clears the remembered player, so the next non-null
-			// player is always activated.
+			// PlayerStateChanged. Passing null, or deactivating the remembered player, clears it,
+			// so the next non-null player is always activated.
 			if (_lastPlayerActivated == player)
 			{
 				S.D2(PTraceConfig.DefaultTraceModule, "skipped cause already activated");
@@ -115,6 +115,8 @@ namespace BraviVia.LORRETOR.Base.Player
 				return;
 
 			player.DeactivatePlayer();
+			if (_lastPlayerActivated == player)
+				_lastPlayerActivated = null;
 			// Removing a new delegate works because delegates compare equal by target and method.
 			// The same applies to player_CurrentObjectChanged in RemovePlaybackObject.
 			player.PlayerStateChanged -= new EventHandler(player_PlayerStateChanged);
