@@ -160,6 +160,29 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void ListBoxBorderStyleFramesOnlyThatListBox()
+		{
+			Form form = new Form();
+			form.Show();
+			KeyList plain = new KeyList();
+			KeyList framed = new KeyList();
+			foreach (KeyList list in new[] { plain, framed })
+			{
+				list.Width = 100;
+				list.Items.Add("Item");
+				form.Controls.Add(list);
+			}
+			framed.BorderStyle = BorderStyle.FixedSingle;
+			plain.Height = framed.Height = 65;
+			Assert.Equal(plain.Height + 2, framed.Height);
+			Assert.Equal(new Point(0, 0), plain.GetItemRectangle(0).Location);
+			Assert.Equal(new Point(1, 1), framed.GetItemRectangle(0).Location);
+			Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), Pixel(plain, 90, 0));
+			Assert.NotEqual(Color.FromArgb(240, 240, 240).ToArgb(), Pixel(framed, 90, 0));
+			form.Close();
+		}
+
+		[Fact]
 		public void TreeViewExpandsInItsScrollContainer()
 		{
 			Form form = new Form();

@@ -479,6 +479,7 @@ namespace BraviVia.BaseControls
 		private SelectionMode m_SelectionMode = SelectionMode.One;
 		private DrawMode m_DrawMode = DrawMode.OwnerDrawFixed;
 		private BorderStyle m_BorderStyle = BorderStyle.None;
+		private Margins m_BorderMargins = null;
 		private int m_ItemHeight = 13;
 		private bool m_bIntegralHeight = true;
 		private ObjectCollection m_ListItems;
@@ -622,7 +623,7 @@ namespace BraviVia.BaseControls
 
 			// A renderer is guaranteed here, because InitializeDefaultRenderer either finds the
 			// shared default or creates it.
-			m_ScrollManager.DisplayMargin = m_Renderer.Margins;
+			m_ScrollManager.DisplayMargin = Margins;
 
 			int cy = ClientRectangle.Height;
 			// Scroll steps are only set once the control has a height, so LargeChange is never set
@@ -715,9 +716,11 @@ namespace BraviVia.BaseControls
 						"GalrozaListBox does not support BorderStyle.Fixed3D" );
 				}
 				m_BorderStyle = value;
-				// A single border is drawn as a one-pixel margin on each side. These margins also
-				// feed SetBoundsCore and the scroll display margin.
-				Renderer.Margins = ( m_BorderStyle == BorderStyle.None ) ?
+				// A single border is drawn as a one-pixel margin on each side. The renderer may be
+				// shared with other list boxes, so these margins are kept here and lent to it only
+				// while it lays out or draws this one. They also feed SetBoundsCore and the scroll
+				// display margin.
+				m_BorderMargins = ( m_BorderStyle == BorderStyle.None ) ?
 					new Margins( 0, 0, 0, 0 ) : new Margins( 1, 1, 1, 1 );
 				ResetRenderer();
 			}
@@ -1008,8 +1011,18 @@ namespace BraviVia.BaseControls
 
 		public Rectangle GetItemRectangle( int nItem )
 		{
-			Rectangle rcItem = Renderer.GetItemRectangle(
+			IListBoxRenderer renderer = Renderer;
+			Margins mShared = renderer.Margins;
+			if ( m_BorderMargins != null )
+			{
+				renderer.Margins = m_BorderMargins;
+			}
+			Rectangle rcItem = renderer.GetItemRectangle(
 				DisplayRectangle, Items, nItem );
+			if ( m_BorderMargins != null )
+			{
+				renderer.Margins = mShared;
+			}
 
 			// The renderer lays items out unscrolled, so the scroll offset is applied here. A
 			// negative Y means the item lies above the visible area.
@@ -1071,7 +1084,16 @@ namespace BraviVia.BaseControls
 		{
 			IListBoxRenderer renderer = Renderer;
 
+			Margins mShared = renderer.Margins;
+			if ( m_BorderMargins != null )
+			{
+				renderer.Margins = m_BorderMargins;
+			}
 			renderer.Draw( e, ClientRectangle, State, Opacity );
+			if ( m_BorderMargins != null )
+			{
+				renderer.Margins = mShared;
+			}
 			
 			Rectangle vp = m_ScrollManager.DisplayRectangle;
 			int t = vp.Top;
@@ -1553,7 +1575,7 @@ namespace BraviVia.BaseControls
 		{
 			get
 			{
-				return Renderer.Margins;
+				return ( m_BorderMargins != null ) ? m_BorderMargins : Renderer.Margins;
 			}
 		}
 
