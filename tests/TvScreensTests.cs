@@ -167,6 +167,37 @@ namespace MediaCenter.Tests
 		}
 
 		/// <summary>
+		/// The TV player palette's info button opens the DVB channel info panel, whose signal strength and quality bars
+		/// sit in their labels' rows, beside them, as the values of the rows above do.
+		/// </summary>
+		[Fact]
+		public void ChannelInfoPanelPutsItsSignalBarsBesideTheirLabels()
+		{
+			TestFiles.InOwnDomain(ChannelInfoPanelPutsItsSignalBarsBesideTheirLabelsInItsDomain);
+		}
+
+		static void ChannelInfoPanelPutsItsSignalBarsBesideTheirLabelsInItsDomain()
+		{
+			string u;
+			using (MainForm main = Home(out u))
+			{
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find(PaletteManager.GetInstance().GetPlayerPalette(typeof(ChannelPlayerPalette)).GetPanel(), "infoButton"), new object[] { EventArgs.Empty });
+				ControllerTests.Pump(300);
+				Control panel = Assert.IsAssignableFrom<TvDvbChannelInfo2ftUI>(PmcForm.MainForm.FloatingContainerManager.GetForm(typeof(TvDvbtChannelInfo2ftUI))).GetPanel();
+				Control value = Find(panel, "tvDvbTeletextPidTextControl");
+				foreach (string row in new[] { "SignalStrength", "SignalQuality" })
+				{
+					Control label = Find(panel, "tvDvb" + row + "Label"), bar = Find(panel, "tvDvb" + row + "Slider");
+					Assert.InRange(bar.Top + bar.Height / 2, label.Top, label.Bottom); // its row
+					Assert.InRange(bar.Left, label.Right, value.Right); // beside its label, where the rows above show their values
+				}
+				Assert.Null(MainProgramTests.Unhandled);
+				Assert.Null(box);
+			}
+		}
+
+		/// <summary>
 		/// With a second card free, the TV player's picture-in-picture key (REPEAT) opens a picture playing a channel on
 		/// that card, while the main picture stays on the first card; a double click on the picture swaps the two, after
 		/// which a click on either is one click on it.

@@ -652,9 +652,11 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalStrengthSlider.ImageCursorFocused = null;
 			this.tvDvbSignalStrengthSlider.ImageTick = null;
 			this.tvDvbSignalStrengthSlider.IntervalBounds = new System.Drawing.Rectangle(10, 0, 130, 30);
+			this.tvDvbSignalStrengthSlider.Location = new System.Drawing.Point(216, 248);
 			this.tvDvbSignalStrengthSlider.Min = 0;
 			this.tvDvbSignalStrengthSlider.Max = 6;
 			this.tvDvbSignalStrengthSlider.Name = "tvDvbSignalStrengthSlider";
+			this.tvDvbSignalStrengthSlider.Size = new System.Drawing.Size(128, 23);
 			this.tvDvbSignalStrengthSlider.TabIndex = 0;
 			this.tvDvbSignalStrengthSlider.TabStop = false;
 			// 
@@ -672,9 +674,11 @@ namespace LORRETOR.UI.Forms
 			this.tvDvbSignalQualitySlider.ImageCursorFocused = null;
 			this.tvDvbSignalQualitySlider.ImageTick = null;
 			this.tvDvbSignalQualitySlider.IntervalBounds = new System.Drawing.Rectangle(10, 0, 130, 30);
+			this.tvDvbSignalQualitySlider.Location = new System.Drawing.Point(216, 272);
 			this.tvDvbSignalQualitySlider.Min = 0;
 			this.tvDvbSignalQualitySlider.Max = 6;
 			this.tvDvbSignalQualitySlider.Name = "tvDvbSignalQualitySlider";
+			this.tvDvbSignalQualitySlider.Size = new System.Drawing.Size(128, 23);
 			this.tvDvbSignalQualitySlider.TabIndex = 0;
 			this.tvDvbSignalQualitySlider.TabStop = false;
 			// 
