@@ -355,5 +355,35 @@ namespace MediaCenter.Tests
 				Assert.Null(box);
 			}
 		}
+
+		/// <summary>
+		/// The teletext key on the TV player shows the page over the picture, which keeps the page refreshing; leaving the
+		/// player for the main menu takes teletext off and stops the refresh.
+		/// </summary>
+		[Fact]
+		public void LeavingTheTvPlayerStopsItsTeletext()
+		{
+			TestFiles.InOwnDomain(LeavingTheTvPlayerStopsItsTeletextInItsDomain);
+		}
+
+		static void LeavingTheTvPlayerStopsItsTeletextInItsDomain()
+		{
+			string u;
+			using (MainForm main = Home(out u))
+			{
+				Assert.IsType<TvPlayer2ftUI>(Press(Keys.F5));
+				LORRETOR.Controller.Tv.TeletextController teletext = ControllerManager.GetInstance().CreateTvController().Teletext;
+				FieldInfo refresh = typeof(LORRETOR.Controller.Tv.TeletextController).GetField("refreshPageTimer", BindingFlags.NonPublic | BindingFlags.Instance);
+				Press(Keys.F6);
+				Assert.Equal(LORRETOR.Controller.Tv.TeletextDisplayMode.TransparentOverTv, teletext.TeletextDisplayMode);
+				Assert.NotNull(refresh.GetValue(teletext));
+				FormSwitchingController.GetInstance().SwitchToForm(MappedAction.ACTION_HOME_2FT);
+				Assert.IsType<Main2ftUI>(FormSwitchingController.GetInstance().CurrentForm);
+				Assert.Equal(LORRETOR.Controller.Tv.TeletextDisplayMode.None, teletext.TeletextDisplayMode);
+				Assert.Null(refresh.GetValue(teletext));
+				Assert.Null(MainProgramTests.Unhandled);
+				Assert.Null(box);
+			}
+		}
 	}
 }

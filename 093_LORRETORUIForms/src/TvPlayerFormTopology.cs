@@ -123,15 +123,15 @@ namespace LORRETOR.UI.Forms
       TvController tvcontroller = channelPlayerController as TvController;
       if (tvcontroller != null)
       {
+        // Forcing the mode to None raises OnTeletextDisplayModeChanged while handlers are still
+        // attached, so the teletext OSD, the teletext window and the navigator are closed before
+        // the overlay is torn down.
+        tvcontroller.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
         tvcontroller.Teletext.PageChanged -= new TeletextPageChangedEventHandler(OnTeletextPageChanged);
         tvcontroller.Teletext.TeletextDisplayModeChanged -= new EventHandler(OnTeletextDisplayModeChanged);
         tvcontroller.Teletext.GetContainerIdForPlayer = null;
         tvcontroller.Teletext.GetMainPlayerInfo = null;
         tvcontroller.Teletext.GetCurrentPlayerInfo = null;
-        // Forcing the mode to None raises OnTeletextDisplayModeChanged while handlers are still
-        // attached, so the teletext OSD, the teletext window and the navigator are closed before
-        // the overlay is torn down.
-        tvcontroller.Teletext.TeletextDisplayMode = TeletextDisplayMode.None;
 
         if (OsdOverlay != null)
         {
@@ -1169,11 +1169,22 @@ namespace LORRETOR.UI.Forms
 
     private void CloseTeletextNavigator()
     {
+      // While the main window closes, its floating windows are already gone with their manager.
+      if (PmcForm.MainForm.FloatingContainerManager == null)
+      {
+        return;
+      }
+
       PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextNavigator2ftUI));
     }
 
     private void CloseTeletextPlayerWindow()
     {
+        if (PmcForm.MainForm.FloatingContainerManager == null)
+        {
+          return;
+        }
+
         PmcForm.MainForm.FloatingContainerManager.CloseDialog(typeof(TeletextPlayer2ftUI));
     }
 
