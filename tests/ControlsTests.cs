@@ -89,6 +89,28 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void CaptionBoxesPaintTheirImages()
+		{
+			System.Reflection.Assembly controls = typeof(Elreno.Spezi.Controls.Frame.ICaptionBoxes).Assembly;
+			System.Func<Color, object> box = c => System.Activator.CreateInstance(
+				controls.GetType("Elreno.Spezi.Controls.Frame.BoxImages"), Solid(c, 8, 8), Solid(c, 8, 8), Solid(c, 8, 8));
+			Elreno.Spezi.Controls.Frame.ICaptionBoxes boxes = (Elreno.Spezi.Controls.Frame.ICaptionBoxes)System.Activator.CreateInstance(
+				controls.GetType("Elreno.Spezi.Controls.Frame.DefaultCaptionBoxes"), box(Color.Red), box(Color.Lime), box(Color.Blue), box(Color.Yellow));
+			boxes.AdjustRectangles(200);
+			Size button = SystemInformation.CaptionButtonSize;
+			int right = 200 - SystemInformation.FrameBorderSize.Width - button.Width / 2, y = button.Height / 2;
+			Bitmap bmp = new Bitmap(200, button.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				boxes.Paint(g, FormWindowState.Normal);
+			Assert.Equal(Color.Yellow.ToArgb(), bmp.GetPixel(right, y).ToArgb());
+			Assert.Equal(Color.Lime.ToArgb(), bmp.GetPixel(right - button.Width, y).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(right - 2 * button.Width, y).ToArgb());
+			using (Graphics g = Graphics.FromImage(bmp))
+				boxes.Paint(g, FormWindowState.Maximized);
+			Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(right - button.Width, y).ToArgb());
+		}
+
+		[Fact]
 		public void SkinImageTilesARectangleAwayFromTheOrigin()
 		{
 			BraviVia.Spezi.Themes.ImageRenderer renderer = new BraviVia.Spezi.Themes.ImageRenderer();
@@ -135,6 +157,29 @@ namespace MediaCenter.Tests
 			Assert.Equal("item12", rows.SelectedItem);
 			model.Remove("item1");
 			Assert.Equal("item12", rows.SelectedItem);
+		}
+
+		[Fact]
+		public void ListBoxBorderStyleFramesOnlyThatListBox()
+		{
+			Form form = new Form();
+			form.Show();
+			KeyList plain = new KeyList();
+			KeyList framed = new KeyList();
+			foreach (KeyList list in new[] { plain, framed })
+			{
+				list.Width = 100;
+				list.Items.Add("Item");
+				form.Controls.Add(list);
+			}
+			framed.BorderStyle = BorderStyle.FixedSingle;
+			plain.Height = framed.Height = 65;
+			Assert.Equal(plain.Height + 2, framed.Height);
+			Assert.Equal(new Point(0, 0), plain.GetItemRectangle(0).Location);
+			Assert.Equal(new Point(1, 1), framed.GetItemRectangle(0).Location);
+			Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), Pixel(plain, 90, 0));
+			Assert.NotEqual(Color.FromArgb(240, 240, 240).ToArgb(), Pixel(framed, 90, 0));
+			form.Close();
 		}
 
 		[Fact]

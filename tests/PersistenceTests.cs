@@ -112,6 +112,26 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void BackslashBeforeLetterStoredInDatabaseLoadedAgainUnchanged()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			IWrapper wrapper = Wrapper("ado");
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(wrapper);
+			pm.PrepareStorage();
+			Pet pet = (Pet)pm.CreateObject();
+			pet.PetName = "C:\\new\\tom's\\rex\nline";
+			pet.Create();
+			pet.Commit();
+
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(wrapper);
+			Assert.Equal("C:\\new\\tom's\\rex\nline", ((Pet)pm.SelectWithObjectID(pet.ObjectID)).PetName);
+		}
+
+		[Fact]
 		public void ArrayWithEmptyItemSavedAndLoadedAgain()
 		{
 			BasePersistenceManager.RemoveAllPersistenceManager();
@@ -164,6 +184,15 @@ namespace MediaCenter.Tests
 			puppy.Create();
 			puppy.Commit();
 			Assert.Equal(1, query.Execute().Count);
+		}
+
+		[Fact]
+		public void OrWithAlwaysTrueOperandCompilesToTrue()
+		{
+			IQueryExpression age = new QueryExpressionEqual("Age", 4);
+			Assert.Equal("true", new QueryExpressionOr(new QueryExpressionTrue(), age).SourceCode);
+			Assert.Equal("true", new QueryExpressionOr(age, new QueryExpressionTrue()).SourceCode);
+			Assert.Equal(((ICompilableQueryExpression)age).SourceCode, new QueryExpressionAnd(new QueryExpressionTrue(), age).SourceCode);
 		}
 	}
 }
