@@ -176,7 +176,8 @@ namespace BraviVia.OOF {
     /// </summary>
     /// <returns>ArrayList aller Key-Objekten</returns>
     private ArrayList GetAllObjects() {
-      // CreateSubKey opens the key, creating it if absent; the keys opened here are not closed.
+      // CreateSubKey opens the type's key, creating it if absent; each object's key is only opened,
+      // so one deleted since the listing is skipped, not made again empty. The keys are not closed.
       RegistryKey regKey = _wrapper.RegKey.CreateSubKey(_wrapper.FullKeyName);
       if(regKey == null)
         return null;
@@ -189,7 +190,7 @@ namespace BraviVia.OOF {
       ArrayList reply = new ArrayList();
       for(int i=0; i<keyList.Length; i++) {
 				try {
-					RegistryKey objKey = regKey.CreateSubKey(keyList[i]);
+					RegistryKey objKey = regKey.OpenSubKey(keyList[i]);
 					if(objKey != null) {
 						// Zeitstempel
 						long timestamp = 0L;
