@@ -224,6 +224,7 @@ namespace MediaCenter.Tests
 			RecordingController recording = cm.CreateRecordingController();
 			recording.Initialize(ChannelMediaType.videoChannel);
 			IPMCEpgEntry film = (IPMCEpgEntry)shows[1];
+			string gone = null;
 			try
 			{
 				Assert.True(recording.ScheduleForRecording(film.CreateRecordingTaskItem()));
@@ -263,8 +264,17 @@ namespace MediaCenter.Tests
 			{
 				foreach (LORRETOR.PVR.Facade.PMCRecordingTaskItem i in new PMCRecordingTaskFolder(ChannelMediaType.videoChannel).Subitems)
 					if (i.DisplayName.Contains(u) && !i.IsInstantRecording) // the recorder may still write the instant one's result
+					{
+						gone = i.ObjectID.IDToString();
 						i.Abort(true);
+					}
 			}
+			// a deleted task's key back without its values, while the list's item still follows the task: the list is read again
+			string key = @"Software\Elreno Systems\PMC2\" + typeof(SchedulerRecordTask).FullName + @"\" + gone;
+			Registry.LocalMachine.CreateSubKey(key).Close();
+			tv.RefreshRecordingTasks();
+			Registry.LocalMachine.DeleteSubKeyTree(key);
+			tv.RefreshRecordingTasks();
 			cm.ReleaseController(typeof(TvController));
 		}
 

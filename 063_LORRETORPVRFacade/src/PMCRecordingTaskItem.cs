@@ -1095,7 +1095,17 @@ namespace LORRETOR.PVR.Facade
 				{
 					throw new InvalidInternalTaskException();
 				}
-				object taskObj = Query.GetSingleInstance(internalTask.ObjectID);
+				// The lookup reads this object's own task too, so the lock is held while it runs.
+				object taskObj;
+				Lock();
+				try
+				{
+					taskObj = Query.GetSingleInstance(internalTask.ObjectID);
+				}
+				finally
+				{
+					Unlock();
+				}
 				if (!(taskObj is SchedulerRecordTask))
 				{
 					Logger.GetLogger().Error("PropertyChanged event detected, but the object cannot be found in OOF. Ignoring it.");
