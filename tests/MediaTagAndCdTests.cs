@@ -103,14 +103,21 @@ namespace MediaCenter.Tests
 			File.WriteAllBytes(Path.Combine(folder, string.Format("Track{0:00}.cda", track)), cda);
 		}
 
-		[Fact]
-		public void DiscIdFromTheTrackTableAndTitlesFromFreeDb()
+		/// <summary>The drive folder "d:" in the work folder, where the tests write a disc's track files.</summary>
+		static string Drive(string work)
 		{
-			string work = TestFiles.NewFolder();
 			string drive = Path.Combine(work, "d:");
 			Directory.CreateDirectory(drive);
 			// Mono maps the backslash of "d:\\" when it opens a file but not when it lists a folder.
 			symlink("d:", work + "/d:\\");
+			return drive;
+		}
+
+		[Fact]
+		public void DiscIdFromTheTrackTableAndTitlesFromFreeDb()
+		{
+			string work = TestFiles.NewFolder();
+			string drive = Drive(work);
 			Cda(drive, 1, 0, 15000);
 			Cda(drive, 2, 15000, 15000);
 			Cda(drive, 3, 30000, 15000);
@@ -162,9 +169,7 @@ namespace MediaCenter.Tests
 		public void NewDiscReadAgainAfterAFailedRead()
 		{
 			string work = TestFiles.NewFolder();
-			string drive = Path.Combine(work, "d:");
-			Directory.CreateDirectory(drive);
-			symlink("d:", work + "/d:\\");
+			string drive = Drive(work);
 			Cda(drive, 1, 0, 15000);
 			Cda(drive, 2, 15000, 15000);
 			string previous = Environment.CurrentDirectory;
