@@ -273,7 +273,7 @@ namespace MediaCenter.Tests
 			string key = @"Software\Elreno Systems\PMC2\" + typeof(SchedulerRecordTask).FullName + @"\" + gone;
 			Registry.LocalMachine.CreateSubKey(key).Close();
 			tv.RefreshRecordingTasks();
-			Registry.LocalMachine.DeleteSubKeyTree(key);
+			Registry.LocalMachine.DeleteSubKeyTree(key, false); // the store may have removed it already
 			tv.RefreshRecordingTasks();
 			cm.ReleaseController(typeof(TvController));
 		}
