@@ -85,13 +85,17 @@ namespace BraviVia.OOF {
 
       try {
 				// herausfinden, ob sich was in der Registry getan hat
-				long lastUpdateTime = GetLastUpdateTime();
+				long lastUpdateTime;
+				lock(BaseWrapperWinReg.Sync)		// see there
+					lastUpdateTime = GetLastUpdateTime();
 				// -1 means the store timestamp could not be read, which forces a full scan every
 				// time.
 				if(lastUpdateTime == -1 || lastUpdateTime > _lastUpdateTime) {
 					_lastUpdateTime = lastUpdateTime;
 
-					ArrayList objects = GetAllObjects();			// Key-Objekte
+					ArrayList objects;
+					lock(BaseWrapperWinReg.Sync)
+						objects = GetAllObjects();			// Key-Objekte
 					if(objects != null && objects.Count > 0) {
 						// Every entry seen is taken off the watch list; whatever is left
 						// afterwards was not found and is reported as deleted.

@@ -19,6 +19,13 @@ namespace BraviVia.OOF
 		private IPersistentAttribute[] _attributes = null;
 
 		/// <summary>
+		/// Mono's registry gives the keys opened on one path one shared handle, and closing any of
+		/// them closes them all: the store's registry work (its watchers' scans too) runs one thread
+		/// at a time, so that no thread closes the key another is reading.
+		/// </summary>
+		internal static readonly object Sync = new object();
+
+		/// <summary>
 		/// Keeps the objects under HKEY_LOCAL_MACHINE.
 		/// </summary>
 		public BaseWrapperWinReg(Type classType, Type oidType, string keyName)
@@ -58,12 +65,15 @@ namespace BraviVia.OOF
 		/// </summary>
 		public string[] GetSubKeyNames()
 		{
-			RegistryKey key = _regKey.OpenSubKey(FullKeyName);
-			if (key == null)
-				return null;
-			string[] names = key.GetSubKeyNames();
-			key.Close();
-			return names;
+			lock (Sync)
+			{
+				RegistryKey key = _regKey.OpenSubKey(FullKeyName);
+				if (key == null)
+					return null;
+				string[] names = key.GetSubKeyNames();
+				key.Close();
+				return names;
+			}
 		}
 
 		/// <summary>
@@ -71,18 +81,21 @@ namespace BraviVia.OOF
 		/// </summary>
 		public void ConvertKey(string oldName, string newName)
 		{
-			RegistryKey key = _regKey.OpenSubKey(FullKeyName, true);
-			if (key == null)
-				return;
-			RegistryKey oldKey = key.OpenSubKey(oldName);
-			if (oldKey != null)
+			lock (Sync)
 			{
-				CopyKey(oldKey, key.CreateSubKey(newName));
-				oldKey.Close();
-				key.DeleteSubKeyTree(oldName);
+				RegistryKey key = _regKey.OpenSubKey(FullKeyName, true);
+				if (key == null)
+					return;
+				RegistryKey oldKey = key.OpenSubKey(oldName);
+				if (oldKey != null)
+				{
+					CopyKey(oldKey, key.CreateSubKey(newName));
+					oldKey.Close();
+					key.DeleteSubKeyTree(oldName);
+				}
+				key.Close();
+				SetLastUpdateTime();
 			}
-			key.Close();
-			SetLastUpdateTime();
 		}
 
 		private static void CopyKey(RegistryKey from, RegistryKey to)
@@ -114,28 +127,34 @@ namespace BraviVia.OOF
 
 		public override IPersistentObject SelectWithObjectID(IObjectID id)
 		{
-			RegistryKey key = _regKey.OpenSubKey(FullKeyName + "\\" + id.IDToString());
-			if (key == null)
-				return null;
-			IPersistentObject obj = ObjectFromKey(key, id.IDToString());
-			key.Close();
-			return obj;
+			lock (Sync)
+			{
+				RegistryKey key = _regKey.OpenSubKey(FullKeyName + "\\" + id.IDToString());
+				if (key == null)
+					return null;
+				IPersistentObject obj = ObjectFromKey(key, id.IDToString());
+				key.Close();
+				return obj;
+			}
 		}
 
 		public override ArrayList SelectAll()
 		{
-			ArrayList list = new ArrayList();
-			RegistryKey key = _regKey.OpenSubKey(FullKeyName);
-			if (key == null)
-				return list;
-			foreach (string name in key.GetSubKeyNames())
+			lock (Sync)
 			{
-				RegistryKey objKey = key.OpenSubKey(name);
-				list.Add(ObjectFromKey(objKey, name));
-				objKey.Close();
+				ArrayList list = new ArrayList();
+				RegistryKey key = _regKey.OpenSubKey(FullKeyName);
+				if (key == null)
+					return list;
+				foreach (string name in key.GetSubKeyNames())
+				{
+					RegistryKey objKey = key.OpenSubKey(name);
+					list.Add(ObjectFromKey(objKey, name));
+					objKey.Close();
+				}
+				key.Close();
+				return list;
 			}
-			key.Close();
-			return list;
 		}
 
 		private IPersistentObject ObjectFromKey(RegistryKey key, string name)
@@ -176,26 +195,29 @@ namespace BraviVia.OOF
 		public override void Update(IPersistentObject obj)
 		{
 			AdjustUpdateTime(obj);
-			RegistryKey key = _regKey.CreateSubKey(FullKeyName + "\\" + obj.ObjectID.IDToString());
-			foreach (PersistentAttributeWinReg attribute in GetAttributes())
+			lock (Sync)
 			{
-				if (attribute.Type == PersistentAttributeType.Array)
-					PersistentAttributeFileArray.SetArray(obj, attribute, key);
-				else if (attribute.Type == PersistentAttributeType.IndexedArray)
-					PersistentAttributeFileIndexedArray.SetArray(obj, attribute, key);
-				else
+				RegistryKey key = _regKey.CreateSubKey(FullKeyName + "\\" + obj.ObjectID.IDToString());
+				foreach (PersistentAttributeWinReg attribute in GetAttributes())
 				{
-					string val = attribute.GetValue(obj);
-					// a value not written must not keep an older one
-					if (val == null || (_skipEmptyValueWriting && val.Length == 0))
-						key.DeleteValue(attribute.Name, false);
+					if (attribute.Type == PersistentAttributeType.Array)
+						PersistentAttributeFileArray.SetArray(obj, attribute, key);
+					else if (attribute.Type == PersistentAttributeType.IndexedArray)
+						PersistentAttributeFileIndexedArray.SetArray(obj, attribute, key);
 					else
-						key.SetValue(attribute.Name, val);
+					{
+						string val = attribute.GetValue(obj);
+						// a value not written must not keep an older one
+						if (val == null || (_skipEmptyValueWriting && val.Length == 0))
+							key.DeleteValue(attribute.Name, false);
+						else
+							key.SetValue(attribute.Name, val);
+					}
 				}
+				key.SetValue("ObjectID", obj.ObjectID.IDToString());
+				key.Close();
+				SetLastUpdateTime();
 			}
-			key.SetValue("ObjectID", obj.ObjectID.IDToString());
-			key.Close();
-			SetLastUpdateTime();
 		}
 
 		public override void Delete(IPersistentObject obj)
@@ -205,12 +227,15 @@ namespace BraviVia.OOF
 
 		public override void Delete(IObjectID oid)
 		{
-			RegistryKey key = _regKey.OpenSubKey(FullKeyName, true);
-			if (key == null)
-				return;
-			key.DeleteSubKeyTree(oid.IDToString(), false);
-			key.Close();
-			SetLastUpdateTime();
+			lock (Sync)
+			{
+				RegistryKey key = _regKey.OpenSubKey(FullKeyName, true);
+				if (key == null)
+					return;
+				key.DeleteSubKeyTree(oid.IDToString(), false);
+				key.Close();
+				SetLastUpdateTime();
+			}
 		}
 
 		private void SetLastUpdateTime()
