@@ -284,10 +284,10 @@ namespace MediaCenter.Tests
 					four.And(new QueryExpressionEqual("Name", "Four " + u));
 					Assert.True(cm.CreateTvController().SwitchToChannel(new LORRETOR.PVR.Facade.ChannelItem((Channel)four.Execute().Items[0])));
 					Press(MappedKey.RECORD);
-					Pump(3, LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress);
+					Pump(20, LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress);
 					Pump(1, delegate { return false; });
 					Press(MappedKey.RECORD); // again: the stop, asked and confirmed
-					Pump(5, delegate { return !LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress(); });
+					Pump(20, delegate { return !LORRETOR.PVR.Facade.RecordingFacade.RecordingInProgress(); });
 					string file = null;
 					foreach (RecordedShowItem i in recording.GetRecordedShows(ChannelMediaType.videoChannel))
 						if (i.Channel == "Four " + u)

@@ -271,9 +271,11 @@ namespace MediaCenter.Tests
 			}
 			// a deleted task's key back without its values, while the list's item still follows the task: the list is read again
 			string key = @"Software\Elreno Systems\PMC2\" + typeof(SchedulerRecordTask).FullName + @"\" + gone;
-			Registry.LocalMachine.CreateSubKey(key).Close();
+			lock (BaseWrapperWinReg.Sync) // the store's threads open this key too
+				Registry.LocalMachine.CreateSubKey(key).Close();
 			tv.RefreshRecordingTasks();
-			Registry.LocalMachine.DeleteSubKeyTree(key, false); // the store may have removed it already
+			lock (BaseWrapperWinReg.Sync)
+				Registry.LocalMachine.DeleteSubKeyTree(key, false); // the store may have removed it already
 			tv.RefreshRecordingTasks();
 			cm.ReleaseController(typeof(TvController));
 		}

@@ -21,9 +21,10 @@ namespace BraviVia.OOF
 		/// <summary>
 		/// Mono's registry gives the keys opened on one path one shared handle, and closing any of
 		/// them closes them all: the store's registry work (its watchers' scans too) runs one thread
-		/// at a time, so that no thread closes the key another is reading.
+		/// at a time, so that no thread closes the key another is reading. Code that opens the store's
+		/// keys itself takes it too.
 		/// </summary>
-		internal static readonly object Sync = new object();
+		public static readonly object Sync = new object();
 
 		/// <summary>
 		/// Keeps the objects under HKEY_LOCAL_MACHINE.
