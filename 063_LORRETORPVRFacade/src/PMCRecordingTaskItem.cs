@@ -1095,16 +1095,18 @@ namespace LORRETOR.PVR.Facade
 				{
 					throw new InvalidInternalTaskException();
 				}
-				// The lookup reads this object's own task too, so the lock is held while it runs.
+				// The lookup syncs this object's own task, which raises a change again: the handler
+				// is off the task while it runs.
 				object taskObj;
-				Lock();
+				SchedulerRecordTask task = internalTask;
+				task.PropertyChange -= OnPropertyChanged;
 				try
 				{
-					taskObj = Query.GetSingleInstance(internalTask.ObjectID);
+					taskObj = Query.GetSingleInstance(task.ObjectID);
 				}
 				finally
 				{
-					Unlock();
+					task.PropertyChange += OnPropertyChanged;
 				}
 				if (!(taskObj is SchedulerRecordTask))
 				{
