@@ -468,24 +468,13 @@ static int WindowProcess(void *d, unsigned long w)
 	return pid > 0 ? pid : 0;
 }
 
-/* Whether the window is in the tree below top (the screen's for 0). */
-static int InTree(void *d, unsigned long top, unsigned long w)
-{
-	unsigned long *children;
-	unsigned i, count = Children(d, top, &children);
-	int found = 0;
-	for (i = 0; i < count && !found; i++)
-		found = children[i] == w || InTree(d, children[i], w);
-	if (children)
-		X(int, XFree, (void *))(children);
-	return found;
-}
-
-/* The window's process; its thread is not known here, so the answer is the process too (0: no window). */
+/* The window's process, asked of the X server in one request, so that a search sending to each window of the screen
+   takes one a window (a window closed meanwhile is its client's still, whose process finds no control for it and
+   answers 0); its thread is not known here, so the answer is the process too (0: none). */
 unsigned GetWindowThreadProcessId(void *hWnd, unsigned *processId)
 {
 	void *d = display();
-	unsigned pid = d && hWnd && InTree(d, 0, (unsigned long)hWnd) ? WindowProcess(d, (unsigned long)hWnd) : 0;
+	unsigned pid = d && hWnd ? WindowProcess(d, (unsigned long)hWnd) : 0;
 	if (processId)
 		*processId = pid;
 	return pid;
