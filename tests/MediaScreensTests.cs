@@ -129,7 +129,8 @@ namespace MediaCenter.Tests
 
 		/// <summary>
 		/// The folder picked in the dialog of the context menu's Open -> Folder... entry, whose first filter is the movies': of
-		/// its files the movie filter keeps the movie, which the 2ft movie player plays in its window.
+		/// its files the movie filter keeps the movie, which the 2ft movie player plays in its window. The dialog opened
+		/// again starts on that folder.
 		/// </summary>
 		[Fact]
 		public void MovieOfAFolderPlayed()
@@ -184,6 +185,12 @@ namespace MediaCenter.Tests
 				Assert.True(player.Position > 0);
 				Assert.Null(MainProgramTests.Unhandled);
 				ControllerManager.GetInstance().ReleaseController(player.GetType());
+				// the next Open -> Folder... dialog opens on the folder remembered, which stays selected when its tree's
+				// handle is made (as the dialog shows)
+				FolderSelect again = (FolderSelect)typeof(FolderOpenDialog).GetField("openFolderDlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(new FolderOpenDialog(SupportedMediaForBrowse.ALL));
+				Assert.NotEqual(IntPtr.Zero, again.Controls.Find("foldersTreeView", true)[0].Handle);
+				Assert.Equal(folder, again.SelectedPath);
+				again.Dispose();
 			}
 		}
 

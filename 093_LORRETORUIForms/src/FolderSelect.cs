@@ -438,10 +438,15 @@ namespace LORRETOR.UI.Forms
 			}
 			// Set before selecting so that any BeforeExpand raised while the node is brought into
 			// view does not clear and rebuild an ancestor's children, which would drop the node
-			// being selected. The flag is cleared again once the selection has been made.
+			// being selected. The flag is cleared again once the selection has been made; before the
+			// tree has its handle the node is brought into view only when the handle is made, and
+			// AfterSelect clears the flag then.
 			surpressBeforeExpandEvent = true;
 			foldersTreeView.SelectedNode = foundNode;
-			surpressBeforeExpandEvent = false;
+			if (foldersTreeView.IsHandleCreated)
+			{
+				surpressBeforeExpandEvent = false;
+			}
 		}
 
         private void UpdateFilterData()
