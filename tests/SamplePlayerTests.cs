@@ -239,6 +239,8 @@ namespace MediaCenter.Tests
 			Assert.Same(dvbt.Player, player);
 			Assert.Same(MainAppEntry.PlayerWindow, ((Control)player).Parent);
 			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			((PlayerEventHandler)Field(player, "PlaybackSkipped"))(player, new PlayerEventArgs(new Channel())); // as the player reports a channel it skipped that no item holds
+			Assert.Same(channel, PlayerProcess.Instance.CurrentObject);
 			PlayerProcess.Instance.RemovePlaybackObject(channel); // as a failed channel switch does; added again, the player is followed again
 			PlayerProcess.Instance.AddPlaybackObject(channel);
 			int changes = 0;

@@ -1128,9 +1128,10 @@ namespace BraviVia.LORRETOR.Base.Player
 		{
 			S.D2(PTraceConfig.DefaultTraceModule, "PlaybackSkipped " + sender.ToString());
 			// Removes only the item for this exact player and object pair, so other items held by
-			// the same player stay.
+			// the same player stay. An object that no item holds removes nothing.
 			PlaybackItem item = GetPlaybackItem(sender as IPlayer, args.Data);
-			RemovePlaybackObject(item);
+			if (item != null)
+				RemovePlaybackObject(item);
 			ActivatePlayer(this.Player);
 		}
 
