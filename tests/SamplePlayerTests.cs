@@ -263,6 +263,42 @@ namespace MediaCenter.Tests
 			MainAppEntry.PlayerWindow.Close();
 		}
 
+		/// <summary>A player that does nothing, or whose activation fails, as one whose display cannot be shown.</summary>
+		class QuietPlayer : System.Runtime.Remoting.Proxies.RealProxy
+		{
+			readonly bool _activationFails;
+			public QuietPlayer(bool activationFails) : base(typeof(IPlayer)) { _activationFails = activationFails; }
+			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
+			{
+				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
+				if (_activationFails && call.MethodName == "ActivatePlayer")
+					return new System.Runtime.Remoting.Messaging.ReturnMessage(new InvalidOperationException("no display"), call);
+				Type type = ((MethodInfo)call.MethodBase).ReturnType;
+				return new System.Runtime.Remoting.Messaging.ReturnMessage(type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null, null, 0, call.LogicalCallContext, call);
+			}
+		}
+
+		class Allocator : IPlayerAllocator
+		{
+			public IPlayer[] Players;
+			public IPlayer[] AllocatePlayer(object o) { return Players; }
+		}
+
+		[Fact]
+		public void PlayerWhoseActivationFailsLeavesNoItemAndTheNextPlayerTakesTheObject()
+		{
+			TestFiles.InOwnDomain(PlayerWhoseActivationFailsLeavesNoItemInItsDomain);
+		}
+
+		static void PlayerWhoseActivationFailsLeavesNoItemInItsDomain()
+		{
+			IPlayer fails = (IPlayer)new QuietPlayer(true).GetTransparentProxy();
+			IPlayer next = (IPlayer)new QuietPlayer(false).GetTransparentProxy();
+			PlayerProcess.Instance.PlayerAllocator = new Allocator { Players = new IPlayer[] { fails, next } };
+			PlayerProcess.Instance.AddPlaybackObject("movie.mpg");
+			Assert.Same(next, Assert.Single(PlayerProcess.Instance.Players));
+		}
+
 		static ArrayList Titles(Control control)
 		{
 			ArrayList titles = new ArrayList();

@@ -876,6 +876,9 @@ namespace BraviVia.LORRETOR.Base.Player
 					catch
 					{
 						// wenn player.PreparePlayer exception wirft, versuche nächsten Player
+						// An item already added, whose activation threw, is taken out again with its handlers.
+						if (_playbackObjects.Contains(playbackItem))
+							RemovePlaybackObject(playbackItem);
 						continue;
 					}
 					return;
