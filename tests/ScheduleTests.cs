@@ -192,6 +192,17 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void MonthlyTaskKeepsItsDayOfMonth()
+		{
+			SchedulerRecordTask task = new SchedulerRecordTask();
+			task.Type = SchedulerTaskType.Monthly;
+			task.StartTime = new DateTime(2020, 1, 31, 20, 0, 0);
+			task.EndTime = task.StartTime.AddHours(1);
+			DateTime next = task.GetNextRunTime(false);
+			Assert.Equal(Math.Min(31, DateTime.DaysInMonth(next.Year, next.Month)), next.Day);
+		}
+
+		[Fact]
 		public void RecorderProcessFollowsItsCommandMessages()
 		{
 			TestFiles.InOwnDomain(RecorderProcessFollowsItsCommandMessagesInItsDomain);

@@ -722,19 +722,20 @@ namespace BraviVia.PMC.Base.Schedule
 						// Monthly and weekly steps start from the original base start, so the loop
 						// runs once per elapsed period since then.
 						newNextRunTime = new DateTime( baseStartTime.Ticks );
+						int months = 0;
 
 						while( ( newNextRunTime + tsDurationCompare ) < nowTime )
 						{
-							// AddMonths clamps the day. Example: a start on Jan 31 becomes Feb 28,
-							// and later months keep the 28th.
-							newNextRunTime = newNextRunTime.AddMonths( 1 );
+							// Each month is counted from the base start, as AddMonths clamps the day.
+							// Example: a start on Jan 31 gives Feb 28, then Mar 31, not Mar 28.
+							newNextRunTime = baseStartTime.AddMonths( ++months );
 						}
 
 						if( ( newNextRunTime < nowTime ) && ( includeStillRunning != true ) )
 						{
 							while( ( newNextRunTime + tsDurationCompare ) < nowTime )
 							{
-								newNextRunTime = newNextRunTime.AddMonths( 1 );
+								newNextRunTime = baseStartTime.AddMonths( ++months );
 							}
 						}
 						break;
