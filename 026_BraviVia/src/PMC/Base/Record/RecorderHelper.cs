@@ -32,9 +32,9 @@ namespace BraviVia.PMC.Base.Record
 			if (task.SyncFromEPG == false) return;
 			if (task.EPGEntry != null)
 			{
-				// Sync is done automatically as long as task hasn't ended yet.
-				// If the task has ended, then stick to the previous EPG information so that user can manually select
-				// something else.
+				// Sync is done automatically once the linked entry has ended, which moves a daily or weekly
+				// task on to the entry of its next run. Until then stick to the current EPG information so
+				// that user can manually select something else.
 				if (task.EPGEntry.EndTime > DateTime.Now.ToUniversalTime()) return;
 			}
 
