@@ -35,6 +35,15 @@ namespace MediaCenter.Tests
 			IChannel channel = session.ChannelManager.GetChannelListByName("Video").GetChannelByName(tv.Name);
 			Assert.Equal(tv.ObjectID.IDToString(), channel.Id);
 			Assert.Null(session.ChannelManager.GetChannelListByName("Audio").GetChannelByName(tv.Name));
+			MI.Channel radio = new MI.Channel();
+			radio.Name = "Radio " + run;
+			radio.Create();
+			radio.Commit();
+			Assert.NotNull(new ChannelList("All", new MI.Queries.ChannelQuery_All()).GetChannelByIndex(1));
+			MI.ChannelList stored = new MI.ChannelList();
+			stored.Add(tv);
+			stored.Add(radio);
+			Assert.Equal(radio.Name, new ChannelList(stored).GetChannelByIndex(stored.IndexOf(radio)).Name);
 
 			ITaskManager tasks = session.TaskManager;
 			ITask film = tasks.CreateTask();

@@ -20,8 +20,7 @@ namespace BraviVia.PMC.COMInterop
     {
         private BraviVia.PMC.Base.MediaItems.Channel _channel;
         /// <summary>
-        /// Stays 0 when built without an index, so several such wrappers share Index 0 and
-        /// GetChannelByIndex finds only the first.
+        /// Stays 0 when built without an index.
         /// </summary>
         private int _index; // index in a query result 
         public Channel(BraviVia.PMC.Base.MediaItems.Channel channel)

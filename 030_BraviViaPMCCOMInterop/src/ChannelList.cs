@@ -197,20 +197,19 @@ namespace BraviVia.PMC.COMInterop
             }
             if (_channelList != null)
             {
-                // Wrappers built here all get Index 0, since only the one-argument Channel
-                // constructor is used.
+                // Each wrapper takes the channel's number in the stored list as its Index.
                 foreach (int index in _channelList.Channels.Keys)
                 {
                     object obj = _channelList.Channels[index];
                     if (obj is BraviVia.PMC.Base.MediaItems.Channel)
                     {
-                        _channels.Add(new Channel(obj as BraviVia.PMC.Base.MediaItems.Channel));
+                        _channels.Add(new Channel(obj as BraviVia.PMC.Base.MediaItems.Channel, index));
                     }
                     else if (obj is BraviVia.PMC.Base.MediaItems.ChannelReference)
                     {
                         // Channel references are unwrapped so callers always see the underlying
                         // channel.
-                        _channels.Add(new Channel((obj as ChannelReference).Channel));
+                        _channels.Add(new Channel((obj as ChannelReference).Channel, index));
                     }
                 }
                 return;
@@ -225,7 +224,7 @@ namespace BraviVia.PMC.COMInterop
                 {
                     foreach (BraviVia.PMC.Base.MediaItems.Channel channel in queryResult)
                     {
-                        _channels.Add(new Channel(channel));
+                        _channels.Add(new Channel(channel, _channels.Count));
                     }
                 }
             }
