@@ -260,6 +260,9 @@ namespace MediaCenter.Tests
 			tv.SaveSettings();
 			settings.GetPMCSettings();
 			Assert.NotEqual(timeshift, settings.GetPropertyAsBool("Timeshift.Enable", false));
+
+			settings.SetProperty(CaptureSettingsController.QUALITY, "Normal");
+			Assert.False(ControllerManager.GetInstance().CreateCaptureSettingsController().IsDVD());
 		}
 
 		[Fact]

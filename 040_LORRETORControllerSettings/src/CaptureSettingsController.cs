@@ -46,6 +46,7 @@ namespace LORRETOR.Controller.Settings
 			this.AddSettings(CHAPTER_INTERVAL, SettingsFactory.CreateChapterIntervalList(CHAPTER_INTERVAL));
 			this.AddSettings(CAPTURE_RECOMPRESS, SettingsFactory.CreateYesNoList(CAPTURE_RECOMPRESS));
 			this.AddSettings(CAPTURE_DESTINATION, SettingsFactory.CreateCaptureDestinationsList(CAPTURE_DESTINATION));
+			this.RefreshQualitiesNavigator();
 		}
 		
 
@@ -69,8 +70,6 @@ namespace LORRETOR.Controller.Settings
 		/// <returns>true if DVD Format is Chosen</returns>
 		public bool IsDVD()
 		{
-			// This throws a NullReferenceException unless RefreshQualitiesNavigator has run at
-			// least once, because QUALITY is only added there.
 			KeyValueList captureSettings = GetSettings(QUALITY);
 			return (captureSettings.Key == RecordingQuality.DVD_LONG.ToString() || 
 				captureSettings.Key == RecordingQuality.DVD.ToString());
@@ -104,8 +103,7 @@ namespace LORRETOR.Controller.Settings
 		public override void SaveSettings()
 		{
             SaveCapSettingValue(FORMAT);
-            // This throws if RefreshQualitiesNavigator never ran. When no quality fits the format,
-            // Automatic is stored in place of an empty key.
+            // When no quality fits the format, Automatic is stored in place of an empty key.
             if (qualitiesList.Count == 0)
             {
                 PmcSettingsManager.Instance.SetProperty(QUALITY, Typedefs.LORRETORRecordingQuality.Auto.ToString());
