@@ -225,6 +225,13 @@ namespace MediaCenter.Tests
 			Assert.True(asked);
 			Assert.True(movie.Position > before);
 			ControllerManager.GetInstance().ReleaseController(typeof(MoviePlayerController));
+			File.WriteAllBytes(Path.Combine(disc, "VIDEO_TS", "VTS_02_0.IFO"), Ifo());
+			using (LORRETOR.DSPC.Facade.IMoviePlayer player = LORRETOR.DSPC.Facade.PlayerFactory.Instance.CreateMoviePlayer())
+			{
+				player.PlayDvd(disc, 1, 99, "DISC");
+				Pump(1500);
+				Assert.Equal(1, player.CurrentTitle);
+			}
 		}
 
 		[Fact]

@@ -699,10 +699,11 @@ namespace LORRETOR.DSPC.Facade.Players
                 FillLanguageMenu();
                 SetDefaultLanguages();
 
-                // currentTitle is set here but no navigation is issued to startTitle. The field is
-                // later overwritten by OnCurrentTitleChanged.
+                // A start title other than the first is navigated to once playback has begun; the
+                // field is later overwritten by OnCurrentTitleChanged.
                 currentTitle = startTitle;
                 MovieDspc.Play();
+                if (startTitle != 0) NavigateTo(startTitle, 0);
 
                 // A failed resume is only logged, so a corrupt bookmark never stops disc playback
                 // from starting.
