@@ -266,5 +266,18 @@ namespace MediaCenter.Tests
 			Assert.Equal(new[] { true, false, true }, new[] { wide.DoubleWidth, wide.DoubleHeight, wide.LineDoubleHeight });
 			Assert.Equal(new[] { false, true, true }, new[] { high.DoubleWidth, high.DoubleHeight, high.LineDoubleHeight });
 		}
+
+		[Fact]
+		public void FacadePlayerClosedHandlerRemovedByAnEqualOne()
+		{
+			LORRETOR.PVR.Facade.TeletextFacade facade = new LORRETOR.PVR.Facade.TeletextFacade();
+			System.Reflection.FieldInfo closed = typeof(BraviVia.LORRETOR.Base.Player.PlayerProcess).GetField("_playerClosed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			object before = closed.GetValue(BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance);
+			facade.PlayerClosed += new EventHandler(Closed);
+			facade.PlayerClosed -= new EventHandler(Closed); // as subscribers unsubscribe
+			Assert.Equal(before, closed.GetValue(BraviVia.LORRETOR.Base.Player.PlayerProcess.Instance));
+		}
+
+		static void Closed(object sender, EventArgs e) { }
 	}
 }

@@ -225,14 +225,13 @@ namespace LORRETOR.PVR.Facade {
     {
       add
       {
-        // The wrapper is built from the caller's delegate and its Invoke method. Remove builds an
-        // equal wrapper, because delegate equality compares target and method, so unsubscribing
-        // works.
-        PlayerProcess.Instance.PlayerClosed += new EventHandler(value.Invoke);
+        // The caller's delegate is passed on as it is: delegate equality compares target and
+        // method, so a newly built equal handler removes it again.
+        PlayerProcess.Instance.PlayerClosed += value;
       }
       remove
       {
-        PlayerProcess.Instance.PlayerClosed -= new EventHandler(value.Invoke);
+        PlayerProcess.Instance.PlayerClosed -= value;
       }
     }
 
