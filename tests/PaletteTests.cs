@@ -71,6 +71,34 @@ namespace MediaCenter.Tests
 			Assert.Equal(PlayerPaletteMode.Open, palette.GetCurrentMode());
 		}
 
+		/// <summary>
+		/// The taskbar's media palette, told twice that the program listens to its Jump forward, posts one jump a click,
+		/// and none once told that nobody listens any more.
+		/// </summary>
+		[Fact]
+		public void TaskbarPaletteJumpsOnceAClickAfterARepeatedSubscribeAndNoneAfterAnUnsubscribe()
+		{
+			TestFiles.InOwnDomain(TaskbarPaletteSubscribes);
+		}
+
+		static void TaskbarPaletteSubscribes()
+		{
+			WinMessageReceiver receiver = WinMessageReceiver.Instance;
+			LORRETOR.Taskbar.Palette.MediaTaskbarPalette taskbar = new LORRETOR.Taskbar.Palette.MediaTaskbarPalette();
+			taskbar.ClientId = receiver.Handle.ToInt32(); // the program's window, where the palette posts its clicks
+			int jumps = 0, button = (int)PaletteMessageConverter.PaletteButton.JUMP_FORWARD_BUTTON;
+			receiver.MessageReceived += delegate(int sender, int message, int wparam, int lparam) { if (message == (int)WinMappedMessages.PLAYER_BUTTON_ACTION && wparam == button) jumps++; };
+			Control jump = taskbar.Panel.Controls.Find("jumpForwardButton", true)[0];
+			foreach (int listeners in new int[] { 1, 1, 0 }) // the bridge's subscribe, sent again at the palette's next show, then with nobody listening
+			{
+				Message m = Message.Create(receiver.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, new IntPtr(button), new IntPtr(listeners));
+				receiver.WindowTarget.OnMessage(ref m);
+				typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(jump, new object[] { EventArgs.Empty });
+				ControllerTests.Pump(1000);
+			}
+			Assert.Equal(2, jumps); // one a click while subscribed
+		}
+
 		/// <summary>The taskbar host in another process: a program of these statements compiled beside the assemblies.</summary>
 		static Process TaskbarHost(string statements)
 		{

@@ -85,12 +85,18 @@ namespace LORRETOR.Taskbar.Palette
 			if (buttonId == (int)ControlIdsEnum.NEXT_ITEM)
 			{
 				Log.Write(instanceCount, "ChannelTaskbarPalette: Subscribe NEXT_ITEM button");
-				playerPalette.NextItem += new EventHandler(OnNextItem);
+				if (isEnabled)
+					playerPalette.NextItem += new EventHandler(OnNextItem);
+				else
+					playerPalette.NextItem -= new EventHandler(OnNextItem);
 			}
 			if (buttonId == (int)ControlIdsEnum.PREV_ITEM)
 			{
 				Log.Write(instanceCount, "ChannelTaskbarPalette: Subscribe PREV_ITEM button");
-				playerPalette.PreviousItem += new EventHandler(OnPreviousItem);
+				if (isEnabled)
+					playerPalette.PreviousItem += new EventHandler(OnPreviousItem);
+				else
+					playerPalette.PreviousItem -= new EventHandler(OnPreviousItem);
 			}
 		}
 

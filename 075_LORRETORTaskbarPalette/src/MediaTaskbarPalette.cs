@@ -88,16 +88,22 @@ namespace LORRETOR.Taskbar.Palette {
       Log.Write(instanceCount, "MediaTaskbarPalette: WM_BUTTON_SUBSCRIBE received buttonId = " + buttonId + " isEnabled = " + isEnabled);
       base.OnTaskbarButtonSubscribe(buttonId, isEnabled);
 
-      // Each subscribe message adds another handler, whatever isEnabled says, so a repeated
-      // subscribe for the same button makes one click jump once per subscription.
+      // A subscribe attaches the handler (the palette keeps one for a repeated subscribe) and an
+      // unsubscribe (isEnabled false) detaches it.
       if (buttonId == (int)ControlIdsEnum.JUMP_FORWARD) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Subscribe JUMP_FORWARD button");
-        playerPalette.JumpForward += new EventHandler(OnJumpForward);
+        if (isEnabled)
+          playerPalette.JumpForward += new EventHandler(OnJumpForward);
+        else
+          playerPalette.JumpForward -= new EventHandler(OnJumpForward);
       }
 
       if (buttonId == (int)ControlIdsEnum.JUMP_BACK) {
         Log.Write(instanceCount, "MediaTaskbarPalette: Subscribe JUMP_BACK button");
-        playerPalette.JumpBack += new EventHandler(OnJumpBack);
+        if (isEnabled)
+          playerPalette.JumpBack += new EventHandler(OnJumpBack);
+        else
+          playerPalette.JumpBack -= new EventHandler(OnJumpBack);
       }
     }
 

@@ -195,9 +195,9 @@ namespace LORRETOR.Taskbar.Palette
 		}
 
 		/// <summary>
-		/// Button click handlers are attached only when the media program asks for them. A repeated
-		/// subscribe message for the same button adds a second handler, so each click then sends
-		/// the command twice. isEnabled is not read, so even a message with lparam 0 subscribes.
+		/// Button click handlers are attached only when the media program asks for them, and a
+		/// message with lparam 0 (nobody listening) detaches them again. The palette keeps one
+		/// handler for a repeated subscribe message.
 		/// </summary>
 		protected virtual void OnTaskbarButtonSubscribe(int buttonId, bool isEnabled)
 		{
@@ -207,47 +207,74 @@ namespace LORRETOR.Taskbar.Palette
 			if (buttonId == (int)ControlIdsEnum.PLAY)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe PLAY button");
-				playerPalette.Play += new EventHandler(OnStartPlaying);
+				if (isEnabled)
+					playerPalette.Play += new EventHandler(OnStartPlaying);
+				else
+					playerPalette.Play -= new EventHandler(OnStartPlaying);
 			}
 			if (buttonId == (int)ControlIdsEnum.STOP)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe STOP button");
-				playerPalette.Stop += new EventHandler(OnStopPlaying);
+				if (isEnabled)
+					playerPalette.Stop += new EventHandler(OnStopPlaying);
+				else
+					playerPalette.Stop -= new EventHandler(OnStopPlaying);
 			}
 			if (buttonId == (int)ControlIdsEnum.RECORD)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe RECORD button");
-				playerPalette.Record += new EventHandler(OnRecord);
+				if (isEnabled)
+					playerPalette.Record += new EventHandler(OnRecord);
+				else
+					playerPalette.Record -= new EventHandler(OnRecord);
 			}
 			if (buttonId == (int)ControlIdsEnum.VOLUME)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe VOLUME button");
-				playerPalette.VolumeChanged += new ValueChangedSliderHandler(OnVolumeChanged);
+				if (isEnabled)
+					playerPalette.VolumeChanged += new ValueChangedSliderHandler(OnVolumeChanged);
+				else
+					playerPalette.VolumeChanged -= new ValueChangedSliderHandler(OnVolumeChanged);
 			}
 			if (buttonId == (int)ControlIdsEnum.MUTE)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe MUTE button");
-				playerPalette.Mute += new EventHandler(OnVolumeMute);
+				if (isEnabled)
+					playerPalette.Mute += new EventHandler(OnVolumeMute);
+				else
+					playerPalette.Mute -= new EventHandler(OnVolumeMute);
 			}
 			if (buttonId == (int)ControlIdsEnum.FAST_FORWARD)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe FAST_FORWARD button");
-				playerPalette.FastForward += new EventHandler(OnFastForward);
+				if (isEnabled)
+					playerPalette.FastForward += new EventHandler(OnFastForward);
+				else
+					playerPalette.FastForward -= new EventHandler(OnFastForward);
 			}
 			if (buttonId == (int)ControlIdsEnum.FAST_REVERSE)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe FAST_REVERSE button");
-				playerPalette.FastReverse += new EventHandler(OnFastReverse);
+				if (isEnabled)
+					playerPalette.FastReverse += new EventHandler(OnFastReverse);
+				else
+					playerPalette.FastReverse -= new EventHandler(OnFastReverse);
 			}
 			if (buttonId == (int)ControlIdsEnum.JUMP_BEGIN)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe JUMP_BEGIN button");
-				playerPalette.Begin += new EventHandler(OnJumpBegin);
+				if (isEnabled)
+					playerPalette.Begin += new EventHandler(OnJumpBegin);
+				else
+					playerPalette.Begin -= new EventHandler(OnJumpBegin);
 			}
 			if (buttonId == (int)ControlIdsEnum.JUMP_END)
 			{
 				Log.Write(instanceCount, "TaskbarPalette: Subscribe JUMP_END button");
-				playerPalette.End += new EventHandler(OnJumpEnd);
+				if (isEnabled)
+					playerPalette.End += new EventHandler(OnJumpEnd);
+				else
+					playerPalette.End -= new EventHandler(OnJumpEnd);
 			}
 		}
 
