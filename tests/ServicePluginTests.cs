@@ -222,6 +222,30 @@ namespace MediaCenter.Tests
 			mb.Dispose();
 		}
 		[Fact]
+		public void TrayMessageBoxWithOkButtonsAnswersOk()
+		{
+			TestFiles.InOwnDomain(TrayMessageBoxWithOkButtonsAnswersOkInItsDomain);
+		}
+
+		static void TrayMessageBoxWithOkButtonsAnswersOkInItsDomain()
+		{
+			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer(); // the user's click on the first button
+			t.Interval = 200;
+			t.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f is BraviVia.PMC.Tools.PMCSIcon.MessageBox && f.Visible)
+					{
+						t.Stop();
+						typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f.Controls.Find("buttonYes", true)[0], new object[] { EventArgs.Empty });
+						break;
+					}
+			};
+			t.Start();
+			Assert.Equal(DialogResult.OK, BraviVia.PMC.Tools.PMCSIcon.MessageBox.Show("Save the changes?", "Service", MessageBoxButtons.OKCancel, MessageBoxIcon.Question));
+		}
+
+		[Fact]
 		public void TrayMenuListsUpcomingAndMissedTasksAndRecordedShows()
 		{
 			// the tray form reads its icons from the folder of the service's command line: run as PMC.Service.Main.exe there

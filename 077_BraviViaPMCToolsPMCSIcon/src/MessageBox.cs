@@ -77,9 +77,14 @@ namespace BraviVia.PMC.Tools.PMCSIcon
 			}
 
 			// Only OK hides the second button; every other MessageBoxButtons value shows both Yes
-			// and No.
+			// and No. With OK or OKCancel the two buttons answer OK and Cancel.
 			if (buttons == MessageBoxButtons.OK)
 				mb.ShowCancel = false;
+			if (buttons == MessageBoxButtons.OK || buttons == MessageBoxButtons.OKCancel)
+			{
+				mb.buttonYes.DialogResult = DialogResult.OK;
+				mb.buttonNo.DialogResult = DialogResult.Cancel;
+			}
 
 			return mb.ShowDialog();
 		}
