@@ -239,6 +239,22 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void SystemInfoPageShowsTheDiskOfAnEmptyCapturePath()
+		{
+			TestFiles.InOwnDomain(SystemInfoPageShowsTheDiskOfAnEmptyCapturePathInItsDomain);
+		}
+
+		static void SystemInfoPageShowsTheDiskOfAnEmptyCapturePathInItsDomain()
+		{
+			using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\Elreno Systems\MediaCenter"))
+				k.SetValue("Capture.Path", ""); // no capture folder chosen
+			SettingsForm form = SettingsWindow();
+			Control page = Select(form, "SysInfo").Page;
+			Assert.StartsWith("Drive ", page.Controls.Find("labelHDDInfo", true)[0].Text);
+			form.Dispose();
+		}
+
+		[Fact]
 		public void SystemInfoPageShowsAGraphicsMemoryOfTwoGigabytes()
 		{
 			TestFiles.InOwnDomain(SystemInfoPageShowsAGraphicsMemoryOfTwoGigabytesInItsDomain);

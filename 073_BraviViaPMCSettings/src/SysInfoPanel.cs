@@ -1015,7 +1015,7 @@ namespace BraviVia.PMC.Settings {
 
             GetSystemProperties("Win32_DiskDrive");
             this.labelHDDDesc.Text = Global.Translated("HDD.Desc");
-            string capturePath = Global.SM.GetProperty("Capture.Path");
+            string capturePath = path;
             drive = Path.GetPathRoot(capturePath);
             string info = (string)propValues["Model"];
             hddTestfile = Path.Combine(drive, "$$HddTest$$.tst");
