@@ -198,6 +198,12 @@ namespace MediaCenter.Tests
 			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), card = "Scan Card " + tag; // the store keeps earlier runs' channels
 			SettingsForm form = TunerAndSettingsWindow(tag);
 
+			// the antenna calibration intro: a button for each calibration page under it, which opens that page (the DVB-T tuner's)
+			Control intro = Select(form, "Channels.Calibrate_NotSupported").Page;
+			Control calibrate = Array.Find(intro.Controls.Find("Channel.Calibrate.buttonChannels.Calibrate_NotSupported." + card.Replace(".", "_") + ":DVBT", true), c => c is GalrozaButton);
+			Click(calibrate);
+			Assert.Equal("Channels.Calibrate_NotSupported." + card + ":DVBT", ((ISettings)form.SettingsControl.SettingsManager[form.SettingsControl.SettingsManager.SelectedIndex]).Id);
+
 			// the DVB-S tuner's LNB configuration: another satellite for the first LNB
 			ISettings lnb = Select(form, "Scan." + card + ":DVBSTuner");
 			ComboBox satellite = (ComboBox)lnb.Page.Controls.Find("comboBoxSatellite", true)[0];

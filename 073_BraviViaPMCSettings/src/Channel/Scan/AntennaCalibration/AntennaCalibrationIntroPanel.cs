@@ -19,9 +19,18 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
 		private System.ComponentModel.IContainer components;
 
 		private int _yIndex;
+		private string _id;
 
-		public AntennaCalibrationIntroPanel()
+		public AntennaCalibrationIntroPanel() : this( "Channels.Calibrate_NotSupported" )
 		{
+		}
+
+		/// <summary>
+		/// The panel of the intro page of that id, which lists and expands that page's subpages.
+		/// </summary>
+		public AntennaCalibrationIntroPanel( string id )
+		{
+			_id = id;
 			// Pflicht. Erforderlich für die Unterstützung des Windows Form-Designers
 			InitializeComponent();
 			UpdateIntroFields();
@@ -40,7 +49,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
 			base.OnActivated ();
 			// Runs on every activation so a changed language shows without rebuilding the rows.
 			Translate();
-			Global.Expand ( "Channels.Calibrate" );
+			Global.Expand ( _id );
 		}
 
 		private void Translate()
@@ -121,7 +130,7 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
 			// Rows start 30 px below the header; with its 68 px height the first button sits at y
 			// 98.
 			_yIndex = 30 + panelGeneral.Bottom;
-			string[] subpages = Global.GetSubpages ( "Channels.Calibrate" );
+			string[] subpages = Global.GetSubpages ( _id );
 			foreach ( string s in subpages )
 				AddIntro ( s ,resources );
 			ResumeLayout(false);

@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+
 using BraviVia.PMC.Base;
 using BraviVia.PMC.Settings;
 
@@ -15,6 +17,19 @@ namespace BraviVia.PMC.Settings.Channel.Scan.AntennaCalibration
         public WizardAntennaCalibrationIntroSettingsImpl()
             : base("Scan.Calibrate_NotSupported", typeof(AntennaCalibrationIntroPanel) )
         {
+        }
+
+        /// <summary>
+        /// The panel lists and expands the subpages under this page's id.
+        /// </summary>
+        public override Control Page
+        {
+            get
+            {
+                if (m_Page == null)
+                    m_Page = new AntennaCalibrationIntroPanel(Id);
+                return m_Page;
+            }
         }
     }
 }
