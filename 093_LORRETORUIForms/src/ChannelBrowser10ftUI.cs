@@ -96,10 +96,10 @@ namespace LORRETOR.UI.Forms
     protected override void OpenItem()
     {
       base.OpenItem();
-      // Only a ChannelFolder carries the display name used as the active list.
+      // Only a ChannelFolder carries the list name used as the active list.
       if (BrowserController.CurrentFolder != null && BrowserController.CurrentFolder is ChannelFolder)
       {
-        channelPlayerController.ActiveChannelList = ((ChannelFolder)(BrowserController.CurrentFolder)).DisplayName;
+        channelPlayerController.ActiveChannelList = ((ChannelFolder)(BrowserController.CurrentFolder)).ListName;
       }
       // Opening an item closes the browser by acting as Back.
       OnAction(MappedAction.ACTION_BACK);
