@@ -159,6 +159,26 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void PetFileNotWrittenFailsCommit()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			string folder = TestFiles.NewFolder();
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(new BaseWrapperFileDirect(typeof(Pet), typeof(PetObjectID), folder + "/"));
+			Pet pet = (Pet)pm.CreateObject();
+			pet.Create();
+			pet.Commit();
+			// A folder now stands where the pet's file is, so the file cannot be written again.
+			string file = System.IO.Directory.GetFiles(folder, "*.xml", System.IO.SearchOption.AllDirectories)[0];
+			System.IO.File.Delete(file);
+			System.IO.Directory.CreateDirectory(file);
+			pet.Age = 5;
+			Assert.ThrowsAny<Exception>(() => pet.Commit());
+			Assert.NotEqual(ObjectState.StatePersistent, pet.State);
+		}
+
+		[Fact]
 		public void NegatedInQueryRunAgainSeesNewObjects()
 		{
 			BasePersistenceManager.RemoveAllPersistenceManager();

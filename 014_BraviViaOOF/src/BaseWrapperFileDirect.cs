@@ -364,9 +364,11 @@ namespace BraviVia.OOF
 			}
 			catch
 			{
-				// Write errors are only counted. The caller is not told that the object was not
-				// stored.
+				// Write errors are counted and passed on, so the caller's commit keeps the old
+				// state.
 				_errorsWriteFile++;
+				_fileInProgress = null;
+				throw;
 			}
 			_fileInProgress = null;
 
