@@ -207,6 +207,27 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void PropertyQueryWithCallbackHandsItThePropertyValues()
+		{
+			BasePersistenceManager.RemoveAllPersistenceManager();
+			ObjectIDManager.Instance.AddType(typeof(PetObjectID));
+			BasePersistenceManager pm = new BasePersistenceManager(typeof(Pet));
+			pm.AddWrapper(Wrapper("file"));
+			pm.PrepareStorage();
+			Pet pet = (Pet)pm.CreateObject();
+			pet.Age = 4;
+			pet.Create();
+			pet.Commit();
+			IQueryResult result = null;
+			System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
+			PropertyQuery query = new PropertyQuery(typeof(Pet), "Age");
+			query.Callback = delegate(object sender, IQueryResult r) { result = r; done.Set(); };
+			Assert.Throws<QueryDelayedException>(() => query.Execute());
+			Assert.True(done.WaitOne(10000));
+			Assert.Equal((object)4, result.Items[0]);
+		}
+
+		[Fact]
 		public void OrWithAlwaysTrueOperandCompilesToTrue()
 		{
 			IQueryExpression age = new QueryExpressionEqual("Age", 4);

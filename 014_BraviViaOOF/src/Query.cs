@@ -164,7 +164,7 @@ namespace BraviVia.OOF
     /// Any exception from the persistence manager is swallowed and the query is evaluated in memory
     /// by the parser instead.
     /// </summary>
-    IQueryResult ExecuteQuery ()
+    protected virtual IQueryResult ExecuteQuery ()
     {
       try {
         IPersistenceManager pm = BasePersistenceManager.GetPersistenceManagerForObject ( this._objectType );
@@ -224,7 +224,7 @@ namespace BraviVia.OOF
       set { _modifier = value; }
     }
 
-    public override IQueryResult Execute ()
+    protected override IQueryResult ExecuteQuery ()
     {
       try {
         IPersistenceManager pm = BasePersistenceManager.GetPersistenceManagerForObject ( this.QueryType );
@@ -243,7 +243,7 @@ namespace BraviVia.OOF
     /// </summary>
     IQueryResult ExecuteFallback ()
     {
-      IQueryResult objectsResult = base.Execute ();
+      IQueryResult objectsResult = base.ExecuteQuery ();
       if ( objectsResult == null || objectsResult.Count == 0 )
         return null;
 
