@@ -81,9 +81,10 @@ namespace Elreno.Spezi.Controls.Sound
 			// A relative name is joined to the lookup folder, which defaults to the working
 			// directory.
 			string filePathName = lookupFolder + System.IO.Path.DirectorySeparatorChar + aFile; 
-			// A new WaveOut per call is neither kept nor disposed, so playback runs until its
-			// device is released elsewhere.
-			WaveOut theWave = new WaveOut();
+			// The previous sound's WaveOut is disposed, which stops it and releases its device,
+			// and the new one is kept until the next call.
+			if (theWave != null) theWave.Dispose();
+			theWave = new WaveOut();
 			theWave.Play(filePathName, 0x00080000, vol, vol);
 		}
 		#endregion
@@ -91,5 +92,6 @@ namespace Elreno.Spezi.Controls.Sound
 		private bool	mute = false;
 		private string  lookupFolder = ".";
 		private ushort	vol = 0xFFFF;
+		private WaveOut	theWave = null;
 	}
 }

@@ -151,8 +151,8 @@ namespace Elreno.Spezi.Controls.Sound
 		public void Stop()
 		{
 			// The reset returns queued buffers before the headers are unprepared and freed below;
-			// unpreparing a queued header would fail.
-			WinMM.WaveOutReset(hardWare);
+			// unpreparing a queued header would fail. A file that never opened the device has none.
+			if (hardWare != IntPtr.Zero) WinMM.WaveOutReset(hardWare);
 
 			isPlaying = false;
 
