@@ -262,8 +262,8 @@ namespace BraviVia.PMC.PMCSettingsManager
   				Management.ManagementObject disk = 
 				new Management.ManagementObject("win32_logicaldisk.deviceid=\"" + drive + ":\"");
 				disk.Get();
-                disk.Dispose();
 				UInt64 memoryInByte = Convert.ToUInt64(disk["FreeSpace"]);
+                disk.Dispose();
 				memory = (int)(memoryInByte / 1024 / 1024); 
 			}catch{}
 
