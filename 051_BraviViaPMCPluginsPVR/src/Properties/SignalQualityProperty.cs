@@ -235,8 +235,8 @@ namespace BraviVia.PMC.Plugins.PVR.Properties
 					// If disabled then kill the timer
 				else
 				{
-					// The timer is a shared singleton, so stopping it here also stops ticks for
-					// every other property subscribed to it.
+					// PropertyUpdateTimer counts Start and Stop, so this releases only this
+					// property's Start; the timer runs on while other properties poll.
 					PropertyUpdateTimer.Instance.Stop();
 					if ( _timerEventHandlerAdded )
 					{
