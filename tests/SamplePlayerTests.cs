@@ -239,6 +239,8 @@ namespace MediaCenter.Tests
 			Assert.Same(dvbt.Player, player);
 			Assert.Same(MainAppEntry.PlayerWindow, ((Control)player).Parent);
 			Assert.Equal(PlayerState.Playing, player.PlayerState);
+			((PlayerEventHandler)Field(player, "PlaybackSkipped"))(player, new PlayerEventArgs(new Channel())); // as the player reports a channel it skipped that no item holds
+			Assert.Same(channel, PlayerProcess.Instance.CurrentObject);
 			PlayerProcess.Instance.RemovePlaybackObject(channel); // as a failed channel switch does; added again, the player is followed again
 			PlayerProcess.Instance.AddPlaybackObject(channel);
 			int changes = 0;
@@ -259,6 +261,42 @@ namespace MediaCenter.Tests
 			string capture = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Elreno Systems\MediaCenter").GetValue("Capture.Path");
 			Assert.Single(Directory.GetFiles(capture, "*.jpg", SearchOption.AllDirectories));
 			MainAppEntry.PlayerWindow.Close();
+		}
+
+		/// <summary>A player that does nothing, or whose activation fails, as one whose display cannot be shown.</summary>
+		class QuietPlayer : System.Runtime.Remoting.Proxies.RealProxy
+		{
+			readonly bool _activationFails;
+			public QuietPlayer(bool activationFails) : base(typeof(IPlayer)) { _activationFails = activationFails; }
+			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
+			{
+				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
+				if (_activationFails && call.MethodName == "ActivatePlayer")
+					return new System.Runtime.Remoting.Messaging.ReturnMessage(new InvalidOperationException("no display"), call);
+				Type type = ((MethodInfo)call.MethodBase).ReturnType;
+				return new System.Runtime.Remoting.Messaging.ReturnMessage(type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null, null, 0, call.LogicalCallContext, call);
+			}
+		}
+
+		class Allocator : IPlayerAllocator
+		{
+			public IPlayer[] Players;
+			public IPlayer[] AllocatePlayer(object o) { return Players; }
+		}
+
+		[Fact]
+		public void PlayerWhoseActivationFailsLeavesNoItemAndTheNextPlayerTakesTheObject()
+		{
+			TestFiles.InOwnDomain(PlayerWhoseActivationFailsLeavesNoItemInItsDomain);
+		}
+
+		static void PlayerWhoseActivationFailsLeavesNoItemInItsDomain()
+		{
+			IPlayer fails = (IPlayer)new QuietPlayer(true).GetTransparentProxy();
+			IPlayer next = (IPlayer)new QuietPlayer(false).GetTransparentProxy();
+			PlayerProcess.Instance.PlayerAllocator = new Allocator { Players = new IPlayer[] { fails, next } };
+			PlayerProcess.Instance.AddPlaybackObject("movie.mpg");
+			Assert.Same(next, Assert.Single(PlayerProcess.Instance.Players));
 		}
 
 		static ArrayList Titles(Control control)

@@ -876,6 +876,9 @@ namespace BraviVia.LORRETOR.Base.Player
 					catch
 					{
 						// wenn player.PreparePlayer exception wirft, versuche nächsten Player
+						// An item already added, whose activation threw, is taken out again with its handlers.
+						if (_playbackObjects.Contains(playbackItem))
+							RemovePlaybackObject(playbackItem);
 						continue;
 					}
 					return;
@@ -1128,9 +1131,10 @@ namespace BraviVia.LORRETOR.Base.Player
 		{
 			S.D2(PTraceConfig.DefaultTraceModule, "PlaybackSkipped " + sender.ToString());
 			// Removes only the item for this exact player and object pair, so other items held by
-			// the same player stay.
+			// the same player stay. An object that no item holds removes nothing.
 			PlaybackItem item = GetPlaybackItem(sender as IPlayer, args.Data);
-			RemovePlaybackObject(item);
+			if (item != null)
+				RemovePlaybackObject(item);
 			ActivatePlayer(this.Player);
 		}
 
