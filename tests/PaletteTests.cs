@@ -93,7 +93,7 @@ namespace MediaCenter.Tests
 			{
 				Message m = Message.Create(receiver.Handle, (int)WinMappedMessages.SUBSCRIBE_PLAYER_BUTTON, new IntPtr(button), new IntPtr(listeners));
 				receiver.WindowTarget.OnMessage(ref m);
-				typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(jump, new object[] { EventArgs.Empty });
+				GistTests.Click(jump);
 				ControllerTests.Pump(1000);
 			}
 			Assert.Equal(2, jumps); // one a click while subscribed

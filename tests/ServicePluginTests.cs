@@ -237,7 +237,7 @@ namespace MediaCenter.Tests
 					if (f is BraviVia.PMC.Tools.PMCSIcon.MessageBox && f.Visible)
 					{
 						t.Stop();
-						typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f.Controls.Find("buttonYes", true)[0], new object[] { EventArgs.Empty });
+						GistTests.Click(f.Controls.Find("buttonYes", true)[0]);
 						break;
 					}
 			};
