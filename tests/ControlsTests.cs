@@ -111,6 +111,21 @@ namespace MediaCenter.Tests
 		}
 
 		[Fact]
+		public void ScrollBarWithoutArrowImagesPaintsItsKnobAtTheTop()
+		{
+			GalrozaScrollBar bar = new GalrozaScrollBar();
+			bar.Image = Solid(Color.Black, 10, 10);
+			bar.ImageKnobUp = bar.ImageKnobMiddle = bar.ImageKnobDown = Solid(Color.Red, 10, 2);
+			bar.ImageKnobTile = Solid(Color.Red, 10, 1);
+			bar.Size = new Size(10, 100);
+			bar.ScrolledControl = new Elreno.Spezi.Controls.GalrozaListBox();
+			Bitmap bmp = new Bitmap(10, 100);
+			using (Graphics g = Graphics.FromImage(bmp))
+				typeof(GalrozaScrollBar).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new PaintEventArgs(g, bar.ClientRectangle) });
+			Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(5, 0).ToArgb());
+		}
+
+		[Fact]
 		public void SkinImageTilesARectangleAwayFromTheOrigin()
 		{
 			BraviVia.Spezi.Themes.ImageRenderer renderer = new BraviVia.Spezi.Themes.ImageRenderer();

@@ -324,7 +324,7 @@ namespace Elreno.Spezi.Controls
         int yDiff	= currentPosition.Y - originalMousePos.Y;
 
         //one unit of coordinate represents this amount of value increase
-        float oneDiffUnitRatio	= (Height - 2 * imageArrowUp.Height) / (float)(Range);
+        float oneDiffUnitRatio	= (Height - 2 * ArrowHeight) / (float)(Range);
 
         // Moves smaller than one unit are ignored until they add up. Example: yDiff 7 at ratio 2
         // gives floor(3.5) = 3.
@@ -363,6 +363,11 @@ namespace Elreno.Spezi.Controls
     private int KnobHeight{get{return knobHeight;}}
 
     /// <summary>
+    /// Gets the height of the arrows; 0 while no up-arrow image is set, as then no arrows are drawn.
+    /// </summary>
+    private int ArrowHeight{get{return imageArrowUp==null ? 0 : imageArrowUp.Height;}}
+
+    /// <summary>
     /// Determines Y-Coordinate of up knob rectangle.
     /// </summary>
     /// <returns></returns>
@@ -370,7 +375,7 @@ namespace Elreno.Spezi.Controls
     {
       // Multiplying before dividing keeps integer precision. Example: Height 200, arrows 20, knob
       // 40, Value 50, Range 100 gives 120*50/100+20 = 80.
-      get{return (Height-2 * imageArrowUp.Height - KnobHeight)*(Value-Min)/Range + imageArrowUp.Height;}
+      get{return (Height-2 * ArrowHeight - KnobHeight)*(Value-Min)/Range + ArrowHeight;}
     }
 
     /// <summary>
@@ -463,11 +468,11 @@ namespace Elreno.Spezi.Controls
 
       // Zones from top: up arrow, track above knob, track below knob, down arrow. The bottom zone
       // uses the up arrow's height.
-      if(relCoord.Y < imageArrowUp.Height)//if up arrow was clicked
+      if(relCoord.Y < ArrowHeight)//if up arrow was clicked
         return -smallStep;
       else if(relCoord.Y < KnobY)//if greater part of scrolling was clicked
         return -largeStep;
-      else if(relCoord.Y < Height-imageArrowUp.Height)
+      else if(relCoord.Y < Height-ArrowHeight)
         return largeStep;
       else//if down arrow was clicked
         return smallStep;
@@ -491,7 +496,7 @@ namespace Elreno.Spezi.Controls
     {
       // Knob size matches the visible share of the track. Example: fraction 0.25, Height 200,
       // arrows 20 gives 40.
-      knobHeight	= (int)Math.Floor(ScrolledControl.GetVisibleFraction() * (Height - 2 * imageArrowUp.Height));
+      knobHeight	= (int)Math.Floor(ScrolledControl.GetVisibleFraction() * (Height - 2 * ArrowHeight));
       // Never smaller than the three knob images together, so caps and middle always fit.
       if(knobHeight<imageKnobUp.Height+imageKnobMiddle.Height+imageKnobDown.Height)
         knobHeight = imageKnobUp.Height+imageKnobMiddle.Height+imageKnobDown.Height;
