@@ -293,6 +293,8 @@ namespace MediaCenter.Tests
 						if (i.Channel == "Four " + u)
 							file = i.FileName;
 					Assert.True(new FileInfo(file).Length > 0);
+					// the metadata file beside it names the recording as its storage path
+					Assert.Contains("<StoragePath>" + file + "</StoragePath>", File.ReadAllText(Path.ChangeExtension(file, ".xml")));
 					cm.CreateTvController().RefreshRecordingTasks(); // what the store's change message does: it can't be posted to a window here
 					EpgMain2ftUI window = Guide();
 					Choose(window, "ScheduledPage");

@@ -1064,7 +1064,7 @@ namespace BraviVia.PMC.Base.Record
 						w.WriteLine("</ShortDescription>");
 					}
 					w.Write("<StoragePath>");
-					w.Write(metafilename);
+					w.Write(RecordingFileName);
 					w.WriteLine("</StoragePath>");
 					w.Write("<RecordingDate>");
 					w.Write(this.startTime.ToString());
