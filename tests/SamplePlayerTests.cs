@@ -263,16 +263,16 @@ namespace MediaCenter.Tests
 			MainAppEntry.PlayerWindow.Close();
 		}
 
-		/// <summary>A player that does nothing, or whose activation fails, as one whose display cannot be shown.</summary>
+		/// <summary>A player that does nothing, or whose named step fails, as one whose display cannot be shown or whose file cannot be played.</summary>
 		class QuietPlayer : System.Runtime.Remoting.Proxies.RealProxy
 		{
-			readonly bool _activationFails;
-			public QuietPlayer(bool activationFails) : base(typeof(IPlayer)) { _activationFails = activationFails; }
+			readonly string _failingStep;
+			public QuietPlayer(string failingStep) : base(typeof(IPlayer)) { _failingStep = failingStep; }
 			public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage message)
 			{
 				System.Runtime.Remoting.Messaging.IMethodCallMessage call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)message;
-				if (_activationFails && call.MethodName == "ActivatePlayer")
-					return new System.Runtime.Remoting.Messaging.ReturnMessage(new InvalidOperationException("no display"), call);
+				if (call.MethodName == _failingStep)
+					return new System.Runtime.Remoting.Messaging.ReturnMessage(new InvalidOperationException(_failingStep + " fails"), call);
 				Type type = ((MethodInfo)call.MethodBase).ReturnType;
 				return new System.Runtime.Remoting.Messaging.ReturnMessage(type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null, null, 0, call.LogicalCallContext, call);
 			}
@@ -292,11 +292,16 @@ namespace MediaCenter.Tests
 
 		static void PlayerWhoseActivationFailsLeavesNoItemInItsDomain()
 		{
-			IPlayer fails = (IPlayer)new QuietPlayer(true).GetTransparentProxy();
-			IPlayer next = (IPlayer)new QuietPlayer(false).GetTransparentProxy();
+			IPlayer fails = (IPlayer)new QuietPlayer("ActivatePlayer").GetTransparentProxy();
+			IPlayer next = (IPlayer)new QuietPlayer(null).GetTransparentProxy();
 			PlayerProcess.Instance.PlayerAllocator = new Allocator { Players = new IPlayer[] { fails, next } };
 			PlayerProcess.Instance.AddPlaybackObject("movie.mpg");
 			Assert.Same(next, Assert.Single(PlayerProcess.Instance.Players));
+			// an add whose autoplay fails to start fails, and the player in front before is active again
+			PlayerProcess.Instance.PlayerAllocator = new Allocator { Players = new IPlayer[] { (IPlayer)new QuietPlayer("Play").GetTransparentProxy() } };
+			Assert.Throws<PlayerProcessNoPlayerFoundException>(() => PlayerProcess.Instance.AddPlaybackObject("other.mpg", true));
+			Assert.Same(next, Assert.Single(PlayerProcess.Instance.Players));
+			Assert.Same(next, Field(PlayerProcess.Instance, "_lastPlayerActivated"));
 		}
 
 		static ArrayList Titles(Control control)

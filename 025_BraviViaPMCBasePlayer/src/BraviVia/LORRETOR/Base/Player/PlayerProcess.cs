@@ -867,18 +867,21 @@ namespace BraviVia.LORRETOR.Base.Player
 							}
 							catch (Exception)
 							{
-								// A failed start removes the item again but does not throw. The
-								// method still returns as if the add had succeeded.
+								// A failed start removes the item again and fails this player's
+								// attempt, so the next player is tried.
 								RemovePlaybackObject(playbackItem);
+								throw;
 							}
 						}
 					}
 					catch
 					{
 						// wenn player.PreparePlayer exception wirft, versuche nächsten Player
-						// An item already added, whose activation threw, is taken out again with its handlers.
+						// An item already added, whose activation threw, is taken out again with its handlers,
+						// and the player now in front, deactivated for it, is activated again.
 						if (_playbackObjects.Contains(playbackItem))
 							RemovePlaybackObject(playbackItem);
+						ActivatePlayer(this.Player);
 						continue;
 					}
 					return;
