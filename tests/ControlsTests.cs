@@ -119,10 +119,7 @@ namespace MediaCenter.Tests
 			bar.ImageKnobTile = Solid(Color.Red, 10, 1);
 			bar.Size = new Size(10, 100);
 			bar.ScrolledControl = new Elreno.Spezi.Controls.GalrozaListBox();
-			Bitmap bmp = new Bitmap(10, 100);
-			using (Graphics g = Graphics.FromImage(bmp))
-				typeof(GalrozaScrollBar).GetMethod("OnPaint", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new PaintEventArgs(g, bar.ClientRectangle) });
-			Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(5, 0).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), Pixel(bar, 5, 0));
 		}
 
 		[Fact]
